@@ -1,0 +1,228 @@
+using System;
+using System.Collections.Generic;
+using System.Xml;
+using ZalriDor.ScreenplayViewer;
+
+namespace A
+{
+    /// <summary>
+    /// Importer that takes all-caps lines followed by text as character cues and the text beneath
+    /// each cue as its dialogue.
+    /// </summary>
+    internal sealed class NR : ER
+    {
+        public NR(System.Xml.XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE) : 
+            base(OR.Z, scriptNode, skipExtraneousText, handleROBERTAE)
+        {         
+            
+        }
+
+        public override void IdentifyCharacters(System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem> storedCharacters)
+        {
+
+            OC.G.G(this, EB.PARSING_FOR_CHARACTERS);
+            
+
+            // The list is rebuilt with the narrator first, under ID LP.yb, which the gap-filling
+            // pass gives to narration.
+            storedCharacters.Clear();
+            this._speakerNames.Clear();
+            this._scenePlusLines.Clear();
+            CharacterItem itemNarrator = new CharacterItem(EB.NARRATOR, LP.yb);
+            storedCharacters.Add(itemNarrator);
+            itemNarrator.Orphan = false;
+            string lineLower = string.Empty;
+            int indexStart = 0;
+            foreach (XmlNode loopNode in _scriptNode.ChildNodes)
+            {
+                XmlNode attribChild = loopNode.SelectSingleNode(EB.LINENUMBER);
+                XmlNode valueNode = loopNode.SelectSingleNode(EB.VALUE);
+                string value = valueNode.InnerText;
+                // indexStart counts every child node, so it matches the line indices used as
+                // header and speaker keys.
+                if (false == base.isStartScene(indexStart))
+                {
+                    string transformValue = value;
+                    transformValue = LP.G(transformValue, EB.STRNG_BRACKET_OPEN, EB.BRACKET_CLOSE, "");
+                    transformValue = LP.G(transformValue, EB.P + EB.S, EB.P + EB.DASH_2, "");
+                    string transformUpper = transformValue.ToUpper();
+                    string transformLower = transformValue.TrimStart(new char[] { });
+
+                    int allLength = transformValue.Length;
+                    int trimStartLength = transformLower.Length;
+
+                    // Lines without letters, blank ones included, pass this test;
+                    // IsCenterTextCharacter rejects them later.
+                    if (transformUpper == transformValue)
+                    {
+                        // Names are stored lower-cased and trimmed, and lookups lower-case both
+                        // sides.
+                        string noStart = transformValue.ToLower();
+                        string noStartLower = noStart.TrimStart(new char[] { });
+                        int trimEndLength = noStart.Length;
+                        int trimEndLength2 = noStartLower.Length;
+
+                        string noStartTrim = noStart.Trim();
+
+                        bool isFound = IsCenterTextCharacterInList(noStartTrim, storedCharacters);
+
+                        // Two following lines are needed, so the last two lines are never taken as
+                        // cues.
+                        if (indexStart < _scriptNode.ChildNodes.Count - 2)
+                        {
+                            XmlNode forwardLine = this._scriptNode.ChildNodes[indexStart + 1].SelectSingleNode(A.EB.VALUE);
+                            XmlNode forward2Line = this._scriptNode.ChildNodes[indexStart + 2].SelectSingleNode(A.EB.VALUE);
+                            string forwardValue = forwardLine.InnerText.Trim();
+                            string forward2Value = forward2Line.InnerText.Trim();
+                            string forwardUpper = forwardValue.ToUpper();
+                            string forward2Upper = forward2Value.ToUpper();
+                            bool forwardAllUpperMatch = false;
+                            // If either of the next two lines is short, all caps and itself
+                            // accepted as a cue, this line is not taken unless its name is already
+                            // known.
+                            if ((forwardUpper.Length > 0) 
+                                && (forwardUpper.Length < 30) 
+                                && (false == IsCenterTextCharacter(forwardUpper)) 
+                                && (forwardUpper == forwardValue))
+                            {
+                                forwardAllUpperMatch = true;
+                            }
+                            if ((forward2Upper.Length > 0) 
+                                && (forward2Upper.Length < 30) 
+                                && (false == IsCenterTextCharacter(forward2Upper)) 
+                                && (forward2Upper == forward2Value))
+                            {
+                                forwardAllUpperMatch = true;
+                            }
+                            
+                            // A new name also needs one of the next two lines non-empty and fewer
+                            // than 30 characters. A known name only has to pass
+                            // IsCenterTextCharacter.
+                            if (isFound || ((false == forwardAllUpperMatch) && ((forwardValue.Length > 0) || (forward2Value.Length > 0))))
+                            {
+                                if (isFound || (noStartTrim.Length < 30))
+                                {
+                                    if (IsCenterTextCharacter(noStartTrim))
+                                    {
+                                        CharacterItem tCharacter = null;
+                                        if (false == IsCenterTextCharacterInList(noStartTrim, storedCharacters))
+                                        {   
+                                            tCharacter = new CharacterItem(noStartTrim, System.Guid.NewGuid());
+                                            storedCharacters.Add(tCharacter);
+                                        }
+                                        else
+                                        {
+                                            tCharacter = FindCharacterByName(noStartTrim, storedCharacters);                                            
+                                        }
+
+                                        // Keys are line indices, each visited once after the clear
+                                        // above, so Add never meets a duplicate.
+                                        _speakerNames.Add(indexStart, tCharacter.ID);
+                                        _scenePlusLines.Add(indexStart, value);
+                                    }
+                                }
+                            }
+                        }
+                    }
+
+                }
+                string nextTrim = value.Trim();
+                indexStart++;
+                // Progress is measured against _contents, not against the line count.
+                base.setProgressBar(indexStart, 2, _contents.Count);
+            }
+            
+        }
+
+        /// <summary>
+        /// storedCharacters must hold every ID in _speakerNames, as IdentifyCharacters leaves it. A
+        /// missing ID makes pickupItem null and throws below.
+        /// </summary>
+        public override void IdentifyDialogue(VC sScript, List<CharacterItem> storedCharacters)
+        {
+            OC.G.G(this, EB.PARSING_FOR_DIALOGUE);
+
+            SortedDictionary<int, Guid>.KeyCollection.Enumerator keyEnum = this._speakerNames.Keys.GetEnumerator();
+            int count = this._speakerNames.Count;
+            keyEnum = this._speakerNames.Keys.GetEnumerator();
+            while (keyEnum.MoveNext())
+            {
+                int keyStart = keyEnum.Current;
+                Guid dataID = _speakerNames[keyStart];
+                // A block may run up to the next speaker line; the last speaker's block may run to
+                // the final line.
+                int keyEndPre = base.FindNextSpeakerLine(keyStart);
+                if (-1 == keyEndPre)
+                {
+                    keyEndPre = this._scriptNode.ChildNodes.Count - 1;
+                }
+                bool foundNewChunk = false;
+                int keyEnd = keyEndPre;
+
+                for (int keyLoop = keyStart + 1; keyLoop <= keyEndPre; keyLoop++)
+                {
+                    int itemIndex = keyLoop;
+                    XmlNode nextValueChild = this._scriptNode.ChildNodes[itemIndex].SelectSingleNode(EB.VALUE);
+                    string nextValue = nextValueChild.InnerText;
+                    keyEnd = keyLoop;
+                    // Once some text has been seen, the first blank line ends the block; blank
+                    // lines before any text are kept.
+                    if (foundNewChunk)
+                    {
+                        if (nextValue.Trim().Length == 0)
+                        {
+                            break;
+                        }
+                    }
+
+                    bool isCasting = false;
+                    // A line starting with the open bracket counts as a parenthetical when it has
+                    // no closing bracket or ends with one. Parentheticals alone do not count as
+                    // text, so a blank line after them does not end the block.
+                    if (nextValue.StartsWith(EB.STRNG_BRACKET_OPEN))
+                    {
+                        int closeIndex = nextValue.IndexOf(EB.BRACKET_CLOSE);
+                        bool closed = true;
+                        if (-1 != closeIndex)
+                        {
+                            closed = false;
+                            if (nextValue.EndsWith(EB.BRACKET_CLOSE))
+                            {
+                                closed = true;
+                            }
+                        }
+                        if (closed)
+                        {
+                            isCasting = true;
+                        }
+                    }
+                    if ((nextValue.Length > 0) && (false == isCasting))
+                    {
+                        foundNewChunk = true;
+                    }
+                }
+                CharacterItem pickupItem = base.findStoredCharacterByID(storedCharacters, dataID);
+                pickupItem.Orphan = false;
+                SilentScriptItem actingItem = new ZalriDor.ScreenplayViewer.SilentScriptItem(dataID);
+                // The silent item covers the name line only, without its separator.
+                actingItem.AbsoluteStart = this._indexStarts[keyStart];
+                actingItem.AbsoluteEnd = this._indexStarts[keyStart + 1] - 1;
+                sScript.k_.Add(actingItem);
+                DialogueScriptItem scriptItem = new ZalriDor.ScreenplayViewer.DialogueScriptItem(dataID);
+                scriptItem.LineNumber = keyStart;
+                
+                scriptItem.AbsoluteStart = this._indexStarts[keyStart];
+                // The end is the start of line keyEnd, so the blank line or the next speaker's
+                // line is left out. The name and any parentheticals stay inside the block.
+                scriptItem.AbsoluteEnd = this._indexStarts[keyEnd];
+                sScript.j_.Add(scriptItem);
+            }
+
+            // Speaker keys come in ascending order, so the dialogue items are added sorted by
+            // start, as the gap filling requires.
+            base.GatherOutBlockFromHeaders(sScript.j_);
+
+            OC.G.U(this);
+        }
+    }
+}

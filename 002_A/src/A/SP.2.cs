@@ -1,0 +1,1019 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using System.Speech.Synthesis;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+using ZalriDor.SVGlue;
+using ZalriDor.ScreenplayViewer;
+using ZalriDor.ScreenplayViewer.ProjectHandling;
+
+namespace A
+{
+    public sealed partial class SP : Form
+    {
+        public string PrimaryText { get; set; }
+
+        public string SecondaryText { get; set; }
+
+        /// <summary>
+        /// Stops playback. ns is set so the loops exit, and nn is interrupted to wake it from
+        /// sleeps and waits. The wait for it is at most 250 ms before it is dropped.
+        /// </summary>
+        void U(bool resetEditor)
+        {
+            if (nn != null)
+            {
+                ns = true;
+                nn.Interrupt();
+                bool joined = nn.Join(250);
+                nn = null;
+            }
+            vl.Stop();
+            vl.Enabled = false;
+            vj.p_ = 0f;
+            vj.U = 0f;
+            sl.SetToolTip( qe, BL.G(7807));
+
+            if (resetEditor)
+            {
+                rj.L();
+            }
+        }
+		
+		/// <summary>
+		/// Worker loop. It speaks sentences from nq up to nr, then uses up the rest of pq counted
+		/// from pt. nm is true while it runs. Every exception, including the interrupt from U, ends
+		/// the loop quietly, and L() always runs.
+		/// </summary>
+		void F()
+        {
+            nm = true;
+            try
+            {
+                my.Clear();
+                R();
+                YC workingSentence = BaseScriptItem.S(new YC(BL.G(1684), nq, nq), np);
+                bool hitEndPoint = false;
+                while (workingSentence != null && !ns && !hitEndPoint)
+                {
+                    workingSentence = BaseScriptItem.S(workingSentence);
+                    if (workingSentence.G == SentenceItemType.VoiceOver)
+                    {
+                        workingSentence.G = np.Substring(workingSentence.G, workingSentence.Z - workingSentence.G);
+                    }
+                    if (workingSentence.Z > nr)
+                    {
+                        if (workingSentence.G != SentenceItemType.VoiceOver)
+                        {
+                            // A sentence crossing the end point nr is cut at it. 40 characters
+                            // ending at 120 with nr 110 keep 30 and end at 110, and the loop stops
+                            // after that sentence.
+                            int length = workingSentence.G.Length + (nr - workingSentence.Z);
+                            if (length <= 0)
+                            {
+                                workingSentence.G = String.Empty;
+                            }
+                            else
+                            {
+                                workingSentence.G = workingSentence.G.Substring(0, length);
+                                workingSentence.Z = nr;
+                            }
+                            hitEndPoint = true;
+                        }
+                    }
+                    // Blank sentences are skipped.
+                    if (workingSentence.G.Trim().Length > 0)
+                    {
+                        G(workingSentence);
+                    }
+                    workingSentence = BaseScriptItem.S(workingSentence, np);
+                }
+                if (pq > 0)
+                {
+                    TimeSpan time = DateTime.Now - pt;
+                    // The remaining time is pq minus the time since pt. With none left the loop is
+                    // skipped, so millisecondsLong is never zero inside it.
+                    long milliseconds = (long)(pq - time.TotalMilliseconds);
+                    int millisecondsLong = (int)milliseconds;
+                    int processed = 0;
+                    int increment = 30;
+                    int percentRange = ps - pr;
+                    while (milliseconds > 0)
+                    {
+                        // Percent runs from pr toward ps in 30 ms steps. With pr 20, ps 60 and
+                        // 2000 ms left, 1000 ms processed gives 40.
+                        int percent = (int)((float)processed / (float)millisecondsLong * percentRange + pr);
+                        Z(percent);
+                        Image img = OC.G.G(this, (float)percent, 320, 240);
+                        OC.G.G(this, img);
+                        OC.G.G(this, percent);
+                        int sleep = Math.Min(increment, (int)milliseconds);
+                        Thread.Sleep(sleep);
+                        milliseconds -= sleep;
+                        processed += sleep;
+                    }
+                }
+            }
+            catch (ThreadInterruptedException)
+            {
+            }
+            catch
+            {
+            }
+            finally
+            {
+                L();
+            }
+            no = null;
+            OC.G.G(this);
+            nm = false;
+        }
+
+        void Z(object sender, BaseScriptItem item)
+        {
+            // Marshals to the UI thread without waiting; the call returns before no is set.
+            if (this.InvokeRequired)
+            {
+                UJ callback = new UJ(this.Z);
+                IAsyncResult result = this.BeginInvoke(callback, new object[] { sender, item });
+            }
+            else
+            {
+                no = item;
+                E();
+            }
+        }
+
+        void G(YC sentence)
+        {
+            if (sentence.G != SentenceItemType.VoiceOver)
+            {
+                // Looks up the script item one character past the sentence start to get its
+                // element type and character.
+                BaseScriptItem focusargablah = rj.blj(sentence.G + 1);
+                Guid characterID = LP.yb;
+                ScriptElementType elementType = ScriptElementType.Narration;
+                if (focusargablah != null)
+                {
+                    elementType = focusargablah.ElementType;
+                    if (ScriptElementType.Dialogue == elementType)
+                    {
+                        characterID = (focusargablah as DialogueScriptItem).CharacterID;
+                    }
+                }
+                // Only dialogue with an assigned character is spoken, unless narration is switched
+                // on.
+                if ((ScriptElementType.Dialogue == elementType && characterID != LP.yb) || mu.SpeakNarration)
+                {
+                    foreach (BaseScriptItem bsi in OC.G.bja(this, sentence.G, sentence.Z))
+                    {
+                        // Each item returned by bja over the sentence is overwritten with spaces.
+                        // This keeps the text length, so offsets stay valid. An item starting
+                        // before the sentence is clipped to it.
+                        int count = bsi.AbsoluteEnd - bsi.AbsoluteStart;
+                        int srcStart = bsi.AbsoluteStart - sentence.G;
+                        if (srcStart < 0)
+                        {
+                            count += srcStart;
+                            srcStart = 0;
+                        }
+                        count = Math.Min(sentence.G.Length - srcStart, count);
+                        string s = new string(' ', count);
+
+                        char previous = '\0';
+                        if (srcStart + count < sentence.G.Length)
+                        {
+                            previous = sentence.G[srcStart + count];
+                        }
+                        
+                        sentence.G = sentence.G.Remove(srcStart, count);
+                        sentence.G = sentence.G.Insert(srcStart, s);
+
+                        // An item at the very start of the sentence moves the start past it, plus
+                        // one when a newline follows it.
+                        if (bsi.AbsoluteStart == sentence.G)
+                        {
+                            if (bsi.AbsoluteEnd < sentence.Z)
+                            {
+                                sentence.G = bsi.AbsoluteEnd;
+                                if ('\n' == previous)
+                                {
+                                    sentence.G += 1;
+                                }
+                            }
+                        }
+                    }
+
+                    List<BaseScriptItem> items = OC.G.U(this, sentence.G, sentence.Z);
+                    foreach (PronunciationItem item in HC.G.G(sentence.G))
+                    {
+                        // Dictionary words are matched case-insensitively, and the search resumes
+                        // after each match.
+                        int index = sentence.G.ToLower().IndexOf(item.Word.ToLower());
+                        while (index != -1)
+                        {
+                            int start = index + sentence.G;
+                            int end = start + item.Word.Length;
+                            bool goodToGo = true;
+                            // A match that overlaps an existing item is skipped. An item ending
+                            // exactly at the match start also blocks it.
+                            foreach (PronunciationItem compare in items)
+                            {
+                                    if (compare.AbsoluteStart < end
+                                        && compare.AbsoluteEnd >= start)
+                                    {
+                                        goodToGo = false;
+                                    }
+                            }
+
+                            if (goodToGo)
+                            {
+                                // Only whole words count: a letter just before or after the match
+                                // rejects it. startCompare is the index of the character before
+                                // the match.
+                                int endCompare = end - sentence.G;
+                                int startCompare = start - sentence.G - 1;
+                                bool goodToGo2 = true;
+                                bool outOfBounds = endCompare >= sentence.G.Length;
+                                bool outOfBounds2 = startCompare < 0;
+                                if (!outOfBounds)
+                                {
+                                    if (Char.IsLetter(sentence.G[endCompare]))
+                                    {
+                                        goodToGo2 = false;
+                                    }
+                                }
+                                if (goodToGo2 && !outOfBounds2)
+                                {
+                                    if (Char.IsLetter(sentence.G[startCompare]))
+                                    {
+                                        goodToGo2 = false;
+                                    }
+                                }
+                                if (goodToGo2)
+                                {
+                                    PronunciationItem item2 = item.Z() as PronunciationItem;
+                                    item2.AbsoluteStart = start;
+                                    item2.AbsoluteEnd = end;
+                                    items.Add(item2);
+                                }
+                            }
+                            index = sentence.G.ToLower().IndexOf(item.Word.ToLower(), index + item.Word.Length);
+                        }
+                    }
+                    items.Sort();
+                    int textLength = sentence.G.Length;
+                    // Replacements run from the last item back, so earlier offsets stay valid when
+                    // spoken forms differ in length.
+                    for (int i = items.Count - 1; i >= 0; --i)
+                    {
+                        PronunciationItem item = items[i] as PronunciationItem;
+                        string p = item.W();
+                        int location = item.AbsoluteStart - sentence.G;
+                        int length = item.AbsoluteEnd - item.AbsoluteStart;
+                        if (location >= 0 && (location + length) <= textLength)
+                        {
+                            sentence.G = sentence.G.Remove(location, length);
+                            sentence.G = sentence.G.Insert(location, p);
+                        }
+                    }
+
+                    CharacterItem character = this.G(characterID);
+                    VoiceItem voice = character.Voice;
+                    // Padding bytes leave room for effect tails. The base is 5000; each echo adds
+                    // 10050 + DecayTime * 30000 and each reverb 5000 + ReverbFactor * 10000. One
+                    // echo with decay 0.5 gives 30050. Padding grows only when the chain is
+                    // rebuilt.
+                    int maxWritten = 5000;
+                    // The effect chain is rebuilt only when the character differs from nv.
+                    if (nv == null
+                        || character.ID != nv.ID)
+                    {
+                        nh.U(true);
+                        nh.G(voice.PitchShift);
+                        nh.O(voice.Timbre, voice.TimbreStrength);
+                        nh.J();
+                        foreach (EffectItem item in voice.Effects)
+                        {
+                            foreach (PostEffect postEffect in item.EffectsList)
+                            {
+                                nh.G(postEffect);
+                                if (postEffect.EffectsType == EffectType.Echo)
+                                {
+                                    maxWritten += 10050;
+                                    maxWritten += (int)(postEffect.DecayTime * 30000);
+                                }
+                                else if (postEffect.EffectsType == EffectType.Reverb)
+                                {
+                                    maxWritten += 5000;
+                                    maxWritten += (int)(postEffect.ReverbFactor * 10000);
+                                }
+                            }
+                        }
+                        nh.G(voice.GlobalEQ);
+                        nh.S(voice.TDMode);
+                        nh.Z(voice.SpectralEnvelope);
+                        nv = character;
+                    }
+                    // Dialogue is synthesized for standard and parenthetical-end sentences, and
+                    // narration for anything but an act break.
+                    if ((ScriptElementType.Dialogue == elementType
+                        && (SentenceItemType.Standard == sentence.G || SentenceItemType.ParentheticalEnd == sentence.G))
+                        || (characterID == LP.yb && sentence.G != SentenceItemType.ActBreak))
+                    {
+                            string remainingText = sentence.G;
+                            int written = 0;
+                            byte[] xq = this.G(sentence, voice, maxWritten, ref written);
+                            bool filter = false;
+                            // A parenthetical start beginning with BL.G(2211) is synthesized but
+                            // not queued.
+                            if (sentence.G == SentenceItemType.ParentheticalStart)
+                            {
+                                if (remainingText.Trim().StartsWith(BL.G(2211)))
+                                {
+                                    filter = true;
+                                }
+                            }
+                            if (xq != null && xq.Length > 0 && !filter)
+                            {
+                                my.Add(new WP(focusargablah, xq, written,
+                                    sentence.G, sentence.Z));
+                            }
+                            // The queue is played and emptied per sentence.
+                            if (my.Count > 0)
+                            {
+                                this.G(my, voice);
+                                my.Clear();
+                            }
+                    }
+                }
+            }
+            else
+            {
+                new VoiceItem(BL.G(1684));
+                nh.U(false);
+                // nv is cleared so the next spoken sentence rebuilds the chain. pf is set before
+                // playback so clip data arrives in bjx.
+                nv = null;
+                pf = bjx;
+                Z(sentence);
+            }
+        }
+
+        void bjx(int bytesRead)
+        {
+            // Zero bytes marks the end of the clip and releases the WaitOne in S.
+            if (bytesRead == 0)
+            {
+                bool result = pg.Set();
+            }
+            else
+            {
+                if (!ns)
+                {
+                    // Chunks are appended to pj at pk until the quarter-second threshold sends
+                    // them.
+                    ph.CopyTo(pj, pk);
+                    pk += bytesRead;
+                    // totalLength is one second of output in bytes: at 44100 Hz, 2 channels and 16
+                    // bits it is 176400. A block is sent once a quarter second, 44100 bytes, has
+                    // built up.
+                    int totalLength = (int)(DR.G.Z * DR.G.O * (DR.G.z_ / 8));
+                    if (pk >= (totalLength / 4))
+                    {
+                        LP.G(ref pj, pk, nl);
+                        // The wait is the block's play time less 60 ms; 44100 of 176400 bytes
+                        // gives 250 - 60 = 190 ms.
+                        long waitTime = (int)(((double)pk / totalLength) * 1000) - 60;
+                        DateTime processingStart = DateTime.Now;
+                        nh.G(pl.AddrOfPinnedObject(), (int)pk);
+                        
+                        // When nk is set and nh.a_ is false, output stops and the method returns
+                        // without clearing pk. The buffered bytes are left for S to send.
+                        if (nk)
+                        {
+                            if (!nh.a_)
+                            {
+                                nh.Z();
+                                nk = false;
+                                return;
+                            }
+                        }
+
+                        int oldPos = pn;
+                        int increment = pm;
+                        TimeSpan psetspan = DateTime.Now - processingStart;
+                        long psetTime = waitTime - (long)psetspan.TotalMilliseconds;
+                        while (psetTime > 0)
+                        {
+                            TimeSpan processingTime = DateTime.Now - pu;
+                            double percentage = processingTime.TotalMilliseconds / pp;
+                            // Position moves linearly from pm to pn as the time since pu
+                            // approaches pp.
+                            int newPos = (int)(((oldPos - increment) * percentage) + increment);
+                            Z(newPos);
+                            Image img = OC.G.G(this, (float)newPos, 320, 240);
+                            OC.G.G(this, img);
+                            OC.G.G(this, newPos);
+                            int smallsleep = 60;
+                            smallsleep = Math.Min((int)psetTime, 60);
+                            if (smallsleep > 0)
+                            {
+                                Thread.Sleep(smallsleep);
+                            }
+                            psetspan = DateTime.Now - processingStart;
+                            psetTime = waitTime - (long)psetspan.TotalMilliseconds;
+                        }
+                        pk = 0;
+                    }
+                }
+            }
+        }
+
+        void Z(YC sentence)
+        {
+            if (sentence.G)
+            {
+                U(sentence);
+            }
+            else
+            {
+                S(sentence);
+            }
+        }
+        
+        void U(YC sentence)
+        {
+            // wordCount is the text range the clip covers. nx and nw are reset so subtitles start
+            // again from this sentence.
+            int wordCount = sentence.Z - sentence.G;
+            nx = -1;
+            nw = -1;
+            OC.G.U(this, sentence.G, wordCount + 1, true);
+            Z(sentence.G);
+
+            Image img = OC.G.G(this, (float)sentence.G, 320, 240);
+            OC.G.G(this, img);
+            OC.G.G(this, sentence.G);
+            
+            
+            NW na = new NW(m_);
+            if (na.G(sentence.Z))
+            {
+                int windowSize = 22050;
+                int bufferSize = 44100 * 2;
+                ph = new byte[bufferSize];
+                byte[] assumingStereo = new byte[bufferSize];
+                if (pi.IsAllocated)
+                {
+                    pi.Free();
+                }
+
+                pi = GCHandle.Alloc(ph, GCHandleType.Pinned);
+                Stream stream = null;
+                
+                MemoryStream ms = na.G(sentence.Z);
+                if (ms != null)
+                {
+                    if (A.S.G(ms))
+                    {
+                        stream = A.S.Z(ms, 1, DR.G.z_, DR.G.O, DR.G.Z);
+
+                        stream.Seek(0, SeekOrigin.Begin);
+                        // Duration in ms, assuming 176400 bytes per second (88200 * 2); 1764000
+                        // bytes give 10000 ms.
+                        long duration = stream.Length * 1000 / 88200 / 2;
+                        long total = 0;
+                        float percentage = 0;
+                        DateTime startTime = DateTime.Now;
+
+                        // The clip is fed in chunks of 22050 bytes, an eighth of a second at that
+                        // rate, with a 60 ms pause after each.
+                        int read = stream.Read(ph, 0, windowSize);
+                        TimeSpan elapsed;
+                        while (read > 0)
+                        {
+                            LP.G(ref ph, read, nl);
+                            nh.G(pi.AddrOfPinnedObject(), read);
+                            
+                            bool stopped = false;
+                            if (nk)
+                            {
+                                if (!nh.a_)
+                                {
+                                    nh.Z();
+                                    nk = false;
+                                    stopped = true;
+                                }
+                            }
+                            if (!stopped)
+                            {
+                                Thread.Sleep(60);
+                            }
+                            read = stream.Read(ph, 0, windowSize);
+                            total += read;
+                            int position = (int)(percentage * wordCount) + sentence.G;
+                            Z(position);
+                            img = OC.G.G(this, (float)position, 320, 240);
+                            OC.G.G(this, img);
+                            OC.G.G(this, position);
+                            percentage = (float)((DateTime.Now - startTime).TotalMilliseconds / duration);
+                        }
+                        stream.Close();
+
+                        // assumingStereo is all zeros, so this sends 4800 bytes of silence after
+                        // the clip.
+                        assumingStereo.CopyTo(ph, 0);
+                        nh.G(pi.AddrOfPinnedObject(), 4800);
+
+                        elapsed = DateTime.Now - startTime;
+                        // Keeps the highlight moving until the clip's computed duration has
+                        // passed.
+                        while (elapsed.TotalMilliseconds < duration)
+                        {
+                            int position = (int)(percentage * wordCount) + sentence.G;
+                            Z(position);
+                            percentage = (float)(elapsed.TotalMilliseconds / duration);
+                            
+                            img = OC.G.G(this, (float)position, 320, 240);
+                            OC.G.G(this, img);
+                            OC.G.G(this, position);
+
+                            Thread.Sleep(60);
+                            elapsed = DateTime.Now - startTime;
+                        }
+                        img = OC.G.G(this, (float)sentence.Z, 320, 240);
+                        OC.G.G(this, img);
+                        OC.G.G(this, sentence.Z);
+                    }
+                }
+                pi.Free();
+            }
+        }
+
+        void S(YC sentence)
+        {
+            Image img = null;
+            SO so = new SO();
+            if (so.G(sentence.Z))
+            {
+                pm = sentence.G;
+                pn = sentence.Z;
+                po = (float)pm;
+                pp = so.bio();
+                pu = DateTime.Now;
+                int bits, channels, sampleRate;
+                so.G(out bits, out channels, out sampleRate);
+                // A clip whose format differs from the output is converted, then its format is
+                // read again. Only 16-bit, 44100 Hz clips with the output's channel count are
+                // played.
+                if (DR.G.z_ != bits 
+                    || DR.G.O != channels
+                    || (int)DR.G.Z != sampleRate)
+                {
+                    bool result = so.G(DR.G.z_, DR.G.O, (int)DR.G.Z);
+                }
+                
+                so.G(out bits, out channels, out sampleRate);
+
+                if (16 == bits)
+                {
+                    if (DR.G.O == channels)
+                    {
+                        if (44100 == sampleRate)
+                        {
+                            // The buffer holds two seconds of audio: 44100 * 2 * 2 * 2 = 352800
+                            // bytes with two channels. pj is twice that size.
+                            int size = sampleRate * channels * (bits / 8) * 2;
+                            ph = new byte[size];
+                            pj = new byte[size * 2];
+                            byte[] assumingStereo = new byte[size];
+                            
+                            if (pi.IsAllocated)
+                            {
+                                pi.Free();
+                            }
+
+                            pi = GCHandle.Alloc(ph, GCHandleType.Pinned);
+                            if (pl.IsAllocated)
+                            {
+                                pl.Free();
+                            }
+                            pl = GCHandle.Alloc(pj, GCHandleType.Pinned);
+
+                            OC.G.U(this, sentence.G, sentence.Z - sentence.G + 1, true);
+                            img = OC.G.G(this, (float)pm, 320, 240);
+                            OC.G.G(this, img);
+                            OC.G.G(this, pm);
+                            if (so.G(pi.AddrOfPinnedObject(), size, pf))
+                            {
+                                // bjx sets pg on the final zero-byte read, and WaitOne blocks
+                                // until then.
+                                pg = new AutoResetEvent(false);
+                                if (so.bin())
+                                {
+                                    bool result = pg.WaitOne();
+                                    so.Z();
+                                    pi.Free();
+                                }
+                                // Bytes still below the quarter-second threshold remain in pj and
+                                // are sent here.
+                                if (pk > 0)
+                                {
+                                    nh.G(pl.AddrOfPinnedObject(), (int)pk);
+                                    pk = 0;
+                                }
+
+                                TimeSpan t1 = DateTime.Now - pu;
+                                int howLong = (int)(pp - t1.TotalMilliseconds);
+                                while (howLong > 0)
+                                {
+                                    double percentage = t1.TotalMilliseconds / pp;
+                                    int position = (int)(((pn - pm) * percentage) + pm);
+                                    Z(position);
+                                    img = OC.G.G(this, (float)position, 320, 240);
+                                    OC.G.G(this, img);
+                                    OC.G.G(this, position);
+                                    t1 = DateTime.Now - pu;
+                                    howLong = (int)(pp - t1.TotalMilliseconds);
+                                    int sleptAlready = 60;
+                                    sleptAlready = Math.Min(howLong, 60);
+                                    if (sleptAlready > 0)
+                                    {
+                                        Thread.Sleep(sleptAlready);
+                                    }
+                                }
+                                
+                                assumingStereo.CopyTo(pj, 0);
+                                nh.G(pl.AddrOfPinnedObject(), 4800);
+                                Thread.Sleep(60);
+
+                                img = OC.G.G(this, (float)pn, 320, 240);
+                                OC.G.G(this, img);
+                                OC.G.G(this, pn);
+                                pl.Free();
+                            }
+                        }
+
+                    }
+                }
+                // so.G() runs whenever the clip opened, even when the format check failed.
+                so.G();
+            }
+        }
+
+        void Z(int position)
+        {
+            if (mu.ShowSubtitles)
+            {
+                // A new subtitle is fetched only once position reaches nx, the end of the subtitle
+                // shown.
+                if (position >= nx)
+                {
+                    nx = position - 1;
+                    string text = String.Empty;
+                    if (np.Length > position + 1)
+                    {
+                        // LP.G reads from nx and moves it. nw becomes the subtitle start and nx
+                        // its end.
+                        text = LP.G(np, ref nx);
+                    }
+                    if (text.Length > 0)
+                    {
+                        nw = nx + 1;
+                        nx = nw + text.Length;
+                        text = text.Trim();
+                        // Text starting with either marker is replaced by BL.G(2268), the same
+                        // text shown when nothing is found.
+                        if (text.StartsWith(BL.G(2214)) || text.StartsWith(BL.G(2243)))
+                        {
+                            text = BL.G(2268);
+                        }
+                        if (text.Length > 0)
+                        {
+                            OC.G.W(this, text);
+                        }
+                    }
+                    else
+                    {
+                        OC.G.W(this, BL.G(2268));
+                    }
+                }
+            }
+            else
+            {
+                // With subtitles off, the line is cleared on every call.
+                OC.G.W(this, String.Empty);
+            }
+        }
+
+        void G(BaseScriptItem item, bool force)
+        {
+            Guid characterID = LP.yb;
+            if (ScriptElementType.Dialogue == item.ElementType
+                || force
+                || mu.SpeakNarration)
+            {
+                if (ScriptElementType.Dialogue == item.ElementType)
+                {
+                    characterID = (item as DialogueScriptItem).CharacterID;
+                }
+                VoiceItem voice = this.G(characterID).Voice;
+            }
+        }
+
+        void Z(object sender, string text, int start, int end)
+        {
+            if (this.InvokeRequired)
+            {
+                HJ callback = new HJ(this.Z);
+                this.BeginInvoke(callback, new object[] { sender, text, start, end });
+            }
+            else
+            {
+                RichTextBoxFinds options = RichTextBoxFinds.None;
+                int index = this.rj.Find(text, start, end, options);
+            }
+        }
+
+        void Z(object sender, int start, int length, bool flag)
+        {
+            if (this.InvokeRequired)
+            {
+                VJ callback = new VJ(this.Z);
+                this.BeginInvoke(callback, new object[] { sender, start, length, flag });
+            }
+            else
+            {
+                if (!rj.Focused)
+                {
+                    rj.Focus();
+                }
+
+                rj.U(start, length, flag);
+            }
+        }
+
+        public void GD()
+        {
+            int totalTime = 0;
+            foreach (BaseScriptItem bsi in mx.j_)
+            {
+                if (bsi.ElementType == ScriptElementType.Dialogue)
+                {
+                    
+                    DialogueScriptItem dlg = (DialogueScriptItem)bsi;
+                    CharacterItem ch = OC.G.G(this, dlg.CharacterID);
+                    // Offsets in mx.j_ must match rj.Text, or Substring throws.
+                    string txt = rj.Text.Substring(bsi.AbsoluteStart, bsi.AbsoluteEnd - bsi.AbsoluteStart);
+                    int speechTime = G(txt, ch.Voice);
+                    totalTime += speechTime;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Estimates speaking time in ms by synthesizing into memory with the voice's rate and
+        /// volume.
+        /// </summary>
+        public int G(string text, VoiceItem voice)
+        {
+            int estimatedTime = 0;
+            SpeechSynthesizer spSynth = new SpeechSynthesizer();
+            try
+            {
+                spSynth.Rate = voice.Speed;
+                // The voice volume is scaled by nl and capped at 100, the top of the synthesizer's
+                // range.
+                int volume = (int)(voice.Volume * this.nl);
+                spSynth.Volume = Math.Min(volume, 100);
+                NP npVoice = qg.G(voice.TTSVoiceID);
+                VoiceInfo vInfo = LP.G(spSynth, npVoice.Z);
+                spSynth.SelectVoice(vInfo.Name);
+                using (MemoryStream memStream = new MemoryStream())
+                {
+                    spSynth.SetOutputToWaveStream(memStream);
+                    spSynth.SpeakSsml(HC.G.G(text, vInfo.Culture.Name));
+                    long pos = memStream.Seek(0, SeekOrigin.Begin);
+                    using (MemoryStream ms = LP.G(1, memStream))
+                    {
+                        ms.Seek(0, SeekOrigin.Begin);
+                        byte[] tackleMe = ms.ToArray();
+
+                        int size = tackleMe.Length;
+                        // Trailing zero bytes are trimmed. A tail of 11025 bytes is kept after the
+                        // last nonzero byte, or 22050 for output under 88100 bytes, never past the
+                        // end. All-zero output keeps its full length.
+                        for (int i = tackleMe.Length - 1; i >= 0; --i)
+                        {
+                            if (0 != tackleMe[i])
+                            {
+                                int xtra = 11025;
+                                if (tackleMe.Length < 88100)
+                                {
+                                    xtra = 22050;
+                                }
+                                size = i + xtra;
+                                size = Math.Min(size, tackleMe.Length);
+                                break;
+                            }
+                        }
+
+                        // The estimate treats 44100 bytes as one second, so 88200 bytes give 2000
+                        // ms. Any failure returns 0.
+                        estimatedTime = (int)((double)size / 44100 * 1000);
+                    }
+                }
+            }
+            catch
+            {
+            }
+
+            return estimatedTime;
+        }
+
+        byte[] G(YC sentence, VoiceItem voice, int padding, ref int milliseconds)
+        {
+            milliseconds = 0;
+            byte[] xq = null;
+            SpeechSynthesizer spSynth = new SpeechSynthesizer();
+            try
+            {
+                spSynth.Rate = voice.Speed;
+                int volume = (int)(voice.Volume * this.nl);
+                spSynth.Volume = Math.Min(volume, 100);
+                char[] separators = new char[] { ' ', '-', '\t' };
+                string[] words = sentence.G.Split(separators, StringSplitOptions.RemoveEmptyEntries);
+                // nt counts every synthesized word, split on space, hyphen and tab.
+                nt += words.Length;
+                NP npVoice = qg.G(voice.TTSVoiceID);
+                // An unknown voice ID falls back to ng.
+                if (npVoice == null)
+                {
+                    npVoice = ng;
+                    // The prompt is shown only when both SP.G(16) and SP.G(17) are negative.
+                    if (SP.G(16) < 0 && SP.G(17) < 0)
+                    {
+                        DT dialog = new DT(String.Concat(BL.G(7846), voice.TTSVoiceID, BL.G(7949), voice.Name));
+                        dialog.ShowDialog();
+                    }
+                }
+                else if (SP.G(16) < 0 && SP.G(17) < 0)
+                {
+                    DT dialog = new DT(String.Concat(BL.G(7972), npVoice.Z, BL.G(7949), npVoice.G));
+                    DialogResult answer = dialog.ShowDialog();
+                }
+                VoiceInfo vInfo = LP.G(spSynth, npVoice.Z);
+                spSynth.SelectVoice(vInfo.Name);
+                string spokenText = sentence.G;
+                bool insideTag = false;
+                if (voice.RegVoice)
+                {
+                    nu += words.Length;
+                    // nu carries the word count across calls. Once more than 15 words have built
+                    // up, a short sentence gets one notice after a random word and the count
+                    // restarts. A sentence of exactly 15 words takes neither branch.
+                    if (nu > 15 && words.Length < 15)
+                    {
+                        spokenText = String.Empty;
+                        int nagIndex = nz.Next(words.Length);
+                        for (int i = 0; i < words.Length; i++)
+                        {
+                            string word = words[i];
+                            // The notice is never inserted while between an opening marker and a
+                            // closing marker.
+                            if (!insideTag && word.Contains(BL.G(2165)))
+                            {
+                                insideTag = true;
+                            }
+                            else if (insideTag && (word.Contains(BL.G(2168)) || word.Contains(BL.G(2173))))
+                            {
+                                insideTag = false;
+                            }
+                            spokenText = String.Concat(spokenText, word, BL.G(2178));
+                            if (i == nagIndex && !insideTag)
+                            {
+                                spokenText = String.Concat(spokenText, BL.G(2178), EB.VOICE_LICENSE_NAG, BL.G(2178));
+                            }
+                        }
+                        nu = 0;
+                    }
+                    else if (words.Length > 15)
+                    {
+                        spokenText = String.Empty;
+                        int nagIndex = -1;
+                        for (int i = 0; i < words.Length; i++)
+                        {
+                            string word = words[i];
+                            if (!insideTag && word.Contains(BL.G(2165)))
+                            {
+                                insideTag = true;
+                            }
+                            else if (insideTag && (word.Contains(BL.G(2168)) || word.Contains(BL.G(2173))))
+                            {
+                                insideTag = false;
+                            }
+                            spokenText = String.Concat(spokenText, word, BL.G(2178));
+                            if (i % 15 == 0)
+                            {
+                                // Each block of 15 words gets one notice at a random offset within
+                                // the block. Offsets past the last word are dropped, and nu is not
+                                // reset in this branch.
+                                nagIndex = nz.Next(15) + i;
+                            }
+                            if (nagIndex != -1 && nagIndex < words.Length && i == nagIndex && !insideTag)
+                            {
+                                spokenText = String.Concat(spokenText, BL.G(2178), EB.VOICE_LICENSE_NAG, BL.G(2178));
+                            }
+                        }
+                    }
+                }
+                using (MemoryStream memStream = new MemoryStream())
+                {
+                    spSynth.SetOutputToWaveStream(memStream);
+                    string ssml = HC.G.G(spokenText, vInfo.Culture.Name);
+                    spSynth.SpeakSsml(ssml);
+                    long pos = memStream.Seek(0, SeekOrigin.Begin);
+                    using (MemoryStream ms = LP.G(1, memStream))
+                    {
+                        ms.Seek(0, SeekOrigin.Begin);
+                        byte[] samples = ms.ToArray();
+                        if (ssml.Contains(BL.G(2181)))
+                        {
+                            // The value is read from 12 characters after the start of the marker
+                            // up to the closing marker.
+                            int valueStart = ssml.IndexOf(BL.G(2181)) + 12;
+                            int valueEnd = ssml.IndexOf(BL.G(2204), valueStart);
+                            if (valueStart >= 0 && valueEnd > valueStart)
+                            {
+                                string value = ssml.Substring(valueStart, valueEnd - valueStart);
+                                int silence = 0;
+                                // When a silence request produced under 100 bytes of audio, those
+                                // bytes are replaced by zero bytes of the requested length; 500
+                                // gives 500 * 44100 / 1000 = 22050 bytes.
+                                if (int.TryParse(value, out silence) && silence > 0 && samples.Length < 100)
+                                {
+                                    samples = new byte[silence * 44100 / 1000];
+                                }
+                            }
+                        }
+
+                        int sourceLength = samples.Length * DR.G.O;
+                        int outputLength = sourceLength;
+                        if (padding > 0)
+                        {
+                            outputLength += padding;
+                        }
+                        // Duration in ms includes the padding. With two channels, 88200 sample
+                        // bytes give a sourceLength of 176400. Adding padding 5000 gives 181400,
+                        // and 181400 / 44100 * 1000 / 2 is about 2056 ms.
+                        milliseconds = (int)(outputLength / 44100d * 1000d / DR.G.O);
+                        xq = new byte[outputLength * 2];
+                        int position = 0;
+                        float gain = 1f;
+                        // The synthesizer volume is capped at 100, so any excess is applied
+                        // afterwards as gain; a scaled volume of 150 gives gain 1.5.
+                        if (volume > 100)
+                        {
+                            gain = volume / 100f;
+                        }
+                        int frameSize = 2 * DR.G.O;
+                        // Each 16-bit source sample is written twice, at position and position+2,
+                        // so one sample fills a 4-byte frame. With two channels the frame is
+                        // written again. That is 4 bytes per sample for mono and 8 for stereo,
+                        // exactly twice sourceLength, so the padding part of xq stays zero.
+                        for (int i = 0; i < sourceLength / frameSize; i++)
+                        {
+                            xq[position] = samples[i * 2];
+                            xq[position + 2] = xq[position];
+                            position++;
+                            xq[position] = samples[i * 2 + 1];
+                            xq[position + 2] = xq[position];
+                            position += 3;
+                            if (DR.G.O == 2)
+                            {
+                                xq[position] = samples[i * 2];
+                                xq[position + 2] = xq[position];
+                                position++;
+                                xq[position] = samples[i * 2 + 1];
+                                xq[position + 2] = xq[position];
+                                position += 3;
+                            }
+                        }
+                        LP.G(ref xq, xq.Length, gain);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+
+            return xq;
+        }
+    }
+}

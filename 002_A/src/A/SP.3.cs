@@ -1,0 +1,1118 @@
+namespace A
+{
+    using ZalriDor.ScreenplayViewer;
+    using ZalriDor.ScreenplayViewer.MediaTrack;
+    using ZalriDor.ScreenplayViewer.ProjectHandling;
+    using SBS;
+    using System;
+    using System.Collections.Generic;
+    using System.ComponentModel;
+    using System.Drawing;
+    using System.IO;
+    using System.Runtime.InteropServices;
+    using System.Text;
+    using System.Threading;
+    using System.Timers;
+    using System.Windows.Forms;
+
+    public sealed partial class SP : Form
+    {
+        public bool IsModified { get; set; }
+
+        public string StartupArgument { get; set; }
+
+        #region nameless
+        private void QueueAudio(List<WP> segments, VoiceItem voice)
+        {
+            int totalLength = 0;
+            // segments must hold at least one item: the first and last are read here before any
+            // count check below.
+            int firstPosition = segments[0].G;
+            int lastPosition = segments[(segments.Count - 1)].Z;
+
+            foreach (WP segment in segments)
+            {
+                totalLength += segment.G.Length;
+            }
+
+            // -1 means nothing has been queued yet, so the first batch sets nw and nx to one
+            // before its first position.
+            if (nw == -1)
+            {
+                nw = firstPosition - 1;
+                nx = nw;
+            }
+
+            // All segment bytes are joined into one new buffer, in segment order, so they can be
+            // handed over as a single block. For example, segments of 300 and 500 bytes give 800
+            // bytes, with the second one starting at offset 300.
+            ni = new byte[totalLength];
+            int offset = 0;
+            foreach (WP segment in segments)
+            {
+                for (int index = 0; index < segment.G.Length; index++)
+                {
+                    int target = index + offset;
+                    ni[target] = segment.G[index];
+                }
+                offset += segment.G.Length;
+            }
+
+            // Frees the pin on the previous buffer before nj is pinned again below. Otherwise the
+            // old array would stay pinned with no handle left to release it.
+            if (nj.IsAllocated)
+            {
+                nj.Free();
+            }
+
+            // pq holds the duration of the previous batch. Before the new batch is shown, the rest
+            // of that time is waited out while the position is animated from pr toward ps.
+            if (pq > 0L)
+            {
+                TimeSpan elapsed = DateTime.Now - pt;
+                // Milliseconds of the previous batch still left, measured from pt, when it
+                // started.
+                long remaining = (long)(pq - elapsed.TotalMilliseconds);
+                int total = (int)remaining;
+                int interval = 30;
+                int distance = ps - pr;
+
+                if (remaining > 0L)
+                {
+                    while (remaining > 0L)
+                    {
+                        // Linear progress over the wait, which begins at pr when the wait starts.
+                        // For example, pr=100, ps=300, total=1000 and remaining=250 give
+                        // (1-0.25)*200+100 = 250.
+                        int position = (int)((1f - (float)remaining / (float)total) * distance + pr);
+                        Z(position);
+                        Image frame = OC.G.G(this, position, 320, 240);
+                        OC.G.G(this, frame);
+                        OC.G.G(this, position);
+                        // Sleeps at most 30 ms, and never past the end of the wait on the last
+                        // slice.
+                        Thread.Sleep(Math.Min(interval, (int)remaining));
+                        elapsed = DateTime.Now - pt;
+                        remaining = (long)(pq - elapsed.TotalMilliseconds);
+                    }
+
+                    // The loop can stop short of ps, so the end position is set exactly once the
+                    // wait is over.
+                    int endPosition = distance + pr;
+                    Z(endPosition);
+                    Image endFrame = OC.G.G(this, endPosition, 320, 240);
+                    OC.G.G(this, endFrame);
+                    OC.G.G(this, endPosition);
+                }
+            }
+
+            // Start time of this batch, read by the next call to work out its remaining time.
+            pt = DateTime.Now;
+
+            Z(firstPosition);
+            Image firstFrame = OC.G.G(this, firstPosition, 320, 240);
+            OC.G.G(this, firstFrame);
+            // The range is inclusive: positions 10 to 19 give a length of 10.
+            OC.G.U(this, firstPosition, lastPosition - firstPosition + 1, true);
+
+            // The buffer stays pinned until the next call frees it, because nh receives only its
+            // raw address.
+            nj = GCHandle.Alloc(ni, GCHandleType.Pinned);
+            nh.G(nj.AddrOfPinnedObject(), totalLength);
+
+            // One-shot flag: nh.Z() runs only after the first buffer following nk being set.
+            if (nk)
+            {
+                nh.Z();
+                nk = false;
+            }
+
+            // Start, end and total duration of this batch are kept for the wait at the start of
+            // the next call.
+            pr = 0;
+            ps = 0;
+            pq = 0L;
+            if (segments.Count > 0)
+            {
+                pr = segments[0].G;
+                foreach (WP segment in segments)
+                {
+                    // Summed durations are compared with TotalMilliseconds above, so segment.U
+                    // counts in milliseconds.
+                    pq += segment.U;
+                }
+                ps = segments[(segments.Count - 1)].Z;
+            }
+        }
+
+        private void OnPlaybackStopped(object sender)
+        {
+            // Called from other threads. BeginInvoke moves the work to the UI thread without
+            // blocking the caller.
+            if (InvokeRequired)
+            {
+                XO callback = OnPlaybackStopped;
+                BeginInvoke(callback, new object[] { sender });
+                return;
+            }
+
+            U(true);
+            ExitPlaybackMode();
+        }
+
+        private void SetStatusText(object sender, string text)
+        {
+            if (InvokeRequired)
+            {
+                EO callback = SetStatusText;
+                BeginInvoke(callback, new object[] { sender, text });
+                return;
+            }
+
+            qf.Text = text;
+        }
+
+        private void EnterPlaybackMode()
+        {
+            // sk is switched off through PerformClick while it is still enabled, so its click
+            // handling runs before it is disabled below.
+            if (sk.Checked)
+            {
+                sk.PerformClick();
+            }
+            sh.Enabled = true;
+            qe.ImageIndex = 2;
+            si.Enabled = false;
+            rw.Enabled = false;
+            rx.Enabled = true;
+            rm.Enabled = false;
+            rl.Enabled = false;
+            rp.Enabled = false;
+            ro.Enabled = false;
+            tu.Enabled = false;
+            tv.Enabled = false;
+            sk.Enabled = false;
+            vs.Enabled = false;
+            vq.Enabled = false;
+            vr.Enabled = false;
+            wj.Enabled = false;
+
+            rj.TabStop = false;
+            rj.AcceptsTab = false;
+        }
+
+        private void ExitPlaybackMode()
+        {
+            qe.ImageIndex = 1;
+            rv.Enabled = true;
+            rw.Enabled = true;
+            rx.Enabled = false;
+            si.Enabled = true;
+            // tv and tu follow the same redo and undo conditions used for tl and tk in the edit
+            // menu.
+            tv.Enabled = !UM.s_.bkx();
+            tu.Enabled = !UM.s_.bkv();
+            rm.Enabled = true;
+            rl.Enabled = true;
+            rp.Enabled = true;
+
+            if (IsModified)
+            {
+                ro.Enabled = true;
+            }
+            else
+            {
+                ro.Enabled = false;
+            }
+
+            sk.Enabled = true;
+
+            rj.TabStop = true;
+            rj.AcceptsTab = true;
+
+            // vs stays disabled unless the item at the caret exists and is not a Pronunciation
+            // element.
+            vs.Enabled = false;
+            vq.Enabled = true;
+            vr.Enabled = true;
+            wj.Enabled = true;
+
+            BaseScriptItem current = rj.Z(rj.SelectionStart, false, true);
+            if (current != null)
+            {
+                if (current.ElementType != ScriptElementType.Pronunciation)
+                {
+                    vs.Enabled = true;
+                }
+            }
+        }
+
+        private void HighlightScriptItem(object sender, BaseScriptItem item, int mode)
+        {
+            if (InvokeRequired)
+            {
+                QO callback = HighlightScriptItem;
+                BeginInvoke(callback, new object[] { sender, item, mode });
+                return;
+            }
+
+            // Any non-zero mode also passes the item to rj.U before its range is selected.
+            if (mode != 0)
+            {
+                rj.U(item);
+            }
+
+            int start = item.AbsoluteStart;
+            int end = item.AbsoluteEnd;
+            rj.Z(start, end, false);
+        }
+
+        private void ExitMenuItem_Click(object sender, EventArgs e)
+        {
+            Close();
+        }
+
+        private void ShowInfoDialog_Click(object sender, EventArgs e)
+        {
+            UL dialog = new UL();
+            dialog.ShowDialog();
+        }
+
+        private void CreateNewProject()
+        {
+            rj.Clear();
+            // The non-short-circuit & evaluates both sides, so mx.j_.Count is read even when the
+            // import fails.
+            if (ImportScript(string.Empty) & mx.j_.Count > 0)
+            {
+                BaseScriptItem firstItem = mx.j_[0];
+                // The length is capped at the editor text length, so a stale item end cannot run
+                // Substring past a short text.
+                int length = firstItem.AbsoluteEnd - firstItem.AbsoluteStart;
+                if (length > rj.Text.Length)
+                {
+                    length = rj.Text.Length;
+                }
+                string name = rj.Text.Substring(firstItem.AbsoluteStart, length).Trim();
+                // Names longer than 40 characters are cut at the first BL.G(2178) found from index
+                // 39 on. The cut is capped at 50 characters, and with no match the name is kept
+                // whole. A match at 45 gives 45 characters, and one at 60 gives 50.
+                if (name.Length > 40)
+                {
+                    int breakIndex = name.IndexOf(BL.G(2178), 39);
+                    if (-1 != breakIndex)
+                    {
+                        if (breakIndex > 50)
+                        {
+                            name = name.Substring(0, 50).Trim();
+                        }
+                        else
+                        {
+                            name = name.Substring(0, breakIndex).Trim();
+                        }
+                    }
+                }
+                name = LP.N(name);
+                oh = name + BL.G(6779);
+                UpdateTitle(oh);
+            }
+        }
+
+        private bool ImportScript(string scriptPath)
+        {
+            bool imported = false;
+
+            KR importDialog = new KR(mx, qg.G, mw, bkd());
+
+            // An empty path opens the import dialog with no file preselected.
+            if (scriptPath.Length > 0)
+            {
+                importDialog.K(scriptPath);
+            }
+
+            if (DialogResult.OK == importDialog.ShowDialog())
+            {
+                LC progress = new LC();
+                qg.S();
+                rj.G(importDialog.G, qg.G);
+                progress.i_ = string.Empty;
+                imported = true;
+                bool cancelled = false;
+
+                // Cancelling the progress dialog undoes the load through rj.W and then closes the
+                // half-built project.
+                if (DialogResult.Cancel == progress.ShowDialog(this))
+                {
+                    rj.W();
+                    cancelled = true;
+                    imported = false;
+                }
+
+                if (cancelled)
+                {
+                    CloseProject();
+                    imported = false;
+                }
+                else
+                {
+                    if (importDialog.G.Count > 0)
+                    {
+                        foreach (MediaItem mediaItem in importDialog.G)
+                        {
+                            tj.AddImageItem(LP.yb, mediaItem.MediaFile, false, mediaItem.CharStart, mediaItem.CharEnd);
+                        }
+
+                        tj.Refresh();
+                    }
+
+                    if (importDialog.ad_.Length > 0)
+                    {
+                        mu.Metadata.Title = importDialog.ad_;
+                        mu.Metadata.Writer = importDialog.ae_;
+                        mu.Metadata.Notes = importDialog.af_;
+                        if (importDialog.G != DateTime.MinValue)
+                        {
+                            mu.Metadata.TimeStamp = importDialog.G;
+                        }
+                        string title = LP.N(importDialog.ad_);
+                        oh = title + BL.G(6779);
+                        UpdateTitle(oh);
+                    }
+
+                    rj.SelectionStart = 0;
+                    OC.G.G(this, 0);
+                    SetModified(true);
+                    // Marks the project as never saved to its own file, so the next Save goes
+                    // through Save As.
+                    ok = true;
+                    LP.G(this);
+                }
+            }
+            else
+            {
+                // Cleared first so that CloseProject does not ask to save the abandoned import.
+                IsModified = false;
+                CloseProject();
+                if (qg.G.Count == 0)
+                {
+                    I();
+                }
+            }
+            return imported;
+        }
+
+        private void EditorCommandSD_Click(object sender, EventArgs e)
+        {
+            rj.SD();
+        }
+
+        private void EditorCommandWD_Click(object sender, EventArgs e)
+        {
+            rj.WD();
+        }
+
+        private void EditorCommandUD_Click(object sender, EventArgs e)
+        {
+            rj.UD();
+        }
+
+        private void SelectAllMenuItem_Click(object sender, EventArgs e)
+        {
+            rj.SelectAll();
+        }
+
+        private void ShowVideoFrame(object sender, Image frame)
+        {
+            if (InvokeRequired)
+            {
+                SJ callback = ShowVideoFrame;
+                BeginInvoke(callback, new object[] { sender, frame });
+                return;
+            }
+
+            // While nm is set, only frames sent by this form itself are shown. A null frame clears
+            // the view.
+            if (!nm || sender == this)
+            {
+                if (frame != null)
+                {
+                    sm.G(frame);
+                    return;
+                }
+                sm.G();
+            }
+        }
+
+        private Image LoadImage(object sender, string path, bool fromProject)
+        {
+            return LoadImage(path, fromProject);
+        }
+
+        private Image LoadImage(string path, bool fromProject)
+        {
+            Image image = null;
+            // Any failure, such as a missing archive entry, an unreadable file or bad image data,
+            // gives null.
+            try
+            {
+                Stream stream = null;
+                if (fromProject)
+                {
+                    // Project images are read as entries of the archive at oh, the current project
+                    // path.
+                    NW archive = new NW(oh);
+                    if (archive.G(path))
+                    {
+                        stream = archive.G(path);
+                    }
+                }
+                else if (File.Exists(path))
+                {
+                    stream = new FileStream(path, FileMode.Open, FileAccess.Read);
+                }
+                if (stream != null)
+                {
+                    image = Image.FromStream(stream);
+                    stream.Close();
+                }
+            }
+            catch
+            {
+            }
+            return image;
+        }
+
+        private void AudioSettingsMenuItem_Click(object sender, EventArgs e)
+        {
+            GR settings = new GR();
+            settings.Owner = this;
+            settings.G = nh;
+
+            settings.ShowDialog(this);
+        }
+
+        private void PopulateNames(RZ target, int category)
+        {
+            List<NO> entries = null;
+            // Categories 1 to 5 map to WO.bip(3), 4, 5, 2 and 1. Any other category leaves target
+            // with an empty list, never null.
+            switch (category)
+            {
+                case 1:
+                    entries = WO.bip(3);
+                    break;
+                case 2:
+                    entries = WO.bip(4);
+                    break;
+                case 3:
+                    entries = WO.bip(5);
+                    break;
+                case 4:
+                    entries = WO.bip(2);
+                    break;
+                case 5:
+                    entries = WO.bip(1);
+                    break;
+            }
+
+            List<string> names = new List<string>();
+            if (entries != null)
+            {
+                if (entries.Count > 0)
+                {
+                    foreach (NO entry in entries)
+                    {
+                        names.Add(entry.G);
+                    }
+                }
+            }
+            target.G = names;
+        }
+
+        private void SaveMenuItem_Click(object sender, EventArgs e)
+        {
+            // A newly imported project (ok) or one whose file no longer exists always goes through
+            // Save As.
+            if (ok || !File.Exists(oh))
+            {
+                SaveProjectAs();
+                ok = false;
+                return;
+            }
+            if (IsModified)
+            {
+                WriteProject(oh, oh);
+                SetModified(false);
+            }
+        }
+
+        private void NewMenuItem_Click(object sender, EventArgs e)
+        {
+            CloseProject();
+            I();
+            CreateNewProject();
+        }
+
+        private void OpenMenuItem_Click(object sender, EventArgs e)
+        {
+            if (DR.G.L.Length > 0)
+            {
+                ri.InitialDirectory = DR.G.L;
+            }
+            else
+            {
+                ri.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            }
+            ri.FileName = string.Empty;
+            ri.Filter = BL.G(8362);
+
+            if (DialogResult.OK == ri.ShowDialog(this))
+            {
+                DR.G.L = Path.GetDirectoryName(ri.FileName);
+                OpenProject(ri.FileName);
+            }
+        }
+
+        private void OpenProject(string path)
+        {
+            bool failed = false;
+            LC progress = new LC();
+            progress.G = EB.LOADING_PROJECT;
+            progress.i_ = string.Empty;
+            ProjectReader reader = new ProjectReader();
+            List<MediaTrack> tracks = new List<MediaTrack>();
+            reader.Init(path, ref mx, ref tracks, qg.G, mu);
+            // The project loads on a worker thread while the modal progress dialog is shown. OK
+            // from the dialog means the reader finished.
+            Thread worker = new Thread(reader.Start);
+            worker.Start();
+
+            if (DialogResult.OK == progress.ShowDialog(this))
+            {
+                rj.G = path;
+                // rj.G is true only while Rtf is being replaced, around the bulk load.
+                rj.G = true;
+                rj.Rtf = reader.RTF;
+                rj.G = false;
+            }
+            else
+            {
+                if (reader.ErrorMessage.Length > 0)
+                {
+                    MessageBox.Show(reader.ErrorMessage, EB.UNABLE_TO_LOAD_PROJECT);
+                }
+                // On failure or cancel the reader is aborted and given up to 2 seconds to stop
+                // before the state is cleared.
+                reader.Abort();
+                worker.Join(2000);
+                qg.Z();
+                failed = true;
+            }
+            int trackWidth;
+            if (!failed)
+            {
+                oh = path;
+                UpdateTitle(Path.GetFileName(oh));
+                wd.Checked = mu.SpeakNarration;
+                we.Checked = mu.ShowSubtitles;
+                tf.Checked = mu.SpeakNarration;
+                wi.Checked = mu.ShowSubtitles;
+                sm.G = mu.VideoBackgroundColor.G();
+                S(oh);
+                UpdateTitle(oh);
+                SetModified(false);
+                qg.S();
+                tj.LoadTracks(tracks);
+                rj.CD();
+            }
+            else
+            {
+                oh = string.Empty;
+                UpdateTitle(oh);
+                rj.K();
+                qg.Z();
+                tj.Clear();
+                int panelWidth = OC.G.bjb(this) + 10 + 2;
+                vw.Left = vw.Right - panelWidth;
+                vw.Width = panelWidth;
+            }
+
+            OC.G.J(this);
+            trackWidth = OC.G.bjb(this);
+            // The panel is shrunk to the track width plus a 12-pixel margin, with its right edge
+            // kept in place. With a width of 300 and a track of 200, the width becomes 212 and
+            // Left moves by 88.
+            if (vw.Width > trackWidth + 10 + 2)
+            {
+                int shift = vw.Width - (trackWidth + 10 + 2);
+                vw.Width = trackWidth + 10 + 2;
+                vw.Left += shift;
+            }
+            OC.G.O(this, vw.Width);
+            LP.G(this);
+        }
+
+        private void OnModifiedChanged(object sender, bool modified)
+        {
+            if (InvokeRequired)
+            {
+                GJ callback = OnModifiedChanged;
+                BeginInvoke(callback, new object[] { sender, modified });
+                return;
+            }
+
+            SetModified(modified);
+        }
+
+        public void SetModified(bool modified)
+        {
+            IsModified = modified;
+            // Only clearing the flag calls UM.s_.S(). Setting it leaves UM.s_ untouched.
+            if (!modified)
+            {
+                UM.s_.S();
+            }
+        }
+
+        private void UpdateTitle(string fileName)
+        {
+            Text = Application.ProductName;
+            if (fileName.Length > 0)
+            {
+                Text += BL.G(8439) + fileName;
+            }
+
+            // IsModified must already be set before this runs, or the suffix will not match the
+            // state.
+            if (IsModified)
+            {
+                Text += BL.G(8446);
+            }
+        }
+
+        private void SaveProjectAs()
+        {
+            if (DR.G.R.Length > 0)
+            {
+                rh.InitialDirectory = DR.G.R;
+            }
+            else
+            {
+                rh.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            }
+            rh.FileName = oh;
+            rh.Filter = BL.G(8362);
+            if (DialogResult.OK == rh.ShowDialog(this))
+            {
+                DR.G.R = Path.GetDirectoryName(rh.FileName);
+                // The old path oh is passed as the source, and oh changes only after the write, so
+                // the new file is built from the current project.
+                WriteProject(rh.FileName, oh);
+                SetModified(false);
+                oh = rh.FileName;
+                UpdateTitle(Path.GetFileName(rh.FileName));
+                S(oh);
+            }
+        }
+
+        private void SaveAsMenuItem_Click(object sender, EventArgs e)
+        {
+            SaveProjectAs();
+        }
+
+        private void CloseProject()
+        {
+            // The editor is made read-only first, so it cannot be edited while the project is
+            // being torn down.
+            if (!rj.ReadOnly)
+            {
+                rj.ReadOnly = true;
+            }
+
+            if (IsModified)
+            {
+                if (DialogResult.Yes == MessageBox.Show(this, EB.SAVE_PROJECT_MESSAGE, EB.SAVE_PROJECT_CAPTION, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+                {
+                    // Same rule as Save: a new import or a missing file always needs Save As.
+                    if (ok || !File.Exists(oh))
+                    {
+                        SaveProjectAs();
+                        ok = true;
+                    }
+                    else if (IsModified)
+                    {
+                        WriteProject(oh, oh);
+                        SetModified(false);
+                    }
+                }
+            }
+
+            UM.s_.U();
+            oh = string.Empty;
+            qg.Z();
+            mx.G();
+            sm.G();
+            rr.Text = string.Empty;
+            qg.S();
+            rj.K();
+            if (sk.Checked)
+            {
+                sk.PerformClick();
+            }
+            tj.Clear();
+            int panelWidth = OC.G.bjb(this) + 10 + 2;
+            vw.Left = vw.Right - panelWidth;
+            vw.Width = panelWidth;
+            mu = new ProjectOptions();
+
+            // Cleared last, so later callers never prompt again for the project just discarded.
+            IsModified = false;
+            LP.bko();
+        }
+        #endregion nameless
+        #region nameless
+        private void CurrentItemButton_Click(object sender, EventArgs e)
+        {
+            BaseScriptItem current = rj.blc();
+            if (current != null)
+            {
+                Z(this, current);
+            }
+        }
+
+        private void WriteProject(string path, string sourcePath)
+        {
+            ProjectWriter writer = new ProjectWriter();
+            writer.Setup(path, sourcePath, rj.Rtf, mx, qg, tj, mu);
+            LC progress = new LC();
+            progress.G = EB.WRITING_PROJECT;
+            progress.i_ = string.Empty;
+            Thread worker = new Thread(writer.Start);
+            worker.Start();
+
+            // Cancelling aborts the writer and waits up to 2 seconds for its thread.
+            if (DialogResult.Cancel == progress.ShowDialog(this))
+            {
+                writer.Abort();
+                worker.Join(2000);
+            }
+        }
+
+        private void OpenSupportPage(string page, bool omitProductId)
+        {
+            int infoNumber = default(int);
+            string infoText = default(string);
+            JS.Z(5377, ref infoNumber, ref infoText);
+            string url = string.Format(BL.G(3922), page, infoText, infoNumber);
+            // The product id parameter is appended unless the caller asks for it to be left out.
+            if (!omitProductId)
+            {
+                url += string.Format(BL.G(8451), 5377);
+            }
+            CC.G(this, url);
+        }
+
+        private void OpenSupportPage(string page)
+        {
+            OpenSupportPage(page, false);
+        }
+
+        public bool CheckForUpdates(bool openDownloadPage, bool skipKnownVersion)
+        {
+            return CheckForUpdates(openDownloadPage, skipKnownVersion, false, string.Empty, string.Empty, string.Empty);
+        }
+
+        private bool CheckForUpdates(bool openDownloadPage, bool skipKnownVersion, bool updateKnown, string newVersion, string title, string details)
+        {
+            bool prompted = false;
+            bool openPage = openDownloadPage;
+            bool updateAvailable = updateKnown;
+            string culture = string.Empty;
+
+            try
+            {
+                if (Thread.CurrentThread.CurrentUICulture != null)
+                {
+                    culture = Thread.CurrentThread.CurrentUICulture.Name;
+                }
+            }
+            catch
+            {
+            }
+            // When updateKnown is true the given version details are used, and no new query is
+            // made.
+            if (!updateAvailable)
+            {
+                updateAvailable = JS.G(5377, Application.ProductVersion, ref newVersion, ref title, ref details);
+            }
+
+            if (updateAvailable)
+            {
+                // With skipKnownVersion, a version already stored in DR.G.H is not offered again,
+                // and any version that is shown gets stored.
+                if (!skipKnownVersion || DR.G.H != newVersion)
+                {
+                    prompted = true;
+                    MP updateDialog = new MP();
+                    updateDialog.n_ = newVersion;
+                    updateDialog.Z = title;
+                    updateDialog.U = details;
+
+                    // Once the dialog has been shown, its answer replaces openDownloadPage.
+                    if (DialogResult.Yes == updateDialog.ShowDialog(this))
+                    {
+                        openPage = true;
+                    }
+                    else
+                    {
+                        openPage = false;
+                    }
+
+                    if (skipKnownVersion)
+                    {
+                        DR.G.H = newVersion;
+                    }
+                }
+            }
+
+            if (openPage)
+            {
+                string url = BL.G(8464);
+                url += 5377 + BL.G(8571) + Application.ProductVersion;
+                int infoNumber = default(int);
+                string infoText = default(string);
+                if (JS.Z(5377, ref infoNumber, ref infoText))
+                {
+                    url += BL.G(8582) + infoNumber + BL.G(8595) + infoText;
+                }
+                // The culture parameter is added only when the UI culture could be read.
+                if (culture.Length > 0)
+                {
+                    url += BL.G(8612) + culture;
+                }
+                CC.G(this, url);
+            }
+
+            // True only when the update dialog was shown.
+            return prompted;
+        }
+
+        public void OpenProductPage()
+        {
+            string url = JS.J(5377);
+            CC.G(this, url);
+        }
+
+        private void StartPositionTimer()
+        {
+            rt.Enabled = true;
+            rt.Start();
+        }
+
+        public void ShowNoticeDialog()
+        {
+            KP dialog = new KP();
+            dialog.ShowDialog(this);
+        }
+
+        public void OnShowNoticeDialog(object sender)
+        {
+            if (InvokeRequired)
+            {
+                FJ callback = OnShowNoticeDialog;
+                // Invoke, unlike BeginInvoke elsewhere, blocks the calling thread until the modal
+                // dialog closes.
+                Invoke(callback, new object[] { sender });
+                return;
+            }
+
+            ShowNoticeDialog();
+        }
+
+        private void CheckForUpdatesMenuItem_Click(object sender, EventArgs e)
+        {
+            CheckForUpdates(true, false);
+        }
+
+        private void WebSiteMenuItem_Click(object sender, EventArgs e)
+        {
+            OpenSupportPage(BL.G(8625), true);
+        }
+
+        private void SupportLink1_Click(object sender, EventArgs e)
+        {
+            OpenSupportPage(BL.G(8674));
+        }
+
+        private void ReportProblemMenuItem_Click(object sender, EventArgs e)
+        {
+            EC report = new EC();
+            report.G(BL.G(8775), BL.G(8775), false);
+            string infoText = default(string);
+            int infoNumber = default(int);
+            JS.G(5377, ref infoText, ref infoNumber);
+            StringBuilder body = new StringBuilder();
+            body.Append(Environment.NewLine);
+            body.Append(Environment.NewLine);
+            body.Append(Application.ProductName);
+            body.Append(BL.G(8824));
+            body.Append(Application.ProductVersion);
+            body.Append(Environment.NewLine);
+            body.Append(BL.G(8837));
+            body.Append(Environment.OSVersion);
+            body.Append(Environment.NewLine);
+            body.Append(BL.G(8846));
+            body.Append(Environment.Version);
+            body.Append(Environment.NewLine);
+            body.Append(BL.G(8869));
+            body.Append(infoText);
+            report.Z(BL.G(8882), body.ToString());
+        }
+
+        private void SupportLink2_Click(object sender, EventArgs e)
+        {
+            OpenSupportPage(BL.G(8933));
+        }
+
+        private void SupportLink3_Click(object sender, EventArgs e)
+        {
+            OpenSupportPage(BL.G(9052));
+        }
+
+        private void SupportLink4_Click(object sender, EventArgs e)
+        {
+            OpenSupportPage(BL.G(9210));
+        }
+
+        private void ProductPageMenuItem_Click(object sender, EventArgs e)
+        {
+            OpenProductPage();
+        }
+
+        private void NewToolButton_Click(object sender, EventArgs e)
+        {
+            NewMenuItem_Click(this, e);
+        }
+
+        private void OpenToolButton_Click(object sender, EventArgs e)
+        {
+            OpenMenuItem_Click(this, e);
+        }
+
+        private void OnSaveRequested(object sender)
+        {
+            SaveMenuItem_Click(this, new EventArgs());
+        }
+
+        private void SaveToolButton_Click(object sender, EventArgs e)
+        {
+            SaveMenuItem_Click(this, new EventArgs());
+        }
+
+        private void SaveAsToolButton_Click(object sender, EventArgs e)
+        {
+            SaveAsMenuItem_Click(this, e);
+        }
+        #endregion nameless
+        #region nameless
+        private void UpdateLocation(object sender, int position)
+        {
+            if (InvokeRequired)
+            {
+                ZJ callback = UpdateLocation;
+                BeginInvoke(callback, new object[] { sender, position });
+                return;
+            }
+
+            // While nm is set, only positions sent by this form update the label.
+            if (nm && sender == this || !nm)
+            {
+                // An empty text is skipped, which also avoids dividing by zero.
+                if (rj.Text.Length > 0)
+                {
+                    // Capped at 100. Position 250 of 1000 characters shows 25.
+                    int percent = Math.Min(100, position * 100 / rj.Text.Length);
+                    rr.Text = EB.LOCATION + BL.G(2178) + position + BL.G(3995) + rj.Text.Length + BL.G(3113) + percent + BL.G(9344);
+                }
+            }
+        }
+
+        private void ExportScriptMenuItem_Click(object sender, EventArgs e)
+        {
+            if (DR.G.V.Length > 0)
+            {
+                rs.InitialDirectory = DR.G.V;
+            }
+            else
+            {
+                rs.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+            }
+            rs.FileName = string.Empty;
+            rs.Filter = BL.G(9349);
+            rs.FilterIndex = DR.G.U;
+            if (DialogResult.OK == rs.ShowDialog(this))
+            {
+                DR.G.V = Path.GetDirectoryName(rs.FileName);
+                DR.G.U = rs.FilterIndex;
+                RichTextBoxStreamType streamType = RichTextBoxStreamType.RichText;
+                // FilterIndex is 1-based: 3 is plain text, 4 is Unicode plain text, and every
+                // other index, including 2, is rich text.
+                switch (rs.FilterIndex)
+                {
+                    case 3:
+                        streamType = RichTextBoxStreamType.PlainText;
+                        break;
+                    case 4:
+                        streamType = RichTextBoxStreamType.UnicodePlainText;
+                        break;
+                    case 1:
+                    default:
+                        streamType = RichTextBoxStreamType.RichText;
+                        break;
+                }
+                rj.SaveFile(rs.FileName, streamType);
+            }
+        }
+
+        private void PositionTimer_Elapsed(object sender, ElapsedEventArgs e)
+        {
+            OC.G.W(this);
+        }
+
+        private void EditMenu_Opening(object sender, EventArgs e)
+        {
+            // While nm is set, every editing command is disabled.
+            if (nm)
+            {
+                ve.Enabled = false;
+                qr.Enabled = false;
+                qq.Enabled = false;
+                tl.Enabled = false;
+                tk.Enabled = false;
+                td.Enabled = false;
+            }
+            else
+            {
+                ve.Enabled = true;
+                td.Enabled = true;
+                tl.Enabled = !UM.s_.bkx();
+                tl.Text = string.Format(EB.REDO, UM.s_.bky());
+                tk.Enabled = !UM.s_.bkv();
+                tk.Text = string.Format(EB.UNDO, UM.s_.bkw());
+                // qr and qq are enabled only while the editor has focus.
+                if (rj.Focused)
+                {
+                    qr.Enabled = true;
+                    qq.Enabled = true;
+                }
+                else
+                {
+                    qr.Enabled = false;
+                    qq.Enabled = false;
+                }
+            }
+            ve.Checked = sk.Checked;
+        }
+        #endregion nameless
+    }
+}
