@@ -1,10 +1,11 @@
-namespace MelvoTor
+namespace SBUtility
 {
 	/// <summary>
 	/// Describes one item to be written to an archive: a disk file, an in-memory buffer, or, when
-	/// Compressed is set, an entry copied out of another archive and looked up by its ArchivePath.
+	/// PassFromForeignFile is set, an entry copied out of another archive, looked up there by its
+	/// FilePath when transferred (SBZIPInterface.TransferFromForeignZipFile) and by its ArchivePath by Create.
 	/// </summary>
-	public sealed class SBPackage
+	public sealed class SBZIPFileTransferWithNaming
 	{
         private string filePath;
         private string entryPath;
@@ -12,7 +13,7 @@ namespace MelvoTor
         private byte[] byteArray;
 
 		#region	Constructors
-		public SBPackage(string _filePath)  
+		public SBZIPFileTransferWithNaming(string _filePath)  
 		{
             compressed = false;
             filePath = _filePath;
@@ -21,14 +22,14 @@ namespace MelvoTor
             entryPath = System.IO.Path.GetFileName(_filePath);
             byteArray = null;
 		}    
-        public SBPackage(string _filePath, string _entryPath)  
+        public SBZIPFileTransferWithNaming(string _filePath, string _entryPath)  
         {
             compressed = false;
             filePath = _filePath;
             entryPath = _entryPath;
             byteArray = null;
         }   
-        public SBPackage(string _filePath, byte[] _byteArray)  
+        public SBZIPFileTransferWithNaming(string _filePath, byte[] _byteArray)  
         {
             compressed = false;
             filePath = _filePath;
@@ -51,7 +52,7 @@ namespace MelvoTor
         {
             get {return byteArray;}
         }
-        public bool Compressed  
+        public bool PassFromForeignFile  
         {
             get {return compressed;}  
             set {compressed = value;}  

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using SBPackage = SBUtility.SBZIPFileTransferWithNaming;
 
 namespace MelvoTor
 {

@@ -6,13 +6,13 @@ using System.Threading;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 
-namespace MelvoTor
+namespace SBZipUtil
 {
     /// <summary>
     /// Read-only view of one zip package, which is a disk file, a copy of a held memory stream, or
     /// a manifest resource. Every call reopens the source and scans entries from the start.
     /// </summary>
-    public sealed class ZipPathList
+    public sealed class NameValPairWImports
     {
         #region Properties
 
@@ -35,13 +35,13 @@ namespace MelvoTor
         #endregion
 
         #region	Constructors
-        public ZipPathList(string zipfile)  
+        public NameValPairWImports(string zipfile)  
         {
             zipPath = zipfile;
             zipMemoryStream = null;
             InitCodePage();
         }    
-        public ZipPathList(MemoryStream zipfile)  
+        public NameValPairWImports(MemoryStream zipfile)  
         {
             zipMemoryStream = zipfile;
             zipPath = "";
@@ -134,7 +134,7 @@ namespace MelvoTor
         /// <summary>
         /// Same substring test as Enumerate, stopping at the first match.
         /// </summary>
-        public bool StreamMatch(string search) 
+        public bool Contains(string search) 
         {
             bool bMatch = false;
             ZipInputStream zipIn = new ZipInputStream(GetZipStream());
@@ -188,6 +188,19 @@ namespace MelvoTor
             }
 
             return outStream;
+        }
+
+        /// <summary>
+        /// Read, under the names the project reader (this[name]) and the program (G) call it by.
+        /// </summary>
+        public MemoryStream this[string search]
+        {
+            get {return Read(search);}
+        }
+
+        public MemoryStream G(string search)
+        {
+            return Read(search);
         }
 
         /// <summary>

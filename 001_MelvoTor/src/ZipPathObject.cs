@@ -6,15 +6,18 @@ using System.Security.Cryptography;
 using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.GZip;
+using MelvoTor;
+using ZipPathList = SBZipUtil.NameValPairWImports;
+using SBPackage = SBUtility.SBZIPFileTransferWithNaming;
 
-namespace MelvoTor
+namespace SBUtility
 {
     /// <summary>
     /// Collects SBPackage items and writes them into one zip archive, either the file at
     /// ArchivePath or a memory stream. Items flagged Compressed are copied from the archive set
     /// through PackageObject.
     /// </summary>
-    public sealed class ZipPathObject
+    public sealed class SBZIPInterface
     {
         #region	Properties
         private string zipPath;
@@ -26,7 +29,7 @@ namespace MelvoTor
         /// </summary>
         private Hashtable dirList;
 
-        public ZipPathList PackageObject
+        public ZipPathList Storage
         {
             get {return sourceFile;}
             set {sourceFile = value;}
@@ -40,7 +43,7 @@ namespace MelvoTor
         #endregion
 
         #region	Constructors
-        public ZipPathObject(string _zipfile)  
+        public SBZIPInterface(string _zipfile)  
         {
             dirList = new Hashtable();
             zipPath = _zipfile;
@@ -51,7 +54,7 @@ namespace MelvoTor
         /// <summary>
         /// ArchivePath must be set before Create is called; CreateMemoryStream does not use it.
         /// </summary>
-        public ZipPathObject()  
+        public SBZIPInterface()  
         {
             dirList = new Hashtable();
             fileList = new SBPackageCollection();
@@ -123,6 +126,70 @@ namespace MelvoTor
         public void Add(string file, byte[] buffer)
         {
             int iTbx = fileList.Add(new SBPackage(file, buffer));
+        }
+
+        /// <summary>
+        /// Stores a disk file under entryName. The package on disk is complete when this returns.
+        /// </summary>
+        public void StoreFile(string file, string entryName)
+        {
+            Add(file, entryName);
+            Update();
+        }
+
+        /// <summary>
+        /// Copies the entry of Storage named by the item's FilePath (its name there) into the package
+        /// under its ArchivePath. The package on disk is complete when this returns.
+        /// </summary>
+        public void TransferFromForeignZipFile(SBPackage pkgFile)
+        {
+            Add(pkgFile);
+            Update();
+        }
+
+        /// <summary>
+        /// Packages are not signed: this program holds no signing key, so the package stays as it is.
+        /// </summary>
+        public void AuthorizeZIPFile()
+        {
+        }
+
+        /// <summary>
+        /// Writes the items added since the last call into the package at ArchivePath: the first
+        /// call makes a new package (replacing any file there), later ones add to it in place.
+        /// </summary>
+        private void Update()
+        {
+            ZipFile zip = (dirList.Count == 0) ? ZipFile.Create(zipPath) : new ZipFile(File.Open(zipPath, FileMode.Open, FileAccess.ReadWrite));
+            zip.BeginUpdate(new DiskArchiveStorage(zip, FileUpdateMode.Direct));
+            foreach(SBPackage pkgfile in fileList)
+            {
+                if(!dirList.Contains(pkgfile.ArchivePath))
+                {
+                    if(pkgfile.IsCompressed)
+                        zip.Add(new StreamSource(sourceFile.Read(pkgfile.FilePath)), pkgfile.ArchivePath);
+                    else
+                        zip.Add(pkgfile.FilePath, pkgfile.ArchivePath);
+                    dirList.Add(pkgfile.ArchivePath, 0);
+                }
+            }
+            zip.CommitUpdate();
+            zip.Close();
+        }
+
+        private sealed class StreamSource : IStaticDataSource
+        {
+            private Stream stream;
+
+            public StreamSource(Stream _stream)
+            {
+                stream = _stream;
+            }
+
+            public Stream GetSource()
+            {
+                return stream;
+            }
         }
 
         /// <summary>

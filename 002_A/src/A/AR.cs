@@ -20,13 +20,13 @@ namespace A
 
             try
             {
-                IR wordDocument = (IR)new QR();
+                IFilter wordDocument = (IFilter)new QR();
                 ((System.Runtime.InteropServices.ComTypes.IPersistFile)wordDocument).Load(sFilename, 0);
 
                 uint uiUnitsToRange = 0;
-                HR unitTraits;
-                unitTraits = default(HR); /* Initialize HR (struct) to 0/false/null. */
-                wordDocument.G(CR.G, 0, null, ref uiUnitsToRange);
+                StatChunk unitTraits;
+                unitTraits = default(StatChunk); /* Initialize StatChunk (struct) to 0/false/null. */
+                wordDocument.Init(FilterInitFlags.None, 0, null, ref uiUnitsToRange);
 
                 int hResult = 0;
 
@@ -34,10 +34,10 @@ namespace A
                 // which the outer handler catches.
                 while (hResult == 0)
                 {
-                    wordDocument.Z(out unitTraits); /* unitTraits -> Output variable. */
+                    wordDocument.GetChunk(out unitTraits); /* unitTraits -> Output variable. */
 
-                    // Only chunks whose auk equals BR.G are read for text.
-                    if (unitTraits.auk == BR.G)
+                    // Only chunks whose Flags equal ChunkState.Text are read for text.
+                    if (unitTraits.Flags == ChunkState.Text)
                     {
                         uint uiCharSize;
                         int hResult2;
@@ -54,7 +54,7 @@ namespace A
                                 // reset to the buffer size before each call.
                                 uiCharSize = 1000;
                                 var tempBuilder = new System.Text.StringBuilder((int)uiCharSize); 
-                                hResult2 = wordDocument.U(ref uiCharSize, tempBuilder);
+                                hResult2 = wordDocument.GetText(ref uiCharSize, tempBuilder);
                                 // Only non-negative results carry text; a failure result ends the
                                 // inner loop after this pass.
                                 if (hResult2 >= 0)

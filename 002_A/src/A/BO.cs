@@ -12,6 +12,7 @@ using ZalriDor.ScreenplayViewer;
 using ZalriDor.ScreenplayViewer.MediaTrack;
 using ZalriDor.ScreenplayViewer.ProjectHandling;
 using ZalriDor.SVGlue;
+using NW = SBZipUtil.NameValPairWImports;
 
 namespace A
 {
@@ -99,7 +100,7 @@ namespace A
         /// </summary>
         private const int ReverbFXlength = 5000;
 
-        private VC videoControl;
+        private ScriptVoxData videoControl;
         private WO writer;
 
         /// <summary>
@@ -234,7 +235,7 @@ namespace A
         /// mode. Returns false after showing a message when the writer cannot start or the file
         /// cannot be opened. Metadata is written only on success.
         /// </summary>
-        public bool G(string outputFile, string presetName, BO.MO outputMode, VC videoControl, TT speechEngine, MediaTrackView mediaTrackView, string scriptText, int scriptOffset, string archivePath, ProjectOptions options)
+        public bool G(string outputFile, string presetName, BO.MO outputMode, ScriptVoxData videoControl, TT speechEngine, MediaTrackView mediaTrackView, string scriptText, int scriptOffset, string archivePath, ProjectOptions options)
         {
             bool result = true;
             
@@ -255,7 +256,7 @@ namespace A
             // fallback for unknown ids.
             voices = new Dictionary<string,NP>();
             defaultVoice = null;
-            foreach (NP voice in speechEngine.G)
+            foreach (NP voice in speechEngine.Voices)
                 {
                 voices.Add(voice.Z, voice);
                 if (null == defaultVoice)
@@ -283,36 +284,36 @@ namespace A
 
             config.G = 1.0f;
 
-            config.G = (int)2048;
+            config.FrameSize = (int)2048;
 
             config.Z = (int)4;
 
-            config.Z = (float)0.0f;
+            config.Offset = (float)0.0f;
 
             config.U = (float)1.0f;
 
-            config.U = (int)1024;
+            config.HopSize = (int)1024;
 
             config.J = (int)10;
 
-            config.G = true;
+            config.Enabled = true;
 
             config.K = (int)0;
 
-            config.Z = false;
+            config.Normalize = false;
 
-            config.U = false;
+            config.Mono = false;
 
-            config.J = (float)60.0f;
+            config.Threshold = (float)60.0f;
 
             config.S = (float)0.0f;
 
             // One weight per entry, matching the 2048 set above, all 1.0.
             float[] weights = new float[2048];
             for (int i = 0; i < 2048; i++) weights[i] = (float)1.0f;
-            config.G = weights;
+            config.Window = weights;
 
-            config.S = true;
+            config.UseWindow = true;
 
             writer.G(config);
 
@@ -447,11 +448,11 @@ namespace A
                     while (sentence != null && !cancelled)
                     {
                         sentence = BaseScriptItem.S(sentence);
-                        if (sentence.G == SentenceItemType.VoiceOver)
+                        if (sentence.Kind == SentenceItemType.VoiceOver)
                         {
                             // Voice-over sentences take their text straight from scriptText
                             // between their start and end offsets.
-                            sentence.G = scriptText.Substring(sentence.G, sentence.Z - sentence.G);
+                            sentence.G = scriptText.Substring(sentence.Start, sentence.Z - sentence.Start);
                         }
                         // Whitespace-only sentences are not rendered and do not advance position.
                         if (sentence.G.Trim().Length > 0)
@@ -535,12 +536,12 @@ namespace A
 
             SpeechSynthesizer synthesizer = new SpeechSynthesizer();
             
-            if (sentence.G != SentenceItemType.VoiceOver)
+            if (sentence.Kind != SentenceItemType.VoiceOver)
             {
                 writer.Z(true);
                 // The item one past the sentence start decides whether this is dialogue, and for
                 // which character.
-                BaseScriptItem scriptItem = OC.G.G(this, sentence.G + 1, false, false);
+                BaseScriptItem scriptItem = OC.G.G(this, sentence.Start + 1, false, false);
                 Guid characterId = LP.yb;
                 ScriptElementType elementType = ScriptElementType.Narration;
                 if (null != scriptItem)
@@ -561,10 +562,10 @@ namespace A
                     // stays valid. An item starting before the sentence is clipped to its start,
                     // and the length is capped at the sentence end. For example, an item over
                     // 95–110 in a sentence at 100 of length 8 blanks offsets 0–7.
-                    foreach (BaseScriptItem blankedItem in OC.G.bja(this, sentence.G, sentence.Z))
+                    foreach (BaseScriptItem blankedItem in OC.G.bja(this, sentence.Start, sentence.Z))
                     {
                         int blankLength = blankedItem.AbsoluteEnd - blankedItem.AbsoluteStart;
-                        int blankOffset = blankedItem.AbsoluteStart - sentence.G;
+                        int blankOffset = blankedItem.AbsoluteStart - sentence.Start;
                         if (blankOffset < 0)
                         {
                             blankLength = blankLength + blankOffset;
@@ -577,7 +578,7 @@ namespace A
                     }
 
                                          
-                    List<BaseScriptItem> items = OC.G.U(this, sentence.G, sentence.Z);
+                    List<BaseScriptItem> items = OC.G.U(this, sentence.Start, sentence.Z);
                     List<BaseScriptItem> pronunciations = HC.G.G(sentence.G);
                     // Every entry in items and pronunciations must be a PronunciationItem, or the
                     // casts in these loops throw.
@@ -589,7 +590,7 @@ namespace A
                         int index = lowerText.IndexOf(lowerWord);
                         while (index != -1)
                         {
-                            int wordStart = index + sentence.G;
+                            int wordStart = index + sentence.Start;
                             int wordEnd = wordStart + pronunciation.Word.Length;
 
                             bool isFree = true;
@@ -605,8 +606,8 @@ namespace A
                             }
                             if (isFree)
                             {
-                                int afterIndex = wordEnd - sentence.G;
-                                int beforeIndex = wordStart - sentence.G - 1;
+                                int afterIndex = wordEnd - sentence.Start;
+                                int beforeIndex = wordStart - sentence.Start - 1;
 
                                 // A whole word has no letter directly before or after it. "cat"
                                 // matches in "cat's" or "cat1" but not in "cats".
@@ -659,7 +660,7 @@ namespace A
                     {
                         PronunciationItem item = items[i] as PronunciationItem;
                         string replacement = item.W();
-                        int itemOffset = item.AbsoluteStart - sentence.G;
+                        int itemOffset = item.AbsoluteStart - sentence.Start;
                         int itemLength = item.AbsoluteEnd - item.AbsoluteStart;
 
                         // Items outside this sentence are left out.
@@ -673,8 +674,8 @@ namespace A
                     CharacterItem character = OC.G.G(this, characterId);
                     VoiceItem voice = character.Voice;
 
-                    if ((ScriptElementType.Dialogue == elementType && (SentenceItemType.Standard == sentence.G || sentence.G == SentenceItemType.Glyph))
-                        || ((characterId == LP.yb) && (sentence.G != SentenceItemType.Standard)))
+                    if ((ScriptElementType.Dialogue == elementType && (SentenceItemType.Standard == sentence.Kind || sentence.Kind == SentenceItemType.Glyph))
+                        || ((characterId == LP.yb) && (sentence.Kind != SentenceItemType.Standard)))
                     {
                         string text = sentence.G;
                         int effectsLength = 0;
@@ -923,7 +924,7 @@ namespace A
                                 bool skipOutput = false;
                                 // A parenthetical start with this leading marker writes no audio.
                                 // Its duration is still counted and its frames still rendered.
-                                if (sentence.G == SentenceItemType.ParentheticalStart)
+                                if (sentence.Kind == SentenceItemType.ParentheticalStart)
                                 {
                                     if (text.Trim().StartsWith(BL.G(2211)))
                                     {
@@ -992,7 +993,7 @@ namespace A
 		private void RenderFrames(YC sentence, long duration, int textLength, float startFraction, float endFraction)
         {
             float charSpan = textLength * (endFraction - startFraction);
-            float charStart = sentence.G + textLength * startFraction; // start of specified range
+            float charStart = sentence.Start + textLength * startFraction; // start of specified range
 
             float timeSpan = duration * (endFraction - startFraction);
             float timeStart = elapsedTime + duration * startFraction; // start time of specified range
@@ -1115,7 +1116,7 @@ namespace A
                             int top = (frameHeight - height) / 2;
                             SP project = OC.G.biu(null);
                             
-                            frameGraphics.Clear(project.G.VideoBackgroundColor.G());
+                            frameGraphics.Clear(project.ProjectOptions.VideoBackgroundColor.ToColor());
                             frameGraphics.DrawImage(currentImage, left, top, width, height);
                         }
                         else
@@ -1184,7 +1185,7 @@ namespace A
 
                     samplesSent += pendingBytes;
 
-                    if (false == writer.G)
+                    if (false == writer.IsStarted)
                     {
                         writer.Z();
                     }
@@ -1198,7 +1199,7 @@ namespace A
         private void PlaySound(YC sentence)
         {
             // The flag selects the project archive or a file on disk.
-            if (sentence.G)
+            if (sentence.FromArchive)
             {
                 PlayArchivedSound(sentence);
             }
@@ -1216,10 +1217,10 @@ namespace A
         {
 
             SO decoder = new SO();
-            if (decoder.G(sentence.Z))
+            if (decoder.G(sentence.ClipFile))
             {
 
-                songStart = sentence.G;
+                songStart = sentence.Start;
                 songEnd = sentence.Z;
                 currentSong = sentence;
                 songLength = decoder.bio();
@@ -1300,11 +1301,11 @@ namespace A
         /// </summary>
         private void PlayArchivedSound(YC sentence)
         {
-            int textLength = sentence.Z - sentence.G;
+            int textLength = sentence.Z - sentence.Start;
 
             NW archive = new NW(OC.G.biu(this).m_);
             
-            if (archive.G(sentence.Z))
+            if (archive.Contains(sentence.ClipFile))
             {
 
                 // With two channels a chunk is 44100 bytes, which is a quarter second of 16-bit
@@ -1318,7 +1319,7 @@ namespace A
                 decodeBufferHandle = GCHandle.Alloc(decodeBuffer, GCHandleType.Pinned);
 
                 Stream decoded = null;
-                MemoryStream source = archive.G(sentence.Z);
+                MemoryStream source = archive.G(sentence.ClipFile);
 
                 if (null != source)
                 {
@@ -1353,7 +1354,7 @@ namespace A
 
                             writer.G(decodeBufferHandle.AddrOfPinnedObject(), readCount);
 
-                            if (false == writer.G)
+                            if (false == writer.IsStarted)
                             {
                                 writer.Z();
                             }
@@ -1412,7 +1413,7 @@ namespace A
                 if ( fromArchive)
                 {
                     NW archive = new NW(archivePath);
-                    if ( archive.G(path))
+                    if ( archive.Contains(path))
                     {
                         stream = archive.G(path);
                     }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using ZalriDor.ScreenplayViewer;
+using MediaTrack = ZalriDor.ScreenplayViewer.MediaTrack;
 
 namespace A
 {
@@ -15,23 +16,23 @@ namespace A
     /// subscriber's result, and earlier results are discarded.
     /// </summary>
     public delegate BaseScriptItem FindItemAtLocationHandler(object sender, int location, bool findNext, bool highlightItem);
-    public delegate void ScriptLoadedHandler(object sender);
-    public delegate void TaskProgressHandler(object sender, int task, int percentComplete);
+    public delegate void YO(object sender);
+    public delegate void AO(object sender, int task, int percentComplete);
     public delegate void CharacterChangedHandler(object sender, CharacterItem actor);
     public delegate void ScriptClosedHandler(object sender);
     public delegate List<MediaTrack.MediaItem> MediaRangeMovedHandler(object sender, int oldStartLoc, int oldEndLoc, int curStartLoc, int curEndLoc, int movement);
-    public delegate void ActorAddedHandler(object sender, ActorView actor);
+    public delegate void ActorAddedHandler(object sender, NT actor);
     public delegate string GetTextRangeHandler(object sender, int charStart, int charEnd);
     public delegate void MediaItemsRemovedHandler(object sender, List<MediaTrack.MediaItem> items, bool fullWipe);
     public delegate int GetCountHandler(object sender);
-    public delegate ProjectSettings GetProjectSettingsHandler(object sender);
+    public delegate ZalriDor.ScreenplayViewer.ProjectHandling.ProjectOptions GetProjectSettingsHandler(object sender);
     public delegate void ScrollOffsetHandler(object sender, int offset, bool invalidate);
-    public delegate void UndoRedoHandler(UndoPayload payload, bool redo);
+    public delegate void UndoRedoHandler(UndoAction payload, bool redo);
     public delegate void RefreshHandler();
     public delegate void OperationCompletedHandler(object sender, bool cancelled);
     public delegate BaseScriptItem NextItemHandler(object sender, BaseScriptItem currItem);
     public delegate void SelectionChangedHandler(object sender);
-    public delegate void StatusTextHandler(object sender, string text);
+    public delegate void EO(object sender, string text);
     public delegate void PlaybackStartedHandler(object sender);
     public delegate void DialogueColorHandler(object sender, List<DialogueScriptItem> items, Color color);
     public delegate void PlaybackStoppedHandler(object sender);
@@ -57,15 +58,15 @@ namespace A
     /// </summary>
     public delegate List<MediaTrack.MediaItem> MediaItemsInRangeHandler(object sender, int startLoc, int endLoc, MediaTrackType type, bool clip);
     public delegate void MediaItemsAddedHandler(object sender, List<MediaTrack.MediaItem> items);
-    public delegate void ActorViewChangedHandler(object sender, ActorView view);
+    public delegate void ActorViewChangedHandler(object sender, NT view);
     public delegate SerializedColor CharacterColorHandler(object sender, CharacterItem charItem, SerializedColor color);
     public delegate void ColorChangedHandler(object sender, SerializedColor oldColor, SerializedColor newColor);
     public delegate MediaTrack.EditMediaStackUndo GetMediaUndoHandler(object sender);
     public delegate void BufferUsedHandler(int bufUsed);
-    public delegate void ActorRemovedHandler(object sender, ActorView actor);
+    public delegate void ActorRemovedHandler(object sender, NT actor);
     public delegate void CharacterSelectedHandler(object sender, CharacterItem charItem);
     public delegate void RecordingStoppedHandler(object sender);
-    public delegate CharacterItem AddCharacterHandler(object sender, bool addToEnd, AssignActorUndo assignActorUndo);
+    public delegate CharacterItem AddCharacterHandler(object sender, bool addToEnd, RenameOptions assignActorUndo);
     public delegate Image ThumbnailHandler(object sender, float charLoc, int width, int height);
     /// <summary>
     /// endEnd pairs with startLoc as the end of the range.
@@ -74,14 +75,14 @@ namespace A
     public delegate void UndoStackChangedHandler(object sender);
     public delegate int LineFromYHandler(object sender, int yLoc, bool startPosition);
     public delegate List<MediaTrack.MediaItem> GetAllMediaItemsHandler(object sender);
-    public delegate void ActorUpdatedHandler(object sender, ActorView actor, bool silent);
+    public delegate void ActorUpdatedHandler(object sender, NT actor, bool silent);
     public delegate int GetLineCountHandler(object sender);
     public delegate void ViewRefreshedHandler(object sender);
     public delegate void ResetHandler(object sender, bool resetSelection);
     public delegate void OffsetChangedHandler(object sender, int offset);
     public delegate void ProductIdHandler(object sender, string productID);
     public delegate void ItemOffsetHandler(object sender, BaseScriptItem item, int offset);
-    public delegate void ActorSelectedHandler(object sender, ActorView actor);
+    public delegate void ActorSelectedHandler(object sender, NT actor);
     /// <summary>
     /// Describes a range by start and end characters, unlike SelectRangeHandler, which takes a
     /// start and a length. Passing values of one form to the other shifts the selection.
@@ -132,4 +133,5 @@ namespace A
     public delegate void CaretMovedHandler(object sender, int charLoc);
     public delegate void InvalidateRangeHandler(object sender, int charStart, int charEnd, bool invalidate);
     public delegate void TracksChangedHandler(object sender);
+    public delegate SP GetFormHandler(object sender);
 }

@@ -163,7 +163,7 @@ namespace A
                 bool breakLoop = false;
                 // A line accepted by either checker test ends the scan and is not added to the
                 // opening text.
-                if (checker.G(line, ref breakLoop) || checker.G(line))
+                if (checker.ContainsWord(line, ref breakLoop) || checker.IsCharacterLine(line))
                 {
                     _continuityScriptDate = openingText.Trim();
                     _startScriptIndex = cnt;
@@ -302,7 +302,7 @@ namespace A
         /// </summary>
         /// <param name="script"></param>
         /// <param name="listOfCharacters"></param>
-        public abstract void IdentifyDialogue(VC script, List<CharacterItem> listOfCharacters);
+        public abstract void IdentifyDialogue(ScriptVoxData script, List<CharacterItem> listOfCharacters);
 
         /// <summary>
         /// Collects scene headers keyed by line index. It also appends one _lineNumberMatch entry
@@ -376,7 +376,7 @@ namespace A
                         if (number < _actorsCount + 250)
                         {
                             bool possiblePlace = false;
-                            if (checker.G(content))
+                            if (checker.IsCharacterLine(content))
                             {
                                 possiblePlace = true;
                             }
@@ -444,7 +444,7 @@ namespace A
                 string trimLine = currLine.Trim();
 
                 bool possible = false;
-                if (checker.G(currLine, ref possible))
+                if (checker.ContainsWord(currLine, ref possible))
                 {
                     _specialNames.Add(count, possible);
                 }
@@ -538,14 +538,14 @@ namespace A
             if (found)
             {
                 bool result = false;
-                if (checker.G(characterCheck.ToUpper(), ref result))
+                if (checker.ContainsWord(characterCheck.ToUpper(), ref result))
                 {
                     found = false;
                 }
             }
             if (found)
             {
-                if (checker.Z(characterCheck.ToUpper()))
+                if (checker.ContainsCharacter(characterCheck.ToUpper()))
                 {
                     found = false;
                 }

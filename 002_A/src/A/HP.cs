@@ -73,7 +73,7 @@ namespace A
 		/// <summary>
 		/// Gets/sets the left meter's energy level
 		/// </summary>
-		public float LeftEnergy
+		public float p_
 		{
 			get { return _ledMeterL.Energy; }
 			set
@@ -98,7 +98,7 @@ namespace A
 		/// <summary>
 		/// Gets/sets the right meter's energy level
 		/// </summary>
-		public float RightEnergy
+		public float U
 		{
 			get { return _ledMeterR.Energy; }
 			set

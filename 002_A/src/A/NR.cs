@@ -9,7 +9,7 @@ namespace A
     /// Importer that takes all-caps lines followed by text as character cues and the text beneath
     /// each cue as its dialogue.
     /// </summary>
-    internal sealed class NR : ER
+    internal class NR : ER
     {
         public NR(System.Xml.XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE) : 
             base(OR.Z, scriptNode, skipExtraneousText, handleROBERTAE)
@@ -138,7 +138,7 @@ namespace A
         /// storedCharacters must hold every ID in _speakerNames, as IdentifyCharacters leaves it. A
         /// missing ID makes pickupItem null and throws below.
         /// </summary>
-        public override void IdentifyDialogue(VC sScript, List<CharacterItem> storedCharacters)
+        public override void IdentifyDialogue(ScriptVoxData sScript, List<CharacterItem> storedCharacters)
         {
             OC.G.G(this, EB.PARSING_FOR_DIALOGUE);
 
@@ -207,7 +207,7 @@ namespace A
                 // The silent item covers the name line only, without its separator.
                 actingItem.AbsoluteStart = this._indexStarts[keyStart];
                 actingItem.AbsoluteEnd = this._indexStarts[keyStart + 1] - 1;
-                sScript.k_.Add(actingItem);
+                sScript.Action.Add(actingItem);
                 DialogueScriptItem scriptItem = new ZalriDor.ScreenplayViewer.DialogueScriptItem(dataID);
                 scriptItem.LineNumber = keyStart;
                 
@@ -215,12 +215,12 @@ namespace A
                 // The end is the start of line keyEnd, so the blank line or the next speaker's
                 // line is left out. The name and any parentheticals stay inside the block.
                 scriptItem.AbsoluteEnd = this._indexStarts[keyEnd];
-                sScript.j_.Add(scriptItem);
+                sScript.Actions.Add(scriptItem);
             }
 
             // Speaker keys come in ascending order, so the dialogue items are added sorted by
             // start, as the gap filling requires.
-            base.GatherOutBlockFromHeaders(sScript.j_);
+            base.GatherOutBlockFromHeaders(sScript.Actions);
 
             OC.G.U(this);
         }

@@ -11,6 +11,15 @@ namespace A
     using System.Windows.Forms;
     using ZalriDor.ScreenplayViewer;
     using ZalriDor.SVGlue;
+    using MediaTrack = ZalriDor.ScreenplayViewer.MediaTrack;
+    using StringTable = BL;
+    using Messages = EB;
+    using TtsVoice = NP;
+    using ValueSlider = DO;
+    using ImageButton = NC;
+    using VoiceEngine = JO;
+    using EngineSettings = OO;
+    using CharacterList = TT;
 
     public sealed class NT : UserControl
     {
@@ -95,7 +104,18 @@ namespace A
             InitializeComponent();
         }
 
-        public event CharacterSelectedHandler SelectionRequested;
+        /// <summary>
+        /// A row of the cast panel owner for character, previewing through voiceEngine.
+        /// </summary>
+        public NT(CharacterItem character, CharacterList owner, VoiceEngine voiceEngine)
+            : this()
+        {
+            this.character = character;
+            this.owner = owner;
+            this.voiceEngine = voiceEngine;
+        }
+
+        public event ActorSelectedHandler SelectionRequested;
 
         public Guid CharacterId
         {
@@ -153,7 +173,7 @@ namespace A
             imageIndex = 0;
             PresetItem preset = presetCombo.SelectedItem as PresetItem;
             TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
-            VoiceProfile profile = VoiceProfiles.Instance.GetProfile(voice.Id);
+            BC profile = MC.h_.bjr(voice.Z);
             ApplyPreset(profile, preset, character.Voice.FirstRun);
             if (!character.Voice.FirstRun)
             {
@@ -215,7 +235,7 @@ namespace A
             }
             else
             {
-                Image image = (Image)ScriptController.Current.GetDocument(this).GetDefaultImage().Clone();
+                Image image = (Image)OC.G.biu(this).GetHomePageImage().Clone();
                 SetImage(image);
             }
             UpdateEffectsLabel();
@@ -261,10 +281,10 @@ namespace A
         {
             loadingVoices = true;
             ttsVoiceCombo.Items.Clear();
-            foreach (TtsVoice voice in owner.TtsVoices)
+            foreach (TtsVoice voice in owner.Voices)
             {
                 ttsVoiceCombo.Items.Add(voice);
-                if (voice.Id == character.Voice.TTSVoiceID)
+                if (voice.Z == character.Voice.TTSVoiceID)
                 {
                     ttsVoiceCombo.SelectedIndex = ttsVoiceCombo.Items.Count - 1;
                 }
@@ -272,15 +292,15 @@ namespace A
             if (ttsVoiceCombo.Items.Count > 0 && ttsVoiceCombo.SelectedIndex == -1)
             {
                 VoiceGender gender = character.ActorGender;
-                TtsVoice best = VoiceTools.FindBestVoice(owner.TtsVoices, character);
+                TtsVoice best = LP.G(owner.Voices, character);
                 if (best != null)
                 {
                     foreach (TtsVoice voice in ttsVoiceCombo.Items)
                     {
-                        if (voice.Id == best.Id)
+                        if (voice.Z == best.Z)
                         {
                             ttsVoiceCombo.SelectedItem = voice;
-                            character.Voice.TTSVoiceID = best.Id;
+                            character.Voice.TTSVoiceID = best.Z;
                             if (best.Gender != gender)
                             {
                                 character.Voice.FirstRun = true;
@@ -293,7 +313,7 @@ namespace A
                 {
                     ttsVoiceCombo.SelectedIndex = 0;
                     TtsVoice first = ttsVoiceCombo.SelectedItem as TtsVoice;
-                    character.Voice.TTSVoiceID = first.Id;
+                    character.Voice.TTSVoiceID = first.Z;
                     character.Voice.FirstRun = true;
                 }
             }
@@ -305,7 +325,7 @@ namespace A
         {
             foreach (TtsVoice voice in ttsVoiceCombo.Items)
             {
-                if (voice.Id == voiceId)
+                if (voice.Z == voiceId)
                 {
                     ttsVoiceCombo.SelectedItem = voice;
                     return;
@@ -317,7 +337,7 @@ namespace A
         {
             suppressUndo = true;
             presetCombo.Items.Clear();
-            foreach (PresetItem preset in PresetLibrary.Current.Presets)
+            foreach (PresetItem preset in TC.G.G)
             {
                 presetCombo.Items.Add(preset);
                 if (preset.PresetID.ToString() == character.Voice.PresetID)
@@ -343,7 +363,7 @@ namespace A
 
         private void RefreshPresetState()
         {
-            PresetItem preset = PresetLibrary.Current.FindPreset(character.Voice.PresetID);
+            PresetItem preset = TC.G.FindPreset(character.Voice.PresetID);
             if (preset != null)
             {
                 presetCombo.Tag = preset;
@@ -374,7 +394,7 @@ namespace A
                     action.Description = Messages.CHANGE_PITCH;
                     action.Data = state;
                     action.Apply += UndoPitch;
-                    UndoManager.Instance.Add(action);
+                    UM.s_.Add(action);
                 }
                 character.Voice.PitchShift = pitch;
             }
@@ -422,7 +442,7 @@ namespace A
                     action.Description = Messages.CHANGE_TIMBRE;
                     action.Data = state;
                     action.Apply += UndoTimbre;
-                    UndoManager.Instance.Add(action);
+                    UM.s_.Add(action);
                 }
                 character.Voice.Timbre = timbre;
             }
@@ -469,7 +489,7 @@ namespace A
                     action.Description = Messages.CHANGE_SPEED;
                     action.Data = state;
                     action.Apply += UndoSpeed;
-                    UndoManager.Instance.Add(action);
+                    UM.s_.Add(action);
                 }
                 character.Voice.Speed = speedSlider.Value;
             }
@@ -491,7 +511,7 @@ namespace A
                     action.Description = Messages.CHANGE_VOLUME;
                     action.Data = state;
                     action.Apply += UndoVolume;
-                    UndoManager.Instance.Add(action);
+                    UM.s_.Add(action);
                 }
                 character.Voice.Volume = volumeSlider.Value;
             }
@@ -515,23 +535,23 @@ namespace A
             if (!loadingVoices)
             {
                 TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
-                character.Voice.TTSVoiceID = voice.Id;
+                character.Voice.TTSVoiceID = voice.Z;
                 TtsVoiceChange change = new TtsVoiceChange();
                 if (!suppressUndo)
                 {
-                    change.OldVoiceId = currentVoice.Id;
-                    change.NewVoiceId = voice.Id;
+                    change.OldVoiceId = currentVoice.Z;
+                    change.NewVoiceId = voice.Z;
                     change.OldPitch = pitchSlider.Value;
                     change.OldTimbre = timbreSlider.Value;
                     UndoAction action = new UndoAction();
                     action.Description = Messages.CHANGE_TTS_SPEAKER;
                     action.Data = change;
                     action.Apply += UndoTtsVoice;
-                    UndoManager.Instance.Add(action);
+                    UM.s_.Add(action);
                 }
                 currentVoice = voice;
                 PresetItem preset = presetCombo.SelectedItem as PresetItem;
-                VoiceProfile profile = VoiceProfiles.Instance.GetProfile(voice.Id);
+                BC profile = MC.h_.bjr(voice.Z);
                 ApplyPreset(profile, preset, true);
                 if (!suppressUndo)
                 {
@@ -550,13 +570,13 @@ namespace A
             {
                 TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
                 PresetItem preset = presetCombo.SelectedItem as PresetItem;
-                float basePitch = VoiceProfiles.Instance.GetProfile(voice.Id).BasePitch;
+                float basePitch = MC.h_.bjr(voice.Z).G;
                 float targetPitch = preset.TruePitch;
                 float presetPitch = Math.Max(Math.Min(targetPitch / basePitch, 2f), 0.5f);
                 float presetTimbre = 0f;
                 if (preset != null)
                 {
-                    presetTimbre = VoiceTools.ComputeTimbre(basePitch, targetPitch) + preset.TimbreOffset;
+                    presetTimbre = LP.G(basePitch, targetPitch) + preset.TimbreOffset;
                 }
                 float octaves = pitchSlider.Value / 100f;
                 float pitch = (float)Math.Pow(2d, octaves);
@@ -579,9 +599,9 @@ namespace A
             return modified;
         }
 
-        private void ApplyPreset(VoiceProfile profile, PresetItem preset, bool store)
+        private void ApplyPreset(BC profile, PresetItem preset, bool store)
         {
-            float basePitch = profile.BasePitch;
+            float basePitch = profile.G;
             float targetPitch = basePitch;
             if (preset != null)
             {
@@ -591,7 +611,7 @@ namespace A
             float timbre = 0f;
             if (preset != null)
             {
-                timbre = VoiceTools.ComputeTimbre(basePitch, targetPitch) + preset.TimbreOffset;
+                timbre = LP.G(basePitch, targetPitch) + preset.TimbreOffset;
             }
             SetPitch(pitch);
             SetTimbre(timbre);
@@ -607,7 +627,7 @@ namespace A
             int daysLeft = 0;
             if (productId != -987 || preset.RequiresPurchase)
             {
-                if (LicenseState.Licensed != ProductLicensing.Check(productId, ref productName, ref daysLeft))
+                if (WS.Z != JS.G(productId, ref productName, ref daysLeft))
                 {
                     character.Voice.RegVoice = true;
                 }
@@ -653,7 +673,7 @@ namespace A
             action.Description = description;
             action.Apply += UndoSliders;
             action.Data = state;
-            UndoManager.Instance.Add(action);
+            UM.s_.Add(action);
         }
 
         private void UndoSliders(UndoAction action, bool redo)
@@ -683,7 +703,7 @@ namespace A
                 OnVolumeChanged(this, state.OldVolume, true);
             }
             RefreshPresetState();
-            if (UndoManager.Instance.IsAtSavePoint())
+            if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -709,7 +729,7 @@ namespace A
                 OnTimbreChanged(this, state.OldTimbre, true);
             }
             RefreshPresetState();
-            if (UndoManager.Instance.IsAtSavePoint())
+            if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -735,7 +755,7 @@ namespace A
                 OnPitchChanged(this, state.OldPitch, true);
             }
             RefreshPresetState();
-            if (UndoManager.Instance.IsAtSavePoint())
+            if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -760,7 +780,7 @@ namespace A
                 speedSlider.Value = state.OldSpeed;
                 OnSpeedChanged(this, state.OldSpeed, true);
             }
-            if (UndoManager.Instance.IsAtSavePoint())
+            if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -785,7 +805,7 @@ namespace A
                 volumeSlider.Value = state.OldVolume;
                 OnVolumeChanged(this, state.OldVolume, true);
             }
-            if (UndoManager.Instance.IsAtSavePoint())
+            if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -812,7 +832,7 @@ namespace A
             action.Description = description;
             action.Apply += UndoImage;
             action.Data = change;
-            UndoManager.Instance.Add(action);
+            UM.s_.Add(action);
         }
 
         private void UndoImage(UndoAction action, bool redo)
@@ -823,34 +843,34 @@ namespace A
                 if (change.NewImage == string.Empty)
                 {
                     pictureButton.ClearImage();
-                    Image image = ScriptController.Current.GetDocument(this).GetDefaultImage().Clone() as Image;
+                    Image image = OC.G.biu(this).GetHomePageImage().Clone() as Image;
                     SetImage(image);
-                    ScriptController.Current.RemoveMediaItems(this, change.MediaItems);
+                    OC.G.G(this, change.MediaItems);
                 }
                 else
                 {
                     character.CharacterImage = change.NewImage;
                     character.ImageFromProjectFile = change.NewFromProject;
                     pictureButton.LoadImage(change.NewImage, change.NewFromProject, true);
-                    ScriptController.Current.AddMediaItems(this, change.MediaItems, false);
+                    OC.G.AddMediaItems(this, change.MediaItems, false);
                 }
             }
             else if (change.OldImage == string.Empty)
             {
                 pictureButton.ClearImage();
-                Image image = ScriptController.Current.GetDocument(this).GetDefaultImage().Clone() as Image;
+                Image image = OC.G.biu(this).GetHomePageImage().Clone() as Image;
                 SetImage(image);
-                ScriptController.Current.RemoveMediaItems(this, change.MediaItems);
+                OC.G.G(this, change.MediaItems);
             }
             else
             {
                 character.CharacterImage = change.OldImage;
                 character.ImageFromProjectFile = change.OldFromProject;
                 pictureButton.LoadImage(change.OldImage, change.OldFromProject, true);
-                ScriptController.Current.AddMediaItems(this, change.MediaItems, false);
+                OC.G.AddMediaItems(this, change.MediaItems, false);
             }
-            ScriptController.Current.RefreshMediaTrack(this);
-            if (UndoManager.Instance.IsAtSavePoint())
+            OC.G.J(this);
+            if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
                 return;
@@ -880,7 +900,7 @@ namespace A
                 OnTimbreChanged(this, change.OldTimbre, true);
                 OnPitchChanged(this, change.OldPitch, true);
             }
-            if (UndoManager.Instance.IsAtSavePoint())
+            if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -932,13 +952,13 @@ namespace A
             int daysLeft = 0;
             if (productId != -987 || preset.RequiresPurchase)
             {
-                if (LicenseState.Licensed != ProductLicensing.Check(productId, ref productName, ref daysLeft))
+                if (WS.Z != JS.G(productId, ref productName, ref daysLeft))
                 {
                     character.Voice.RegVoice = true;
                 }
             }
             presetCombo.SelectedItem = preset;
-            if (UndoManager.Instance.IsAtSavePoint())
+            if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -964,7 +984,7 @@ namespace A
             }
             UpdateEffectsLabel();
             character.Voice.UpdateEffectList();
-            if (UndoManager.Instance.IsAtSavePoint())
+            if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
                 return;
@@ -974,21 +994,21 @@ namespace A
 
         private void MarkModified()
         {
-            ScriptController.Current.SetModified(this, true);
+            OC.G.SetModified(this, true);
         }
 
         private void MarkUnmodified()
         {
-            ScriptController.Current.SetModified(this, false);
+            OC.G.SetModified(this, false);
         }
 
         private void OnPresetButtonClick(object sender, EventArgs e)
         {
-            ScriptController.Current.StopPlayback(this, false);
-            ScriptController.Current.CancelPreviews(this);
+            OC.G.S(this, false);
+            OC.G.R(this);
             PresetItem preset = presetCombo.SelectedItem as PresetItem;
             TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
-            PresetDialog dialog = new PresetDialog(preset, voice);
+            PresetSelectionForm dialog = new PresetSelectionForm(preset, voice);
             if (DialogResult.OK == dialog.ShowDialog())
             {
                 PresetItem selected = dialog.SelectedPreset;
@@ -1018,7 +1038,7 @@ namespace A
             character.ActorAge = newPreset.PresetAge;
             character.ActorGender = newPreset.PresetGender;
             TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
-            VoiceProfile profile = VoiceProfiles.Instance.GetProfile(voice.Id);
+            BC profile = MC.h_.bjr(voice.Z);
             ApplyPreset(profile, newPreset, true);
             change.NewPitch = pitchSlider.Value;
             change.NewTimbre = timbreSlider.Value;
@@ -1055,7 +1075,7 @@ namespace A
             character.Voice.SpectralEnvelope = newPreset.SpectralEnvelope;
             change.NewSpectralEnvelope = newPreset.SpectralEnvelope;
             change.NewEffects.AddRange(character.Voice.Effects);
-            UndoManager.Instance.Add(action);
+            UM.s_.Add(action);
             character.Voice.RegVoice = false;
             int productId = 0;
             int.TryParse(newPreset.ProductID, out productId);
@@ -1063,7 +1083,7 @@ namespace A
             int daysLeft = 0;
             if (productId != -987 || newPreset.RequiresPurchase)
             {
-                if (LicenseState.Licensed != ProductLicensing.Check(productId, ref productName, ref daysLeft))
+                if (WS.Z != JS.G(productId, ref productName, ref daysLeft))
                 {
                     character.Voice.RegVoice = true;
                 }
@@ -1076,8 +1096,8 @@ namespace A
 
         private void OnEffectsButtonClick(object sender, EventArgs e)
         {
-            ScriptController.Current.StopPlayback(this, false);
-            ScriptController.Current.CancelPreviews(this);
+            OC.G.S(this, false);
+            OC.G.R(this);
             TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
             PresetItem preset = presetCombo.SelectedItem as PresetItem;
             EffectsChange change = new EffectsChange();
@@ -1092,7 +1112,7 @@ namespace A
                     action.Description = Messages.CHANGE_EFFECTS;
                     action.Data = change;
                     action.Apply += UndoEffects;
-                    UndoManager.Instance.Add(action);
+                    UM.s_.Add(action);
                     MarkModified();
                 }
                 UpdateEffectsLabel();
@@ -1233,27 +1253,27 @@ namespace A
 
         private void OnRenameClick(object sender, EventArgs e)
         {
-            ScriptController.Current.RenameCharacter(this, false, (RenameOptions)null);
+            OC.G.RenameCharacter(this, false, (RenameOptions)null);
         }
 
         private void OnMoveUpClick(object sender, EventArgs e)
         {
-            ScriptController.Current.MoveCharacterUp(this, this);
+            OC.G.MoveCharacterUp(this, this);
         }
 
         private void OnMergeCharactersClick(object sender, EventArgs e)
         {
-            ScriptController.Current.MergeCharacters(this, this, false);
+            OC.G.MergeCharacters(this, this, false);
         }
 
         private void OnChangeCharacterClick(object sender, EventArgs e)
         {
-            ScriptController.Current.ChangeCharacter(this, this);
+            OC.G.ChangeCharacter(this, this);
         }
 
         private void OnHighlightLinesClick(object sender, EventArgs e)
         {
-            ScriptController.Current.HighlightLines(this, this);
+            OC.G.HighlightLines(this, this);
         }
 
         private void OnChooseImageClick(object sender, EventArgs e)
@@ -1269,7 +1289,7 @@ namespace A
         private void ChooseImage()
         {
             bool proceed = true;
-            if (character.ID == VoiceTools.NarratorId)
+            if (character.ID == LP.yb)
             {
                 if (DialogResult.No == MessageBox.Show(Messages.CHANGE_NARRATION_IMAGE, StringTable.Get(52374), MessageBoxButtons.YesNo))
                 {
@@ -1278,9 +1298,9 @@ namespace A
             }
             if (proceed)
             {
-                if (AppSettings.Current.LastImageFolder.Length > 0)
+                if (DR.G.I.Length > 0)
                 {
-                    chooseImageDialog.InitialDirectory = AppSettings.Current.LastImageFolder;
+                    chooseImageDialog.InitialDirectory = DR.G.I;
                 }
                 else
                 {
@@ -1290,7 +1310,7 @@ namespace A
                 if (DialogResult.OK == chooseImageDialog.ShowDialog())
                 {
                     ImageChange change = CaptureImage();
-                    AppSettings.Current.LastImageFolder = Path.GetDirectoryName(chooseImageDialog.FileName);
+                    DR.G.I = Path.GetDirectoryName(chooseImageDialog.FileName);
                     character.CharacterImage = chooseImageDialog.FileName;
                     character.ImageFromProjectFile = false;
                     ApplyImage(character, change);
@@ -1314,10 +1334,10 @@ namespace A
             }
             else
             {
-                Image image = ScriptController.Current.GetDocument(this).GetDefaultImage().Clone() as Image;
+                Image image = OC.G.biu(this).GetHomePageImage().Clone() as Image;
                 pictureButton.SetImage(image);
             }
-            ScriptController.Current.RemoveImageItems(this, item.ID);
+            OC.G.RemoveImageItems(this, item.ID);
             if (string.Empty != item.CharacterImage)
             {
                 List<MediaTrack.MediaItem> items = CollectImageItems();
@@ -1330,7 +1350,7 @@ namespace A
             {
                 applied = true;
             }
-            ScriptController.Current.RefreshMediaTrack(this);
+            OC.G.J(this);
             return applied;
         }
 
@@ -1339,17 +1359,17 @@ namespace A
             List<MediaTrack.MediaItem> items = new List<MediaTrack.MediaItem>();
             try
             {
-                ScriptDocument document = ScriptController.Current.GetDocument(this);
+                SP document = OC.G.biu(this);
                 int i = 0;
-                while (i < document.Items.Count && !cancelImageScan)
+                while (i < document.ScriptItems.Count && !cancelImageScan)
                 {
-                    BaseScriptItem scriptItem = document.Items[i];
+                    BaseScriptItem scriptItem = document.ScriptItems[i];
                     if (ScriptElementType.Dialogue == scriptItem.ElementType)
                     {
                         DialogueScriptItem dialogue = scriptItem as DialogueScriptItem;
                         if (dialogue.CharacterID == character.ID)
                         {
-                            MediaTrack.MediaItem mediaItem = ScriptController.Current.AddImageItem(this, character.ID, character.CharacterImage, character.ImageFromProjectFile, dialogue.AbsoluteStart, dialogue.AbsoluteEnd + 1);
+                            MediaTrack.MediaItem mediaItem = OC.G.AddImageItem(this, character.ID, character.CharacterImage, character.ImageFromProjectFile, dialogue.AbsoluteStart, dialogue.AbsoluteEnd + 1);
                             if (mediaItem != null)
                             {
                                 items.Add(mediaItem.Clone());
@@ -1370,11 +1390,11 @@ namespace A
             if (character.CharacterImage.Length > 0)
             {
                 ImageChange change = CaptureImage();
-                Image image = ScriptController.Current.GetDocument(this).GetDefaultImage().Clone() as Image;
+                Image image = OC.G.biu(this).GetHomePageImage().Clone() as Image;
                 SetImage(image);
                 character.CharacterImage = string.Empty;
-                List<MediaTrack.MediaItem> removed = ScriptController.Current.RemoveImageItems(this, character.ID);
-                ScriptController.Current.RefreshMediaTrack(this);
+                List<MediaTrack.MediaItem> removed = OC.G.RemoveImageItems(this, character.ID);
+                OC.G.J(this);
                 change.MediaItems.AddRange(removed);
                 PushImageUndo(Messages.RESET_IMAGE, change);
                 change.OldImage = change.NewImage;
@@ -1464,8 +1484,8 @@ namespace A
                 StopPreview();
                 return;
             }
-            ScriptController.Current.StopPlayback(this, false);
-            ScriptController.Current.CancelPreviews(this);
+            OC.G.S(this, false);
+            OC.G.R(this);
             stopPreview = false;
             previewCheck.Checked = true;
             toolTip.SetToolTip(previewCheck, Messages.STOP_VOICE_PREVIEW);
@@ -1476,7 +1496,7 @@ namespace A
             previewThread.Start();
         }
 
-        private bool StopPreview()
+        public bool StopPreview()
         {
             bool stopped = false;
             stopPreview = true;
@@ -1497,20 +1517,20 @@ namespace A
             try
             {
                 InitEngine();
-                ScriptDocument document = ScriptController.Current.GetDocument(this);
+                SP document = OC.G.biu(this);
                 SpeechSynthesizer synthesizer = new SpeechSynthesizer();
                 while (!stopPreview)
                 {
-                    VoiceInfo voiceInfo = VoiceTools.FindInstalledVoice(synthesizer, previewVoice.Id);
+                    VoiceInfo voiceInfo = LP.G(synthesizer, previewVoice.Z);
                     synthesizer.SelectVoice(voiceInfo.Name);
-                    int volume = (int)(character.Voice.Volume * document.MasterVolume);
+                    int volume = (int)(character.Voice.Volume * document.Volume);
                     synthesizer.Volume = Math.Min(volume, 100);
                     synthesizer.Rate = character.Voice.Speed;
                     if (voiceEngine != null)
                     {
-                        voiceEngine.SetPitch(character.Voice.PitchShift);
-                        voiceEngine.SetTimbre(character.Voice.Timbre, character.Voice.TimbreStrength);
-                        voiceEngine.ClearEffects();
+                        voiceEngine.G(character.Voice.PitchShift);
+                        voiceEngine.O(character.Voice.Timbre, character.Voice.TimbreStrength);
+                        voiceEngine.J();
                         foreach (EffectItem effect in character.Voice.Effects)
                         {
                             if (stopPreview)
@@ -1523,12 +1543,12 @@ namespace A
                                 {
                                     break;
                                 }
-                                voiceEngine.AddEffect(postEffect);
+                                voiceEngine.G(postEffect);
                             }
                         }
                         character.Voice.UpdateEffectList();
-                        voiceEngine.SetEqualizer(character.Voice.GlobalEQ);
-                        voiceEngine.SetSpectralEnvelope(character.Voice.SpectralEnvelope);
+                        voiceEngine.G(character.Voice.GlobalEQ);
+                        voiceEngine.Z(character.Voice.SpectralEnvelope);
                     }
                     string text = string.Concat(new object[]
                     {
@@ -1540,9 +1560,9 @@ namespace A
                     using (MemoryStream wave = new MemoryStream())
                     {
                         synthesizer.SetOutputToWaveStream(wave);
-                        synthesizer.SpeakSsml(SsmlBuilder.Current.Build(text, voiceInfo.Culture.Name));
+                        synthesizer.SpeakSsml(HC.G.G(text, voiceInfo.Culture.Name));
                         wave.Seek(0L, SeekOrigin.Begin);
-                        using (MemoryStream pcm = VoiceTools.ConvertToPcm(1, wave))
+                        using (MemoryStream pcm = LP.G(1, wave))
                         {
                             pcm.Seek(0L, SeekOrigin.Begin);
                             byte[] samples = pcm.ToArray();
@@ -1589,7 +1609,7 @@ namespace A
                                 {
                                     sample -= 65536;
                                 }
-                                sample = (int)(VoiceTools.Clip(sample * gain / 32768f) * 32768f);
+                                sample = (int)(LP.Clip(sample * gain / 32768f) * 32768f);
                                 previewBuffer[index] = (byte)(sample & 255);
                                 previewBuffer[index + 1] = (byte)(sample >> 8);
                             }
@@ -1598,10 +1618,10 @@ namespace A
                                 previewHandle.Free();
                             }
                             previewHandle = GCHandle.Alloc(previewBuffer, GCHandleType.Pinned);
-                            voiceEngine.Play(previewHandle.AddrOfPinnedObject(), end * 2);
-                            if (engineReady && !voiceEngine.IsPlaying)
+                            voiceEngine.G(previewHandle.AddrOfPinnedObject(), end * 2);
+                            if (engineReady && !voiceEngine.a_)
                             {
-                                voiceEngine.Start();
+                                voiceEngine.Z();
                                 engineReady = false;
                             }
                             else
@@ -1631,21 +1651,21 @@ namespace A
             {
                 try
                 {
-                    string path = EnginePaths.Resolve(AppSettings.Current.EngineFolder);
+                    string path = UO.G(DR.G.K);
                     EngineSettings settings = new EngineSettings();
-                    settings.Gain = 1f;
+                    settings.G = 1f;
                     settings.FrameSize = 2048;
-                    settings.Overlap = 4;
+                    settings.Z = 4;
                     settings.Offset = 0f;
-                    settings.Scale = 1f;
+                    settings.U = 1f;
                     settings.HopSize = 1024;
-                    settings.Iterations = 10;
+                    settings.J = 10;
                     settings.Enabled = true;
-                    settings.Mode = 0;
+                    settings.K = 0;
                     settings.Normalize = false;
                     settings.Mono = false;
                     settings.Threshold = 60f;
-                    settings.Smoothing = 0f;
+                    settings.S = 0f;
                     float[] window = new float[2048];
                     for (int i = 0; i < 2048; i++)
                     {
@@ -1653,9 +1673,9 @@ namespace A
                     }
                     settings.Window = window;
                     settings.UseWindow = true;
-                    if (voiceEngine.Open(path, AppSettings.Current.SampleRate, 1, (int)AppSettings.Current.Quality))
+                    if (voiceEngine.G(path, DR.G.z_, 1, (int)DR.G.Z))
                     {
-                        voiceEngine.Configure(settings);
+                        voiceEngine.G(settings);
                         engineReady = true;
                     }
                 }
@@ -1670,7 +1690,7 @@ namespace A
         {
             if (voiceEngine != null)
             {
-                voiceEngine.Close();
+                voiceEngine.S();
             }
         }
 
@@ -1684,10 +1704,10 @@ namespace A
                 SerializedColor newColor = new SerializedColor(chosen);
                 if (!newColor.Equals(oldColor))
                 {
-                    newColor = ScriptController.Current.ResolveCharacterColor(this, character, newColor);
+                    newColor = OC.G.ResolveCharacterColor(this, character, newColor);
                     characterNumberLabel.BackColor = newColor.ToColor();
                     character.TextColor = newColor;
-                    ScriptController.Current.UpdateCharacterColor(this, oldColor, newColor);
+                    OC.G.UpdateCharacterColor(this, oldColor, newColor);
                     ColorChange change = new ColorChange();
                     change.OldColor = oldColor;
                     change.NewColor = newColor;
@@ -1695,7 +1715,7 @@ namespace A
                     action.Data = change;
                     action.Apply += UndoColor;
                     action.Description = Messages.CHANGE_ACTOR_COLOR;
-                    UndoManager.Instance.Add(action);
+                    UM.s_.Add(action);
                     MarkModified();
                 }
             }
@@ -1707,15 +1727,15 @@ namespace A
             if (redo)
             {
                 character.TextColor = change.NewColor;
-                ScriptController.Current.UpdateCharacterColor(this, change.OldColor, change.NewColor);
+                OC.G.UpdateCharacterColor(this, change.OldColor, change.NewColor);
             }
             else
             {
                 character.TextColor = change.OldColor;
-                ScriptController.Current.UpdateCharacterColor(this, change.NewColor, change.OldColor);
+                OC.G.UpdateCharacterColor(this, change.NewColor, change.OldColor);
             }
             characterNumberLabel.BackColor = character.TextColor.ToColor();
-            if (UndoManager.Instance.IsAtSavePoint())
+            if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
                 return;
@@ -1735,7 +1755,7 @@ namespace A
                 int.TryParse(productId, out id);
                 if (id != -987 || preset.RequiresPurchase)
                 {
-                    if (LicenseState.Licensed != ProductLicensing.Check(id, ref productName, ref daysLeft))
+                    if (WS.Z != JS.G(id, ref productName, ref daysLeft))
                     {
                         character.Voice.RegVoice = true;
                     }
@@ -1757,7 +1777,7 @@ namespace A
             int itemWidth;
             foreach (TtsVoice voice in combo.Items)
             {
-                itemWidth = (int)graphics.MeasureString(voice.DisplayName, font).Width + scrollBarWidth;
+                itemWidth = (int)graphics.MeasureString(voice.G, font).Width + scrollBarWidth;
                 if (width < itemWidth)
                 {
                     width = itemWidth;

@@ -38,7 +38,7 @@ namespace A
     }
 
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-    public struct VoiceInfo
+    public struct NativeVoiceInfo
     {
         /// <summary>
         /// ByValTStr SizeConst counts characters, including the terminator, and each takes two

@@ -271,7 +271,7 @@ namespace A {
 										"/C " + cmd.InnerText + " /u /silent");
 									System.Diagnostics.Process.Start(info).WaitForExit(30000);
 									// reload voices onto list
-									TC.G.G();
+									TC.G.Reload();
 									this.LoadProducts();
 									OC.G.E(this);
 									break;

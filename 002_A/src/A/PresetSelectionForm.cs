@@ -122,7 +122,7 @@ namespace A
 			this.selectedPreset = preset;
 			SP engineHost = OC.G.biu(this);
 			this.actor = actor;
-			this.voiceEngine = engineHost.G;
+			this.voiceEngine = engineHost.Sout;
 			this.PreviewFinished += new PresetSelectionForm.PreviewFinishedHandler(this.Form_PreviewFinished);
 		}
 
@@ -291,8 +291,8 @@ namespace A
 				{
 					string licenseText = null;
 					int licenseValue = 0;
-					PreviewLicenseStatus previewLicenseStatus = JS.G(productId, ref licenseText, ref licenseValue);
-					if (previewLicenseStatus != PreviewLicenseStatus.Paid)
+					WS previewLicenseStatus = JS.G(productId, ref licenseText, ref licenseValue);
+					if (previewLicenseStatus != WS.Z)
 					{
 						this.previewName = this.previewName + BL.G(2178) + EB.VOICE_LICENSE_NAG;
 					}
@@ -312,9 +312,9 @@ namespace A
 				}
 				EffectItem eqItem = new EffectItem(BL.G(52343), LocalEffectType.None);
 				eqItem.EQ = item.EQ;
-				eqItem.Z();
+				eqItem.Refresh();
 				this.previewVoice.Effects.Add(eqItem);
-				this.previewVoice.G();
+				this.previewVoice.UpdateEffectList();
 				this.previewVoice.TDMode = item.TDMode;
 				this.previewVoice.SpectralEnvelope = item.SpectralEnvelope;
 			}
@@ -505,7 +505,7 @@ namespace A
 								this.voiceEngine.G(postEffect);
 							}
 						}
-						this.previewVoice.G();
+						this.previewVoice.UpdateEffectList();
 						this.voiceEngine.G(this.previewVoice.GlobalEQ);
 						this.voiceEngine.Z(this.previewVoice.SpectralEnvelope);
 					}
@@ -607,25 +607,25 @@ namespace A
 					string packPath = UO.G(DR.G.K);
 					OO engineSettings = new OO();
 					engineSettings.G = 1f;
-					engineSettings.G = 2048;
+					engineSettings.FrameSize = 2048;
 					engineSettings.Z = 4;
-					engineSettings.Z = 0f;
+					engineSettings.Offset = 0f;
 					engineSettings.U = 1f;
-					engineSettings.U = 1024;
+					engineSettings.HopSize = 1024;
 					engineSettings.J = 10;
-					engineSettings.G = true;
+					engineSettings.Enabled = true;
 					engineSettings.K = 0;
-					engineSettings.Z = false;
-					engineSettings.U = false;
-					engineSettings.J = 60f;
+					engineSettings.Normalize = false;
+					engineSettings.Mono = false;
+					engineSettings.Threshold = 60f;
 					engineSettings.S = 0f;
 					float[] weights = new float[2048];
 					for (int i = 0; i < 2048; i++)
 					{
 						weights[i] = 1f;
 					}
-					engineSettings.G = weights;
-					engineSettings.S = true;
+					engineSettings.Window = weights;
+					engineSettings.UseWindow = true;
 					if (this.voiceEngine.G(packPath, DR.G.z_, 1, (int)DR.G.Z))
 					{
 						this.voiceEngine.G(engineSettings);

@@ -6,7 +6,7 @@ namespace A
     using System.Drawing;
     using System.Windows.Forms;
 
-    public sealed partial class ProgressDialog : Form
+    public sealed partial class LC : Form
     {
         private bool _cancelled;
         private IContainer components;
@@ -27,7 +27,7 @@ namespace A
             }
         }
 
-        public string Message
+        public string i_
         {
             set
             {
@@ -87,7 +87,7 @@ namespace A
         {
             if (base.InvokeRequired)
             {
-                AJ updateHandler = new AJ(this.UpdateProgress);
+                ProgressInfoHandler updateHandler = new ProgressInfoHandler(this.UpdateProgress);
                 // Waiting on the handle blocks the calling thread until the UI thread has applied
                 // the update.
                 this.BeginInvoke(updateHandler, new object[] { sender, title, message, percent }).AsyncWaitHandle.WaitOne();
@@ -101,7 +101,7 @@ namespace A
                 }
                 if (message.Length > 0)
                 {
-                    this.Message = message;
+                    this.i_ = message;
                 }
                 this.Percent = percent;
                 this.UpdateElapsedTime();
@@ -135,7 +135,7 @@ namespace A
         {
             if (base.InvokeRequired)
             {
-                EJ finishHandler = new EJ(this.Finish);
+                OperationCompletedHandler finishHandler = new OperationCompletedHandler(this.Finish);
                 // Unlike UpdateProgress, this does not wait, so the caller continues while the
                 // dialog closes.
                 this.BeginInvoke(finishHandler, new object[] { sender, aborted });

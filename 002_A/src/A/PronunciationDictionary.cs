@@ -103,7 +103,7 @@ namespace A
         /// Returns one entry per matching word in text order, so a word that appears twice gives
         /// two entries.
         /// </summary>
-        public List<BaseScriptItem> FindItems(string text)
+        public List<BaseScriptItem> G(string text)
         {
             List<BaseScriptItem> list = new List<BaseScriptItem>();
             char[] separator = new char[] { ' ', '?', ',', '-', '"', ')', '(', '[', ']', '!', '/', '\\', ':', ';', '\t' };
@@ -231,7 +231,7 @@ namespace A
         /// text and attributeValue are inserted as they are, without escaping, so they must already
         /// be valid inside the surrounding markup.
         /// </summary>
-        public string CreateSsml(string text, string attributeValue)
+        public string G(string text, string attributeValue)
         {
             StringBuilder builder = new StringBuilder();
             builder.Append(BL.G(5795));

@@ -23,7 +23,7 @@ namespace A
                 SP ramStuff = OC.G.biu(this);
 				if (ramStuff != null)
 				{
-					patch = ramStuff.G;
+					patch = ramStuff.Sout;
 					ttsVoices = ramStuff.bkd();
                     PlaybackCompleted += OnPlaybackCompleted;
 				}
@@ -73,7 +73,7 @@ namespace A
         {
             SP ramStuff = OC.G.biu(this);
             characterComboBox.Items.Clear();
-            foreach (CharacterItem character in ramStuff.G)
+            foreach (CharacterItem character in ramStuff.Characters)
             {
                 int id = characterComboBox.Items.Add(character);
             }
@@ -279,17 +279,17 @@ namespace A
                     // Setup the default effects.
                     OO log = new OO();
                     log.G = 1f;  // targetRMSdB
-                    log.G = 2048;   // postRMSwindowSize
+                    log.FrameSize = 2048;   // postRMSwindowSize
                     log.Z = 4;  // normaliser strength
-                    log.Z = 0f;  // min gain dB
+                    log.Offset = 0f;  // min gain dB
                     log.U = 1f;  // max gain dB
-                    log.U = 1024;   // reverb gu
+                    log.HopSize = 1024;   // reverb gu
                     log.J = 10; // reverb park (time for the reverb to fade to effectively zero)
-                    log.G = true;
+                    log.Enabled = true;
                     log.K = 0;
-                    log.Z = false;
-                    log.U = false;
-                    log.J = 60f; // reverb length
+                    log.Normalize = false;
+                    log.Mono = false;
+                    log.Threshold = 60f; // reverb length
                     log.S = 0f;
 
                     // An envelope of all ones applies the same gain to every bin, so the default
@@ -299,8 +299,8 @@ namespace A
                     {
                         envelope[i] = 1;
                     }
-                    log.G = envelope;    // Spectral Envelope
-                    log.S = true;
+                    log.Window = envelope;    // Spectral Envelope
+                    log.UseWindow = true;
 
                     // Effects are applied and patchOpened is set only when the open succeeds. On
                     // failure the preview proceeds without marking the patch open.
@@ -463,7 +463,7 @@ namespace A
                                     }
                                 }
 
-                                voiceItem.G();
+                                voiceItem.UpdateEffectList();
 
                                 // Set the equalisation parameters.
                                 patch.G(voiceItem.GlobalEQ);

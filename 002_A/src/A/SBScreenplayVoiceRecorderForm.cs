@@ -12,6 +12,7 @@ using System.Runtime.Remoting.Channels.Tcp;
 using ZalriDor.ScreenplayViewer;
 using ZalriDor.ScreenplayViewer.MediaTrack;
 using ZalriDor.Voice;
+using NW = SBZipUtil.NameValPairWImports;
 
 namespace A
 {
@@ -450,14 +451,14 @@ namespace A
 			this.vuMeter.p_ = 0F;
 			this.vuMeter.Location = new System.Drawing.Point(161, 31);
 			this.vuMeter.Name = "vUMeter1";
-			this.vuMeter.G = VP.G;
+			this.vuMeter.Orientation = VP.Horizontal;
 			this.vuMeter.U = 0F;
 			this.vuMeter.Size = new System.Drawing.Size(278, 16);
 			this.vuMeter.TabIndex = 26;
 			this.vuMeter.Text = "vUMeter1";
 			this.toolTip.SetToolTip(this.vuMeter, "Monitors recording levels");
-			this.vuMeter.G = 32000F;
-			this.vuMeter.G = (System.Drawing.Image)null;
+			this.vuMeter.DBRange = 32000F;
+			this.vuMeter.EffectImage = (System.Drawing.Image)null;
 			this.statusLabel.AutoSize = true;
 			this.statusLabel.Font = new System.Drawing.Font("Microsoft Sans Serif", 8.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((System.Byte)(0)));
 			this.statusLabel.ForeColor = System.Drawing.Color.OrangeRed;
@@ -494,9 +495,9 @@ namespace A
 			this.nextLineButton.UseVisualStyleBackColor = true;
 			this.nextLineButton.Click += new System.EventHandler(this.nextLineButton_Click);
 			this.miniStage.BackColor = System.Drawing.Color.Black;
-			this.miniStage.G = System.Drawing.Color.Black;
-			this.miniStage.G = EB.String1;
-			this.miniStage.f_ = false;
+			this.miniStage.FrameColor = System.Drawing.Color.Black;
+			this.miniStage.ImagePath = EB.String1;
+			this.miniStage.FromProjectFile = false;
 			this.miniStage.Location = new System.Drawing.Point(13, 37);
 			this.miniStage.Name = "miniStage1";
 			this.miniStage.Size = new System.Drawing.Size(99, 86);
@@ -723,13 +724,13 @@ namespace A
 			FillCharacterList();
 			//
 			SP sp = OC.G.biu(this);
-			this.player = sp.G;
+			this.player = sp.Sout;
 			//
 			EnableMorphTimer(this.IsRemoteAvailable());
 			bool bMorphOn = this.IsMorphVoxRunning();
-			// At load, morphing is re-enabled only when DR.G.U is set and the application is
+			// At load, morphing is re-enabled only when DR.G.MorphEnabled is set and the application is
 			// already running, so loading never launches it.
-			if(DR.G.U==true && bMorphOn==true)
+			if(DR.G.MorphEnabled==true && bMorphOn==true)
 				morphEnableCheckBox.Checked = true;
 			morphVoxLinkLabel.Visible = false;
 			if(bMorphOn==false)
@@ -1152,10 +1153,10 @@ namespace A
 				Image bi = OC.G.G(this, (float)bsi.AbsoluteStart, 320, 240 );
 				if(null!=bi)
 				{
-					miniStage.G(bi);
+					miniStage.SetImage(bi);
 				}
 				else
-					miniStage.G();
+					miniStage.ClearImage();
 
 				// is there a media item for this range?
 				List<MediaItem> oMis = OC.G.G( this, iStart, iEnd, MediaTrackType.VoiceOver, false );
@@ -1882,7 +1883,7 @@ namespace A
 		void PlayStoredClip(string s)
 		{
 			NW nw = new NW(OC.G.biu(null).m_);
-			if(nw.G(s)==true)
+			if(nw.Contains(s)==true)
 			{
 				int iChunk = 22050;
 				int iBufSize = 88200;
@@ -2184,7 +2185,7 @@ namespace A
 				else
 				{
 					NW nw = new NW(OC.G.biu(null).m_);
-					if(nw.G(sFile)==true)
+					if(nw.Contains(sFile)==true)
 					{
 						MemoryStream ms = nw.G(sFile);
 						if( null != ms )
@@ -2285,22 +2286,22 @@ namespace A
 					this.morphGroupBox.Enabled = false;
 					OO np = new OO();
 					np.G = 1.0f;
-					np.G = 2048;
+					np.FrameSize = 2048;
 					np.Z = 4;
-					np.Z = 0f;
+					np.Offset = 0f;
 					np.U = 1.0f;
-					np.U = 1024;
+					np.HopSize = 1024;
 					np.J = 10;
-					np.G = true;
+					np.Enabled = true;
 					np.K = 0;
-					np.Z = false;
-					np.U = false;
-					np.J = 60f;
+					np.Normalize = false;
+					np.Mono = false;
+					np.Threshold = 60f;
 					np.S = 0f;
 					float[] wdf = new float[2048];
 					for (int i = 0; i < 2048; i++) wdf[i] = 1.0F;
-					np.G = wdf;
-					np.S = true;
+					np.Window = wdf;
+					np.UseWindow = true;
 
 					string sVdev = DR.G.N;
 					if(this.morphEnableCheckBox.Checked==true)
@@ -2471,7 +2472,7 @@ namespace A
 		{
 			if(null!=this.playbackThread)
 			{
-				int pi = this.player.G;
+				int pi = this.player.Level;
 
 				this.vuMeter.p_ = pi;
 				this.vuMeter.U = pi;
@@ -2658,7 +2659,7 @@ namespace A
 		void morphEnableCheckBox_CheckedChanged( object sender, System.EventArgs e )
 		{
 			// submit changes made to application settings to the setting manager...
-			DR.G.U = this.morphEnableCheckBox.Checked;
+			DR.G.MorphEnabled = this.morphEnableCheckBox.Checked;
 
 			this.SetMorphEnabled( this.morphEnableCheckBox.Checked );
 		}

@@ -8,6 +8,7 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Reflection;
 using System.Collections.Generic;
+using StringTable = A.BL;
 
 namespace A
 {
@@ -378,7 +379,7 @@ namespace A
             this.machineTB.Size = new System.Drawing.Size(368, 216);
             this.machineTB.TabIndex = 5;
             this.machineTB.TabStop = false;
-            this.machineTB.Text = Resources.String1;
+            this.machineTB.Text = EB.String1;
             this.machineTB.WordWrap = false;
             // 
             // machineContextMenu

@@ -11,6 +11,7 @@ using System.Threading;
 using ZalriDor.SVGlue;
 using ZalriDor.ScreenplayViewer;
 using ZalriDor.ScreenplayViewer.ProjectHandling;
+using NW = SBZipUtil.NameValPairWImports;
 
 namespace A
 {
@@ -21,17 +22,17 @@ namespace A
         public string SecondaryText { get; set; }
 
         /// <summary>
-        /// Stops playback. ns is set so the loops exit, and nn is interrupted to wake it from
+        /// Stops playback. ns is set so the loops exit, and playThread is interrupted to wake it from
         /// sleeps and waits. The wait for it is at most 250 ms before it is dropped.
         /// </summary>
-        void U(bool resetEditor)
+        void StopPlayback(bool resetEditor)
         {
-            if (nn != null)
+            if (playThread != null)
             {
                 ns = true;
-                nn.Interrupt();
-                bool joined = nn.Join(250);
-                nn = null;
+                playThread.Interrupt();
+                bool joined = playThread.Join(250);
+                playThread = null;
             }
             vl.Stop();
             vl.Enabled = false;
@@ -46,34 +47,34 @@ namespace A
         }
 		
 		/// <summary>
-		/// Worker loop. It speaks sentences from nq up to nr, then uses up the rest of pq counted
-		/// from pt. nm is true while it runs. Every exception, including the interrupt from U, ends
+		/// Worker loop. It speaks sentences from playLineStart up to playLineStop, then uses up the rest of pq counted
+		/// from pt. nm is true while it runs. Every exception, including the interrupt from StopPlayback, ends
 		/// the loop quietly, and L() always runs.
 		/// </summary>
-		void F()
+		void PlayThreadProc()
         {
             nm = true;
             try
             {
                 my.Clear();
                 R();
-                YC workingSentence = BaseScriptItem.S(new YC(BL.G(1684), nq, nq), np);
+                YC workingSentence = BaseScriptItem.S(new YC(BL.G(1684), playLineStart, playLineStart), np);
                 bool hitEndPoint = false;
                 while (workingSentence != null && !ns && !hitEndPoint)
                 {
                     workingSentence = BaseScriptItem.S(workingSentence);
-                    if (workingSentence.G == SentenceItemType.VoiceOver)
+                    if (workingSentence.Kind == SentenceItemType.VoiceOver)
                     {
-                        workingSentence.G = np.Substring(workingSentence.G, workingSentence.Z - workingSentence.G);
+                        workingSentence.G = np.Substring(workingSentence.Start, workingSentence.Z - workingSentence.Start);
                     }
-                    if (workingSentence.Z > nr)
+                    if (workingSentence.Z > playLineStop)
                     {
-                        if (workingSentence.G != SentenceItemType.VoiceOver)
+                        if (workingSentence.Kind != SentenceItemType.VoiceOver)
                         {
-                            // A sentence crossing the end point nr is cut at it. 40 characters
-                            // ending at 120 with nr 110 keep 30 and end at 110, and the loop stops
+                            // A sentence crossing the end point playLineStop is cut at it. 40 characters
+                            // ending at 120 with an end point of 110 keep 30 and end at 110, and the loop stops
                             // after that sentence.
-                            int length = workingSentence.G.Length + (nr - workingSentence.Z);
+                            int length = workingSentence.G.Length + (playLineStop - workingSentence.Z);
                             if (length <= 0)
                             {
                                 workingSentence.G = String.Empty;
@@ -81,7 +82,7 @@ namespace A
                             else
                             {
                                 workingSentence.G = workingSentence.G.Substring(0, length);
-                                workingSentence.Z = nr;
+                                workingSentence.Z = playLineStop;
                             }
                             hitEndPoint = true;
                         }
@@ -139,7 +140,7 @@ namespace A
             // Marshals to the UI thread without waiting; the call returns before no is set.
             if (this.InvokeRequired)
             {
-                UJ callback = new UJ(this.Z);
+                ItemChangedHandler callback = new ItemChangedHandler(this.Z);
                 IAsyncResult result = this.BeginInvoke(callback, new object[] { sender, item });
             }
             else
@@ -151,11 +152,11 @@ namespace A
 
         void G(YC sentence)
         {
-            if (sentence.G != SentenceItemType.VoiceOver)
+            if (sentence.Kind != SentenceItemType.VoiceOver)
             {
                 // Looks up the script item one character past the sentence start to get its
                 // element type and character.
-                BaseScriptItem focusargablah = rj.blj(sentence.G + 1);
+                BaseScriptItem focusargablah = rj.blj(sentence.Start + 1);
                 Guid characterID = LP.yb;
                 ScriptElementType elementType = ScriptElementType.Narration;
                 if (focusargablah != null)
@@ -170,13 +171,13 @@ namespace A
                 // on.
                 if ((ScriptElementType.Dialogue == elementType && characterID != LP.yb) || mu.SpeakNarration)
                 {
-                    foreach (BaseScriptItem bsi in OC.G.bja(this, sentence.G, sentence.Z))
+                    foreach (BaseScriptItem bsi in OC.G.bja(this, sentence.Start, sentence.Z))
                     {
                         // Each item returned by bja over the sentence is overwritten with spaces.
                         // This keeps the text length, so offsets stay valid. An item starting
                         // before the sentence is clipped to it.
                         int count = bsi.AbsoluteEnd - bsi.AbsoluteStart;
-                        int srcStart = bsi.AbsoluteStart - sentence.G;
+                        int srcStart = bsi.AbsoluteStart - sentence.Start;
                         if (srcStart < 0)
                         {
                             count += srcStart;
@@ -196,20 +197,20 @@ namespace A
 
                         // An item at the very start of the sentence moves the start past it, plus
                         // one when a newline follows it.
-                        if (bsi.AbsoluteStart == sentence.G)
+                        if (bsi.AbsoluteStart == sentence.Start)
                         {
                             if (bsi.AbsoluteEnd < sentence.Z)
                             {
-                                sentence.G = bsi.AbsoluteEnd;
+                                sentence.Start = bsi.AbsoluteEnd;
                                 if ('\n' == previous)
                                 {
-                                    sentence.G += 1;
+                                    sentence.Start += 1;
                                 }
                             }
                         }
                     }
 
-                    List<BaseScriptItem> items = OC.G.U(this, sentence.G, sentence.Z);
+                    List<BaseScriptItem> items = OC.G.U(this, sentence.Start, sentence.Z);
                     foreach (PronunciationItem item in HC.G.G(sentence.G))
                     {
                         // Dictionary words are matched case-insensitively, and the search resumes
@@ -217,7 +218,7 @@ namespace A
                         int index = sentence.G.ToLower().IndexOf(item.Word.ToLower());
                         while (index != -1)
                         {
-                            int start = index + sentence.G;
+                            int start = index + sentence.Start;
                             int end = start + item.Word.Length;
                             bool goodToGo = true;
                             // A match that overlaps an existing item is skipped. An item ending
@@ -236,8 +237,8 @@ namespace A
                                 // Only whole words count: a letter just before or after the match
                                 // rejects it. startCompare is the index of the character before
                                 // the match.
-                                int endCompare = end - sentence.G;
-                                int startCompare = start - sentence.G - 1;
+                                int endCompare = end - sentence.Start;
+                                int startCompare = start - sentence.Start - 1;
                                 bool goodToGo2 = true;
                                 bool outOfBounds = endCompare >= sentence.G.Length;
                                 bool outOfBounds2 = startCompare < 0;
@@ -274,7 +275,7 @@ namespace A
                     {
                         PronunciationItem item = items[i] as PronunciationItem;
                         string p = item.W();
-                        int location = item.AbsoluteStart - sentence.G;
+                        int location = item.AbsoluteStart - sentence.Start;
                         int length = item.AbsoluteEnd - item.AbsoluteStart;
                         if (location >= 0 && (location + length) <= textLength)
                         {
@@ -283,7 +284,7 @@ namespace A
                         }
                     }
 
-                    CharacterItem character = this.G(characterID);
+                    CharacterItem character = this.GetCharacter(characterID);
                     VoiceItem voice = character.Voice;
                     // Padding bytes leave room for effect tails. The base is 5000; each echo adds
                     // 10050 + DecayTime * 30000 and each reverb 5000 + ReverbFactor * 10000. One
@@ -323,8 +324,8 @@ namespace A
                     // Dialogue is synthesized for standard and parenthetical-end sentences, and
                     // narration for anything but an act break.
                     if ((ScriptElementType.Dialogue == elementType
-                        && (SentenceItemType.Standard == sentence.G || SentenceItemType.ParentheticalEnd == sentence.G))
-                        || (characterID == LP.yb && sentence.G != SentenceItemType.ActBreak))
+                        && (SentenceItemType.Standard == sentence.Kind || SentenceItemType.ParentheticalEnd == sentence.Kind))
+                        || (characterID == LP.yb && sentence.Kind != SentenceItemType.ActBreak))
                     {
                             string remainingText = sentence.G;
                             int written = 0;
@@ -332,7 +333,7 @@ namespace A
                             bool filter = false;
                             // A parenthetical start beginning with BL.G(2211) is synthesized but
                             // not queued.
-                            if (sentence.G == SentenceItemType.ParentheticalStart)
+                            if (sentence.Kind == SentenceItemType.ParentheticalStart)
                             {
                                 if (remainingText.Trim().StartsWith(BL.G(2211)))
                                 {
@@ -342,12 +343,12 @@ namespace A
                             if (xq != null && xq.Length > 0 && !filter)
                             {
                                 my.Add(new WP(focusargablah, xq, written,
-                                    sentence.G, sentence.Z));
+                                    sentence.Start, sentence.Z));
                             }
                             // The queue is played and emptied per sentence.
                             if (my.Count > 0)
                             {
-                                this.G(my, voice);
+                                this.QueueAudio(my, voice);
                                 my.Clear();
                             }
                     }
@@ -437,7 +438,7 @@ namespace A
 
         void Z(YC sentence)
         {
-            if (sentence.G)
+            if (sentence.FromArchive)
             {
                 U(sentence);
             }
@@ -451,19 +452,19 @@ namespace A
         {
             // wordCount is the text range the clip covers. nx and nw are reset so subtitles start
             // again from this sentence.
-            int wordCount = sentence.Z - sentence.G;
+            int wordCount = sentence.Z - sentence.Start;
             nx = -1;
             nw = -1;
-            OC.G.U(this, sentence.G, wordCount + 1, true);
-            Z(sentence.G);
+            OC.G.U(this, sentence.Start, wordCount + 1, true);
+            Z(sentence.Start);
 
-            Image img = OC.G.G(this, (float)sentence.G, 320, 240);
+            Image img = OC.G.G(this, (float)sentence.Start, 320, 240);
             OC.G.G(this, img);
-            OC.G.G(this, sentence.G);
+            OC.G.G(this, sentence.Start);
             
             
             NW na = new NW(m_);
-            if (na.G(sentence.Z))
+            if (na.Contains(sentence.ClipFile))
             {
                 int windowSize = 22050;
                 int bufferSize = 44100 * 2;
@@ -477,7 +478,7 @@ namespace A
                 pi = GCHandle.Alloc(ph, GCHandleType.Pinned);
                 Stream stream = null;
                 
-                MemoryStream ms = na.G(sentence.Z);
+                MemoryStream ms = na.G(sentence.ClipFile);
                 if (ms != null)
                 {
                     if (A.S.G(ms))
@@ -517,7 +518,7 @@ namespace A
                             }
                             read = stream.Read(ph, 0, windowSize);
                             total += read;
-                            int position = (int)(percentage * wordCount) + sentence.G;
+                            int position = (int)(percentage * wordCount) + sentence.Start;
                             Z(position);
                             img = OC.G.G(this, (float)position, 320, 240);
                             OC.G.G(this, img);
@@ -536,7 +537,7 @@ namespace A
                         // passed.
                         while (elapsed.TotalMilliseconds < duration)
                         {
-                            int position = (int)(percentage * wordCount) + sentence.G;
+                            int position = (int)(percentage * wordCount) + sentence.Start;
                             Z(position);
                             percentage = (float)(elapsed.TotalMilliseconds / duration);
                             
@@ -560,9 +561,9 @@ namespace A
         {
             Image img = null;
             SO so = new SO();
-            if (so.G(sentence.Z))
+            if (so.G(sentence.ClipFile))
             {
-                pm = sentence.G;
+                pm = sentence.Start;
                 pn = sentence.Z;
                 po = (float)pm;
                 pp = so.bio();
@@ -606,7 +607,7 @@ namespace A
                             }
                             pl = GCHandle.Alloc(pj, GCHandleType.Pinned);
 
-                            OC.G.U(this, sentence.G, sentence.Z - sentence.G + 1, true);
+                            OC.G.U(this, sentence.Start, sentence.Z - sentence.Start + 1, true);
                             img = OC.G.G(this, (float)pm, 320, 240);
                             OC.G.G(this, img);
                             OC.G.G(this, pm);
@@ -723,7 +724,7 @@ namespace A
                 {
                     characterID = (item as DialogueScriptItem).CharacterID;
                 }
-                VoiceItem voice = this.G(characterID).Voice;
+                VoiceItem voice = this.GetCharacter(characterID).Voice;
             }
         }
 
@@ -731,7 +732,7 @@ namespace A
         {
             if (this.InvokeRequired)
             {
-                HJ callback = new HJ(this.Z);
+                TextRangeChangedHandler callback = new TextRangeChangedHandler(this.Z);
                 this.BeginInvoke(callback, new object[] { sender, text, start, end });
             }
             else
@@ -745,7 +746,7 @@ namespace A
         {
             if (this.InvokeRequired)
             {
-                VJ callback = new VJ(this.Z);
+                SelectRangeHandler callback = new SelectRangeHandler(this.Z);
                 this.BeginInvoke(callback, new object[] { sender, start, length, flag });
             }
             else
@@ -762,7 +763,7 @@ namespace A
         public void GD()
         {
             int totalTime = 0;
-            foreach (BaseScriptItem bsi in mx.j_)
+            foreach (BaseScriptItem bsi in mx.Actions)
             {
                 if (bsi.ElementType == ScriptElementType.Dialogue)
                 {
@@ -792,7 +793,7 @@ namespace A
                 // range.
                 int volume = (int)(voice.Volume * this.nl);
                 spSynth.Volume = Math.Min(volume, 100);
-                NP npVoice = qg.G(voice.TTSVoiceID);
+                NP npVoice = qg.FindVoice(voice.TTSVoiceID);
                 VoiceInfo vInfo = LP.G(spSynth, npVoice.Z);
                 spSynth.SelectVoice(vInfo.Name);
                 using (MemoryStream memStream = new MemoryStream())
@@ -850,20 +851,20 @@ namespace A
                 char[] separators = new char[] { ' ', '-', '\t' };
                 string[] words = sentence.G.Split(separators, StringSplitOptions.RemoveEmptyEntries);
                 // nt counts every synthesized word, split on space, hyphen and tab.
-                nt += words.Length;
-                NP npVoice = qg.G(voice.TTSVoiceID);
+                _rateAdjustCharCount += words.Length;
+                NP npVoice = qg.FindVoice(voice.TTSVoiceID);
                 // An unknown voice ID falls back to ng.
                 if (npVoice == null)
                 {
-                    npVoice = ng;
+                    npVoice = m_WorkingSpeechSynthRef;
                     // The prompt is shown only when both SP.G(16) and SP.G(17) are negative.
-                    if (SP.G(16) < 0 && SP.G(17) < 0)
+                    if (SP.FindStartupOption(16) < 0 && SP.FindStartupOption(17) < 0)
                     {
                         DT dialog = new DT(String.Concat(BL.G(7846), voice.TTSVoiceID, BL.G(7949), voice.Name));
                         dialog.ShowDialog();
                     }
                 }
-                else if (SP.G(16) < 0 && SP.G(17) < 0)
+                else if (SP.FindStartupOption(16) < 0 && SP.FindStartupOption(17) < 0)
                 {
                     DT dialog = new DT(String.Concat(BL.G(7972), npVoice.Z, BL.G(7949), npVoice.G));
                     DialogResult answer = dialog.ShowDialog();

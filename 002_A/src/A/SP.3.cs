@@ -3,7 +3,6 @@ namespace A
     using ZalriDor.ScreenplayViewer;
     using ZalriDor.ScreenplayViewer.MediaTrack;
     using ZalriDor.ScreenplayViewer.ProjectHandling;
-    using SBS;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -14,11 +13,10 @@ namespace A
     using System.Threading;
     using System.Timers;
     using System.Windows.Forms;
+    using NW = SBZipUtil.NameValPairWImports;
 
     public sealed partial class SP : Form
     {
-        public bool IsModified { get; set; }
-
         public string StartupArgument { get; set; }
 
         #region nameless
@@ -27,7 +25,7 @@ namespace A
             int totalLength = 0;
             // segments must hold at least one item: the first and last are read here before any
             // count check below.
-            int firstPosition = segments[0].G;
+            int firstPosition = segments[0].Start;
             int lastPosition = segments[(segments.Count - 1)].Z;
 
             foreach (WP segment in segments)
@@ -134,7 +132,7 @@ namespace A
             pq = 0L;
             if (segments.Count > 0)
             {
-                pr = segments[0].G;
+                pr = segments[0].Start;
                 foreach (WP segment in segments)
                 {
                     // Summed durations are compared with TotalMilliseconds above, so segment.U
@@ -151,12 +149,12 @@ namespace A
             // blocking the caller.
             if (InvokeRequired)
             {
-                XO callback = OnPlaybackStopped;
+                PlaybackStoppedHandler callback = OnPlaybackStopped;
                 BeginInvoke(callback, new object[] { sender });
                 return;
             }
 
-            U(true);
+            StopPlayback(true);
             ExitPlaybackMode();
         }
 
@@ -251,7 +249,7 @@ namespace A
         {
             if (InvokeRequired)
             {
-                QO callback = HighlightScriptItem;
+                ItemOffsetHandler callback = HighlightScriptItem;
                 BeginInvoke(callback, new object[] { sender, item, mode });
                 return;
             }
@@ -272,7 +270,7 @@ namespace A
             Close();
         }
 
-        private void ShowInfoDialog_Click(object sender, EventArgs e)
+        private void GD(object sender, EventArgs e)
         {
             UL dialog = new UL();
             dialog.ShowDialog();
@@ -283,9 +281,9 @@ namespace A
             rj.Clear();
             // The non-short-circuit & evaluates both sides, so mx.j_.Count is read even when the
             // import fails.
-            if (ImportScript(string.Empty) & mx.j_.Count > 0)
+            if (ImportScript(string.Empty) & mx.Actions.Count > 0)
             {
-                BaseScriptItem firstItem = mx.j_[0];
+                BaseScriptItem firstItem = mx.Actions[0];
                 // The length is capped at the editor text length, so a stale item end cannot run
                 // Substring past a short text.
                 int length = firstItem.AbsoluteEnd - firstItem.AbsoluteStart;
@@ -322,7 +320,7 @@ namespace A
         {
             bool imported = false;
 
-            KR importDialog = new KR(mx, qg.G, mw, bkd());
+            ScriptImportForm importDialog = new ScriptImportForm(mx, qg.G, mw, bkd());
 
             // An empty path opens the import dialog with no file preselected.
             if (scriptPath.Length > 0)
@@ -334,7 +332,7 @@ namespace A
             {
                 LC progress = new LC();
                 qg.S();
-                rj.G(importDialog.G, qg.G);
+                rj.LoadScript(importDialog.ScriptXml, qg.G);
                 progress.i_ = string.Empty;
                 imported = true;
                 bool cancelled = false;
@@ -370,9 +368,9 @@ namespace A
                         mu.Metadata.Title = importDialog.ad_;
                         mu.Metadata.Writer = importDialog.ae_;
                         mu.Metadata.Notes = importDialog.af_;
-                        if (importDialog.G != DateTime.MinValue)
+                        if (importDialog.ScriptDate != DateTime.MinValue)
                         {
-                            mu.Metadata.TimeStamp = importDialog.G;
+                            mu.Metadata.TimeStamp = importDialog.ScriptDate;
                         }
                         string title = LP.N(importDialog.ad_);
                         oh = title + BL.G(6779);
@@ -425,7 +423,7 @@ namespace A
         {
             if (InvokeRequired)
             {
-                SJ callback = ShowVideoFrame;
+                ImageChangedHandler callback = ShowVideoFrame;
                 BeginInvoke(callback, new object[] { sender, frame });
                 return;
             }
@@ -436,10 +434,10 @@ namespace A
             {
                 if (frame != null)
                 {
-                    sm.G(frame);
+                    sm.SetImage(frame);
                     return;
                 }
-                sm.G();
+                sm.ClearImage();
             }
         }
 
@@ -461,7 +459,7 @@ namespace A
                     // Project images are read as entries of the archive at oh, the current project
                     // path.
                     NW archive = new NW(oh);
-                    if (archive.G(path))
+                    if (archive.Contains(path))
                     {
                         stream = archive.G(path);
                     }
@@ -541,7 +539,10 @@ namespace A
             }
             if (IsModified)
             {
-                WriteProject(oh, oh);
+                if (!WriteProject(oh, oh))
+                {
+                    return;
+                }
                 SetModified(false);
             }
         }
@@ -575,9 +576,10 @@ namespace A
 
         private void OpenProject(string path)
         {
+            CloseProject();
             bool failed = false;
             LC progress = new LC();
-            progress.G = EB.LOADING_PROJECT;
+            progress.Title = EB.LOADING_PROJECT;
             progress.i_ = string.Empty;
             ProjectReader reader = new ProjectReader();
             List<MediaTrack> tracks = new List<MediaTrack>();
@@ -589,7 +591,7 @@ namespace A
 
             if (DialogResult.OK == progress.ShowDialog(this))
             {
-                rj.G = path;
+                rj.ProjectPath = path;
                 // rj.G is true only while Rtf is being replaced, around the bulk load.
                 rj.G = true;
                 rj.Rtf = reader.RTF;
@@ -617,7 +619,7 @@ namespace A
                 we.Checked = mu.ShowSubtitles;
                 tf.Checked = mu.SpeakNarration;
                 wi.Checked = mu.ShowSubtitles;
-                sm.G = mu.VideoBackgroundColor.G();
+                sm.FrameColor = mu.VideoBackgroundColor.ToColor();
                 S(oh);
                 UpdateTitle(oh);
                 SetModified(false);
@@ -656,7 +658,7 @@ namespace A
         {
             if (InvokeRequired)
             {
-                GJ callback = OnModifiedChanged;
+                DirtyChangedHandler callback = OnModifiedChanged;
                 BeginInvoke(callback, new object[] { sender, modified });
                 return;
             }
@@ -707,7 +709,10 @@ namespace A
                 DR.G.R = Path.GetDirectoryName(rh.FileName);
                 // The old path oh is passed as the source, and oh changes only after the write, so
                 // the new file is built from the current project.
-                WriteProject(rh.FileName, oh);
+                if (!WriteProject(rh.FileName, oh))
+                {
+                    return;
+                }
                 SetModified(false);
                 oh = rh.FileName;
                 UpdateTitle(Path.GetFileName(rh.FileName));
@@ -750,8 +755,8 @@ namespace A
             UM.s_.U();
             oh = string.Empty;
             qg.Z();
-            mx.G();
-            sm.G();
+            mx.Clear();
+            sm.ClearImage();
             rr.Text = string.Empty;
             qg.S();
             rj.K();
@@ -771,7 +776,7 @@ namespace A
         }
         #endregion nameless
         #region nameless
-        private void CurrentItemButton_Click(object sender, EventArgs e)
+        private void R(object sender, EventArgs e)
         {
             BaseScriptItem current = rj.blc();
             if (current != null)
@@ -780,22 +785,29 @@ namespace A
             }
         }
 
-        private void WriteProject(string path, string sourcePath)
+        private bool WriteProject(string path, string sourcePath)
         {
             ProjectWriter writer = new ProjectWriter();
             writer.Setup(path, sourcePath, rj.Rtf, mx, qg, tj, mu);
             LC progress = new LC();
-            progress.G = EB.WRITING_PROJECT;
+            progress.Title = EB.WRITING_PROJECT;
             progress.i_ = string.Empty;
             Thread worker = new Thread(writer.Start);
             worker.Start();
 
-            // Cancelling aborts the writer and waits up to 2 seconds for its thread.
+            // Cancelling aborts the writer and waits up to 2 seconds for its thread. A failed
+            // save ends the same way, with the writer's message.
             if (DialogResult.Cancel == progress.ShowDialog(this))
             {
                 writer.Abort();
                 worker.Join(2000);
+                if (writer.ErrorMessage.Length > 0)
+                {
+                    MessageBox.Show(this, writer.ErrorMessage, EB.SAVE_PROJECT_CAPTION);
+                }
+                return false;
             }
+            return true;
         }
 
         private void OpenSupportPage(string page, bool omitProductId)
@@ -919,7 +931,7 @@ namespace A
         {
             if (InvokeRequired)
             {
-                FJ callback = OnShowNoticeDialog;
+                HelpRequestedHandler callback = OnShowNoticeDialog;
                 // Invoke, unlike BeginInvoke elsewhere, blocks the calling thread until the modal
                 // dialog closes.
                 Invoke(callback, new object[] { sender });
@@ -1019,7 +1031,7 @@ namespace A
         {
             if (InvokeRequired)
             {
-                ZJ callback = UpdateLocation;
+                CaretMovedHandler callback = UpdateLocation;
                 BeginInvoke(callback, new object[] { sender, position });
                 return;
             }

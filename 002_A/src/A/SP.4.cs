@@ -14,7 +14,7 @@ namespace A
         /// events of different delegate types; for each binding C# picks the overload whose
         /// parameters fit that delegate.
         /// </summary>
-        private void HD()
+        private void InitializeComponent()
         {
             // Components created with this container are disposed when the container is disposed:
             // the image list, the tooltip provider and the two Windows Forms timers.
@@ -153,7 +153,7 @@ namespace A
             this.tj = new ZalriDor.ScreenplayViewer.MediaTrack.MediaTrackView();
             this.uh = new System.Windows.Forms.ToolStrip();
             this.ui = new System.Windows.Forms.ToolStripComboBox();
-            this.uj = new System.Windows.Forms.ToolStripComboBox();
+            this.fontSizeComboBox = new System.Windows.Forms.ToolStripComboBox();
             this.uk = new System.Windows.Forms.ToolStripSeparator();
             this.ul = new System.Windows.Forms.ToolStripButton();
             this.um = new System.Windows.Forms.ToolStripButton();
@@ -265,7 +265,7 @@ namespace A
             this.qh.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.N)));
             this.qh.Size = new System.Drawing.Size(264, 22);
             this.qh.Text = "_new";
-            this.qh.Click += new System.EventHandler(this.R);
+            this.qh.Click += new System.EventHandler(this.NewMenuItem_Click);
             // 
             // _openMenuItem
             // 
@@ -273,7 +273,7 @@ namespace A
             this.qi.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.O)));
             this.qi.Size = new System.Drawing.Size(264, 22);
             this.qi.Text = "_open";
-            this.qi.Click += new System.EventHandler(this.L);
+            this.qi.Click += new System.EventHandler(this.OpenMenuItem_Click);
             // 
             // _saveMenuItem
             // 
@@ -282,7 +282,7 @@ namespace A
             this.qj.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S)));
             this.qj.Size = new System.Drawing.Size(264, 22);
             this.qj.Text = "_save";
-            this.qj.Click += new System.EventHandler(this.M);
+            this.qj.Click += new System.EventHandler(this.SaveMenuItem_Click);
             // 
             // _saveAsMenuItem
             // 
@@ -290,7 +290,7 @@ namespace A
             this.qk.Name = "_saveAsMenuItem";
             this.qk.Size = new System.Drawing.Size(264, 22);
             this.qk.Text = "_saveAs";
-            this.qk.Click += new System.EventHandler(this.H);
+            this.qk.Click += new System.EventHandler(this.SaveAsMenuItem_Click);
             // 
             // toolStripMenuItem1
             // 
@@ -303,7 +303,7 @@ namespace A
             this.rf.Name = "_settingsMenuItem";
             this.rf.Size = new System.Drawing.Size(264, 22);
             this.rf.Text = "_settings";
-            this.rf.Click += new System.EventHandler(this.P);
+            this.rf.Click += new System.EventHandler(this.AudioSettingsMenuItem_Click);
             // 
             // _exportBookMenu
             // 
@@ -405,7 +405,7 @@ namespace A
             this.qo.Name = "_quitMenuItem";
             this.qo.Size = new System.Drawing.Size(264, 22);
             this.qo.Text = "_quit";
-            this.qo.Click += new System.EventHandler(this.U);
+            this.qo.Click += new System.EventHandler(this.ExitMenuItem_Click);
             // 
             // _editMenu
             // 
@@ -425,7 +425,7 @@ namespace A
             this.qp.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.X)));
             this.qp.Size = new System.Drawing.Size(39, 20);
             this.qp.Text = "_edit";
-            this.qp.DropDownOpening += new System.EventHandler(this.ND);
+            this.qp.DropDownOpening += new System.EventHandler(this.EditMenu_Opening);
             // 
             // _editScriptItemMenu
             // 
@@ -469,7 +469,7 @@ namespace A
             this.va.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.X)));
             this.va.Size = new System.Drawing.Size(164, 22);
             this.va.Text = "_cut";
-            this.va.Click += new System.EventHandler(this.W);
+            this.va.Click += new System.EventHandler(this.EditorCommandSD_Click);
             // 
             // _copyMenuItem
             // 
@@ -478,7 +478,7 @@ namespace A
             this.qq.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.C)));
             this.qq.Size = new System.Drawing.Size(164, 22);
             this.qq.Text = "_copy";
-            this.qq.Click += new System.EventHandler(this.J);
+            this.qq.Click += new System.EventHandler(this.EditorCommandWD_Click);
             // 
             // _pasteMenuItem
             // 
@@ -487,7 +487,7 @@ namespace A
             this.vb.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.V)));
             this.vb.Size = new System.Drawing.Size(164, 22);
             this.vb.Text = "_paste";
-            this.vb.Click += new System.EventHandler(this.O);
+            this.vb.Click += new System.EventHandler(this.EditorCommandUD_Click);
             // 
             // _selectAllMenuItem
             // 
@@ -496,7 +496,7 @@ namespace A
             this.qr.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.A)));
             this.qr.Size = new System.Drawing.Size(164, 22);
             this.qr.Text = "_selectAll";
-            this.qr.Click += new System.EventHandler(this.K);
+            this.qr.Click += new System.EventHandler(this.SelectAllMenuItem_Click);
             // 
             // toolStripMenuItem7
             // 
@@ -688,10 +688,7 @@ namespace A
             this.ss.Name = "_viewMenu";
             this.ss.Size = new System.Drawing.Size(48, 20);
             this.ss.Text = "_view";
-            // This binds the HD overload that takes (object, EventArgs), not this parameterless
-            // initializer. If that overload is removed the line no longer compiles. If this method
-            // ever gains those parameters, opening the menu would run the whole initializer again.
-            this.ss.DropDownOpening += new System.EventHandler(this.HD);
+            this.ss.DropDownOpening += new System.EventHandler(this.FontMenu_Opening);
             // 
             // _incrFontMenu
             // 
@@ -889,7 +886,7 @@ namespace A
             this.rw.Name = "_visitWebsiteMenu";
             this.rw.Size = new System.Drawing.Size(224, 22);
             this.rw.Text = "_visitWebsite";
-            this.rw.Click += new System.EventHandler(this.XD);
+            this.rw.Click += new System.EventHandler(this.WebSiteMenuItem_Click);
             // 
             // _checkForUpdatesMenu
             // 
@@ -897,7 +894,7 @@ namespace A
             this.rx.Name = "_checkForUpdatesMenu";
             this.rx.Size = new System.Drawing.Size(224, 22);
             this.rx.Text = "_checkForUpdates";
-            this.rx.Click += new System.EventHandler(this.AD);
+            this.rx.Click += new System.EventHandler(this.CheckForUpdatesMenuItem_Click);
             // 
             // toolStripMenuItem9
             // 
@@ -1004,14 +1001,14 @@ namespace A
             this.qw.Name = "_playbackHelpMenu";
             this.qw.Size = new System.Drawing.Size(256, 22);
             this.qw.Text = "_playbackHelp";
-            this.qw.Click += new System.EventHandler(this.Q);
+            this.qw.Click += new System.EventHandler(this.SupportLink1_Click);
             // 
             // _mediaHelpMenu
             // 
             this.vt.Name = "_mediaHelpMenu";
             this.vt.Size = new System.Drawing.Size(256, 22);
             this.vt.Text = "_mediaHelp";
-            this.vt.Click += new System.EventHandler(this.DD);
+            this.vt.Click += new System.EventHandler(this.SupportLink2_Click);
             // 
             // _groupInformationMenu
             // 
@@ -1039,14 +1036,14 @@ namespace A
             this.ra.Name = "_quickTourAuthorItem";
             this.ra.Size = new System.Drawing.Size(180, 22);
             this.ra.Text = "_quickTourAuthor";
-            this.ra.Click += new System.EventHandler(this.E);
+            this.ra.Click += new System.EventHandler(this.SupportLink3_Click);
             // 
             // _quickTourConsumerItem
             // 
             this.rb.Name = "_quickTourConsumerItem";
             this.rb.Size = new System.Drawing.Size(180, 22);
             this.rb.Text = "_quickTourConsumer";
-            this.rb.Click += new System.EventHandler(this.F);
+            this.rb.Click += new System.EventHandler(this.SupportLink4_Click);
             // 
             // _about main menu item
             // 
@@ -1103,7 +1100,7 @@ namespace A
             // this Text is what the user sees on hover. On buttons that set ToolTipText, that
             // value wins.
             this.rm.Text = "_newToolTip";
-            this.rm.Click += new System.EventHandler(this.SD);
+            this.rm.Click += new System.EventHandler(this.NewToolButton_Click);
             // 
             // toolStripSeparator1
             // 
@@ -1118,7 +1115,7 @@ namespace A
             this.rl.Name = "_openButton";
             this.rl.Size = new System.Drawing.Size(23, 22);
             this.rl.Text = "_openToolTip";
-            this.rl.Click += new System.EventHandler(this.WD);
+            this.rl.Click += new System.EventHandler(this.OpenToolButton_Click);
             // 
             // _saveButton
             // 
@@ -1128,7 +1125,7 @@ namespace A
             this.ro.Name = "_saveButton";
             this.ro.Size = new System.Drawing.Size(23, 22);
             this.ro.Text = "_saveToolTip";
-            this.ro.Click += new System.EventHandler(this.OD);
+            this.ro.Click += new System.EventHandler(this.SaveToolButton_Click);
             // 
             // _exportButton
             // 
@@ -1388,7 +1385,7 @@ namespace A
             // rebind these events to the EventArgs one instead of failing to compile.
             this.vw.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.S);
             this.vw.MouseDown += new System.Windows.Forms.MouseEventHandler(this.G);
-            this.vw.MouseLeave += new System.EventHandler(this.JS);
+            this.vw.MouseLeave += new System.EventHandler(this.MediaPanel_MouseLeave);
             this.vw.MouseMove += new System.Windows.Forms.MouseEventHandler(this.Z);
             this.vw.MouseUp += new System.Windows.Forms.MouseEventHandler(this.U);
             // 
@@ -1419,7 +1416,7 @@ namespace A
             this.uh.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
             this.uh.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.ui,
-            this.uj,
+            this.fontSizeComboBox,
             this.uk,
             this.ul,
             this.um,
@@ -1454,20 +1451,20 @@ namespace A
             // 
             // _layerSelector
             // 
-            this.uj.AutoSize = false;
-            this.uj.DropDownWidth = 46;
+            this.fontSizeComboBox.AutoSize = false;
+            this.fontSizeComboBox.DropDownWidth = 46;
             // MaxLength limits typed input to four characters. Text assigned from code is not cut
             // to that length.
-            this.uj.MaxLength = 4;
-            this.uj.Name = "_layerSelector";
-            this.uj.Size = new System.Drawing.Size(46, 23);
-            this.uj.ToolTipText = "_layerSelectorToolTip";
+            this.fontSizeComboBox.MaxLength = 4;
+            this.fontSizeComboBox.Name = "_layerSelector";
+            this.fontSizeComboBox.Size = new System.Drawing.Size(46, 23);
+            this.fontSizeComboBox.ToolTipText = "_layerSelectorToolTip";
             // The layer selector is editable, and typing text does not raise SelectedIndexChanged.
             // KeyUp and Validating are wired so that values entered by hand are seen as well.
             // Setting Cancel in the Validating handler keeps focus in the box.
-            this.uj.SelectedIndexChanged += new System.EventHandler(this.TU);
-            this.uj.KeyUp += new System.Windows.Forms.KeyEventHandler(this.G);
-            this.uj.Validating += new System.ComponentModel.CancelEventHandler(this.G);
+            this.fontSizeComboBox.SelectedIndexChanged += new System.EventHandler(this.TU);
+            this.fontSizeComboBox.KeyUp += new System.Windows.Forms.KeyEventHandler(this.G);
+            this.fontSizeComboBox.Validating += new System.ComponentModel.CancelEventHandler(this.G);
             // 
             // toolStripSeparator6
             // 
@@ -1713,7 +1710,7 @@ namespace A
             this.rj.BackColor = System.Drawing.SystemColors.Window;
             // A monospaced face keeps every character the same width in the editor.
             this.rj.Font = new System.Drawing.Font("Courier New", 9.25F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.rj.G = new System.Drawing.Font("Courier New", 12F);
+            this.rj.NormalFont = new System.Drawing.Font("Courier New", 12F);
             this.rj.ForeColor = System.Drawing.Color.Black;
             // With HideSelection off, the selection stays highlighted when focus moves to the
             // menus, toolbars or media track.
@@ -1767,9 +1764,9 @@ namespace A
             // 
             this.sm.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.sm.BackColor = System.Drawing.Color.Black;
-            this.sm.G = System.Drawing.Color.Black;
-            this.sm.G = "";
-            this.sm.f_ = false;
+            this.sm.FrameColor = System.Drawing.Color.Black;
+            this.sm.ImagePath = "";
+            this.sm.FromProjectFile = false;
             this.sm.Location = new System.Drawing.Point(12, 7);
             this.sm.Name = "_mediaPreview";
             this.sm.Size = new System.Drawing.Size(243, 157);
@@ -1779,20 +1776,20 @@ namespace A
             // 
             this.vi.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.vi.BackColor = System.Drawing.Color.Transparent;
-            this.vi.G = ((System.Drawing.Image)(resources.GetObject("_mediaVolumeh.Foreground")));
-            this.vi.U = 100;
-            this.vi.G = false;
+            this.vi.ThumbImage = ((System.Drawing.Image)(resources.GetObject("_mediaVolumeh.Foreground")));
+            this.vi.Value = 100;
+            this.vi.ShowCenterLine = false;
             this.vi.Location = new System.Drawing.Point(274, 8);
-            this.vi.G = 200;
-            this.vi.Z = 0;
+            this.vi.Maximum = 200;
+            this.vi.Minimum = 0;
             this.vi.Name = "_mediaVolumeh";
             this.vi.Size = new System.Drawing.Size(19, 155);
             this.vi.TabIndex = 10;
-            this.vi.U = ((System.Drawing.Image)(resources.GetObject("_mediaVolumeh.Background")));
-            this.vi.Z = ((System.Drawing.Image)(resources.GetObject("_mediaVolumeh.Shadow")));
+            this.vi.TrackImage = ((System.Drawing.Image)(resources.GetObject("_mediaVolumeh.Background")));
+            this.vi.FillImage = ((System.Drawing.Image)(resources.GetObject("_mediaVolumeh.Shadow")));
             this.sl.SetToolTip(this.vi, "_mediaVolumeTooltip");
             // Binds the G overload whose parameters match the A.GO delegate.
-            this.vi.G += new A.GO(this.G);
+            this.vi.ValueChanged += new A.PositionChangedHandler(this.G);
             // 
             // _mediaDuration
             // 
@@ -1801,14 +1798,14 @@ namespace A
             this.vj.p_ = 0F;
             this.vj.Location = new System.Drawing.Point(258, 7);
             this.vj.Name = "_mediaDuration";
-            this.vj.G = VP.Z;
+            this.vj.Orientation = VP.Vertical;
             this.vj.U = 0F;
             this.vj.Size = new System.Drawing.Size(14, 157);
             this.vj.TabIndex = 9;
             this.vj.Text = "_mediaDuration";
             this.sl.SetToolTip(this.vj, "_mediaSeekTooltip");
-            this.vj.G = 32000F;
-            this.vj.G = null;
+            this.vj.DBRange = 32000F;
+            this.vj.EffectImage = null;
             // 
             // _miscPanelContainer
             // 
@@ -1873,11 +1870,11 @@ namespace A
             // later; the timer must be started again for another run. Enabled is not set here, so
             // the timer starts stopped.
             this.rt.Interval = 1000;
-            // SynchronizingObject makes Elapsed run on the form's UI thread, so the handler G may
+            // SynchronizingObject makes Elapsed run on the form's UI thread, so the handler may
             // touch controls directly. Without it, Elapsed would be raised on a thread-pool
             // thread.
             this.rt.SynchronizingObject = this;
-            this.rt.Elapsed += new System.Timers.ElapsedEventHandler(this.G);
+            this.rt.Elapsed += new System.Timers.ElapsedEventHandler(this.PositionTimer_Elapsed);
             // 
             // timer1
             // 

@@ -15,19 +15,30 @@ using System.Drawing.Text;
 using Microsoft.Win32;
 using System.Configuration;
 using System.Globalization;
+using StringTable = A.BL;
+using JScriptSout = A.JO;
+using SpeechSynthesizerWrapper = A.NP;
+using SpeechOut = A.JO;
+using AppStrings = A.EB;
+using ErrorDialog = A.DT;
+using AudioSettings = A.OO;
+using ProjectRequestCallback = A.NewVersionHandler;
+using SenderCallback = A.ScriptClosedHandler;
+using ScriptItemCallback = A.ItemChangedHandler;
+using FlagCallback = A.ResetHandler;
 
 namespace A
 {
 	public sealed partial class SP: Form
 	{
-		private ZalriDor.ScreenplayViewer.ProjectHandling.ProjectOptions works = null;
+		private ZalriDor.ScreenplayViewer.ProjectHandling.ProjectOptions mu = new ZalriDor.ScreenplayViewer.ProjectHandling.ProjectOptions();
 
 		private const long SN_RATE = 60000L;
 
-		private List<ZalriDor.ScreenplayViewer.VoiceItem> voices = new List<ZalriDor.ScreenplayViewer.VoiceItem>();
-		private VOXMLClass vClass = new VOXMLClass();
-		private List<VOXML10Class> VOXMLParserCollection = new List<VOXML10Class>();
-		private List<string> lastLoadFiles = new List<string>(6);		
+		private List<ZalriDor.ScreenplayViewer.VoiceItem> mw = new List<ZalriDor.ScreenplayViewer.VoiceItem>();
+		private ZalriDor.ScreenplayViewer.ScriptVoxData mx = new ZalriDor.ScreenplayViewer.ScriptVoxData();
+		private List<WP> my = new List<WP>();
+		private List<string> lastLoadFiles = new List<string>(new string[6]);		
 		private List<string> _skipLineWords = new List<string>();
 		protected List<string> _allWords = new List<string>();
 		protected List<string> _allWordsIgnoreCase = new List<string>();
@@ -36,34 +47,34 @@ namespace A
 		protected List<string> _ignoreWordsList = new List<string>();
 		private SpeechSynthesizerWrapper m_WorkingSpeechSynthRef = null;						
 
-		private JScriptSout mySin;
-		private Byte [] m_inBuffer;
-		private GCHandle m_inHandle;
-		private bool m_DirectSoundOut = false;
-		private float m_setVolumeTo = 1.0f;
-		private bool m_playThreadWasActive = false;
+		private JScriptSout nh;
+		private Byte [] ni;
+		private GCHandle nj;
+		private bool nk = false;
+		private float nl = 1.0f;
+		private bool nm = false;
 		private Thread playThread;
-		private ZalriDor.ScreenplayViewer.BaseScriptItem playScriptItem = null;
-		private string playLine = string.Empty;
+		private ZalriDor.ScreenplayViewer.BaseScriptItem no = null;
+		private string np = string.Empty;
 		private int playLineStart, playLineStop;
-		private bool _isRewind = false;
+		private bool ns = false;
 		private int _rateAdjustCharCount = 0;
-		private int _rateAdjustTarget;
-		private ZalriDor.ScreenplayViewer.CharacterItem _playingCharacterItem = null;
-		private int _idxOfCurSpeechToken = -1;
-		private int _idxOfCurSpeechTokenSentenceStart = -1;
+		private int nu;
+		private ZalriDor.ScreenplayViewer.CharacterItem nv = null;
+		private int nw = -1;
+		private int nx = -1;
 		private const int _RATE_ADJUST_CHAR_INTERVAL = 15;
-		private Random randomGeneratorPlay = new Random(DateTime.Now.Millisecond);		
+		private Random nz = new Random(DateTime.Now.Millisecond);		
 		private float[] eqC = new float[2048];
 		private string m_filename = string.Empty;
 		private string exportISOscriptFileName = string.Empty;
 		private int iDocLen;
 		private int iLineStart, iLineLen;
 		private bool m_IsModified = false;
-		private string m_projectFileName = string.Empty;
+		private string oh = string.Empty;
 		private bool _ctrlVExecutedOnWPF = false;
 		private bool _ctrlVWPFisEnabled = false;
-		private bool _quitApp = false;
+		private bool ok = false;
 		private Font useFont = null;
 		private Image _homePageImage = null;
 		private bool _addCurLineToBook = false;
@@ -82,198 +93,198 @@ namespace A
 		private int m_maxConverterLeftMilliseconds, m_playoutDoneMilliSeconds;
 
 
-		private LookupWord_Worker newLookuPWordThread;
-		private AutoResetEvent event_lookupWordStop;
+		private LW pf;
+		private AutoResetEvent pg;
 
-		private Byte[] buffer;
-		private GCHandle bufferHandle;
-		private Byte[] m_RiffBuffPtr;
-		private long m_RIFFBuffPtrPos;
-		private GCHandle m_RiffHandle;
-		private int ctrlvLookupWordsTotal;
-		private int ctrlvLookupWordsDone;
-		private float m_loudness;
-		private long m_headersTotal;
-		private long m_headersDoneTotal;
-		private int numSamples;
-		private int numBytes;
-		private DateTime startProductionProcess = DateTime.MinValue;
-		private DateTime previewStartProcess = DateTime.MinValue;
+		private Byte[] ph;
+		private GCHandle pi;
+		private Byte[] pj;
+		private long pk;
+		private GCHandle pl;
+		private int pm;
+		private int pn;
+		private float po;
+		private long pp;
+		private long pq;
+		private int pr;
+		private int ps;
+		private DateTime pt = DateTime.MinValue;
+		private DateTime pu = DateTime.MinValue;
 		private bool _cleaningProject = false;
 
-		private IContainer components;
-		private MenuStrip mainMenuStrip;
-		private ToolStrip mainToolStrip;
-		private StatusStrip statusStrip;
-		private SplitContainer splitContainer;
-		private Panel panel1;
-		private ToolStripMenuItem toolStripMenuItem1;
-		private ToolStripMenuItem toolStripMenuItem2;
-		private Button playButton;
-		private ToolStripStatusLabel statusLabel;
-		private VoiceManagement voiceManagement;
-		private ToolStripMenuItem toolStripMenuItem3;
-		private ToolStripMenuItem toolStripMenuItem4;
-		private ToolStripMenuItem toolStripMenuItem5;
-		private ToolStripMenuItem toolStripMenuItem6;
-		private ToolStripSeparator toolStripSeparator1;
-		private ToolStripMenuItem toolStripMenuItem7;
-		private ToolStripSeparator toolStripSeparator2;
-		private ToolStripMenuItem toolStripMenuItem8;
-		private ToolStripMenuItem toolStripMenuItem9;
-		private ToolStripMenuItem toolStripMenuItem10;
-		private ToolStripMenuItem toolStripMenuItem11;
-		private ToolStripMenuItem toolStripMenuItem12;
-		private ToolStripSeparator toolStripSeparator3;
-		private ToolStripMenuItem toolStripMenuItem13;
-		private ToolStripSeparator toolStripSeparator4;
-		private ToolStripMenuItem toolStripMenuItem14;
-		private ToolStripMenuItem toolStripMenuItem15;
-		private ToolStripSeparator toolStripSeparator5;
-		private ToolStripMenuItem toolStripMenuItem16;
-		private ToolStripMenuItem toolStripMenuItem17;
-		private ToolStripMenuItem toolStripMenuItem18;
-		private ToolStripMenuItem toolStripMenuItem19;
-		private ToolStripMenuItem toolStripMenuItem20;
-		private ToolStripSeparator toolStripSeparator6;
-		private ToolStripMenuItem toolStripMenuItem21;
-		private SaveFileDialog saveFileDialog1;
-		private SaveFileDialog saveFileDialog2;
-		private OpenFileDialog openFileDialog1;
-		private ScriptEditor scriptEditor;
-		private ToolStripMenuItem toolStripMenuItem22;
-		private ToolStripButton toolStripButton1;
-		private ToolStripButton toolStripButton2;
-		private ToolStripSeparator toolStripSeparator7;
-		private ToolStripButton saveToolStripButton;
-		private ToolStripButton toolStripButton3;
-		private ToolStripSeparator toolStripSeparator8;
-		private ToolStripStatusLabel statusLabel2;
-		private SaveFileDialog saveFileDialog3;
-		private System.Timers.Timer timer1;
-		private ToolStripMenuItem toolStripMenuItem23;
-		private ToolStripMenuItem toolStripMenuItem24;
-		private ToolStripMenuItem toolStripMenuItem25;
-		private ToolStripMenuItem toolStripMenuItem26;
-		private ToolStripMenuItem toolStripMenuItem27;
-		private ToolStripSeparator toolStripSeparator9;
-		private ToolStripMenuItem recentFile1MenuItem;
-		private ToolStripMenuItem recentFile2MenuItem;
-		private ToolStripMenuItem recentFile3MenuItem;
-		private ToolStripMenuItem recentFile4MenuItem;
-		private ToolStripMenuItem recentFile5MenuItem;
-		private ToolStripMenuItem recentFile6MenuItem;
-		private ImageList imageList;
-		private Button button1;
-		private Button button2;
-		private ToolStripButton toolStripButton4;
-		private ToolStripButton toolStripButton5;
-		private ToolTip toolTip;
-		private NavigatorControl navigatorControl;
-		private Button button3;
-		private Button button4;
-		private Button button5;
-		private Button button6;
-		private ToolStripMenuItem toolStripMenuItem28;
-		private ToolStripMenuItem toolStripMenuItem29;
-		private ToolStripMenuItem toolStripMenuItem30;
-		private ToolStripMenuItem toolStripMenuItem31;
-		private ToolStripMenuItem toolStripMenuItem32;
-		private ToolStripSeparator toolStripSeparator10;
-		private ToolStripMenuItem toolStripMenuItem33;
-		private ToolStripMenuItem toolStripMenuItem34;
-		private ToolStripMenuItem toolStripMenuItem35;
-		private ToolStripMenuItem toolStripMenuItem36;
-		private ToolStripMenuItem toolStripMenuItem37;
-		private ToolStripSeparator toolStripSeparator11;
-		private ToolStripMenuItem toolStripMenuItem38;
-		private ToolStripSeparator toolStripSeparator12;
-		private ToolStripButton toolStripButton6;
-		private System.Windows.Forms.Timer timer2;
-		private TabControl tabControl;
-		private TabPage tabPage;
-		private ZalriDor.ScreenplayViewer.MediaTrack.MediaTrackView mediaTrackView;
-		private ToolStripMenuItem toolStripMenuItem39;
-		private ToolStripMenuItem toolStripMenuItem40;
-		private ToolStripSeparator toolStripSeparator13;
-		private ToolStripMenuItem toolStripMenuItem41;
-		private ToolStripMenuItem toolStripMenuItem42;
-		private ToolStripSeparator toolStripSeparator14;
-		private ToolStripSeparator toolStripSeparator15;
-		private ToolStripMenuItem toolStripMenuItem43;
-		private ToolStripMenuItem toolStripMenuItem44;
-		private ToolStripMenuItem toolStripMenuItem45;
-		private ToolStripButton toolStripButton7;
-		private ToolStripButton toolStripButton8;
-		private ToolStripSeparator toolStripSeparator16;
-		private ToolStripMenuItem toolStripMenuItem46;
-		private ToolStripMenuItem toolStripMenuItem47;
-		private ToolStripSeparator toolStripSeparator17;
-		private ToolStripMenuItem toolStripMenuItem48;
-		private ToolStripMenuItem toolStripMenuItem49;
-		private ToolStripSeparator toolStripSeparator18;
-		private ToolStripMenuItem toolStripMenuItem50;
-		private ToolStripMenuItem toolStripMenuItem51;
-		private OpenFileDialog openFileDialog2;
-		private ToolStripSeparator toolStripSeparator19;
-		private ToolStrip formatToolStrip;
-		private ToolStripComboBox fontComboBox;
+		private IContainer pw;
+		private MenuStrip px;
+		private ToolStrip py;
+		private StatusStrip pz;
+		private SplitContainer qa;
+		private Panel qb;
+		private ToolStripMenuItem qc;
+		private ToolStripMenuItem qd;
+		private Button qe;
+		private ToolStripStatusLabel qf;
+		private TT qg;
+		private ToolStripMenuItem qh;
+		private ToolStripMenuItem qi;
+		private ToolStripMenuItem qj;
+		private ToolStripMenuItem qk;
+		private ToolStripSeparator ql;
+		private ToolStripMenuItem qm;
+		private ToolStripSeparator qn;
+		private ToolStripMenuItem qo;
+		private ToolStripMenuItem qp;
+		private ToolStripMenuItem qq;
+		private ToolStripMenuItem qr;
+		private ToolStripMenuItem qs;
+		private ToolStripSeparator qt;
+		private ToolStripMenuItem qu;
+		private ToolStripSeparator qv;
+		private ToolStripMenuItem qw;
+		private ToolStripMenuItem qx;
+		private ToolStripSeparator qy;
+		private ToolStripMenuItem qz;
+		private ToolStripMenuItem ra;
+		private ToolStripMenuItem rb;
+		private ToolStripMenuItem rc;
+		private ToolStripMenuItem rd;
+		private ToolStripSeparator re;
+		private ToolStripMenuItem rf;
+		private SaveFileDialog rg;
+		private SaveFileDialog rh;
+		private OpenFileDialog ri;
+		private XM rj;
+		private ToolStripMenuItem rk;
+		private ToolStripButton rl;
+		private ToolStripButton rm;
+		private ToolStripSeparator rn;
+		private ToolStripButton ro;
+		private ToolStripButton rp;
+		private ToolStripSeparator rq;
+		private ToolStripStatusLabel rr;
+		private SaveFileDialog rs;
+		private System.Timers.Timer rt;
+		private ToolStripMenuItem ru;
+		private ToolStripMenuItem rv;
+		private ToolStripMenuItem rw;
+		private ToolStripMenuItem rx;
+		private ToolStripMenuItem ry;
+		private ToolStripSeparator rz;
+		private ToolStripMenuItem sa;
+		private ToolStripMenuItem sb;
+		private ToolStripMenuItem sc;
+		private ToolStripMenuItem sd;
+		private ToolStripMenuItem se;
+		private ToolStripMenuItem sf;
+		private ImageList sg;
+		private Button sh;
+		private Button si;
+		private ToolStripButton sj;
+		private ToolStripButton sk;
+		private ToolTip sl;
+		private NC sm;
+		private Button sn;
+		private Button so;
+		private Button sp;
+		private Button sq;
+		private ToolStripMenuItem sr;
+		private ToolStripMenuItem ss;
+		private ToolStripMenuItem st;
+		private ToolStripMenuItem su;
+		private ToolStripMenuItem sv;
+		private ToolStripSeparator sw;
+		private ToolStripMenuItem sx;
+		private ToolStripMenuItem sy;
+		private ToolStripMenuItem sz;
+		private ToolStripMenuItem ta;
+		private ToolStripMenuItem tb;
+		private ToolStripSeparator tc;
+		private ToolStripMenuItem td;
+		private ToolStripSeparator te;
+		private ToolStripButton tf;
+		private System.Windows.Forms.Timer tg;
+		private TabControl th;
+		private TabPage ti;
+		private ZalriDor.ScreenplayViewer.MediaTrack.MediaTrackView tj;
+		private ToolStripMenuItem tk;
+		private ToolStripMenuItem tl;
+		private ToolStripSeparator tm;
+		private ToolStripMenuItem tn;
+		private ToolStripMenuItem to;
+		private ToolStripSeparator tp;
+		private ToolStripSeparator tq;
+		private ToolStripMenuItem tr;
+		private ToolStripMenuItem ts;
+		private ToolStripMenuItem tt;
+		private ToolStripButton tu;
+		private ToolStripButton tv;
+		private ToolStripSeparator tw;
+		private ToolStripMenuItem tx;
+		private ToolStripMenuItem ty;
+		private ToolStripSeparator tz;
+		private ToolStripMenuItem ua;
+		private ToolStripMenuItem ub;
+		private ToolStripSeparator uc;
+		private ToolStripMenuItem ud;
+		private ToolStripMenuItem ue;
+		private OpenFileDialog uf;
+		private ToolStripSeparator ug;
+		private ToolStrip uh;
+		private ToolStripComboBox ui;
 		private ToolStripComboBox fontSizeComboBox;
-		private ToolStripSeparator toolStripSeparator20;
-		private ToolStripButton toolStripButton9;
-		private ToolStripButton toolStripButton10;
-		private ToolStripButton toolStripButton11;
-		private ToolStripButton toolStripButton12;
-		private ToolStripSeparator toolStripSeparator21;
-		private ToolStripButton toolStripButton13;
-		private ToolStripButton toolStripButton14;
-		private ToolStripButton toolStripButton15;
-		private ToolStripSeparator toolStripSeparator22;
-		private ToolStripButton toolStripButton16;
-		private ToolStripButton toolStripButton17;
-		private ToolStripLabel toolStripLabel1;
-		private ToolStripTextBox toolStripTextBox1;
-		private ToolStripLabel toolStripLabel2;
-		private ToolStripTextBox toolStripTextBox2;
-		private ToolStripMenuItem toolStripMenuItem52;
-		private ToolStripMenuItem toolStripMenuItem53;
-		private ToolStripMenuItem toolStripMenuItem54;
-		private ToolStripMenuItem toolStripMenuItem55;
-		private ToolStripMenuItem toolStripMenuItem56;
-		private ToolStripSeparator toolStripSeparator23;
-		private ToolStripSeparator toolStripSeparator24;
-		private ToolStripMenuItem toolStripMenuItem57;
-		private DocumentOverview documentOverview;
-		private HintPanel hintPanel;
-		private Panel panel2;
-		private System.Windows.Forms.Timer playTimer;
-		private ToolStripMenuItem toolStripMenuItem58;
-		private ToolStripSeparator toolStripSeparator25;
-		private ToolStripMenuItem toolStripMenuItem59;
-		private ToolStripMenuItem toolStripMenuItem60;
-		private ToolStripButton toolStripButton18;
-		private ToolStripButton toolStripButton19;
-		private ToolStripButton toolStripButton20;
-		private ToolStripMenuItem toolStripMenuItem61;
-		private ToolStripMenuItem toolStripMenuItem62;
-		private ToolStripSeparator toolStripSeparator26;
-		private Panel panel3;
-		private ToolStripMenuItem toolStripMenuItem63;
-		private ToolStripMenuItem toolStripMenuItem64;
-		private ToolStripMenuItem toolStripMenuItem65;
-		private ToolStripSeparator toolStripSeparator27;
-		private ToolStripMenuItem toolStripMenuItem66;
-		private ToolStripMenuItem toolStripMenuItem67;
-		private ToolStripMenuItem toolStripMenuItem68;
-		private ToolStripMenuItem toolStripMenuItem69;
-		private ToolStripSeparator toolStripSeparator28;
-		private ToolStripMenuItem toolStripMenuItem70;
-		private ToolStripMenuItem toolStripMenuItem71;
-		private ToolStripButton toolStripButton21;
-		private ToolStripButton toolStripButton22;
-		private ToolStripSeparator toolStripSeparator29;
-		private ToolStripButton toolStripButton23;
-		private ToolStripMenuItem toolStripMenuItem72;
+		private ToolStripSeparator uk;
+		private ToolStripButton ul;
+		private ToolStripButton um;
+		private ToolStripButton un;
+		private ToolStripButton uo;
+		private ToolStripSeparator up;
+		private ToolStripButton uq;
+		private ToolStripButton ur;
+		private ToolStripButton us;
+		private ToolStripSeparator ut;
+		private ToolStripButton uu;
+		private ToolStripButton uv;
+		private ToolStripLabel uw;
+		private ToolStripTextBox ux;
+		private ToolStripLabel uy;
+		private ToolStripTextBox uz;
+		private ToolStripMenuItem va;
+		private ToolStripMenuItem vb;
+		private ToolStripMenuItem vc;
+		private ToolStripMenuItem vd;
+		private ToolStripMenuItem ve;
+		private ToolStripSeparator vf;
+		private ToolStripSeparator vg;
+		private ToolStripMenuItem vh;
+		private DO vi;
+		private HP vj;
+		private Panel vk;
+		private System.Windows.Forms.Timer vl;
+		private ToolStripMenuItem vm;
+		private ToolStripSeparator vn;
+		private ToolStripMenuItem vo;
+		private ToolStripMenuItem vp;
+		private ToolStripButton vq;
+		private ToolStripButton vr;
+		private ToolStripButton vs;
+		private ToolStripMenuItem vt;
+		private ToolStripMenuItem vu;
+		private ToolStripSeparator vv;
+		private Panel vw;
+		private ToolStripMenuItem vx;
+		private ToolStripMenuItem vy;
+		private ToolStripMenuItem vz;
+		private ToolStripSeparator wa;
+		private ToolStripMenuItem wb;
+		private ToolStripMenuItem wc;
+		private ToolStripMenuItem wd;
+		private ToolStripMenuItem we;
+		private ToolStripSeparator wf;
+		private ToolStripMenuItem wg;
+		private ToolStripMenuItem wh;
+		private ToolStripButton wi;
+		private ToolStripButton wj;
+		private ToolStripSeparator wk;
+		private ToolStripButton wl;
+		private ToolStripMenuItem wm;
 
 		/// <summary>
 		/// The culture must be set before InitializeComponent so the form's controls load their
@@ -303,10 +314,10 @@ namespace A
 			// panels redraw.
 			this.SetStyle(ControlStyles.OptimizedDoubleBuffer, true);
 			this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
-			// The output is created and handed to MediaController before anything else can reach
-			// it through Sout.
-			mySin = new JScriptSout();
-			MediaController.Instance.SetOutput(mySin);
+			// The output is created, and the window answers the hub's requests for itself, before
+			// anything else can reach the output through Sout.
+			nh = new JScriptSout();
+			OC.G.FormRequested += GetForm;
 			// The temp audio file survives startup only when startup option 16 or 17 is found. A
 			// failed delete is ignored so startup continues.
 			if (FindStartupOption(16) < 0)
@@ -315,9 +326,9 @@ namespace A
 				{
 					try
 					{
-						if (File.Exists(UserSettings.Default.TempAudioFile))
+						if (File.Exists(DR.G.TempAudioFile))
 						{
-							File.Delete(UserSettings.Default.TempAudioFile);
+							File.Delete(DR.G.TempAudioFile);
 						}
 					}
 					catch
@@ -343,11 +354,11 @@ namespace A
 			}
 		}
 
-		public string ProjectFileName
+		public string m_
 		{
 			get
 			{
-				return m_projectFileName;
+				return oh;
 			}
 		}
 
@@ -358,7 +369,7 @@ namespace A
 		{
 			get
 			{
-				return works;
+				return mu;
 			}
 		}
 
@@ -366,7 +377,7 @@ namespace A
 		{
 			get
 			{
-				return mySin;
+				return nh;
 			}
 		}
 
@@ -383,11 +394,11 @@ namespace A
 			set
 			{
 				m_IsModified = value;
-				if (!m_playThreadWasActive)
+				if (!nm)
 				{
-					saveToolStripButton.Enabled = m_IsModified;
+					ro.Enabled = m_IsModified;
 				}
-				UpdateTitle(Path.GetFileName(m_projectFileName));
+				UpdateTitle(Path.GetFileName(oh));
 			}
 		}
 
@@ -395,7 +406,7 @@ namespace A
 		{
 			get
 			{
-				return m_setVolumeTo;
+				return nl;
 			}
 		}
 
@@ -403,7 +414,7 @@ namespace A
 		{
 			get
 			{
-				return works;
+				return mu;
 			}
 		}
 
@@ -431,7 +442,7 @@ namespace A
 		{
 			get
 			{
-				return vClass.Items;
+				return mx.Actions;
 			}
 		}
 
@@ -439,35 +450,35 @@ namespace A
 		{
 			get
 			{
-				return voiceManagement.Characters;
+				return qg.G;
 			}
 		}
 
 		/// <summary>
-		/// Indexes 0 to 5 of lastLoadFiles must already exist. The 6 given to its constructor is
-		/// only a capacity, not a count. A menu entry is hidden when its setting gives an empty
+		/// Indexes 0 to 5 of lastLoadFiles exist: the list is created with six empty slots.
+		/// A menu entry is hidden when its setting gives an empty
 		/// file name.
 		/// </summary>
 		private void UpdateRecentFilesMenu()
 		{
-			recentFile1MenuItem.Text = Path.GetFileName(UserSettings.Default.RecentFile1);
-			recentFile1MenuItem.Visible = recentFile1MenuItem.Text.Length > 0;
-			lastLoadFiles[0] = UserSettings.Default.RecentFile1;
-			recentFile2MenuItem.Text = Path.GetFileName(UserSettings.Default.RecentFile2);
-			recentFile2MenuItem.Visible = recentFile2MenuItem.Text.Length > 0;
-			lastLoadFiles[1] = UserSettings.Default.RecentFile2;
-			recentFile3MenuItem.Text = Path.GetFileName(UserSettings.Default.RecentFile3);
-			recentFile3MenuItem.Visible = recentFile3MenuItem.Text.Length > 0;
-			lastLoadFiles[2] = UserSettings.Default.RecentFile3;
-			recentFile4MenuItem.Text = Path.GetFileName(UserSettings.Default.RecentFile4);
-			recentFile4MenuItem.Visible = recentFile4MenuItem.Text.Length > 0;
-			lastLoadFiles[3] = UserSettings.Default.RecentFile4;
-			recentFile5MenuItem.Text = Path.GetFileName(UserSettings.Default.RecentFile5);
-			recentFile5MenuItem.Visible = recentFile5MenuItem.Text.Length > 0;
-			lastLoadFiles[4] = UserSettings.Default.RecentFile5;
-			recentFile6MenuItem.Text = Path.GetFileName(UserSettings.Default.RecentFile6);
-			recentFile6MenuItem.Visible = recentFile6MenuItem.Text.Length > 0;
-			lastLoadFiles[5] = UserSettings.Default.RecentFile6;
+			sa.Text = Path.GetFileName(DR.G.RecentFile1);
+			sa.Visible = sa.Text.Length > 0;
+			lastLoadFiles[0] = DR.G.RecentFile1;
+			sb.Text = Path.GetFileName(DR.G.RecentFile2);
+			sb.Visible = sb.Text.Length > 0;
+			lastLoadFiles[1] = DR.G.RecentFile2;
+			sc.Text = Path.GetFileName(DR.G.RecentFile3);
+			sc.Visible = sc.Text.Length > 0;
+			lastLoadFiles[2] = DR.G.RecentFile3;
+			sd.Text = Path.GetFileName(DR.G.RecentFile4);
+			sd.Visible = sd.Text.Length > 0;
+			lastLoadFiles[3] = DR.G.RecentFile4;
+			se.Text = Path.GetFileName(DR.G.RecentFile5);
+			se.Visible = se.Text.Length > 0;
+			lastLoadFiles[4] = DR.G.RecentFile5;
+			sf.Text = Path.GetFileName(DR.G.RecentFile6);
+			sf.Visible = sf.Text.Length > 0;
+			lastLoadFiles[5] = DR.G.RecentFile6;
 		}
 
 		/// <summary>
@@ -475,12 +486,12 @@ namespace A
 		/// </summary>
 		private void StoreRecentFiles()
 		{
-			UserSettings.Default.RecentFile1 = lastLoadFiles[0];
-			UserSettings.Default.RecentFile2 = lastLoadFiles[1];
-			UserSettings.Default.RecentFile3 = lastLoadFiles[2];
-			UserSettings.Default.RecentFile4 = lastLoadFiles[3];
-			UserSettings.Default.RecentFile5 = lastLoadFiles[4];
-			UserSettings.Default.RecentFile6 = lastLoadFiles[5];
+			DR.G.RecentFile1 = lastLoadFiles[0];
+			DR.G.RecentFile2 = lastLoadFiles[1];
+			DR.G.RecentFile3 = lastLoadFiles[2];
+			DR.G.RecentFile4 = lastLoadFiles[3];
+			DR.G.RecentFile5 = lastLoadFiles[4];
+			DR.G.RecentFile6 = lastLoadFiles[5];
 			UpdateRecentFilesMenu();
 		}
 
@@ -489,7 +500,7 @@ namespace A
 		/// example, adding g to [a,b,c,d,e,f] gives [g,a,b,c,d,e] and drops f. Adding c instead
 		/// gives [c,a,b,d,e,f], so the count stays the same.
 		/// </summary>
-		private void AddRecentFile(string fileName)
+		private void S(string fileName)
 		{
 			if (lastLoadFiles.Contains(fileName))
 			{
@@ -573,7 +584,7 @@ namespace A
 		/// </summary>
 		private void LoadSkipLineWords()
 		{
-			Stream stream = Assembly.GetEntryAssembly().GetManifestResourceStream(StringTable.Get(6832));
+			Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(StringTable.Get(6832));
 			_skipLineWords.Clear();
 			if (stream != null)
 			{
@@ -592,7 +603,7 @@ namespace A
 		/// </summary>
 		private void LoadAllWords()
 		{
-			Stream stream = OpenLanguageResource(Assembly.GetEntryAssembly(), 6947);
+			Stream stream = OpenLanguageResource(Assembly.GetExecutingAssembly(), 6947);
 			_allWords.Clear();
 			if (stream != null)
 			{
@@ -610,7 +621,7 @@ namespace A
 		/// </summary>
 		private void LoadWordLists()
 		{
-			Assembly assembly = Assembly.GetEntryAssembly();
+			Assembly assembly = Assembly.GetExecutingAssembly();
 			Stream stream = OpenLanguageResource(assembly, 7062);
 			_allWordsIgnoreCase.Clear();
 			if (stream != null)
@@ -641,7 +652,7 @@ namespace A
 
 		private void LoadCharactersIgnoreCase()
 		{
-			Stream stream = OpenLanguageResource(Assembly.GetEntryAssembly(), 7272);
+			Stream stream = OpenLanguageResource(Assembly.GetExecutingAssembly(), 7272);
 			_allCharactersIgnoreCase.Clear();
 			if (stream != null)
 			{
@@ -655,7 +666,7 @@ namespace A
 
 		private void LoadIgnoreWords()
 		{
-			Stream stream = OpenLanguageResource(Assembly.GetEntryAssembly(), 7373);
+			Stream stream = OpenLanguageResource(Assembly.GetExecutingAssembly(), 7373);
 			_ignoreWordsList.Clear();
 			if (stream != null)
 			{
@@ -669,7 +680,7 @@ namespace A
 
 		private void LoadHomePageImage()
 		{
-			Stream stream = Assembly.GetEntryAssembly().GetManifestResourceStream(StringTable.Get(7470));
+			Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(StringTable.Get(7470));
 			if (stream != null)
 			{
 				_homePageImage = Image.FromStream(stream);
@@ -789,12 +800,12 @@ namespace A
 		/// <summary>
 		/// The first voice that is added without error becomes the working synthesizer. Voices that
 		/// fail are collected into one error text. If no voice is left, that text is shown and the
-		/// form closes. SetVoices still runs on every path, including after Close.
+		/// form closes.
 		/// </summary>
 		private bool LoadVoices()
 		{
 			bool result = false;
-			voiceManagement.ClearVoices();
+			qg.ClearVoices();
 			try
 			{
 				string errors = string.Empty;
@@ -805,7 +816,7 @@ namespace A
 						SpeechSynthesizerWrapper voice = new SpeechSynthesizerWrapper(installedVoice);
 						try
 						{
-							voiceManagement.AddVoice(voice);
+							qg.AddVoice(voice);
 							if (m_WorkingSpeechSynthRef == null)
 							{
 								m_WorkingSpeechSynthRef = voice;
@@ -814,11 +825,11 @@ namespace A
 						}
 						catch (Exception ex)
 						{
-							errors = string.Concat(new string[] { errors, StringTable.Get(7579), voice.Name, StringTable.Get(7592), voice.Culture, StringTable.Get(7603), ex.Message, StringTable.Get(7614) });
+							errors = string.Concat(new string[] { errors, StringTable.Get(7579), voice.G, StringTable.Get(7592), voice.Culture.Name, StringTable.Get(7603), ex.Message, StringTable.Get(7614) });
 						}
 					}
 				}
-				if (voiceManagement.Voices.Count == 0)
+				if (qg.Voices.Count == 0)
 				{
 					ErrorDialog dialog = new ErrorDialog(StringTable.Get(1699) + StringTable.Get(1949) + StringTable.Get(2079) + StringTable.Get(2079) + AppStrings.NO_TTS_VOICES + StringTable.Get(2084) + errors);
 					dialog.ShowDialog();
@@ -838,23 +849,22 @@ namespace A
 				result = false;
 				Close();
 			}
-			MediaController.Instance.SetVoices(voiceManagement.Voices);
 			return result;
 		}
 
 		private List<SpeechSynthesizerWrapper> GetVoices(object sender)
 		{
-			return GetVoices();
+			return bkd();
 		}
 
-		public List<SpeechSynthesizerWrapper> GetVoices()
+		public List<SpeechSynthesizerWrapper> bkd()
 		{
-			return voiceManagement.Voices;
+			return qg.Voices;
 		}
 
 		private void ResetTimeline()
 		{
-			TimelineController.Instance.Reset();
+			tj.Clear();
 		}
 
 		/// <summary>
@@ -876,15 +886,15 @@ namespace A
 			// selected.
 			foreach (FontFamily family in installedFonts.Families)
 			{
-				fontComboBox.Items.Add(family.Name);
+				ui.Items.Add(family.Name);
 				if (family.Name == StringTable.Get(7652))
 				{
-					fontComboBox.SelectedIndex = fontComboBox.Items.Count - 1;
+					ui.SelectedIndex = ui.Items.Count - 1;
 				}
 			}
-			if (fontComboBox.SelectedIndex < 0)
+			if (ui.SelectedIndex < 0)
 			{
-				fontComboBox.SelectedIndex = 0;
+				ui.SelectedIndex = 0;
 			}
 			fontSizeComboBox.Items.Clear();
 			fontSizeComboBox.Items.Add(StringTable.Get(7675));
@@ -912,39 +922,39 @@ namespace A
 
 		private void OpenAudioOutput()
 		{
-			if (mySin != null)
+			if (nh != null)
 			{
 				try
 				{
-					string device = DeviceNames.Resolve(UserSettings.Default.OutputDevice);
+					string device = UO.G(DR.G.K);
 					AudioSettings settings = new AudioSettings();
-					settings.Gain = 1f;
-					settings.FftSize = 2048;
-					settings.Overlap = 4;
-					settings.Balance = 0f;
-					settings.Speed = 1f;
-					settings.BlockSize = 1024;
-					settings.Channel = 0;
-					settings.Enabled = true;
-					settings.Latency = 0;
-					settings.Mute = false;
-					settings.Loop = false;
-					settings.Threshold = 60f;
+					settings.G = 1f;
+					settings.FrameSize = 2048;
+					settings.Z = 4;
 					settings.Offset = 0f;
+					settings.U = 1f;
+					settings.HopSize = 1024;
+					settings.J = 0;
+					settings.Enabled = true;
+					settings.K = 0;
+					settings.Normalize = false;
+					settings.Mono = false;
+					settings.Threshold = 60f;
+					settings.S = 0f;
 					// The equalizer length must equal FftSize. Every band starts at a gain of 1.
 					float[] equalizer = new float[2048];
 					for (int i = 0; i < 2048; i++)
 					{
 						equalizer[i] = 1f;
 					}
-					settings.Equalizer = equalizer;
-					settings.UseEqualizer = true;
+					settings.Window = equalizer;
+					settings.UseWindow = true;
 					// Settings are applied, and the direct output flag is set, only after Open
 					// succeeds. A thrown error is shown to the user and leaves the flag unchanged.
-					if (mySin.Open(device, UserSettings.Default.OutputFormat, UserSettings.Default.TempAudioFile, (int)UserSettings.Default.OutputMode))
+					if (nh.G(device, DR.G.z_, DR.G.O, (int)DR.G.Z))
 					{
-						mySin.Configure(settings);
-						m_DirectSoundOut = true;
+						nh.G(settings);
+						nk = true;
 					}
 				}
 				catch (Exception ex)
@@ -956,15 +966,15 @@ namespace A
 
 		private void CloseAudioOutput()
 		{
-			if (mySin != null)
+			if (nh != null)
 			{
-				mySin.Close();
+				nh.S();
 			}
 		}
 
 		public void FocusButton()
 		{
-			button2.Focus();
+			si.Focus();
 		}
 
 		/// <summary>
@@ -978,10 +988,10 @@ namespace A
 				this.BeginInvoke(new ProjectRequestCallback(OnProjectRequest), new object[] { sender, first, second, third });
 				return;
 			}
-			if (!this.LoadProject(false, true, true, first, second, third))
+			if (!this.CheckForUpdates(false, true, true, first, second, third))
 			{
 				// The welcome page appears only when the load fails and the setting allows it.
-				if (UserSettings.Default.ShowWelcomeOnFail)
+				if (DR.G.ShowWelcomeOnFail)
 				{
 					ShowWelcome();
 				}
@@ -995,19 +1005,19 @@ namespace A
 
 		public ZalriDor.ScreenplayViewer.CharacterItem GetCharacter(Guid id)
 		{
-			return CharacterLookup.FindById(id, voiceManagement.Characters);
+			return ER.FindCharacterInGroup(id, qg.G);
 		}
 
-		private void AddNarrator()
+		private void I()
 		{
 			// The narrator is always added with the fixed narrator id and adult male defaults.
-			ZalriDor.ScreenplayViewer.CharacterItem narrator = new ZalriDor.ScreenplayViewer.CharacterItem(AppStrings.NARRATOR, CharacterDefaults.NarratorId);
+			ZalriDor.ScreenplayViewer.CharacterItem narrator = new ZalriDor.ScreenplayViewer.CharacterItem(AppStrings.NARRATOR, LP.yb);
 			if (narrator != null)
 			{
 				narrator.ActorAge = VoiceAge.Adult;
 				narrator.ActorGender = VoiceGender.Male;
 				int index = -1;
-				voiceManagement.AddCharacter(narrator, false, ref index);
+				qg.AddCharacter(narrator, false, ref index);
 				return;
 			}
 			MessageBox.Show(StringTable.Get(7751));
@@ -1020,7 +1030,7 @@ namespace A
 				this.BeginInvoke(new SenderCallback(ClearStatus), new object[] { sender });
 				return;
 			}
-			statusLabel.Text = string.Empty;
+			qf.Text = string.Empty;
 		}
 
 		private void OnScriptItem(object sender, ZalriDor.ScreenplayViewer.BaseScriptItem item)
@@ -1051,7 +1061,7 @@ namespace A
 			this.StopPlayback(value);
 		}
 
-		private void playFromCursor_Click(object sender, EventArgs e)
+		private void Z(object sender, EventArgs e)
 		{
 			this.PlayFromCursor();
 		}
@@ -1068,8 +1078,8 @@ namespace A
 				this.StopPlayback(true);
 				return;
 			}
-			iLineStart = scriptEditor.SelectionStart;
-			iLineLen = scriptEditor.SelectionLength;
+			iLineStart = rj.SelectionStart;
+			iLineLen = rj.SelectionLength;
 			playLineStart = iLineStart - 1;
 			if (iLineLen > 0)
 			{
@@ -1077,7 +1087,7 @@ namespace A
 			}
 			else
 			{
-				playLineStop = scriptEditor.Text.Length;
+				playLineStop = rj.Text.Length;
 			}
 			this.StartPlayback();
 		}
@@ -1092,31 +1102,31 @@ namespace A
 				this.StopPlayback(true);
 				return;
 			}
-			PreparePlayback();
-			PlaybackMonitor.Instance.Register(this);
-			playTimer.Enabled = true;
-			playTimer.Start();
-			iDocLen = scriptEditor.Text.Length;
+			EnterPlaybackMode();
+			OC.G.R(this);
+			vl.Enabled = true;
+			vl.Start();
+			iDocLen = rj.Text.Length;
 			// All per-run counters are reset before the thread starts so no values carry over from
 			// the previous run.
-			_isRewind = false;
+			ns = false;
 			_rateAdjustCharCount = 0;
 			// Random.Next(15) returns a value from 0 to 14. The random generator is seeded from
 			// the current millisecond, from 0 to 999.
-			_rateAdjustTarget = randomGeneratorPlay.Next(_RATE_ADJUST_CHAR_INTERVAL);
-			_playingCharacterItem = null;
-			_idxOfCurSpeechToken = -1;
-			_idxOfCurSpeechTokenSentenceStart = -1;
-			numSamples = 0;
-			numBytes = 0;
-			m_headersDoneTotal = 0L;
-			startProductionProcess = DateTime.Now;
+			nu = nz.Next(_RATE_ADJUST_CHAR_INTERVAL);
+			nv = null;
+			nw = -1;
+			nx = -1;
+			pr = 0;
+			ps = 0;
+			pq = 0L;
+			pt = DateTime.Now;
 			// The worker gets this snapshot of the editor text, which is taken on the UI thread
 			// before the thread starts.
-			playLine = scriptEditor.Text;
+			np = rj.Text;
 			playThread = new Thread(new ThreadStart(PlayThreadProc));
 			playThread.Start();
-			toolTip.SetToolTip(playButton, StringTable.Get(7796));
+			sl.SetToolTip(qe, StringTable.Get(7796));
 		}
 
 	}

@@ -17,7 +17,7 @@ public sealed partial class ScriptImportForm:Form{
  private string scriptText=string.Empty;
  private string rtfText=string.Empty;
  private XmlNode scriptNode;
- private VC document;
+ private ZalriDor.ScreenplayViewer.ScriptVoxData document;
  private System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem> characters;
  private System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem> parsedCharacters=new System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem>();
  private System.Collections.Generic.List<ZalriDor.ScreenplayViewer.VoiceItem> voices;
@@ -98,7 +98,7 @@ public sealed partial class ScriptImportForm:Form{
  private ToolStripMenuItem reassignMenuItem;
  private ToolStripMenuItem genderMenuItem;
  private ToolStripMenuItem ageMenuItem;
- public ScriptImportForm(VC document,System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem> characters,System.Collections.Generic.List<ZalriDor.ScreenplayViewer.VoiceItem> voices,System.Collections.Generic.List<NP> ttsVoices){
+ public ScriptImportForm(ZalriDor.ScreenplayViewer.ScriptVoxData document,System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem> characters,System.Collections.Generic.List<ZalriDor.ScreenplayViewer.VoiceItem> voices,System.Collections.Generic.List<NP> ttsVoices){
  this.N();
  this.document=document;this.characters=characters;this.voices=voices;this.ttsVoices=ttsVoices;
  this.LoadRtfReplacements();
@@ -118,19 +118,19 @@ public sealed partial class ScriptImportForm:Form{
  public bool ParseOption1{
  get{return parseOption1CheckBox.Checked;}
  }
- public string ScriptAuthor{
+ public string ae_{
  get{return scriptAuthor;}
  }
- public string ScriptTitle{
+ public string ad_{
  get{return scriptTitle;}
  }
  public System.DateTime ScriptDate{
  get{return scriptDate;}
  }
- public string ScriptContact{
+ public string af_{
  get{return scriptContact;}
  }
- public System.Collections.Generic.List<MediaItem> MediaItems{
+ public System.Collections.Generic.List<MediaItem> G{
  get{return mediaItems;}
  }
  public string MediaFolder{
@@ -166,6 +166,12 @@ public sealed partial class ScriptImportForm:Form{
  this.TrimLeadingBlankLines();
  scriptNode=this.ParseText(scriptText,false);
  }
+ /// <summary>
+ /// Gives the form its script file: the file page opens with the path filled in.
+ /// </summary>
+ public void K(string path){
+ fileTextBox.Text=path;
+ }
  private void OnBrowseClick(object sender,System.EventArgs e){
  if(DR.G.Q.Length>0){
  openFileDialog.InitialDirectory=DR.G.Q;
@@ -191,10 +197,10 @@ public sealed partial class ScriptImportForm:Form{
  }
  cancelled=false;
  loadPath=fileTextBox.Text;
+ LC progressDialog=new LC();
  loadThread=new Thread(new ThreadStart(LoadScriptFile));
  loadThread.Start();
- LC progressDialog=new LC();
- progressDialog.G=ProgressBarStyle.Marquee;
+ progressDialog.ProgressStyle=ProgressBarStyle.Marquee;
  progressDialog.i_=System.String.Empty;
  // The load runs on loadThread while this dialog is modal. Cancel only raises the flag, which the
  // worker checks.
@@ -215,7 +221,7 @@ public sealed partial class ScriptImportForm:Form{
  // handled below.
  file.OpenRead().Close();
  AR wordReader=new AR();
- wordReader.G(fileTextBox.Text,ref scriptText);
+ wordReader.LoadDoc(fileTextBox.Text,ref scriptText);
  this.TrimLeadingBlankLines();
  scriptNode=ParseText(scriptText, false);
  } catch(System.IO.IOException){
@@ -646,8 +652,8 @@ public sealed partial class ScriptImportForm:Form{
  if(autoDetect){
  JR detector=new JR(xmlDocument);
  format=detector.G(scriptNode);
- firstLine=detector.G;
- markedLines=detector.G;
+ firstLine=detector.FirstLine;
+ markedLines=detector.MarkedLines;
  }
  }
  parser=null;
@@ -667,12 +673,12 @@ public sealed partial class ScriptImportForm:Form{
  }
  parser=new GT(scriptNode,parseOption1,parseOption2);break;
  }
- parser.W=firstLine;
- parser.W.AddRange(markedLines);
- parser.G();
- parser.S();
- parser.Z(parsedCharacters);
- parser.U(document,parsedCharacters);
+ parser.Actors=firstLine;
+ parser.LineNumberMatch.AddRange(markedLines);
+ parser.FindSceneHeaders();
+ parser.CreateSceneAndHeaderList();
+ parser.IdentifyCharacters(parsedCharacters);
+ parser.IdentifyDialogue(document,parsedCharacters);
  parsedCharacters.Sort();
  // Iterates backwards so Remove does not skip the element after a removed orphan.
  for(int index=parsedCharacters.Count-1;index>=0;index--){
@@ -681,10 +687,10 @@ public sealed partial class ScriptImportForm:Form{
  parsedCharacters.Remove(character);
  }
  }
- scriptTitle=parser.O;
- scriptDate=parser.W;
- scriptAuthor=parser.W;
- scriptContact=parser.ah_;
+ scriptTitle=parser.CreditsLine;
+ scriptDate=parser.FoundDate;
+ scriptAuthor=parser.FirstLineFlush;
+ scriptContact=parser.ContinuityScriptDate;
  } catch(ThreadInterruptedException){
  OnParseFinished(this);
  }
@@ -721,7 +727,7 @@ public sealed partial class ScriptImportForm:Form{
  // it.
  characters.Clear();
  characters.AddRange(parsedCharacters);
- wizard.Z();
+ wizard.Next();
  wizard.G=true;
  wizard.Z=false;
  }
@@ -867,7 +873,7 @@ public sealed partial class ScriptImportForm:Form{
  }
  }
  }
- private void ReassignDialogue(ZalriDor.ScreenplayViewer.CharacterItem from,ZalriDor.ScreenplayViewer.CharacterItem to){foreach(ZalriDor.ScreenplayViewer.BaseScriptItem item in document.j_){
+ private void ReassignDialogue(ZalriDor.ScreenplayViewer.CharacterItem from,ZalriDor.ScreenplayViewer.CharacterItem to){foreach(ZalriDor.ScreenplayViewer.BaseScriptItem item in document.Actions){
  if(item.ElementType==ZalriDor.ScreenplayViewer.ScriptElementType.Dialogue){
  ZalriDor.ScreenplayViewer.DialogueScriptItem dialogue=item as ZalriDor.ScreenplayViewer.DialogueScriptItem;
  if(dialogue.CharacterID==from.ID){
@@ -875,8 +881,8 @@ public sealed partial class ScriptImportForm:Form{
  }
  }
  }}
- private void RemoveCharacterLines(ZalriDor.ScreenplayViewer.CharacterItem character){for(int index=document.j_.Count-1;index>=0;index--){
- ZalriDor.ScreenplayViewer.BaseScriptItem item=document.j_[index];
+ private void RemoveCharacterLines(ZalriDor.ScreenplayViewer.CharacterItem character){for(int index=document.Actions.Count-1;index>=0;index--){
+ ZalriDor.ScreenplayViewer.BaseScriptItem item=document.Actions[index];
  if(item.ElementType==ZalriDor.ScreenplayViewer.ScriptElementType.Dialogue){
  ZalriDor.ScreenplayViewer.DialogueScriptItem dialogue=item as ZalriDor.ScreenplayViewer.DialogueScriptItem;
  if(dialogue.CharacterID==character.ID){
@@ -887,11 +893,11 @@ public sealed partial class ScriptImportForm:Form{
  }
  }
  // Iterates backwards so RemoveAt does not skip items.
- for(int index=document.k_.Count-1;index>=0;index--){
- ZalriDor.ScreenplayViewer.BaseScriptItem item=document.k_[index];
+ for(int index=document.Action.Count-1;index>=0;index--){
+ ZalriDor.ScreenplayViewer.BaseScriptItem item=document.Action[index];
  if(item.ElementType==ZalriDor.ScreenplayViewer.ScriptElementType.Silence){
  if((item as ZalriDor.ScreenplayViewer.SilentScriptItem).CharacterID==character.ID){
- document.k_.RemoveAt(index);
+ document.Action.RemoveAt(index);
  }
  }
  }}

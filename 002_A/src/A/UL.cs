@@ -55,7 +55,7 @@ namespace A {
 			detailsDialog.ShowDialog();
 		}
 		private void OnWebsiteLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
-			CC.U(this, BL.G(8775));
+			CC.G(this, BL.G(8775));
 		}
 		private void OnContactLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
 			CC.Z(this, contactTarget);

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using ZalriDor.ScreenplayViewer;
 using System.Speech.Synthesis;
+using A;
 
 namespace ScriptVOX
 {
@@ -49,7 +50,7 @@ namespace ScriptVOX
                     {
                         isMissing = false;
                     }
-                    imagePreview.Z( imagePath, isMissing, true);
+                    imagePreview.LoadImage( imagePath, isMissing, true);
                 }
             }
             else
@@ -91,7 +92,7 @@ namespace ScriptVOX
         {
             get
             {
-                return this.imagePreview.G;
+                return this.imagePreview.ImagePath;
             }
         }
 
@@ -159,7 +160,7 @@ namespace ScriptVOX
                 // Remembers this folder for the next browse, in this or another dialog.
                 DR.G.I = System.IO.Path.GetDirectoryName(this.openImageDialog.FileName);
                 this.imagePreview.Tag = this.openImageDialog.FileName;
-                this.imagePreview.Z( this.openImageDialog.FileName, false, true);
+                this.imagePreview.LoadImage( this.openImageDialog.FileName, false, true);
             }
         }
 
@@ -256,8 +257,8 @@ namespace ScriptVOX
             this.okButton.UseVisualStyleBackColor = true;
             this.openImageDialog.Filter = BL.G(46505);
             this.imagePreview.BackColor = Color.Black;
-            this.imagePreview.G = "";
-            this.imagePreview.f_ = false;
+            this.imagePreview.ImagePath = "";
+            this.imagePreview.FromProjectFile = false;
             this.imagePreview.Location = new Point(263, 26);
             this.imagePreview.Name = BL.G(21586);
             this.imagePreview.Size = new Size(99, 64);

@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using System.Drawing.Imaging;
 using ZalriDor.ScreenplayViewer;
 using System.Speech.Synthesis;
+using A;
 namespace ScriptVOX
 {
     /// <summary>

@@ -352,6 +352,14 @@ namespace ZalriDor.ScreenplayViewer
             presetNode.AppendChild(node);
             presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
 
+            // Written in the form LoadFromXml reads: the floats' bytes in machine order, Base64.
+            byte[] data = new byte[_spectralEnvelope.Length * 4];
+            Buffer.BlockCopy(_spectralEnvelope, 0, data, 0, data.Length);
+            node = xmlDocument.CreateElement(A.BL.G(5255));
+            node.InnerText = Convert.ToBase64String(data);
+            presetNode.AppendChild(node);
+            presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
+
             xmlNode.AppendChild(presetNode);
             xmlNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
         }

@@ -5,17 +5,6 @@ using System.Windows.Forms;
 namespace ZalriDor.ScreenplayViewer
 {
     /// <summary>
-    /// How a word's spoken form is changed: an explicit phoneme string, replacement text, or a
-    /// say-as rendering.
-    /// </summary>
-    public enum PronunciationMode
-    {
-        Phoneme,
-        Substitution,
-        SayAs
-    };
-
-    /// <summary>
     /// One dictionary entry. PronunciationDictionary matches on Word after trimming and
     /// lower-casing it.
     /// </summary>
@@ -127,7 +116,7 @@ namespace ZalriDor.ScreenplayViewer
         /// Text passed to the voice in place of the word. Phoneme and SayAs return SSML fragments;
         /// Substitution returns plain text.
         /// </summary>
-        public string CreateVoiceText()
+        public string W()
         {
             string text = string.Empty;
 
@@ -206,7 +195,7 @@ namespace ZalriDor.ScreenplayViewer
         /// Base fields are copied by CloneBaseScriptItem, then the pronunciation fields; IsTempItem
         /// keeps its default.
         /// </summary>
-        public override BaseScriptItem Clone()
+        public override BaseScriptItem Z()
         {
             PronunciationItem thatPro = new PronunciationItem();
 
@@ -254,7 +243,7 @@ namespace ZalriDor.ScreenplayViewer
         /// </summary>
         public void SaveToXml(XmlDocument xmlDocument, XmlNode xmlNode)
         {
-            XmlNode thatPronunciation = xmlDocument.CreateElement("Pronunciation");
+            XmlNode thatPronunciation = xmlDocument.CreateElement(A.BL.G(5760));
 
             XmlNode modeNode = xmlDocument.CreateElement("Mode");
             modeNode.InnerText = _mode.ToString() as string;

@@ -58,6 +58,7 @@ namespace ZalriDor.ScreenplayViewer
         Transition = 6,
         Effect = 7,
         VoiceOver = 8,
+        OggVorbisVoiceOver = 9,
     }
 
     [Serializable]
@@ -122,5 +123,7 @@ namespace ZalriDor.ScreenplayViewer
         ParentheticalStart = 2,
         ParentheticalEnd = 3,
         VoiceOver = 4,
+        Glyph = 5,
+        ActBreak = 6,
     }
 }

@@ -2,9 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 
-using ZalriDor.ScreenplayViewer.Constants;
-using ZalriDor.ScreenplayViewer.MediaTrack.Playback;
-
 using System.Windows.Forms;
 
 namespace ZalriDor.ScreenplayViewer.MediaTrack

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Threading;
 using SBZipUtil;
-using AT = ZalriDor.ScreenplayViewer.ActorTile;
+using Resource = A;
 
 namespace ZalriDor.ScreenplayViewer.ProjectHandling
 {
@@ -80,7 +80,8 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			}
 			catch
 			{
-				ProgressNotificationExchange.Notifier.ChangeStatus(this, true);
+				_errorMessage = Resource.EB.IV_DROP_PROJECT_INVALID;
+				A.OC.G.G(this, true);
 				return;
 			}
 
@@ -146,7 +147,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 									float progress = (float)(_progressScale * _progressCnt);
 									if (progress > 100.0)
 										progress = 100;
-									ProgressNotificationExchange.Notifier.ChangeStatus(this, string.Empty, Resource.EB.PPW_SAVE_CAST + Separators.Space + ci.Name, progress);
+									A.OC.G.G(this, string.Empty, Resource.EB.PPW_SAVE_CAST + Separators.Space + ci.Name, progress);
 									_progressCnt++;
 								}
 							}
@@ -176,7 +177,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 										float progress = (float)(_progressScale * _progressCnt) + 20;
 										if (progress > 100.0)
 											progress = 100;
-										ProgressNotificationExchange.Notifier.ChangeStatus(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTORS, progress);
+										A.OC.G.G(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTORS, progress);
 										_progressCnt++;
 									}
 								}
@@ -211,7 +212,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 
 										if (progress > 100.0)
 											progress = 100;
-										ProgressNotificationExchange.Notifier.ChangeStatus(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_SCENE_HEADERS, progress);
+										A.OC.G.G(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_SCENE_HEADERS, progress);
 										_progressCnt++;
 									}
 								}
@@ -243,7 +244,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 										float progress = (float)(_progressScale * _progressCnt) + 60;
 										if (progress > 100.0)
 											progress = 100;
-										ProgressNotificationExchange.Notifier.ChangeStatus(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTIONS, progress);
+										A.OC.G.G(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTIONS, progress);
 										_progressCnt++;
 									}
 								}
@@ -272,7 +273,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 										float progress = (float)(_progressScale * _progressCnt) + 80;
 										if (progress > 100.0)
 											progress = 100;
-										ProgressNotificationExchange.Notifier.ChangeStatus(this, string.Empty, Resource.EB.PPW_SAVE_MEDIA, progress);
+										A.OC.G.G(this, string.Empty, Resource.EB.PPW_SAVE_MEDIA, progress);
 										_progressCnt++;
 									}
 								}
@@ -308,7 +309,8 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 				}
 				else
 				{
-					// No root node: an error message is set, but _abort stays false.
+					// No root node: not a project, refused like an incompatible one.
+					_abort = true;
 					_errorMessage = Resource.EB.IV_DROP_PROJECT_INVALID;
 				}
 			}
@@ -318,10 +320,11 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			}
 			catch (Exception ex)
 			{
-				SBUtility.SBMessageBox(Resource.EB.PROJECT_INVALID_WITH_REASON + ex.Message);
+				_abort = true;
+				_errorMessage = Resource.EB.PROJECT_INVALID_WITH_REASON + ex.Message;
 			}
 
-			ProgressNotificationExchange.Notifier.ChangeStatus(this, _abort);
+			A.OC.G.G(this, _abort);
 		}
 
 		public void Abort()
@@ -385,12 +388,15 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 		private string _oldProjectFile = string.Empty;
 		private string _rtf = string.Empty;
 
-		private ActorsList _actorScrollControl1 = null;
+		private A.TT _actorScrollControl1 = null;
 		private ScriptVoxData _scriptData = null;
 		private MediaTrack.MediaTrackView _mediaTrack = null;
 		private ProjectOptions _options = null;
+		private string _errorMessage = string.Empty;
 
-		public void Setup(string file, string oldProjectFile, string rtf, ScriptVoxData scriptData, ActorsList actorScrollControl1, MediaTrack.MediaTrackView mediaTrack, ProjectOptions options)
+		public string ErrorMessage { get { return _errorMessage; } }
+
+		public void Setup(string file, string oldProjectFile, string rtf, ScriptVoxData scriptData, A.TT actorScrollControl1, MediaTrack.MediaTrackView mediaTrack, ProjectOptions options)
 		{
 			_file = file;
 			_oldProjectFile = oldProjectFile;
@@ -424,13 +430,14 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			// under szProjectFile.
 			String tempFile = Path.GetTempFileName();
 			List<string> collapsedImages = new List<string>();
+			string targetFile = null;
 
 			try
 			{
 				int maxCount;
 				// Calculate the number of items in our save-list.
 				maxCount = _scriptData.Actions.Count;
-				maxCount += _actorScrollControl1.CastList.Count;
+				maxCount += _actorScrollControl1.G.Count;
 
 				_progressScale = (double)100 / (double)maxCount;
 				_progressCnt = 0;
@@ -449,12 +456,12 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 
 					// Save Cast
 					writer.WriteStartElement(Obfus.szFileNode_CastList);
-					foreach (CharacterItem ci in _actorScrollControl1.CastList)
+					foreach (CharacterItem ci in _actorScrollControl1.G)
 					{
 						float progress = (float)(_progressScale * _progressCnt);
 						if (progress > 100.0)
 							progress = 100;
-						ProgressNotificationExchange.Notifier.ChangeStatus(this, string.Empty, Resource.EB.PPW_SAVE_CAST + Separators.Space + ci.Name, progress);
+						A.OC.G.G(this, string.Empty, Resource.EB.PPW_SAVE_CAST + Separators.Space + ci.Name, progress);
 						_progressCnt++;
 
 						// The image path and flag are swapped for the package entry name only
@@ -535,7 +542,6 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 
 				if (File.Exists(tempFile))
 				{
-					string targetFile;
 					// Only an in-place save over an existing file needs an extra temp package. A
 					// new path is written directly.
 					if (_file == _oldProjectFile)
@@ -565,7 +571,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						float progress = (float)(_progressScale * _progressCnt);
 						if (progress > 100.0)
 							progress = 100;
-						ProgressNotificationExchange.Notifier.ChangeStatus(this, string.Empty, Resource.EB.PPW_SAVE_FILE + Path.GetFileName(file), progress);
+						A.OC.G.G(this, string.Empty, Resource.EB.PPW_SAVE_FILE + Path.GetFileName(file), progress);
 						_progressCnt++;
 
 						bool willBePassedIn, collapseImageRequired;
@@ -669,8 +675,20 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			catch (ThreadInterruptedException)
 			{
 			}
+			catch (Exception ex)
+			{
+				_abort = true;
+				_errorMessage = Resource.EB.CANNOT_WRITE_FILE + Separators.Space + ex.Message;
+			}
 			finally
 			{
+				// An aborted or failed save leaves no partial package behind; saving over a project
+				// keeps the original.
+				if (_abort && targetFile != null && File.Exists(targetFile))
+				{
+					File.Delete(targetFile);
+				}
+
 				foreach (string file in collapsedImages)
 				{
 					if (File.Exists(file))
@@ -684,7 +702,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 					File.Delete(tempFile);
 				}
 
-				ProgressNotificationExchange.Notifier.ChangeStatus(this, _abort);
+				A.OC.G.G(this, _abort);
 			}
 		}
 
@@ -693,7 +711,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			float progress = (float)(_progressScale * _progressCnt);
 			if (progress > 100.0)
 				progress = 100;
-			ProgressNotificationExchange.Notifier.ChangeStatus(this, string.Empty, Resource.EB.PPW_SAVE_MEDIA, progress);
+			A.OC.G.G(this, string.Empty, Resource.EB.PPW_SAVE_MEDIA, progress);
 			_progressCnt++;
 
 			List<Type> types = new List<Type>();
@@ -730,7 +748,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			float progress = (float)(_progressScale * _progressCnt);
 			if (progress > 100.0)
 				progress = 100;
-			ProgressNotificationExchange.Notifier.ChangeStatus(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTORS, progress);
+			A.OC.G.G(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTORS, progress);
 			_progressCnt++;
 
 			// Same swap-and-restore as for cast images: the saved XML refers to the package entry,

@@ -1,0 +1,34 @@
+namespace A
+{
+    /// <summary>
+    /// Stand-in for the program's hidden string table (the encrypted resource it reads is not in
+    /// the tree). G(n) gives a token made from n alone, so a name set and looked up by the same
+    /// number still meets. The file dialog filters get the token in "text|pattern" form.
+    /// </summary>
+    public static class BL
+    {
+        public static string G(int n)
+        {
+            switch (n)
+            {
+                case 8362:
+                case 27305:
+                case 27805:
+                case 46505:
+                    return "s" + n + "|*.*";
+
+                case 9349:
+                    // The export dialog picks its format by FilterIndex 1 to 4.
+                    return "s9349.1|*.*|s9349.2|*.*|s9349.3|*.*|s9349.4|*.*";
+            }
+
+            return "s" + n;
+        }
+
+        /// <summary>The same table under the name SP.cs, NT and SL call it by (StringTable.Get).</summary>
+        public static string Get(int n)
+        {
+            return G(n);
+        }
+    }
+}

@@ -1,0 +1,208 @@
+using System;
+using System.Diagnostics;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace A
+{
+    /// <summary>
+    /// Audio settings: the output device and the format (bits, channels, sample rate) the engine opens
+    /// with, kept in DR. OK stores them and opens the engine G again with them.
+    /// </summary>
+    public sealed class GR : Form
+    {
+        private readonly ComboBox deviceComboBox = new ComboBox();
+        private readonly ComboBox bitsComboBox = new ComboBox();
+        private readonly ComboBox channelsComboBox = new ComboBox();
+        private readonly ComboBox rateComboBox = new ComboBox();
+
+        /// <summary>The audio engine the main window plays through.</summary>
+        public JO G;
+
+        public GR()
+        {
+            Text = "Audio Settings";
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new Size(330, 175);
+            deviceComboBox.Items.Add("(default)");
+            foreach (ZO device in UO.G())
+            {
+                deviceComboBox.Items.Add(device.G);
+            }
+            bitsComboBox.Items.AddRange(new object[] { 8, 16, 24 });
+            channelsComboBox.Items.AddRange(new object[] { 1, 2 });
+            rateComboBox.Items.AddRange(new object[] { 11025, 22050, 44100, 48000 });
+            AddRow("Output device:", deviceComboBox, 12, DR.G.OutputDevice.Length > 0 ? DR.G.OutputDevice : "(default)");
+            AddRow("Bits per sample:", bitsComboBox, 42, DR.G.z_);
+            AddRow("Channels:", channelsComboBox, 72, DR.G.O);
+            AddRow("Sample rate (Hz):", rateComboBox, 102, (int)DR.G.Z);
+            Button okButton = new Button();
+            okButton.Text = "OK";
+            okButton.DialogResult = DialogResult.OK;
+            okButton.Location = new Point(162, 140);
+            okButton.Click += OnOkClick;
+            Button cancelButton = new Button();
+            cancelButton.Text = "Cancel";
+            cancelButton.DialogResult = DialogResult.Cancel;
+            cancelButton.Location = new Point(243, 140);
+            Controls.Add(okButton);
+            Controls.Add(cancelButton);
+            AcceptButton = okButton;
+            CancelButton = cancelButton;
+        }
+
+        private void AddRow(string text, ComboBox comboBox, int top, object value)
+        {
+            Label label = new Label();
+            label.AutoSize = true;
+            label.Location = new Point(12, top + 3);
+            label.Text = text;
+            comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            comboBox.Location = new Point(130, top);
+            comboBox.Width = 188;
+            if (!comboBox.Items.Contains(value))
+            {
+                comboBox.Items.Add(value);
+            }
+            comboBox.SelectedItem = value;
+            Controls.Add(label);
+            Controls.Add(comboBox);
+        }
+
+        private void OnOkClick(object sender, EventArgs e)
+        {
+            DR.G.OutputDevice = deviceComboBox.SelectedIndex > 0 ? (string)deviceComboBox.SelectedItem : string.Empty;
+            DR.G.z_ = (int)bitsComboBox.SelectedItem;
+            DR.G.O = (int)channelsComboBox.SelectedItem;
+            DR.G.Z = (int)rateComboBox.SelectedItem;
+            if (G != null)
+            {
+                lock (G)
+                {
+                    G.G();
+                    G.G(UO.G(DR.G.OutputDevice), DR.G.z_, DR.G.O, (int)DR.G.Z);
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// Tells of an update: the new version n_, its title Z and details U. Yes asks to open the download
+    /// page, No declines.
+    /// </summary>
+    public sealed class MP : Form
+    {
+        private readonly Label versionLabel = new Label();
+        private readonly TextBox detailsTextBox = new TextBox();
+
+        public string n_;
+        public string Z;
+        public string U;
+
+        public MP()
+        {
+            Text = "Update available";
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new Size(400, 230);
+            versionLabel.Location = new Point(12, 12);
+            versionLabel.Size = new Size(376, 36);
+            detailsTextBox.Multiline = true;
+            detailsTextBox.ReadOnly = true;
+            detailsTextBox.ScrollBars = ScrollBars.Vertical;
+            detailsTextBox.Location = new Point(12, 52);
+            detailsTextBox.Size = new Size(376, 130);
+            Button yesButton = new Button();
+            yesButton.Text = "Download";
+            yesButton.DialogResult = DialogResult.Yes;
+            yesButton.Location = new Point(232, 195);
+            Button noButton = new Button();
+            noButton.Text = "Not now";
+            noButton.DialogResult = DialogResult.No;
+            noButton.Location = new Point(313, 195);
+            Controls.Add(versionLabel);
+            Controls.Add(detailsTextBox);
+            Controls.Add(yesButton);
+            Controls.Add(noButton);
+            AcceptButton = yesButton;
+            CancelButton = noButton;
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            versionLabel.Text = string.Format("Version {0} is available: {1}", n_, Z);
+            detailsTextBox.Text = U;
+        }
+    }
+
+    /// <summary>
+    /// The notice shown when the script is spoken with voices whose add-on is not licensed.
+    /// </summary>
+    public sealed class KP : Form
+    {
+        public KP()
+        {
+            Text = "Notice";
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = false;
+            MinimizeBox = false;
+            ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            ClientSize = new Size(360, 120);
+            Label notice = new Label();
+            notice.Location = new Point(12, 12);
+            notice.Size = new Size(336, 60);
+            notice.Text = EB.VOICE_LICENSE_NAG + " Its lines are spoken with a licence notice until its add-on is activated in the voice add-on dialog.";
+            Button okButton = new Button();
+            okButton.Text = "OK";
+            okButton.DialogResult = DialogResult.OK;
+            okButton.Location = new Point(273, 85);
+            Controls.Add(notice);
+            Controls.Add(okButton);
+            AcceptButton = okButton;
+        }
+    }
+
+    /// <summary>
+    /// A problem report by mail: G names the recipient, Z opens the user's mail program with the
+    /// message.
+    /// </summary>
+    public sealed class EC
+    {
+        private string name = string.Empty;
+        private string address = string.Empty;
+        private bool html;
+
+        public void G(string name, string address, bool html)
+        {
+            this.name = name;
+            this.address = address;
+            this.html = html;
+        }
+
+        public void Z(string subject, string body)
+        {
+            if (html)
+            {
+                body = body.Replace(Environment.NewLine, "<br>");
+            }
+            string url = "mailto:" + address + "?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body);
+            try
+            {
+                Process.Start(url);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(string.Format("The mail program could not be opened ({0}). Please write to {1} <{2}>.", ex.Message, name, address));
+            }
+        }
+    }
+}

@@ -1,0 +1,120 @@
+namespace A
+{
+    /// <summary>
+    /// The program's named strings. Some files call this class Resource.EB, AppStrings or
+    /// Messages. The lower-case words are matched against lower-cased script lines and the
+    /// upper-case ones against character cues, so their case matters.
+    /// </summary>
+    public static class EB
+    {
+        public const string ABOUT_DAYSLEFT = "{0} days, {1} hours and {2} minutes left";
+        public const string ABOUT_LIC_TO = "Licensed to";
+        public const string ABOUT_NEEDSACTIVATE = "This copy needs to be activated.";
+        public const string ABOUT_TRIAL = "Trial version";
+        public const string AND = "AND";
+        public const string BLACKSLASH_N = "\n";
+        public const string BRACKET_CLOSE = ")";
+        public const string BY = "by";
+        public const string CANNOT_WRITE_FILE = "The file cannot be written.";
+        public const string CHANGE_ACTOR_COLOR = "Change actor color";
+        public const string CHANGE_EFFECTS = "Change effects";
+        public const string CHANGE_IMAGE = "Change image";
+        public const string CHANGE_NARRATION_IMAGE = "Do you want to change the narration image?";
+        public const string CHANGE_PITCH = "Change pitch";
+        public const string CHANGE_SPEED = "Change speed";
+        public const string CHANGE_TIMBRE = "Change timbre";
+        public const string CHANGE_TTS_SPEAKER = "Change TTS speaker";
+        public const string CHANGE_VOICE_MOD = "Change voice modification";
+        public const string CHANGE_VOLUME = "Change volume";
+        public const string CHECK_MORPH_ON = "Check that voice morphing is turned on.";
+        public const string CHECK_REMOTE = "Check that the voice changer is running.";
+        public const string CONT = "CONT";
+        public const string CONTINUED = "continued";
+        public const string CONT_D = "cont'd";
+        public const string CREDITS = "credits";
+        public const string DASH_2 = "--";
+        public const string DEACTIVATE_VOICE_MOD = "Deactivate the voice modification before you uninstall it.";
+        public const string DELETELICENSE_TEXT = "Do you want to delete the license?";
+        public const string DELETELICENSE_TITLE = "Delete License";
+        public const string DOC_LOCKED_BY_APP = "The document {0} is locked by another application.";
+        public const string DRAFT = "draft";
+        public const string EMPTY_NAME_FIELD_WARNING = "The name field is empty.";
+        public const string ENABLE_VOICE_MORPHING = "Enable voice morphing to record with a voice.";
+        public const string FADE_IN = "fade in";
+        public const string FILE_CREATION = "File Creation";
+        public const string FIND_CHARACTER_NAMES = "Finding character names...";
+        public const string INVALID_PRESETINFO = "The preset information is invalid.";
+        public const string ISALSO = "IS ALSO";
+        public const string IV_DROP_PROJECT_INVALID = "The project file is invalid.";
+        public const string LINENUMBER = "LineNumber";
+        public const string LINE_BREAK = "\n";
+        public const string LISTEN_OFF = "Listen Off";
+        public const string LISTEN_ON = "Listen On";
+        public const string LOADING_PROJECT = "Loading project...";
+        public const string LOCATION = "Location:";
+        public const string MORE_TAG = "(more)";
+        public const string MORPH_OFF = "Morph Off";
+        public const string MORPH_ON = "Morph On";
+        public const string NARRATOR = "Narrator";
+        public const string NEW_ACTOR = "New Actor";
+        public const string NONE = "None";
+        public const string NOT_ACTOR = "Not an Actor";
+        public const string NO_TTS_VOICES = "No text-to-speech voices are installed.";
+        public const string OFFLINE = "Offline";
+        public const string ONLINE = "Online";
+        public const string P = " ";
+        public const string PARSING_FOR_CHARACTERS = "Parsing for characters...";
+        public const string PARSING_FOR_DIALOGUE = "Parsing for dialogue...";
+        public const string PART_SS_SAVE_STREAM_ACTIONS = "Saving action...";
+        public const string PART_SS_SAVE_STREAM_ACTORS = "Saving actors...";
+        public const string PART_SS_SAVE_STREAM_SCENE_HEADERS = "Saving scene headers...";
+        public const string PAUSE_RECORDING = "Pause recording";
+        public const string PLAYING_SOUND_CLIP = "Playing sound clip...";
+        public const string PLAY_SAMPLE = "Play sample";
+        public const string PPW_SAVE_CAST = "Saving cast member";
+        public const string PPW_SAVE_FILE = "Saving file ";
+        public const string PPW_SAVE_MEDIA = "Saving media...";
+        public const string PREVIEW = "Preview";
+        public const string PROGRESS_ELAPSED_TIME = "Elapsed time: {0}   Time left: {1}";
+        public const string PROJECT_INVALID_WITH_REASON = "The project is invalid: ";
+        public const string PROJECT_NOT_COMPATIBLE = "The project is not compatible with this version.";
+        public const string RECORDING_SILENCE = "Recording silence";
+        public const string RECORDING_VOICE_OVER = "Recording voice-over...";
+        public const string REDO = "Redo {0}";
+        public const string REMOTE_NOT_AVAILABLE = "Voice changer not available";
+        public const string REMOVE_LICENSE = "Remove License";
+        public const string RESET_IMAGE = "Reset image";
+        public const string RESET_SLIDERS = "Reset sliders";
+        public const string RESUME_RECORDING = "Resume recording";
+        public const string REVISION = "revision";
+        public const string ROBERT_E = "robert e";
+        public const string S = "'S";
+        public const string SAPI_NOT_FOUND = "The speech engine was not found.";
+        public const string SAVE_PROJECT_CAPTION = "Save Project";
+        public const string SAVE_PROJECT_MESSAGE = "The project has changed. Do you want to save it?";
+        public const string SCREEN = "screen";
+        public const string SCRIPT = "script";
+        public const string SELECT_VOICE_RECORD = "Select the voice to record with.";
+        public const string STOP = "Stop";
+        public const string STOP_PLAYBACK = "Stop playback";
+        public const string STOP_RECORDING = "Stop recording";
+        public const string STOP_VOICE_PREVIEW = "Stop voice preview";
+        public const string STRJOIN_2 = " & ";
+        public const string STRNG_BRACKET_OPEN = "(";
+        public const string String1 = "";
+        public const string TEST_PRESET = "This is the {0} voice.";
+        public const string TITLE = "title";
+        public const string TRANSITION = "transition";
+        public const string UNABLE_LAUNCH_MORPHVOX = "Unable to start the voice changer.";
+        public const string UNABLE_TO_LOAD_PROJECT = "Unable to load project";
+        public const string UNDO = "Undo {0}";
+        public const string UNINSTALL_VOICE_MOD_CAPTION = "Uninstall Voice Modification";
+        public const string UNINSTALL_VOICE_MOD_MESSAGE = "Do you want to uninstall {0}?";
+        public const string UPDATED = "updated";
+        public const string VALUE = "Value";
+        public const string VOICE_LICENSE_NAG = "This voice is not licensed.";
+        public const string VOICE_MORPH_DISABLED = "Voice morphing disabled";
+        public const string VOICE_PREVIEW = "Voice preview";
+        public const string WRITING_PROJECT = "Writing project...";
+    }
+}

@@ -1,0 +1,418 @@
+namespace A
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Drawing;
+    using ZalriDor.ScreenplayViewer;
+    using ZalriDor.ScreenplayViewer.MediaTrack;
+
+    /// <summary>
+    /// The hub, OC.G: the one instance. The events and raise methods are in its base class Hub,
+    /// because C# cannot hold the static G next to methods named G in one class.
+    /// </summary>
+    public sealed class OC : Hub
+    {
+        public static new readonly OC G = new OC();
+
+        private OC()
+        {
+        }
+    }
+
+    /// <summary>
+    /// Parts of the program raise requests and notices here; the window, the script editor, the
+    /// cast panel and the media track answer them by subscribing to the events. A request nobody
+    /// answers returns the type's default.
+    /// </summary>
+    public class Hub
+    {
+        public event ProgressInfoHandler ProgressChanged;
+        public event OperationCompletedHandler OperationCompleted;
+        public event EO StatusChanged;
+        public event AO TaskProgress;
+        public event YO ParseFinished;
+        public event GetFormHandler FormRequested;
+        public event ThumbnailHandler ThumbnailRequested;
+        public event ImageChangedHandler FrameChanged;
+        public event CaretMovedHandler LocationChanged;
+        public event PlaybackStoppedHandler PlaybackStopped;
+        public event FindCharacterHandler CharacterRequested;
+        public event GetItemsInRangeHandler SilentItemsRequested;
+        public event GetSelectedItemsHandler PronunciationItemsRequested;
+        public event SelectRangeHandler SelectRangeRequested;
+        public event TitleChangedHandler SubtitleChanged;
+        public event ViewRefreshedHandler PositionTimerTick;
+        public event GetCountHandler TrackWidthRequested;
+        public event MediaChangedHandler MediaChanged;
+        public event WidthChangedHandler PanelWidthChanged;
+        public event ProductIdHandler ProductChanged;
+        public event SettingsChangedHandler ProductsChanged;
+        public event GetPositionHandler PositionRequested;
+        public event FindItemAtLocationHandler ItemAtRequested;
+        public event GetTextRangeHandler TextRequested;
+        public event MediaItemsInRangeHandler MediaItemsInRangeRequested;
+        public event NextItemHandler NextItemRequested;
+        public event PreviousItemHandler PreviousItemRequested;
+        public event ResetHandler StopRequested;
+        public event PlaybackStartedHandler CancelPreviewsRequested;
+        // The two media list delegates are named the other way round from what their callers
+        // do: the two-argument one removes, the one with the flag adds.
+        public event MediaItemsAddedHandler MediaItemsRemoveRequested;
+        public event MediaItemsRemovedHandler MediaItemsAddRequested;
+        public event AddMediaFileHandler MediaFileAddRequested;
+        public event ItemIdHandler MediaItemRemoveRequested;
+        public event MediaItemsByIdHandler ImageItemsRemoveRequested;
+        public event AddMediaFileWithIdHandler ImageItemAddRequested;
+        public event LoadImageHandler ImageLoadRequested;
+        public event DirtyChangedHandler ModifiedChanged;
+        public event AddCharacterHandler RenameCharacterRequested;
+        public event ActorViewChangedHandler MoveCharacterUpRequested;
+        public event ActorViewChangedHandler ChangeCharacterRequested;
+        public event ActorUpdatedHandler MergeCharactersRequested;
+        public event ActorSelectedHandler HighlightLinesRequested;
+        public event CharacterColorHandler CharacterColorRequested;
+        public event ColorChangedHandler CharacterColorChanged;
+
+        public void G(object sender, string action, string infoText, float progress)
+        {
+            ProgressInfoHandler handler = ProgressChanged;
+            if (handler != null)
+            {
+                handler(sender, action, infoText, progress);
+            }
+        }
+
+        public void G(object sender, bool cancelled)
+        {
+            OperationCompletedHandler handler = OperationCompleted;
+            if (handler != null)
+            {
+                handler(sender, cancelled);
+            }
+        }
+
+        public void G(object sender, string text)
+        {
+            EO handler = StatusChanged;
+            if (handler != null)
+            {
+                handler(sender, text);
+            }
+        }
+
+        public void Z(object sender, int task, int percentComplete)
+        {
+            AO handler = TaskProgress;
+            if (handler != null)
+            {
+                handler(sender, task, percentComplete);
+            }
+        }
+
+        public void U(object sender)
+        {
+            YO handler = ParseFinished;
+            if (handler != null)
+            {
+                handler(sender);
+            }
+        }
+
+        public SP biu(object sender)
+        {
+            GetFormHandler handler = FormRequested;
+            return handler != null ? handler(sender) : null;
+        }
+
+        public Image G(object sender, float charLoc, int width, int height)
+        {
+            ThumbnailHandler handler = ThumbnailRequested;
+            return handler != null ? handler(sender, charLoc, width, height) : null;
+        }
+
+        public void G(object sender, Image image)
+        {
+            ImageChangedHandler handler = FrameChanged;
+            if (handler != null)
+            {
+                handler(sender, image);
+            }
+        }
+
+        public void G(object sender, int charLoc)
+        {
+            CaretMovedHandler handler = LocationChanged;
+            if (handler != null)
+            {
+                handler(sender, charLoc);
+            }
+        }
+
+        public void G(object sender)
+        {
+            PlaybackStoppedHandler handler = PlaybackStopped;
+            if (handler != null)
+            {
+                handler(sender);
+            }
+        }
+
+        public CharacterItem G(object sender, Guid charId)
+        {
+            FindCharacterHandler handler = CharacterRequested;
+            return handler != null ? handler(sender, charId) : null;
+        }
+
+        public List<BaseScriptItem> bja(object sender, int startLoc, int endLoc)
+        {
+            GetItemsInRangeHandler handler = SilentItemsRequested;
+            return handler != null ? handler(sender, startLoc, endLoc) : null;
+        }
+
+        public List<BaseScriptItem> U(object sender, int startLoc, int endLoc)
+        {
+            GetSelectedItemsHandler handler = PronunciationItemsRequested;
+            return handler != null ? handler(sender, startLoc, endLoc) : null;
+        }
+
+        public void U(object sender, int startLoc, int length, bool ensureVisible)
+        {
+            SelectRangeHandler handler = SelectRangeRequested;
+            if (handler != null)
+            {
+                handler(sender, startLoc, length, ensureVisible);
+            }
+        }
+
+        public void W(object sender, string text)
+        {
+            TitleChangedHandler handler = SubtitleChanged;
+            if (handler != null)
+            {
+                handler(sender, text);
+            }
+        }
+
+        public void W(object sender)
+        {
+            ViewRefreshedHandler handler = PositionTimerTick;
+            if (handler != null)
+            {
+                handler(sender);
+            }
+        }
+
+        public int bjb(object sender)
+        {
+            GetCountHandler handler = TrackWidthRequested;
+            return handler != null ? handler(sender) : 0;
+        }
+
+        public void J(object sender)
+        {
+            MediaChangedHandler handler = MediaChanged;
+            if (handler != null)
+            {
+                handler(sender);
+            }
+        }
+
+        public void O(object sender, int width)
+        {
+            WidthChangedHandler handler = PanelWidthChanged;
+            if (handler != null)
+            {
+                handler(sender, width);
+            }
+        }
+
+        public void S(object sender, string productID)
+        {
+            ProductIdHandler handler = ProductChanged;
+            if (handler != null)
+            {
+                handler(sender, productID);
+            }
+        }
+
+        public void E(object sender)
+        {
+            SettingsChangedHandler handler = ProductsChanged;
+            if (handler != null)
+            {
+                handler(sender);
+            }
+        }
+
+        public int biw(object sender)
+        {
+            GetPositionHandler handler = PositionRequested;
+            return handler != null ? handler(sender) : 0;
+        }
+
+        public BaseScriptItem G(object sender, int location, bool findNext, bool highlightItem)
+        {
+            FindItemAtLocationHandler handler = ItemAtRequested;
+            return handler != null ? handler(sender, location, findNext, highlightItem) : null;
+        }
+
+        public string G(object sender, int charStart, int charEnd)
+        {
+            GetTextRangeHandler handler = TextRequested;
+            return handler != null ? handler(sender, charStart, charEnd) : null;
+        }
+
+        public List<MediaItem> G(object sender, int startLoc, int endLoc, MediaTrackType type, bool clip)
+        {
+            MediaItemsInRangeHandler handler = MediaItemsInRangeRequested;
+            return handler != null ? handler(sender, startLoc, endLoc, type, clip) : null;
+        }
+
+        public BaseScriptItem U(object sender, BaseScriptItem currItem)
+        {
+            NextItemHandler handler = NextItemRequested;
+            return handler != null ? handler(sender, currItem) : null;
+        }
+
+        public BaseScriptItem bjf(object sender, BaseScriptItem currItem)
+        {
+            PreviousItemHandler handler = PreviousItemRequested;
+            return handler != null ? handler(sender, currItem) : null;
+        }
+
+        public void S(object sender, bool resetEditor)
+        {
+            ResetHandler handler = StopRequested;
+            if (handler != null)
+            {
+                handler(sender, resetEditor);
+            }
+        }
+
+        public void R(object sender)
+        {
+            PlaybackStartedHandler handler = CancelPreviewsRequested;
+            if (handler != null)
+            {
+                handler(sender);
+            }
+        }
+
+        public void G(object sender, List<MediaItem> items)
+        {
+            MediaItemsAddedHandler handler = MediaItemsRemoveRequested;
+            if (handler != null)
+            {
+                handler(sender, items);
+            }
+        }
+
+        public void AddMediaItems(object sender, List<MediaItem> items, bool fullWipe)
+        {
+            MediaItemsRemovedHandler handler = MediaItemsAddRequested;
+            if (handler != null)
+            {
+                handler(sender, items, fullWipe);
+            }
+        }
+
+        public MediaItem G(object sender, string fileName, bool projectItem, int charStart, int charEnd)
+        {
+            AddMediaFileHandler handler = MediaFileAddRequested;
+            return handler != null ? handler(sender, fileName, projectItem, charStart, charEnd) : null;
+        }
+
+        public void bjc(object sender, Guid itemID)
+        {
+            ItemIdHandler handler = MediaItemRemoveRequested;
+            if (handler != null)
+            {
+                handler(sender, itemID);
+            }
+        }
+
+        public List<MediaItem> RemoveImageItems(object sender, Guid charId)
+        {
+            MediaItemsByIdHandler handler = ImageItemsRemoveRequested;
+            return handler != null ? handler(sender, charId) : null;
+        }
+
+        public MediaItem AddImageItem(object sender, Guid charId, string fileName, bool projectItem, int charStart, int charEnd)
+        {
+            AddMediaFileWithIdHandler handler = ImageItemAddRequested;
+            return handler != null ? handler(sender, charId, fileName, projectItem, charStart, charEnd) : null;
+        }
+
+        public Image LoadImage(object sender, string filepath, bool fromProjFile)
+        {
+            LoadImageHandler handler = ImageLoadRequested;
+            return handler != null ? handler(sender, filepath, fromProjFile) : null;
+        }
+
+        public void SetModified(object sender, bool dirty)
+        {
+            DirtyChangedHandler handler = ModifiedChanged;
+            if (handler != null)
+            {
+                handler(sender, dirty);
+            }
+        }
+
+        public CharacterItem RenameCharacter(object sender, bool addToEnd, RenameOptions options)
+        {
+            AddCharacterHandler handler = RenameCharacterRequested;
+            return handler != null ? handler(sender, addToEnd, options) : null;
+        }
+
+        public void MoveCharacterUp(object sender, NT actor)
+        {
+            ActorViewChangedHandler handler = MoveCharacterUpRequested;
+            if (handler != null)
+            {
+                handler(sender, actor);
+            }
+        }
+
+        public void ChangeCharacter(object sender, NT actor)
+        {
+            ActorViewChangedHandler handler = ChangeCharacterRequested;
+            if (handler != null)
+            {
+                handler(sender, actor);
+            }
+        }
+
+        public void MergeCharacters(object sender, NT actor, bool silent)
+        {
+            ActorUpdatedHandler handler = MergeCharactersRequested;
+            if (handler != null)
+            {
+                handler(sender, actor, silent);
+            }
+        }
+
+        public void HighlightLines(object sender, NT actor)
+        {
+            ActorSelectedHandler handler = HighlightLinesRequested;
+            if (handler != null)
+            {
+                handler(sender, actor);
+            }
+        }
+
+        public SerializedColor ResolveCharacterColor(object sender, CharacterItem charItem, SerializedColor color)
+        {
+            CharacterColorHandler handler = CharacterColorRequested;
+            return handler != null ? handler(sender, charItem, color) : color;
+        }
+
+        public void UpdateCharacterColor(object sender, SerializedColor oldColor, SerializedColor newColor)
+        {
+            ColorChangedHandler handler = CharacterColorChanged;
+            if (handler != null)
+            {
+                handler(sender, oldColor, newColor);
+            }
+        }
+    }
+}

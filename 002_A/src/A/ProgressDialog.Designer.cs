@@ -1,0 +1,26 @@
+namespace A
+{
+    using System.Windows.Forms;
+
+    public sealed partial class LC
+    {
+        /// <summary>
+        /// The dialog follows the hub's progress and finish events while it is open; the finish closes it.
+        /// </summary>
+        public LC()
+        {
+            this.InitializeComponent();
+            // With its handle made here, a finish raised by a worker before the dialog is shown is
+            // queued to this thread and closes the dialog once it runs.
+            this.CreateHandle();
+            OC.G.ProgressChanged += this.UpdateProgress;
+            OC.G.OperationCompleted += this.Finish;
+        }
+
+        private void G(object sender, FormClosedEventArgs e)
+        {
+            OC.G.ProgressChanged -= this.UpdateProgress;
+            OC.G.OperationCompleted -= this.Finish;
+        }
+    }
+}

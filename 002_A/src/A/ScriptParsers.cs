@@ -1,0 +1,308 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using System.Xml;
+using ZalriDor.ScreenplayViewer;
+
+namespace A
+{
+    /// <summary>
+    /// Script layouts the detector JR tells apart, each read by one ER parser.
+    /// </summary>
+    public enum OR
+    {
+        /// <summary>A cue alone on its line, found by its indent (FR).</summary>
+        G,
+        /// <summary>A cue in capitals alone on its line, the speech below it (NR).</summary>
+        Z,
+        /// <summary>"NAME: speech" on one line (YR).</summary>
+        U,
+        /// <summary>"NAME. speech" on one line, the name in capitals (WR).</summary>
+        S,
+        /// <summary>Nothing detected: everything is narration (GT).</summary>
+        O,
+        /// <summary>The program's own preset format.</summary>
+        W
+    }
+
+    /// <summary>
+    /// Detects the layout of a script whose lines are the children of a node (text in EB.VALUE, the
+    /// indent in the "indent" attribute). The layout with the most cue lines wins; fewer than two cue
+    /// lines of any layout means none was found.
+    /// </summary>
+    public sealed class JR
+    {
+        internal static readonly Regex ColonCue = new Regex(@"^([A-Za-z][A-Za-z0-9'\- ]{0,29}):\s*(\S.*)$");
+        internal static readonly Regex PeriodCue = new Regex(@"^([A-Z][A-Z0-9'\- ]{0,29})\.\s+(\S.*)$");
+
+        private readonly XmlDocument document;
+        private int firstLine;
+        private List<int> markedLines = new List<int>();
+
+        public JR(XmlDocument document)
+        {
+            this.document = document;
+        }
+
+        /// <summary>Index of the first cue line of the detected layout.</summary>
+        public int FirstLine
+        {
+            get { return firstLine; }
+        }
+
+        /// <summary>Indices of the cue lines of the detected layout.</summary>
+        public List<int> MarkedLines
+        {
+            get { return markedLines; }
+        }
+
+        public OR G(XmlNode scriptNode)
+        {
+            List<string> lines = new List<string>();
+            List<int> indents = new List<int>();
+            foreach (XmlNode line in scriptNode.ChildNodes)
+            {
+                lines.Add(line.SelectSingleNode(EB.VALUE).InnerText);
+                indents.Add(Indent(line));
+            }
+            Dictionary<OR, List<int>> found = new Dictionary<OR, List<int>>();
+            foreach (OR layout in new OR[] { OR.G, OR.Z, OR.U, OR.S })
+            {
+                found[layout] = new List<int>();
+            }
+            for (int i = 0; i < lines.Count; i++)
+            {
+                string text = lines[i].Trim();
+                if (IsInlineCue(ColonCue, text))
+                {
+                    found[OR.U].Add(i);
+                }
+                else if (IsInlineCue(PeriodCue, text))
+                {
+                    found[OR.S].Add(i);
+                }
+                else if (IsCueAlone(text))
+                {
+                    int next = i + 1;
+                    while (next < lines.Count && lines[next].Trim().Length == 0)
+                    {
+                        next++;
+                    }
+                    if (next < lines.Count && lines[next].Trim() != lines[next].Trim().ToUpper())
+                    {
+                        found[OR.Z].Add(i);
+                        if (indents[i] > indents[next])
+                        {
+                            found[OR.G].Add(i);
+                        }
+                    }
+                }
+            }
+            // A cue found by its indent is also a cue in capitals: the indent decides when most of them
+            // stand deeper than their speech.
+            OR result = OR.O;
+            int best = 1;
+            foreach (OR layout in new OR[] { OR.U, OR.S, OR.Z })
+            {
+                if (found[layout].Count > best)
+                {
+                    best = found[layout].Count;
+                    result = layout;
+                }
+            }
+            if (result == OR.Z && found[OR.G].Count * 2 > found[OR.Z].Count)
+            {
+                result = OR.G;
+            }
+            if (result != OR.O)
+            {
+                markedLines = found[result];
+                firstLine = markedLines[0];
+            }
+            return result;
+        }
+
+        internal static int Indent(XmlNode line)
+        {
+            int indent = 0;
+            if (line.Attributes != null && line.Attributes["indent"] != null)
+            {
+                int.TryParse(line.Attributes["indent"].Value, out indent);
+            }
+            return indent;
+        }
+
+        /// <summary>A name and then speech with lower-case letters, which a scene heading lacks.</summary>
+        internal static bool IsInlineCue(Regex pattern, string text)
+        {
+            Match match = pattern.Match(text);
+            return match.Success
+                && match.Groups[2].Value != match.Groups[2].Value.ToUpper()
+                && match.Groups[1].Value.Trim().Split(' ').Length <= 3;
+        }
+
+        private static bool IsCueAlone(string text)
+        {
+            string name = LP.G(text, EB.STRNG_BRACKET_OPEN, EB.BRACKET_CLOSE, "").Trim();
+            return name.Length > 0 && name.Length < 30 && name == name.ToUpper() && ER.IsCenterTextCharacter(name.ToLower());
+        }
+    }
+
+    /// <summary>
+    /// Reads cues alone on their line that stand deeper than the speech below them.
+    /// </summary>
+    internal sealed class FR : NR
+    {
+        public FR(XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
+            : base(scriptNode, skipExtraneousText, handleROBERTAE)
+        {
+            this._sourceType = OR.G;
+        }
+
+        public override void IdentifyCharacters(List<CharacterItem> storedCharacters)
+        {
+            OC.G.G(this, EB.PARSING_FOR_CHARACTERS);
+            storedCharacters.Clear();
+            this._speakerNames.Clear();
+            CharacterItem narrator = new CharacterItem(EB.NARRATOR, LP.yb);
+            narrator.Orphan = false;
+            storedCharacters.Add(narrator);
+            XmlNodeList lines = _scriptNode.ChildNodes;
+            for (int index = 0; index < lines.Count; index++)
+            {
+                string value = LP.G(lines[index].SelectSingleNode(EB.VALUE).InnerText, EB.STRNG_BRACKET_OPEN, EB.BRACKET_CLOSE, "").Trim();
+                int next = index + 1;
+                while (next < lines.Count && lines[next].SelectSingleNode(EB.VALUE).InnerText.Trim().Length == 0)
+                {
+                    next++;
+                }
+                if (!isStartScene(index) && next < lines.Count && value.Length > 0 && value.Length < 30
+                    && value == value.ToUpper() && JR.Indent(lines[index]) > JR.Indent(lines[next])
+                    && IsCenterTextCharacter(value.ToLower()))
+                {
+                    string name = value.ToLower();
+                    CharacterItem character = FindCharacterByName(name, storedCharacters);
+                    if (character == null)
+                    {
+                        character = new CharacterItem(name, Guid.NewGuid());
+                        storedCharacters.Add(character);
+                    }
+                    _speakerNames.Add(index, character.ID);
+                }
+                setProgressBar(index + 1, 2, lines.Count);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Reads "NAME: speech" lines: the cue and its colon are the silent part, the line (one paragraph
+    /// of the script) is the dialogue.
+    /// </summary>
+    internal class YR : ER
+    {
+        private readonly Regex cuePattern;
+        private readonly SortedDictionary<int, int> cueLengths = new SortedDictionary<int, int>();
+
+        public YR(XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
+            : this(OR.U, JR.ColonCue, scriptNode, skipExtraneousText, handleROBERTAE)
+        {
+        }
+
+        protected YR(OR sourceType, Regex cuePattern, XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
+            : base(sourceType, scriptNode, skipExtraneousText, handleROBERTAE)
+        {
+            this.cuePattern = cuePattern;
+        }
+
+        public override void IdentifyCharacters(List<CharacterItem> storedCharacters)
+        {
+            OC.G.G(this, EB.PARSING_FOR_CHARACTERS);
+            storedCharacters.Clear();
+            this._speakerNames.Clear();
+            cueLengths.Clear();
+            CharacterItem narrator = new CharacterItem(EB.NARRATOR, LP.yb);
+            narrator.Orphan = false;
+            storedCharacters.Add(narrator);
+            XmlNodeList lines = _scriptNode.ChildNodes;
+            for (int index = 0; index < lines.Count; index++)
+            {
+                string value = lines[index].SelectSingleNode(EB.VALUE).InnerText;
+                string text = value.TrimStart();
+                if (!isStartScene(index) && JR.IsInlineCue(cuePattern, text.TrimEnd()))
+                {
+                    string name = cuePattern.Match(text.TrimEnd()).Groups[1].Value.Trim();
+                    if (IsCenterTextCharacter(name))
+                    {
+                        CharacterItem character = FindCharacterByName(name, storedCharacters);
+                        if (character == null)
+                        {
+                            character = new CharacterItem(name, Guid.NewGuid());
+                            storedCharacters.Add(character);
+                        }
+                        _speakerNames.Add(index, character.ID);
+                        // The silent part runs to the end of the separator after the name.
+                        cueLengths.Add(index, value.Length - text.Length + text.IndexOf(name) + name.Length + 1);
+                    }
+                }
+                setProgressBar(index + 1, 2, lines.Count);
+            }
+        }
+
+        public override void IdentifyDialogue(ScriptVoxData script, List<CharacterItem> storedCharacters)
+        {
+            OC.G.G(this, EB.PARSING_FOR_DIALOGUE);
+            foreach (KeyValuePair<int, Guid> speaker in _speakerNames)
+            {
+                findStoredCharacterByID(storedCharacters, speaker.Value).Orphan = false;
+                SilentScriptItem cue = new SilentScriptItem(speaker.Value);
+                cue.AbsoluteStart = _indexStarts[speaker.Key];
+                cue.AbsoluteEnd = _indexStarts[speaker.Key] + cueLengths[speaker.Key];
+                script.Action.Add(cue);
+                DialogueScriptItem dialogue = new DialogueScriptItem(speaker.Value);
+                dialogue.LineNumber = speaker.Key;
+                dialogue.AbsoluteStart = _indexStarts[speaker.Key];
+                dialogue.AbsoluteEnd = _indexStarts[speaker.Key + 1] - 1;
+                script.Actions.Add(dialogue);
+            }
+            GatherOutBlockFromHeaders(script.Actions);
+            OC.G.U(this);
+        }
+    }
+
+    /// <summary>
+    /// Reads "NAME. speech" lines with the name in capitals.
+    /// </summary>
+    internal sealed class WR : YR
+    {
+        public WR(XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
+            : base(OR.S, JR.PeriodCue, scriptNode, skipExtraneousText, handleROBERTAE)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Plain text: every line is narration.
+    /// </summary>
+    internal sealed class GT : ER
+    {
+        public GT(XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
+            : base(OR.O, scriptNode, skipExtraneousText, handleROBERTAE)
+        {
+        }
+
+        public override void IdentifyCharacters(List<CharacterItem> storedCharacters)
+        {
+            storedCharacters.Clear();
+            CharacterItem narrator = new CharacterItem(EB.NARRATOR, LP.yb);
+            narrator.Orphan = false;
+            storedCharacters.Add(narrator);
+        }
+
+        public override void IdentifyDialogue(ScriptVoxData script, List<CharacterItem> storedCharacters)
+        {
+            OC.G.G(this, EB.PARSING_FOR_DIALOGUE);
+            GatherOutBlockFromHeaders(script.Actions);
+            OC.G.U(this);
+        }
+    }
+}

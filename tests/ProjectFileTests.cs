@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using A;
+using SBZipUtil;
+using Xunit;
+using ZalriDor.ScreenplayViewer;
+using ZalriDor.ScreenplayViewer.MediaTrack;
+using ZalriDor.ScreenplayViewer.ProjectHandling;
+
+public class ProjectFileTests
+{
+    [Fact]
+    public void ProjectSavedByTheWriterReadsBackTheSame()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string picture = Path.Combine(folder, "hero.png");
+        using (Bitmap bitmap = new Bitmap(4, 3))
+        {
+            bitmap.Save(picture, ImageFormat.Png);
+        }
+        string clip = Path.Combine(folder, "line.wav");
+        File.WriteAllBytes(clip, new byte[] { 82, 73, 70, 70, 1, 2, 3, 4 });
+        string file = Path.Combine(folder, "play.project");
+        string rtf = @"{\rtf1 HERO\par Hello there.\par}";
+
+        CharacterItem hero = new CharacterItem("HERO", Guid.NewGuid());
+        hero.Voice.TTSVoiceID = "en-us";
+        hero.Voice.PitchShift = 1.5f;
+        hero.Voice.Speed = 3;
+        hero.CharacterImage = picture;
+        TT cast = new TT();
+        cast.G.Add(hero);
+        ScriptVoxData script = new ScriptVoxData();
+        DialogueScriptItem line = new DialogueScriptItem(hero.ID);
+        line.AbsoluteStart = 5;
+        line.AbsoluteEnd = 17;
+        line.AssociatedImage = picture;
+        script.Actions.Add(line);
+        HeaderScriptItem header = new HeaderScriptItem();
+        header.AbsoluteEnd = 4;
+        script.SceneHeaders.Add(header);
+        script.Action.Add(new SilentScriptItem(hero.ID));
+        MediaTrackView view = new MediaTrackView();
+        MediaTrack track = new MediaTrack();
+        track.MediaItems.Add(new VoiceOverMediaItem(clip, false, 5, 17));
+        view.Tracks.Add(track);
+        ProjectOptions options = new ProjectOptions();
+        options.SpeakNarration = false;
+        options.ShowSubtitles = true;
+        options.Metadata.Title = "The Play";
+
+        // Saved as a new file, then saved over itself: the clip, now an entry of the package, is
+        // copied across from the old package.
+        ProjectWriter writer = new ProjectWriter();
+        writer.Setup(file, string.Empty, rtf, script, cast, view, options);
+        writer.Start();
+        writer = new ProjectWriter();
+        writer.Setup(file, file, rtf, script, cast, view, options);
+        writer.Start();
+
+        ScriptVoxData loaded = new ScriptVoxData();
+        List<MediaTrack> tracks = new List<MediaTrack>();
+        List<CharacterItem> characters = new List<CharacterItem>();
+        ProjectOptions loadedOptions = new ProjectOptions();
+        ProjectReader reader = new ProjectReader();
+        reader.Init(file, ref loaded, ref tracks, characters, loadedOptions);
+        reader.Start();
+
+        Assert.Equal(string.Empty, writer.ErrorMessage);
+        Assert.Equal(string.Empty, reader.ErrorMessage);
+        Assert.Equal(rtf, reader.RTF);
+        CharacterItem character = Assert.Single(characters);
+        Assert.Equal("HERO", character.Name);
+        Assert.Equal(hero.ID, character.ID);
+        Assert.Equal("en-us", character.Voice.TTSVoiceID);
+        Assert.Equal(1.5f, character.Voice.PitchShift);
+        Assert.Equal(3, character.Voice.Speed);
+        NameValPairWImports package = new NameValPairWImports(file);
+        Assert.True(character.ImageFromProjectFile);
+        Assert.Equal(File.ReadAllBytes(picture), package[character.CharacterImage].ToArray());
+        DialogueScriptItem loadedLine = Assert.IsType<DialogueScriptItem>(Assert.Single(loaded.Actions));
+        Assert.Equal(hero.ID, loadedLine.CharacterID);
+        Assert.Equal(5, loadedLine.AbsoluteStart);
+        Assert.Equal(17, loadedLine.AbsoluteEnd);
+        Assert.Equal(character.CharacterImage, loadedLine.AssociatedImage);
+        Assert.Equal(4, Assert.IsType<HeaderScriptItem>(Assert.Single(loaded.SceneHeaders)).AbsoluteEnd);
+        Assert.Equal(hero.ID, Assert.IsType<SilentScriptItem>(Assert.Single(loaded.Action)).CharacterID);
+        VoiceOverMediaItem voiceOver = Assert.IsType<VoiceOverMediaItem>(Assert.Single(Assert.Single(tracks).MediaItems));
+        Assert.Equal(5, voiceOver.CharStart);
+        Assert.Equal(17, voiceOver.CharEnd);
+        Assert.True(voiceOver.ProjectFile);
+        Assert.Equal(File.ReadAllBytes(clip), package[voiceOver.MediaFile].ToArray());
+        Assert.False(loadedOptions.SpeakNarration);
+        Assert.True(loadedOptions.ShowSubtitles);
+        Assert.Equal("The Play", loadedOptions.Metadata.Title);
+        Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public void FileThatIsNotAProjectIsRefusedWithItsMessage()
+    {
+        string file = Path.GetTempFileName();
+        File.WriteAllText(file, "HERO\nHello there.\n");
+        bool refused = false;
+        OperationCompletedHandler finished = delegate(object sender, bool aborted) { refused = aborted; };
+        OC.G.OperationCompleted += finished;
+
+        ScriptVoxData loaded = new ScriptVoxData();
+        List<MediaTrack> tracks = new List<MediaTrack>();
+        ProjectReader reader = new ProjectReader();
+        reader.Init(file, ref loaded, ref tracks, new List<CharacterItem>(), new ProjectOptions());
+        reader.Start();
+        OC.G.OperationCompleted -= finished;
+        File.Delete(file);
+
+        Assert.True(refused);
+        Assert.Equal(EB.IV_DROP_PROJECT_INVALID, reader.ErrorMessage);
+    }
+}
