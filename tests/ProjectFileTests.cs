@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using A;
 using SBZipUtil;
 using Xunit;
@@ -98,6 +101,55 @@ public class ProjectFileTests
         Assert.True(loadedOptions.ShowSubtitles);
         Assert.Equal("The Play", loadedOptions.Metadata.Title);
         Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public void ScriptSavedFromTheWindowAndReopenedKeepsItsItemsOnTheirText()
+    {
+        // A Windows line end and a curly apostrophe, as imported scripts hold them.
+        string text = "INT. DINER\r\nHERO\r\nIt\u2019s me.";
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".project");
+        ScriptVoxData script = new ScriptVoxData();
+        DialogueScriptItem line = new DialogueScriptItem(Guid.NewGuid());
+        line.AbsoluteStart = text.IndexOf("It");
+        line.AbsoluteEnd = text.Length;
+        script.Actions.Add(line);
+        ProjectWriter writer = new ProjectWriter();
+        writer.Setup(file, string.Empty, @"{\rtf1\ansi INT. DINER\'0d\par HERO\'0d\par It\u8217?s me.}", script, new TT(), new MediaTrackView(), new ProjectOptions());
+        writer.Start();
+        string spoken = null;
+        Exception error = null;
+        Thread thread = new Thread(delegate()
+        {
+            try
+            {
+                using (SP window = new SP())
+                {
+                    window.Show();
+                    // Opened by a drop, saved with the toolbar's Save, and opened again.
+                    DataObject drop = new DataObject(DataFormats.FileDrop, new string[] { file });
+                    MethodInfo onDrop = typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance);
+                    onDrop.Invoke(window, new object[] { new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                    window.SetModified(true);
+                    ((ToolStrip)window.Controls.Find("_toolbar", true)[0]).Items["_saveButton"].PerformClick();
+                    onDrop.Invoke(window, new object[] { new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                    BaseScriptItem reopened = window.ScriptItems[0];
+                    spoken = window.Controls.Find("_editor", true)[0].Text.Substring(reopened.AbsoluteStart, reopened.AbsoluteEnd - reopened.AbsoluteStart);
+                    window.Close();
+                }
+            }
+            catch (Exception e)
+            {
+                error = e;
+            }
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        thread.Join();
+        File.Delete(file);
+
+        Assert.Null(error);
+        Assert.Equal("It\u2019s me.", spoken);
     }
 
     [Fact]

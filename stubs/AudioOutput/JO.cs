@@ -27,6 +27,12 @@ namespace A
             get { return started; }
         }
 
+        // The format the output was last opened with; null before it is opened.
+        public WaveFormat Format
+        {
+            get { return format; }
+        }
+
         // The peak sample (0 to 32768) of what is playing; 0 when nothing is.
         public int Level
         {

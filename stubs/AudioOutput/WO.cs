@@ -1,8 +1,8 @@
 // Stand-in for the native export encoder. It encodes nothing: whatever format and preset are
 // asked for, the audio it is given is written as PCM WAV, in the format set first, into the
 // output file. Video frames, metadata, settings and voice effects are dropped. Each of the
-// formats 1 to 5 lists one preset, named for what is written; the video format's preset keeps
-// frames of 320 x 240 at 24 bits.
+// formats 1 to 5 lists one preset, named for what is written and the format's number (the export
+// dialog lists them side by side); the video format's preset keeps frames of 320 x 240 at 24 bits.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -30,7 +30,7 @@ namespace A
             List<NO> presets = new List<NO>();
             if (format >= 1 && format <= 5)
             {
-                presets.Add(new NO { G = Preset });
+                presets.Add(new NO { G = Preset + " " + format });
             }
             return presets;
         }

@@ -1,6 +1,7 @@
 // Stand-in for the outside licensing library (product 5377 is the program, the voice add-ons have
-// their own ids). It always refuses: no product is licensed, activation fails, removing a licence
-// does nothing, no update is offered, and the product page and information calls give empty values.
+// their own ids). It always refuses: every product needs activation with no time left, activation
+// fails, removing a licence does nothing, no update is offered, and the product page and
+// information calls give empty values.
 namespace A
 {
     public static class JS
@@ -10,7 +11,7 @@ namespace A
         {
             licensedTo = string.Empty;
             minutesLeft = 0;
-            return WS.None;
+            return WS.ETO;
         }
 
         // Activation.

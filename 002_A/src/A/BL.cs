@@ -17,6 +17,10 @@ namespace A
                 case 46505:
                     return "s" + n + "|*.*";
 
+                case 52360:
+                    // A cast row's pitch and timbre labels format their value with it.
+                    return "{0:0.00} s52360";
+
                 case 9349:
                     // The export dialog picks its format by FilterIndex 1 to 4.
                     return "s9349.1|*.*|s9349.2|*.*|s9349.3|*.*|s9349.4|*.*";

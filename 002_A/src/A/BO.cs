@@ -674,8 +674,8 @@ namespace A
                     CharacterItem character = OC.G.G(this, characterId);
                     VoiceItem voice = character.Voice;
 
-                    if ((ScriptElementType.Dialogue == elementType && (SentenceItemType.Standard == sentence.Kind || sentence.Kind == SentenceItemType.Glyph))
-                        || ((characterId == LP.yb) && (sentence.Kind != SentenceItemType.Standard)))
+                    if ((ScriptElementType.Dialogue == elementType && (SentenceItemType.Standard == sentence.Kind || sentence.Kind == SentenceItemType.ParentheticalEnd))
+                        || ((characterId == LP.yb) && (sentence.Kind != SentenceItemType.ActBreak)))
                     {
                         string text = sentence.G;
                         int effectsLength = 0;

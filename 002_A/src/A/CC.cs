@@ -12,17 +12,37 @@ namespace A
     public static class CC
     {
         /// <summary>
-        /// Opens a web address in the system's browser.
+        /// Opens a web address in the system's browser (a file or mail address in its program).
+        /// Outside Windows the desktop's opener, xdg-open, does it; its exit code within two
+        /// seconds tells a failure.
         /// </summary>
         public static void G(Control owner, string url)
         {
+            string failure = null;
             try
             {
-                Process.Start(url);
+                if (Environment.OSVersion.Platform != PlatformID.Unix)
+                {
+                    Process.Start(url);
+                }
+                else
+                {
+                    ProcessStartInfo info = new ProcessStartInfo("xdg-open", "\"" + url + "\"");
+                    info.UseShellExecute = false;
+                    Process opener = Process.Start(info);
+                    if (opener.WaitForExit(2000) && opener.ExitCode != 0)
+                    {
+                        failure = "No program could open it.";
+                    }
+                }
             }
             catch (Exception ex)
             {
-                MessageBox.Show(owner, url + Environment.NewLine + ex.Message);
+                failure = ex.Message;
+            }
+            if (failure != null)
+            {
+                MessageBox.Show(owner, url + Environment.NewLine + failure);
             }
         }
 

@@ -41,15 +41,14 @@ namespace A
         /// </summary>
         public double Z = 44100;
 
-        public string OutputDevice = string.Empty;
-
         /// <summary>
         /// The recording device.
         /// </summary>
         public string N = string.Empty;
 
         /// <summary>
-        /// The folder of the engine's patches.
+        /// What the audio engine opens its output with, through UO.G: the device chosen in the
+        /// audio settings (SP.cs's OutputDevice); empty for the default.
         /// </summary>
         public string K = string.Empty;
 

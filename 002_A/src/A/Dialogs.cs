@@ -1,13 +1,13 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 
 namespace A
 {
     /// <summary>
-    /// Audio settings: the output device and the format (bits, channels, sample rate) the engine opens
-    /// with, kept in DR. OK stores them and opens the engine G again with them.
+    /// Audio settings: the output device and the format (bits, channels, sample rate) the engine
+    /// opens with, kept in DR. It shows the format the engine G reports; OK stores the choices and
+    /// opens G again with them.
     /// </summary>
     public sealed class GR : Form
     {
@@ -36,10 +36,10 @@ namespace A
             bitsComboBox.Items.AddRange(new object[] { 8, 16, 24 });
             channelsComboBox.Items.AddRange(new object[] { 1, 2 });
             rateComboBox.Items.AddRange(new object[] { 11025, 22050, 44100, 48000 });
-            AddRow("Output device:", deviceComboBox, 12, DR.G.OutputDevice.Length > 0 ? DR.G.OutputDevice : "(default)");
-            AddRow("Bits per sample:", bitsComboBox, 42, DR.G.z_);
-            AddRow("Channels:", channelsComboBox, 72, DR.G.O);
-            AddRow("Sample rate (Hz):", rateComboBox, 102, (int)DR.G.Z);
+            AddRow("Output device:", deviceComboBox, 12);
+            AddRow("Bits per sample:", bitsComboBox, 42);
+            AddRow("Channels:", channelsComboBox, 72);
+            AddRow("Sample rate (Hz):", rateComboBox, 102);
             Button okButton = new Button();
             okButton.Text = "OK";
             okButton.DialogResult = DialogResult.OK;
@@ -55,7 +55,7 @@ namespace A
             CancelButton = cancelButton;
         }
 
-        private void AddRow(string text, ComboBox comboBox, int top, object value)
+        private void AddRow(string text, ComboBox comboBox, int top)
         {
             Label label = new Label();
             label.AutoSize = true;
@@ -64,28 +64,38 @@ namespace A
             comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
             comboBox.Location = new Point(130, top);
             comboBox.Width = 188;
+            Controls.Add(label);
+            Controls.Add(comboBox);
+        }
+
+        private static void Select(ComboBox comboBox, object value)
+        {
             if (!comboBox.Items.Contains(value))
             {
                 comboBox.Items.Add(value);
             }
             comboBox.SelectedItem = value;
-            Controls.Add(label);
-            Controls.Add(comboBox);
+        }
+
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            Select(deviceComboBox, DR.G.K.Length > 0 ? DR.G.K : "(default)");
+            Select(bitsComboBox, G.Format.BitsPerSample);
+            Select(channelsComboBox, G.Format.Channels);
+            Select(rateComboBox, G.Format.SampleRate);
         }
 
         private void OnOkClick(object sender, EventArgs e)
         {
-            DR.G.OutputDevice = deviceComboBox.SelectedIndex > 0 ? (string)deviceComboBox.SelectedItem : string.Empty;
+            DR.G.K = deviceComboBox.SelectedIndex > 0 ? (string)deviceComboBox.SelectedItem : string.Empty;
             DR.G.z_ = (int)bitsComboBox.SelectedItem;
             DR.G.O = (int)channelsComboBox.SelectedItem;
             DR.G.Z = (int)rateComboBox.SelectedItem;
-            if (G != null)
+            lock (G)
             {
-                lock (G)
-                {
-                    G.G();
-                    G.G(UO.G(DR.G.OutputDevice), DR.G.z_, DR.G.O, (int)DR.G.Z);
-                }
+                G.G();
+                G.G(UO.G(DR.G.K), DR.G.z_, DR.G.O, (int)DR.G.Z);
             }
         }
     }
@@ -172,18 +182,16 @@ namespace A
     }
 
     /// <summary>
-    /// A problem report by mail: G names the recipient, Z opens the user's mail program with the
-    /// message.
+    /// A problem report by mail: G names the recipient (its address; the name is not needed in
+    /// the link), Z opens the user's mail program with the message.
     /// </summary>
     public sealed class EC
     {
-        private string name = string.Empty;
         private string address = string.Empty;
         private bool html;
 
         public void G(string name, string address, bool html)
         {
-            this.name = name;
             this.address = address;
             this.html = html;
         }
@@ -194,15 +202,7 @@ namespace A
             {
                 body = body.Replace(Environment.NewLine, "<br>");
             }
-            string url = "mailto:" + address + "?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body);
-            try
-            {
-                Process.Start(url);
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(string.Format("The mail program could not be opened ({0}). Please write to {1} <{2}>.", ex.Message, name, address));
-            }
+            CC.G(null, "mailto:" + address + "?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body));
         }
     }
 }

@@ -9,7 +9,7 @@ namespace A
     {
         public const string ABOUT_DAYSLEFT = "{0} days, {1} hours and {2} minutes left";
         public const string ABOUT_LIC_TO = "Licensed to";
-        public const string ABOUT_NEEDSACTIVATE = "This copy needs to be activated.";
+        public const string ABOUT_NEEDSACTIVATE = "Needs activation";
         public const string ABOUT_TRIAL = "Trial version";
         public const string AND = "AND";
         public const string BLACKSLASH_N = "\n";
@@ -17,6 +17,7 @@ namespace A
         public const string BY = "by";
         public const string CANNOT_WRITE_FILE = "The file cannot be written.";
         public const string CHANGE_ACTOR_COLOR = "Change actor color";
+        public const string CHANGE_CHARACTER = "Change character";
         public const string CHANGE_EFFECTS = "Change effects";
         public const string CHANGE_IMAGE = "Change image";
         public const string CHANGE_NARRATION_IMAGE = "Do you want to change the narration image?";
@@ -32,17 +33,22 @@ namespace A
         public const string CONTINUED = "continued";
         public const string CONT_D = "cont'd";
         public const string CREDITS = "credits";
+        public const string CUT = "Cut";
         public const string DASH_2 = "--";
         public const string DEACTIVATE_VOICE_MOD = "Deactivate the voice modification before you uninstall it.";
+        public const string DELETE = "Delete";
         public const string DELETELICENSE_TEXT = "Do you want to delete the license?";
         public const string DELETELICENSE_TITLE = "Delete License";
+        public const string DELETE_MEDIA = "Delete media";
         public const string DOC_LOCKED_BY_APP = "The document {0} is locked by another application.";
         public const string DRAFT = "draft";
         public const string EMPTY_NAME_FIELD_WARNING = "The name field is empty.";
         public const string ENABLE_VOICE_MORPHING = "Enable voice morphing to record with a voice.";
+        public const string EXPORTING = "Exporting...";
         public const string FADE_IN = "fade in";
         public const string FILE_CREATION = "File Creation";
         public const string FIND_CHARACTER_NAMES = "Finding character names...";
+        public const string IMPORT_MEDIA = "Import media";
         public const string INVALID_PRESETINFO = "The preset information is invalid.";
         public const string ISALSO = "IS ALSO";
         public const string IV_DROP_PROJECT_INVALID = "The project file is invalid.";
@@ -52,9 +58,13 @@ namespace A
         public const string LISTEN_ON = "Listen On";
         public const string LOADING_PROJECT = "Loading project...";
         public const string LOCATION = "Location:";
+        public const string MEDIA_FILTER = "Pictures and sounds|*.bmp;*.gif;*.jpg;*.jpeg;*.png;*.tif;*.tiff;*.wav|All files|*.*";
+        public const string MERGE_CHARACTERS = "Merge characters";
         public const string MORE_TAG = "(more)";
         public const string MORPH_OFF = "Morph Off";
         public const string MORPH_ON = "Morph On";
+        public const string MOVE_MEDIA = "Move media";
+        public const string MOVE_CHARACTER_UP = "Move character up";
         public const string NARRATOR = "Narrator";
         public const string NEW_ACTOR = "New Actor";
         public const string NONE = "None";
@@ -68,6 +78,7 @@ namespace A
         public const string PART_SS_SAVE_STREAM_ACTIONS = "Saving action...";
         public const string PART_SS_SAVE_STREAM_ACTORS = "Saving actors...";
         public const string PART_SS_SAVE_STREAM_SCENE_HEADERS = "Saving scene headers...";
+        public const string PASTE = "Paste";
         public const string PAUSE_RECORDING = "Pause recording";
         public const string PLAYING_SOUND_CLIP = "Playing sound clip...";
         public const string PLAY_SAMPLE = "Play sample";
@@ -83,6 +94,7 @@ namespace A
         public const string REDO = "Redo {0}";
         public const string REMOTE_NOT_AVAILABLE = "Voice changer not available";
         public const string REMOVE_LICENSE = "Remove License";
+        public const string RENAME_CHARACTER = "Rename character";
         public const string RESET_IMAGE = "Reset image";
         public const string RESET_SLIDERS = "Reset sliders";
         public const string RESUME_RECORDING = "Resume recording";
@@ -105,6 +117,7 @@ namespace A
         public const string TEST_PRESET = "This is the {0} voice.";
         public const string TITLE = "title";
         public const string TRANSITION = "transition";
+        public const string TYPING = "Typing";
         public const string UNABLE_LAUNCH_MORPHVOX = "Unable to start the voice changer.";
         public const string UNABLE_TO_LOAD_PROJECT = "Unable to load project";
         public const string UNDO = "Undo {0}";

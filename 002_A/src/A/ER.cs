@@ -254,7 +254,7 @@ namespace A
                             }
                         }
                     }
-                    foreach (string be in new string[] { "Jan", "Feb", "Mar", "Apr", "May", "Jun", "Jul", "Aug", "Sep", "Oct", "Nov", "Dec" })
+                    foreach (string be in new string[] { "jan", "feb", "mar", "apr", "may", "jun", "jul", "aug", "sep", "oct", "nov", "dec" })
                     {
                         int indxx = lineLower.IndexOf(be);
                         if (-1 != indxx)

@@ -7,7 +7,8 @@ namespace A
 	/// <summary>
 	/// Shows one picture scaled to fit, keeping its proportions; FrameColor fills the space around
 	/// it. ImagePath and FromProjectFile tell where the shown picture came from: LoadImage sets
-	/// them, SetImage (a picture from no file) and ClearImage empty them.
+	/// them, SetImage (a picture from no file) and ClearImage empty them. Its Text is drawn over
+	/// the picture's bottom.
 	/// </summary>
 	public class NC : Control
 	{
@@ -81,7 +82,19 @@ namespace A
 				int height = (int)(_image.Height * scale);
 				e.Graphics.DrawImage(_image, (Width - width) / 2, (Height - height) / 2, width, height);
 			}
+			// The text (a subtitle) goes over the picture's bottom.
+			if (Text.Length > 0)
+			{
+				TextRenderer.DrawText(e.Graphics, Text, Font, ClientRectangle, Color.White,
+					TextFormatFlags.Bottom | TextFormatFlags.HorizontalCenter | TextFormatFlags.WordBreak);
+			}
 			base.OnPaint(e);
+		}
+
+		protected override void OnTextChanged(EventArgs e)
+		{
+			Invalidate();
+			base.OnTextChanged(e);
 		}
 	}
 }

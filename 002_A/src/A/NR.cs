@@ -128,8 +128,7 @@ namespace A
                 }
                 string nextTrim = value.Trim();
                 indexStart++;
-                // Progress is measured against _contents, not against the line count.
-                base.setProgressBar(indexStart, 2, _contents.Count);
+                base.setProgressBar(indexStart, 2, _scriptNode.ChildNodes.Count);
             }
             
         }
@@ -218,6 +217,7 @@ namespace A
                 sScript.Actions.Add(scriptItem);
             }
 
+            sScript.SceneHeaders.AddRange(this._sceneHeaders.Values);
             // Speaker keys come in ascending order, so the dialogue items are added sorted by
             // start, as the gap filling requires.
             base.GatherOutBlockFromHeaders(sScript.Actions);

@@ -164,6 +164,7 @@ namespace A
                 BackColor = SystemColors.ControlLight;
             }
             normalBackColor = BackColor;
+            SetSelected(isSelected);
         }
 
         public void LoadCharacter()
@@ -239,6 +240,7 @@ namespace A
                 SetImage(image);
             }
             UpdateEffectsLabel();
+            characterNumberLabel.BackColor = character.TextColor.ToColor();
         }
 
         private void UpdateEffectsLabel()
@@ -845,14 +847,15 @@ namespace A
                     pictureButton.ClearImage();
                     Image image = OC.G.biu(this).GetHomePageImage().Clone() as Image;
                     SetImage(image);
-                    OC.G.G(this, change.MediaItems);
+                    character.CharacterImage = string.Empty;
+                    OC.G.RemoveImageItems(this, character.ID);
                 }
                 else
                 {
                     character.CharacterImage = change.NewImage;
                     character.ImageFromProjectFile = change.NewFromProject;
                     pictureButton.LoadImage(change.NewImage, change.NewFromProject, true);
-                    OC.G.AddMediaItems(this, change.MediaItems, false);
+                    ApplyImage(character, null);
                 }
             }
             else if (change.OldImage == string.Empty)
@@ -860,14 +863,15 @@ namespace A
                 pictureButton.ClearImage();
                 Image image = OC.G.biu(this).GetHomePageImage().Clone() as Image;
                 SetImage(image);
-                OC.G.G(this, change.MediaItems);
+                character.CharacterImage = string.Empty;
+                OC.G.RemoveImageItems(this, character.ID);
             }
             else
             {
                 character.CharacterImage = change.OldImage;
                 character.ImageFromProjectFile = change.OldFromProject;
                 pictureButton.LoadImage(change.OldImage, change.OldFromProject, true);
-                OC.G.AddMediaItems(this, change.MediaItems, false);
+                ApplyImage(character, null);
             }
             OC.G.J(this);
             if (UM.s_.IsAtSavePoint())
@@ -958,6 +962,9 @@ namespace A
                 }
             }
             presetCombo.SelectedItem = preset;
+            presetCombo.Tag = preset;
+            UpdateEffectsLabel();
+            character.Voice.UpdateEffectList();
             if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
@@ -1309,15 +1316,23 @@ namespace A
                 chooseImageDialog.FileName = string.Empty;
                 if (DialogResult.OK == chooseImageDialog.ShowDialog())
                 {
-                    ImageChange change = CaptureImage();
                     DR.G.I = Path.GetDirectoryName(chooseImageDialog.FileName);
-                    character.CharacterImage = chooseImageDialog.FileName;
-                    character.ImageFromProjectFile = false;
-                    ApplyImage(character, change);
-                    PushImageUndo(Messages.CHANGE_IMAGE, change);
-                    MarkModified();
+                    ChangeImage(chooseImageDialog.FileName);
                 }
             }
+        }
+
+        /// <summary>
+        /// Gives the character the picture in file (chosen or dropped), on its lines too.
+        /// </summary>
+        private void ChangeImage(string file)
+        {
+            ImageChange change = CaptureImage();
+            character.CharacterImage = file;
+            character.ImageFromProjectFile = false;
+            ApplyImage(character, change);
+            PushImageUndo(Messages.CHANGE_IMAGE, change);
+            MarkModified();
         }
 
         public void ReloadImage()
@@ -1330,7 +1345,7 @@ namespace A
             bool applied = false;
             if (item.CharacterImage.Length > 0)
             {
-                pictureButton.LoadImage(item.CharacterImage, false, true);
+                pictureButton.LoadImage(item.CharacterImage, item.ImageFromProjectFile, true);
             }
             else
             {
@@ -1397,8 +1412,6 @@ namespace A
                 OC.G.J(this);
                 change.MediaItems.AddRange(removed);
                 PushImageUndo(Messages.RESET_IMAGE, change);
-                change.OldImage = change.NewImage;
-                change.OldFromProject = change.NewFromProject;
                 change.NewImage = string.Empty;
                 MarkModified();
             }
@@ -1407,9 +1420,9 @@ namespace A
         private void OnPictureDragDrop(object sender, DragEventArgs e)
         {
             string[] files = e.Data.GetData(DataFormats.FileDrop) as string[];
-            if (files.Length != 0)
+            if (files.Length != 0 && File.Exists(files[0]))
             {
-                File.Exists(files[0]);
+                ChangeImage(files[0]);
             }
         }
 
@@ -1493,6 +1506,7 @@ namespace A
             previewVoice = ttsVoiceCombo.SelectedItem as TtsVoice;
             previewThread = new Thread(new ThreadStart(RunPreview));
             previewThread.Priority = ThreadPriority.BelowNormal;
+            previewThread.IsBackground = true;
             previewThread.Start();
         }
 
@@ -1510,6 +1524,22 @@ namespace A
             toolTip.SetToolTip(previewCheck, Messages.VOICE_PREVIEW);
             previewCheck.ImageIndex = 0;
             return stopped;
+        }
+
+        /// <summary>
+        /// A running preview stops with the row.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                StopPreview();
+                if (components != null)
+                {
+                    components.Dispose();
+                }
+            }
+            base.Dispose(disposing);
         }
 
         private void RunPreview()
@@ -1618,7 +1648,10 @@ namespace A
                                 previewHandle.Free();
                             }
                             previewHandle = GCHandle.Alloc(previewBuffer, GCHandleType.Pinned);
-                            voiceEngine.G(previewHandle.AddrOfPinnedObject(), end * 2);
+                            if (voiceEngine != null)
+                            {
+                                voiceEngine.G(previewHandle.AddrOfPinnedObject(), end * 2);
+                            }
                             if (engineReady && !voiceEngine.a_)
                             {
                                 voiceEngine.Z();

@@ -72,6 +72,9 @@ namespace A
         public event ActorSelectedHandler HighlightLinesRequested;
         public event CharacterColorHandler CharacterColorRequested;
         public event ColorChangedHandler CharacterColorChanged;
+        public event CharToLineHandler CharToLineRequested;
+        public event LineToCharHandler LineToCharRequested;
+        public event HeightOffsetHandler EditorScrolled;
 
         public void G(object sender, string action, string infoText, float progress)
         {
@@ -412,6 +415,37 @@ namespace A
             if (handler != null)
             {
                 handler(sender, oldColor, newColor);
+            }
+        }
+
+        /// <summary>
+        /// The line a script position lies on, counted in lines of the editor's font from the top of
+        /// the text (a fraction where the position lies lower than a whole line).
+        /// </summary>
+        public float CharToLine(object sender, float charPos)
+        {
+            CharToLineHandler handler = CharToLineRequested;
+            return handler != null ? handler(sender, charPos) : 0f;
+        }
+
+        /// <summary>
+        /// The script position where the editor's line lineLoc starts.
+        /// </summary>
+        public int LineToChar(object sender, float lineLoc)
+        {
+            LineToCharHandler handler = LineToCharRequested;
+            return handler != null ? handler(sender, lineLoc) : 0;
+        }
+
+        /// <summary>
+        /// The editor's text moved: the height of its lines and how far it is scrolled, in pixels.
+        /// </summary>
+        public void ReportScroll(object sender, int lineHeight, int offset)
+        {
+            HeightOffsetHandler handler = EditorScrolled;
+            if (handler != null)
+            {
+                handler(sender, lineHeight, offset);
             }
         }
     }

@@ -182,7 +182,8 @@ namespace A
 		private void RefreshPresets()
 		{
 			this.presetGrid.DataSource = null;
-			this.presetHolders.Clear();
+			// A new list each time: Mono's grid keeps the old list's position for the same list.
+			this.presetHolders = new List<PresetItemHolder>();
 			this.CreateColumns();
 			string text = this.filterTextBox.Text;
 			foreach (PresetItem current in TC.G.G)
@@ -197,6 +198,9 @@ namespace A
 				}
 			}
 			this.presetGrid.DataSource = this.presetHolders;
+			// Mono adds bound rows without raising RowsAdded, so their icons and the current preset
+			// are set here; where the grid raised it, they are only set again.
+			this.PresetGrid_RowsAdded(this.presetGrid, new DataGridViewRowsAddedEventArgs(0, this.presetGrid.Rows.Count));
 		}
 
 		private void PresetGrid_RowsAdded(object sender, DataGridViewRowsAddedEventArgs e)

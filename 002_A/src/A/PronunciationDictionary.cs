@@ -192,7 +192,7 @@ namespace A
             else
             {
                 string str2 = BL.G(5634);
-                Stream manifestResourceStream = Assembly.GetEntryAssembly().GetManifestResourceStream(BL.G(5639) + str2 + BL.G(4869));
+                Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(BL.G(5639) + str2 + BL.G(4869));
                 if (manifestResourceStream != null)
                 {
                     document.Load(manifestResourceStream);

@@ -326,7 +326,7 @@ namespace A
 			this.recordButton.Name = "button1";
 			this.recordButton.Size = new System.Drawing.Size(42, 23);
 			this.recordButton.TabIndex = 0;
-			this.toolTip.SetToolTip(this.recordButton, "Play clip");
+			this.toolTip.SetToolTip(this.recordButton, "Start recording");
 			this.recordButton.UseVisualStyleBackColor = true;
 			this.recordButton.Click += new System.EventHandler(this.recordButton_Click);
 			this.playPauseButton.ImageIndex = 0;
@@ -335,7 +335,7 @@ namespace A
 			this.playPauseButton.Name = "button2";
 			this.playPauseButton.Size = new System.Drawing.Size(42, 23);
 			this.playPauseButton.TabIndex = 1;
-			this.toolTip.SetToolTip(this.playPauseButton, "Start recording");
+			this.toolTip.SetToolTip(this.playPauseButton, "Play the narration you\'ve assigned");
 			this.playPauseButton.UseVisualStyleBackColor = true;
 			this.playPauseButton.Click += new System.EventHandler(this.playPauseButton_Click);
 			this.stopButton.Image = ((System.Drawing.Image)(resources.GetObject("acb.Image")));
@@ -343,7 +343,7 @@ namespace A
 			this.stopButton.Name = "button3";
 			this.stopButton.Size = new System.Drawing.Size(42, 23);
 			this.stopButton.TabIndex = 2;
-			this.toolTip.SetToolTip(this.stopButton, "Stop recording");
+			this.toolTip.SetToolTip(this.stopButton, "Stop playback");
 			this.stopButton.UseVisualStyleBackColor = true;
 			this.stopButton.Click += new System.EventHandler(this.stopButton_Click);
 			this.browseButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
@@ -482,7 +482,7 @@ namespace A
 			this.previousLineButton.Name = "button1";
 			this.previousLineButton.Size = new System.Drawing.Size(35, 23);
 			this.previousLineButton.TabIndex = 1;
-			this.toolTip.SetToolTip(this.previousLineButton, "Play the narration you\'ve assigned");
+			this.toolTip.SetToolTip(this.previousLineButton, "Previous line");
 			this.previousLineButton.UseVisualStyleBackColor = true;
 			this.previousLineButton.Click += new System.EventHandler(this.previousLineButton_Click);
 			this.nextLineButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
@@ -491,7 +491,7 @@ namespace A
 			this.nextLineButton.Name = "button2";
 			this.nextLineButton.Size = new System.Drawing.Size(35, 23);
 			this.nextLineButton.TabIndex = 2;
-			this.toolTip.SetToolTip(this.nextLineButton, "Stop playback");
+			this.toolTip.SetToolTip(this.nextLineButton, "Next line");
 			this.nextLineButton.UseVisualStyleBackColor = true;
 			this.nextLineButton.Click += new System.EventHandler(this.nextLineButton_Click);
 			this.miniStage.BackColor = System.Drawing.Color.Black;
@@ -2147,6 +2147,9 @@ namespace A
 
 		void RecorderForm_FormClosing( object sender, System.Windows.Forms.FormClosingEventArgs e )
 		{
+			// a take still running is stopped and named (or dropped) before the dialog goes
+			if(this.recording==true)
+				this.StopRecording();
 			// Unregistering lets the next instance of this dialog register its channel again.
 			System.Runtime.Remoting.Channels.ChannelServices.UnregisterChannel( this.channel );
 			bool b = StopPlayback();
@@ -2155,6 +2158,8 @@ namespace A
 		void saveButton_Click( object sender, System.EventArgs e )
 		{
 			// The Save button's DialogResult closes the dialog after this handler has run.
+			if(this.recording==true)
+				this.StopRecording();
 			this.ApplyChanges();
 		}
 
@@ -2162,9 +2167,9 @@ namespace A
 		{
 			long tis = this.GetDuration(sFile);
 			TimeSpan ts = new TimeSpan(tis);
-			// Shows minutes, seconds and the first digit of the millisecond count, e.g. 83,450 ms
-			// as 01:23'4.
-			this.timeLabel.Text = ts.Minutes.ToString().PadLeft(2,'0') +":" + ts.Seconds.ToString().PadLeft(2,'0') +"'" + ts.Milliseconds.ToString().Substring(0,1);
+			// Shows minutes, seconds and tenths of a second, e.g. 83,450 ms as 01:23'4 and 83,045 ms
+			// as 01:23'0.
+			this.timeLabel.Text = ts.Minutes.ToString().PadLeft(2,'0') +":" + ts.Seconds.ToString().PadLeft(2,'0') +"'" + (ts.Milliseconds/100).ToString();
 		}
 
 		long GetDuration(string sFile)
@@ -2251,6 +2256,8 @@ namespace A
 						OC.G.bjc(this, mi.ID);
 					}
 				}
+				// the project now holds a change to save
+				OC.G.SetModified(this, true);
 								
 				this.IsModified = false;
 			}
@@ -2405,6 +2412,8 @@ namespace A
 					File.Copy(tempRecordFile, WAVfilename,true);
 					this.fileTextBox.Text = WAVfilename;
 					this.IsModified = true;
+					// only a file this take was copied to may be recorded over without asking
+					this.lastRecordedFile = WAVfilename;
 				}
 				catch
 				{
@@ -2437,8 +2446,6 @@ namespace A
 			// make sure the playback works...
 			this.playbackFile = WAVfilename;
 
-			// may have been renamed
-			this.lastRecordedFile = WAVfilename;
 			// so we can reset the name used again
 			this.tempRecordFile = string.Empty;
 			morphGroupBox.Enabled = IsRemoteAvailable();
@@ -2462,7 +2469,7 @@ namespace A
 					if(tix>=0)
 					{
 						TimeSpan ts = new TimeSpan(tix);
-						timeLabel.Text = ts.Minutes.ToString().PadLeft(2,'0') +":" + ts.Seconds.ToString().PadLeft(2,'0') +"'" + ts.Milliseconds.ToString().Substring(0,1);
+						timeLabel.Text = ts.Minutes.ToString().PadLeft(2,'0') +":" + ts.Seconds.ToString().PadLeft(2,'0') +"'" + (ts.Milliseconds/100).ToString();
 					}
 				}
 			}
@@ -2482,7 +2489,7 @@ namespace A
 				if(st>=0 && st<=this.playbackDuration)
 				{
 					TimeSpan ts = new TimeSpan(st);
-					timeLabel.Text = ts.Minutes.ToString().PadLeft(2,'0') +":" + ts.Seconds.ToString().PadLeft(2,'0') +"'" + ts.Milliseconds.ToString().Substring(0,1);
+					timeLabel.Text = ts.Minutes.ToString().PadLeft(2,'0') +":" + ts.Seconds.ToString().PadLeft(2,'0') +"'" + (ts.Milliseconds/100).ToString();
 				}
 			}
 		}
@@ -2576,6 +2583,8 @@ namespace A
 	
 					if(null!=bsiTmp)
 					{
+						// as Next and Previous do, the pending change goes to the line it was made on
+						this.ApplyChanges();
 						this.ShowRange( bsiTmp.AbsoluteStart, bsiTmp.AbsoluteEnd );
 					}
 				}

@@ -170,8 +170,16 @@ namespace A
             machineTB.AppendText(runningTime + newLine);
 
             // Lists every address the host name resolves to, joined with "; " and no trailing
-            // separator. An empty list leaves the value blank.
-            IPAddress[] addr = Dns.GetHostEntry( Environment.MachineName ).AddressList;
+            // separator. An empty list, or a machine name that does not resolve, leaves the value
+            // blank.
+            IPAddress[] addr = new IPAddress[0];
+            try
+            {
+                addr = Dns.GetHostEntry( Environment.MachineName ).AddressList;
+            }
+            catch (System.Net.Sockets.SocketException)
+            {
+            }
 
             string ip = "";
             int i;

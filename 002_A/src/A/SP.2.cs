@@ -62,7 +62,7 @@ namespace A
                 bool hitEndPoint = false;
                 while (workingSentence != null && !ns && !hitEndPoint)
                 {
-                    workingSentence = BaseScriptItem.S(workingSentence);
+                    workingSentence = _useSpokenAudio ? BaseScriptItem.S(workingSentence) : workingSentence;
                     if (workingSentence.Kind == SentenceItemType.VoiceOver)
                     {
                         workingSentence.G = np.Substring(workingSentence.Start, workingSentence.Z - workingSentence.Start);
@@ -206,8 +206,17 @@ namespace A
                                 {
                                     sentence.Start += 1;
                                 }
+                                // The text loses the same characters, so its offsets stay those of
+                                // the script counted from the start.
+                                sentence.G = sentence.G.Substring(sentence.Start - bsi.AbsoluteStart);
                             }
                         }
+                    }
+                    // Nothing is left to say when the blanked items were all of it (a cue before a
+                    // parenthetical).
+                    if (sentence.G.Trim().Length == 0)
+                    {
+                        return;
                     }
 
                     List<BaseScriptItem> items = OC.G.U(this, sentence.Start, sentence.Z);
@@ -394,14 +403,15 @@ namespace A
                         DateTime processingStart = DateTime.Now;
                         nh.G(pl.AddrOfPinnedObject(), (int)pk);
                         
-                        // When nk is set and nh.a_ is false, output stops and the method returns
-                        // without clearing pk. The buffered bytes are left for S to send.
+                        // When nk is set and nh.a_ is false, the output is started and the method
+                        // returns at once. The bytes were sent, so pk is cleared.
                         if (nk)
                         {
                             if (!nh.a_)
                             {
                                 nh.Z();
                                 nk = false;
+                                pk = 0;
                                 return;
                             }
                         }
@@ -845,7 +855,7 @@ namespace A
             SpeechSynthesizer spSynth = new SpeechSynthesizer();
             try
             {
-                spSynth.Rate = voice.Speed;
+                spSynth.Rate = Math.Max(-10, Math.Min(10, voice.Speed + _rateStep));
                 int volume = (int)(voice.Volume * this.nl);
                 spSynth.Volume = Math.Min(volume, 100);
                 char[] separators = new char[] { ' ', '-', '\t' };

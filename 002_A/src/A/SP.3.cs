@@ -235,7 +235,7 @@ namespace A
             vr.Enabled = true;
             wj.Enabled = true;
 
-            BaseScriptItem current = rj.Z(rj.SelectionStart, false, true);
+            BaseScriptItem current = rj.Z(rj.SelectionStart, false, false);
             if (current != null)
             {
                 if (current.ElementType != ScriptElementType.Pronunciation)
@@ -769,6 +769,7 @@ namespace A
             vw.Left = vw.Right - panelWidth;
             vw.Width = panelWidth;
             mu = new ProjectOptions();
+            ShowViewOptions();
 
             // Cleared last, so later callers never prompt again for the project just discarded.
             IsModified = false;
@@ -943,7 +944,12 @@ namespace A
 
         private void CheckForUpdatesMenuItem_Click(object sender, EventArgs e)
         {
-            CheckForUpdates(true, false);
+            // The update dialog tells of a version the licensing service offers; without one the
+            // answer is told here, and no page opens.
+            if (!CheckForUpdates(false, false))
+            {
+                MessageBox.Show(this, string.Format("No update is available: version {0} is the newest.", Application.ProductVersion), "Check for updates");
+            }
         }
 
         private void WebSiteMenuItem_Click(object sender, EventArgs e)
@@ -1060,12 +1066,19 @@ namespace A
                 rs.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             }
             rs.FileName = string.Empty;
-            rs.Filter = BL.G(9349);
+            rs.Filter = BL.G(9349) + ExportFormats();
             rs.FilterIndex = DR.G.U;
             if (DialogResult.OK == rs.ShowDialog(this))
             {
                 DR.G.V = Path.GetDirectoryName(rs.FileName);
                 DR.G.U = rs.FilterIndex;
+                // The entries after the script text's four render the script.
+                if (rs.FilterIndex > 4)
+                {
+                    KeyValuePair<BO.MO, string> format = exportFormats[rs.FilterIndex - 5];
+                    ExportBook(rs.FileName, format.Key, format.Value);
+                    return;
+                }
                 RichTextBoxStreamType streamType = RichTextBoxStreamType.RichText;
                 // FilterIndex is 1-based: 3 is plain text, 4 is Unicode plain text, and every
                 // other index, including 2, is rich text.
@@ -1123,6 +1136,9 @@ namespace A
                     qq.Enabled = false;
                 }
             }
+            // Cut and paste go with copy, while the editor takes edits.
+            va.Enabled = qq.Enabled && !rj.ReadOnly;
+            vb.Enabled = va.Enabled;
             ve.Checked = sk.Checked;
         }
         #endregion nameless

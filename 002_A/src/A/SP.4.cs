@@ -906,7 +906,7 @@ namespace A
             this.wm.Name = "_debugMenu";
             this.wm.Size = new System.Drawing.Size(224, 22);
             this.wm.Text = "_debug";
-            this.wm.Click += new System.EventHandler(this.SS);
+            this.wm.Click += new System.EventHandler(this.ReportProblemMenuItem_Click);
             // 
             // _debugDumpMenu
             // 
@@ -989,7 +989,7 @@ namespace A
             this.qu.Name = "_whatsNewMenu";
             this.qu.Size = new System.Drawing.Size(256, 22);
             this.qu.Text = "_whatsNew";
-            this.qu.Click += new System.EventHandler(this.I);
+            this.qu.Click += new System.EventHandler(this.ProductPageMenuItem_Click);
             // 
             // toolStripMenuItem2
             // 

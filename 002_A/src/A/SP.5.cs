@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Drawing.Printing;
+using System.Threading;
 using System.Windows.Forms;
 using ZalriDor.ScreenplayViewer;
 
@@ -53,6 +55,14 @@ namespace A
             LoadWordLists();
             LoadCharactersIgnoreCase();
             LoadIgnoreWords();
+            // The user's pronunciation dictionary; an unreadable one leaves it empty.
+            try
+            {
+                HC.G.Load();
+            }
+            catch (System.Xml.XmlException)
+            {
+            }
             LoadHomePageImage();
             LoadStoredFileNames();
             UpdateRecentFilesMenu();
@@ -70,7 +80,11 @@ namespace A
             OC.G.ModifiedChanged += OnModifiedChanged;
             OC.G.ProductChanged += OnProductChanged;
             OC.G.ProductsChanged += OnProductsChanged;
+            OC.G.SubtitleChanged += ShowSubtitle;
             UM.s_.StackChanged += OnUndoStackChanged;
+            ShowViewOptions();
+            rj.Font = rj.NormalFont;
+            startSplitterDistance = qa.SplitterDistance;
         }
 
         // FormClosing: playback stops, the project closes (asking to save a changed one), the
@@ -80,6 +94,24 @@ namespace A
             StopPlayback(false);
             CloseProject();
             CloseAudioOutput();
+            // A closed window no longer answers the hub.
+            if (!e.Cancel)
+            {
+                OC.G.FormRequested -= GetForm;
+                OC.G.StatusChanged -= SetStatusText;
+                OC.G.FrameChanged -= ShowVideoFrame;
+                OC.G.LocationChanged -= UpdateLocation;
+                OC.G.PlaybackStopped -= OnPlaybackStopped;
+                OC.G.CharacterRequested -= GetCharacter;
+                OC.G.SelectRangeRequested -= Z;
+                OC.G.StopRequested -= OnStopRequest;
+                OC.G.ImageLoadRequested -= LoadImage;
+                OC.G.ModifiedChanged -= OnModifiedChanged;
+                OC.G.ProductChanged -= OnProductChanged;
+                OC.G.ProductsChanged -= OnProductsChanged;
+                OC.G.SubtitleChanged -= ShowSubtitle;
+                UM.s_.StackChanged -= OnUndoStackChanged;
+            }
         }
 
         private void OnProductChanged(object sender, string productID)
@@ -92,10 +124,17 @@ namespace A
             LoadVoices();
         }
 
+        // The undo and redo buttons and menu items (so their keys work) follow the undo stack,
+        // except in playback.
         private void OnUndoStackChanged(object sender)
         {
-            tu.Enabled = !UM.s_.bkv();
-            tv.Enabled = !UM.s_.bkx();
+            if (!nm)
+            {
+                tu.Enabled = !UM.s_.bkv();
+                tv.Enabled = !UM.s_.bkx();
+                tk.Enabled = tu.Enabled;
+                tl.Enabled = tv.Enabled;
+            }
         }
 
         // The worker's run starts with no subtitle shown.
@@ -134,6 +173,7 @@ namespace A
             rf.Enabled = !nm;
         }
 
+        // File > Export and the toolbar's export: the script's text or, through BO, its rendering.
         private void KD(object sender, EventArgs e)
         {
             ExportScriptMenuItem_Click(sender, e);
@@ -144,9 +184,77 @@ namespace A
             ExportScriptMenuItem_Click(sender, e);
         }
 
-        // Print preview.
+        // The renderer's output modes and presets, in the order the export dialog lists them after
+        // the script text's four entries.
+        private List<KeyValuePair<BO.MO, string>> exportFormats = new List<KeyValuePair<BO.MO, string>>();
+
+        // The export dialog's entries for the renderer: each preset PopulateNames lists for a
+        // category, with the mode whose output format that category's list belongs to.
+        private string ExportFormats()
+        {
+            BO.MO[] modes = { BO.MO.G, BO.MO.Z, BO.MO.U, BO.MO.W, BO.MO.S };
+            string filter = string.Empty;
+            exportFormats.Clear();
+            for (int category = 1; category <= 5; category++)
+            {
+                RZ names = new RZ();
+                PopulateNames(names, category);
+                foreach (string name in names.G)
+                {
+                    exportFormats.Add(new KeyValuePair<BO.MO, string>(modes[category - 1], name));
+                    filter += "|" + name + "|*.*";
+                }
+            }
+            return filter;
+        }
+
+        // Renders the whole script to file in the mode with the preset, on a worker behind the
+        // progress dialog; Cancel stops the renderer, which still closes the file.
+        internal void ExportBook(string file, BO.MO mode, string preset)
+        {
+            BO renderer = new BO();
+            renderer.b_ = nl;
+            if (!renderer.G(file, preset, mode, mx, qg, tj, rj.Text, 0, oh, mu))
+            {
+                return;
+            }
+            LC progress = new LC();
+            progress.Title = EB.EXPORTING;
+            progress.i_ = string.Empty;
+            Thread worker = new Thread(renderer.G);
+            worker.IsBackground = true;
+            worker.Start();
+            if (DialogResult.Cancel == progress.ShowDialog(this))
+            {
+                renderer.Z();
+            }
+        }
+
+        // Print preview: the editor's text in its font, over as many pages as it takes.
         private void N(object sender, EventArgs e)
         {
+            string text = rj.Text;
+            int printed = 0;
+            PrintDocument document = new PrintDocument();
+            document.DocumentName = Text;
+            document.BeginPrint += delegate(object s, PrintEventArgs args)
+            {
+                printed = 0;
+            };
+            document.PrintPage += delegate(object s, PrintPageEventArgs page)
+            {
+                int characters, lines;
+                string rest = text.Substring(printed);
+                page.Graphics.MeasureString(rest, rj.Font, page.MarginBounds.Size, StringFormat.GenericTypographic, out characters, out lines);
+                page.Graphics.DrawString(rest.Substring(0, characters), rj.Font, Brushes.Black, page.MarginBounds, StringFormat.GenericTypographic);
+                printed += characters;
+                page.HasMorePages = printed < text.Length;
+            };
+            using (PrintPreviewDialog preview = new PrintPreviewDialog())
+            {
+                preview.Document = document;
+                preview.ShowDialog(this);
+            }
         }
 
         private void DZ(object sender, EventArgs e)
@@ -183,6 +291,8 @@ namespace A
 
         #region Edit and view menus
 
+        private string findText = string.Empty;
+
         // The edit-script-item menu entry mirrors the toolbar toggle sk.
         private void HZ(object sender, EventArgs e)
         {
@@ -206,46 +316,64 @@ namespace A
             UM.s_.Redo();
         }
 
-        // Find: the next place the selected text occurs after the selection.
+        // Find: asks for the text (the selection, or the text last looked for) and selects its
+        // next place after the selection.
         private void QZ(object sender, EventArgs e)
         {
-            if (rj.SelectionLength > 0)
+            using (FindDialog dialog = new FindDialog(rj.SelectionLength > 0 ? rj.SelectedText : findText))
             {
-                Z(this, rj.SelectedText, rj.SelectionStart + rj.SelectionLength, rj.Text.Length);
+                if (DialogResult.OK == dialog.ShowDialog(this) && dialog.SearchText.Length > 0)
+                {
+                    findText = dialog.SearchText;
+                    Z(this, findText, rj.SelectionStart + rj.SelectionLength, rj.TextLength);
+                    rj.Focus();
+                    rj.ScrollToCaret();
+                }
             }
         }
 
         // wd and the toolbar's tf speak the narration; we and wi show the subtitles (SP.3.cs
-        // OpenProject).
+        // OpenProject). The project's options are changed, and the four items show them.
         private void ED(object sender, EventArgs e)
         {
-            wd.Checked = !wd.Checked;
-            tf.Checked = wd.Checked;
-            mu.SpeakNarration = wd.Checked;
-            SetModified(true);
+            mu.SpeakNarration = !mu.SpeakNarration;
+            OnViewOptionChanged();
         }
 
+        // tf checks itself on a click.
         private void XZ(object sender, EventArgs e)
         {
-            wd.Checked = tf.Checked;
             mu.SpeakNarration = tf.Checked;
-            SetModified(true);
+            OnViewOptionChanged();
         }
 
         private void YD(object sender, EventArgs e)
         {
-            we.Checked = !we.Checked;
-            wi.Checked = we.Checked;
-            mu.ShowSubtitles = we.Checked;
-            SetModified(true);
+            mu.ShowSubtitles = !mu.ShowSubtitles;
+            OnViewOptionChanged();
         }
 
         private void AZ(object sender, EventArgs e)
         {
-            wi.Checked = !wi.Checked;
-            we.Checked = wi.Checked;
-            mu.ShowSubtitles = wi.Checked;
-            SetModified(true);
+            mu.ShowSubtitles = !mu.ShowSubtitles;
+            OnViewOptionChanged();
+        }
+
+        private void OnViewOptionChanged()
+        {
+            ShowViewOptions();
+            if (rj.TextLength > 0)
+            {
+                SetModified(true);
+            }
+        }
+
+        private void ShowViewOptions()
+        {
+            wd.Checked = mu.SpeakNarration;
+            tf.Checked = mu.SpeakNarration;
+            we.Checked = mu.ShowSubtitles;
+            wi.Checked = mu.ShowSubtitles;
         }
 
         // The font menu: the editor's font grows and shrinks from its normal size and goes back
@@ -274,26 +402,43 @@ namespace A
         // Zoom in and out on the media track.
         private void PU(object sender, EventArgs e)
         {
+            tj.Zoom *= 2;
         }
 
         private void MU(object sender, EventArgs e)
         {
+            tj.Zoom /= 2;
         }
 
         #endregion
 
         #region Item menu and cue buttons
 
+        // The item menu opens: its entries are enabled by the script, the track's selected item
+        // and the cues.
         private void CD(object sender, EventArgs e)
         {
+            bool script = rj.TextLength > 0;
+            bool selected = !nm && tj.SelectedItem != null;
+            ua.Enabled = selected;
+            ub.Enabled = selected;
+            vp.Enabled = selected;
+            vc.Enabled = script;
+            vo.Enabled = script && !nm;
+            vd.Enabled = script && !tj.HasCue(rj.SelectionStart);
+            vh.Enabled = tj.HasCue(rj.SelectionStart);
+            wb.Enabled = tj.NextCue(rj.SelectionStart) >= 0;
         }
 
+        // Move the selected media item up and down a line.
         private void KZ(object sender, EventArgs e)
         {
+            tj.MoveSelected(false);
         }
 
         private void JZ(object sender, EventArgs e)
         {
+            tj.MoveSelected(true);
         }
 
         // Play from (menu) and the set-cue button.
@@ -302,37 +447,64 @@ namespace A
             PlayFromCursor();
         }
 
+        // Set cue (menu) and the play button: a cue on the caret's line.
         private void BD(object sender, EventArgs e)
         {
+            tj.SetCue(rj.SelectionStart);
         }
 
+        // Go to cue (menu and button): the caret goes to the next cue's line.
         private void MD(object sender, EventArgs e)
         {
+            int cue = tj.NextCue(rj.SelectionStart);
+            if (cue >= 0)
+            {
+                Z(this, cue, 0, true);
+            }
         }
 
         private void RD(object sender, EventArgs e)
         {
+            MD(sender, e);
         }
 
+        // Remove cue (menu and button): the cue of the caret's line.
         private void FU(object sender, EventArgs e)
         {
+            tj.RemoveCue(rj.SelectionStart);
         }
 
+        // Import media: a picture or sound file onto the lines of the caret or the selection.
         private void GS(object sender, EventArgs e)
         {
+            uf.Filter = EB.MEDIA_FILTER;
+            uf.InitialDirectory = DR.G.I;
+            if (DialogResult.OK == uf.ShowDialog(this))
+            {
+                DR.G.I = System.IO.Path.GetDirectoryName(uf.FileName);
+                tj.ImportFile(uf.FileName, rj.SelectionStart, rj.SelectionStart + rj.SelectionLength);
+            }
         }
 
         private void DS(object sender, EventArgs e)
         {
+            tj.DeleteSelected();
         }
 
         #endregion
 
         #region Playback menu and buttons
 
+        // Voice-over clips (spoken audio) play in place of their lines; without, every line is
+        // synthesised (sample audio). fast and slow move the speaking rate by one step.
+        private bool _useSpokenAudio = true;
+        private int _rateStep;
+
         private void LD(object sender, EventArgs e)
         {
             to.Enabled = nm;
+            ts.Enabled = !nm;
+            tt.Enabled = nm;
         }
 
         // Resume/pause (menu) and the play tool button.
@@ -346,57 +518,129 @@ namespace A
             PlayFromCursor();
         }
 
-        // Stop (menu) and the stop button.
+        // Stop (menu) and the stop button. Unlike a pause, which leaves the caret on the line it
+        // stopped at, a stop gives back the caret or selection playback started from.
         private void UU(object sender, EventArgs e)
         {
-            StopPlayback(true);
+            if (playThread != null)
+            {
+                StopPlayback(true);
+                // Queued behind the worker's last highlight.
+                BeginInvoke(new MethodInvoker(delegate { rj.Select(iLineStart, iLineLen); }));
+            }
         }
 
         private void FD(object sender, EventArgs e)
         {
-            StopPlayback(true);
+            UU(sender, e);
         }
 
         // Next, fast, slow, previous (menu) and the four navigation buttons.
         private void BZ(object sender, EventArgs e)
         {
+            GoToLine(GetLine(rj.SelectionStart, true));
         }
 
         private void TZ(object sender, EventArgs e)
         {
+            _rateStep = Math.Min(_rateStep + 1, 10);
         }
 
         private void LZ(object sender, EventArgs e)
         {
+            _rateStep = Math.Max(_rateStep - 1, -10);
         }
 
         private void RZ(object sender, EventArgs e)
         {
+            BaseScriptItem current = GetLine(rj.SelectionStart + 1, false);
+            GoToLine(GetLine(current != null ? current.AbsoluteStart : rj.SelectionStart, false));
+        }
+
+        // The first line (script item) starting after location, or with forward false the last one
+        // starting before it; the pronunciation items inside lines are passed over.
+        private BaseScriptItem GetLine(int location, bool forward)
+        {
+            BaseScriptItem item = null;
+            do
+            {
+                item = forward ? OC.G.U(this, item) : OC.G.bjf(this, item);
+            }
+            while (item != null && (item.ElementType == ScriptElementType.Pronunciation
+                || (forward ? item.AbsoluteStart <= location : item.AbsoluteStart >= location)));
+            return item;
+        }
+
+        // The caret goes to the line's start; playback, when it runs, goes on from there.
+        private void GoToLine(BaseScriptItem line)
+        {
+            if (line == null)
+            {
+                return;
+            }
+            if (playThread != null)
+            {
+                StopPlayback(false);
+                // Queued behind the stopped worker's last highlight and its end.
+                BeginInvoke(new MethodInvoker(delegate
+                {
+                    rj.Select(line.AbsoluteStart, 0);
+                    PlayFromCursor();
+                }));
+            }
+            else
+            {
+                rj.U(line.AbsoluteStart, 0, true);
+            }
         }
 
         private void OS(object sender, EventArgs e)
         {
+            vy.Checked = _useSpokenAudio;
+            vz.Checked = !_useSpokenAudio;
         }
 
         private void KS(object sender, EventArgs e)
         {
+            _useSpokenAudio = true;
         }
 
         private void NS(object sender, EventArgs e)
         {
+            _useSpokenAudio = false;
         }
 
         // Voice recording, TTS, suspend.
+        // The recorder opens on the line at the caret (or the next one), with the cast to filter by.
         private void WU(object sender, EventArgs e)
         {
+            BaseScriptItem item = rj.Z(rj.SelectionStart, true, false);
+            if (item == null)
+            {
+                return;
+            }
+            List<CharacterItem> characters = Characters;
+            using (SBScreenplayVoiceRecorderForm recorder = new SBScreenplayVoiceRecorderForm(item.AbsoluteStart, item.AbsoluteEnd, ref characters))
+            {
+                recorder.ShowDialog(this);
+            }
         }
 
+        // Reading aloud starts from the caret; suspend pauses it.
         private void OU(object sender, EventArgs e)
         {
+            if (playThread == null)
+            {
+                PlayFromCursor();
+            }
         }
 
         private void JU(object sender, EventArgs e)
         {
+            if (playThread != null)
+            {
+                PlayFromCursor();
+            }
         }
 
         // The play timer: the level meter shows what the output plays.
@@ -404,6 +648,17 @@ namespace A
         {
             vj.p_ = nh.Level;
             vj.U = nh.Level;
+        }
+
+        // The subtitle is shown over the picture.
+        private void ShowSubtitle(object sender, string text)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new TitleChangedHandler(ShowSubtitle), new object[] { sender, text });
+                return;
+            }
+            sm.Text = text;
         }
 
         // The volume slider: 100 is the voices' own volume.
@@ -416,45 +671,64 @@ namespace A
 
         #region Help, "?" and debug menus
 
+        // The update check can be made at any time; help and website out of playback.
         private void VD(object sender, EventArgs e)
         {
             rv.Enabled = !nm;
             rw.Enabled = !nm;
+            rx.Enabled = true;
         }
 
-        // The help file.
+        // The help file: the topic the dialogs' F1 opens.
         private void QD(object sender, EventArgs e)
         {
+            CC.Z(this, BL.G(909));
         }
 
-        // What's new.
-        private void I(object sender, EventArgs e)
-        {
-            ShowNoticeDialog();
-        }
-
-        // Group information.
+        // Group information: the voice add-on dialog, each add-on with its licence state.
         private void ZD(object sender, EventArgs e)
         {
+            PO dialog = new PO();
+            dialog.ShowDialog(this);
         }
 
-        // Reset layout: the splitter goes back where the designer put it.
+        // Where the window starts with the splitter between the editor and the cast panel.
+        private int startSplitterDistance;
+
+        // Reset layout: the splitter goes back where the window started with it.
         private void S(object sender, EventArgs e)
         {
-            qa.SplitterDistance = 283;
+            qa.SplitterDistance = startSplitterDistance;
         }
 
-        // Reset mouse buttons.
+        // Reset mouse buttons: out of playback, the buttons and tool buttons go back to the
+        // state playback leaves them in.
         private void UD(object sender, EventArgs e)
         {
+            if (!nm)
+            {
+                ExitPlaybackMode();
+            }
         }
 
-        private void SS(object sender, EventArgs e)
-        {
-        }
-
+        // Debug dump: the script's items, each with its kind, line and character range.
         private void US(object sender, EventArgs e)
         {
+            System.Text.StringBuilder dump = new System.Text.StringBuilder();
+            DumpItems(dump, "Spoken items", mx.Actions);
+            DumpItems(dump, "Scene headers", mx.SceneHeaders);
+            DumpItems(dump, "Silent items", mx.Action);
+            DT dialog = new DT(dump.ToString());
+            dialog.ShowDialog(this);
+        }
+
+        private static void DumpItems(System.Text.StringBuilder dump, string title, List<BaseScriptItem> items)
+        {
+            dump.AppendLine(title + ": " + items.Count);
+            foreach (BaseScriptItem item in items)
+            {
+                dump.AppendLine(string.Format("  {0}, line {1}: {2} to {3}", item.ElementType, item.LineNumber, item.AbsoluteStart, item.AbsoluteEnd));
+            }
         }
 
         // The hidden test items.
@@ -553,28 +827,64 @@ namespace A
         {
         }
 
+        // The strip left of the media track is the panel's grip: a row of dots down its middle.
         private void Z(object sender, PaintEventArgs e)
         {
+            for (int y = vw.Height / 2 - 12; y <= vw.Height / 2 + 12; y += 4)
+            {
+                e.Graphics.FillRectangle(SystemBrushes.ControlDarkDark, tj.Left / 2 - 1, y, 2, 2);
+            }
         }
 
+        // The screen x where a drag of the grip started (-1: none) and the panel's width then.
+        private int panelDragX = -1;
+        private int panelDragWidth;
+
+        // A double click on the grip gives the panel the width of all the tracks again.
         private void S(object sender, MouseEventArgs e)
         {
+            SetMediaPanelWidth(OC.G.bjb(this) + 10 + 2);
         }
 
         private void G(object sender, MouseEventArgs e)
         {
+            if (e.Button == MouseButtons.Left)
+            {
+                panelDragX = Control.MousePosition.X;
+                panelDragWidth = vw.Width;
+            }
         }
 
+        // Dragging the grip moves the panel's left edge, its right edge staying, between the grip
+        // alone and the width of all the tracks.
         private void Z(object sender, MouseEventArgs e)
         {
+            vw.Cursor = Cursors.SizeWE;
+            if (panelDragX >= 0)
+            {
+                int width = Math.Max(tj.Left + 2, Math.Min(OC.G.bjb(this) + 10 + 2, panelDragWidth + panelDragX - Control.MousePosition.X));
+                vw.SetBounds(vw.Right - width, vw.Top, width, vw.Height);
+            }
         }
 
         private void U(object sender, MouseEventArgs e)
         {
+            if (panelDragX >= 0)
+            {
+                panelDragX = -1;
+                OC.G.O(this, vw.Width);
+            }
         }
 
         private void MediaPanel_MouseLeave(object sender, EventArgs e)
         {
+            vw.Cursor = Cursors.Default;
+        }
+
+        private void SetMediaPanelWidth(int width)
+        {
+            vw.SetBounds(vw.Right - width, vw.Top, width, vw.Height);
+            OC.G.O(this, vw.Width);
         }
 
         // The editor's text changed.

@@ -1045,6 +1045,38 @@ namespace A
 
 		private void ShowScriptItem(ZalriDor.ScreenplayViewer.BaseScriptItem item)
 		{
+			// A pronunciation item opens the pronunciation editor. OK keeps the entry: a word just
+			// selected becomes an item on the script, and the user's dictionary takes (and saves)
+			// the entry of its word.
+			ZalriDor.ScreenplayViewer.PronunciationItem word = item as ZalriDor.ScreenplayViewer.PronunciationItem;
+			if (word != null)
+			{
+				using (PronunciationDialog dialog = new PronunciationDialog(word))
+				{
+					if (dialog.ShowDialog(this) == DialogResult.OK)
+					{
+						if (word.IsTempItem)
+						{
+							word.IsTempItem = false;
+							this.ScriptItems.Add(word);
+						}
+						ZalriDor.ScreenplayViewer.PronunciationItem entry = HC.G.Items.Find(delegate(ZalriDor.ScreenplayViewer.PronunciationItem known)
+						{
+							return known.Word.Trim().ToLower() == word.Word.Trim().ToLower();
+						});
+						if (entry != null)
+						{
+							entry.AssignProperties(word);
+						}
+						else
+						{
+							HC.G.Add((ZalriDor.ScreenplayViewer.PronunciationItem)word.Z());
+						}
+						HC.G.Save();
+						this.SetModified(true);
+					}
+				}
+			}
 		}
 
 		private void ShowScriptItem(ZalriDor.ScreenplayViewer.BaseScriptItem item, TreeNode node)

@@ -168,14 +168,13 @@ public sealed partial class ScriptImportForm{
  this.StartPosition=FormStartPosition.CenterParent;
  this.Text="Import a script";
  this.HelpRequested+=new HelpEventHandler(this.OnHelpRequested);
- // The parsers report through the hub on the worker thread; the handlers marshal to this form.
+ // The parsers report status and progress through the hub on the worker thread; the handlers
+ // marshal to this form. The finish is ParseScript's own call, made once the results are ready.
  OC.G.StatusChanged+=this.OnParseStatus;
  OC.G.TaskProgress+=this.OnParseProgress;
- OC.G.ParseFinished+=this.OnParseFinished;
  this.FormClosed+=delegate{
  OC.G.StatusChanged-=this.OnParseStatus;
  OC.G.TaskProgress-=this.OnParseProgress;
- OC.G.ParseFinished-=this.OnParseFinished;
  };
  ((System.ComponentModel.ISupportInitialize)(this.actorGrid)).EndInit();
  this.ResumeLayout(false);

@@ -691,8 +691,8 @@ public sealed partial class ScriptImportForm:Form{
  scriptDate=parser.FoundDate;
  scriptAuthor=parser.FirstLineFlush;
  scriptContact=parser.ContinuityScriptDate;
- } catch(ThreadInterruptedException){
  OnParseFinished(this);
+ } catch(ThreadInterruptedException){
  }
  }
  private void OnParseProgress(object sender,int step,int percent){AO callback;
@@ -822,14 +822,17 @@ public sealed partial class ScriptImportForm:Form{
  // A combo column must contain every value its bound property can hold, otherwise the grid raises
  // DataError.
  DataGridViewComboBoxColumn genderComboColumn=actorGrid.Columns[BL.G(47815)] as DataGridViewComboBoxColumn;
+ genderComboColumn.Items.Clear();
  foreach(System.Speech.Synthesis.VoiceGender gender in System.Enum.GetValues(typeof(System.Speech.Synthesis.VoiceGender))){
  genderComboColumn.Items.Add(gender);
  }
  DataGridViewComboBoxColumn ageComboColumn=actorGrid.Columns[BL.G(47840)] as DataGridViewComboBoxColumn;
+ ageComboColumn.Items.Clear();
  foreach(System.Speech.Synthesis.VoiceAge age in System.Enum.GetValues(typeof(System.Speech.Synthesis.VoiceAge))){
  ageComboColumn.Items.Add(age);
  }
  DataGridViewComboBoxColumn reassignComboColumn=actorGrid.Columns[BL.G(47859)] as DataGridViewComboBoxColumn;
+ reassignComboColumn.Items.Clear();
  reassignComboColumn.Items.Add(EB.NONE.ToUpper());
  reassignComboColumn.Items.Add(EB.NOT_ACTOR.ToUpper());
  foreach(ZalriDor.ScreenplayViewer.CharacterItem character in characters){
@@ -843,12 +846,12 @@ public sealed partial class ScriptImportForm:Form{
  private void OnFinish(object sender,Q e){foreach(DataGridViewRow row in actorGrid.Rows){
  ActorSetupHolder setup=row.DataBoundItem as ActorSetupHolder;
  // A character reassigned to another character has its dialogue moved to the target whose Name
- // equals the Reassign text exactly. It is then removed from the list even if no target matched.
+ // upper-cased equals the Reassign text. It is then removed from the list even if no target matched.
  if(setup.Reassign!=EB.NONE.ToUpper()){
  if(setup.Reassign!=EB.NOT_ACTOR.ToUpper()){
  ZalriDor.ScreenplayViewer.CharacterItem actor=setup.Actor;
  foreach(ZalriDor.ScreenplayViewer.CharacterItem target in characters){
- if(target.Name==setup.Reassign){
+ if(target.Name.ToUpper()==setup.Reassign){
  this.ReassignDialogue(actor, target);
  break;
  }

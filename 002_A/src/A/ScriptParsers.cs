@@ -264,6 +264,7 @@ namespace A
                 dialogue.AbsoluteEnd = _indexStarts[speaker.Key + 1] - 1;
                 script.Actions.Add(dialogue);
             }
+            script.SceneHeaders.AddRange(_sceneHeaders.Values);
             GatherOutBlockFromHeaders(script.Actions);
             OC.G.U(this);
         }
@@ -301,6 +302,7 @@ namespace A
         public override void IdentifyDialogue(ScriptVoxData script, List<CharacterItem> storedCharacters)
         {
             OC.G.G(this, EB.PARSING_FOR_DIALOGUE);
+            script.SceneHeaders.AddRange(_sceneHeaders.Values);
             GatherOutBlockFromHeaders(script.Actions);
             OC.G.U(this);
         }

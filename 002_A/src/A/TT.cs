@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Speech.Synthesis;
 using System.Windows.Forms;
 using ScriptVOX;
 using ZalriDor.ScreenplayViewer;
@@ -145,6 +146,7 @@ namespace A
 		private CharacterItem OnRenameCharacterRequested(object sender, bool addToEnd, RenameOptions options)
 		{
 			NT actor = sender as NT;
+			ActorState before = new ActorState(actor.Character);
 			using (ActorDialog dialog = new ActorDialog(actor.Character))
 			{
 				if (DialogResult.OK != dialog.ShowDialog(this))
@@ -154,6 +156,7 @@ namespace A
 				actor.Character.Name = dialog.ActorName;
 			}
 			actor.UpdatePosition();
+			PushActorChange(EB.RENAME_CHARACTER, before);
 			OC.G.SetModified(this, true);
 			return actor.Character;
 		}
@@ -163,12 +166,33 @@ namespace A
 			int index = _characters.IndexOf(actor.Character);
 			if (index > 0)
 			{
-				_characters.RemoveAt(index);
-				_characters.Insert(index - 1, actor.Character);
-				Controls.SetChildIndex(actor, index - 1);
-				LayoutRows();
+				MoveUp(index);
+				UndoAction action = new UndoAction();
+				action.Description = EB.MOVE_CHARACTER_UP;
+				action.Data = actor.Character;
+				action.Apply += UndoMoveUp;
+				UM.s_.Add(action);
 				OC.G.SetModified(this, true);
 			}
+		}
+
+		private void MoveUp(int index)
+		{
+			CharacterItem character = _characters[index];
+			_characters.RemoveAt(index);
+			_characters.Insert(index - 1, character);
+			Controls.SetChildIndex(FindRow(character), index - 1);
+			LayoutRows();
+		}
+
+		/// <summary>
+		/// Undo moves the character that went below the moved one back up; redo moves it up again.
+		/// </summary>
+		private void UndoMoveUp(UndoAction action, bool redo)
+		{
+			int index = _characters.IndexOf((CharacterItem)action.Data);
+			MoveUp(redo ? index : index + 1);
+			MarkModified();
 		}
 
 		/// <summary>
@@ -177,6 +201,7 @@ namespace A
 		private void OnChangeCharacterRequested(object sender, NT actor)
 		{
 			CharacterItem character = actor.Character;
+			ActorState before = new ActorState(character);
 			using (ActorDialog dialog = new ActorDialog(character))
 			{
 				if (DialogResult.OK != dialog.ShowDialog(this))
@@ -194,6 +219,7 @@ namespace A
 				}
 			}
 			actor.UpdatePosition();
+			PushActorChange(EB.CHANGE_CHARACTER, before);
 			OC.G.SetModified(this, true);
 		}
 
@@ -219,14 +245,41 @@ namespace A
 
 		private void Merge(NT actor, CharacterItem target, bool silent)
 		{
-			CharacterItem merged = actor.Character;
+			MergeChange change = new MergeChange();
+			change.Merged = actor.Character;
+			change.Target = target;
+			change.Index = _characters.IndexOf(actor.Character);
+			Merge(change);
+			if (!silent)
+			{
+				UndoAction action = new UndoAction();
+				action.Description = EB.MERGE_CHARACTERS;
+				action.Data = change;
+				action.Apply += UndoMerge;
+				UM.s_.Add(action);
+				OC.G.SetModified(this, true);
+			}
+		}
+
+		/// <summary>
+		/// Gives the merged character's lines and cues to the target and takes the character, its
+		/// row and its pictures out of the cast, noting in change what moved.
+		/// </summary>
+		private void Merge(MergeChange change)
+		{
+			CharacterItem merged = change.Merged;
+			CharacterItem target = change.Target;
+			NT actor = FindRow(merged);
 			SP window = OC.G.biu(this);
+			change.Lines.Clear();
+			change.Cues.Clear();
 			foreach (BaseScriptItem item in window.ScriptItems)
 			{
 				DialogueScriptItem dialogue = item as DialogueScriptItem;
 				if (dialogue != null && dialogue.CharacterID == merged.ID)
 				{
 					dialogue.CharacterID = target.ID;
+					change.Lines.Add(dialogue);
 				}
 			}
 			foreach (BaseScriptItem item in window.SilentItems)
@@ -235,18 +288,98 @@ namespace A
 				if (cue != null && cue.CharacterID == merged.ID)
 				{
 					cue.CharacterID = target.ID;
+					change.Cues.Add(cue);
 				}
 			}
-			OC.G.RemoveImageItems(this, merged.ID);
+			change.Pictures = OC.G.RemoveImageItems(this, merged.ID);
 			_characters.Remove(merged);
 			Controls.Remove(actor);
 			actor.Dispose();
 			LayoutRows();
 			OC.G.UpdateCharacterColor(this, merged.TextColor, target.TextColor);
-			if (!silent)
+		}
+
+		/// <summary>
+		/// Undo gives the lines and cues back to the merged character and puts it, its row and its
+		/// pictures back where they were; redo merges again.
+		/// </summary>
+		private void UndoMerge(UndoAction action, bool redo)
+		{
+			MergeChange change = (MergeChange)action.Data;
+			if (redo)
 			{
-				OC.G.SetModified(this, true);
+				Merge(change);
 			}
+			else
+			{
+				foreach (DialogueScriptItem dialogue in change.Lines)
+				{
+					dialogue.CharacterID = change.Merged.ID;
+				}
+				foreach (SilentScriptItem cue in change.Cues)
+				{
+					cue.CharacterID = change.Merged.ID;
+				}
+				_characters.Insert(change.Index, change.Merged);
+				S();
+				OC.G.AddMediaItems(this, change.Pictures, false);
+				OC.G.J(this);
+				OC.G.UpdateCharacterColor(this, change.Target.TextColor, change.Merged.TextColor);
+			}
+			MarkModified();
+		}
+
+		private NT FindRow(CharacterItem character)
+		{
+			foreach (Control control in Controls)
+			{
+				NT row = control as NT;
+				if (row != null && row.Character == character)
+				{
+					return row;
+				}
+			}
+			return null;
+		}
+
+		private void PushActorChange(string description, ActorState before)
+		{
+			UndoAction action = new UndoAction();
+			action.Description = description;
+			action.Data = new ActorState[] { before, new ActorState(before.Character) };
+			action.Apply += UndoActorChange;
+			UM.s_.Add(action);
+		}
+
+		/// <summary>
+		/// Puts back the character's name, voice gender and age and picture as they were before
+		/// (undo) or after (redo) the actor dialog changed them.
+		/// </summary>
+		private void UndoActorChange(UndoAction action, bool redo)
+		{
+			ActorState state = ((ActorState[])action.Data)[redo ? 1 : 0];
+			CharacterItem character = state.Character;
+			bool imageChanged = character.CharacterImage != state.Image;
+			character.Name = state.Name;
+			character.ActorGender = state.Gender;
+			character.ActorAge = state.Age;
+			character.CharacterImage = state.Image;
+			character.ImageFromProjectFile = state.FromProject;
+			NT row = FindRow(character);
+			if (imageChanged)
+			{
+				row.ReloadImage();
+			}
+			row.UpdatePosition();
+			MarkModified();
+		}
+
+		/// <summary>
+		/// After an undo or redo the project counts as changed unless it is back where it was saved.
+		/// </summary>
+		private void MarkModified()
+		{
+			OC.G.SetModified(this, !UM.s_.IsAtSavePoint());
 		}
 
 		/// <summary>
@@ -300,6 +433,43 @@ namespace A
 					row.SetSelected(row == actor);
 				}
 			}
+		}
+
+		/// <summary>
+		/// A character's name, voice gender and age and picture, as the actor dialog sets them.
+		/// </summary>
+		private sealed class ActorState
+		{
+			public CharacterItem Character;
+			public string Name;
+			public VoiceGender Gender;
+			public VoiceAge Age;
+			public string Image;
+			public bool FromProject;
+
+			public ActorState(CharacterItem character)
+			{
+				Character = character;
+				Name = character.Name;
+				Gender = character.ActorGender;
+				Age = character.ActorAge;
+				Image = character.CharacterImage;
+				FromProject = character.ImageFromProjectFile;
+			}
+		}
+
+		/// <summary>
+		/// A merge: the character merged into the target, where it stood in the cast, and the
+		/// lines, cues and pictures it had.
+		/// </summary>
+		private sealed class MergeChange
+		{
+			public CharacterItem Merged;
+			public CharacterItem Target;
+			public int Index;
+			public List<DialogueScriptItem> Lines = new List<DialogueScriptItem>();
+			public List<SilentScriptItem> Cues = new List<SilentScriptItem>();
+			public List<ZalriDor.ScreenplayViewer.MediaTrack.MediaItem> Pictures;
 		}
 	}
 }

@@ -20,6 +20,15 @@ namespace A
 		private string _projectPath = string.Empty;
 		private BaseScriptItem _currentItem;
 		private bool _loadPending;
+		// The text as the last recorded edit left it, what the next edit is measured against.
+		private string _shadow = string.Empty;
+		// Set while an undo record is applied: that change is not recorded again.
+		private bool _applying;
+		// The editor's record on top of the undo stack, which typing on can join; null once
+		// anything else changes the stack.
+		private UndoAction _lastEdit;
+		// The name the next edit gets (cut, paste) instead of typing or delete.
+		private string _editName;
 
 		public XM()
 		{
@@ -32,6 +41,9 @@ namespace A
 			OC.G.PronunciationItemsRequested += OnPronunciationItemsRequested;
 			OC.G.HighlightLinesRequested += OnHighlightLinesRequested;
 			OC.G.CharacterColorChanged += OnCharacterColorChanged;
+			OC.G.CharToLineRequested += OnCharToLineRequested;
+			OC.G.LineToCharRequested += OnLineToCharRequested;
+			UM.s_.StackChanged += OnUndoStackChanged;
 		}
 
 		public bool G
@@ -58,6 +70,33 @@ namespace A
 			set { _projectPath = value; }
 		}
 
+		/// <summary>
+		/// The text as RTF that reads back to the same characters, so that the items' offsets still
+		/// fit it once the project is saved and opened again: Mono's own Rtf drops carriage returns
+		/// and garbles characters past U+00FF and braces near them. Only the characters are kept;
+		/// put back, the dialogue takes its characters' colours again, as after an import.
+		/// </summary>
+		public new string Rtf
+		{
+			get
+			{
+				StringBuilder rtf = new StringBuilder(@"{\rtf1\ansi ");
+				foreach (char c in Text)
+				{
+					// A line end is a paragraph, a brace or backslash is escaped, anything outside
+					// printable ASCII goes as its Unicode number.
+					rtf.Append(c == '\n' ? "\\par\n" : c == '\\' || c == '{' || c == '}' ? "\\" + c
+						: c < ' ' || c > '~' ? "\\u" + (short)c + "?" : c.ToString());
+				}
+				return rtf.Append('}').ToString();
+			}
+			set
+			{
+				base.Rtf = value;
+				ColourDialogue(null, false);
+			}
+		}
+
 		private List<BaseScriptItem> Items
 		{
 			get
@@ -67,12 +106,81 @@ namespace A
 			}
 		}
 
+		/// <summary>
+		/// The script's lines: its items but the pronunciation items (words inside lines).
+		/// </summary>
+		private List<BaseScriptItem> Lines
+		{
+			get { return Items.FindAll(delegate(BaseScriptItem item) { return item.ElementType != ScriptElementType.Pronunciation; }); }
+		}
+
 		protected override void OnTextChanged(EventArgs e)
 		{
+			ReportScroll();
 			if (!_loading)
 			{
+				// Text put in from code while the box only reads is no edit of the user's.
+				if (ReadOnly)
+				{
+					_shadow = Text;
+				}
+				else if (!_applying)
+				{
+					RecordEdit();
+				}
 				base.OnTextChanged(e);
 			}
+		}
+
+		/// <summary>
+		/// Ctrl+Z and Ctrl+Y belong to the window's undo and redo: the box's own undo never runs.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			return base.ProcessCmdKey(ref msg, keyData) || keyData == (Keys.Control | Keys.Z) || keyData == (Keys.Control | Keys.Y);
+		}
+
+		protected override void OnVScroll(EventArgs e)
+		{
+			base.OnVScroll(e);
+			ReportScroll();
+		}
+
+		protected override void OnSizeChanged(EventArgs e)
+		{
+			base.OnSizeChanged(e);
+			ReportScroll();
+		}
+
+		protected override void OnFontChanged(EventArgs e)
+		{
+			base.OnFontChanged(e);
+			ReportScroll();
+		}
+
+		/// <summary>
+		/// Tells the media track the height of a line and how far the text is scrolled.
+		/// </summary>
+		private void ReportScroll()
+		{
+			OC.G.ReportScroll(this, Font.Height, 1 - GetPositionFromCharIndex(0).Y);
+		}
+
+		/// <summary>
+		/// How far down the text charPos lies, in lines of the editor's font.
+		/// </summary>
+		private float OnCharToLineRequested(object sender, float charPos)
+		{
+			return (GetPositionFromCharIndex((int)charPos).Y - GetPositionFromCharIndex(0).Y) / (float)Font.Height;
+		}
+
+		/// <summary>
+		/// The start of the shown line lineLoc, or the end of the text below the last line.
+		/// </summary>
+		private int OnLineToCharRequested(object sender, float lineLoc)
+		{
+			int line = (int)lineLoc;
+			return line > GetLineFromCharIndex(TextLength) ? TextLength : GetFirstCharIndexFromLine(line);
 		}
 
 		/// <summary>
@@ -116,6 +224,7 @@ namespace A
 			ColourDialogue(characters, true);
 			Select(0, 0);
 			ClearUndo();
+			_shadow = Text;
 			_loading = false;
 			OC.G.G(this, false);
 		}
@@ -162,6 +271,7 @@ namespace A
 			_loadPending = false;
 			_loading = true;
 			Clear();
+			_shadow = string.Empty;
 			_loading = false;
 		}
 
@@ -185,6 +295,7 @@ namespace A
 			Select(0, 0);
 			ScrollToCaret();
 			ClearUndo();
+			_shadow = Text;
 		}
 
 		/// <summary>
@@ -197,7 +308,9 @@ namespace A
 
 		public void SD()
 		{
+			_editName = EB.CUT;
 			Cut();
+			_editName = null;
 		}
 
 		public void WD()
@@ -210,7 +323,206 @@ namespace A
 		/// </summary>
 		public void UD()
 		{
+			_editName = EB.PASTE;
 			Paste(DataFormats.GetFormat(DataFormats.Text));
+			_editName = null;
+		}
+
+		/// <summary>
+		/// The user changed the text: the change (what was taken out and put in at one place) becomes
+		/// an undo record, the items behind it move with the text, and the project is marked changed.
+		/// Typing on where the last typing ended, or deleting on where the last deletion was, joins
+		/// that record unless it is the saved state.
+		/// </summary>
+		private void RecordEdit()
+		{
+			string text = Text;
+			int start = 0;
+			int limit = Math.Min(Math.Min(_shadow.Length, text.Length), SelectionStart);
+			while (start < limit && _shadow[start] == text[start])
+			{
+				start++;
+			}
+			int same = 0;
+			while (same < _shadow.Length - start && same < text.Length - start
+				&& _shadow[_shadow.Length - 1 - same] == text[text.Length - 1 - same])
+			{
+				same++;
+			}
+			string removed = _shadow.Substring(start, _shadow.Length - start - same);
+			string inserted = text.Substring(start, text.Length - start - same);
+			_shadow = text;
+			if (removed.Length == 0 && inserted.Length == 0)
+			{
+				return;
+			}
+
+			string name = _editName != null ? _editName : inserted.Length > 0 ? EB.TYPING : EB.DELETE;
+			TextEdit last = _lastEdit != null && _lastEdit.Description == name && !UM.s_.IsAtSavePoint() ? (TextEdit)_lastEdit.Data : null;
+			if (last != null && name == EB.TYPING && removed.Length == 0 && start == last.Start + last.Inserted.Length)
+			{
+				last.Inserted += inserted;
+			}
+			else if (last != null && name == EB.DELETE && start == last.Start)
+			{
+				last.Removed += removed;
+			}
+			else if (last != null && name == EB.DELETE && start + removed.Length == last.Start)
+			{
+				last.Removed = removed + last.Removed;
+				last.Start = start;
+			}
+			else
+			{
+				last = null;
+			}
+
+			if (last != null)
+			{
+				MoveItems(last.Items, start, removed.Length, inserted.Length);
+				last.After = Offsets(last.Items);
+			}
+			else
+			{
+				TextEdit edit = new TextEdit();
+				edit.Start = start;
+				edit.Removed = removed;
+				edit.Inserted = inserted;
+				edit.Items = AllItems();
+				edit.Before = Offsets(edit.Items);
+				MoveItems(edit.Items, start, removed.Length, inserted.Length);
+				edit.After = Offsets(edit.Items);
+				UndoAction action = new UndoAction();
+				action.Description = name;
+				action.Data = edit;
+				action.Apply += ApplyEdit;
+				UM.s_.Add(action);
+				_lastEdit = action;
+			}
+			// Mono's box does not redraw the lines below a joined line break by itself.
+			if (removed.IndexOf('\n') >= 0)
+			{
+				Invalidate();
+			}
+			OC.G.SetModified(this, true);
+		}
+
+		/// <summary>
+		/// Takes an edit back (redo false) or makes it again: the text, the items' places and the
+		/// dialogue colours of the text put back; that text is selected.
+		/// </summary>
+		private void ApplyEdit(UndoAction action, bool redo)
+		{
+			TextEdit edit = (TextEdit)action.Data;
+			string from = redo ? edit.Removed : edit.Inserted;
+			string to = redo ? edit.Inserted : edit.Removed;
+			int[] offsets = redo ? edit.After : edit.Before;
+			_applying = true;
+			Select(edit.Start, from.Length);
+			SelectedText = to;
+			for (int i = 0; i < edit.Items.Length; i++)
+			{
+				edit.Items[i].AbsoluteStart = offsets[2 * i];
+				edit.Items[i].AbsoluteEnd = offsets[2 * i + 1];
+			}
+			Select(edit.Start, to.Length);
+			SelectionColor = ForeColor;
+			foreach (BaseScriptItem item in edit.Items)
+			{
+				DialogueScriptItem dialogue = item as DialogueScriptItem;
+				int start = Math.Max(edit.Start, item.AbsoluteStart);
+				int end = Math.Min(edit.Start + to.Length, item.AbsoluteEnd);
+				CharacterItem character = dialogue != null && start < end ? OC.G.G(this, dialogue.CharacterID) : null;
+				if (character != null)
+				{
+					Select(start, end - start);
+					SelectionColor = character.TextColor.ToColor();
+				}
+			}
+			Select(edit.Start, to.Length);
+			ScrollToCaret();
+			Invalidate();
+			_shadow = Text;
+			_applying = false;
+			OC.G.SetModified(this, !UM.s_.IsAtSavePoint());
+		}
+
+		/// <summary>
+		/// The script's items (spoken and silent), each once.
+		/// </summary>
+		private BaseScriptItem[] AllItems()
+		{
+			HashSet<BaseScriptItem> all = new HashSet<BaseScriptItem>(Items);
+			SP window = OC.G.biu(this);
+			if (window != null)
+			{
+				all.UnionWith(window.SilentItems);
+			}
+			return new List<BaseScriptItem>(all).ToArray();
+		}
+
+		private static int[] Offsets(BaseScriptItem[] items)
+		{
+			int[] offsets = new int[2 * items.Length];
+			for (int i = 0; i < items.Length; i++)
+			{
+				offsets[2 * i] = items[i].AbsoluteStart;
+				offsets[2 * i + 1] = items[i].AbsoluteEnd;
+			}
+			return offsets;
+		}
+
+		/// <summary>
+		/// removed characters at start were replaced by inserted ones: the places behind move by the
+		/// difference, those inside the removed text go behind the inserted text, and an item that
+		/// ends where text was put in takes it.
+		/// </summary>
+		private static void MoveItems(BaseScriptItem[] items, int start, int removed, int inserted)
+		{
+			foreach (BaseScriptItem item in items)
+			{
+				if (item.AbsoluteStart > start)
+				{
+					item.AbsoluteStart = item.AbsoluteStart >= start + removed ? item.AbsoluteStart + inserted - removed : start + inserted;
+				}
+				if (item.AbsoluteEnd >= start)
+				{
+					item.AbsoluteEnd = item.AbsoluteEnd >= start + removed ? item.AbsoluteEnd + inserted - removed : start + inserted;
+				}
+			}
+		}
+
+		private void OnUndoStackChanged(object sender)
+		{
+			_lastEdit = null;
+		}
+
+		/// <summary>
+		/// One recorded edit: at Start, Removed was replaced by Inserted; Before and After hold the
+		/// Items' start and end around it.
+		/// </summary>
+		private sealed class TextEdit
+		{
+			public int Start;
+			public string Removed;
+			public string Inserted;
+			public BaseScriptItem[] Items;
+			public int[] Before;
+			public int[] After;
+		}
+
+		/// <summary>
+		/// Finds str from start up to end and, as the Windows box does, selects it (Mono's box only
+		/// returns its place).
+		/// </summary>
+		public new int Find(string str, int start, int end, RichTextBoxFinds options)
+		{
+			int index = base.Find(str, start, end, options);
+			if (index >= 0)
+			{
+				Select(index, str.Length);
+			}
+			return index;
 		}
 
 		/// <summary>
@@ -241,8 +553,31 @@ namespace A
 			_currentItem = item;
 		}
 
+		/// <summary>
+		/// The item the selection is on: the pronunciation item under it, or for a selected word
+		/// that has none a new one over the word (IsTempItem: not yet in the script); else the
+		/// current item.
+		/// </summary>
 		public BaseScriptItem blc()
 		{
+			int start = SelectionStart;
+			int end = start + SelectionLength;
+			foreach (BaseScriptItem item in Items)
+			{
+				if (item.ElementType == ScriptElementType.Pronunciation && item.AbsoluteStart <= start && end <= item.AbsoluteEnd && start < item.AbsoluteEnd)
+				{
+					return item;
+				}
+			}
+			string text = SelectedText;
+			if (text.Trim().Length > 0 && text.IndexOf('\n') < 0)
+			{
+				PronunciationItem word = new PronunciationItem(PronunciationMode.Phoneme, text.Trim());
+				word.AbsoluteStart = start + text.Length - text.TrimStart().Length;
+				word.AbsoluteEnd = word.AbsoluteStart + word.Word.Length;
+				word.IsTempItem = true;
+				return word;
+			}
 			return _currentItem;
 		}
 
@@ -252,7 +587,7 @@ namespace A
 		public BaseScriptItem blj(int location)
 		{
 			BaseScriptItem found = null;
-			foreach (BaseScriptItem item in Items)
+			foreach (BaseScriptItem item in Lines)
 			{
 				if (item.AbsoluteStart <= location && location <= item.AbsoluteEnd
 					&& (found == null || item.AbsoluteStart > found.AbsoluteStart))
@@ -272,7 +607,7 @@ namespace A
 			BaseScriptItem found = blj(location);
 			if (found == null && findNext)
 			{
-				foreach (BaseScriptItem item in Items)
+				foreach (BaseScriptItem item in Lines)
 				{
 					if (item.AbsoluteStart > location && (found == null || item.AbsoluteStart < found.AbsoluteStart))
 					{
@@ -309,7 +644,7 @@ namespace A
 		private BaseScriptItem OnNextItemRequested(object sender, BaseScriptItem currItem)
 		{
 			BaseScriptItem found = null;
-			foreach (BaseScriptItem item in Items)
+			foreach (BaseScriptItem item in Lines)
 			{
 				if ((currItem == null || item.AbsoluteStart > currItem.AbsoluteStart)
 					&& (found == null || item.AbsoluteStart < found.AbsoluteStart))
@@ -326,7 +661,7 @@ namespace A
 		private BaseScriptItem OnPreviousItemRequested(object sender, BaseScriptItem currItem)
 		{
 			BaseScriptItem found = null;
-			foreach (BaseScriptItem item in Items)
+			foreach (BaseScriptItem item in Lines)
 			{
 				if ((currItem == null || item.AbsoluteStart < currItem.AbsoluteStart)
 					&& (found == null || item.AbsoluteStart > found.AbsoluteStart))
@@ -423,6 +758,9 @@ namespace A
 				OC.G.PronunciationItemsRequested -= OnPronunciationItemsRequested;
 				OC.G.HighlightLinesRequested -= OnHighlightLinesRequested;
 				OC.G.CharacterColorChanged -= OnCharacterColorChanged;
+				OC.G.CharToLineRequested -= OnCharToLineRequested;
+				OC.G.LineToCharRequested -= OnLineToCharRequested;
+				UM.s_.StackChanged -= OnUndoStackChanged;
 			}
 			base.Dispose(disposing);
 		}

@@ -83,38 +83,66 @@ namespace ZalriDor.ScreenplayViewer
 		}
 
 		/// <summary>
-		/// The sentence of the text that follows previous (from previous.Z, its exclusive end): up to and
-		/// with the next '.', '!', '?' or line end. Text in brackets is a sentence of its own,
-		/// ParentheticalStart, and the sentence after it is ParentheticalEnd. Null past the end.
+		/// The sentence of text after previous, whose Start and Z are the positions of its first and last
+		/// characters. It starts at the first character after previous.Z that is not white space and
+		/// runs up to and with the '.', '!' or '?' that ends it (with the marks and quotes right after
+		/// it), else up to the end of its paragraph (a blank line follows) or of the text; a '(' ends
+		/// it before the bracket. A line break alone does not end it, so a character's cue stays with
+		/// the dialogue under it. Text in brackets, up to the ')', is a sentence of its own,
+		/// ParentheticalStart, and the sentence after it is ParentheticalEnd. Null when only white space
+		/// is left.
 		/// </summary>
 		public static A.YC S(A.YC previous, string text)
 		{
-			int start = Math.Max(0, previous.Z);
+			int start = previous.Z + 1;
+			while (start < text.Length && char.IsWhiteSpace(text[start]))
+			{
+				start++;
+			}
 			if (start >= text.Length)
 			{
 				return null;
 			}
 			SentenceItemType kind = previous.Kind == SentenceItemType.ParentheticalStart ? SentenceItemType.ParentheticalEnd : SentenceItemType.Standard;
-			int end;
-			int first = start;
-			while (first < text.Length && char.IsWhiteSpace(text[first]) && text[first] != '\n')
-			{
-				first++;
-			}
-			if (first < text.Length && text[first] == '(')
+			if (text[start] == '(')
 			{
 				kind = SentenceItemType.ParentheticalStart;
-				end = text.IndexOf(')', first);
-				end = end == -1 ? text.Length : end + 1;
 			}
-			else
+			int end = start;
+			while (end + 1 < text.Length && !ParagraphEndsAfter(text, end))
 			{
-				end = text.IndexOfAny(new char[] { '.', '!', '?', '\n', '(' }, first);
-				end = end == -1 ? text.Length : (text[end] == '(' ? end : end + 1);
+				if (kind == SentenceItemType.ParentheticalStart ? text[end] == ')' : ".!?".IndexOf(text[end]) >= 0)
+				{
+					while (kind != SentenceItemType.ParentheticalStart && end + 1 < text.Length && ".!?\"'\u201D\u2019".IndexOf(text[end + 1]) >= 0)
+					{
+						end++;
+					}
+					break;
+				}
+				if (kind != SentenceItemType.ParentheticalStart && text[end + 1] == '(')
+				{
+					break;
+				}
+				end++;
 			}
-			A.YC sentence = new A.YC(text.Substring(start, end - start), start, end);
+			A.YC sentence = new A.YC(text.Substring(start, end - start + 1), start, end);
 			sentence.Kind = kind;
 			return sentence;
+		}
+
+		// True when the line break after position is followed by a blank line.
+		private static bool ParagraphEndsAfter(string text, int position)
+		{
+			if (text[position + 1] != '\n')
+			{
+				return false;
+			}
+			int next = position + 2;
+			while (next < text.Length && text[next] != '\n' && char.IsWhiteSpace(text[next]))
+			{
+				next++;
+			}
+			return next < text.Length && text[next] == '\n';
 		}
 
 		/// <summary>
@@ -124,11 +152,13 @@ namespace ZalriDor.ScreenplayViewer
 		public static A.YC S(A.YC sentence)
 		{
 			List<MediaItem> clips = A.OC.G.G(null, sentence.Start, sentence.Z, MediaTrackType.VoiceOver, false);
-			if (clips == null || clips.Count == 0)
+			// The sentence runs from Start to Z (its last character): a clip that ends at its start (the
+			// clip just played) or starts at its end does not cover it.
+			MediaItem clip = clips == null ? null : clips.Find(delegate(MediaItem c) { return c.CharEnd > sentence.Start && c.CharStart < sentence.Z; });
+			if (clip == null)
 			{
 				return sentence;
 			}
-			MediaItem clip = clips[0];
 			A.YC voiceOver = new A.YC(string.Empty, clip.CharStart, clip.CharEnd);
 			voiceOver.Kind = SentenceItemType.VoiceOver;
 			voiceOver.ClipFile = clip.MediaFile;

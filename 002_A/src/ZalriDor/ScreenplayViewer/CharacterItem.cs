@@ -6,7 +6,7 @@ namespace ZalriDor.ScreenplayViewer
 {
 	/// <summary>
 	/// One character of the cast with its voice, picture and colour. Projects store it with
-	/// XmlSerializer. Characters sort by name.
+	/// XmlSerializer. Characters sort by name, the narrator first.
 	/// </summary>
 	[Serializable]
 	public class CharacterItem : IComparable
@@ -93,7 +93,12 @@ namespace ZalriDor.ScreenplayViewer
 
 		public int CompareTo(object obj)
 		{
-			return string.Compare(_name, ((CharacterItem)obj)._name);
+			CharacterItem other = (CharacterItem)obj;
+			if ((_id == A.LP.yb) != (other._id == A.LP.yb))
+			{
+				return _id == A.LP.yb ? -1 : 1;
+			}
+			return string.Compare(_name, other._name);
 		}
 
 		public override string ToString()

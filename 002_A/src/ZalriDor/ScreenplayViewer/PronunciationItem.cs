@@ -167,8 +167,8 @@ namespace ZalriDor.ScreenplayViewer
 
 
         /// <summary>
-        /// Emits character-by-character markup only when TargetSayAs is "None"; any other value
-        /// returns an empty string.
+        /// Emits character-by-character markup when TargetSayAs is "None"; any other value reads
+        /// the word as that kind (its name in lower case).
         /// </summary>
         private string CreateVoiceSayAsText()
         {
@@ -179,6 +179,10 @@ namespace ZalriDor.ScreenplayViewer
                 text = "<say-as interpret-as=\"characters\">";
                 text = text + _word;
                 text = text + "</say-as>";
+            }
+            else
+            {
+                text = "<say-as interpret-as=\"" + _targetSayAs.ToLower() + "\">" + _word + "</say-as>";
             }
 
             return text;

@@ -1,11 +1,13 @@
 using System;
 using System.Drawing;
+using System.Xml.Serialization;
 
 namespace ZalriDor.ScreenplayViewer.MediaTrack
 {
 	/// <summary>
 	/// A picture or sound placed on the media track over the script text from CharStart to
 	/// CharEnd. The file lies on disk, or inside the project package when ProjectFile is set.
+	/// The track lays it out over the editor's lines from StartLoc to EndLoc.
 	/// </summary>
 	[Serializable]
 	public abstract class MediaItem
@@ -15,14 +17,16 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 		private MediaItemType _mediaType;
 		protected string _mediaFile = string.Empty;
 		protected bool _projectFile = false;
-		protected int _startLoc;
-		protected int _endLoc;
+		private int _charStart;
+		private int _charEnd;
+		protected float _startLoc;
+		protected float _endLoc;
 
 		protected MediaItem(MediaItemType mediaType, int charStart, int charEnd)
 		{
 			_mediaType = mediaType;
-			_startLoc = charStart;
-			_endLoc = charEnd;
+			_charStart = charStart;
+			_charEnd = charEnd;
 		}
 
 		public Guid ID
@@ -59,6 +63,22 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 
 		public int CharStart
 		{
+			get { return _charStart; }
+			set { _charStart = value; }
+		}
+
+		public int CharEnd
+		{
+			get { return _charEnd; }
+			set { _charEnd = value; }
+		}
+
+		/// <summary>
+		/// The editor line (in lines of its font, from the top of the text) the item starts on.
+		/// </summary>
+		[XmlIgnore]
+		public float StartLoc
+		{
 			get { return _startLoc; }
 			set
 			{
@@ -67,7 +87,11 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			}
 		}
 
-		public int CharEnd
+		/// <summary>
+		/// The editor line below the item's last line.
+		/// </summary>
+		[XmlIgnore]
+		public float EndLoc
 		{
 			get { return _endLoc; }
 			set
@@ -78,15 +102,15 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 		}
 
 		/// <summary>
-		/// Called when CharStart or CharEnd changes, for items that cache what they draw.
+		/// Called when StartLoc or EndLoc changes, for items that cache what they draw.
 		/// </summary>
 		protected virtual void LengthChanged()
 		{
 		}
 
 		/// <summary>
-		/// Draws the item in its track's column rcBound, from the y of CharStart to that of
-		/// CharEnd (MediaTrackView.DisplayLocFromLineLoc with the given scale and offset).
+		/// Draws the item in its track's column rcBound, from the y of StartLoc to that of
+		/// EndLoc (MediaTrackView.DisplayLocFromLineLoc with the given scale and offset).
 		/// </summary>
 		public abstract void DrawItem(Graphics g, Rectangle rcBound, double scrollScale, int scrollOffset);
 
@@ -108,6 +132,8 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			target._globalID = _globalID;
 			target._mediaFile = _mediaFile;
 			target._projectFile = _projectFile;
+			target._charStart = _charStart;
+			target._charEnd = _charEnd;
 			target._startLoc = _startLoc;
 			target._endLoc = _endLoc;
 			target.LengthChanged();

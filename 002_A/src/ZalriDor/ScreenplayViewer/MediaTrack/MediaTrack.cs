@@ -11,11 +11,21 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 	public class MediaTrack
 	{
 		private List<MediaItem> _mediaItems = new List<MediaItem>();
+		private List<int> _cues = new List<int>();
 
 		public List<MediaItem> MediaItems
 		{
 			get { return _mediaItems; }
 			set { _mediaItems = value; }
+		}
+
+		/// <summary>
+		/// The script positions of the lines cues are set on, in script order.
+		/// </summary>
+		public List<int> Cues
+		{
+			get { return _cues; }
+			set { _cues = value; }
 		}
 	}
 }

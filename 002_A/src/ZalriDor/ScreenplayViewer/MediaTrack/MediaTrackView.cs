@@ -9,9 +9,10 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 {
 	/// <summary>
 	/// The media track beside the script editor: the project's media tracks side by side, one
-	/// column each, every item drawn through its DrawItem over the script characters it covers
-	/// (scale pixels per character, scrolled by the view's scroll position). New items go to the
-	/// first track. It answers the hub's media requests.
+	/// column each, every item drawn through its DrawItem over the editor lines its script text
+	/// lies on, scrolled with the editor (Zoom times the editor's line height per line). A new
+	/// item goes to the first track holding items of its kind (pictures, sounds, voice-overs), the
+	/// cues to the first track. It answers the hub's media requests.
 	/// </summary>
 	public class MediaTrackView : UserControl
 	{
@@ -19,15 +20,19 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 		private static readonly string[] ImageExtensions = { ".bmp", ".gif", ".jpg", ".jpeg", ".png", ".tif", ".tiff" };
 
 		private List<MediaTrack> _tracks = new List<MediaTrack>();
-		private double _scale = 0.5;
+		private double _zoom = 1.0;
+		private int _lineHeight;
+		private int _scrollOffset;
 		private bool _isRTBEditMode;
 		private int _playLoc = -1;
+		private MediaItem _selected;
 		private Dictionary<string, Image> _images = new Dictionary<string, Image>();
 
 		public MediaTrackView()
 		{
 			SetStyle(ControlStyles.DoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint
 				| ControlStyles.ResizeRedraw, true);
+			_lineHeight = Font.Height;
 			OC.G.ThumbnailRequested += OnThumbnailRequested;
 			OC.G.MediaItemsInRangeRequested += OnItemsInRangeRequested;
 			OC.G.MediaItemsRemoveRequested += OnItemsRemoveRequested;
@@ -40,6 +45,17 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			OC.G.MediaChanged += OnMediaChanged;
 			OC.G.LocationChanged += OnLocationChanged;
 			OC.G.PositionTimerTick += OnPositionTimerTick;
+			OC.G.EditorScrolled += OnEditorScrolled;
+		}
+
+		/// <summary>
+		/// The track fills its panel right of the grip strip, however the window scaled the two;
+		/// its anchors keep it so.
+		/// </summary>
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			SetBounds(Left, 0, Parent.ClientSize.Width - Left, Parent.ClientSize.Height);
 		}
 
 		public List<MediaTrack> Tracks
@@ -58,7 +74,25 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 		}
 
 		/// <summary>
-		/// The y position of a script location: scrollScale pixels per unit, less the scroll
+		/// How many times the editor's line height a line is drawn: at 1 the track lines up with
+		/// the editor.
+		/// </summary>
+		public double Zoom
+		{
+			get { return _zoom; }
+			set { _zoom = value; Invalidate(); }
+		}
+
+		/// <summary>
+		/// The item last clicked on the track, or null.
+		/// </summary>
+		public MediaItem SelectedItem
+		{
+			get { return _selected; }
+		}
+
+		/// <summary>
+		/// The y position of a line location: scrollScale pixels per line, less the scroll
 		/// offset.
 		/// </summary>
 		public static int DisplayLocFromLineLoc(float lineLoc, double scrollScale, int scrollOffset)
@@ -69,6 +103,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 		public void LoadTracks(List<MediaTrack> tracks)
 		{
 			_tracks = tracks;
+			_selected = null;
 			_images.Clear();
 			Refresh();
 		}
@@ -77,8 +112,109 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 		{
 			_tracks = new List<MediaTrack>();
 			_playLoc = -1;
+			_selected = null;
 			_images.Clear();
 			Refresh();
+		}
+
+		/// <summary>
+		/// Puts a picture or sound file on the script lines from the one holding charStart to the
+		/// one holding charEnd, as a step Undo takes back, and returns the new item, which is then
+		/// the selected one.
+		/// </summary>
+		public MediaItem ImportFile(string fileName, int charStart, int charEnd)
+		{
+			string text = ScriptText();
+			MediaItem item = OnFileAddRequested(this, fileName, false, LineStart(text, charStart), LineEnd(text, charEnd));
+			PushUndo(EB.IMPORT_MEDIA, TrackOf(item), null, item.Clone());
+			_selected = item;
+			Invalidate();
+			return item;
+		}
+
+		/// <summary>
+		/// Takes the selected item off the track, as a step Undo takes back.
+		/// </summary>
+		public void DeleteSelected()
+		{
+			MediaTrack track = TrackOf(_selected);
+			track.MediaItems.Remove(_selected);
+			PushUndo(EB.DELETE_MEDIA, track, _selected.Clone(), null);
+			_selected = null;
+			Refresh();
+		}
+
+		/// <summary>
+		/// Moves the selected item to the script lines one line down (or up), as many as it
+		/// covered, as a step Undo takes back. The item on the first or last line stays.
+		/// </summary>
+		public void MoveSelected(bool down)
+		{
+			string text = ScriptText();
+			int first = LineStart(text, _selected.CharStart);
+			int last = LineEnd(text, Math.Max(_selected.CharStart, _selected.CharEnd - 1));
+			if (down ? last >= text.Length : first == 0)
+			{
+				return;
+			}
+			MediaItem before = _selected.Clone();
+			_selected.CharStart = down ? LineEnd(text, first) + 1 : LineStart(text, first - 1);
+			_selected.CharEnd = down ? LineEnd(text, last + 1) : LineStart(text, last) - 1;
+			PushUndo(EB.MOVE_MEDIA, TrackOf(_selected), before, _selected.Clone());
+			OC.G.U(this, _selected.CharStart, _selected.CharEnd - _selected.CharStart, true);
+			Refresh();
+		}
+
+		/// <summary>
+		/// Sets a cue on the script line holding charLoc.
+		/// </summary>
+		public void SetCue(int charLoc)
+		{
+			int line = LineStart(ScriptText(), charLoc);
+			if (_tracks.Count == 0)
+			{
+				_tracks.Add(new MediaTrack());
+			}
+			if (!_tracks[0].Cues.Contains(line))
+			{
+				_tracks[0].Cues.Add(line);
+				_tracks[0].Cues.Sort();
+				OC.G.SetModified(this, true);
+				Invalidate();
+			}
+		}
+
+		/// <summary>
+		/// Removes the cue of the script line holding charLoc.
+		/// </summary>
+		public void RemoveCue(int charLoc)
+		{
+			if (HasCue(charLoc))
+			{
+				_tracks[0].Cues.Remove(LineStart(ScriptText(), charLoc));
+				OC.G.SetModified(this, true);
+				Invalidate();
+			}
+		}
+
+		public bool HasCue(int charLoc)
+		{
+			return _tracks.Count > 0 && _tracks[0].Cues.Contains(LineStart(ScriptText(), charLoc));
+		}
+
+		/// <summary>
+		/// The first cue below the script line holding charLoc (after the last one, the first
+		/// one), or -1 when no cue is set.
+		/// </summary>
+		public int NextCue(int charLoc)
+		{
+			if (_tracks.Count == 0 || _tracks[0].Cues.Count == 0)
+			{
+				return -1;
+			}
+			int line = LineStart(ScriptText(), charLoc);
+			int next = _tracks[0].Cues.FindIndex(delegate(int cue) { return cue > line; });
+			return _tracks[0].Cues[Math.Max(0, next)];
 		}
 
 		/// <summary>
@@ -99,30 +235,53 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 
 		public override void Refresh()
 		{
-			int end = 0;
-			foreach (MediaItem item in AllItems())
-			{
-				end = Math.Max(end, item.CharEnd);
-			}
-			AutoScrollMinSize = new Size(Math.Max(1, _tracks.Count) * ColumnWidth, (int)(end * _scale) + ColumnWidth);
+			AutoScrollMinSize = new Size(Math.Max(1, _tracks.Count) * ColumnWidth, 0);
 			base.Refresh();
 		}
 
+		/// <summary>
+		/// Draws the items on the lines in view, the selected one framed, the cues as marks and
+		/// the place playback reached as a red line.
+		/// </summary>
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			int offset = -AutoScrollPosition.Y;
+			double scale = _lineHeight * _zoom;
+			int offset = (int)(_scrollOffset * _zoom);
+			int first = OC.G.LineToChar(this, LineAt(0));
+			int last = OC.G.LineToChar(this, LineAt(Height) + 1);
 			for (int t = 0; t < _tracks.Count; t++)
 			{
 				Rectangle column = new Rectangle(AutoScrollPosition.X + t * ColumnWidth, 0, ColumnWidth, Height);
 				foreach (MediaItem item in _tracks[t].MediaItems)
 				{
-					item.DrawItem(e.Graphics, column, _scale, offset);
+					if (item.CharEnd >= first && item.CharStart <= last)
+					{
+						LayOut(item);
+						item.DrawItem(e.Graphics, column, scale, offset);
+						if (item == _selected)
+						{
+							int top = DisplayLocFromLineLoc(item.StartLoc, scale, offset);
+							using (Pen frame = new Pen(Color.Yellow, 2))
+							{
+								e.Graphics.DrawRectangle(frame, column.Left + 1, top + 1, ColumnWidth - 2, DisplayLocFromLineLoc(item.EndLoc, scale, offset) - top - 2);
+							}
+						}
+					}
+				}
+			}
+			if (_tracks.Count > 0)
+			{
+				foreach (int cue in _tracks[0].Cues)
+				{
+					int y = DisplayLocFromLineLoc(OC.G.CharToLine(this, cue), scale, offset);
+					e.Graphics.FillPolygon(Brushes.Orange, new Point[] { new Point(0, y - 5), new Point(8, y), new Point(0, y + 5) });
+					e.Graphics.DrawLine(Pens.Orange, 0, y, Width, y);
 				}
 			}
 			if (_playLoc >= 0)
 			{
-				int y = DisplayLocFromLineLoc(_playLoc, _scale, offset);
+				int y = DisplayLocFromLineLoc(OC.G.CharToLine(this, _playLoc), scale, offset);
 				e.Graphics.DrawLine(Pens.Red, 0, y, Width, y);
 			}
 			if (_isRTBEditMode)
@@ -134,14 +293,156 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			}
 		}
 
+		/// <summary>
+		/// A click selects the item under the mouse and its script text in the editor; a click
+		/// beside the items puts the editor's caret on that line.
+		/// </summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			base.OnMouseDown(e);
+			float line = LineAt(e.Y);
+			int column = (e.X - AutoScrollPosition.X) / ColumnWidth;
+			_selected = null;
+			if (column < _tracks.Count)
+			{
+				foreach (MediaItem item in _tracks[column].MediaItems)
+				{
+					if (item.StartLoc <= line && line < item.EndLoc)
+					{
+						_selected = item;
+					}
+				}
+			}
+			if (_selected != null)
+			{
+				OC.G.U(this, _selected.CharStart, _selected.CharEnd - _selected.CharStart, true);
+			}
+			else
+			{
+				OC.G.U(this, OC.G.LineToChar(this, line), 0, true);
+			}
+			Invalidate();
+		}
+
+		protected override void OnDragOver(DragEventArgs e)
+		{
+			base.OnDragOver(e);
+			if (e.Data.GetDataPresent(DataFormats.FileDrop))
+			{
+				e.Effect = DragDropEffects.Copy;
+			}
+		}
+
+		/// <summary>
+		/// A file dropped on the track is imported onto the script line it was dropped on.
+		/// </summary>
+		protected override void OnDragDrop(DragEventArgs e)
+		{
+			base.OnDragDrop(e);
+			string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
+			int charLoc = OC.G.LineToChar(this, LineAt(PointToClient(new Point(e.X, e.Y)).Y));
+			ImportFile(files[0], charLoc, charLoc);
+		}
+
+		/// <summary>
+		/// The editor line at the track's y position.
+		/// </summary>
+		private float LineAt(int y)
+		{
+			return (float)((y + (int)(_scrollOffset * _zoom)) / (_lineHeight * _zoom));
+		}
+
+		/// <summary>
+		/// Gives the item the editor lines its script text lies on now: from the line of its first
+		/// character to the one below the line of its last.
+		/// </summary>
+		private void LayOut(MediaItem item)
+		{
+			float start = OC.G.CharToLine(this, item.CharStart);
+			float end = OC.G.CharToLine(this, Math.Max(item.CharStart, item.CharEnd - 1)) + 1;
+			if (start != item.StartLoc || end != item.EndLoc)
+			{
+				item.StartLoc = start;
+				item.EndLoc = end;
+			}
+		}
+
+		private string ScriptText()
+		{
+			return OC.G.G(this, 0, int.MaxValue);
+		}
+
+		/// <summary>
+		/// The start of the line of text that holds loc.
+		/// </summary>
+		private static int LineStart(string text, int loc)
+		{
+			return text.Substring(0, Math.Min(loc, text.Length)).LastIndexOf('\n') + 1;
+		}
+
+		/// <summary>
+		/// Where the line of text that holds loc ends: its line break, or the end of the text.
+		/// </summary>
+		private static int LineEnd(string text, int loc)
+		{
+			int end = text.IndexOf('\n', Math.Min(loc, text.Length));
+			return end < 0 ? text.Length : end;
+		}
+
+		/// <summary>
+		/// Records a change of one item of track, from before to after (null where it was not on
+		/// the track), for Undo and Redo, and marks the project changed.
+		/// </summary>
+		private void PushUndo(string description, MediaTrack track, MediaItem before, MediaItem after)
+		{
+			EditMediaStackUndo change = new EditMediaStackUndo();
+			change.Track = track;
+			change.Before = before;
+			change.After = after;
+			UndoAction action = new UndoAction();
+			action.Description = description;
+			action.Data = change;
+			action.Apply += UndoMedia;
+			UM.s_.Add(action);
+			OC.G.SetModified(this, true);
+		}
+
+		private void UndoMedia(UndoAction action, bool redo)
+		{
+			EditMediaStackUndo change = (EditMediaStackUndo)action.Data;
+			MediaItem state = redo ? change.After : change.Before;
+			Guid id = (change.Before != null ? change.Before : change.After).ID;
+			Remove(delegate(MediaItem item) { return item.ID == id; });
+			if (state != null)
+			{
+				change.Track.MediaItems.Add(state.Clone());
+				Refresh();
+			}
+			OC.G.SetModified(this, !UM.s_.IsAtSavePoint());
+		}
+
+		/// <summary>
+		/// Puts the item on the first track that is empty or holds items of its kind, or on a new
+		/// track.
+		/// </summary>
 		private void Add(MediaItem item)
 		{
-			if (_tracks.Count == 0)
+			MediaTrack target = _tracks.Find(delegate(MediaTrack track)
 			{
-				_tracks.Add(new MediaTrack());
+				return track.MediaItems.Count == 0 || TrackTypeOf(track.MediaItems[0]) == TrackTypeOf(item);
+			});
+			if (target == null)
+			{
+				target = new MediaTrack();
+				_tracks.Add(target);
 			}
-			_tracks[0].MediaItems.Add(item);
+			target.MediaItems.Add(item);
 			Refresh();
+		}
+
+		private MediaTrack TrackOf(MediaItem item)
+		{
+			return _tracks.Find(delegate(MediaTrack track) { return track.MediaItems.Contains(item); });
 		}
 
 		private List<MediaItem> AllItems()
@@ -160,6 +461,10 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 		private List<MediaItem> Remove(Predicate<MediaItem> match)
 		{
 			List<MediaItem> removed = new List<MediaItem>();
+			if (_selected != null && match(_selected))
+			{
+				_selected = null;
+			}
 			foreach (MediaTrack track in _tracks)
 			{
 				removed.AddRange(track.MediaItems.FindAll(match));
@@ -169,19 +474,26 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			return removed;
 		}
 
+		private static MediaTrackType TrackTypeOf(MediaItem item)
+		{
+			switch (item.MediaType)
+			{
+				case MediaItemType.Image:
+				case MediaItemType.Video:
+					return MediaTrackType.Video;
+				case MediaItemType.OneShotAudio:
+				case MediaItemType.Loop:
+				case MediaItemType.Effect:
+					return MediaTrackType.Audio;
+				case MediaItemType.VoiceOver:
+					return MediaTrackType.VoiceOver;
+			}
+			return MediaTrackType.None;
+		}
+
 		private static bool OfTrackType(MediaItem item, MediaTrackType type)
 		{
-			switch (type)
-			{
-				case MediaTrackType.Video:
-					return item.MediaType == MediaItemType.Image || item.MediaType == MediaItemType.Video;
-				case MediaTrackType.Audio:
-					return item.MediaType == MediaItemType.OneShotAudio || item.MediaType == MediaItemType.Loop
-						|| item.MediaType == MediaItemType.Effect;
-				case MediaTrackType.VoiceOver:
-					return item.MediaType == MediaItemType.VoiceOver;
-			}
-			return true;
+			return type == MediaTrackType.None || TrackTypeOf(item) == type;
 		}
 
 		/// <summary>
@@ -302,7 +614,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 		}
 
 		/// <summary>
-		/// Playback reached charLoc: the track marks it and keeps it in view.
+		/// Playback reached charLoc: the track marks it (the editor keeps it in view).
 		/// </summary>
 		private void OnLocationChanged(object sender, int charLoc)
 		{
@@ -312,30 +624,25 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 				return;
 			}
 			_playLoc = charLoc;
-			ScrollTo(charLoc);
 			Invalidate();
 		}
 
 		/// <summary>
-		/// Brings the editor's caret position into view.
+		/// Redraws at the editor's position.
 		/// </summary>
 		private void OnPositionTimerTick(object sender)
 		{
-			ScrollTo(OC.G.biw(this));
+			Invalidate();
 		}
 
 		/// <summary>
-		/// Scrolls so that the script location lies in view, a third down from the top when the
-		/// track has to move.
+		/// The editor scrolled (or its lines changed): the track follows.
 		/// </summary>
-		private void ScrollTo(int charLoc)
+		private void OnEditorScrolled(object sender, int lineHeight, int offset)
 		{
-			int y = (int)(charLoc * _scale);
-			int top = -AutoScrollPosition.Y;
-			if (y < top || y > top + Height)
-			{
-				AutoScrollPosition = new Point(-AutoScrollPosition.X, Math.Max(0, y - Height / 3));
-			}
+			_lineHeight = lineHeight;
+			_scrollOffset = offset;
+			Invalidate();
 		}
 
 		protected override void Dispose(bool disposing)
@@ -354,6 +661,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 				OC.G.MediaChanged -= OnMediaChanged;
 				OC.G.LocationChanged -= OnLocationChanged;
 				OC.G.PositionTimerTick -= OnPositionTimerTick;
+				OC.G.EditorScrolled -= OnEditorScrolled;
 			}
 			base.Dispose(disposing);
 		}

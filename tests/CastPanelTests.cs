@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using A;
+using ZalriDor.ScreenplayViewer;
+using ZalriDor.ScreenplayViewer.MediaTrack;
+using ZalriDor.SVGlue;
+using Xunit;
+
+public class CastPanelTests
+{
+    private const string ManPreset = "6c3a762a-d075-4734-a450-d809087ca347";
+    private const string AnnouncerPreset = "a7826dff-eca8-43a1-a587-4cb7a7512b8d";
+
+    [Fact]
+    public void SliderMoveWritesTheVoiceAndUndoRestoresIt()
+    {
+        float moved = 0f;
+        float undone = 0f;
+        InCastRow(delegate(SP window, CharacterItem anna, NT row)
+        {
+            DO pitch = (DO)row.Controls.Find(BL.G(35744), true)[0];
+            MouseEventArgs atMaximum = new MouseEventArgs(MouseButtons.Left, 1, pitch.Width - 1, pitch.Height / 2, 0);
+            Raise(pitch, "OnMouseDown", atMaximum);
+            Raise(pitch, "OnMouseUp", atMaximum);
+            moved = anna.Voice.PitchShift;
+            UM.s_.Undo();
+            undone = anna.Voice.PitchShift;
+        });
+
+        Assert.Equal(2f, moved);
+        Assert.Equal(1f, undone);
+    }
+
+    [Fact]
+    public void PresetChangeAppliesThePresetAndFlagsAnUnlicensedOne()
+    {
+        float basePitch = 0f;
+        float pitch = 0f;
+        float timbre = 0f;
+        PostEffect reverb = null;
+        bool flagged = false;
+        string afterUndo = null;
+        InCastRow(delegate(SP window, CharacterItem anna, NT row)
+        {
+            ComboBox presets = (ComboBox)row.Controls.Find(BL.G(54129), true)[0];
+            presets.SelectedItem = TC.G.FindPreset(AnnouncerPreset);
+            basePitch = MC.h_.bjr(anna.Voice.TTSVoiceID).G;
+            pitch = anna.Voice.PitchShift;
+            timbre = anna.Voice.Timbre;
+            reverb = anna.Voice.Effects.Find(effect => effect.EffectsList.Count > 0).EffectsList[0];
+            flagged = anna.Voice.RegVoice;
+            // Undone, then another preset (the second in the list) undone: back to the first.
+            UM.s_.Undo();
+            presets.SelectedIndex = 1;
+            UM.s_.Undo();
+            afterUndo = anna.Voice.PresetID;
+        });
+
+        Assert.Equal(Math.Max(Math.Min(105f / basePitch, 2f), 0.5f), pitch);
+        Assert.Equal(LP.G(basePitch, 105f) - 0.05f, timbre);
+        Assert.Equal(EffectType.Reverb, reverb.EffectsType);
+        Assert.True(flagged);
+        Assert.Equal(ManPreset, afterUndo);
+    }
+
+    [Fact]
+    public void PictureDroppedOnTheRowGoesOnEachLineOfTheCharacter()
+    {
+        string picture = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+        using (Bitmap bitmap = new Bitmap(4, 3))
+        {
+            bitmap.Save(picture, ImageFormat.Png);
+        }
+        List<MediaItem> pictures = null;
+        string imageAfterUndo = null;
+        List<MediaItem> afterUndo = null;
+        InCastRow(delegate(SP window, CharacterItem anna, NT row)
+        {
+            Control button = row.Controls.Find(BL.G(21586), true)[0];
+            DataObject data = new DataObject(DataFormats.FileDrop, new string[] { picture });
+            Raise(button, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
+            pictures = OC.G.RemoveImageItems(this, anna.ID);
+            OC.G.AddMediaItems(this, pictures, false);
+            UM.s_.Undo();
+            imageAfterUndo = anna.CharacterImage;
+            afterUndo = OC.G.RemoveImageItems(this, anna.ID);
+        });
+        File.Delete(picture);
+
+        Assert.Equal(new int[] { 5, 30 }, pictures.ConvertAll(item => item.CharStart).ToArray());
+        Assert.Equal(new int[] { 17, 45 }, pictures.ConvertAll(item => item.CharEnd).ToArray());
+        Assert.All(pictures, item => Assert.Equal(picture, item.MediaFile));
+        Assert.Equal(string.Empty, imageAfterUndo);
+        Assert.Empty(afterUndo);
+    }
+
+    /// <summary>
+    /// Runs job on the cast row of a character with two lines, in the main window on a
+    /// single-threaded apartment thread as Main runs it; the window closes unmodified.
+    /// </summary>
+    private static void InCastRow(Action<SP, CharacterItem, NT> job)
+    {
+        Exception error = null;
+        Thread thread = new Thread(delegate()
+        {
+            try
+            {
+                using (SP window = new SP())
+                {
+                    window.Show();
+                    CharacterItem anna = new CharacterItem("anna", Guid.NewGuid());
+                    anna.Voice.TTSVoiceID = window.bkd()[0].Z;
+                    anna.Voice.PresetID = ManPreset;
+                    CharacterItem tom = new CharacterItem("tom", Guid.NewGuid());
+                    window.ScriptItems.Add(Line(anna, 5, 16));
+                    window.ScriptItems.Add(Line(tom, 18, 28));
+                    window.ScriptItems.Add(Line(anna, 30, 44));
+                    TT cast = Find<TT>(window);
+                    int index = 0;
+                    cast.AddCharacter(anna, false, ref index);
+                    cast.AddCharacter(tom, false, ref index);
+                    Application.DoEvents();
+                    NT row = null;
+                    foreach (Control control in cast.Controls)
+                    {
+                        if (((NT)control).Character == anna)
+                        {
+                            row = (NT)control;
+                        }
+                    }
+                    job(window, anna, row);
+                    UM.s_.U();
+                    window.ScriptItems.Clear();
+                    window.SetModified(false);
+                    window.Close();
+                }
+            }
+            catch (Exception e)
+            {
+                error = e;
+            }
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        thread.Join();
+        Assert.Null(error);
+    }
+
+    private static DialogueScriptItem Line(CharacterItem character, int start, int end)
+    {
+        DialogueScriptItem line = new DialogueScriptItem(character.ID);
+        line.AbsoluteStart = start;
+        line.AbsoluteEnd = end;
+        return line;
+    }
+
+    private static T Find<T>(Control parent) where T : Control
+    {
+        foreach (Control control in parent.Controls)
+        {
+            T found = control as T ?? Find<T>(control);
+            if (found != null)
+            {
+                return found;
+            }
+        }
+        return null;
+    }
+
+    // What the control does when the user presses, releases or drops on it.
+    private static void Raise(Control control, string handler, EventArgs e)
+    {
+        typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(control, new object[] { e });
+    }
+}

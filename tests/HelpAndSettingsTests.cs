@@ -1,0 +1,162 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using A;
+using NAudio.Wave;
+using Xunit;
+
+public class HelpAndSettingsTests
+{
+    // Forms run on a single-threaded apartment thread, as Main runs them.
+    private static void RunSta(ThreadStart body)
+    {
+        Exception error = null;
+        Thread thread = new Thread(delegate()
+        {
+            try
+            {
+                body();
+            }
+            catch (Exception e)
+            {
+                error = e;
+            }
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        thread.Join();
+        Assert.Null(error);
+    }
+
+    private static IEnumerable<Control> AllControls(Control parent)
+    {
+        foreach (Control child in parent.Controls)
+        {
+            yield return child;
+            foreach (Control grandChild in AllControls(child))
+            {
+                yield return grandChild;
+            }
+        }
+    }
+
+    [Fact]
+    public void AboutShowsThatTheProgramNeedsActivation()
+    {
+        List<string> texts = null;
+        RunSta(delegate
+        {
+            using (UL about = new UL())
+            {
+                texts = AllControls(about).Select(c => c.Text).ToList();
+            }
+        });
+
+        Assert.Contains(EB.ABOUT_NEEDSACTIVATE, texts);
+        Assert.Contains(string.Format(EB.ABOUT_DAYSLEFT, 0, 0, 0), texts);
+    }
+
+    [Fact]
+    public void UpdateCheckFindsNoUpdateAndShowsNoUpdateDialog()
+    {
+        bool prompted = true;
+        bool dialogShown = false;
+        RunSta(delegate
+        {
+            using (SP window = new SP())
+            {
+                window.Show();
+                // An update dialog, were one shown, is noted and closed so the check returns.
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+                timer.Interval = 100;
+                timer.Tick += delegate
+                {
+                    foreach (MP dialog in Application.OpenForms.OfType<MP>().ToList())
+                    {
+                        dialogShown = true;
+                        dialog.Close();
+                    }
+                };
+                timer.Start();
+                prompted = window.CheckForUpdates(false, false);
+                timer.Stop();
+                window.Close();
+            }
+        });
+
+        Assert.False(prompted);
+        Assert.False(dialogShown);
+    }
+
+    [Fact]
+    public void TheEngineOpensWithTheFormatChosenInAudioSettings()
+    {
+        WaveFormat opened = null;
+        string device = DR.G.K;
+        int bits = DR.G.z_;
+        int channels = DR.G.O;
+        double rate = DR.G.Z;
+        try
+        {
+            RunSta(delegate
+            {
+                using (SP window = new SP())
+                {
+                    window.Show();
+                    using (GR settings = new GR())
+                    {
+                        settings.G = window.Sout;
+                        settings.Show();
+                        List<ComboBox> choices = settings.Controls.OfType<ComboBox>().ToList();
+                        choices[1].SelectedItem = 8;
+                        choices[2].SelectedItem = 1;
+                        choices[3].SelectedItem = 22050;
+                        ((Button)settings.AcceptButton).PerformClick();
+                    }
+                    window.Close();
+                }
+                // The next start opens the output with the stored choices.
+                using (SP window = new SP())
+                {
+                    window.Show();
+                    opened = window.Sout.Format;
+                    window.Close();
+                }
+            });
+        }
+        finally
+        {
+            DR.G.K = device;
+            DR.G.z_ = bits;
+            DR.G.O = channels;
+            DR.G.Z = rate;
+        }
+
+        Assert.Equal(8, opened.BitsPerSample);
+        Assert.Equal(1, opened.Channels);
+        Assert.Equal(22050, opened.SampleRate);
+    }
+
+    [Fact]
+    public void TheAddOnDialogListsTheAddOnUnactivatedAndItsActivationFails()
+    {
+        List<PO.ProductHolder> listed = null;
+        RunSta(delegate
+        {
+            using (PO store = new PO())
+            {
+                store.Show();
+                DataGridView grid = (DataGridView)store.Controls.Find("dg_products", true)[0];
+                grid.Rows[0].Selected = true;
+                ((Button)store.Controls.Find("button_pd_install", true)[0]).PerformClick();
+                listed = grid.Rows.Cast<DataGridViewRow>().Select(r => (PO.ProductHolder)r.DataBoundItem).ToList();
+            }
+        });
+
+        PO.ProductHolder addOn = Assert.Single(listed);
+        Assert.Equal("Character voices", addOn.ProductName);
+        Assert.False(addOn.Activated);
+    }
+}

@@ -1,0 +1,144 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Threading;
+using A;
+using Xunit;
+using ZalriDor.ScreenplayViewer;
+using ZalriDor.ScreenplayViewer.MediaTrack;
+using ZalriDor.ScreenplayViewer.ProjectHandling;
+
+public class MediaTrackTests
+{
+    private const string Script = "HERO\nHello there.\nVILLAIN\nOnly me.";
+
+    // The editor and the track, as the window holds them, on a single-threaded apartment thread.
+    private static void WithEditorAndTrack(Action<XM, MediaTrackView> body)
+    {
+        Exception error = null;
+        Thread thread = new Thread(delegate()
+        {
+            try
+            {
+                using (XM editor = new XM())
+                using (MediaTrackView view = new MediaTrackView())
+                {
+                    editor.Text = Script;
+                    body(editor, view);
+                }
+            }
+            catch (Exception e)
+            {
+                error = e;
+            }
+            finally
+            {
+                UM.s_.U();
+            }
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        thread.Join();
+        Assert.Null(error);
+    }
+
+    [Fact]
+    public void PictureOnARangeIsFoundByRangeAndPositionRemovedByIdAndKeptBySaveAndReopen()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string picture = Path.Combine(folder, "hero.png");
+        using (Bitmap bitmap = new Bitmap(4, 3))
+        {
+            bitmap.Save(picture, ImageFormat.Png);
+        }
+        string file = Path.Combine(folder, "play.project");
+        // The window answers picture loads; here the picture is read from the disk.
+        LoadImageHandler load = delegate(object sender, string path, bool fromProject) { return Image.FromFile(path); };
+        OC.G.ImageLoadRequested += load;
+        WithEditorAndTrack(delegate(XM editor, MediaTrackView view)
+        {
+            MediaItem item = view.AddImageItem(Guid.NewGuid(), picture, false, 5, 17);
+            view.SetCue(20);
+            Assert.Equal(item.ID, Assert.Single(OC.G.G(null, 10, 30, MediaTrackType.Video, false)).ID);
+            Assert.Empty(OC.G.G(null, 10, 30, MediaTrackType.VoiceOver, false));
+            Assert.Equal(new Size(32, 24), OC.G.G(null, 12f, 32, 24).Size);
+            Assert.Null(OC.G.G(null, 25f, 32, 24));
+
+            ProjectWriter writer = new ProjectWriter();
+            writer.Setup(file, string.Empty, editor.Rtf, new ScriptVoxData(), new TT(), view, new ProjectOptions());
+            writer.Start();
+            List<MediaTrack> tracks = new List<MediaTrack>();
+            ScriptVoxData loaded = new ScriptVoxData();
+            ProjectReader reader = new ProjectReader();
+            reader.Init(file, ref loaded, ref tracks, new List<CharacterItem>(), new ProjectOptions());
+            reader.Start();
+            view.Clear();
+            view.LoadTracks(tracks);
+            MediaItem reopened = Assert.Single(OC.G.G(null, 10, 30, MediaTrackType.Video, false));
+            Assert.Equal(item.ID, reopened.ID);
+            Assert.Equal(5, reopened.CharStart);
+            Assert.Equal(17, reopened.CharEnd);
+            Assert.Equal(18, view.NextCue(0));
+
+            OC.G.bjc(null, item.ID);
+            Assert.Empty(OC.G.G(null, 0, 40, MediaTrackType.Video, false));
+        });
+        OC.G.ImageLoadRequested -= load;
+        Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public void FileImportedOnTheCurrentLineIsDeletedAndUndoBringsItBack()
+    {
+        WithEditorAndTrack(delegate(XM editor, MediaTrackView view)
+        {
+            MediaItem item = view.ImportFile("hero.png", 7, 7);
+            Assert.IsType<ImageMediaItem>(item);
+            Assert.Equal(5, item.CharStart);
+            Assert.Equal(17, item.CharEnd);
+
+            view.DeleteSelected();
+            Assert.Empty(OC.G.G(null, 0, 40, MediaTrackType.Video, false));
+            UM.s_.Undo();
+            Assert.Equal(item.ID, Assert.Single(OC.G.G(null, 0, 40, MediaTrackType.Video, false)).ID);
+        });
+    }
+
+    [Fact]
+    public void SelectedItemMovesALineDownAndUp()
+    {
+        WithEditorAndTrack(delegate(XM editor, MediaTrackView view)
+        {
+            MediaItem item = view.ImportFile("line.wav", 7, 7);
+            Assert.IsType<VoiceOverMediaItem>(item);
+
+            view.MoveSelected(true);
+            Assert.Equal(18, item.CharStart);
+            Assert.Equal(25, item.CharEnd);
+            view.MoveSelected(false);
+            view.MoveSelected(false);
+            view.MoveSelected(false);
+            Assert.Equal(0, item.CharStart);
+            Assert.Equal(4, item.CharEnd);
+        });
+    }
+
+    [Fact]
+    public void CueSetOnALineIsGoneToAndRemoved()
+    {
+        WithEditorAndTrack(delegate(XM editor, MediaTrackView view)
+        {
+            view.SetCue(20);
+            view.SetCue(2);
+
+            Assert.Equal(18, view.NextCue(7));
+            Assert.Equal(0, view.NextCue(21));
+            view.RemoveCue(19);
+            Assert.False(view.HasCue(18));
+            Assert.Equal(0, view.NextCue(7));
+        });
+    }
+}

@@ -1,0 +1,177 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Threading;
+using System.Windows.Forms;
+using A;
+using Xunit;
+using ZalriDor.ScreenplayViewer;
+
+/// <summary>
+/// The play button reads the script through the window's worker into the output stand-in, which
+/// appends what it plays to the file SCREENPLAY_AUDIO_OUT names.
+/// </summary>
+public class PlaybackTests
+{
+    private sealed class Playback
+    {
+        // Each range the editor was asked to mark: start, length, and the output's length then.
+        public List<long[]> Marks = new List<long[]>();
+        // The output's length when playback stopped.
+        public long End = -1;
+        public byte[] Played;
+    }
+
+    [Fact]
+    public void PlayButtonSpeaksEachLineInItsCharactersVoiceIntoTheOutputAndMarksIt()
+    {
+        // Positions: TOM 0-2, his line 4-15; ANNA 18-21, her line 23-34.
+        Playback playback = Play("TOM\nHello there.\n\nANNA\nHello there.", delegate(SP window, string voice)
+        {
+            AddLine(window, "TOM", voice, 100, 0, 0, 3, 16);
+            AddLine(window, "ANNA", voice, 30, 5, 18, 22, 35);
+        });
+
+        List<long[]> marks = playback.Marks;
+        Assert.Equal(2, marks.Count);
+        Assert.Equal(new long[] { 4, 12 }, new long[] { marks[0][0], marks[0][1] });
+        Assert.Equal(new long[] { 23, 12 }, new long[] { marks[1][0], marks[1][1] });
+        // Each line's speech went out after it was marked: Tom's at full volume and speed, Anna's
+        // quieter (volume 30) and faster (speed 5).
+        int tomPeak = Peak(playback.Played, marks[0][2], marks[1][2]);
+        int annaPeak = Peak(playback.Played, marks[1][2], playback.End);
+        Assert.True(annaPeak > 1000, "Anna's line is silent");
+        Assert.True(tomPeak > 2 * annaPeak, "Tom " + tomPeak + ", Anna " + annaPeak);
+        Assert.True(marks[1][2] - marks[0][2] > playback.End - marks[1][2], "Anna's line is not the shorter");
+    }
+
+    [Fact]
+    public void VoiceWithoutLicenceGetsTheNoticeSpokenIntoItsLine()
+    {
+        // The same sixteen words, Tom's voice licensed, Anna's not (as the cast panel marks a voice
+        // whose preset's product the licensing service refuses).
+        string words = "one two three four five six seven eight nine ten eleven twelve thirteen fourteen fifteen sixteen.";
+        Playback playback = Play("TOM\n" + words + "\n\nANNA\n" + words, delegate(SP window, string voice)
+        {
+            AddLine(window, "TOM", voice, 100, 0, 0, 3, 4 + words.Length);
+            AddLine(window, "ANNA", voice, 100, 0, 6 + words.Length, 10 + words.Length, 11 + 2 * words.Length).Voice.RegVoice = true;
+        });
+
+        List<long[]> marks = playback.Marks;
+        Assert.Equal(2, marks.Count);
+        long tom = marks[1][2] - marks[0][2];
+        long anna = playback.End - marks[1][2];
+        // The notice is about two seconds of speech at 176400 bytes a second.
+        Assert.True(anna > tom + 176400, "Tom " + tom + ", Anna " + anna);
+    }
+
+    private static Playback Play(string text, Action<SP, string> setUp)
+    {
+        // The output stand-in appends to this file (the first one named in the run).
+        string output = Environment.GetEnvironmentVariable("SCREENPLAY_AUDIO_OUT");
+        if (string.IsNullOrEmpty(output))
+        {
+            output = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".wav");
+            Environment.SetEnvironmentVariable("SCREENPLAY_AUDIO_OUT", output);
+        }
+        Playback playback = new Playback();
+        SelectRangeHandler mark = delegate(object sender, int start, int length, bool visible)
+        {
+            playback.Marks.Add(new long[] { start, length, new FileInfo(output).Length });
+        };
+        PlaybackStoppedHandler stopped = delegate(object sender) { playback.End = new FileInfo(output).Length; };
+        Exception error = null;
+        Thread thread = new Thread(delegate()
+        {
+            try
+            {
+                using (SP window = new SP())
+                {
+                    window.Show();
+                    setUp(window, window.bkd()[0].Z);
+                    // Loaded as a script is, so the project stays unchanged.
+                    XM editor = (XM)window.Controls.Find("_editor", true)[0];
+                    editor.G = true;
+                    editor.Text = text;
+                    editor.G = false;
+                    editor.Select(0, 0);
+                    OC.G.SelectRangeRequested += mark;
+                    OC.G.PlaybackStopped += stopped;
+                    ((Button)window.Controls.Find("_scriptReloadButton", true)[0]).PerformClick();
+                    DateTime deadline = DateTime.Now.AddSeconds(90);
+                    while (playback.End < 0 && DateTime.Now < deadline)
+                    {
+                        Application.DoEvents();
+                        CloseVoiceDialogs();
+                        Thread.Sleep(20);
+                    }
+                    Application.DoEvents();
+                    window.Close();
+                }
+            }
+            catch (Exception e)
+            {
+                error = e;
+            }
+            OC.G.SelectRangeRequested -= mark;
+            OC.G.PlaybackStopped -= stopped;
+        });
+        thread.SetApartmentState(ApartmentState.STA);
+        thread.Start();
+        thread.Join();
+
+        Assert.Null(error);
+        using (FileStream stream = new FileStream(output, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+        {
+            playback.Played = new byte[stream.Length];
+            stream.Read(playback.Played, 0, playback.Played.Length);
+        }
+        return playback;
+    }
+
+    private static CharacterItem AddLine(SP window, string name, string voice, int volume, int speed, int start, int cueEnd, int end)
+    {
+        CharacterItem character = new CharacterItem(name, Guid.NewGuid());
+        character.Voice.TTSVoiceID = voice;
+        character.Voice.Volume = volume;
+        character.Voice.Speed = speed;
+        window.Characters.Add(character);
+        DialogueScriptItem line = new DialogueScriptItem(character.ID);
+        line.AbsoluteStart = start;
+        line.AbsoluteEnd = end;
+        window.ScriptItems.Add(line);
+        SilentScriptItem cue = new SilentScriptItem(character.ID);
+        cue.AbsoluteStart = start;
+        cue.AbsoluteEnd = cueEnd;
+        window.SilentItems.Add(cue);
+        return character;
+    }
+
+    // Started without option 16 or 17, playback asks about the voice for each line: OK it.
+    private static void CloseVoiceDialogs()
+    {
+        try
+        {
+            foreach (Form form in Application.OpenForms)
+            {
+                if (form is DT && form.IsHandleCreated)
+                {
+                    form.BeginInvoke(new MethodInvoker(form.Close));
+                }
+            }
+        }
+        catch (InvalidOperationException)
+        {
+        }
+    }
+
+    private static int Peak(byte[] data, long from, long to)
+    {
+        int peak = 0;
+        for (long i = from; i + 1 < to; i += 2)
+        {
+            peak = Math.Max(peak, Math.Abs((int)(short)(data[i] | data[i + 1] << 8)));
+        }
+        return peak;
+    }
+}
