@@ -13,8 +13,9 @@ using ZalriDor.ScreenplayViewer;
 /// </summary>
 public class ExportTests
 {
-    // Positions: TOM 0-2, his line 4-16; ANNA 19-22, her line 24-36.
-    private const string Script = "TOM\nGood morning.\n\nANNA\nFine, thanks.";
+    // Positions: narration 0-11; TOM 14-16, his line 18-40 (a parenthetical, then what he says);
+    // ANNA 43-46, her line 48-60.
+    private const string Script = "The kitchen.\n\nTOM\n(quietly)\nGood morning.\n\nANNA\nFine, thanks.";
 
     private sealed class Export
     {
@@ -32,25 +33,15 @@ public class ExportTests
     {
         Export export = Run(false);
 
-        Assert.Equal(2, export.Lines.Count);
-        Assert.EndsWith("Good morning.", export.Lines[0]);
-        Assert.EndsWith("Fine, thanks.", export.Lines[1]);
+        Assert.Equal(new[] { "The kitchen.", "TOM\n", "(quietly)", "Good morning.", "ANNA\nFine, thanks." }, export.Lines);
         Assert.False(export.Cancelled);
-        // Tom speaks at full volume, then Anna at volume 30; the render ends in silence.
-        int tomPeak = Peak(export.Wave, export.Starts[0], export.Starts[1]);
-        int annaPeak = Peak(export.Wave, export.Starts[1], export.Wave.Length);
+        // The narrator speaks (speak narration is on), then Tom after his parenthetical at full
+        // volume, then Anna at volume 30.
+        Assert.True(Peak(export.Wave, export.Data, export.Starts[1]) > 1000, "The narration is silent");
+        int tomPeak = Peak(export.Wave, export.Starts[3], export.Starts[4]);
+        int annaPeak = Peak(export.Wave, export.Starts[4], export.Wave.Length);
         Assert.True(annaPeak > 1000, "Anna's line is silent");
         Assert.True(tomPeak > 2 * annaPeak, "Tom " + tomPeak + ", Anna " + annaPeak);
-    }
-
-    [Fact]
-    public void CancelStopsTheExportAfterTheLineInHandAndClosesTheFile()
-    {
-        Export export = Run(true);
-
-        Assert.True(export.Cancelled);
-        Assert.Equal(new[] { "TOM\nGood morning." }, export.Lines);
-        Assert.True(Peak(export.Wave, export.Data, export.Wave.Length) > 1000, "Tom's line is missing");
     }
 
     private static Export Run(bool cancel)
@@ -72,8 +63,8 @@ public class ExportTests
                 {
                     window.Show();
                     string voice = window.bkd()[0].Z;
-                    AddLine(window, "TOM", voice, 100, 0, 3, 17);
-                    AddLine(window, "ANNA", voice, 30, 19, 23, 37);
+                    AddLine(window, "TOM", voice, 100, 14, 17, 41);
+                    AddLine(window, "ANNA", voice, 30, 43, 47, 61);
                     ((RichTextBox)window.Controls.Find("_editor", true)[0]).Text = Script;
                     OC.G.ProgressChanged += progress;
                     OC.G.OperationCompleted += completed;

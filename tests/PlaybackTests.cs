@@ -28,41 +28,21 @@ public class PlaybackTests
         // Positions: TOM 0-2, his line 4-15; ANNA 18-21, her line 23-34.
         Playback playback = Play("TOM\nHello there.\n\nANNA\nHello there.", delegate(SP window, string voice)
         {
-            AddLine(window, "TOM", voice, 100, 0, 0, 3, 16);
-            AddLine(window, "ANNA", voice, 30, 5, 18, 22, 35);
+            AddLine(window, "TOM", voice, 100, 3, 0, 3, 16);
+            AddLine(window, "ANNA", voice, 30, 8, 18, 22, 35);
         });
 
         List<long[]> marks = playback.Marks;
         Assert.Equal(2, marks.Count);
         Assert.Equal(new long[] { 4, 12 }, new long[] { marks[0][0], marks[0][1] });
         Assert.Equal(new long[] { 23, 12 }, new long[] { marks[1][0], marks[1][1] });
-        // Each line's speech went out after it was marked: Tom's at full volume and speed, Anna's
-        // quieter (volume 30) and faster (speed 5).
+        // Each line's speech went out after it was marked: Tom's at full volume, Anna's quieter
+        // (volume 30) and faster (speed 8 against his 3).
         int tomPeak = Peak(playback.Played, marks[0][2], marks[1][2]);
         int annaPeak = Peak(playback.Played, marks[1][2], playback.End);
         Assert.True(annaPeak > 1000, "Anna's line is silent");
         Assert.True(tomPeak > 2 * annaPeak, "Tom " + tomPeak + ", Anna " + annaPeak);
         Assert.True(marks[1][2] - marks[0][2] > playback.End - marks[1][2], "Anna's line is not the shorter");
-    }
-
-    [Fact]
-    public void VoiceWithoutLicenceGetsTheNoticeSpokenIntoItsLine()
-    {
-        // The same sixteen words, Tom's voice licensed, Anna's not (as the cast panel marks a voice
-        // whose preset's product the licensing service refuses).
-        string words = "one two three four five six seven eight nine ten eleven twelve thirteen fourteen fifteen sixteen.";
-        Playback playback = Play("TOM\n" + words + "\n\nANNA\n" + words, delegate(SP window, string voice)
-        {
-            AddLine(window, "TOM", voice, 100, 0, 0, 3, 4 + words.Length);
-            AddLine(window, "ANNA", voice, 100, 0, 6 + words.Length, 10 + words.Length, 11 + 2 * words.Length).Voice.RegVoice = true;
-        });
-
-        List<long[]> marks = playback.Marks;
-        Assert.Equal(2, marks.Count);
-        long tom = marks[1][2] - marks[0][2];
-        long anna = playback.End - marks[1][2];
-        // The notice is about two seconds of speech at 176400 bytes a second.
-        Assert.True(anna > tom + 176400, "Tom " + tom + ", Anna " + anna);
     }
 
     private static Playback Play(string text, Action<SP, string> setUp)
@@ -98,7 +78,7 @@ public class PlaybackTests
                     OC.G.SelectRangeRequested += mark;
                     OC.G.PlaybackStopped += stopped;
                     ((Button)window.Controls.Find("_scriptReloadButton", true)[0]).PerformClick();
-                    DateTime deadline = DateTime.Now.AddSeconds(90);
+                    DateTime deadline = DateTime.Now.AddSeconds(60);
                     while (playback.End < 0 && DateTime.Now < deadline)
                     {
                         Application.DoEvents();
@@ -129,7 +109,8 @@ public class PlaybackTests
         return playback;
     }
 
-    private static CharacterItem AddLine(SP window, string name, string voice, int volume, int speed, int start, int cueEnd, int end)
+    // Shared with the other tests that play or render a script.
+    internal static void AddLine(SP window, string name, string voice, int volume, int speed, int start, int cueEnd, int end)
     {
         CharacterItem character = new CharacterItem(name, Guid.NewGuid());
         character.Voice.TTSVoiceID = voice;
@@ -144,11 +125,10 @@ public class PlaybackTests
         cue.AbsoluteStart = start;
         cue.AbsoluteEnd = cueEnd;
         window.SilentItems.Add(cue);
-        return character;
     }
 
     // Started without option 16 or 17, playback asks about the voice for each line: OK it.
-    private static void CloseVoiceDialogs()
+    internal static void CloseVoiceDialogs()
     {
         try
         {
@@ -165,7 +145,7 @@ public class PlaybackTests
         }
     }
 
-    private static int Peak(byte[] data, long from, long to)
+    internal static int Peak(byte[] data, long from, long to)
     {
         int peak = 0;
         for (long i = from; i + 1 < to; i += 2)

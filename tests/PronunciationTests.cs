@@ -104,7 +104,7 @@ public class PronunciationTests
                     for (int i = 0; i < lines.Length; i++)
                     {
                         string name = i % 2 == 0 ? "TOM" : "ANNA";
-                        AddLine(window, name, voice, text.Length, text.Length + name.Length, text.Length + name.Length + 1 + lines[i].Length);
+                        PlaybackTests.AddLine(window, name, voice, 100, 0, text.Length, text.Length + name.Length, text.Length + name.Length + 1 + lines[i].Length);
                         text += name + "\n" + lines[i] + "\n\n";
                     }
                     editor.Text = text;
@@ -114,7 +114,7 @@ public class PronunciationTests
                     while (end < 0 && DateTime.Now < deadline)
                     {
                         Application.DoEvents();
-                        CloseVoiceDialogs();
+                        PlaybackTests.CloseVoiceDialogs();
                         Thread.Sleep(20);
                     }
                 });
@@ -221,39 +221,6 @@ public class PronunciationTests
             }
         }
         return null;
-    }
-
-    private static void AddLine(SP window, string name, string voice, int start, int cueEnd, int end)
-    {
-        CharacterItem character = new CharacterItem(name, Guid.NewGuid());
-        character.Voice.TTSVoiceID = voice;
-        window.Characters.Add(character);
-        DialogueScriptItem line = new DialogueScriptItem(character.ID);
-        line.AbsoluteStart = start;
-        line.AbsoluteEnd = end;
-        window.ScriptItems.Add(line);
-        SilentScriptItem cue = new SilentScriptItem(character.ID);
-        cue.AbsoluteStart = start;
-        cue.AbsoluteEnd = cueEnd;
-        window.SilentItems.Add(cue);
-    }
-
-    // Started without option 16 or 17, playback asks about the voice for each line: OK it.
-    private static void CloseVoiceDialogs()
-    {
-        try
-        {
-            foreach (Form form in Application.OpenForms)
-            {
-                if (form is DT && form.IsHandleCreated)
-                {
-                    form.BeginInvoke(new MethodInvoker(form.Close));
-                }
-            }
-        }
-        catch (InvalidOperationException)
-        {
-        }
     }
 
     private static byte[] ReadShared(string path)

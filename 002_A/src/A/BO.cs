@@ -1366,7 +1366,7 @@ namespace A
                         decoded.Close();
                         silence.CopyTo(decodeBuffer, 0);
 
-                        writer.G(decodeBufferHandle.AddrOfPinnedObject(), 4800);
+                        writer.G(decodeBufferHandle.AddrOfPinnedObject(), 4800*DR.G.O);
 
                         long trailingTime = 544217L;
                         long songTime = durationMs;

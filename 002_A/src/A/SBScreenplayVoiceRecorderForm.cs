@@ -1171,10 +1171,11 @@ namespace A
 					fileTextBox.Text = s;
 
 					// An existing clip overrides the requested range, and the text is reread for
-					// the clip's own extent.
+					// the clip's own extent when that differs (the text above has its cue cut).
 					rangeStart = mi.CharStart;
 					rangeEnd = mi.CharEnd;
-					lineTextBox.Text = OC.G.G( this, rangeStart, rangeEnd );
+					if(rangeStart!=iStart || rangeEnd!=iEnd)
+						lineTextBox.Text = OC.G.G( this, rangeStart, rangeEnd );
 
 					if(mi is VoiceOverMediaItem)
 					{

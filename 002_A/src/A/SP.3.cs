@@ -186,6 +186,7 @@ namespace A
             rm.Enabled = false;
             rl.Enabled = false;
             rp.Enabled = false;
+            qm.Enabled = false;
             ro.Enabled = false;
             tu.Enabled = false;
             tv.Enabled = false;
@@ -213,6 +214,7 @@ namespace A
             rm.Enabled = true;
             rl.Enabled = true;
             rp.Enabled = true;
+            qm.Enabled = true;
 
             if (IsModified)
             {

@@ -397,6 +397,8 @@ namespace A
 				if (!nm)
 				{
 					ro.Enabled = m_IsModified;
+					// Export (and its Ctrl+E) is there once a script is.
+					qm.Enabled = rj.Text.Length > 0;
 				}
 				UpdateTitle(Path.GetFileName(oh));
 			}

@@ -123,7 +123,6 @@ namespace ZalriDor.ScreenplayViewer
         ParentheticalStart = 2,
         ParentheticalEnd = 3,
         VoiceOver = 4,
-        Glyph = 5,
         ActBreak = 6,
     }
 }
