@@ -31,20 +31,20 @@ public class ExportTests
     [Fact]
     public void ExportSpeaksEachLineInItsCharactersVoiceIntoTheFileInOrder()
     {
-        Export export = Run(false);
+        Export export = Run();
 
         Assert.Equal(new[] { "The kitchen.", "TOM\n", "(quietly)", "Good morning.", "ANNA\nFine, thanks." }, export.Lines);
         Assert.False(export.Cancelled);
         // The narrator speaks (speak narration is on), then Tom after his parenthetical at full
         // volume, then Anna at volume 30.
-        Assert.True(Peak(export.Wave, export.Data, export.Starts[1]) > 1000, "The narration is silent");
-        int tomPeak = Peak(export.Wave, export.Starts[3], export.Starts[4]);
-        int annaPeak = Peak(export.Wave, export.Starts[4], export.Wave.Length);
+        Assert.True(PlaybackTests.Peak(export.Wave, export.Data, export.Starts[1]) > 1000, "The narration is silent");
+        int tomPeak = PlaybackTests.Peak(export.Wave, export.Starts[3], export.Starts[4]);
+        int annaPeak = PlaybackTests.Peak(export.Wave, export.Starts[4], export.Wave.Length);
         Assert.True(annaPeak > 1000, "Anna's line is silent");
         Assert.True(tomPeak > 2 * annaPeak, "Tom " + tomPeak + ", Anna " + annaPeak);
     }
 
-    private static Export Run(bool cancel)
+    private static Export Run()
     {
         Export export = new Export();
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".wav");
@@ -63,29 +63,13 @@ public class ExportTests
                 {
                     window.Show();
                     string voice = window.bkd()[0].Z;
-                    AddLine(window, "TOM", voice, 100, 14, 17, 41);
-                    AddLine(window, "ANNA", voice, 30, 43, 47, 61);
+                    PlaybackTests.AddLine(window, "TOM", voice, 100, 0, 14, 17, 41);
+                    PlaybackTests.AddLine(window, "ANNA", voice, 30, 0, 43, 47, 61);
                     ((RichTextBox)window.Controls.Find("_editor", true)[0]).Text = Script;
                     OC.G.ProgressChanged += progress;
                     OC.G.OperationCompleted += completed;
-                    // The user's Cancel on the progress dialog, once the first line is under way.
-                    System.Windows.Forms.Timer user = new System.Windows.Forms.Timer();
-                    user.Interval = 50;
-                    user.Tick += delegate
-                    {
-                        foreach (Form form in Application.OpenForms)
-                        {
-                            if (cancel && form is LC && export.Lines.Count > 0)
-                            {
-                                user.Stop();
-                                FindButton(form).PerformClick();
-                                break;
-                            }
-                        }
-                    };
-                    user.Start();
                     window.ExportBook(file, BO.MO.G, WO.bip(3)[0].G);
-                    // A cancelled render finishes the line in hand before it closes the file.
+                    // The render runs on a worker thread: wait until it has closed the file.
                     DateTime deadline = DateTime.Now.AddSeconds(30);
                     while (!IsClosed(file) && DateTime.Now < deadline)
                     {
@@ -115,34 +99,6 @@ public class ExportTests
         return export;
     }
 
-    private static void AddLine(SP window, string name, string voice, int volume, int start, int cueEnd, int end)
-    {
-        CharacterItem character = new CharacterItem(name, Guid.NewGuid());
-        character.Voice.TTSVoiceID = voice;
-        character.Voice.Volume = volume;
-        window.Characters.Add(character);
-        DialogueScriptItem line = new DialogueScriptItem(character.ID);
-        line.AbsoluteStart = start;
-        line.AbsoluteEnd = end;
-        window.ScriptItems.Add(line);
-        SilentScriptItem cue = new SilentScriptItem(character.ID);
-        cue.AbsoluteStart = start;
-        cue.AbsoluteEnd = cueEnd;
-        window.SilentItems.Add(cue);
-    }
-
-    private static Button FindButton(Form form)
-    {
-        foreach (Control control in form.Controls)
-        {
-            if (control is Button)
-            {
-                return (Button)control;
-            }
-        }
-        return null;
-    }
-
     private static bool IsClosed(string file)
     {
         try
@@ -156,15 +112,5 @@ public class ExportTests
         {
             return false;
         }
-    }
-
-    private static int Peak(byte[] data, long from, long to)
-    {
-        int peak = 0;
-        for (long i = from; i + 1 < to; i += 2)
-        {
-            peak = Math.Max(peak, Math.Abs((int)(short)(data[i] | data[i + 1] << 8)));
-        }
-        return peak;
     }
 }
