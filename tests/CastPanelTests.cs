@@ -20,21 +20,28 @@ public class CastPanelTests
     [Fact]
     public void SliderMoveWritesTheVoiceAndUndoRestoresIt()
     {
+        int movedTo = 0;
         float moved = 0f;
         float undone = 0f;
+        int redone = 0;
         InCastRow(delegate(SP window, CharacterItem anna, NT row)
         {
             DO pitch = (DO)row.Controls.Find(BL.G(35744), true)[0];
-            MouseEventArgs atMaximum = new MouseEventArgs(MouseButtons.Left, 1, pitch.Width - 1, pitch.Height / 2, 0);
-            Raise(pitch, "OnMouseDown", atMaximum);
-            Raise(pitch, "OnMouseUp", atMaximum);
+            MouseEventArgs atThreeQuarters = new MouseEventArgs(MouseButtons.Left, 1, pitch.Width * 3 / 4, pitch.Height / 2, 0);
+            Raise(pitch, "OnMouseDown", atThreeQuarters);
+            Raise(pitch, "OnMouseUp", atThreeQuarters);
+            movedTo = pitch.Value;
             moved = anna.Voice.PitchShift;
             UM.s_.Undo();
             undone = anna.Voice.PitchShift;
+            // Redone, the slider comes back where it was moved to, not a step short of it.
+            UM.s_.Redo();
+            redone = pitch.Value;
         });
 
-        Assert.Equal(2f, moved);
+        Assert.Equal((float)Math.Pow(2d, movedTo / 100f), moved);
         Assert.Equal(1f, undone);
+        Assert.Equal(movedTo, redone);
     }
 
     [Fact]

@@ -44,7 +44,18 @@ public class ExportTests
         Assert.True(tomPeak > 2 * annaPeak, "Tom " + tomPeak + ", Anna " + annaPeak);
     }
 
-    private static Export Run()
+    [Fact]
+    public void CancelOnTheProgressDialogStopsTheExportAndClosesTheFile()
+    {
+        Export export = Run(true);
+
+        Assert.True(export.Cancelled);
+        Assert.Equal("The kitchen.", export.Lines[0]);
+        Assert.True(export.Lines.Count < 5, string.Join("|", export.Lines));
+        Assert.True(PlaybackTests.Peak(export.Wave, export.Data, export.Wave.Length) > 1000, "The narration is missing");
+    }
+
+    private static Export Run(bool cancel = false)
     {
         Export export = new Export();
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".wav");
@@ -53,6 +64,16 @@ public class ExportTests
         {
             export.Lines.Add(message);
             export.Starts.Add(new FileInfo(file).Length);
+            // The user's Cancel on the progress dialog, at the first line after it shows.
+            foreach (Form form in Application.OpenForms)
+            {
+                if (cancel && form is LC)
+                {
+                    cancel = false;
+                    form.Invoke((MethodInvoker)delegate { FindButton(form).PerformClick(); });
+                    break;
+                }
+            }
         };
         OperationCompletedHandler completed = delegate(object sender, bool cancelled) { export.Cancelled = cancelled; };
         Thread thread = new Thread(delegate()
@@ -97,6 +118,18 @@ public class ExportTests
         export.Data = System.Text.Encoding.ASCII.GetString(export.Wave).IndexOf("data") + 8;
         Assert.Equal(export.Wave.Length - export.Data, BitConverter.ToInt32(export.Wave, export.Data - 4));
         return export;
+    }
+
+    private static Button FindButton(Form form)
+    {
+        foreach (Control control in form.Controls)
+        {
+            if (control is Button)
+            {
+                return (Button)control;
+            }
+        }
+        return null;
     }
 
     private static bool IsClosed(string file)

@@ -413,7 +413,7 @@ namespace A
 
         private int PitchToSlider(float pitch)
         {
-            return (int)((float)Math.Log(pitch, 2d) * 100f);
+            return (int)Math.Round((float)Math.Log(pitch, 2d) * 100f);
         }
 
         private void OnTimbreChanged(object sender, int value, bool userChange)
@@ -468,11 +468,11 @@ namespace A
             int value = 0;
             if (timbre < 0f)
             {
-                value = (int)(timbre * 100f);
+                value = (int)Math.Round(timbre * 100f);
             }
             else
             {
-                value = (int)(timbre * 200f);
+                value = (int)Math.Round(timbre * 200f);
             }
             return value;
         }

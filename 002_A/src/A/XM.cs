@@ -29,6 +29,8 @@ namespace A
 		private UndoAction _lastEdit;
 		// The name the next edit gets (cut, paste) instead of typing or delete.
 		private string _editName;
+		// The character whose lines are highlighted (Guid.Empty for none).
+		private Guid _highlightedCharacter;
 
 		public XM()
 		{
@@ -714,6 +716,8 @@ namespace A
 		/// </summary>
 		private void OnHighlightLinesRequested(object sender, NT actor)
 		{
+			_highlightedCharacter = actor.CharacterId;
+			Invalidate();
 			int start = SelectionStart;
 			int length = SelectionLength;
 			_loading = true;
@@ -730,6 +734,31 @@ namespace A
 			}
 			Select(start, length);
 			_loading = false;
+		}
+
+		// Mono's RichTextBox keeps SelectionBackColor but never draws it: there the highlighted
+		// character's lines get a frame in the highlight colour after each paint.
+		protected override void WndProc(ref Message m)
+		{
+			base.WndProc(ref m);
+			if (m.Msg != 0x000F || _highlightedCharacter == Guid.Empty || Type.GetType("Mono.Runtime") == null)
+			{
+				return;
+			}
+			using (Graphics graphics = CreateGraphics())
+			using (Pen pen = new Pen(SystemColors.Highlight))
+			{
+				foreach (BaseScriptItem item in Items)
+				{
+					DialogueScriptItem dialogue = item as DialogueScriptItem;
+					if (dialogue != null && dialogue.CharacterID == _highlightedCharacter)
+					{
+						Point top = GetPositionFromCharIndex(Math.Min(item.AbsoluteStart, TextLength));
+						Point bottom = GetPositionFromCharIndex(Math.Min(item.AbsoluteEnd, TextLength));
+						graphics.DrawRectangle(pen, 1, top.Y, ClientSize.Width - 3, bottom.Y - top.Y + Font.Height);
+					}
+				}
+			}
 		}
 
 		/// <summary>
