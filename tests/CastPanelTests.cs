@@ -79,18 +79,23 @@ public class CastPanelTests
     [Fact]
     public void PictureDroppedOnTheRowGoesOnEachLineOfTheCharacter()
     {
-        string picture = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+        // The row takes a picture by its extension, a hidden string: the file carries its token.
+        string picture = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + BL.G(45873));
         using (Bitmap bitmap = new Bitmap(4, 3))
         {
             bitmap.Save(picture, ImageFormat.Png);
         }
         List<MediaItem> pictures = null;
+        DragDropEffects accepted = DragDropEffects.None;
         string imageAfterUndo = null;
         List<MediaItem> afterUndo = null;
         InCastRow(delegate(SP window, CharacterItem anna, NT row)
         {
             Control button = row.Controls.Find(BL.G(21586), true)[0];
             DataObject data = new DataObject(DataFormats.FileDrop, new string[] { picture });
+            DragEventArgs enter = new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
+            Raise(button, "OnDragEnter", enter);
+            accepted = enter.Effect;
             Raise(button, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
             pictures = OC.G.RemoveImageItems(this, anna.ID);
             OC.G.AddMediaItems(this, pictures, false);
@@ -100,6 +105,7 @@ public class CastPanelTests
         });
         File.Delete(picture);
 
+        Assert.Equal(DragDropEffects.Copy, accepted);
         Assert.Equal(new int[] { 5, 30 }, pictures.ConvertAll(item => item.CharStart).ToArray());
         Assert.Equal(new int[] { 17, 45 }, pictures.ConvertAll(item => item.CharEnd).ToArray());
         Assert.All(pictures, item => Assert.Equal(picture, item.MediaFile));

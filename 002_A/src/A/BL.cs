@@ -3,7 +3,8 @@ namespace A
     /// <summary>
     /// Stand-in for the program's hidden string table (the encrypted resource it reads is not in
     /// the tree). G(n) gives a token made from n alone, so a name set and looked up by the same
-    /// number still meets. The file dialog filters get the token in "text|pattern" form.
+    /// number still meets. The file dialog filters get the token in "text|pattern" form, the
+    /// picture extensions a cast row accepts get it with a leading dot.
     /// </summary>
     public static class BL
     {
@@ -20,6 +21,12 @@ namespace A
                 case 52360:
                     // A cast row's pitch and timbre labels format their value with it.
                     return "{0:0.00} s52360";
+
+                case 45873:
+                case 45882:
+                case 45891:
+                    // A cast row compares a dropped picture's FileInfo.Extension, dot included.
+                    return ".s" + n;
 
                 case 9349:
                     // The export dialog picks its format by FilterIndex 1 to 4.
