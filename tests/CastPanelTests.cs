@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using A;
 using ZalriDor.ScreenplayViewer;
@@ -119,50 +118,38 @@ public class CastPanelTests
     /// </summary>
     private static void InCastRow(Action<SP, CharacterItem, NT> job)
     {
-        Exception error = null;
-        Thread thread = new Thread(delegate()
+        Sta.Run(delegate()
         {
-            try
+            using (SP window = new SP())
             {
-                using (SP window = new SP())
+                window.Show();
+                CharacterItem anna = new CharacterItem("anna", Guid.NewGuid());
+                anna.Voice.TTSVoiceID = window.bkd()[0].Z;
+                anna.Voice.PresetID = ManPreset;
+                CharacterItem tom = new CharacterItem("tom", Guid.NewGuid());
+                window.ScriptItems.Add(Line(anna, 5, 16));
+                window.ScriptItems.Add(Line(tom, 18, 28));
+                window.ScriptItems.Add(Line(anna, 30, 44));
+                TT cast = Find<TT>(window);
+                int index = 0;
+                cast.AddCharacter(anna, false, ref index);
+                cast.AddCharacter(tom, false, ref index);
+                Application.DoEvents();
+                NT row = null;
+                foreach (Control control in cast.Controls)
                 {
-                    window.Show();
-                    CharacterItem anna = new CharacterItem("anna", Guid.NewGuid());
-                    anna.Voice.TTSVoiceID = window.bkd()[0].Z;
-                    anna.Voice.PresetID = ManPreset;
-                    CharacterItem tom = new CharacterItem("tom", Guid.NewGuid());
-                    window.ScriptItems.Add(Line(anna, 5, 16));
-                    window.ScriptItems.Add(Line(tom, 18, 28));
-                    window.ScriptItems.Add(Line(anna, 30, 44));
-                    TT cast = Find<TT>(window);
-                    int index = 0;
-                    cast.AddCharacter(anna, false, ref index);
-                    cast.AddCharacter(tom, false, ref index);
-                    Application.DoEvents();
-                    NT row = null;
-                    foreach (Control control in cast.Controls)
+                    if (((NT)control).Character == anna)
                     {
-                        if (((NT)control).Character == anna)
-                        {
-                            row = (NT)control;
-                        }
+                        row = (NT)control;
                     }
-                    job(window, anna, row);
-                    UM.s_.U();
-                    window.ScriptItems.Clear();
-                    window.SetModified(false);
-                    window.Close();
                 }
-            }
-            catch (Exception e)
-            {
-                error = e;
+                job(window, anna, row);
+                UM.s_.U();
+                window.ScriptItems.Clear();
+                window.SetModified(false);
+                window.Close();
             }
         });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        thread.Join();
-        Assert.Null(error);
     }
 
     private static DialogueScriptItem Line(CharacterItem character, int start, int end)

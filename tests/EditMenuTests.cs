@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using A;
 using Xunit;
@@ -16,29 +15,17 @@ public class EditMenuTests
     // closing it asks nothing.
     private static void InWindow(Action<SP, XM, MenuStrip> job)
     {
-        Exception error = null;
-        Thread thread = new Thread(delegate()
+        Sta.Run(delegate()
         {
-            try
+            using (SP window = new SP())
             {
-                using (SP window = new SP())
-                {
-                    window.Show();
-                    XM editor = (XM)window.Controls.Find("_editor", true)[0];
-                    job(window, editor, window.MainMenuStrip);
-                    window.SetModified(false);
-                    window.Close();
-                }
-            }
-            catch (Exception e)
-            {
-                error = e;
+                window.Show();
+                XM editor = (XM)window.Controls.Find("_editor", true)[0];
+                job(window, editor, window.MainMenuStrip);
+                window.SetModified(false);
+                window.Close();
             }
         });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        thread.Join();
-        Assert.Null(error);
     }
 
     // The menu item of that name (Mono's Items.Find does not look into the drop-downs).

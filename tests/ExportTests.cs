@@ -59,7 +59,6 @@ public class ExportTests
     {
         Export export = new Export();
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".wav");
-        Exception error = null;
         ProgressInfoHandler progress = delegate(object sender, string title, string message, float percent)
         {
             export.Lines.Add(message);
@@ -76,7 +75,7 @@ public class ExportTests
             }
         };
         OperationCompletedHandler completed = delegate(object sender, bool cancelled) { export.Cancelled = cancelled; };
-        Thread thread = new Thread(delegate()
+        Sta.Run(delegate()
         {
             try
             {
@@ -100,18 +99,13 @@ public class ExportTests
                     window.Close();
                 }
             }
-            catch (Exception e)
+            finally
             {
-                error = e;
+                OC.G.ProgressChanged -= progress;
+                OC.G.OperationCompleted -= completed;
             }
-            OC.G.ProgressChanged -= progress;
-            OC.G.OperationCompleted -= completed;
         });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        thread.Join();
 
-        Assert.Null(error);
         export.Wave = File.ReadAllBytes(file);
         File.Delete(file);
         // A closed WAV's header holds the length of its data.

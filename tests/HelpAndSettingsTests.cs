@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using A;
 using NAudio.Wave;
@@ -9,27 +8,6 @@ using Xunit;
 
 public class HelpAndSettingsTests
 {
-    // Forms run on a single-threaded apartment thread, as Main runs them.
-    private static void RunSta(ThreadStart body)
-    {
-        Exception error = null;
-        Thread thread = new Thread(delegate()
-        {
-            try
-            {
-                body();
-            }
-            catch (Exception e)
-            {
-                error = e;
-            }
-        });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        thread.Join();
-        Assert.Null(error);
-    }
-
     private static IEnumerable<Control> AllControls(Control parent)
     {
         foreach (Control child in parent.Controls)
@@ -46,7 +24,7 @@ public class HelpAndSettingsTests
     public void AboutShowsThatTheProgramNeedsActivation()
     {
         List<string> texts = null;
-        RunSta(delegate
+        Sta.Run(delegate
         {
             using (UL about = new UL())
             {
@@ -63,7 +41,7 @@ public class HelpAndSettingsTests
     {
         bool prompted = true;
         bool dialogShown = false;
-        RunSta(delegate
+        Sta.Run(delegate
         {
             using (SP window = new SP())
             {
@@ -100,7 +78,7 @@ public class HelpAndSettingsTests
         double rate = DR.G.Z;
         try
         {
-            RunSta(delegate
+            Sta.Run(delegate
             {
                 using (SP window = new SP())
                 {
@@ -143,7 +121,7 @@ public class HelpAndSettingsTests
     public void TheAddOnDialogListsTheAddOnUnactivatedAndItsActivationFails()
     {
         List<PO.ProductHolder> listed = null;
-        RunSta(delegate
+        Sta.Run(delegate
         {
             using (PO store = new PO())
             {

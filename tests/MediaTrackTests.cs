@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using System.Threading;
 using A;
 using Xunit;
 using ZalriDor.ScreenplayViewer;
@@ -17,8 +16,7 @@ public class MediaTrackTests
     // The editor and the track, as the window holds them, on a single-threaded apartment thread.
     private static void WithEditorAndTrack(Action<XM, MediaTrackView> body)
     {
-        Exception error = null;
-        Thread thread = new Thread(delegate()
+        Sta.Run(delegate()
         {
             try
             {
@@ -29,19 +27,11 @@ public class MediaTrackTests
                     body(editor, view);
                 }
             }
-            catch (Exception e)
-            {
-                error = e;
-            }
             finally
             {
                 UM.s_.U();
             }
         });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        thread.Join();
-        Assert.Null(error);
     }
 
     [Fact]

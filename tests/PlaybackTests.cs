@@ -60,8 +60,7 @@ public class PlaybackTests
             playback.Marks.Add(new long[] { start, length, new FileInfo(output).Length });
         };
         PlaybackStoppedHandler stopped = delegate(object sender) { playback.End = new FileInfo(output).Length; };
-        Exception error = null;
-        Thread thread = new Thread(delegate()
+        Sta.Run(delegate()
         {
             try
             {
@@ -89,18 +88,13 @@ public class PlaybackTests
                     window.Close();
                 }
             }
-            catch (Exception e)
+            finally
             {
-                error = e;
+                OC.G.SelectRangeRequested -= mark;
+                OC.G.PlaybackStopped -= stopped;
             }
-            OC.G.SelectRangeRequested -= mark;
-            OC.G.PlaybackStopped -= stopped;
         });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        thread.Join();
 
-        Assert.Null(error);
         using (FileStream stream = new FileStream(output, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
         {
             playback.Played = new byte[stream.Length];

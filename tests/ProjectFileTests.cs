@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using A;
 using SBZipUtil;
@@ -118,37 +117,25 @@ public class ProjectFileTests
         writer.Setup(file, string.Empty, @"{\rtf1\ansi INT. DINER\'0d\par HERO\'0d\par It\u8217?s me.}", script, new TT(), new MediaTrackView(), new ProjectOptions());
         writer.Start();
         string spoken = null;
-        Exception error = null;
-        Thread thread = new Thread(delegate()
+        Sta.Run(delegate()
         {
-            try
+            using (SP window = new SP())
             {
-                using (SP window = new SP())
-                {
-                    window.Show();
-                    // Opened by a drop, saved with the toolbar's Save, and opened again.
-                    DataObject drop = new DataObject(DataFormats.FileDrop, new string[] { file });
-                    MethodInfo onDrop = typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance);
-                    onDrop.Invoke(window, new object[] { new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
-                    window.SetModified(true);
-                    ((ToolStrip)window.Controls.Find("_toolbar", true)[0]).Items["_saveButton"].PerformClick();
-                    onDrop.Invoke(window, new object[] { new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
-                    BaseScriptItem reopened = window.ScriptItems[0];
-                    spoken = window.Controls.Find("_editor", true)[0].Text.Substring(reopened.AbsoluteStart, reopened.AbsoluteEnd - reopened.AbsoluteStart);
-                    window.Close();
-                }
-            }
-            catch (Exception e)
-            {
-                error = e;
+                window.Show();
+                // Opened by a drop, saved with the toolbar's Save, and opened again.
+                DataObject drop = new DataObject(DataFormats.FileDrop, new string[] { file });
+                MethodInfo onDrop = typeof(Control).GetMethod("OnDragDrop", BindingFlags.NonPublic | BindingFlags.Instance);
+                onDrop.Invoke(window, new object[] { new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                window.SetModified(true);
+                ((ToolStrip)window.Controls.Find("_toolbar", true)[0]).Items["_saveButton"].PerformClick();
+                onDrop.Invoke(window, new object[] { new DragEventArgs(drop, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) });
+                BaseScriptItem reopened = window.ScriptItems[0];
+                spoken = window.Controls.Find("_editor", true)[0].Text.Substring(reopened.AbsoluteStart, reopened.AbsoluteEnd - reopened.AbsoluteStart);
+                window.Close();
             }
         });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        thread.Join();
         File.Delete(file);
 
-        Assert.Null(error);
         Assert.Equal("It\u2019s me.", spoken);
     }
 

@@ -34,28 +34,16 @@ public class PronunciationTests
 
     private static void InWindow(Action<SP, XM> job)
     {
-        Exception error = null;
-        Thread thread = new Thread(delegate()
+        Sta.Run(delegate()
         {
-            try
+            using (SP window = new SP())
             {
-                using (SP window = new SP())
-                {
-                    window.Show();
-                    job(window, (XM)window.Controls.Find("_editor", true)[0]);
-                    window.SetModified(false);
-                    window.Close();
-                }
-            }
-            catch (Exception e)
-            {
-                error = e;
+                window.Show();
+                job(window, (XM)window.Controls.Find("_editor", true)[0]);
+                window.SetModified(false);
+                window.Close();
             }
         });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        thread.Join();
-        Assert.Null(error);
     }
 
     [Fact]

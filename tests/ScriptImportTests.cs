@@ -46,76 +46,64 @@ public class ScriptImportTests
     private static Import Run(string[] lines, string file, Action<List<ActorSetupHolder>> onActors)
     {
         Import import = new Import();
-        Exception error = null;
-        Thread thread = new Thread(delegate()
+        Sta.Run(delegate()
         {
-            try
+            using (SP window = new SP())
             {
-                using (SP window = new SP())
+                window.Show();
+                import.Form = new ScriptImportForm(import.Script, import.Cast, new List<VoiceItem>(), window.bkd());
+                E wizard = (E)import.Form.Controls[0];
+                import.Form.Show();
+                if (lines == null)
                 {
-                    window.Show();
-                    import.Form = new ScriptImportForm(import.Script, import.Cast, new List<VoiceItem>(), window.bkd());
-                    E wizard = (E)import.Form.Controls[0];
-                    import.Form.Show();
-                    if (lines == null)
-                    {
-                        Assert.False(wizard.G);
-                        import.Form.K(file + ".missing");
-                        Assert.False(wizard.G);
-                        import.Form.K(file);
-                        Assert.True(wizard.G);
-                        wizard.Next();
-                        wizard.Next();
-                    }
-                    else
-                    {
-                        XmlDocument xml = new XmlDocument();
-                        XmlNode root = xml.AppendChild(xml.CreateElement("script"));
-                        foreach (string line in lines)
-                        {
-                            LP.G(xml, root, line.Trim(), line.Length - line.TrimStart().Length, 75, 0, 0, false);
-                        }
-                        typeof(ScriptImportForm).GetField("scriptNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(import.Form, root);
-                        wizard.S(wizard.Pages[2]);
-                    }
-                    wizard.Next();
-                    DateTime end = DateTime.Now.AddSeconds(30);
-                    while (!wizard.Pages[4].Visible && DateTime.Now < end)
-                    {
-                        Application.DoEvents();
-                        Thread.Sleep(10);
-                    }
-                    DataGridView grid = (DataGridView)wizard.Pages[4].Controls[3];
-                    List<ActorSetupHolder> rows = new List<ActorSetupHolder>();
-                    foreach (DataGridViewRow row in grid.Rows)
-                    {
-                        rows.Add((ActorSetupHolder)row.DataBoundItem);
-                    }
-                    if (onActors != null)
-                    {
-                        onActors(rows);
-                    }
+                    Assert.False(wizard.G);
+                    import.Form.K(file + ".missing");
+                    Assert.False(wizard.G);
+                    import.Form.K(file);
+                    Assert.True(wizard.G);
                     wizard.Next();
                     wizard.Next();
-                    import.Result = import.Form.DialogResult;
-                    List<string> text = new List<string>();
-                    foreach (XmlNode line in import.Form.ScriptXml.ChildNodes)
-                    {
-                        text.Add(line.SelectSingleNode(EB.VALUE).InnerText);
-                    }
-                    import.Text = string.Join("\n", text.ToArray());
-                    window.Close();
                 }
-            }
-            catch (Exception e)
-            {
-                error = e;
+                else
+                {
+                    XmlDocument xml = new XmlDocument();
+                    XmlNode root = xml.AppendChild(xml.CreateElement("script"));
+                    foreach (string line in lines)
+                    {
+                        LP.G(xml, root, line.Trim(), line.Length - line.TrimStart().Length, 75, 0, 0, false);
+                    }
+                    typeof(ScriptImportForm).GetField("scriptNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(import.Form, root);
+                    wizard.S(wizard.Pages[2]);
+                }
+                wizard.Next();
+                DateTime end = DateTime.Now.AddSeconds(30);
+                while (!wizard.Pages[4].Visible && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                DataGridView grid = (DataGridView)wizard.Pages[4].Controls[3];
+                List<ActorSetupHolder> rows = new List<ActorSetupHolder>();
+                foreach (DataGridViewRow row in grid.Rows)
+                {
+                    rows.Add((ActorSetupHolder)row.DataBoundItem);
+                }
+                if (onActors != null)
+                {
+                    onActors(rows);
+                }
+                wizard.Next();
+                wizard.Next();
+                import.Result = import.Form.DialogResult;
+                List<string> text = new List<string>();
+                foreach (XmlNode line in import.Form.ScriptXml.ChildNodes)
+                {
+                    text.Add(line.SelectSingleNode(EB.VALUE).InnerText);
+                }
+                import.Text = string.Join("\n", text.ToArray());
+                window.Close();
             }
         });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        thread.Join();
-        Assert.Null(error);
         Assert.Equal(DialogResult.OK, import.Result);
         foreach (CharacterItem character in import.Cast)
         {

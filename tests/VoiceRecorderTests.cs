@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using System.Windows.Forms;
 using A;
 using Xunit;
@@ -12,57 +11,45 @@ public class VoiceRecorderTests
     [Fact]
     public void AssignedClipBecomesTheLinesVoiceOverAndClearingRemovesIt()
     {
-        Exception error = null;
         List<MediaItem> assigned = null;
         List<MediaItem> cleared = null;
         bool projectChanged = false;
-        Thread thread = new Thread(delegate()
+        Sta.Run(delegate()
         {
-            try
+            using (SP window = new SP())
             {
-                using (SP window = new SP())
+                window.Show();
+                CharacterItem hero = new CharacterItem("HERO", Guid.NewGuid());
+                window.Characters.Add(hero);
+                DialogueScriptItem line = new DialogueScriptItem(hero.ID);
+                line.AbsoluteEnd = 17;
+                window.ScriptItems.Add(line);
+                List<CharacterItem> cast = window.Characters;
+                using (SBScreenplayVoiceRecorderForm recorder = new SBScreenplayVoiceRecorderForm(0, 17, ref cast))
                 {
-                    window.Show();
-                    CharacterItem hero = new CharacterItem("HERO", Guid.NewGuid());
-                    window.Characters.Add(hero);
-                    DialogueScriptItem line = new DialogueScriptItem(hero.ID);
-                    line.AbsoluteEnd = 17;
-                    window.ScriptItems.Add(line);
-                    List<CharacterItem> cast = window.Characters;
-                    using (SBScreenplayVoiceRecorderForm recorder = new SBScreenplayVoiceRecorderForm(0, 17, ref cast))
+                    recorder.Show();
+                    // The file box, as Browse or a recorded take fills it, then Yes To All.
+                    TextBox file = (TextBox)recorder.Controls.Find("textBox1", true)[0];
+                    Button yesToAll = (Button)recorder.Controls.Find("YesAllButton", true)[0];
+                    Button clear = (Button)Array.Find(recorder.Controls.Find("button2", true), delegate(Control c) { return c.Parent == file.Parent && c.Left > file.Right; });
+                    foreach (string clip in new string[] { "first.wav", "second.wav" })
                     {
-                        recorder.Show();
-                        // The file box, as Browse or a recorded take fills it, then Yes To All.
-                        TextBox file = (TextBox)recorder.Controls.Find("textBox1", true)[0];
-                        Button yesToAll = (Button)recorder.Controls.Find("YesAllButton", true)[0];
-                        Button clear = (Button)Array.Find(recorder.Controls.Find("button2", true), delegate(Control c) { return c.Parent == file.Parent && c.Left > file.Right; });
-                        foreach (string clip in new string[] { "first.wav", "second.wav" })
-                        {
-                            file.Text = clip;
-                            recorder.IsModified = true;
-                            yesToAll.PerformClick();
-                        }
-                        assigned = OC.G.G(null, 0, 17, MediaTrackType.VoiceOver, false);
-                        clear.PerformClick();
+                        file.Text = clip;
+                        recorder.IsModified = true;
                         yesToAll.PerformClick();
-                        cleared = OC.G.G(null, 0, 17, MediaTrackType.VoiceOver, false);
-                        recorder.Close();
                     }
-                    projectChanged = window.IsModified;
-                    window.SetModified(false);
-                    window.Close();
+                    assigned = OC.G.G(null, 0, 17, MediaTrackType.VoiceOver, false);
+                    clear.PerformClick();
+                    yesToAll.PerformClick();
+                    cleared = OC.G.G(null, 0, 17, MediaTrackType.VoiceOver, false);
+                    recorder.Close();
                 }
-            }
-            catch (Exception e)
-            {
-                error = e;
+                projectChanged = window.IsModified;
+                window.SetModified(false);
+                window.Close();
             }
         });
-        thread.SetApartmentState(ApartmentState.STA);
-        thread.Start();
-        thread.Join();
 
-        Assert.Null(error);
         VoiceOverMediaItem voiceOver = Assert.IsType<VoiceOverMediaItem>(Assert.Single(assigned));
         Assert.Equal("second.wav", voiceOver.MediaFile);
         Assert.Equal(0, voiceOver.CharStart);
