@@ -1,7 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
-using System.Reflection;
+using System.Linq;
 using System.Speech.Synthesis;
 using System.Threading;
 using System.Windows.Forms;
@@ -12,10 +13,9 @@ using ZalriDor.ScreenplayViewer;
 using ZalriDor.ScreenplayViewer.Import;
 
 /// <summary>
-/// The import wizard, page by page through its own handlers: parse options, parse, characters, finish.
-/// The load page splits a file's lines on a hidden string (BL.G(2268)), so the layout tests hand the
-/// parse page the lines as the load builds them (LP.G, one element per line); the last test loads an
-/// ordinary file.
+/// The import wizard, page by page through its own handlers: the file page and the load, parse
+/// options, parse, characters, finish; and File > New, which runs it and puts the script into the
+/// main window. A file's lines are joined by the load's separator (BL.G(2268), one character here).
 /// </summary>
 public class ScriptImportTests
 {
@@ -35,75 +35,83 @@ public class ScriptImportTests
 
         public string Part(BaseScriptItem item)
         {
-            return Text.Substring(item.AbsoluteStart, Math.Min(item.AbsoluteEnd, Text.Length) - item.AbsoluteStart).Trim().Replace("\n", " / ");
+            return Text.Substring(item.AbsoluteStart, Math.Min(item.AbsoluteEnd, Text.Length) - item.AbsoluteStart).Trim().Replace("\n", " / ").Replace(BL.G(2268), " / ");
         }
     }
 
+    private static string Lines(params string[] lines)
+    {
+        return string.Join(BL.G(2268), lines);
+    }
+
+    private static string TempFile(string text)
+    {
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+        File.WriteAllText(file, text);
+        return file;
+    }
+
     /// <summary>
-    /// Runs the wizard over the lines (each one a line of the load's output, its leading spaces the indent),
-    /// or over the file on the file page when lines is null. onActors gets the character page's rows.
+    /// Steps the wizard from its file page, where the path is typed (a missing file keeps Next off),
+    /// to Finish. onActors gets the character page's rows.
     /// </summary>
-    private static Import Run(string[] lines, string file, Action<List<ActorSetupHolder>> onActors)
+    private static void Drive(ScriptImportForm form, string file, Action<List<ActorSetupHolder>> onActors)
+    {
+        E wizard = (E)form.Controls[0];
+        Assert.False(wizard.G);
+        form.K(file + ".missing");
+        Assert.False(wizard.G);
+        form.K(file);
+        Assert.True(wizard.G);
+        wizard.Next();
+        wizard.Next();
+        wizard.Next();
+        DateTime end = DateTime.Now.AddSeconds(30);
+        while (!wizard.Pages[4].Visible && DateTime.Now < end)
+        {
+            Application.DoEvents();
+            Thread.Sleep(10);
+        }
+        DataGridView grid = (DataGridView)wizard.Pages[4].Controls[3];
+        List<ActorSetupHolder> rows = new List<ActorSetupHolder>();
+        foreach (DataGridViewRow row in grid.Rows)
+        {
+            rows.Add((ActorSetupHolder)row.DataBoundItem);
+        }
+        if (onActors != null)
+        {
+            onActors(rows);
+        }
+        wizard.Next();
+        wizard.Next();
+    }
+
+    /// <summary>
+    /// Runs the wizard over a file that holds text.
+    /// </summary>
+    private static Import Run(string text, Action<List<ActorSetupHolder>> onActors)
     {
         Import import = new Import();
+        string file = TempFile(text);
         Sta.Run(delegate()
         {
             using (SP window = new SP())
             {
                 window.Show();
                 import.Form = new ScriptImportForm(import.Script, import.Cast, new List<VoiceItem>(), window.bkd());
-                E wizard = (E)import.Form.Controls[0];
                 import.Form.Show();
-                if (lines == null)
-                {
-                    Assert.False(wizard.G);
-                    import.Form.K(file + ".missing");
-                    Assert.False(wizard.G);
-                    import.Form.K(file);
-                    Assert.True(wizard.G);
-                    wizard.Next();
-                    wizard.Next();
-                }
-                else
-                {
-                    XmlDocument xml = new XmlDocument();
-                    XmlNode root = xml.AppendChild(xml.CreateElement("script"));
-                    foreach (string line in lines)
-                    {
-                        LP.G(xml, root, line.Trim(), line.Length - line.TrimStart().Length, 75, 0, 0, false);
-                    }
-                    typeof(ScriptImportForm).GetField("scriptNode", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(import.Form, root);
-                    wizard.S(wizard.Pages[2]);
-                }
-                wizard.Next();
-                DateTime end = DateTime.Now.AddSeconds(30);
-                while (!wizard.Pages[4].Visible && DateTime.Now < end)
-                {
-                    Application.DoEvents();
-                    Thread.Sleep(10);
-                }
-                DataGridView grid = (DataGridView)wizard.Pages[4].Controls[3];
-                List<ActorSetupHolder> rows = new List<ActorSetupHolder>();
-                foreach (DataGridViewRow row in grid.Rows)
-                {
-                    rows.Add((ActorSetupHolder)row.DataBoundItem);
-                }
-                if (onActors != null)
-                {
-                    onActors(rows);
-                }
-                wizard.Next();
-                wizard.Next();
+                Drive(import.Form, file, onActors);
                 import.Result = import.Form.DialogResult;
-                List<string> text = new List<string>();
+                List<string> lines = new List<string>();
                 foreach (XmlNode line in import.Form.ScriptXml.ChildNodes)
                 {
-                    text.Add(line.SelectSingleNode(EB.VALUE).InnerText);
+                    lines.Add(line.SelectSingleNode(EB.VALUE).InnerText);
                 }
-                import.Text = string.Join("\n", text.ToArray());
+                import.Text = string.Join("\n", lines.ToArray());
                 window.Close();
             }
         });
+        File.Delete(file);
         Assert.Equal(DialogResult.OK, import.Result);
         foreach (CharacterItem character in import.Cast)
         {
@@ -113,14 +121,51 @@ public class ScriptImportTests
         return import;
     }
 
+    /// <summary>
+    /// File > New in the window over a file that holds text, the wizard driven as a user would;
+    /// returns once the script is in the editor, or after Cancel on a load that has not finished in
+    /// 30 seconds.
+    /// </summary>
+    internal static void ImportThroughNew(SP window, string text, Action<List<ActorSetupHolder>> onActors)
+    {
+        string file = TempFile(text);
+        bool driven = false;
+        DateTime deadline = DateTime.MaxValue;
+        System.Windows.Forms.Timer driver = new System.Windows.Forms.Timer();
+        driver.Interval = 50;
+        driver.Tick += delegate
+        {
+            driver.Stop();
+            foreach (Form form in new List<Form>(Application.OpenForms.Cast<Form>()))
+            {
+                if (!driven && form is ScriptImportForm && form.Visible)
+                {
+                    driven = true;
+                    Drive((ScriptImportForm)form, file, onActors);
+                    deadline = DateTime.Now.AddSeconds(30);
+                }
+                else if (form is LC && DateTime.Now > deadline)
+                {
+                    form.Controls.OfType<Button>().First().PerformClick();
+                }
+            }
+            driver.Start();
+        };
+        driver.Start();
+        EditMenuTests.Item(window.MainMenuStrip, "_newMenuItem").PerformClick();
+        driver.Stop();
+        driver.Dispose();
+        File.Delete(file);
+    }
+
     [Fact]
     public void CuesInCapitalsAloneOnTheirLineGiveTheCastTheirSpeech()
     {
-        Import import = Run(new string[] {
+        Import import = Run(Lines(
             "THE LAST CUP", "", "Written by Ann Lee", "January 26, 2009", "", "FADE IN:", "",
             "INT. KITCHEN - DAY", "", "Mary pours two cups.", "",
             "JOHN", "Good morning. Is there coffee?", "", "MARY", "There is always coffee.", "",
-            "EXT. GARDEN - NIGHT", "", "JOHN", "I will miss this place.", "", "He walks away." }, null, null);
+            "EXT. GARDEN - NIGHT", "", "JOHN", "I will miss this place.", "", "He walks away."), null);
 
         Assert.Equal(new string[] { EB.NARRATOR, "john", "mary" }, import.Cast.ConvertAll(c => c.Name));
         Assert.Equal(new string[] { "THE LAST CUP", "INT. KITCHEN - DAY", "EXT. GARDEN - NIGHT" }, import.Script.SceneHeaders.ConvertAll(import.Part));
@@ -138,11 +183,11 @@ public class ScriptImportTests
     [Fact]
     public void CuesFoundByTheirIndentAndOneMarkedNotAnActorGoesToTheNarrator()
     {
-        Import import = Run(new string[] {
+        Import import = Run(Lines(
             "INT. KITCHEN - DAY", "", "Mary pours two cups.", "",
             "                    JOHN", "          Good morning.", "",
             "                    WAITER", "          More milk?", "",
-            "                    MARY", "          There is always coffee.", "", "Nobody answers." }, null,
+            "                    MARY", "          There is always coffee.", "", "Nobody answers."),
             rows => rows.Find(r => r.ActorName == "WAITER").Reassign = EB.NOT_ACTOR.ToUpper());
 
         Assert.Equal(new string[] { EB.NARRATOR, "john", "mary" }, import.Cast.ConvertAll(c => c.Name));
@@ -154,26 +199,27 @@ public class ScriptImportTests
     }
 
     [Fact]
-    public void NameAndColonCuesWithOneCharacterReassignedToAnother()
+    public void NameAndColonCuesOnLongLinesOfOneParagraphEachBeginASpeechAndOneCharacterIsReassigned()
     {
-        Import import = Run(new string[] {
-            "INT. KITCHEN - DAY", "", "Mary pours two cups.", "",
-            "John: Good morning. Is there coffee?", "Mary: There is always coffee.", "Jon: Thanks.", "", "They drink." }, null,
+        // Lines of 30 characters or more run on into one paragraph: the narration and the three cues.
+        Import import = Run(Lines(
+            "INT. KITCHEN - DAY", "", "Mary pours two cups of coffee, one for John.",
+            "John: Good morning. Is there coffee?", "Mary: There is always coffee, dear John.", "Jon: Thanks.", "", "They drink."),
             rows => rows.Find(r => r.ActorName == "JON").Reassign = "JOHN");
 
         Assert.Equal(new string[] { EB.NARRATOR, "John", "Mary" }, import.Cast.ConvertAll(c => c.Name));
         Assert.Equal(new string[] {
-            "Narrator: INT. KITCHEN - DAY", "Narrator: Mary pours two cups.", "John: John: Good morning. Is there coffee?",
-            "Mary: Mary: There is always coffee.", "John: Jon: Thanks.", "Narrator: They drink." },
+            "Narrator: INT. KITCHEN - DAY", "Narrator: Mary pours two cups of coffee, one for John.", "John: John: Good morning. Is there coffee?",
+            "Mary: Mary: There is always coffee, dear John.", "John: Jon: Thanks.", "Narrator: They drink." },
             import.Script.Actions.ConvertAll(import.Say));
     }
 
     [Fact]
     public void NameAndPeriodCuesTakeTheVoiceOfTheGenderChosen()
     {
-        Import import = Run(new string[] {
+        Import import = Run(Lines(
             "INT. KITCHEN - DAY", "", "JOHN. Good morning. Is there coffee?", "MARY. There is always coffee.", "",
-            "EXT. GARDEN - NIGHT", "", "JOHN. I will miss this place." }, null,
+            "EXT. GARDEN - NIGHT", "", "JOHN. I will miss this place."),
             rows => rows.Find(r => r.ActorName == "MARY").ActorGender = VoiceGender.Female);
 
         Assert.Equal(new string[] { EB.NARRATOR, "JOHN", "MARY" }, import.Cast.ConvertAll(c => c.Name));
@@ -188,12 +234,47 @@ public class ScriptImportTests
     }
 
     [Fact]
-    public void AFileWithNoLayoutIsReadAsNarrationOnly()
+    public void FileNewPutsTheScriptInTheEditorEachSpeechInItsCharactersColourAndOneCastRowEach()
     {
-        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
-        File.WriteAllText(file, "It was a dark and stormy night.\n\nThe rain fell in torrents.\nNobody spoke.\n");
-        Import import = Run(null, file, null);
-        File.Delete(file);
+        Import import = new Import();
+        Color[] colours = { Color.Black, Color.Red, Color.Blue };
+        List<Color> shown = new List<Color>();
+        Sta.Run(delegate()
+        {
+            using (SP window = new SP())
+            {
+                window.Show();
+                XM editor = (XM)window.Controls.Find("_editor", true)[0];
+                // Cues by indent; every item but the last ends where a line begins.
+                ImportThroughNew(window, Lines(
+                    "EXT. HIGHWAY - DAY", "", "A car speeds past.", "",
+                    "                    PETE", "          Are we there yet?", "",
+                    "                    RITA", "          Not even close."),
+                    rows => window.Characters.ForEach(c => c.TextColor = new SerializedColor(colours[window.Characters.IndexOf(c)])));
+                import.Cast = new List<CharacterItem>(window.Characters);
+                import.Script.Actions.AddRange(window.ScriptItems);
+                import.Text = editor.Text;
+                foreach (BaseScriptItem item in window.ScriptItems)
+                {
+                    editor.Select(item.AbsoluteEnd - 2, 1);
+                    shown.Add(editor.SelectionColor);
+                }
+                window.SetModified(false);
+                window.Close();
+            }
+        });
+
+        Assert.Equal(new string[] { EB.NARRATOR, "pete", "rita" }, import.Cast.ConvertAll(c => c.Name));
+        Assert.Equal(new string[] {
+            "Narrator: EXT. HIGHWAY - DAY", "Narrator: A car speeds past.", "pete: PETE / Are we there yet?", "rita: RITA / Not even close." },
+            import.Script.Actions.ConvertAll(import.Say));
+        Assert.Equal(new Color[] { Color.Black, Color.Black, Color.Red, Color.Blue }.Select(c => c.ToArgb()), shown.Select(c => c.ToArgb()));
+    }
+
+    [Fact]
+    public void AFileWithOrdinaryLineBreaksIsReadAsNarrationOnly()
+    {
+        Import import = Run("It was a dark and stormy night.\n\nThe rain fell in torrents.\nNobody spoke.\n", null);
 
         Assert.Equal(new string[] { EB.NARRATOR }, import.Cast.ConvertAll(c => c.Name));
         Assert.NotEmpty(import.Script.Actions);

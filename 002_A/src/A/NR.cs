@@ -214,6 +214,13 @@ namespace A
                 // The end is the start of line keyEnd, so the blank line or the next speaker's
                 // line is left out. The name and any parentheticals stay inside the block.
                 scriptItem.AbsoluteEnd = this._indexStarts[keyEnd];
+                // A block that runs into the final line, which is neither blank nor another
+                // speaker's, takes that line too.
+                if (keyEnd == this._scriptNode.ChildNodes.Count - 1 && keyEnd > keyStart && !_speakerNames.ContainsKey(keyEnd)
+                    && this._scriptNode.ChildNodes[keyEnd].SelectSingleNode(EB.VALUE).InnerText.Trim().Length > 0)
+                {
+                    scriptItem.AbsoluteEnd = this._indexStarts[keyEnd + 1] - 1;
+                }
                 sScript.Actions.Add(scriptItem);
             }
 

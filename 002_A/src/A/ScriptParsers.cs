@@ -73,13 +73,17 @@ namespace A
             for (int i = 0; i < lines.Count; i++)
             {
                 string text = lines[i].Trim();
-                if (IsInlineCue(ColonCue, text))
+                // An inline cue may stand at the start of any line of a paragraph; each one counts.
+                List<string> paragraphLines = new List<string>(lines[i].Split(new string[] { BL.G(2268) }, StringSplitOptions.None));
+                List<string> colonCues = paragraphLines.FindAll(line => IsInlineCue(ColonCue, line.Trim()));
+                List<string> periodCues = paragraphLines.FindAll(line => IsInlineCue(PeriodCue, line.Trim()));
+                if (colonCues.Count > 0)
                 {
-                    found[OR.U].Add(i);
+                    colonCues.ForEach(line => found[OR.U].Add(i));
                 }
-                else if (IsInlineCue(PeriodCue, text))
+                else if (periodCues.Count > 0)
                 {
-                    found[OR.S].Add(i);
+                    periodCues.ForEach(line => found[OR.S].Add(i));
                 }
                 else if (IsCueAlone(text))
                 {
@@ -195,13 +199,16 @@ namespace A
     }
 
     /// <summary>
-    /// Reads "NAME: speech" lines: the cue and its colon are the silent part, the line (one paragraph
-    /// of the script) is the dialogue.
+    /// Reads "NAME: speech" lines: the cue and its colon are the silent part, the speech runs to the
+    /// next cue or the end of the paragraph. A paragraph of the script may hold several lines joined
+    /// by the load's separator; a cue at the start of any of them begins a new speech there.
     /// </summary>
     internal class YR : ER
     {
         private readonly Regex cuePattern;
+        // Keyed, as _speakerNames is here, by where the cue's line starts in the script text.
         private readonly SortedDictionary<int, int> cueLengths = new SortedDictionary<int, int>();
+        private readonly SortedDictionary<int, int> cueParagraphs = new SortedDictionary<int, int>();
 
         public YR(XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
             : this(OR.U, JR.ColonCue, scriptNode, skipExtraneousText, handleROBERTAE)
@@ -220,29 +227,35 @@ namespace A
             storedCharacters.Clear();
             this._speakerNames.Clear();
             cueLengths.Clear();
+            cueParagraphs.Clear();
             CharacterItem narrator = new CharacterItem(EB.NARRATOR, LP.yb);
             narrator.Orphan = false;
             storedCharacters.Add(narrator);
             XmlNodeList lines = _scriptNode.ChildNodes;
             for (int index = 0; index < lines.Count; index++)
             {
-                string value = lines[index].SelectSingleNode(EB.VALUE).InnerText;
-                string text = value.TrimStart();
-                if (!isStartScene(index) && JR.IsInlineCue(cuePattern, text.TrimEnd()))
+                int lineStart = _indexStarts[index];
+                foreach (string value in lines[index].SelectSingleNode(EB.VALUE).InnerText.Split(new string[] { BL.G(2268) }, StringSplitOptions.None))
                 {
-                    string name = cuePattern.Match(text.TrimEnd()).Groups[1].Value.Trim();
-                    if (IsCenterTextCharacter(name))
+                    string text = value.TrimStart();
+                    if (!isStartScene(index) && JR.IsInlineCue(cuePattern, text.TrimEnd()))
                     {
-                        CharacterItem character = FindCharacterByName(name, storedCharacters);
-                        if (character == null)
+                        string name = cuePattern.Match(text.TrimEnd()).Groups[1].Value.Trim();
+                        if (IsCenterTextCharacter(name))
                         {
-                            character = new CharacterItem(name, Guid.NewGuid());
-                            storedCharacters.Add(character);
+                            CharacterItem character = FindCharacterByName(name, storedCharacters);
+                            if (character == null)
+                            {
+                                character = new CharacterItem(name, Guid.NewGuid());
+                                storedCharacters.Add(character);
+                            }
+                            _speakerNames.Add(lineStart, character.ID);
+                            cueParagraphs.Add(lineStart, index);
+                            // The silent part runs to the end of the separator after the name.
+                            cueLengths.Add(lineStart, value.Length - text.Length + text.IndexOf(name) + name.Length + 1);
                         }
-                        _speakerNames.Add(index, character.ID);
-                        // The silent part runs to the end of the separator after the name.
-                        cueLengths.Add(index, value.Length - text.Length + text.IndexOf(name) + name.Length + 1);
                     }
+                    lineStart += value.Length + BL.G(2268).Length;
                 }
                 setProgressBar(index + 1, 2, lines.Count);
             }
@@ -251,17 +264,33 @@ namespace A
         public override void IdentifyDialogue(ScriptVoxData script, List<CharacterItem> storedCharacters)
         {
             OC.G.G(this, EB.PARSING_FOR_DIALOGUE);
+            int previousParagraph = -1;
             foreach (KeyValuePair<int, Guid> speaker in _speakerNames)
             {
+                int paragraph = cueParagraphs[speaker.Key];
+                // Lines of the paragraph before its first cue stay narration.
+                if (paragraph != previousParagraph && speaker.Key > _indexStarts[paragraph])
+                {
+                    DialogueScriptItem narration = new DialogueScriptItem(LP.yb);
+                    narration.AbsoluteStart = _indexStarts[paragraph];
+                    narration.AbsoluteEnd = speaker.Key - 1;
+                    script.Actions.Add(narration);
+                }
+                previousParagraph = paragraph;
                 findStoredCharacterByID(storedCharacters, speaker.Value).Orphan = false;
                 SilentScriptItem cue = new SilentScriptItem(speaker.Value);
-                cue.AbsoluteStart = _indexStarts[speaker.Key];
-                cue.AbsoluteEnd = _indexStarts[speaker.Key] + cueLengths[speaker.Key];
+                cue.AbsoluteStart = speaker.Key;
+                cue.AbsoluteEnd = speaker.Key + cueLengths[speaker.Key];
                 script.Action.Add(cue);
                 DialogueScriptItem dialogue = new DialogueScriptItem(speaker.Value);
-                dialogue.LineNumber = speaker.Key;
-                dialogue.AbsoluteStart = _indexStarts[speaker.Key];
-                dialogue.AbsoluteEnd = _indexStarts[speaker.Key + 1] - 1;
+                dialogue.LineNumber = paragraph;
+                dialogue.AbsoluteStart = speaker.Key;
+                dialogue.AbsoluteEnd = _indexStarts[paragraph + 1] - 1;
+                int next = FindNextSpeakerLine(speaker.Key);
+                if (next >= 0 && next < dialogue.AbsoluteEnd)
+                {
+                    dialogue.AbsoluteEnd = next - 1;
+                }
                 script.Actions.Add(dialogue);
             }
             script.SceneHeaders.AddRange(_sceneHeaders.Values);

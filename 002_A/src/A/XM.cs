@@ -259,10 +259,20 @@ namespace A
 			}
 		}
 
+		/// <summary>
+		/// Selects the item's text without the line breaks it ends on: Mono's RichTextBox misplaces
+		/// a selection that ends at the start of a line (after a blank line it comes out empty, and
+		/// setting its SelectionColor throws).
+		/// </summary>
 		private void SelectItem(BaseScriptItem item)
 		{
 			int start = Math.Min(item.AbsoluteStart, TextLength);
-			Select(start, Math.Max(0, Math.Min(TextLength, item.AbsoluteEnd) - start));
+			int end = Math.Max(start, Math.Min(TextLength, item.AbsoluteEnd));
+			while (end > start && GetFirstCharIndexFromLine(GetLineFromCharIndex(end)) == end)
+			{
+				end--;
+			}
+			Select(start, end - start);
 		}
 
 		/// <summary>
