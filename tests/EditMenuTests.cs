@@ -29,7 +29,7 @@ public class EditMenuTests
     }
 
     // The menu item of that name (Mono's Items.Find does not look into the drop-downs).
-    private static ToolStripMenuItem Item(MenuStrip menu, string name)
+    internal static ToolStripMenuItem Item(MenuStrip menu, string name)
     {
         return Item(menu.Items, name);
     }
@@ -78,6 +78,28 @@ public class EditMenuTests
             Item(menu, "_redoMenuItem").PerformClick();
             Assert.Equal("MARY\nWhere is the ", editor.Text);
             Assert.Equal(18, line.AbsoluteEnd);
+        });
+    }
+
+    [Fact]
+    public void UndoBackToANewImportLeavesItChangedAndUndoBackToASaveLeavesItSaved()
+    {
+        InWindow(delegate(SP window, XM editor, MenuStrip menu)
+        {
+            ScriptImportTests.ImportThroughNew(window, "It was a dark and stormy night.", null);
+            Assert.True(window.IsModified);
+            string imported = editor.Text;
+            Item(menu, "_editScriptItemMenu").PerformClick();
+            for (int step = 0; step < 2; step++)
+            {
+                editor.Select(0, 0);
+                editor.SelectedText = "Well. ";
+                Item(menu, "_undoMenuItem").PerformClick();
+                Assert.Equal(imported, editor.Text);
+                // Never saved, the import stays changed; once saved, the undo is back at the save.
+                Assert.Equal(step == 0, window.IsModified);
+                window.SetModified(false);
+            }
         });
     }
 

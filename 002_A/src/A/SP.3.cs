@@ -382,6 +382,7 @@ namespace A
                     rj.SelectionStart = 0;
                     OC.G.G(this, 0);
                     SetModified(true);
+                    UM.s_.ClearSavePoint();
                     // Marks the project as never saved to its own file, so the next Save goes
                     // through Save As.
                     ok = true;

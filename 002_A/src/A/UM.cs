@@ -13,7 +13,8 @@ namespace A
 
         private readonly Stack<UndoAction> undoStack = new Stack<UndoAction>();
         private readonly Stack<UndoAction> redoStack = new Stack<UndoAction>();
-        // The record on top of the undo stack at the last save; null is the empty stack.
+        // The record on top of the undo stack at the last save; null is the empty stack, a record on
+        // neither stack a project never saved.
         private UndoAction savePoint;
 
         public event UndoStackChangedHandler StackChanged;
@@ -96,6 +97,14 @@ namespace A
         public void S()
         {
             savePoint = Top();
+        }
+
+        /// <summary>
+        /// Marks the present state as never saved (a new import): no undo or redo reaches a save point.
+        /// </summary>
+        public void ClearSavePoint()
+        {
+            savePoint = new UndoAction();
         }
 
         /// <summary>
