@@ -1,7 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Windows.Forms;
 using A;
+using NAudio.Wave;
 using Xunit;
 using ZalriDor.ScreenplayViewer;
 using ZalriDor.ScreenplayViewer.MediaTrack;
@@ -56,6 +58,48 @@ public class VoiceRecorderTests
         Assert.Equal(17, voiceOver.CharEnd);
         Assert.Empty(cleared);
         Assert.True(projectChanged);
+    }
+
+    [Fact]
+    public void ASoundImportedOnASpeechLineTakesItsItemAndTheRecorderWalksOnFromIt()
+    {
+        MediaItem clip = null;
+        string shown = null;
+        string speaker = null;
+        string wave = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".wav");
+        new WaveFileWriter(wave, new WaveFormat(44100, 16, 2)).Dispose();
+        Sta.Run(delegate()
+        {
+            using (SP window = new SP())
+            {
+                window.Show();
+                // JOHN 0-19, MARY 20-49 (her speech line 25-48), JOHN 50-63.
+                PlaybackTests.AddLine(window, "JOHN", string.Empty, 100, 0, 0, 4, 19);
+                PlaybackTests.AddLine(window, "MARY", string.Empty, 100, 0, 20, 24, 49);
+                window.ScriptItems.Add(new DialogueScriptItem(window.Characters[1].ID) { AbsoluteStart = 50, AbsoluteEnd = 63 });
+                window.SilentItems.Add(new SilentScriptItem(window.Characters[1].ID) { AbsoluteStart = 50, AbsoluteEnd = 54 });
+                ((RichTextBox)window.Controls.Find("_editor", true)[0]).Text = "JOHN\nGood morning.\n\nMARY\nThere is always coffee.\n\nJOHN\nBye now.";
+                clip = ((MediaTrackView)window.Controls.Find("_mediaTrack", true)[0]).ImportFile(wave, 30, 30);
+                List<CharacterItem> cast = window.Characters;
+                using (SBScreenplayVoiceRecorderForm recorder = new SBScreenplayVoiceRecorderForm(20, 49, ref cast))
+                {
+                    recorder.Show();
+                    Control panel = recorder.Controls.Find("panel1", true)[0];
+                    ((Button)Array.Find(panel.Controls.Find("button2", false), c => c is Button)).PerformClick();
+                    shown = recorder.Controls.Find("richTextBox1", true)[0].Text;
+                    speaker = panel.Controls.Find("label2", false)[0].Text;
+                    recorder.Close();
+                }
+                window.SetModified(false);
+                window.Close();
+            }
+        });
+
+        File.Delete(wave);
+        Assert.Equal(20, clip.CharStart);
+        Assert.Equal(49, clip.CharEnd);
+        Assert.Equal("Bye now.", shown.Trim());
+        Assert.Equal("JOHN", speaker);
     }
 
     [Fact]

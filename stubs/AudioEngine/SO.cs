@@ -39,10 +39,25 @@ namespace A
             rate = source.WaveFormat.SampleRate;
         }
 
-        // Converts the decoded audio to this format; false when it cannot.
+        // Converts the decoded audio to this format; false when it cannot. A WAVE_FORMAT_EXTENSIBLE
+        // file is read as the plain PCM or float format it holds.
         public bool G(int bits, int channels, int rate)
         {
-            ISampleProvider samples = reader.ToSampleProvider();
+            WaveStream wave = reader;
+            WaveFormatExtensible extensible = reader.WaveFormat as WaveFormatExtensible;
+            if (extensible != null)
+            {
+                wave = new RawSourceWaveStream(reader, extensible.ToStandardWaveFormat());
+            }
+            ISampleProvider samples;
+            try
+            {
+                samples = wave.ToSampleProvider();
+            }
+            catch (ArgumentException)
+            {
+                return false;
+            }
             if (samples.WaveFormat.Channels == 1 && channels == 2)
             {
                 samples = new MonoToStereoSampleProvider(samples);

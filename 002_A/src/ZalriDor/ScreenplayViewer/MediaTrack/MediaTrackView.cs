@@ -119,13 +119,22 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 
 		/// <summary>
 		/// Puts a picture or sound file on the script lines from the one holding charStart to the
-		/// one holding charEnd, as a step Undo takes back, and returns the new item, which is then
-		/// the selected one.
+		/// one holding charEnd, or on the whole script item those lines lie in, as the cast row and
+		/// the recorder give their media, as a step Undo takes back, and returns the new item,
+		/// which is then the selected one.
 		/// </summary>
 		public MediaItem ImportFile(string fileName, int charStart, int charEnd)
 		{
 			string text = ScriptText();
-			MediaItem item = OnFileAddRequested(this, fileName, false, LineStart(text, charStart), LineEnd(text, charEnd));
+			int start = LineStart(text, charStart);
+			int end = LineEnd(text, charEnd);
+			BaseScriptItem line = OC.G.G(this, start, false, false);
+			if (line != null && line.AbsoluteStart <= start && end <= line.AbsoluteEnd)
+			{
+				start = line.AbsoluteStart;
+				end = line.AbsoluteEnd;
+			}
+			MediaItem item = OnFileAddRequested(this, fileName, false, start, end);
 			PushUndo(EB.IMPORT_MEDIA, TrackOf(item), null, item.Clone());
 			_selected = item;
 			Invalidate();
