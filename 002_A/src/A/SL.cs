@@ -292,7 +292,7 @@ namespace A
         /// </summary>
         private void CopyClicked(object sender, EventArgs e)
         {
-            this.machineTB.SelectAll();
+            this.machineTB.Select(0, this.machineTB.TextLength);
             this.machineTB.Copy();
         }
 
