@@ -98,6 +98,7 @@ public class EditMenuTests
                 Assert.Equal(imported, editor.Text);
                 // Never saved, the import stays changed; once saved, the undo is back at the save.
                 Assert.Equal(step == 0, window.IsModified);
+                // What Save and Save As do once the file is written.
                 window.SetModified(false);
             }
         });

@@ -35,7 +35,7 @@ public class ScriptImportTests
 
         public string Part(BaseScriptItem item)
         {
-            return Text.Substring(item.AbsoluteStart, Math.Min(item.AbsoluteEnd, Text.Length) - item.AbsoluteStart).Trim().Replace("\n", " / ").Replace(BL.G(2268), " / ");
+            return Text.Substring(item.AbsoluteStart, Math.Min(item.AbsoluteEnd, Text.Length) - item.AbsoluteStart).Trim().Replace("\n", " / ");
         }
     }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Text.RegularExpressions;
 using System.Xml;
 using ZalriDor.ScreenplayViewer;
@@ -74,16 +75,16 @@ namespace A
             {
                 string text = lines[i].Trim();
                 // An inline cue may stand at the start of any line of a paragraph; each one counts.
-                List<string> paragraphLines = new List<string>(lines[i].Split(new string[] { BL.G(2268) }, StringSplitOptions.None));
-                List<string> colonCues = paragraphLines.FindAll(line => IsInlineCue(ColonCue, line.Trim()));
-                List<string> periodCues = paragraphLines.FindAll(line => IsInlineCue(PeriodCue, line.Trim()));
-                if (colonCues.Count > 0)
+                string[] paragraphLines = lines[i].Split(new string[] { BL.G(2268) }, StringSplitOptions.None);
+                int colonCues = paragraphLines.Count(line => IsInlineCue(ColonCue, line.Trim()));
+                int periodCues = paragraphLines.Count(line => IsInlineCue(PeriodCue, line.Trim()));
+                if (colonCues > 0)
                 {
-                    colonCues.ForEach(line => found[OR.U].Add(i));
+                    found[OR.U].AddRange(Enumerable.Repeat(i, colonCues));
                 }
-                else if (periodCues.Count > 0)
+                else if (periodCues > 0)
                 {
-                    periodCues.ForEach(line => found[OR.S].Add(i));
+                    found[OR.S].AddRange(Enumerable.Repeat(i, periodCues));
                 }
                 else if (IsCueAlone(text))
                 {

@@ -128,11 +128,11 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			string text = ScriptText();
 			int start = LineStart(text, charStart);
 			int end = LineEnd(text, charEnd);
-			BaseScriptItem line = OC.G.G(this, start, false, false);
-			if (line != null && line.AbsoluteStart <= start && end <= line.AbsoluteEnd)
+			BaseScriptItem scriptItem = OC.G.G(this, start, false, false);
+			if (scriptItem != null && scriptItem.AbsoluteStart <= start && end <= scriptItem.AbsoluteEnd)
 			{
-				start = line.AbsoluteStart;
-				end = line.AbsoluteEnd;
+				start = scriptItem.AbsoluteStart;
+				end = scriptItem.AbsoluteEnd;
 			}
 			MediaItem item = OnFileAddRequested(this, fileName, false, start, end);
 			PushUndo(EB.IMPORT_MEDIA, TrackOf(item), null, item.Clone());
