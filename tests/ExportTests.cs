@@ -114,7 +114,7 @@ public class ExportTests
         return export;
     }
 
-    private static Button FindButton(Form form)
+    internal static Button FindButton(Form form)
     {
         foreach (Control control in form.Controls)
         {

@@ -146,7 +146,7 @@ public class ScriptImportTests
                 }
                 else if (form is LC && DateTime.Now > deadline)
                 {
-                    form.Controls.OfType<Button>().First().PerformClick();
+                    ExportTests.FindButton(form).PerformClick();
                 }
             }
             driver.Start();
