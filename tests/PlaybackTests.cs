@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -43,6 +44,41 @@ public class PlaybackTests
         Assert.True(annaPeak > 1000, "Anna's line is silent");
         Assert.True(tomPeak > 2 * annaPeak, "Tom " + tomPeak + ", Anna " + annaPeak);
         Assert.True(marks[1][2] - marks[0][2] > playback.End - marks[1][2], "Anna's line is not the shorter");
+    }
+
+    [Fact]
+    public void LevelMeterHoldsAFullScalePeakAtItsTop()
+    {
+        Sta.Run(delegate()
+        {
+            // Laid out as the window's meter, whose bars start two pixels in from the edges.
+            using (HP meter = new HP())
+            {
+                meter.Orientation = VP.Vertical;
+                meter.Size = new Size(14, 157);
+                meter.p_ = 32000f;
+                // A quieter level: the bar drops, the peak stays as a line a row inside the top.
+                meter.p_ = 600f;
+                Assert.Equal(3, FirstLitRow(meter));
+            }
+        });
+    }
+
+    // The first lit row of the left meter's middle column.
+    private static int FirstLitRow(HP meter)
+    {
+        using (Bitmap picture = new Bitmap(meter.Width, meter.Height))
+        {
+            meter.DrawToBitmap(picture, new Rectangle(Point.Empty, meter.Size));
+            for (int y = 2; y < meter.Height - 2; y++)
+            {
+                if (picture.GetPixel(3, y).ToArgb() != Color.Black.ToArgb())
+                {
+                    return y;
+                }
+            }
+        }
+        return -1;
     }
 
     private static Playback Play(string text, Action<SP, string> setUp)

@@ -64,9 +64,12 @@ namespace A
 			set
 			{
 				_dbRange = value;
-				// Each meter copies this log value when it is built, so changing DBRange later
-				// does not rescale existing meters.
+				// The meters built so far take the new range too.
 				_logRange = Math.Log10(_dbRange);
+				if(_ledMeterL != null)
+					_ledMeterL.LogMax = _logRange;
+				if(_ledMeterR != null)
+					_ledMeterR.LogMax = _logRange;
 			}
 		}
 
@@ -190,6 +193,8 @@ namespace A
 				{
 					components.Dispose();
 				}
+				m_timerL.Dispose();
+				m_timerR.Dispose();
 			}
 			base.Dispose( disposing );
 		}

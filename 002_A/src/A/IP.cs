@@ -55,6 +55,13 @@ namespace A
 			set{_elick = value;}
 		}
 		/// <summary>
+		/// Sets the log level at which the bar is full
+		/// </summary>
+		public double LogMax
+		{
+			set{_logMax = value - ledOff;}
+		}
+		/// <summary>
 		/// Gets/sets the rectangle
 		/// </summary>
 		public Rectangle Rectangle
@@ -199,12 +206,12 @@ namespace A
 					ratio = d1 / _logMax;
 					if (_orientation == VP.Vertical)
 					{
-						double bottom = (1.0f - ratio) * _rect.Height + 1.0f;
+						double bottom = _rect.Top + (1.0f - ratio) * _rect.Height + 1.0f;
 						r2 = new RectangleF(rectfLevel.Left,(float)bottom,rectfLevel.Width,1.0f);
 					}
 					else
 					{
-						double bottom = ratio * _rect.Width;
+						double bottom = _rect.Left + ratio * _rect.Width;
 						r2 = new RectangleF((float)bottom,rectfLevel.Top,1.0F,rectfLevel.Height);
 					}
 					gp.AddRectangle(r);
