@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.Windows.Forms;
 using A;
 using Xunit;
 using ZalriDor.ScreenplayViewer;
@@ -114,6 +115,34 @@ public class MediaTrackTests
             Assert.Equal(0, item.CharStart);
             Assert.Equal(4, item.CharEnd);
         });
+    }
+
+    [Fact]
+    public void SetCueButtonPutsACueOnTheCaretsLine()
+    {
+        bool cue = false;
+        Sta.Run(delegate()
+        {
+            using (SP window = new SP())
+            {
+                window.Show();
+                XM editor = (XM)window.Controls.Find("_editor", true)[0];
+                editor.Text = Script;
+                DialogueScriptItem line = new DialogueScriptItem(Guid.NewGuid());
+                line.AbsoluteStart = 5;
+                line.AbsoluteEnd = 17;
+                window.ScriptItems.Add(line);
+                editor.Select(7, 0);
+                // Out of playback the button is on over a line of the script.
+                EditMenuTests.Item(window.MainMenuStrip, "_resetMouseButtonsMenu").PerformClick();
+                ToolStrip tools = (ToolStrip)window.Controls.Find("_toolbar", true)[0];
+                tools.Items["_setCueButton"].PerformClick();
+                cue = ((MediaTrackView)window.Controls.Find("_mediaTrack", true)[0]).HasCue(7);
+                window.SetModified(false);
+                window.Close();
+            }
+        });
+        Assert.True(cue);
     }
 
     [Fact]

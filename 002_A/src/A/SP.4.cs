@@ -422,7 +422,6 @@ namespace A
             this.tc,
             this.td});
             this.qp.Name = "_editMenu";
-            this.qp.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.X)));
             this.qp.Size = new System.Drawing.Size(39, 20);
             this.qp.Text = "_edit";
             this.qp.DropDownOpening += new System.EventHandler(this.EditMenu_Opening);
@@ -1238,7 +1237,7 @@ namespace A
             this.vs.Name = "_setCueButton";
             this.vs.Size = new System.Drawing.Size(23, 22);
             this.vs.ToolTipText = "_setMediaCueToolTip";
-            this.vs.Click += new System.EventHandler(this.PD);
+            this.vs.Click += new System.EventHandler(this.BD);
             // 
             // _playButton
             // 
@@ -1249,7 +1248,7 @@ namespace A
             this.vq.Name = "_playButton";
             this.vq.Size = new System.Drawing.Size(23, 22);
             this.vq.ToolTipText = "_playMediaToolTip";
-            this.vq.Click += new System.EventHandler(this.BD);
+            this.vq.Click += new System.EventHandler(this.PD);
             // 
             // _gotoCueButton
             // 

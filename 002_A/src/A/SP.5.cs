@@ -441,13 +441,13 @@ namespace A
             tj.MoveSelected(true);
         }
 
-        // Play from (menu) and the set-cue button.
+        // Play from (menu) and the play button.
         private void PD(object sender, EventArgs e)
         {
             PlayFromCursor();
         }
 
-        // Set cue (menu) and the play button: a cue on the caret's line.
+        // Set cue (menu and button): a cue on the caret's line.
         private void BD(object sender, EventArgs e)
         {
             tj.SetCue(rj.SelectionStart);
