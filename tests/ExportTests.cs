@@ -4,8 +4,10 @@ using System.IO;
 using System.Threading;
 using System.Windows.Forms;
 using A;
+using NAudio.Wave;
 using Xunit;
 using ZalriDor.ScreenplayViewer;
+using ZalriDor.ScreenplayViewer.MediaTrack;
 
 /// <summary>
 /// File > Export's rendering, through the window's ExportBook (the step after the file dialog): BO
@@ -55,7 +57,34 @@ public class ExportTests
         Assert.True(PlaybackTests.Peak(export.Wave, export.Data, export.Wave.Length) > 1000, "The narration is missing");
     }
 
-    private static Export Run(bool cancel = false)
+    [Fact]
+    public void VoiceOverClipOnALineGoesIntoTheFileWhole()
+    {
+        // 2.1 s at a steady level: a whole decode block of 2 s, then less than a quarter second.
+        string clip = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".wav");
+        short[] level = new short[2 * 92610];
+        for (int i = 0; i < level.Length; i++)
+        {
+            level[i] = 1000;
+        }
+        using (WaveFileWriter writer = new WaveFileWriter(clip, new WaveFormat(44100, 16, 2)))
+        {
+            writer.WriteSamples(level, 0, level.Length);
+        }
+        Export export = Run(false, clip);
+        File.Delete(clip);
+
+        int run = 0;
+        int longest = 0;
+        for (int i = export.Data; i + 1 < export.Wave.Length; i += 2)
+        {
+            run = BitConverter.ToInt16(export.Wave, i) == 1000 ? run + 1 : 0;
+            longest = Math.Max(longest, run);
+        }
+        Assert.Equal(level.Length, longest);
+    }
+
+    private static Export Run(bool cancel = false, string clip = null)
     {
         Export export = new Export();
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".wav");
@@ -86,6 +115,11 @@ public class ExportTests
                     PlaybackTests.AddLine(window, "TOM", voice, 100, 0, 14, 17, 41);
                     PlaybackTests.AddLine(window, "ANNA", voice, 30, 0, 43, 47, 61);
                     ((RichTextBox)window.Controls.Find("_editor", true)[0]).Text = Script;
+                    if (clip != null)
+                    {
+                        // Imported on Anna's line, as the media menu does.
+                        ((MediaTrackView)window.Controls.Find("_mediaTrack", true)[0]).ImportFile(clip, 50, 50);
+                    }
                     OC.G.ProgressChanged += progress;
                     OC.G.OperationCompleted += completed;
                     window.ExportBook(file, BO.MO.G, WO.bip(3)[0].G);
@@ -96,6 +130,8 @@ public class ExportTests
                         Application.DoEvents();
                         Thread.Sleep(20);
                     }
+                    // The clip's import changed the project; closing asks nothing.
+                    window.SetModified(false);
                     window.Close();
                 }
             }

@@ -402,7 +402,7 @@ namespace A
 
         /// <summary>
         /// Renders all sentences in script order, then trailing silence. The finally block releases
-        /// the pinned buffer and images, calls writer.G() and reports completion with the cancel
+        /// the pinned buffers and images, calls writer.G() and reports completion with the cancel
         /// flag. This happens whether rendering finished, was cancelled or threw.
         /// </summary>
         public void G()
@@ -492,6 +492,14 @@ namespace A
                 if(audioBufferHandle.IsAllocated )
                 {
                     audioBufferHandle.Free();
+                }
+                if(decodeBufferHandle.IsAllocated )
+                {
+                    decodeBufferHandle.Free();
+                }
+                if(pendingAudioHandle.IsAllocated )
+                {
+                    pendingAudioHandle.Free();
                 }
 
                 if (null != currentImage)
@@ -983,6 +991,7 @@ namespace A
             }
             position = sentence.Z;   // whether there's narration or not, 
                           // we'll always clock up to the end of the speech/script.
+            synthesizer.Dispose();
         }
 
 		/// <summary>
@@ -1270,6 +1279,15 @@ namespace A
                             // arrives.
                             decodeDone.WaitOne();
 
+                            // Bytes still below the quarter-second batch are written here.
+                            if (pendingBytes > 0 && cancelled == false)
+                            {
+                                LP.G(ref pendingAudio, pendingBytes, volumeScale);
+                                writer.G(pendingAudioHandle.AddrOfPinnedObject(), (int)pendingBytes);
+                                samplesSent += pendingBytes;
+                            }
+                            pendingBytes = 0L;
+
                             // Zero bytes after the clip, 4800 per channel.
                             int silenceLength=4800*DR.G.O;
                             silence.CopyTo(decodeBuffer , 0);
@@ -1285,6 +1303,11 @@ namespace A
                     }
                 }
                 decoder.G();
+                if (decodeDone != null)
+                {
+                    decodeDone.Close();
+                    decodeDone = null;
+                }
              
                 // Each clip adds its length plus 544217 ticks, about 54 ms, to elapsedTime.
                 long trailingTime = 544217L; 
@@ -1360,8 +1383,8 @@ namespace A
                             }
                             
                                 Thread.Sleep(60);
-                            readCount = decoded.Read(decodeBuffer, 0, chunkSize);
                             bytesRead += readCount;
+                            readCount = decoded.Read(decodeBuffer, 0, chunkSize);
                         }
                         decoded.Close();
                         silence.CopyTo(decodeBuffer, 0);
