@@ -1544,11 +1544,12 @@ namespace A
 
         private void RunPreview()
         {
+            SpeechSynthesizer synthesizer = null;
             try
             {
                 InitEngine();
                 SP document = OC.G.biu(this);
-                SpeechSynthesizer synthesizer = new SpeechSynthesizer();
+                synthesizer = new SpeechSynthesizer();
                 while (!stopPreview)
                 {
                     VoiceInfo voiceInfo = LP.G(synthesizer, previewVoice.Z);
@@ -1675,6 +1676,10 @@ namespace A
             finally
             {
                 ShutdownEngine();
+                if (synthesizer != null)
+                {
+                    synthesizer.Dispose();
+                }
             }
         }
 
@@ -1816,6 +1821,7 @@ namespace A
                     width = itemWidth;
                 }
             }
+            graphics.Dispose();
             combo.DropDownWidth = width;
         }
 

@@ -468,7 +468,7 @@ namespace A
 			if (this.previewThread != null)
 			{
 				this.previewThread.Interrupt();
-				this.previewThread.Join(250);
+				this.previewThread.Join();
 				this.previewThread = null;
 			}
 			this.previewButton.Text = EB.PREVIEW;
@@ -476,13 +476,14 @@ namespace A
 
 		private void PreviewThreadProc()
 		{
+			SpeechSynthesizer speechSynthesizer = null;
 			try
 			{
 				if (!this.voiceEngine.a_)
 				{
 					this.InitializeEngine();
 				}
-				SpeechSynthesizer speechSynthesizer = new SpeechSynthesizer();
+				speechSynthesizer = new SpeechSynthesizer();
 				while (!this.stopRequested)
 				{
 					VoiceInfo voiceInfo = LP.G(speechSynthesizer, this.actor.Z);
@@ -584,6 +585,14 @@ namespace A
 			finally
 			{
 				this.ReleaseEngine();
+				if (this.previewBufferHandle.IsAllocated)
+				{
+					this.previewBufferHandle.Free();
+				}
+				if (speechSynthesizer != null)
+				{
+					speechSynthesizer.Dispose();
+				}
 			}
 			this.OnPreviewFinished(this);
 		}

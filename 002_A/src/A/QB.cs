@@ -256,8 +256,7 @@ namespace A
             {
                 VB method = new VB(OnPlaybackCompleted);
                 // BeginInvoke is used rather than Invoke because the UI thread may be blocked in
-                // J's Join waiting for this thread. Invoke would stall there until the 250 ms
-                // timeout.
+                // J's Join waiting for this thread. Invoke would never return there.
                 BeginInvoke(method, new object[] { state });
                 return;
             }
@@ -385,9 +384,9 @@ namespace A
             if (playbackThread != null)
             {
                 playbackThread.Interrupt();
-                // This waits at most 250 ms. The reference is dropped whether or not the thread
-                // has ended, so a new preview can start while the old thread is still finishing.
-                bool stopped = playbackThread.Join(250);
+                // This waits until the thread has ended, so no old thread plays on beside a new
+                // preview.
+                playbackThread.Join();
                 playbackThread = null;
             }
 
@@ -404,6 +403,7 @@ namespace A
         /// </summary>
         private void PlaybackThread()
         {
+            SpeechSynthesizer engine = null;
             // Every exception, including the interrupt from J, is swallowed here. The patch is
             // closed in finally and completion is raised afterwards in every case.
             try
@@ -421,7 +421,7 @@ namespace A
                             OpenPatch();
                         }
 
-                        SpeechSynthesizer engine = new SpeechSynthesizer();
+                        engine = new SpeechSynthesizer();
                         // The preview repeats until a stop is requested. Each pass reselects the
                         // voice, reapplies all effect settings and synthesizes the SSML again.
                         while (!stopRequested)
@@ -527,9 +527,8 @@ namespace A
                                         k += 3;
                                     }
 
-                                    // The previous buffer is unpinned only here, when the next
-                                    // pass pins a new one. The last buffer stays pinned after
-                                    // playback ends.
+                                    // The previous buffer is unpinned here, when the next pass
+                                    // pins a new one; the last one once the patch is closed.
                                     if (audioHandle.IsAllocated)
                                     {
                                         audioHandle.Free();
@@ -575,6 +574,14 @@ namespace A
             finally
             {
                 ClosePatch();
+                if (audioHandle.IsAllocated)
+                {
+                    audioHandle.Free();
+                }
+                if (engine != null)
+                {
+                    engine.Dispose();
+                }
             }
             // This raises PlaybackCompleted on the worker thread after the patch is closed. The
             // handler moves the work to the UI thread.
