@@ -675,6 +675,11 @@ namespace A
                 }
                 // so.G() runs whenever the clip opened, even when the format check failed.
                 so.G();
+                if (pg != null)
+                {
+                    pg.Close();
+                    pg = null;
+                }
             }
         }
 
@@ -804,6 +809,11 @@ namespace A
                 int volume = (int)(voice.Volume * this.nl);
                 spSynth.Volume = Math.Min(volume, 100);
                 NP npVoice = qg.FindVoice(voice.TTSVoiceID);
+                // An unknown voice ID falls back to ng, as in synthesis.
+                if (npVoice == null)
+                {
+                    npVoice = m_WorkingSpeechSynthRef;
+                }
                 VoiceInfo vInfo = LP.G(spSynth, npVoice.Z);
                 spSynth.SelectVoice(vInfo.Name);
                 using (MemoryStream memStream = new MemoryStream())
@@ -843,6 +853,10 @@ namespace A
             }
             catch
             {
+            }
+            finally
+            {
+                spSynth.Dispose();
             }
 
             return estimatedTime;
@@ -1022,6 +1036,10 @@ namespace A
             }
             catch (Exception)
             {
+            }
+            finally
+            {
+                spSynth.Dispose();
             }
 
             return xq;

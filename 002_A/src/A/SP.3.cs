@@ -473,8 +473,12 @@ namespace A
                 }
                 if (stream != null)
                 {
-                    image = Image.FromStream(stream);
-                    stream.Close();
+                    // The image is copied, so it outlives the stream that is closed here.
+                    using (stream)
+                    using (Image loaded = Image.FromStream(stream))
+                    {
+                        image = new Bitmap(loaded);
+                    }
                 }
             }
             catch
@@ -745,7 +749,7 @@ namespace A
                     if (ok || !File.Exists(oh))
                     {
                         SaveProjectAs();
-                        ok = true;
+                        ok = false;
                     }
                     else if (IsModified)
                     {
