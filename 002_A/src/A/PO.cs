@@ -269,7 +269,8 @@ namespace A {
 
 									System.Diagnostics.ProcessStartInfo info = new System.Diagnostics.ProcessStartInfo("cmd.exe",
 										"/C " + cmd.InnerText + " /u /silent");
-									System.Diagnostics.Process.Start(info).WaitForExit(30000);
+									using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(info))
+										process.WaitForExit(30000);
 									// reload voices onto list
 									TC.G.Reload();
 									this.LoadProducts();

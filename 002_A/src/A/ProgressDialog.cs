@@ -122,8 +122,8 @@ namespace A
                 // string.
                 DateTime time = DateTime.MinValue.Add(this._elapsed);
                 // Remaining time is elapsed × 100 / percent − elapsed. For example, 30 s elapsed
-                // at 25% gives 120 s in total, so 90 s remain.
-                long num = ((long) ((this._elapsed.Ticks * 100L) / this.Percent)) - this._elapsed.Ticks;
+                // at 25% gives 120 s in total, so 90 s remain; past 100% none remains.
+                long num = ((long) ((this._elapsed.Ticks * 100L) / Math.Min(this.Percent, 100f))) - this._elapsed.Ticks;
                 DateTime time2 = DateTime.MinValue.Add(new TimeSpan(num));
                 string str = time.ToString(BL.G(5303));
                 string str2 = time2.ToString(BL.G(5303));

@@ -126,8 +126,10 @@ namespace A
 
 		private void wc_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
 		{
-			_strResult = e.Result;
-			OC.G.G(this,_bCancelled);
+			// A failed or cancelled download has no result and ends the dialog as cancelled.
+			if (e.Error == null && !e.Cancelled)
+				_strResult = e.Result;
+			OC.G.G(this,_bCancelled || e.Error != null || e.Cancelled);
 		}
 	}
 }

@@ -2374,6 +2374,7 @@ namespace A
 
 			string WAVfilename = this.fileTextBox.Text;
 			bool bRenamed = false;
+			bool keepTake = false;
 			// Recording again over the file made by the previous recording overwrites it without
 			// asking. Any other existing path, or an empty one, opens the save dialog.
 			if(File.Exists(WAVfilename)==true)
@@ -2409,15 +2410,18 @@ namespace A
 				// copy the file from our temporary name
 				try
 				{
-					// Copy errors are ignored; the file box and IsModified then stay as they were.
+					// On a copy error the file box and IsModified stay as they were.
 					File.Copy(tempRecordFile, WAVfilename,true);
 					this.fileTextBox.Text = WAVfilename;
 					this.IsModified = true;
 					// only a file this take was copied to may be recorded over without asking
 					this.lastRecordedFile = WAVfilename;
 				}
-				catch
+				catch(Exception f)
 				{
+					// The take is kept in the temporary file, which the message names.
+					MessageBox.Show(f.Message + Environment.NewLine + tempRecordFile);
+					keepTake = true;
 				}
 			}
 
@@ -2434,10 +2438,10 @@ namespace A
 			this.previousLineButton.Enabled = true;
 			this.characterComboBox.Enabled = true;
 
-			// remove the temporary recording
+			// remove the temporary recording, unless it holds a take that could not be copied
 			try
 			{
-				if(true==File.Exists(tempRecordFile))
+				if(!keepTake && true==File.Exists(tempRecordFile))
 					File.Delete(tempRecordFile);
 			}
 			catch

@@ -159,11 +159,12 @@ namespace A
             machineTB.AppendText(os.Substring(cNETFramework.Length));
             machineTB.AppendText(Environment.Version.ToString() + newLine);
 
-            // TickCount is milliseconds since system start. Only the Hours, Minutes and Seconds
-            // parts are shown, without zero padding, so 3,723,000 ms gives "1:2:3".
+            // TickCount is milliseconds since system start, read unsigned past 24.9 days. Whole
+            // hours, minutes and seconds are shown, without zero padding, so 3,723,000 ms gives
+            // "1:2:3".
             int ticks = Environment.TickCount;
-            TimeSpan elapsedSpan = new TimeSpan(0, 0, 0, 0, ticks);
-            string runningTime = elapsedSpan.Hours + ":" + elapsedSpan.Minutes + ":" + elapsedSpan.Seconds + StringTable.Get(61981);
+            TimeSpan elapsedSpan = TimeSpan.FromMilliseconds((uint)ticks);
+            string runningTime = (int)elapsedSpan.TotalHours + ":" + elapsedSpan.Minutes + ":" + elapsedSpan.Seconds + StringTable.Get(61981);
 
             machineTB.AppendText(cTimeRunningObject);
             machineTB.AppendText(os.Substring(cTimeRunningObject.Length));

@@ -51,8 +51,8 @@ namespace A {
 		}
 		private String contactTarget;
 		private void OnDetailsButtonClick(object sender, EventArgs e) {
-			SL detailsDialog = new SL();
-			detailsDialog.ShowDialog();
+			using (SL detailsDialog = new SL())
+				detailsDialog.ShowDialog();
 		}
 		private void OnWebsiteLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
 			CC.G(this, BL.G(8775));

@@ -87,6 +87,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
             g.DrawPath(Pens.LightGray, gp);
+            gp.Dispose();
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.None;
 
             // The fitted label and its size are cached until LengthChanged clears them.
