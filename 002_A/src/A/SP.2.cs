@@ -487,83 +487,94 @@ namespace A
 
                 pi = GCHandle.Alloc(ph, GCHandleType.Pinned);
                 Stream stream = null;
-                
-                MemoryStream ms = na.G(sentence.ClipFile);
-                if (ms != null)
+                try
                 {
-                    if (A.S.G(ms))
+                
+                    MemoryStream ms = na.G(sentence.ClipFile);
+                    if (ms != null)
                     {
-                        stream = A.S.Z(ms, 1, DR.G.z_, DR.G.O, DR.G.Z);
-
-                        stream.Seek(0, SeekOrigin.Begin);
-                        // Duration in ms, assuming 176400 bytes per second (88200 * 2); 1764000
-                        // bytes give 10000 ms.
-                        long duration = stream.Length * 1000 / 88200 / 2;
-                        long total = 0;
-                        float percentage = 0;
-                        DateTime startTime = DateTime.Now;
-
-                        // The clip is fed in chunks of 22050 bytes, an eighth of a second at that
-                        // rate, with a 60 ms pause after each.
-                        int read = stream.Read(ph, 0, windowSize);
-                        TimeSpan elapsed;
-                        while (read > 0)
+                        if (A.S.G(ms))
                         {
-                            LP.G(ref ph, read, nl);
-                            nh.G(pi.AddrOfPinnedObject(), read);
-                            
-                            bool stopped = false;
-                            if (nk)
+                            stream = A.S.Z(ms, 1, DR.G.z_, DR.G.O, DR.G.Z);
+
+                            stream.Seek(0, SeekOrigin.Begin);
+                            // Duration in ms, assuming 176400 bytes per second (88200 * 2); 1764000
+                            // bytes give 10000 ms.
+                            long duration = stream.Length * 1000 / 88200 / 2;
+                            long total = 0;
+                            float percentage = 0;
+                            DateTime startTime = DateTime.Now;
+
+                            // The clip is fed in chunks of 22050 bytes, an eighth of a second at that
+                            // rate, with a 60 ms pause after each.
+                            int read = stream.Read(ph, 0, windowSize);
+                            TimeSpan elapsed;
+                            while (read > 0)
                             {
-                                if (!nh.a_)
+                                LP.G(ref ph, read, nl);
+                                nh.G(pi.AddrOfPinnedObject(), read);
+                            
+                                bool stopped = false;
+                                if (nk)
                                 {
-                                    nh.Z();
-                                    nk = false;
-                                    stopped = true;
+                                    if (!nh.a_)
+                                    {
+                                        nh.Z();
+                                        nk = false;
+                                        stopped = true;
+                                    }
                                 }
+                                if (!stopped)
+                                {
+                                    Thread.Sleep(60);
+                                }
+                                read = stream.Read(ph, 0, windowSize);
+                                total += read;
+                                int position = (int)(percentage * wordCount) + sentence.Start;
+                                Z(position);
+                                img = OC.G.G(this, (float)position, 320, 240);
+                                OC.G.G(this, img);
+                                OC.G.G(this, position);
+                                percentage = (float)((DateTime.Now - startTime).TotalMilliseconds / duration);
                             }
-                            if (!stopped)
-                            {
-                                Thread.Sleep(60);
-                            }
-                            read = stream.Read(ph, 0, windowSize);
-                            total += read;
-                            int position = (int)(percentage * wordCount) + sentence.Start;
-                            Z(position);
-                            img = OC.G.G(this, (float)position, 320, 240);
-                            OC.G.G(this, img);
-                            OC.G.G(this, position);
-                            percentage = (float)((DateTime.Now - startTime).TotalMilliseconds / duration);
-                        }
-                        stream.Close();
+                            stream.Close();
 
-                        // assumingStereo is all zeros, so this sends 4800 bytes of silence after
-                        // the clip.
-                        assumingStereo.CopyTo(ph, 0);
-                        nh.G(pi.AddrOfPinnedObject(), 4800);
+                            // assumingStereo is all zeros, so this sends 4800 bytes of silence after
+                            // the clip.
+                            assumingStereo.CopyTo(ph, 0);
+                            nh.G(pi.AddrOfPinnedObject(), 4800);
 
-                        elapsed = DateTime.Now - startTime;
-                        // Keeps the highlight moving until the clip's computed duration has
-                        // passed.
-                        while (elapsed.TotalMilliseconds < duration)
-                        {
-                            int position = (int)(percentage * wordCount) + sentence.Start;
-                            Z(position);
-                            percentage = (float)(elapsed.TotalMilliseconds / duration);
-                            
-                            img = OC.G.G(this, (float)position, 320, 240);
-                            OC.G.G(this, img);
-                            OC.G.G(this, position);
-
-                            Thread.Sleep(60);
                             elapsed = DateTime.Now - startTime;
+                            // Keeps the highlight moving until the clip's computed duration has
+                            // passed.
+                            while (elapsed.TotalMilliseconds < duration)
+                            {
+                                int position = (int)(percentage * wordCount) + sentence.Start;
+                                Z(position);
+                                percentage = (float)(elapsed.TotalMilliseconds / duration);
+                            
+                                img = OC.G.G(this, (float)position, 320, 240);
+                                OC.G.G(this, img);
+                                OC.G.G(this, position);
+
+                                Thread.Sleep(60);
+                                elapsed = DateTime.Now - startTime;
+                            }
+                            img = OC.G.G(this, (float)sentence.Z, 320, 240);
+                            OC.G.G(this, img);
+                            OC.G.G(this, sentence.Z);
                         }
-                        img = OC.G.G(this, (float)sentence.Z, 320, 240);
-                        OC.G.G(this, img);
-                        OC.G.G(this, sentence.Z);
                     }
                 }
-                pi.Free();
+                finally
+                {
+                    // Also when playback was stopped during the clip.
+                    if (stream != null)
+                    {
+                        stream.Close();
+                    }
+                    pi.Free();
+                }
             }
         }
 
@@ -573,112 +584,119 @@ namespace A
             SO so = new SO();
             if (so.G(sentence.ClipFile))
             {
-                pm = sentence.Start;
-                pn = sentence.Z;
-                po = (float)pm;
-                pp = so.bio();
-                pu = DateTime.Now;
-                int bits, channels, sampleRate;
-                so.G(out bits, out channels, out sampleRate);
-                // A clip whose format differs from the output is converted, then its format is
-                // read again. Only 16-bit, 44100 Hz clips with the output's channel count are
-                // played.
-                if (DR.G.z_ != bits 
-                    || DR.G.O != channels
-                    || (int)DR.G.Z != sampleRate)
+                try
                 {
-                    bool result = so.G(DR.G.z_, DR.G.O, (int)DR.G.Z);
-                }
-                
-                so.G(out bits, out channels, out sampleRate);
-
-                if (16 == bits)
-                {
-                    if (DR.G.O == channels)
+                    pm = sentence.Start;
+                    pn = sentence.Z;
+                    po = (float)pm;
+                    pp = so.bio();
+                    pu = DateTime.Now;
+                    int bits, channels, sampleRate;
+                    so.G(out bits, out channels, out sampleRate);
+                    // A clip whose format differs from the output is converted, then its format is
+                    // read again. Only 16-bit, 44100 Hz clips with the output's channel count are
+                    // played.
+                    if (DR.G.z_ != bits 
+                        || DR.G.O != channels
+                        || (int)DR.G.Z != sampleRate)
                     {
-                        if (44100 == sampleRate)
+                        bool result = so.G(DR.G.z_, DR.G.O, (int)DR.G.Z);
+                    }
+                
+                    so.G(out bits, out channels, out sampleRate);
+
+                    if (16 == bits)
+                    {
+                        if (DR.G.O == channels)
                         {
-                            // The buffer holds two seconds of audio: 44100 * 2 * 2 * 2 = 352800
-                            // bytes with two channels. pj is twice that size.
-                            int size = sampleRate * channels * (bits / 8) * 2;
-                            ph = new byte[size];
-                            pj = new byte[size * 2];
-                            byte[] assumingStereo = new byte[size];
+                            if (44100 == sampleRate)
+                            {
+                                // The buffer holds two seconds of audio: 44100 * 2 * 2 * 2 = 352800
+                                // bytes with two channels. pj is twice that size.
+                                int size = sampleRate * channels * (bits / 8) * 2;
+                                ph = new byte[size];
+                                pj = new byte[size * 2];
+                                byte[] assumingStereo = new byte[size];
                             
-                            if (pi.IsAllocated)
-                            {
-                                pi.Free();
-                            }
-
-                            pi = GCHandle.Alloc(ph, GCHandleType.Pinned);
-                            if (pl.IsAllocated)
-                            {
-                                pl.Free();
-                            }
-                            pl = GCHandle.Alloc(pj, GCHandleType.Pinned);
-
-                            OC.G.U(this, sentence.Start, sentence.Z - sentence.Start + 1, true);
-                            img = OC.G.G(this, (float)pm, 320, 240);
-                            OC.G.G(this, img);
-                            OC.G.G(this, pm);
-                            if (so.G(pi.AddrOfPinnedObject(), size, pf))
-                            {
-                                // bjx sets pg on the final zero-byte read, and WaitOne blocks
-                                // until then.
-                                pg = new AutoResetEvent(false);
-                                if (so.bin())
+                                if (pi.IsAllocated)
                                 {
-                                    bool result = pg.WaitOne();
-                                    so.Z();
                                     pi.Free();
                                 }
-                                // Bytes still below the quarter-second threshold remain in pj and
-                                // are sent here.
-                                if (pk > 0)
-                                {
-                                    nh.G(pl.AddrOfPinnedObject(), (int)pk);
-                                    pk = 0;
-                                }
 
-                                TimeSpan t1 = DateTime.Now - pu;
-                                int howLong = (int)(pp - t1.TotalMilliseconds);
-                                while (howLong > 0)
+                                pi = GCHandle.Alloc(ph, GCHandleType.Pinned);
+                                if (pl.IsAllocated)
                                 {
-                                    double percentage = t1.TotalMilliseconds / pp;
-                                    int position = (int)(((pn - pm) * percentage) + pm);
-                                    Z(position);
-                                    img = OC.G.G(this, (float)position, 320, 240);
-                                    OC.G.G(this, img);
-                                    OC.G.G(this, position);
-                                    t1 = DateTime.Now - pu;
-                                    howLong = (int)(pp - t1.TotalMilliseconds);
-                                    int sleptAlready = 60;
-                                    sleptAlready = Math.Min(howLong, 60);
-                                    if (sleptAlready > 0)
-                                    {
-                                        Thread.Sleep(sleptAlready);
-                                    }
+                                    pl.Free();
                                 }
-                                
-                                assumingStereo.CopyTo(pj, 0);
-                                nh.G(pl.AddrOfPinnedObject(), 4800);
-                                Thread.Sleep(60);
+                                pl = GCHandle.Alloc(pj, GCHandleType.Pinned);
 
-                                img = OC.G.G(this, (float)pn, 320, 240);
+                                OC.G.U(this, sentence.Start, sentence.Z - sentence.Start + 1, true);
+                                img = OC.G.G(this, (float)pm, 320, 240);
                                 OC.G.G(this, img);
-                                OC.G.G(this, pn);
-                                pl.Free();
-                            }
-                        }
+                                OC.G.G(this, pm);
+                                if (so.G(pi.AddrOfPinnedObject(), size, pf))
+                                {
+                                    // bjx sets pg on the final zero-byte read, and WaitOne blocks
+                                    // until then.
+                                    pg = new AutoResetEvent(false);
+                                    if (so.bin())
+                                    {
+                                        bool result = pg.WaitOne();
+                                        so.Z();
+                                        pi.Free();
+                                    }
+                                    // Bytes still below the quarter-second threshold remain in pj and
+                                    // are sent here.
+                                    if (pk > 0)
+                                    {
+                                        nh.G(pl.AddrOfPinnedObject(), (int)pk);
+                                        pk = 0;
+                                    }
 
+                                    TimeSpan t1 = DateTime.Now - pu;
+                                    int howLong = (int)(pp - t1.TotalMilliseconds);
+                                    while (howLong > 0)
+                                    {
+                                        double percentage = t1.TotalMilliseconds / pp;
+                                        int position = (int)(((pn - pm) * percentage) + pm);
+                                        Z(position);
+                                        img = OC.G.G(this, (float)position, 320, 240);
+                                        OC.G.G(this, img);
+                                        OC.G.G(this, position);
+                                        t1 = DateTime.Now - pu;
+                                        howLong = (int)(pp - t1.TotalMilliseconds);
+                                        int sleptAlready = 60;
+                                        sleptAlready = Math.Min(howLong, 60);
+                                        if (sleptAlready > 0)
+                                        {
+                                            Thread.Sleep(sleptAlready);
+                                        }
+                                    }
+                                
+                                    assumingStereo.CopyTo(pj, 0);
+                                    nh.G(pl.AddrOfPinnedObject(), 4800);
+                                    Thread.Sleep(60);
+
+                                    img = OC.G.G(this, (float)pn, 320, 240);
+                                    OC.G.G(this, img);
+                                    OC.G.G(this, pn);
+                                    pl.Free();
+                                }
+                            }
+
+                        }
                     }
                 }
-                // so.G() runs whenever the clip opened, even when the format check failed.
-                so.G();
-                if (pg != null)
+                finally
                 {
-                    pg.Close();
-                    pg = null;
+                    // so.G() runs whenever the clip opened, even when the format check failed or
+                    // playback was stopped during the clip.
+                    so.G();
+                    if (pg != null)
+                    {
+                        pg.Close();
+                        pg = null;
+                    }
                 }
             }
         }
