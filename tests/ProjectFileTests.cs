@@ -6,6 +6,7 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using A;
+using SBUtility;
 using SBZipUtil;
 using Xunit;
 using ZalriDor.ScreenplayViewer;
@@ -158,5 +159,34 @@ public class ProjectFileTests
 
         Assert.True(refused);
         Assert.Equal(EB.IV_DROP_PROJECT_INVALID, reader.ErrorMessage);
+    }
+
+    [Fact]
+    public void PackageItemMissingFromItsSourcePackageIsTakenFromItsFile()
+    {
+        string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(folder);
+        string clip = Path.Combine(folder, "line.wav");
+        File.WriteAllBytes(clip, new byte[] { 1, 2, 3 });
+        SBZIPInterface old = new SBZIPInterface();
+        old.Add("hero.png", new byte[] { 9, 8 });
+        SBZIPInterface package = new SBZIPInterface(Path.Combine(folder, "play.project"));
+        package.Storage = new NameValPairWImports(new MemoryStream(old.CreateMemoryStream().ToArray()));
+        foreach (string file in new string[] { "hero.png", clip })
+        {
+            SBZIPFileTransferWithNaming item = new SBZIPFileTransferWithNaming(file);
+            item.PassFromForeignFile = true;
+            package.Add(item);
+        }
+
+        package.Create();
+        NameValPairWImports written = new NameValPairWImports(package.ArchivePath);
+        NameValPairWImports built = new NameValPairWImports(new MemoryStream(package.CreateMemoryStream().ToArray()));
+
+        Assert.Equal(new byte[] { 9, 8 }, written["hero.png"].ToArray());
+        Assert.Equal(new byte[] { 1, 2, 3 }, written["line.wav"].ToArray());
+        Assert.Equal(new byte[] { 9, 8 }, built["hero.png"].ToArray());
+        Assert.Equal(new byte[] { 1, 2, 3 }, built["line.wav"].ToArray());
+        Directory.Delete(folder, true);
     }
 }

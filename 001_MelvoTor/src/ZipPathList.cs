@@ -119,14 +119,20 @@ namespace SBZipUtil
             ZipInputStream zipIn = new ZipInputStream(GetZipStream());
             ZipEntry entry = null;
 
-            while((entry = zipIn.GetNextEntry()) != null)
+            try
             {
-                if(entry.Name.IndexOf(search) >= 0)
+                while((entry = zipIn.GetNextEntry()) != null)
                 {
-                    int index = al.Add(entry.Name);
+                    if(entry.Name.IndexOf(search) >= 0)
+                    {
+                        int index = al.Add(entry.Name);
+                    }
                 }
             }
-            zipIn.Close();
+            finally
+            {
+                zipIn.Close();
+            }
 
             return al.ToArray(typeof(System.String)) as string[];
         }
@@ -140,15 +146,21 @@ namespace SBZipUtil
             ZipInputStream zipIn = new ZipInputStream(GetZipStream());
             ZipEntry entry = null;
 
-            while((entry = zipIn.GetNextEntry()) != null)
+            try
             {
-                if(entry.Name.IndexOf(search) >= 0)
+                while((entry = zipIn.GetNextEntry()) != null)
                 {
-                    bMatch = true;
-                    break;
+                    if(entry.Name.IndexOf(search) >= 0)
+                    {
+                        bMatch = true;
+                        break;
+                    }
                 }
             }
-            zipIn.Close();
+            finally
+            {
+                zipIn.Close();
+            }
 
             return bMatch;
         }
@@ -168,23 +180,29 @@ namespace SBZipUtil
                 int buf_size = 2048;
                 byte[] data = new byte[buf_size];
 
-                while((entry = zipIn.GetNextEntry()) != null)
+                try
                 {
-                    if(entry.Name.IndexOf(search) >= 0)
+                    while((entry = zipIn.GetNextEntry()) != null)
                     {
-                        outStream = new MemoryStream();
-                        int total = 0;
-                        while((size = zipIn.Read(data, 0, data.Length)) > 0) 
+                        if(entry.Name.IndexOf(search) >= 0)
                         {
-                            outStream.Write(data, 0, size);
-                            total += size;
+                            outStream = new MemoryStream();
+                            int total = 0;
+                            while((size = zipIn.Read(data, 0, data.Length)) > 0) 
+                            {
+                                outStream.Write(data, 0, size);
+                                total += size;
+                            }
+                            outStream.Flush();
+                            long seek = outStream.Seek(0, SeekOrigin.Begin);
+                            break;
                         }
-                        outStream.Flush();
-                        long seek = outStream.Seek(0, SeekOrigin.Begin);
-                        break;
                     }
                 }
-                zipIn.Close();
+                finally
+                {
+                    zipIn.Close();
+                }
             }
 
             return outStream;
@@ -216,18 +234,24 @@ namespace SBZipUtil
             {
                 ZipInputStream zipIn = new ZipInputStream(GetZipStream());
                 ZipEntry entry = null;
-                while((entry = zipIn.GetNextEntry()) != null)
+                try
                 {
-                    if(entry.Name.IndexOf(search) >= 0)
+                    while((entry = zipIn.GetNextEntry()) != null)
                     {
-                        streamLength = entry.Size;
-                        retStream = zipIn;
-                        break;
+                        if(entry.Name.IndexOf(search) >= 0)
+                        {
+                            streamLength = entry.Size;
+                            retStream = zipIn;
+                            break;
+                        }
                     }
                 }
-                // 1st check done - Close up if stream wasn't found
-                if(retStream == null)
-                    zipIn.Close();
+                finally
+                {
+                    // 1st check done - Close up if stream wasn't found
+                    if(retStream == null)
+                        zipIn.Close();
+                }
             }
             return retStream;
         }
@@ -242,23 +266,35 @@ namespace SBZipUtil
                 int buf_size = 65536;
                 byte[] data = new byte[buf_size];
 
-                while((entry = zipIn.GetNextEntry()) != null)
+                try
                 {
-                    // Unlike the other lookups, this requires an exact name match. An existing
-                    // file at extractPath is overwritten.
-                    if(entry.Name == entryName)
+                    while((entry = zipIn.GetNextEntry()) != null)
                     {
-                        FileStream outFile = new FileStream(extractPath, FileMode.Create, FileAccess.Write);
-                        while((size = zipIn.Read(data, 0, data.Length)) > 0) 
+                        // Unlike the other lookups, this requires an exact name match. An existing
+                        // file at extractPath is overwritten.
+                        if(entry.Name == entryName)
                         {
-                            outFile.Write(data, 0, size);
+                            FileStream outFile = new FileStream(extractPath, FileMode.Create, FileAccess.Write);
+                            try
+                            {
+                                while((size = zipIn.Read(data, 0, data.Length)) > 0) 
+                                {
+                                    outFile.Write(data, 0, size);
+                                }
+                                outFile.Flush();
+                            }
+                            finally
+                            {
+                                outFile.Close();
+                            }
+                            break;
                         }
-                        outFile.Flush();
-                        outFile.Close();
-                        break;
                     }
                 }
-                zipIn.Close();
+                finally
+                {
+                    zipIn.Close();
+                }
             }
         }
     }

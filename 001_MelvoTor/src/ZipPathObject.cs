@@ -161,20 +161,26 @@ namespace SBUtility
         private void Update()
         {
             ZipFile zip = (dirList.Count == 0) ? ZipFile.Create(zipPath) : new ZipFile(File.Open(zipPath, FileMode.Open, FileAccess.ReadWrite));
-            zip.BeginUpdate(new DiskArchiveStorage(zip, FileUpdateMode.Direct));
-            foreach(SBPackage pkgfile in fileList)
+            try
             {
-                if(!dirList.Contains(pkgfile.ArchivePath))
+                zip.BeginUpdate(new DiskArchiveStorage(zip, FileUpdateMode.Direct));
+                foreach(SBPackage pkgfile in fileList)
                 {
-                    if(pkgfile.IsCompressed)
-                        zip.Add(new StreamSource(sourceFile.Read(pkgfile.FilePath)), pkgfile.ArchivePath);
-                    else
-                        zip.Add(pkgfile.FilePath, pkgfile.ArchivePath);
-                    dirList.Add(pkgfile.ArchivePath, 0);
+                    if(!dirList.Contains(pkgfile.ArchivePath))
+                    {
+                        if(pkgfile.IsCompressed)
+                            zip.Add(new StreamSource(sourceFile.Read(pkgfile.FilePath)), pkgfile.ArchivePath);
+                        else
+                            zip.Add(pkgfile.FilePath, pkgfile.ArchivePath);
+                        dirList.Add(pkgfile.ArchivePath, 0);
+                    }
                 }
+                zip.CommitUpdate();
             }
-            zip.CommitUpdate();
-            zip.Close();
+            finally
+            {
+                zip.Close();
+            }
         }
 
         private sealed class StreamSource : IStaticDataSource
@@ -201,75 +207,86 @@ namespace SBUtility
             // than once.
             dirList = new Hashtable();
             ZipOutputStream zipOut = new ZipOutputStream(File.Create(zipPath));
-            zipOut.SetLevel(5);   // 0 - store only to 9 - means best compression
-            byte[] buffer = new byte[2048];
-
-            // Loop through the fileList adding our files to our Zip file
-            foreach(SBPackage pkgfile in fileList)
+            try
             {
-                if(!dirList.Contains(pkgfile.ArchivePath))
+                zipOut.SetLevel(5);   // 0 - store only to 9 - means best compression
+                byte[] buffer = new byte[2048];
+
+                // Loop through the fileList adding our files to our Zip file
+                foreach(SBPackage pkgfile in fileList)
                 {
-                    string readPath;
-                    System.DateTime writeTime = System.DateTime.UtcNow;
-                    long readSize = 0;
-                    Stream readStream = null;
-                    // A Compressed item with no PackageObject set falls through to the byte array
-                    // or the disk file.
-                    if(pkgfile.IsCompressed && sourceFile != null)
+                    if(!dirList.Contains(pkgfile.ArchivePath))
                     {
-                        // The source entry is found by substring match, so the first entry whose
-                        // name contains ArchivePath is used. It is stored under its last path
-                        // segment only, with "docs/a.txt" becoming "a.txt". The timestamp comes
-                        // from a FileInfo built on that name, which resolves against the current
-                        // directory.
-                        readStream = sourceFile.Read(pkgfile.ArchivePath);
-                        FileInfo fileinfo = new FileInfo(pkgfile.ArchivePath);
-                        readPath = fileinfo.Name;
-                        writeTime = fileinfo.LastWriteTime;
-                        readSize = readStream.Length;
-                    }
-                    else if(pkgfile.IsByteArray)
-                    {
-                        readStream = new MemoryStream(pkgfile.ByteArray, false);
-                        readPath = pkgfile.ArchivePath;
-                        readSize = readStream.Length;
-                    }
-                    else
-                    {
-                        // A disk file keeps its ArchivePath as the entry name and is stamped with
-                        // the current UTC time, not with the file's own write time.
-                        readPath = pkgfile.ArchivePath;
-                        readStream = File.OpenRead(pkgfile.FilePath);
-                        writeTime = System.DateTime.UtcNow;
-                        readSize = readStream.Length;
-                    }
-                    // Then we create an entry in the ZipOutputStream to put our next file in.
-                    ZipEntry zipEntry = new ZipEntry(readPath);
-
-                    // set write time of source file to the zip entry header 
-                    zipEntry.DateTime = writeTime;
-                    zipEntry.Size = readSize;
-
-                    // Compress and store loop
-                    zipOut.PutNextEntry(zipEntry);
-                    {
-                        // Using a fixed size buffer here makes no noticeable difference for output
-                        // but keeps a lid on memory usage.
-                        int size = readStream.Read(buffer, 0, buffer.Length);
-                        while(size > 0)
+                        string readPath;
+                        System.DateTime writeTime = System.DateTime.UtcNow;
+                        long readSize = 0;
+                        Stream readStream = null;
+                        // A Compressed item with no Storage set, or one that Storage does not hold,
+                        // falls through to the byte array or the disk file.
+                        if(pkgfile.IsCompressed && sourceFile != null && (readStream = sourceFile.Read(pkgfile.ArchivePath)) != null)
                         {
-                            zipOut.Write(buffer, 0, size);
-                            size = readStream.Read(buffer, 0, buffer.Length);
+                            // The source entry is found by substring match, so the first entry whose
+                            // name contains ArchivePath is used. It is stored under its last path
+                            // segment only, with "docs/a.txt" becoming "a.txt". The timestamp comes
+                            // from a FileInfo built on that name, which resolves against the current
+                            // directory.
+                            FileInfo fileinfo = new FileInfo(pkgfile.ArchivePath);
+                            readPath = fileinfo.Name;
+                            writeTime = fileinfo.LastWriteTime;
+                            readSize = readStream.Length;
                         }
+                        else if(pkgfile.IsByteArray)
+                        {
+                            readStream = new MemoryStream(pkgfile.ByteArray, false);
+                            readPath = pkgfile.ArchivePath;
+                            readSize = readStream.Length;
+                        }
+                        else
+                        {
+                            // A disk file keeps its ArchivePath as the entry name and is stamped with
+                            // the current UTC time, not with the file's own write time.
+                            readPath = pkgfile.ArchivePath;
+                            readStream = File.OpenRead(pkgfile.FilePath);
+                            writeTime = System.DateTime.UtcNow;
+                            readSize = readStream.Length;
+                        }
+                        try
+                        {
+                            // Then we create an entry in the ZipOutputStream to put our next file in.
+                            ZipEntry zipEntry = new ZipEntry(readPath);
+
+                            // set write time of source file to the zip entry header 
+                            zipEntry.DateTime = writeTime;
+                            zipEntry.Size = readSize;
+
+                            // Compress and store loop
+                            zipOut.PutNextEntry(zipEntry);
+                            {
+                                // Using a fixed size buffer here makes no noticeable difference for output
+                                // but keeps a lid on memory usage.
+                                int size = readStream.Read(buffer, 0, buffer.Length);
+                                while(size > 0)
+                                {
+                                    zipOut.Write(buffer, 0, size);
+                                    size = readStream.Read(buffer, 0, buffer.Length);
+                                }
+                            }
+                        }
+                        finally
+                        {
+                            readStream.Close();
+                        }
+                        // The path is recorded only after the entry has been fully written.
+                        dirList.Add(pkgfile.ArchivePath, 0);
                     }
-                    readStream.Close();
-                    // The path is recorded only after the entry has been fully written.
-                    dirList.Add(pkgfile.ArchivePath, 0);
                 }
+                // Finish writes the central directory; without it the output is not a readable zip.
+                zipOut.Finish();
             }
-            // Finish writes the central directory; without it the output is not a readable zip.
-            zipOut.Finish();
-            zipOut.Close();
+            finally
+            {
+                zipOut.Close();
+            }
         }
 
         /// <summary>
@@ -296,9 +313,8 @@ namespace SBUtility
                         System.DateTime writeTime;
                         long readSize = 0;
                         Stream readStream = null;
-                        if(pkgfile.IsCompressed && sourceFile != null)
+                        if(pkgfile.IsCompressed && sourceFile != null && (readStream = sourceFile.Read(pkgfile.ArchivePath)) != null)
                         {
-                            readStream = sourceFile.Read(pkgfile.ArchivePath);
                             FileInfo fileinfo = new FileInfo(pkgfile.ArchivePath);
                             readPath = fileinfo.Name;
                             writeTime = fileinfo.LastWriteTime;
