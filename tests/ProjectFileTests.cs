@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using A;
 using SBUtility;
@@ -188,5 +189,64 @@ public class ProjectFileTests
         Assert.Equal(new byte[] { 9, 8 }, built["hero.png"].ToArray());
         Assert.Equal(new byte[] { 1, 2, 3 }, built["line.wav"].ToArray());
         Directory.Delete(folder, true);
+    }
+
+    [Fact]
+    public void ProjectSavedOverItsOwnFileThatWasRemovedIsWritten()
+    {
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".project");
+        ProjectWriter writer = new ProjectWriter();
+        writer.Setup(file, file, @"{\rtf1 HERO}", new ScriptVoxData(), new TT(), new MediaTrackView(), new ProjectOptions());
+        writer.Start();
+        ScriptVoxData loaded = new ScriptVoxData();
+        List<MediaTrack> tracks = new List<MediaTrack>();
+        ProjectReader reader = new ProjectReader();
+        reader.Init(file, ref loaded, ref tracks, new List<CharacterItem>(), new ProjectOptions());
+        reader.Start();
+        File.Delete(file);
+
+        Assert.Equal(string.Empty, writer.ErrorMessage);
+        Assert.Equal(@"{\rtf1 HERO}", reader.RTF);
+    }
+
+    [Fact]
+    public void SaveInterruptedWhileStoringItsFilesEndsAbortedAndLeavesNoPackage()
+    {
+        string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".project");
+        string clip = Path.GetTempFileName();
+        MediaTrackView view = new MediaTrackView();
+        MediaTrack track = new MediaTrack();
+        track.MediaItems.Add(new VoiceOverMediaItem(clip, false, 0, 1));
+        view.Tracks.Add(track);
+        ProjectWriter writer = new ProjectWriter();
+        writer.Setup(file, string.Empty, string.Empty, new ScriptVoxData(), new TT(), view, new ProjectOptions());
+        Thread worker = new Thread(writer.Start);
+        ManualResetEvent storing = new ManualResetEvent(false);
+        // The progress dialog holds the writer until it has shown each step; the writer's thread
+        // is interrupted there while it stores the clip.
+        ProgressInfoHandler shown = delegate(object sender, string title, string message, float percent)
+        {
+            if (message.StartsWith(EB.PPW_SAVE_FILE))
+            {
+                storing.Set();
+                new ManualResetEvent(false).WaitOne();
+            }
+        };
+        bool aborted = false;
+        OperationCompletedHandler finished = delegate(object sender, bool cancelled) { aborted = cancelled; };
+        OC.G.ProgressChanged += shown;
+        OC.G.OperationCompleted += finished;
+        worker.Start();
+        storing.WaitOne(10000);
+        worker.Interrupt();
+        worker.Join(10000);
+        OC.G.ProgressChanged -= shown;
+        OC.G.OperationCompleted -= finished;
+        bool left = File.Exists(file);
+        File.Delete(clip);
+        File.Delete(file);
+
+        Assert.True(aborted);
+        Assert.False(left);
     }
 }

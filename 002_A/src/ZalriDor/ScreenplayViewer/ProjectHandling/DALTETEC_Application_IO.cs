@@ -191,9 +191,9 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 
 							if (sceneHeaderList != null)
 							{
-								// Scene headers start at 40% with a 25-point band. Each item is
+								// Scene headers start at 40% with a 20-point band. Each item is
 								// added only if no abort was requested after it was read.
-								_progressScale = (double)25 / (double)sceneHeaderList.ChildNodes.Count;
+								_progressScale = (double)20 / (double)sceneHeaderList.ChildNodes.Count;
 								_progressCnt = 0;
 								foreach (XmlNode item in sceneHeaderList.ChildNodes)
 								{
@@ -656,7 +656,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 					// Saving over an existing project went to a separate temp package. The
 					// original is only deleted and replaced once the package is finished. An
 					// aborted save drops the temp package and keeps the original untouched.
-					if (_file == _oldProjectFile)
+					if (targetFile != _file)
 					{
 						if (_abort)
 						{
@@ -674,6 +674,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			}
 			catch (ThreadInterruptedException)
 			{
+				_abort = true;
 			}
 			catch (Exception ex)
 			{
