@@ -49,9 +49,12 @@ namespace A
             this._lookup.Clear();
             foreach (PronunciationItem item in this._items)
             {
-                // Dictionary.Add throws on a duplicate key, so two items whose words differ only
-                // in case or surrounding spaces make this throw.
-                this._lookup.Add(item.Word.Trim().ToLower(), item);
+                // Of two items whose words differ only in case or surrounding spaces, the first is
+                // looked up, as Add keeps the first.
+                if (!this._lookup.ContainsKey(item.Word.Trim().ToLower()))
+                {
+                    this._lookup.Add(item.Word.Trim().ToLower(), item);
+                }
             }
         }
 
@@ -192,10 +195,12 @@ namespace A
             else
             {
                 string str2 = BL.G(5634);
-                Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(BL.G(5639) + str2 + BL.G(4869));
-                if (manifestResourceStream != null)
+                using (Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(BL.G(5639) + str2 + BL.G(4869)))
                 {
-                    document.Load(manifestResourceStream);
+                    if (manifestResourceStream != null)
+                    {
+                        document.Load(manifestResourceStream);
+                    }
                 }
             }
             XmlNode node = document.SelectSingleNode(BL.G(5572));
