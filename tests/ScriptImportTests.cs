@@ -272,6 +272,56 @@ public class ScriptImportTests
     }
 
     [Fact]
+    public void AFileLockedByAnotherProgramIsReportedAndTheFilePageShowsAgain()
+    {
+        string file = TempFile(Lines("INT. KITCHEN - DAY", "", "JOHN", "Good morning."));
+        bool reported = false;
+        bool onFilePage = false;
+        using (new FileStream(file, FileMode.Open, FileAccess.ReadWrite, FileShare.None))
+        {
+            Sta.Run(delegate()
+            {
+                using (SP window = new SP())
+                using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer())
+                {
+                    window.Show();
+                    ScriptImportForm form = new ScriptImportForm(new ScriptVoxData(), new List<CharacterItem>(), new List<VoiceItem>(), window.bkd());
+                    form.Show();
+                    // The user's OK on the load's message (a form under Mono), or Cancel on a load that has
+                    // not ended in 10 seconds.
+                    DateTime deadline = DateTime.Now.AddSeconds(10);
+                    user.Interval = 50;
+                    user.Tick += delegate
+                    {
+                        foreach (Form shown in new List<Form>(Application.OpenForms.Cast<Form>()))
+                        {
+                            if (shown.GetType().Name == "MessageBoxForm" && !reported)
+                            {
+                                reported = true;
+                                shown.Invoke((MethodInvoker)delegate { ExportTests.FindButton(shown).PerformClick(); });
+                            }
+                            else if (shown is LC && DateTime.Now > deadline)
+                            {
+                                ExportTests.FindButton(shown).PerformClick();
+                            }
+                        }
+                    };
+                    user.Start();
+                    E wizard = (E)form.Controls[0];
+                    form.K(file);
+                    wizard.Next();
+                    onFilePage = wizard.Pages[0].Visible;
+                    form.Close();
+                    window.Close();
+                }
+            });
+        }
+        File.Delete(file);
+        Assert.True(reported);
+        Assert.True(onFilePage);
+    }
+
+    [Fact]
     public void AFileWithOrdinaryLineBreaksIsReadAsNarrationOnly()
     {
         Import import = Run("It was a dark and stormy night.\n\nThe rain fell in torrents.\nNobody spoke.\n", null);

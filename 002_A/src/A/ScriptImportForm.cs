@@ -242,6 +242,7 @@ public sealed partial class ScriptImportForm:Form{
  // Waits at most 30 seconds. If the output file is missing after that, the load is treated as
  // cancelled.
  converterProcess.WaitForExit(30000);
+ converterProcess.Close();
  if(System.IO.File.Exists(tempFile)){
  TextReader reader=new StreamReader(tempFile,System.Text.Encoding.Default);
  scriptText=reader.ReadToEnd();
@@ -278,11 +279,16 @@ public sealed partial class ScriptImportForm:Form{
  cancelled=true;
  }
  } else {
+ try{
  TextReader reader=new StreamReader(fileTextBox.Text,System.Text.Encoding.Default);
  scriptText=reader.ReadToEnd();
  reader.Close();
  this.TrimLeadingBlankLines();
  scriptNode=ParseText(scriptText, false);
+ } catch(System.IO.IOException){
+ MessageBox.Show(System.String.Format(EB.DOC_LOCKED_BY_APP,file.Name));
+ cancelled=true;
+ }
  }
  string message=BL.G(47716);
  // A cancelled load clears scriptText, so the parse step later keeps the existing node instead of
