@@ -66,6 +66,7 @@ namespace A
                             catch (System.Runtime.InteropServices.COMException comExc)
                             {
                                 System.Console.WriteLine(comExc.Data + EB.BLACKSLASH_N + comExc.Message + EB.BLACKSLASH_N);
+                                break;
                             }
                         }
                     }

@@ -55,8 +55,8 @@ namespace A
 
             this._sourceType = sourceType;
 
-            this._skipExtraneousText = false;
-            this._handleROBERTAE = false;
+            this._skipExtraneousText = skipExtraneousText;
+            this._handleROBERTAE = handleROBERTAE;
 
             this._scriptNode = scriptNode;
 

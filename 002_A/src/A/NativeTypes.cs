@@ -239,7 +239,18 @@ namespace A
     public struct PropSpec
     {
         public uint Kind;
+        public PropSpecUnion Value;
+    }
+
+    /// <summary>
+    /// The native PROPSPEC's union: the property id and the name pointer share one slot.
+    /// </summary>
+    [StructLayout(LayoutKind.Explicit)]
+    public struct PropSpecUnion
+    {
+        [FieldOffset(0)]
         public uint PropertyId;
+        [FieldOffset(0)]
         public IntPtr Name;
     }
 

@@ -599,9 +599,9 @@ namespace A
 		}
 
 		/// <summary>
-		/// Entries are neither trimmed nor filtered, so blank lines stay as empty strings. The same
-		/// holds in LoadCharactersIgnoreCase and LoadIgnoreWords. LoadWordLists instead drops
-		/// entries that are blank after trimming.
+		/// Entries are not trimmed, but those that are blank after trimming are dropped, as in
+		/// LoadWordLists: ContainsWord would find a blank entry in every line. LoadCharactersIgnoreCase
+		/// and LoadIgnoreWords keep blank lines as empty strings.
 		/// </summary>
 		private void LoadAllWords()
 		{
@@ -612,7 +612,10 @@ namespace A
 				string text = ReadResourceText(stream);
 				foreach (string word in text.Replace(StringTable.Get(7059), "").Split(new char[] { '\n' }))
 				{
-					_allWords.Add(word);
+					if (word.Trim().Length > 0)
+					{
+						_allWords.Add(word);
+					}
 				}
 			}
 		}
