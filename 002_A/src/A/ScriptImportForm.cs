@@ -288,6 +288,9 @@ public sealed partial class ScriptImportForm:Form{
  } catch(System.IO.IOException){
  MessageBox.Show(System.String.Format(EB.DOC_LOCKED_BY_APP,file.Name));
  cancelled=true;
+ } catch(System.UnauthorizedAccessException e){
+ MessageBox.Show(e.Message);
+ cancelled=true;
  }
  }
  string message=BL.G(47716);
