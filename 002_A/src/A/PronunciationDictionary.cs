@@ -51,9 +51,10 @@ namespace A
             {
                 // Of two items whose words differ only in case or surrounding spaces, the first is
                 // looked up, as Add keeps the first.
-                if (!this._lookup.ContainsKey(item.Word.Trim().ToLower()))
+                string key = item.Word.Trim().ToLower();
+                if (!this._lookup.ContainsKey(key))
                 {
-                    this._lookup.Add(item.Word.Trim().ToLower(), item);
+                    this._lookup.Add(key, item);
                 }
             }
         }

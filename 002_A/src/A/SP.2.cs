@@ -537,7 +537,6 @@ namespace A
                                 OC.G.G(this, position);
                                 percentage = (float)((DateTime.Now - startTime).TotalMilliseconds / duration);
                             }
-                            stream.Close();
 
                             // assumingStereo is all zeros, so this sends 4800 bytes of silence after
                             // the clip.
@@ -568,7 +567,7 @@ namespace A
                 }
                 finally
                 {
-                    // Also when playback was stopped during the clip.
+                    // On every path, also when playback is stopped during the clip.
                     if (stream != null)
                     {
                         stream.Close();
