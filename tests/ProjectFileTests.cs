@@ -83,7 +83,7 @@ public class ProjectFileTests
         Assert.Equal("en-us", character.Voice.TTSVoiceID);
         Assert.Equal(1.5f, character.Voice.PitchShift);
         Assert.Equal(3, character.Voice.Speed);
-        NameValPairWImports package = new NameValPairWImports(file);
+        ZipPathList package = new ZipPathList(file);
         Assert.True(character.ImageFromProjectFile);
         Assert.Equal(File.ReadAllBytes(picture), package[character.CharacterImage].ToArray());
         DialogueScriptItem loadedLine = Assert.IsType<DialogueScriptItem>(Assert.Single(loaded.Actions));
@@ -172,7 +172,7 @@ public class ProjectFileTests
         SBZIPInterface old = new SBZIPInterface();
         old.Add("hero.png", new byte[] { 9, 8 });
         SBZIPInterface package = new SBZIPInterface(Path.Combine(folder, "play.project"));
-        package.Storage = new NameValPairWImports(new MemoryStream(old.CreateMemoryStream().ToArray()));
+        package.Storage = new ZipPathList(new MemoryStream(old.CreateMemoryStream().ToArray()));
         foreach (string file in new string[] { "hero.png", clip })
         {
             SBZIPFileTransferWithNaming item = new SBZIPFileTransferWithNaming(file);
@@ -181,8 +181,8 @@ public class ProjectFileTests
         }
 
         package.Create();
-        NameValPairWImports written = new NameValPairWImports(package.ArchivePath);
-        NameValPairWImports built = new NameValPairWImports(new MemoryStream(package.CreateMemoryStream().ToArray()));
+        ZipPathList written = new ZipPathList(package.ArchivePath);
+        ZipPathList built = new ZipPathList(new MemoryStream(package.CreateMemoryStream().ToArray()));
 
         Assert.Equal(new byte[] { 9, 8 }, written["hero.png"].ToArray());
         Assert.Equal(new byte[] { 1, 2, 3 }, written["line.wav"].ToArray());

@@ -12,7 +12,7 @@ namespace SBZipUtil
     /// Read-only view of one zip package, which is a disk file, a copy of a held memory stream, or
     /// a manifest resource. Every call reopens the source and scans entries from the start.
     /// </summary>
-    public sealed class NameValPairWImports
+    public sealed class ZipPathList
     {
         #region Properties
 
@@ -35,13 +35,13 @@ namespace SBZipUtil
         #endregion
 
         #region	Constructors
-        public NameValPairWImports(string zipfile)  
+        public ZipPathList(string zipfile)  
         {
             zipPath = zipfile;
             zipMemoryStream = null;
             InitCodePage();
         }    
-        public NameValPairWImports(MemoryStream zipfile)  
+        public ZipPathList(MemoryStream zipfile)  
         {
             zipMemoryStream = zipfile;
             zipPath = "";
@@ -209,16 +209,11 @@ namespace SBZipUtil
         }
 
         /// <summary>
-        /// Read, under the names the project reader (this[name]) and the program (G) call it by.
+        /// Read, under the name the project reader (this[name]) calls it by.
         /// </summary>
         public MemoryStream this[string search]
         {
             get {return Read(search);}
-        }
-
-        public MemoryStream G(string search)
-        {
-            return Read(search);
         }
 
         /// <summary>

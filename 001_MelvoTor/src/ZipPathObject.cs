@@ -7,7 +7,7 @@ using ICSharpCode.SharpZipLib.Core;
 using ICSharpCode.SharpZipLib.Zip;
 using ICSharpCode.SharpZipLib.GZip;
 using MelvoTor;
-using ZipPathList = SBZipUtil.NameValPairWImports;
+using SBZipUtil;
 using SBPackage = SBUtility.SBZIPFileTransferWithNaming;
 
 namespace SBUtility

@@ -12,7 +12,7 @@ using ZalriDor.ScreenplayViewer;
 using ZalriDor.ScreenplayViewer.MediaTrack;
 using ZalriDor.ScreenplayViewer.ProjectHandling;
 using ZalriDor.SVGlue;
-using NW = SBZipUtil.NameValPairWImports;
+using SBZipUtil;
 
 namespace A
 {
@@ -1326,7 +1326,7 @@ namespace A
         {
             int textLength = sentence.Z - sentence.Start;
 
-            NW archive = new NW(OC.G.biu(this).m_);
+            ZipPathList archive = new ZipPathList(OC.G.biu(this).m_);
             
             if (archive.Contains(sentence.ClipFile))
             {
@@ -1342,7 +1342,7 @@ namespace A
                 decodeBufferHandle = GCHandle.Alloc(decodeBuffer, GCHandleType.Pinned);
 
                 Stream decoded = null;
-                MemoryStream source = archive.G(sentence.ClipFile);
+                MemoryStream source = archive.Read(sentence.ClipFile);
 
                 if (null != source)
                 {
@@ -1435,10 +1435,10 @@ namespace A
                 Stream stream = null;
                 if ( fromArchive)
                 {
-                    NW archive = new NW(archivePath);
+                    ZipPathList archive = new ZipPathList(archivePath);
                     if ( archive.Contains(path))
                     {
-                        stream = archive.G(path);
+                        stream = archive.Read(path);
                     }
                 }
                 else

@@ -12,7 +12,7 @@ using System.Runtime.Remoting.Channels.Tcp;
 using ZalriDor.ScreenplayViewer;
 using ZalriDor.ScreenplayViewer.MediaTrack;
 using ZalriDor.Voice;
-using NW = SBZipUtil.NameValPairWImports;
+using SBZipUtil;
 
 namespace A
 {
@@ -1883,7 +1883,7 @@ namespace A
 		/// </summary>
 		void PlayStoredClip(string s)
 		{
-			NW nw = new NW(OC.G.biu(null).m_);
+			ZipPathList nw = new ZipPathList(OC.G.biu(null).m_);
 			if(nw.Contains(s)==true)
 			{
 				int iChunk = 22050;
@@ -1897,7 +1897,7 @@ namespace A
 				readBufferHandle = GCHandle.Alloc( readBuffer, GCHandleType.Pinned );
 
 				Stream stream = null;
-				MemoryStream ms = nw.G(s);
+				MemoryStream ms = nw.Read(s);
 				if( null != ms )
 				{
 					if( A.S.G(ms) == true )
@@ -2190,10 +2190,10 @@ namespace A
 				}
 				else
 				{
-					NW nw = new NW(OC.G.biu(null).m_);
+					ZipPathList nw = new ZipPathList(OC.G.biu(null).m_);
 					if(nw.Contains(sFile)==true)
 					{
-						MemoryStream ms = nw.G(sFile);
+						MemoryStream ms = nw.Read(sFile);
 						if( null != ms )
 						{
 							Stream s = null;

@@ -11,7 +11,7 @@ using System.Threading;
 using ZalriDor.SVGlue;
 using ZalriDor.ScreenplayViewer;
 using ZalriDor.ScreenplayViewer.ProjectHandling;
-using NW = SBZipUtil.NameValPairWImports;
+using SBZipUtil;
 
 namespace A
 {
@@ -473,7 +473,7 @@ namespace A
             OC.G.G(this, sentence.Start);
             
             
-            NW na = new NW(m_);
+            ZipPathList na = new ZipPathList(m_);
             if (na.Contains(sentence.ClipFile))
             {
                 int windowSize = 22050;
@@ -490,7 +490,7 @@ namespace A
                 try
                 {
                 
-                    MemoryStream ms = na.G(sentence.ClipFile);
+                    MemoryStream ms = na.Read(sentence.ClipFile);
                     if (ms != null)
                     {
                         if (A.S.G(ms))

@@ -13,7 +13,7 @@ namespace A
     using System.Threading;
     using System.Timers;
     using System.Windows.Forms;
-    using NW = SBZipUtil.NameValPairWImports;
+    using SBZipUtil;
 
     public sealed partial class SP : Form
     {
@@ -461,10 +461,10 @@ namespace A
                 {
                     // Project images are read as entries of the archive at oh, the current project
                     // path.
-                    NW archive = new NW(oh);
+                    ZipPathList archive = new ZipPathList(oh);
                     if (archive.Contains(path))
                     {
-                        stream = archive.G(path);
+                        stream = archive.Read(path);
                     }
                 }
                 else if (File.Exists(path))

@@ -70,7 +70,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			_charItems.Clear();
 			try
 			{
-				NameValPairWImports importList = new NameValPairWImports(_file);
+				ZipPathList importList = new ZipPathList(_file);
 				if (importList.Contains(Obfus.szProjectFile))
 					using (MemoryStream file = importList[Obfus.szProjectFile])
 					{
@@ -606,7 +606,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 					// That have images embedded in them.
 					if (_oldProjectFile.Length > 0)
 					{
-						NameValPairWImports importer = new NameValPairWImports(_oldProjectFile);
+						ZipPathList importer = new ZipPathList(_oldProjectFile);
 
 						if (null != importer)
 						{
