@@ -88,7 +88,7 @@ namespace MelvoTor
             byte[] buf = null;
 
             // The shared buffers are guarded against concurrent use.
-            lock((object)m_syncPad) 
+            lock(m_syncPad) 
             {
                 buf = Unpack(97L, inStream);
             }
@@ -127,7 +127,7 @@ namespace MelvoTor
             // Skip the first three header bytes
             for(inByte = 1; inByte < 4; inByte++) 
             {
-                int skipped = inStream.ReadByte();
+                inStream.ReadByte();
             }
 
             ushort flags = (ushort)inStream.ReadByte();
@@ -143,11 +143,11 @@ namespace MelvoTor
                 System.Security.Cryptography.DESCryptoServiceProvider provider = new System.Security.Cryptography.DESCryptoServiceProvider();
                 byte[] bytesIV = new byte[8];
                 // The IV comes before the key in the stream.
-                int count = inStream.Read(bytesIV, 0, 8);
+                inStream.Read(bytesIV, 0, 8);
                 provider.IV = bytesIV;
 
                 byte[] bytesXorKey = new byte[8];
-                int keyCount = inStream.Read(bytesXorKey, 0, 8);
+                inStream.Read(bytesXorKey, 0, 8);
                 bool pubTokenNil = true;
                 foreach(byte b in bytesXorKey)
                 {
@@ -177,7 +177,6 @@ namespace MelvoTor
 
                 System.Security.Cryptography.ICryptoTransform cryptTransform = provider.CreateDecryptor();
                 int inBuf = cryptTransform.InputBlockSize;
-                int outBuf = cryptTransform.OutputBlockSize;
                 byte[] bytesIn = new byte[cryptTransform.OutputBlockSize];
                 byte[] bytesOut = new byte[cryptTransform.InputBlockSize];
 
@@ -188,12 +187,12 @@ namespace MelvoTor
                 // keeps the final block non-empty.
                 while((priorPosition + inBuf) < inStream.Length)
                 {
-                    int inBytes = inStream.Read(bytesOut, 0, inBuf);
+                    inStream.Read(bytesOut, 0, inBuf);
                     int outBytes = cryptTransform.TransformBlock(bytesOut, 0, inBuf, bytesIn, 0);
                     m_decipherBuffer.Write(bytesIn, 0, outBytes);
                     priorPosition += inBuf;
                 }
-                int lastByte = inStream.Read(bytesOut, 0, (int)(inStream.Length - priorPosition));
+                inStream.Read(bytesOut, 0, (int)(inStream.Length - priorPosition));
                 byte[] decipherBytes = cryptTransform.TransformFinalBlock(bytesOut, 0, (int)(inStream.Length - priorPosition));
                 m_decipherBuffer.Write(decipherBytes, 0, decipherBytes.Length);
 
@@ -246,7 +245,7 @@ namespace MelvoTor
             byte[] cilMetaBytes = new byte[inStream.Length - inStream.Position];
             // With neither flag set, the rest of inStream after the flag byte is returned
             // unchanged.
-            int readBytes = inStream.Read(cilMetaBytes, 0, cilMetaBytes.Length);
+            inStream.Read(cilMetaBytes, 0, cilMetaBytes.Length);
             return cilMetaBytes;
         }
 	}

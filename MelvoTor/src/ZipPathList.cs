@@ -125,7 +125,7 @@ namespace SBZipUtil
                 {
                     if(entry.Name.IndexOf(search) >= 0)
                     {
-                        int index = al.Add(entry.Name);
+                        al.Add(entry.Name);
                     }
                 }
             }
@@ -187,14 +187,12 @@ namespace SBZipUtil
                         if(entry.Name.IndexOf(search) >= 0)
                         {
                             outStream = new MemoryStream();
-                            int total = 0;
                             while((size = zipIn.Read(data, 0, data.Length)) > 0) 
                             {
                                 outStream.Write(data, 0, size);
-                                total += size;
                             }
                             outStream.Flush();
-                            long seek = outStream.Seek(0, SeekOrigin.Begin);
+                            outStream.Seek(0, SeekOrigin.Begin);
                             break;
                         }
                     }

@@ -101,7 +101,7 @@ namespace SBUtility
         /// </summary>
         public void Add(SBPackage pkgFile)
         {
-            int iTbx = fileList.Add(pkgFile);
+            fileList.Add(pkgFile);
         }
 
         /// <summary>
@@ -109,7 +109,7 @@ namespace SBUtility
         /// </summary>
         public void Add(string file)
         {
-            int iTbx = fileList.Add(new SBPackage(file));
+            fileList.Add(new SBPackage(file));
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace SBUtility
         /// </summary>
         public void Add(string file, string path)
         {
-            int iTbx = fileList.Add(new SBPackage(file, path));
+            fileList.Add(new SBPackage(file, path));
         }
 
         /// <summary>
@@ -125,7 +125,7 @@ namespace SBUtility
         /// </summary>
         public void Add(string file, byte[] buffer)
         {
-            int iTbx = fileList.Add(new SBPackage(file, buffer));
+            fileList.Add(new SBPackage(file, buffer));
         }
 
         /// <summary>
