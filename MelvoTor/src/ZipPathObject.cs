@@ -15,7 +15,7 @@ namespace SBUtility
     /// <summary>
     /// Collects SBPackage items and writes them into one zip archive, either the file at
     /// ArchivePath or a memory stream. Items flagged Compressed are copied from the archive set
-    /// through PackageObject.
+    /// through Storage.
     /// </summary>
     public sealed class SBZIPInterface
     {
