@@ -78,9 +78,9 @@ namespace SBZipUtil
             ZipConstants.DefaultCodePage = codePage;
         }
 
-        public void Assembly(System.Reflection.Assembly nav)
+        public void Assembly(System.Reflection.Assembly assembly)
         {
-            zipAssembly = nav;
+            zipAssembly = assembly;
         }
 
         private Stream GetZipStream()
