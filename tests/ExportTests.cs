@@ -95,7 +95,7 @@ public class ExportTests
             // The user's Cancel on the progress dialog, at the first line after it shows.
             foreach (Form form in Application.OpenForms)
             {
-                if (cancel && form is LC)
+                if (cancel && form is ProgressDialog)
                 {
                     cancel = false;
                     form.Invoke((MethodInvoker)delegate { FindButton(form).PerformClick(); });

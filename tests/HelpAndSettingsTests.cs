@@ -26,7 +26,7 @@ public class HelpAndSettingsTests
         List<string> texts = null;
         Sta.Run(delegate
         {
-            using (UL about = new UL())
+            using (AboutDialog about = new AboutDialog())
             {
                 texts = AllControls(about).Select(c => c.Text).ToList();
             }
@@ -120,20 +120,20 @@ public class HelpAndSettingsTests
     [Fact]
     public void TheAddOnDialogListsTheAddOnUnactivatedAndItsActivationFails()
     {
-        List<PO.ProductHolder> listed = null;
+        List<VoiceStoreForm.ProductHolder> listed = null;
         Sta.Run(delegate
         {
-            using (PO store = new PO())
+            using (VoiceStoreForm store = new VoiceStoreForm())
             {
                 store.Show();
                 DataGridView grid = (DataGridView)store.Controls.Find("dg_products", true)[0];
                 grid.Rows[0].Selected = true;
                 ((Button)store.Controls.Find("button_pd_install", true)[0]).PerformClick();
-                listed = grid.Rows.Cast<DataGridViewRow>().Select(r => (PO.ProductHolder)r.DataBoundItem).ToList();
+                listed = grid.Rows.Cast<DataGridViewRow>().Select(r => (VoiceStoreForm.ProductHolder)r.DataBoundItem).ToList();
             }
         });
 
-        PO.ProductHolder addOn = Assert.Single(listed);
+        VoiceStoreForm.ProductHolder addOn = Assert.Single(listed);
         Assert.Equal("Character voices", addOn.ProductName);
         Assert.False(addOn.Activated);
     }

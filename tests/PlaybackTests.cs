@@ -164,7 +164,7 @@ public class PlaybackTests
         {
             foreach (Form form in Application.OpenForms)
             {
-                if (form is DT && form.IsHandleCreated)
+                if (form is ErrorDialog && form.IsHandleCreated)
                 {
                     form.BeginInvoke(new MethodInvoker(form.Close));
                 }

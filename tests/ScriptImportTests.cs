@@ -144,7 +144,7 @@ public class ScriptImportTests
                     Drive((ScriptImportForm)form, file, onActors);
                     deadline = DateTime.Now.AddSeconds(30);
                 }
-                else if (form is LC && DateTime.Now > deadline)
+                else if (form is ProgressDialog && DateTime.Now > deadline)
                 {
                     ExportTests.FindButton(form).PerformClick();
                 }
@@ -300,7 +300,7 @@ public class ScriptImportTests
                                 reported = true;
                                 shown.Invoke((MethodInvoker)delegate { ExportTests.FindButton(shown).PerformClick(); });
                             }
-                            else if (shown is LC && DateTime.Now > deadline)
+                            else if (shown is ProgressDialog && DateTime.Now > deadline)
                             {
                                 ExportTests.FindButton(shown).PerformClick();
                             }

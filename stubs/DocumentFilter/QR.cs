@@ -21,12 +21,12 @@ namespace A
 
         public void GetChunk(out StatChunk chunk)
         {
-            throw new COMException(null, XR.FILTER_E_END_OF_CHUNKS);
+            throw new COMException(null, FilterCodes.FILTER_E_END_OF_CHUNKS);
         }
 
         public int GetText(ref uint bufferLength, StringBuilder buffer)
         {
-            return XR.FILTER_E_NO_MORE_TEXT;
+            return FilterCodes.FILTER_E_NO_MORE_TEXT;
         }
 
         public void GetValue(ref UIntPtr propValue)

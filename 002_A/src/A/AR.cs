@@ -46,7 +46,7 @@ namespace A
                         hResult2 = 0; 
                 
                         
-                        while (hResult2 == XR.FILTER_S_LAST_TEXT || hResult2 == 0) 
+                        while (hResult2 == FilterCodes.FILTER_S_LAST_TEXT || hResult2 == 0) 
                         {
                             try
                             {

@@ -466,7 +466,7 @@ namespace A
                 }
                 else
                 {
-                    DT dialog = new DT(BL.G(1699) +
+                    ErrorDialog dialog = new ErrorDialog(BL.G(1699) +
                                                                        BL.G(1949) +
                                                                        BL.G(2079) +
                                                                        BL.G(2079) +
@@ -480,7 +480,7 @@ namespace A
             catch (Exception ex)
             {
                 product = product + BL.G(2099) + ex.Message + BL.G(2154) + ex.StackTrace;
-                DT errorDialog = new DT(product);
+                ErrorDialog errorDialog = new ErrorDialog(product);
                 errorDialog.ShowDialog();
             }
             finally

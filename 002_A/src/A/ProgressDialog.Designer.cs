@@ -2,12 +2,12 @@ namespace A
 {
     using System.Windows.Forms;
 
-    public sealed partial class LC
+    public sealed partial class ProgressDialog
     {
         /// <summary>
         /// The dialog follows the hub's progress and finish events while it is open; the finish closes it.
         /// </summary>
-        public LC()
+        public ProgressDialog()
         {
             this.InitializeComponent();
             // With its handle made here, a finish raised by a worker before the dialog is shown is
@@ -17,7 +17,7 @@ namespace A
             OC.G.OperationCompleted += this.Finish;
         }
 
-        private void G(object sender, FormClosedEventArgs e)
+        private void ProgressDialog_FormClosed(object sender, FormClosedEventArgs e)
         {
             OC.G.ProgressChanged -= this.UpdateProgress;
             OC.G.OperationCompleted -= this.Finish;

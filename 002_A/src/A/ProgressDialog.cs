@@ -6,7 +6,7 @@ namespace A
     using System.Drawing;
     using System.Windows.Forms;
 
-    public sealed partial class LC : Form
+    public sealed partial class ProgressDialog : Form
     {
         private bool _cancelled;
         private IContainer components;
@@ -27,7 +27,7 @@ namespace A
             }
         }
 
-        public string i_
+        public string MessageText
         {
             set
             {
@@ -101,7 +101,7 @@ namespace A
                 }
                 if (message.Length > 0)
                 {
-                    this.i_ = message;
+                    this.MessageText = message;
                 }
                 this.Percent = percent;
                 this.UpdateElapsedTime();
@@ -229,7 +229,7 @@ namespace A
             base.StartPosition = FormStartPosition.CenterParent;
             this.Text = BL.G(5515);
             base.Load += new EventHandler(this.ProgressDialog_Load);
-            base.FormClosed += new FormClosedEventHandler(this.G);
+            base.FormClosed += new FormClosedEventHandler(this.ProgressDialog_FormClosed);
             base.ResumeLayout(false);
             base.PerformLayout();
         }

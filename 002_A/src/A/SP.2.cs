@@ -901,13 +901,13 @@ namespace A
                     // The prompt is shown only when both SP.G(16) and SP.G(17) are negative.
                     if (SP.FindStartupOption(16) < 0 && SP.FindStartupOption(17) < 0)
                     {
-                        DT dialog = new DT(String.Concat(BL.G(7846), voice.TTSVoiceID, BL.G(7949), voice.Name));
+                        ErrorDialog dialog = new ErrorDialog(String.Concat(BL.G(7846), voice.TTSVoiceID, BL.G(7949), voice.Name));
                         dialog.ShowDialog();
                     }
                 }
                 else if (SP.FindStartupOption(16) < 0 && SP.FindStartupOption(17) < 0)
                 {
-                    DT dialog = new DT(String.Concat(BL.G(7972), npVoice.Z, BL.G(7949), npVoice.G));
+                    ErrorDialog dialog = new ErrorDialog(String.Concat(BL.G(7972), npVoice.Z, BL.G(7949), npVoice.G));
                     DialogResult answer = dialog.ShowDialog();
                 }
                 VoiceInfo vInfo = LP.G(spSynth, npVoice.Z);

@@ -274,7 +274,7 @@ namespace A
 
         private void GD(object sender, EventArgs e)
         {
-            UL dialog = new UL();
+            AboutDialog dialog = new AboutDialog();
             dialog.ShowDialog();
         }
 
@@ -332,10 +332,10 @@ namespace A
 
             if (DialogResult.OK == importDialog.ShowDialog())
             {
-                LC progress = new LC();
+                ProgressDialog progress = new ProgressDialog();
                 qg.S();
                 rj.LoadScript(importDialog.ScriptXml, qg.G);
-                progress.i_ = string.Empty;
+                progress.MessageText = string.Empty;
                 imported = true;
                 bool cancelled = false;
 
@@ -585,9 +585,9 @@ namespace A
         {
             CloseProject();
             bool failed = false;
-            LC progress = new LC();
+            ProgressDialog progress = new ProgressDialog();
             progress.Title = EB.LOADING_PROJECT;
-            progress.i_ = string.Empty;
+            progress.MessageText = string.Empty;
             ProjectReader reader = new ProjectReader();
             List<MediaTrack> tracks = new List<MediaTrack>();
             reader.Init(path, ref mx, ref tracks, qg.G, mu);
@@ -797,9 +797,9 @@ namespace A
         {
             ProjectWriter writer = new ProjectWriter();
             writer.Setup(path, sourcePath, rj.Rtf, mx, qg, tj, mu);
-            LC progress = new LC();
+            ProgressDialog progress = new ProgressDialog();
             progress.Title = EB.WRITING_PROJECT;
-            progress.i_ = string.Empty;
+            progress.MessageText = string.Empty;
             Thread worker = new Thread(writer.Start);
             worker.Start();
 

@@ -218,9 +218,9 @@ namespace A
             {
                 return;
             }
-            LC progress = new LC();
+            ProgressDialog progress = new ProgressDialog();
             progress.Title = EB.EXPORTING;
-            progress.i_ = string.Empty;
+            progress.MessageText = string.Empty;
             Thread worker = new Thread(renderer.G);
             worker.IsBackground = true;
             worker.Start();
@@ -688,7 +688,7 @@ namespace A
         // Group information: the voice add-on dialog, each add-on with its licence state.
         private void ZD(object sender, EventArgs e)
         {
-            PO dialog = new PO();
+            VoiceStoreForm dialog = new VoiceStoreForm();
             dialog.ShowDialog(this);
         }
 
@@ -718,7 +718,7 @@ namespace A
             DumpItems(dump, "Spoken items", mx.Actions);
             DumpItems(dump, "Scene headers", mx.SceneHeaders);
             DumpItems(dump, "Silent items", mx.Action);
-            DT dialog = new DT(dump.ToString());
+            ErrorDialog dialog = new ErrorDialog(dump.ToString());
             dialog.ShowDialog(this);
         }
 

@@ -20,7 +20,6 @@ using JScriptSout = A.JO;
 using SpeechSynthesizerWrapper = A.NP;
 using SpeechOut = A.JO;
 using AppStrings = A.EB;
-using ErrorDialog = A.DT;
 using AudioSettings = A.OO;
 using ProjectRequestCallback = A.NewVersionHandler;
 using SenderCallback = A.ScriptClosedHandler;

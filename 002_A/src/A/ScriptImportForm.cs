@@ -197,11 +197,11 @@ public sealed partial class ScriptImportForm:Form{
  }
  cancelled=false;
  loadPath=fileTextBox.Text;
- LC progressDialog=new LC();
+ ProgressDialog progressDialog=new ProgressDialog();
  loadThread=new Thread(new ThreadStart(LoadScriptFile));
  loadThread.Start();
  progressDialog.ProgressStyle=ProgressBarStyle.Marquee;
- progressDialog.i_=System.String.Empty;
+ progressDialog.MessageText=System.String.Empty;
  // The load runs on loadThread while this dialog is modal. Cancel only raises the flag, which the
  // worker checks.
  if(DialogResult.Cancel==progressDialog.ShowDialog(this)){

@@ -5,9 +5,9 @@ using System.Windows.Forms;
 namespace A
 {
 	/// <summary>
-	/// Summary description for XP.
+	/// Summary description for HttpUrlDialog.
 	/// </summary>
-	public sealed class XP : System.Windows.Forms.Form
+	public sealed class HttpUrlDialog : System.Windows.Forms.Form
 	{
 		private System.ComponentModel.IContainer components;
 		private System.Windows.Forms.TextBox m_textBoxHttp;
@@ -19,7 +19,7 @@ namespace A
 		/// Enter presses OK and Escape presses Cancel through AcceptButton and CancelButton, so
 		/// ShowDialog returns the matching DialogResult.
 		/// </summary>
-		public XP()
+		public HttpUrlDialog()
 		{
 			InitializeComponent();
 		}

@@ -6,9 +6,9 @@ namespace A
     /// <summary>
     /// A message dialog: the text, which can be selected and copied, and an OK button.
     /// </summary>
-    public class DT : Form
+    public class ErrorDialog : Form
     {
-        public DT(string message)
+        public ErrorDialog(string message)
         {
             TextBox text = new TextBox();
             text.Multiline = true;

@@ -8,10 +8,10 @@ namespace A {
 	using System.Windows.Forms;
 	using System.Diagnostics;
 	
-	public sealed class PO: System.Windows.Forms.Form {
-		private List<PO.ProductHolder> products = new List<PO.ProductHolder>();
+	public sealed class VoiceStoreForm: System.Windows.Forms.Form {
+		private List<VoiceStoreForm.ProductHolder> products = new List<VoiceStoreForm.ProductHolder>();
 
-		public PO() {
+		public VoiceStoreForm() {
 			InitializeComponent();
 		}
 
@@ -58,9 +58,9 @@ namespace A {
 			InstalledFeaturesList installedVox = TC.G.G;
 			foreach (ZalriDor.ScreenplayViewer.PresetItem item in installedVox) {
 				ZalriDor.ScreenplayViewer.PresetItem item2 = item;
-				PO.ProductHolder ProductHolder = FindProduct(item2.ProductID);
+				VoiceStoreForm.ProductHolder ProductHolder = FindProduct(item2.ProductID);
 				if (ProductHolder == null) {
-					ProductHolder = new PO.ProductHolder(item2.ProductID, item2.ProductName, item2.ProductVersion);
+					ProductHolder = new VoiceStoreForm.ProductHolder(item2.ProductID, item2.ProductName, item2.ProductVersion);
 					if (item2.RequiresPurchase) {
 						ProductHolder.InstalledType = "premium";
 						ProductHolder.Installed = true;
@@ -87,7 +87,7 @@ namespace A {
 
 			foreach (DataGridViewRow item3 in productGrid.Rows) {
 				DataGridViewCell cell = item3.Cells["ColumnActivated"];
-				PO.ProductHolder DataBoundItem = item3.DataBoundItem as PO.ProductHolder;
+				VoiceStoreForm.ProductHolder DataBoundItem = item3.DataBoundItem as VoiceStoreForm.ProductHolder;
 				if (DataBoundItem.Activated) {
 					cell.Value = statusIcons.Images[1];
 				}
@@ -99,10 +99,10 @@ namespace A {
 				item3.Cells["ColumnInstalled"].Value = DataBoundItem.InstalledType;
 			}
 		}
-		private PO.ProductHolder FindProduct(string productId) {
-			PO.ProductHolder found = null;
-			foreach (PO.ProductHolder holder in this.products) {
-				PO.ProductHolder ProductHolder = holder;
+		private VoiceStoreForm.ProductHolder FindProduct(string productId) {
+			VoiceStoreForm.ProductHolder found = null;
+			foreach (VoiceStoreForm.ProductHolder holder in this.products) {
+				VoiceStoreForm.ProductHolder ProductHolder = holder;
 				if (ProductHolder.ProductID == productId) {
 					found = ProductHolder;
 					break;
@@ -116,7 +116,7 @@ namespace A {
 
 		private void OnSelectionChanged(object sender, EventArgs e) {
 			if (productGrid.SelectedRows.Count > 0) {
-				PO.ProductHolder DataBoundItem = productGrid.SelectedRows[0].DataBoundItem as PO.ProductHolder;
+				VoiceStoreForm.ProductHolder DataBoundItem = productGrid.SelectedRows[0].DataBoundItem as VoiceStoreForm.ProductHolder;
 				labelName.Text = DataBoundItem.ProductName;
 				string str = string.Empty;
 				if (DataBoundItem.Voices.Count > 0) {
@@ -151,7 +151,7 @@ namespace A {
 
 		private void OnActivateClick(object sender, EventArgs e) {
 			if (productGrid.SelectedRows.Count > 0) {
-				PO.ProductHolder DataBoundItem = productGrid.SelectedRows[0].DataBoundItem as PO.ProductHolder;
+				VoiceStoreForm.ProductHolder DataBoundItem = productGrid.SelectedRows[0].DataBoundItem as VoiceStoreForm.ProductHolder;
 				int productId = 0;
 				if (int.TryParse(DataBoundItem.ProductID, out productId)) {
 					if (DataBoundItem.Activated) {
@@ -166,7 +166,7 @@ namespace A {
 		}
 		private void OnCellDoubleClick(object sender, DataGridViewCellMouseEventArgs e) {
 			if (productGrid.SelectedRows.Count > 0) {
-				PO.ProductHolder DataBoundItem = productGrid.SelectedRows[0].DataBoundItem as PO.ProductHolder;
+				VoiceStoreForm.ProductHolder DataBoundItem = productGrid.SelectedRows[0].DataBoundItem as VoiceStoreForm.ProductHolder;
 				int productId = 0;
 				if (int.TryParse(DataBoundItem.ProductID, out productId)) {
 					if (!DataBoundItem.Activated) {
@@ -177,7 +177,7 @@ namespace A {
 			}
 		}
 
-		private void ActivateProduct(PO.ProductHolder holder, int productId) {
+		private void ActivateProduct(VoiceStoreForm.ProductHolder holder, int productId) {
 			bool flag = false;
 			string text = null; int licenseCode = 0;
 			if (JS.G(productId, ref text, ref licenseCode) == WS.Z) {
@@ -194,7 +194,7 @@ namespace A {
 				OC.G.S(this, holder.ProductID);
 			}
 		}
-		private void RemoveLicense(PO.ProductHolder holder, int productId) {
+		private void RemoveLicense(VoiceStoreForm.ProductHolder holder, int productId) {
 			if (System.Windows.Forms.DialogResult.Yes == System.Windows.Forms.MessageBox.Show(this, EB.DELETELICENSE_TEXT
 				, EB.DELETELICENSE_TITLE, System.Windows.Forms.MessageBoxButtons.YesNo)) {
 				JS.U(productId);
@@ -206,7 +206,7 @@ namespace A {
 
 		private void OnUninstallClick(object sender, EventArgs e) {
 			if (productGrid.SelectedRows.Count > 0) {
-				PO.ProductHolder DataBoundItem = productGrid.SelectedRows[0].DataBoundItem as PO.ProductHolder;
+				VoiceStoreForm.ProductHolder DataBoundItem = productGrid.SelectedRows[0].DataBoundItem as VoiceStoreForm.ProductHolder;
 				int num;
 				if (int.TryParse(DataBoundItem.ProductID, out num)) {
 
@@ -224,7 +224,7 @@ namespace A {
 			}
 		}
 
-		private void UninstallProduct(PO.ProductHolder holder, int productId) {
+		private void UninstallProduct(VoiceStoreForm.ProductHolder holder, int productId) {
 			string commonAppDataRoot = string.Empty;
 			try {
 				string commonAppData = System.Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
@@ -396,7 +396,7 @@ namespace A {
 		private DataGridViewImageColumn columnActivated;
 		private void InitializeComponent() {
 			components = new Container();
-			ComponentResourceManager resources = new ComponentResourceManager(typeof(PO));
+			ComponentResourceManager resources = new ComponentResourceManager(typeof(VoiceStoreForm));
 			buttonClose = new Button();
 			productGrid = new DataGridView();
 			buttonActivate = new Button();

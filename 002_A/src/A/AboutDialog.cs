@@ -3,14 +3,14 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 namespace A {
-	public sealed class UL : Form {
-		public UL() {
+	public sealed class AboutDialog : Form {
+		public AboutDialog() {
 			contactTarget      = BL.G(22733);
 			InitializeComponent();
 			// Only the first three dot-separated parts of ProductVersion are shown, so it must
 			// have at least three parts or the indexing throws.
-			String[] at = Application.ProductVersion.Split('.');
-			versionLabel.Text = Application.ProductName + BL.G(2178) + at[0] + BL.G(2271) + at[1] + BL.G(2271) + at[2];
+			String[] versionParts = Application.ProductVersion.Split('.');
+			versionLabel.Text = Application.ProductName + BL.G(2178) + versionParts[0] + BL.G(2271) + versionParts[1] + BL.G(2271) + versionParts[2];
 			String licto = null;
 			int days = 0;
 			String expdetails = String.Empty;
@@ -51,7 +51,7 @@ namespace A {
 		}
 		private String contactTarget;
 		private void OnDetailsButtonClick(object sender, EventArgs e) {
-			using (SL detailsDialog = new SL())
+			using (SystemInfoDialog detailsDialog = new SystemInfoDialog())
 				detailsDialog.ShowDialog();
 		}
 		private void OnWebsiteLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
@@ -77,7 +77,7 @@ namespace A {
 			base.Dispose( disposing );
 		}
 		private void InitializeComponent() {
-			var resources = new ComponentResourceManager(typeof(UL));
+			var resources = new ComponentResourceManager(typeof(AboutDialog));
 			this.websiteLink  = new LinkLabel();
 			this.websiteLabel  = new Label();
 			this.contactLink  = new LinkLabel();

@@ -3,7 +3,7 @@ namespace A
     /// <summary>
     /// Numeric codes used when reading text through the COM filter.
     /// </summary>
-    public sealed class XR
+    public sealed class FilterCodes
     {
         public const uint wdMainTextStory = 2;
         public const uint wdSmallCapsRun = 3;
@@ -32,8 +32,8 @@ namespace A
         public const int FILTER_E_END_OF_CHUNKS = unchecked((int)0x80041700);
         public const int FILTER_E_NO_MORE_TEXT = unchecked((int)0x80041701);
         public const int FILTER_E_NO_MORE_VALUES = unchecked((int)0x80041702);
-        public const int FILTER_E_41705 = unchecked((int)0x80041705);
-        public const int FILTER_E_41706 = unchecked((int)0x80041706);
+        public const int FILTER_E_NO_TEXT = unchecked((int)0x80041705);
+        public const int FILTER_E_NO_VALUES = unchecked((int)0x80041706);
 
         /// <summary>
         /// A non-negative success code, so the read loop keeps the text returned with it and asks
@@ -41,7 +41,7 @@ namespace A
         /// </summary>
         public const int FILTER_S_LAST_TEXT = (int)0x00041709;
 
-        public XR()
+        public FilterCodes()
         { }
     }
 }

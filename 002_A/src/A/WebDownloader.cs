@@ -6,14 +6,14 @@ using System.Text.RegularExpressions;
 namespace A
 {
 	/// <summary>
-	/// Summary description for QP.
+	/// Summary description for WebDownloader.
 	/// </summary>
-	public sealed class QP
+	public sealed class WebDownloader
 	{
 		private string _strResult = string.Empty;
 		private bool _bCancelled = false;
 
-		public QP()
+		public WebDownloader()
 		{
 		}
 
@@ -75,7 +75,7 @@ namespace A
 		}
 
 		/// <summary>
-		/// Starts an asynchronous download and shows LC modally. WebClient raises its events
+		/// Starts an asynchronous download and shows ProgressDialog modally. WebClient raises its events
 		/// through the UI context, which the dialog's message loop pumps. The result is returned
 		/// only when the dialog ends with OK.
 		/// </summary>
@@ -95,9 +95,9 @@ namespace A
 				_strResult = string.Empty;
 				_bCancelled = false;
 
-				LC pdpd = new LC();
-				pdpd.i_ = string.Empty;
-				if (DialogResult.OK == pdpd.ShowDialog())
+				ProgressDialog progressDialog = new ProgressDialog();
+				progressDialog.MessageText = string.Empty;
+				if (DialogResult.OK == progressDialog.ShowDialog())
 				{
                     _strResult = LP.W(_strResult);
 					strResult = Regex.Replace(_strResult, @"</?([^>]+)>", string.Empty);

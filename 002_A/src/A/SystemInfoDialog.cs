@@ -16,7 +16,7 @@ namespace A
 	/// Modal information dialog whose text is all built in the constructor. ControlBox is off, so
 	/// when shown with ShowDialog it closes through the OK button, whose DialogResult is OK.
 	/// </summary>
-	public sealed class SL : System.Windows.Forms.Form
+	public sealed class SystemInfoDialog : System.Windows.Forms.Form
 	{
         /// <summary>
         /// Holds either a run of digits cut from the debug text or the literal "no info". It is
@@ -34,7 +34,7 @@ namespace A
         private System.Windows.Forms.ContextMenuStrip machineContextMenu;
         private System.Windows.Forms.ToolStripMenuItem copyMenuItem;
 
-		public SL()
+		public SystemInfoDialog()
 		{
 			//
 			// Required for Windows Form Designer support
@@ -134,7 +134,7 @@ namespace A
 
         private void DoProductDescription()
         {
-            string @os = cPadding;
+            string padding = cPadding;
             // Only the heading is underlined, because the font is set back to regular before the
             // first row is appended.
             machineTB.SelectionFont = new System.Drawing.Font(System.Drawing.FontFamily.GenericMonospace, 9, FontStyle.Underline);
@@ -144,19 +144,19 @@ namespace A
 
             machineTB.AppendText(cMachineNameObject);
             // Example: "Machine Name" has 12 characters, so cPadding.Length - 12 spaces follow it.
-            machineTB.AppendText(os.Substring(cMachineNameObject.Length));
+            machineTB.AppendText(padding.Substring(cMachineNameObject.Length));
             machineTB.AppendText(System.Environment.MachineName + newLine);
 
             machineTB.AppendText(cCurrentUser);
-            machineTB.AppendText(os.Substring(cCurrentUser.Length));
+            machineTB.AppendText(padding.Substring(cCurrentUser.Length));
             machineTB.AppendText(System.Environment.UserName + newLine);
 
             machineTB.AppendText(cOSObject);
-            machineTB.AppendText(os.Substring(cOSObject.Length));
+            machineTB.AppendText(padding.Substring(cOSObject.Length));
             machineTB.AppendText(System.Environment.OSVersion.ToString() + newLine);
 
             machineTB.AppendText(cNETFramework);
-            machineTB.AppendText(os.Substring(cNETFramework.Length));
+            machineTB.AppendText(padding.Substring(cNETFramework.Length));
             machineTB.AppendText(Environment.Version.ToString() + newLine);
 
             // TickCount is milliseconds since system start, read unsigned past 24.9 days. Whole
@@ -167,7 +167,7 @@ namespace A
             string runningTime = (int)elapsedSpan.TotalHours + ":" + elapsedSpan.Minutes + ":" + elapsedSpan.Seconds + StringTable.Get(61981);
 
             machineTB.AppendText(cTimeRunningObject);
-            machineTB.AppendText(os.Substring(cTimeRunningObject.Length));
+            machineTB.AppendText(padding.Substring(cTimeRunningObject.Length));
             machineTB.AppendText(runningTime + newLine);
 
             // Lists every address the host name resolves to, joined with "; " and no trailing
@@ -192,7 +192,7 @@ namespace A
             }
 
             machineTB.AppendText(cIPAddress);
-            machineTB.AppendText(os.Substring(cIPAddress.Length));
+            machineTB.AppendText(padding.Substring(cIPAddress.Length));
             machineTB.AppendText(ip + newLine);
 
             machineTB.AppendText(newLine);
@@ -267,16 +267,16 @@ namespace A
             // both displayed and hashed.
             Sys.GetWindowsVersion(5377, ref osInfo, ref version);
 
-            string os = cPadding;
+            string padding = cPadding;
 
             machineTB.AppendText(StringTable.Get(8869));
             // The padding width comes from the length of entry 62270, not of the label written
             // above it. The column lines up only when both have the same length.
-            machineTB.AppendText(os.Substring(StringTable.Get(62270).Length));
+            machineTB.AppendText(padding.Substring(StringTable.Get(62270).Length));
             machineTB.AppendText(osInfo + newLine);
 
             machineTB.AppendText(StringTable.Get(62279));
-            machineTB.AppendText(os.Substring(StringTable.Get(62302).Length));
+            machineTB.AppendText(padding.Substring(StringTable.Get(62302).Length));
             machineTB.AppendText(version + newLine);
 
             // version is appended as decimal text, e.g. "X v1.2\n" + osInfo + "6" + suffix.
@@ -405,7 +405,7 @@ namespace A
             this.copyMenuItem.Text = StringTable.Get(62498);
             this.copyMenuItem.Click += new System.EventHandler(this.CopyClicked);
             // 
-            // SL
+            // SystemInfoDialog
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
