@@ -26,7 +26,7 @@ public class PronunciationDictionaryTests
             dictionary.Load();
             string line = "Say tomato!";
             PronunciationItem found = (PronunciationItem)Assert.Single(HC.G.G(line));
-            string ssml = HC.G.G(line.Replace(found.Word, found.W()), "en-US");
+            string ssml = HC.G.G(line.Replace(found.Word, found.CreateVoiceText()), "en-US");
 
             Assert.Equal(BL.G(5795) + BL.G(5872) + "en-US" + BL.G(6024)
                 + "Say <phoneme ph=\"t ax m aa t ow\">tomato</phoneme>!" + BL.G(6029), ssml);

@@ -16,12 +16,12 @@ public class VoiceEqTests
         VoiceItem voice = new VoiceItem("Anna");
         voice.Effects.Add(equalizer);
 
-        voice.UpdateEffectList();
+        voice.UpdateGlobalEQ();
         Assert.Equal(2.0f, voice.GlobalEQ[1500]);
         Assert.Equal(1.0f, voice.GlobalEQ[100]);
 
         voice.Effects.Clear();
-        voice.UpdateEffectList();
+        voice.UpdateGlobalEQ();
         Assert.Equal(1.0f, voice.GlobalEQ[1500]);
     }
 }

@@ -111,8 +111,8 @@ public class VoiceRecorderTests
             OC.G.G(null, "hello.wav", false, 5, 17);
 
             // As the play thread walks: from just before the line, each sentence or the clip over it.
-            YC clip = BaseScriptItem.S(BaseScriptItem.S(new YC(string.Empty, 4, 4), text));
-            YC after = BaseScriptItem.S(BaseScriptItem.S(clip, text));
+            YC clip = BaseScriptItem.ResolveVoiceOver(BaseScriptItem.NextSentence(new YC(string.Empty, 4, 4), text));
+            YC after = BaseScriptItem.ResolveVoiceOver(BaseScriptItem.NextSentence(clip, text));
 
             Assert.Equal(SentenceItemType.VoiceOver, clip.Kind);
             Assert.Equal("hello.wav", clip.ClipFile);

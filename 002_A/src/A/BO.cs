@@ -444,10 +444,10 @@ namespace A
                     position = 0;
                     elapsedTime = 0L;
 
-                    YC sentence = BaseScriptItem.S(new YC(BL.G(1684), -1, -1), scriptText);
+                    YC sentence = BaseScriptItem.NextSentence(new YC(BL.G(1684), -1, -1), scriptText);
                     while (sentence != null && !cancelled)
                     {
-                        sentence = BaseScriptItem.S(sentence);
+                        sentence = BaseScriptItem.ResolveVoiceOver(sentence);
                         if (sentence.Kind == SentenceItemType.VoiceOver)
                         {
                             // Voice-over sentences take their text straight from scriptText
@@ -459,7 +459,7 @@ namespace A
                         {
                             RenderSentence(sentence);
                         }
-                        sentence = BaseScriptItem.S(sentence, scriptText);
+                        sentence = BaseScriptItem.NextSentence(sentence, scriptText);
                     }
                     // Writes 352800 zero bytes after the last sentence, also after a cancel.
                     SendSilence(352800);
@@ -643,7 +643,7 @@ namespace A
                                 {
                                     // The copy carries this sentence's offsets, leaving the
                                     // dictionary entry unchanged.
-                                    PronunciationItem copy = pronunciation.Z() as PronunciationItem;
+                                    PronunciationItem copy = pronunciation.Clone() as PronunciationItem;
                                     copy.AbsoluteStart = wordStart;
                                     copy.AbsoluteEnd = wordEnd;
 
@@ -667,7 +667,7 @@ namespace A
                     for (int i = items.Count - 1; i >= 0; i--)
                     {
                         PronunciationItem item = items[i] as PronunciationItem;
-                        string replacement = item.W();
+                        string replacement = item.CreateVoiceText();
                         int itemOffset = item.AbsoluteStart - sentence.Start;
                         int itemLength = item.AbsoluteEnd - item.AbsoluteStart;
 

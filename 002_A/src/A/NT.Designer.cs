@@ -220,7 +220,7 @@ namespace A
                 equalizer.Refresh();
                 character.Voice.Effects.Add(equalizer);
             }
-            character.Voice.UpdateEffectList();
+            character.Voice.UpdateGlobalEQ();
             character.Voice.TDMode = preset.TDMode;
             character.Voice.SpectralEnvelope = preset.SpectralEnvelope;
             character.Voice.FirstRun = false;
@@ -964,7 +964,7 @@ namespace A
             presetCombo.SelectedItem = preset;
             presetCombo.Tag = preset;
             UpdateEffectsLabel();
-            character.Voice.UpdateEffectList();
+            character.Voice.UpdateGlobalEQ();
             if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
@@ -990,7 +990,7 @@ namespace A
                 character.Voice.Effects.AddRange(change.OldEffects);
             }
             UpdateEffectsLabel();
-            character.Voice.UpdateEffectList();
+            character.Voice.UpdateGlobalEQ();
             if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
@@ -1076,7 +1076,7 @@ namespace A
             equalizer.EQ = newPreset.EQ;
             equalizer.Refresh();
             character.Voice.Effects.Add(equalizer);
-            character.Voice.UpdateEffectList();
+            character.Voice.UpdateGlobalEQ();
             character.Voice.TDMode = newPreset.TDMode;
             change.NewTdMode = newPreset.TDMode;
             character.Voice.SpectralEnvelope = newPreset.SpectralEnvelope;
@@ -1123,7 +1123,7 @@ namespace A
                     MarkModified();
                 }
                 UpdateEffectsLabel();
-                character.Voice.UpdateEffectList();
+                character.Voice.UpdateGlobalEQ();
             }
         }
 
@@ -1577,7 +1577,7 @@ namespace A
                                 voiceEngine.G(postEffect);
                             }
                         }
-                        character.Voice.UpdateEffectList();
+                        character.Voice.UpdateGlobalEQ();
                         voiceEngine.G(character.Voice.GlobalEQ);
                         voiceEngine.Z(character.Voice.SpectralEnvelope);
                     }

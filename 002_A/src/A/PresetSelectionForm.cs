@@ -318,7 +318,7 @@ namespace A
 				eqItem.EQ = item.EQ;
 				eqItem.Refresh();
 				this.previewVoice.Effects.Add(eqItem);
-				this.previewVoice.UpdateEffectList();
+				this.previewVoice.UpdateGlobalEQ();
 				this.previewVoice.TDMode = item.TDMode;
 				this.previewVoice.SpectralEnvelope = item.SpectralEnvelope;
 			}
@@ -510,7 +510,7 @@ namespace A
 								this.voiceEngine.G(postEffect);
 							}
 						}
-						this.previewVoice.UpdateEffectList();
+						this.previewVoice.UpdateGlobalEQ();
 						this.voiceEngine.G(this.previewVoice.GlobalEQ);
 						this.voiceEngine.Z(this.previewVoice.SpectralEnvelope);
 					}

@@ -20,7 +20,7 @@ namespace A
         public PronunciationDialog(PronunciationItem item)
         {
             this.item = item;
-            edited = (PronunciationItem)item.Z();
+            edited = (PronunciationItem)item.Clone();
             SuspendLayout();
             Text = "Pronunciation";
             FormBorderStyle = FormBorderStyle.FixedDialog;

@@ -132,7 +132,7 @@ namespace A
                 wordTextBox.Text = item.Word;
                 SelectMode(pronunciationItem.Mode);
                 UpdateModeControl();
-                ssml = pronunciationItem.W();
+                ssml = pronunciationItem.CreateVoiceText();
                 Enabled = true;
             }
             else
@@ -356,7 +356,7 @@ namespace A
 
                 // The SSML is re-read at each start so that edits made since the item was set are
                 // spoken.
-                ssml = pronunciationItem.W();
+                ssml = pronunciationItem.CreateVoiceText();
 
                 // Don't let the user do change things rudely while we're playing.
                 phonemeControl.Enabled = false;
@@ -463,7 +463,7 @@ namespace A
                                     }
                                 }
 
-                                voiceItem.UpdateEffectList();
+                                voiceItem.UpdateGlobalEQ();
 
                                 // Set the equalisation parameters.
                                 patch.G(voiceItem.GlobalEQ);

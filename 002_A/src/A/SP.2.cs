@@ -58,11 +58,11 @@ namespace A
             {
                 my.Clear();
                 R();
-                YC workingSentence = BaseScriptItem.S(new YC(BL.G(1684), playLineStart, playLineStart), np);
+                YC workingSentence = BaseScriptItem.NextSentence(new YC(BL.G(1684), playLineStart, playLineStart), np);
                 bool hitEndPoint = false;
                 while (workingSentence != null && !ns && !hitEndPoint)
                 {
-                    workingSentence = _useSpokenAudio ? BaseScriptItem.S(workingSentence) : workingSentence;
+                    workingSentence = _useSpokenAudio ? BaseScriptItem.ResolveVoiceOver(workingSentence) : workingSentence;
                     if (workingSentence.Kind == SentenceItemType.VoiceOver)
                     {
                         workingSentence.G = np.Substring(workingSentence.Start, workingSentence.Z - workingSentence.Start);
@@ -92,7 +92,7 @@ namespace A
                     {
                         G(workingSentence);
                     }
-                    workingSentence = BaseScriptItem.S(workingSentence, np);
+                    workingSentence = BaseScriptItem.NextSentence(workingSentence, np);
                 }
                 if (pq > 0)
                 {
@@ -267,7 +267,7 @@ namespace A
                                 }
                                 if (goodToGo2)
                                 {
-                                    PronunciationItem item2 = item.Z() as PronunciationItem;
+                                    PronunciationItem item2 = item.Clone() as PronunciationItem;
                                     item2.AbsoluteStart = start;
                                     item2.AbsoluteEnd = end;
                                     items.Add(item2);
@@ -283,7 +283,7 @@ namespace A
                     for (int i = items.Count - 1; i >= 0; --i)
                     {
                         PronunciationItem item = items[i] as PronunciationItem;
-                        string p = item.W();
+                        string p = item.CreateVoiceText();
                         int location = item.AbsoluteStart - sentence.Start;
                         int length = item.AbsoluteEnd - item.AbsoluteStart;
                         if (location >= 0 && (location + length) <= textLength)

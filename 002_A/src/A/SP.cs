@@ -1074,7 +1074,7 @@ namespace A
 						}
 						else
 						{
-							HC.G.Add((ZalriDor.ScreenplayViewer.PronunciationItem)word.Z());
+							HC.G.Add((ZalriDor.ScreenplayViewer.PronunciationItem)word.Clone());
 						}
 						HC.G.Save();
 						this.SetModified(true);

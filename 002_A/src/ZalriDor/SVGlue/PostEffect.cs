@@ -80,7 +80,7 @@ namespace ZalriDor.SVGlue
 		/// <summary>
 		/// Writes the settings as children of the preset's effect element xmlNode.
 		/// </summary>
-		public void G(XmlDocument xmlDocument, XmlNode xmlNode)
+		public void SaveToXml(XmlDocument xmlDocument, XmlNode xmlNode)
 		{
 			IFormatProvider provider = A.PC.G();
 			AddNode(xmlDocument, xmlNode, "EffectsType", _effectsType.ToString());
@@ -96,7 +96,7 @@ namespace ZalriDor.SVGlue
 		/// <summary>
 		/// Reads the settings written by G(XmlDocument, XmlNode); a missing child keeps its value.
 		/// </summary>
-		public void G(XmlNode xmlNode)
+		public void LoadFromXml(XmlNode xmlNode)
 		{
 			XmlNode node = xmlNode.SelectSingleNode("EffectsType");
 			if (node != null)

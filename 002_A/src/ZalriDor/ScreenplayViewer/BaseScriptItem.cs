@@ -62,7 +62,7 @@ namespace ZalriDor.ScreenplayViewer
 		/// <summary>
 		/// Returns a copy of the item.
 		/// </summary>
-		public virtual BaseScriptItem Z()
+		public virtual BaseScriptItem Clone()
 		{
 			return (BaseScriptItem)MemberwiseClone();
 		}
@@ -92,7 +92,7 @@ namespace ZalriDor.ScreenplayViewer
 		/// ParentheticalStart, and the sentence after it is ParentheticalEnd. Null when only white space
 		/// is left.
 		/// </summary>
-		public static A.YC S(A.YC previous, string text)
+		public static A.YC NextSentence(A.YC previous, string text)
 		{
 			int start = previous.Z + 1;
 			while (start < text.Length && char.IsWhiteSpace(text[start]))
@@ -149,7 +149,7 @@ namespace ZalriDor.ScreenplayViewer
 		/// The voice-over clip that covers the sentence, as a VoiceOver sentence over the clip's range, or
 		/// the sentence itself when none does.
 		/// </summary>
-		public static A.YC S(A.YC sentence)
+		public static A.YC ResolveVoiceOver(A.YC sentence)
 		{
 			List<MediaItem> clips = A.OC.G.G(null, sentence.Start, sentence.Z, MediaTrackType.VoiceOver, false);
 			// The sentence runs from Start to Z (its last character): a clip that ends at its start (the

@@ -42,7 +42,7 @@ namespace ZalriDor.ScreenplayViewer
 		/// <summary>
 		/// Appends the equalizer element of a preset to xmlNode.
 		/// </summary>
-		public void G(XmlDocument xmlDocument, XmlNode xmlNode)
+		public void SaveToXml(XmlDocument xmlDocument, XmlNode xmlNode)
 		{
 			IFormatProvider provider = A.PC.G();
 			XmlNode eqNode = xmlDocument.CreateElement(A.BL.G(4492));
@@ -65,7 +65,7 @@ namespace ZalriDor.ScreenplayViewer
 		/// Reads the element written by G(XmlDocument, XmlNode). A preset without one passes null
 		/// and keeps the flat bands.
 		/// </summary>
-		public void G(XmlNode xmlNode)
+		public void LoadFromXml(XmlNode xmlNode)
 		{
 			if (xmlNode == null)
 			{

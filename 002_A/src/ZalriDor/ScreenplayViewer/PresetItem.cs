@@ -306,7 +306,7 @@ namespace ZalriDor.ScreenplayViewer
                 presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
             }
 
-            _eq.G(xmlDocument, presetNode);
+            _eq.SaveToXml(xmlDocument, presetNode);
             presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
 
             // When _effects is null the element is omitted, and a new item loaded from the file
@@ -319,7 +319,7 @@ namespace ZalriDor.ScreenplayViewer
                 foreach (PostEffect effect in _effects)
                 {
                     XmlNode effectNode = xmlDocument.CreateElement(A.BL.G(5209));
-                    effect.G(xmlDocument, effectNode);
+                    effect.SaveToXml(xmlDocument, effectNode);
 
                     // Puts a newline before the first effect so each effect starts on its own
                     // line.
@@ -408,7 +408,7 @@ namespace ZalriDor.ScreenplayViewer
             // A new EqualizerItem replaces the current one, so after loading, a clone no longer
             // shares EQ with this item.
             EQ = new EqualizerItem();
-            EQ.G(node);
+            EQ.LoadFromXml(node);
 
             node = xmlNode.SelectSingleNode(A.BL.G(5194));
             if (node != null)
@@ -425,7 +425,7 @@ namespace ZalriDor.ScreenplayViewer
                         // Each effect starts as EffectType.No and then takes its settings from its
                         // node.
                         PostEffect effect = new PostEffect(EffectType.No);
-                        effect.G(effectNode);
+                        effect.LoadFromXml(effectNode);
                         _effects.Add(effect);
                     }
                 }

@@ -116,7 +116,7 @@ namespace ZalriDor.ScreenplayViewer
         /// Text passed to the voice in place of the word. Phoneme and SayAs return SSML fragments;
         /// Substitution returns plain text.
         /// </summary>
-        public string W()
+        public string CreateVoiceText()
         {
             string text = string.Empty;
 
@@ -199,7 +199,7 @@ namespace ZalriDor.ScreenplayViewer
         /// Base fields are copied by CloneBaseScriptItem, then the pronunciation fields; IsTempItem
         /// keeps its default.
         /// </summary>
-        public override BaseScriptItem Z()
+        public override BaseScriptItem Clone()
         {
             PronunciationItem thatPro = new PronunciationItem();
 

@@ -19,7 +19,7 @@ namespace ZalriDor.ScreenplayViewer
 		private float _timbreStrength;
 		private List<EffectItem> _effects = new List<EffectItem>();
 		/// <summary>
-		/// Per-bin gain, where 1.0 means unchanged. UpdateEffectList derives it from Effects and must
+		/// Per-bin gain, where 1.0 means unchanged. UpdateGlobalEQ derives it from Effects and must
 		/// be called again after Effects changes.
 		/// </summary>
 		private float[] _globalEQ = new float[2048];
@@ -46,7 +46,7 @@ namespace ZalriDor.ScreenplayViewer
 			_tdMode = true;
 
 			// There are no effects yet, so this leaves the curve flat at 1.0.
-			UpdateEffectList();
+			UpdateGlobalEQ();
 		}
 
 		public VoiceItem(string name)
@@ -62,7 +62,7 @@ namespace ZalriDor.ScreenplayViewer
 			_regVoice = false;
 			_firstRun = false;
 
-			UpdateEffectList();
+			UpdateGlobalEQ();
 		}
 
 		[XmlIgnore]
@@ -173,7 +173,7 @@ namespace ZalriDor.ScreenplayViewer
 		/// one wins: 1.5 then 0.5 gives 0.5, and 0.5 then 1.5 gives 1.5. Each EQCurve must hold at
 		/// least 2048 values.
 		/// </summary>
-		public void UpdateEffectList()
+		public void UpdateGlobalEQ()
 		{
 			for (int k = 0; (k < 2048); k = (k + 1))
 			{

@@ -72,17 +72,17 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
             // The path starts halfway across the top edge.
             float lastX = waveLength + rcItem.Left;
 
-            for (int yy = 0; yy <= rcItem.Height; ++yy)
+            for (int row = 0; row <= rcItem.Height; ++row)
             {
-                float yyy = yy + rcItem.Top;
+                float pointY = row + rcItem.Top;
                 // Each row advances the phase by 16π/15.5, about 1.94 pixels per cycle, around a
                 // centre two thirds across. For width 45 that is x = left + 30 ± 7.33.
-                float xxx = (float)(Math.Sin(((float)yy / 15.5f) * 16 * Math.PI)) * waveHeight + xOffset + rcItem.Left;
+                float pointX = (float)(Math.Sin(((float)row / 15.5f) * 16 * Math.PI)) * waveHeight + xOffset + rcItem.Left;
 
-                gp.AddLine(lastX, lastY, xxx, yyy);
+                gp.AddLine(lastX, lastY, pointX, pointY);
 
-                lastX = xxx;
-                lastY = yyy;
+                lastX = pointX;
+                lastY = pointY;
             }
 
             g.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;

@@ -71,8 +71,8 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			try
 			{
 				ZipPathList importList = new ZipPathList(_file);
-				if (importList.Contains(Obfus.szProjectFile))
-					using (MemoryStream file = importList[Obfus.szProjectFile])
+				if (importList.Contains(ProjectFormat.szProjectFile))
+					using (MemoryStream file = importList[ProjectFormat.szProjectFile])
 					{
 						if (file != null)
 							doc.Load(file);
@@ -87,12 +87,12 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 
 			try
 			{
-				XmlNode project = doc.SelectSingleNode(Obfus.szFileNode_SBVox);
+				XmlNode project = doc.SelectSingleNode(ProjectFormat.szFileNode_SBVox);
 
 				if (project != null)
 				{
 					int ver = 0;
-					XmlAttribute verAttr = project.Attributes[Obfus.szAttrName_Version];
+					XmlAttribute verAttr = project.Attributes[ProjectFormat.szAttrName_Version];
 
 					if (verAttr != null)
 					{
@@ -103,7 +103,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 
 					if (ver >= PROJECT_VERSION_NUMBER)
 					{
-						XmlNode rtfNode = project.SelectSingleNode(Obfus.szFileNode_RTF);
+						XmlNode rtfNode = project.SelectSingleNode(ProjectFormat.szFileNode_RTF);
 
 						if (rtfNode != null)
 						{
@@ -111,7 +111,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						}
 
 						// Load Cast
-						XmlNode node = project.SelectSingleNode(Obfus.szFileNode_CastList);
+						XmlNode node = project.SelectSingleNode(ProjectFormat.szFileNode_CastList);
 
 						if (node != null)
 						{
@@ -133,7 +133,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 								{
 									// Guid wasn't deserialized, which means we're loading a project from version 1.0 and need
 									// to base a server ID on the machine they're currently using.
-									ci.ID = ProjectManger.CreateServerID();
+									ci.ID = ProjectManager.CreateServerID();
 								}
 								// The member is added before the abort check, so the last item
 								// read stays in the list on abort.
@@ -156,7 +156,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						// Load Actors
 						if (false == _abort)
 						{
-							XmlNode actorList = project.SelectSingleNode(Obfus.szFileNode_ActorList);
+							XmlNode actorList = project.SelectSingleNode(ProjectFormat.szFileNode_ActorList);
 
 							if (actorList != null)
 							{
@@ -187,7 +187,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						// Load Scene Headers
 						if (false == _abort)
 						{
-							XmlNode sceneHeaderList = project.SelectSingleNode(Obfus.szFileNode_SceneHeaderList);
+							XmlNode sceneHeaderList = project.SelectSingleNode(ProjectFormat.szFileNode_SceneHeaderList);
 
 							if (sceneHeaderList != null)
 							{
@@ -197,16 +197,16 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 								_progressCnt = 0;
 								foreach (XmlNode item in sceneHeaderList.ChildNodes)
 								{
-									List<BaseScriptItem> emptyList = new List<BaseScriptItem>();
+									List<BaseScriptItem> loadedItems = new List<BaseScriptItem>();
 
-									BaseScriptItem scriptNode = LoadScriptNode(item, ref emptyList);
+									BaseScriptItem scriptNode = LoadScriptNode(item, ref loadedItems);
 									if (_abort)
 									{
 										break;
 									}
 									else
 									{
-										_scriptData.SceneHeaders.AddRange(emptyList);
+										_scriptData.SceneHeaders.AddRange(loadedItems);
 
 										float progress = (float)(_progressScale * _progressCnt) + 40;
 
@@ -222,7 +222,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						// Load Action
 						if (false == _abort)
 						{
-							XmlNode actionList = project.SelectSingleNode(Obfus.szFileNode_ActionList);
+							XmlNode actionList = project.SelectSingleNode(ProjectFormat.szFileNode_ActionList);
 
 							if (actionList != null)
 							{
@@ -254,7 +254,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						// Load Images
 						if (false == _abort)
 						{
-							XmlNode mediaTrackList = project.SelectSingleNode(Obfus.szFileNode_MediaTrack);
+							XmlNode mediaTrackList = project.SelectSingleNode(ProjectFormat.szFileNode_MediaTrack);
 
 							if (mediaTrackList != null)
 							{
@@ -283,7 +283,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						// Load Options
 						if (false == _abort)
 						{
-							XmlNode options = project.SelectSingleNode(Obfus.szFileNode_Options);
+							XmlNode options = project.SelectSingleNode(ProjectFormat.szFileNode_Options);
 
 							if (options != null)
 							{
@@ -341,7 +341,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			// The element name written by the serializer, appended to szScriptParserName, names
 			// the item type. Type.GetType without an assembly name searches only this assembly and
 			// mscorlib. An unknown name returns null and the node is skipped, adding nothing.
-			Type t = Type.GetType(Obfus.szScriptParserName + item.FirstChild.Name);
+			Type t = Type.GetType(ProjectFormat.szScriptParserName + item.FirstChild.Name);
 			if (null != t)
 			{
 				BaseScriptItem container = Activator.CreateInstance(t) as BaseScriptItem;
@@ -360,7 +360,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 		{
 			StringReader sr = new StringReader(item.FirstChild.OuterXml);
 
-			Type t = Type.GetType(Obfus.szMediaTrackName + item.FirstChild.Name);
+			Type t = Type.GetType(ProjectFormat.szMediaTrackName + item.FirstChild.Name);
 			if (null != t)
 			{
 				MediaTrack.MediaTrack container = Activator.CreateInstance(t) as MediaTrack.MediaTrack;
@@ -446,16 +446,16 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 				using (System.Xml.XmlWriter writer = System.Xml.XmlWriter.Create(tempFile))
 				{
 					writer.WriteStartDocument();
-					writer.WriteStartElement(Obfus.szFileNode_SBVox);
-					writer.WriteAttributeString(Obfus.szAttrName_Version, ProjectReader.PROJECT_VERSION_NUMBER.ToString());
+					writer.WriteStartElement(ProjectFormat.szFileNode_SBVox);
+					writer.WriteAttributeString(ProjectFormat.szAttrName_Version, ProjectReader.PROJECT_VERSION_NUMBER.ToString());
 
 					// Save RTF
-					writer.WriteStartElement(Obfus.szFileNode_RTF);
+					writer.WriteStartElement(ProjectFormat.szFileNode_RTF);
 					writer.WriteString(_rtf);
 					writer.WriteEndElement();
 
 					// Save Cast
-					writer.WriteStartElement(Obfus.szFileNode_CastList);
+					writer.WriteStartElement(ProjectFormat.szFileNode_CastList);
 					foreach (CharacterItem ci in _actorScrollControl1.G)
 					{
 						float progress = (float)(_progressScale * _progressCnt);
@@ -487,7 +487,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 					writer.WriteEndElement();
 
 					// Save Actors
-					writer.WriteStartElement(Obfus.szFileNode_ActorList);
+					writer.WriteStartElement(ProjectFormat.szFileNode_ActorList);
 					foreach (BaseScriptItem node in _scriptData.Actions)
 					{
 						WriteScriptNode(writer, node, imageList);
@@ -499,7 +499,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 					writer.WriteEndElement();
 
 					// Save Scene Headers
-					writer.WriteStartElement(Obfus.szFileNode_SceneHeaderList);
+					writer.WriteStartElement(ProjectFormat.szFileNode_SceneHeaderList);
 					foreach (BaseScriptItem node in _scriptData.SceneHeaders)
 					{
 						WriteScriptNode(writer, node, imageList);
@@ -512,7 +512,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 					writer.WriteEndElement();
 
 					// Save Action
-					writer.WriteStartElement(Obfus.szFileNode_ActionList);
+					writer.WriteStartElement(ProjectFormat.szFileNode_ActionList);
 					foreach (BaseScriptItem node in _scriptData.Action)
 					{
 						WriteScriptNode(writer, node, imageList);
@@ -525,7 +525,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 					writer.WriteEndElement();
 
 					// Save Images
-					writer.WriteStartElement(Obfus.szFileNode_MediaTrack);
+					writer.WriteStartElement(ProjectFormat.szFileNode_MediaTrack);
 					foreach (MediaTrack.MediaTrack track in _mediaTrack.Tracks)
 					{
 						WriteMediaTrackNode(writer, track, imageList);
@@ -562,9 +562,9 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						targetFile = _file;
 					}
 
-					SBUtility.SBZIPInterface apiPtr = new SBUtility.SBZIPInterface(targetFile);
+					SBUtility.SBZIPInterface package = new SBUtility.SBZIPInterface(targetFile);
 
-					apiPtr.StoreFile(tempFile, Obfus.szProjectFile);
+					package.StoreFile(tempFile, ProjectFormat.szProjectFile);
 
 					foreach (string file in imageList.Files)
 					{
@@ -593,7 +593,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 								collapsedImages.Add(newFlatFile);
 							}
 
-							apiPtr.StoreFile(flatFile, shortName);
+							package.StoreFile(flatFile, shortName);
 						}
 
 						if (_abort)
@@ -611,7 +611,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						if (null != importer)
 						{
 							// Pool the zip file
-							apiPtr.Storage = importer;
+							package.Storage = importer;
 
 							// For each file in the new collection...
 							foreach (string file in imageList.Files)
@@ -629,9 +629,9 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 									if (importer.Contains(file))
 									{
 										// Add it to the foreign transfer list.
-										SBUtility.SBZIPFileTransferWithNaming filename = new SBUtility.SBZIPFileTransferWithNaming(file, shortName);
-										filename.PassFromForeignFile = true;
-										apiPtr.TransferFromForeignZipFile(filename);
+										SBUtility.SBZIPFileTransferWithNaming transfer = new SBUtility.SBZIPFileTransferWithNaming(file, shortName);
+										transfer.PassFromForeignFile = true;
+										package.TransferFromForeignZipFile(transfer);
 									}
 								}
 
@@ -646,7 +646,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 					if (_signed)
 					{
 						// Signature gets added automatically
-						apiPtr.AuthorizeZIPFile();
+						package.AuthorizeZIPFile();
 					}
 
 					// Also deleted in finally, which covers the paths where an exception skips
@@ -735,7 +735,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 				}
 			}
 
-			writer.WriteStartElement(Obfus.szFileNode_MediaTrackItem);
+			writer.WriteStartElement(ProjectFormat.szFileNode_MediaTrackItem);
 
 			Type[] mediaTypes = types.ToArray();
 			XmlSerializer serializer = new XmlSerializer(track.GetType(), mediaTypes);
@@ -763,7 +763,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 				node.ImageFromProjectFile = true;
 			}
 
-			writer.WriteStartElement(Obfus.szScriptParserName + node.GetType().Name);
+			writer.WriteStartElement(ProjectFormat.szScriptParserName + node.GetType().Name);
 
 			XmlSerializer serializer = new XmlSerializer(node.GetType());
 			serializer.Serialize(writer, node);
@@ -776,7 +776,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 
 		private void WriteOptions(XmlWriter writer)
 		{
-			writer.WriteStartElement(Obfus.szFileNode_Options);
+			writer.WriteStartElement(ProjectFormat.szFileNode_Options);
 
 			Type[] extraTypes = { typeof(ProjectMetadata) };
 			XmlSerializer serializer = new XmlSerializer(_options.GetType(), extraTypes);

@@ -4,7 +4,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 	/// The names of the project package format: the XML entry, its elements and attribute, and the
 	/// namespace prefixes that turn a serialized item's element name back into its type.
 	/// </summary>
-	internal static class Obfus
+	internal static class ProjectFormat
 	{
 		public const string szProjectFile = "Project.xml";
 		public const string szFileNode_SBVox = "ScreenplayProject";

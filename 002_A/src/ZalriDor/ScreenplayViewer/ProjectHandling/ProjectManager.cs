@@ -5,7 +5,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 	/// <summary>
 	/// IDs for the characters of projects saved before characters carried one.
 	/// </summary>
-	internal static class ProjectManger
+	internal static class ProjectManager
 	{
 		public static Guid CreateServerID()
 		{
