@@ -67,7 +67,7 @@ namespace A
 		long recordedMilliseconds;
 		long recordStartTicks;
 		string lastRecordedFile = string.Empty;
-		long pausedTicks = 0;
+		long recordedTicksBeforePause = 0;
 		bool paused = false;
 
 		TcpChannel channel;
@@ -1237,19 +1237,19 @@ namespace A
 				if( true == fe.G(s) )
 				{
 					// see if the format matches the standard.
-					int iSR, iCH, iBT;
-					fe.G( out iSR, out iCH, out iBT );
-					if(DR.G.z_ != iSR || DR.G.O != iCH || (int)DR.G.Z != iBT )
+					int iBits, iChannels, iRate;
+					fe.G( out iBits, out iChannels, out iRate );
+					if(DR.G.z_ != iBits || DR.G.O != iChannels || (int)DR.G.Z != iRate )
 					{
 						// Try to resample it if it needs it
 						fe.G( DR.G.z_, DR.G.O, (int)DR.G.Z );
 					}
 
 					// Then re-read the audio info for it.
-					fe.G( out iSR, out iCH, out iBT );
+					fe.G( out iBits, out iChannels, out iRate );
 					// A file whose format still differs after resampling is shown and marked as
 					// changed, but does not become the playback file.
-					if( DR.G.z_ == iSR && DR.G.O == iCH && (int)DR.G.Z == iBT )
+					if( DR.G.z_ == iBits && DR.G.O == iChannels && (int)DR.G.Z == iRate )
 					{
 						this.playbackFile = s;
 					}
@@ -1289,7 +1289,7 @@ namespace A
 			this.ApplyChanges();
 			IC current = new IC(rangeStart, rangeEnd);
 
-			bool bAll = false;
+			bool bNonNarrator = false;
 			CharacterItem ci = null;
 			// The first string entry means no filter. The second, present only with more than one
 			// character, matches any dialogue whose CharacterID differs from LP.yb.
@@ -1300,12 +1300,12 @@ namespace A
 			}
 			else if((string)obj!=BL.G(27975))
 			{
-				bAll = true;
+				bNonNarrator = true;
 			}
 
 			bool bSatis = false;
 			IC range = this.FindNextRange(current);
-			if(bAll==false && null==ci)
+			if(bNonNarrator==false && null==ci)
 			{
 				bSatis = true;
 			}
@@ -1319,7 +1319,7 @@ namespace A
 						DialogueScriptItem di = bsi as DialogueScriptItem;
 						if(null!=di)
 						{
-							if(bAll==true)
+							if(bNonNarrator==true)
 							{
 								if(di.CharacterID != LP.yb)
 									bSatis = true;
@@ -1352,7 +1352,7 @@ namespace A
 			this.ApplyChanges();
 			IC current = new IC(rangeStart, rangeEnd);
 
-			bool bAll = false;
+			bool bNonNarrator = false;
 			CharacterItem ci = null;
 			object obj = characterComboBox.SelectedItem;
 			if(obj is CharacterItem)
@@ -1361,12 +1361,12 @@ namespace A
 			}
 			else if((string)obj!=BL.G(27975))
 			{
-				bAll = true;
+				bNonNarrator = true;
 			}
 
 			bool bSatis = false;
 			IC range = this.FindPreviousRange(current);
-			if(bAll==false && null==ci)
+			if(bNonNarrator==false && null==ci)
 			{
 				bSatis = true;
 			}
@@ -1380,7 +1380,7 @@ namespace A
 						DialogueScriptItem di = bsi as DialogueScriptItem;
 						if(null!=di)
 						{
-							if(bAll==true)
+							if(bNonNarrator==true)
 							{
 								if(di.CharacterID != LP.yb)
 									bSatis = true;
@@ -1610,11 +1610,11 @@ namespace A
 			}
 			else
 			{
-				// Despite its name, pausedTicks collects the recorded time before each pause. On
-				// resume recordStartTicks restarts, so the elapsed time is pausedTicks plus (now -
+				// recordedTicksBeforePause collects the recorded time before each pause. On resume
+				// recordStartTicks restarts, so the elapsed time is recordedTicksBeforePause plus (now -
 				// recordStartTicks). Example: record 3 s, pause, resume, record 2 s: the total is
 				// 5 s.
-				this.pausedTicks += System.DateTime.Now.Ticks - this.recordStartTicks;
+				this.recordedTicksBeforePause += System.DateTime.Now.Ticks - this.recordStartTicks;
 				recorder.bir();
 				this.paused = true;
 				playPauseButton.ImageIndex = 0;
@@ -1770,26 +1770,26 @@ namespace A
 			if( true == fe.G(s) )
 			{
 				// see if the format matches the standard.
-				int iSR, iCH, iBT;
-				fe.G( out iSR, out iCH, out iBT );
-				if(DR.G.z_ != iSR || DR.G.O != iCH || (int)DR.G.Z != iBT )
+				int iBits, iChannels, iRate;
+				fe.G( out iBits, out iChannels, out iRate );
+				if(DR.G.z_ != iBits || DR.G.O != iChannels || (int)DR.G.Z != iRate )
 				{
 					// Try to resample it if it needs it
 					bool bWasInvalid = fe.G( DR.G.z_, DR.G.O, (int)DR.G.Z );
 				}
 
 				// Then re-read the audio info for it.
-				fe.G( out iSR, out iCH, out iBT );
+				fe.G( out iBits, out iChannels, out iRate );
 				// A file that still does not match after resampling is not played, but it is still
 				// closed below.
-				if( DR.G.z_ == iSR && DR.G.O == iCH && (int)DR.G.Z == iBT )
+				if( DR.G.z_ == iBits && DR.G.O == iChannels && (int)DR.G.Z == iRate )
 				{
 					// bufLen is twice the product used as iSz and iDiv below, since the format
 					// check has just matched these three values to DR.G. playBuffer is twice
 					// bufLen again because OnAudioRead appends reads to it until a quarter of iDiv
 					// has built up. Example: a product of 176,400 gives bufLen 352,800 and a
 					// playBuffer of 705,600 bytes.
-					int bufLen = iBT * iCH * ( iSR / 8 ) * 2;
+					int bufLen = iRate * iChannels * ( iBits / 8 ) * 2;
 					readBuffer = new byte[bufLen];
 					playBuffer = new byte[ bufLen * 2];
 					bytesPlayed = 0;
@@ -2229,12 +2229,12 @@ namespace A
 					List<MediaItem> oMis = OC.G.G( this, rangeStart, rangeEnd, MediaTrackType.VoiceOver, false );
 					OC.G.G(this, oMis);
 				
-					bool newFile = false;
+					bool projectFile = false;
 
 					// A path that is not on disk is a stored clip name and is passed on with
 					// newFile set to true.
 					if(File.Exists(fileTextBox.Text)==false)
-						newFile = true;
+						projectFile = true;
 
 					string vocId=string.Empty;
 					object obj = voiceComboBox.SelectedItem;
@@ -2243,7 +2243,7 @@ namespace A
 						vocId = (obj as GM).Z;
 					}
 
-					VoiceOverMediaItem mi = OC.G.G( this, fileTextBox.Text,newFile, rangeStart, rangeEnd) as VoiceOverMediaItem;
+					VoiceOverMediaItem mi = OC.G.G( this, fileTextBox.Text,projectFile, rangeStart, rangeEnd) as VoiceOverMediaItem;
 					mi.MVVoiceOverID = vocId;
 				}
 				else
@@ -2306,9 +2306,9 @@ namespace A
 					np.Mono = false;
 					np.Threshold = 60f;
 					np.S = 0f;
-					float[] wdf = new float[2048];
-					for (int i = 0; i < 2048; i++) wdf[i] = 1.0F;
-					np.Window = wdf;
+					float[] window = new float[2048];
+					for (int i = 0; i < 2048; i++) window[i] = 1.0F;
+					np.Window = window;
 					np.UseWindow = true;
 
 					string sVdev = DR.G.N;
@@ -2332,7 +2332,7 @@ namespace A
 					statusLabel.ForeColor = Color.OrangeRed;
 					this.statusLabel.Text = EB.RECORDING_VOICE_OVER;
 					statusLabel.Visible = true;
-					this.pausedTicks = 0;
+					this.recordedTicksBeforePause = 0;
 					this.paused = false;
 					if(recorder.G(this.tempRecordFile, sVdev, DR.G.z_, DR.G.O, (int)DR.G.Z, np, 300, true)==true)
 					{
@@ -2359,7 +2359,7 @@ namespace A
 			statusLabel.Visible = false;
 			TimeSpan ts;
 			DateTime now = System.DateTime.Now;
-			ts = new TimeSpan(now.Ticks - this.recordStartTicks + this.pausedTicks);
+			ts = new TimeSpan(now.Ticks - this.recordStartTicks + this.recordedTicksBeforePause);
 			// Adding 0.5 before the cast rounds to the nearest millisecond.
 			recordedMilliseconds = (int)(ts.TotalMilliseconds+.5);
 
@@ -2470,7 +2470,7 @@ namespace A
 					this.vuMeter.p_ = fVal * 32000f;
 					this.vuMeter.U = fVal * 32000f;
 
-					long tix = System.DateTime.Now.Ticks - this.recordStartTicks + this.pausedTicks;
+					long tix = System.DateTime.Now.Ticks - this.recordStartTicks + this.recordedTicksBeforePause;
 					if(tix>=0)
 					{
 						TimeSpan ts = new TimeSpan(tix);
@@ -2484,10 +2484,10 @@ namespace A
 		{
 			if(null!=this.playbackThread)
 			{
-				int pi = this.player.Level;
+				int level = this.player.Level;
 
-				this.vuMeter.p_ = pi;
-				this.vuMeter.U = pi;
+				this.vuMeter.p_ = level;
+				this.vuMeter.U = level;
 
 				long st = System.DateTime.Now.Ticks - this.playbackStartTicks;
 				// Outside 0 to playbackDuration the label keeps its last value.
@@ -2513,7 +2513,7 @@ namespace A
 		private void characterComboBox_SelectedIndexChanged( object sender, System.EventArgs e )
 		{
 			// get the character
-			bool bAll = false;
+			bool bNonNarrator = false;
 
 			CharacterItem ci=null;
 			object obj = characterComboBox.SelectedItem;
@@ -2523,7 +2523,7 @@ namespace A
 			}
 			else if((string)obj!=BL.G(27975))
 			{
-				bAll = true;
+				bNonNarrator = true;
 			}
 
 			// get the postion of the last thing we processed - not necessarily at the beginning.
@@ -2536,10 +2536,10 @@ namespace A
 
 			// The shown line changes only when it does not fit the new filter. The search then
 			// starts at script position 0, and the line stays if nothing matches.
-			if(bAll==true || null!=ci)
+			if(bNonNarrator==true || null!=ci)
 			{
 				bool bNext = false;
-				if(bAll==true)
+				if(bNonNarrator==true)
 				{
 					if(di.CharacterID == LP.yb)
 					{
@@ -2564,7 +2564,7 @@ namespace A
 						di = bsiTmp as DialogueScriptItem;
 						if(null!=di)
 						{
-							if(bAll==true)
+							if(bNonNarrator==true)
 							{
 								if(di.CharacterID != LP.yb)
 								{
