@@ -57,12 +57,12 @@ public class ScriptImportTests
     /// </summary>
     private static void Drive(ScriptImportForm form, string file, Action<List<ActorSetupHolder>> onActors)
     {
-        E wizard = (E)form.Controls[0];
-        Assert.False(wizard.G);
-        form.K(file + ".missing");
-        Assert.False(wizard.G);
-        form.K(file);
-        Assert.True(wizard.G);
+        Wizard wizard = (Wizard)form.Controls[0];
+        Assert.False(wizard.NextEnabled);
+        form.SetFileName(file + ".missing");
+        Assert.False(wizard.NextEnabled);
+        form.SetFileName(file);
+        Assert.True(wizard.NextEnabled);
         wizard.Next();
         wizard.Next();
         wizard.Next();
@@ -176,7 +176,7 @@ public class ScriptImportTests
             "Narrator: EXT. GARDEN - NIGHT", "john: JOHN / I will miss this place.", "Narrator: He walks away." },
             import.Script.Actions.ConvertAll(import.Say));
         Assert.Equal(new string[] { "JOHN", "MARY", "JOHN" }, import.Script.Action.ConvertAll(import.Part));
-        Assert.Equal("THE LAST CUP", import.Form.ad_);
+        Assert.Equal("THE LAST CUP", import.Form.ScriptTitle);
         Assert.Equal(new DateTime(2009, 1, 26), import.Form.ScriptDate);
     }
 
@@ -307,8 +307,8 @@ public class ScriptImportTests
                         }
                     };
                     user.Start();
-                    E wizard = (E)form.Controls[0];
-                    form.K(file);
+                    Wizard wizard = (Wizard)form.Controls[0];
+                    form.SetFileName(file);
                     wizard.Next();
                     onFilePage = wizard.Pages[0].Visible;
                     form.Close();

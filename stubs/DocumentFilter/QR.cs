@@ -1,7 +1,7 @@
-// Stand-in for the COM document filter (a registered IFilter coclass) that AR creates to read a
+// Stand-in for the COM document filter (a registered IFilter coclass) that DocumentFilterReader creates to read a
 // document's text. There is no COM here: the document loads, and the filter reports at once that
-// it has no chunks (FILTER_E_END_OF_CHUNKS, as a COM call raises it), so AR returns no text.
-// Members AR does not call are not supported.
+// it has no chunks (FILTER_E_END_OF_CHUNKS, as a COM call raises it), so DocumentFilterReader returns no text.
+// Members DocumentFilterReader does not call are not supported.
 using System;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;

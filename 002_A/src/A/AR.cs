@@ -3,9 +3,9 @@ using System.Text;
 
 namespace A
 {
-    public sealed class AR
+    public sealed class DocumentFilterReader
     {
-        public AR()
+        public DocumentFilterReader()
         {
         }
 

@@ -12,7 +12,7 @@ namespace A
     /// with value and line-number children. Every position stored in an item is a character offset
     /// into those values joined with one separator per line.
     /// </summary>
-    public abstract class ER
+    public abstract class ScriptParser
     {
         protected XmlNode _scriptNode;
         protected List<string> _contents;
@@ -33,11 +33,11 @@ namespace A
 
         protected int _actorsCount;
 
-        protected OR _sourceType;
+        protected ScriptLayout _sourceType;
         protected bool _skipExtraneousText;
         protected bool _handleROBERTAE;
 
-        public ER(OR sourceType, XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
+        public ScriptParser(ScriptLayout sourceType, XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
         {
             this._contents = new List<string>();
             this._indexStarts = new List<int>();
@@ -242,11 +242,11 @@ namespace A
                     IFormatProvider dtProvider = PC.G();
                     // Each token is tried on its own. The latest date found so far wins, so an
                     // earlier date on a later line never replaces it.
-                    foreach (string be in line.Split(splitter2))
+                    foreach (string word in line.Split(splitter2))
                     {
                         DateTime dt = DateTime.MinValue;
                         // Parse standard DateTime formats.
-                        if (DateTime.TryParse(be, dtProvider, DateTimeStyles.AllowWhiteSpaces, out dt))
+                        if (DateTime.TryParse(word, dtProvider, DateTimeStyles.AllowWhiteSpaces, out dt))
                         {
                             if (dt > _foundDate)
                             {
@@ -473,7 +473,7 @@ namespace A
             return pickupItem;
         }
 
-        protected bool IsCenterTextCharacterInList(string characterCheck, List<CharacterItem> storedCharacters)
+        protected bool ContainsCharacterName(string characterCheck, List<CharacterItem> storedCharacters)
         {
             bool found = false;
             CharacterItem pickupItem = FindCharacterByName(characterCheck, storedCharacters);
@@ -649,7 +649,7 @@ namespace A
         }
 
         /// <summary>
-        /// Fills the gaps between existing items with items carrying LP.yb, the ID NR gives its
+        /// Fills the gaps between existing items with items carrying LP.yb, the ID CapitalCueParser gives its
         /// narrator. contents must be sorted by AbsoluteStart without overlaps, since the cursor
         /// only moves forward. Each non-blank line outside every item becomes its own item, and
         /// blank lines after it extend it.

@@ -9,10 +9,10 @@ namespace A
     /// Importer that takes all-caps lines followed by text as character cues and the text beneath
     /// each cue as its dialogue.
     /// </summary>
-    internal class NR : ER
+    internal class CapitalCueParser : ScriptParser
     {
-        public NR(System.Xml.XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE) : 
-            base(OR.Z, scriptNode, skipExtraneousText, handleROBERTAE)
+        public CapitalCueParser(System.Xml.XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE) : 
+            base(ScriptLayout.Z, scriptNode, skipExtraneousText, handleROBERTAE)
         {         
             
         }
@@ -64,7 +64,7 @@ namespace A
 
                         string noStartTrim = noStart.Trim();
 
-                        bool isFound = IsCenterTextCharacterInList(noStartTrim, storedCharacters);
+                        bool isFound = ContainsCharacterName(noStartTrim, storedCharacters);
 
                         // Two following lines are needed, so the last two lines are never taken as
                         // cues.
@@ -105,7 +105,7 @@ namespace A
                                     if (IsCenterTextCharacter(noStartTrim))
                                     {
                                         CharacterItem tCharacter = null;
-                                        if (false == IsCenterTextCharacterInList(noStartTrim, storedCharacters))
+                                        if (false == ContainsCharacterName(noStartTrim, storedCharacters))
                                         {   
                                             tCharacter = new CharacterItem(noStartTrim, System.Guid.NewGuid());
                                             storedCharacters.Add(tCharacter);

@@ -327,7 +327,7 @@ namespace A
             // An empty path opens the import dialog with no file preselected.
             if (scriptPath.Length > 0)
             {
-                importDialog.K(scriptPath);
+                importDialog.SetFileName(scriptPath);
             }
 
             if (DialogResult.OK == importDialog.ShowDialog())
@@ -355,9 +355,9 @@ namespace A
                 }
                 else
                 {
-                    if (importDialog.G.Count > 0)
+                    if (importDialog.MediaItems.Count > 0)
                     {
-                        foreach (MediaItem mediaItem in importDialog.G)
+                        foreach (MediaItem mediaItem in importDialog.MediaItems)
                         {
                             tj.AddImageItem(LP.yb, mediaItem.MediaFile, false, mediaItem.CharStart, mediaItem.CharEnd);
                         }
@@ -365,16 +365,16 @@ namespace A
                         tj.Refresh();
                     }
 
-                    if (importDialog.ad_.Length > 0)
+                    if (importDialog.ScriptTitle.Length > 0)
                     {
-                        mu.Metadata.Title = importDialog.ad_;
-                        mu.Metadata.Writer = importDialog.ae_;
-                        mu.Metadata.Notes = importDialog.af_;
+                        mu.Metadata.Title = importDialog.ScriptTitle;
+                        mu.Metadata.Writer = importDialog.ScriptAuthor;
+                        mu.Metadata.Notes = importDialog.ScriptContact;
                         if (importDialog.ScriptDate != DateTime.MinValue)
                         {
                             mu.Metadata.TimeStamp = importDialog.ScriptDate;
                         }
-                        string title = LP.N(importDialog.ad_);
+                        string title = LP.N(importDialog.ScriptTitle);
                         oh = title + BL.G(6779);
                         UpdateTitle(oh);
                     }

@@ -1009,7 +1009,7 @@ namespace A
 
 		public ZalriDor.ScreenplayViewer.CharacterItem GetCharacter(Guid id)
 		{
-			return ER.FindCharacterInGroup(id, qg.G);
+			return ScriptParser.FindCharacterInGroup(id, qg.G);
 		}
 
 		private void I()

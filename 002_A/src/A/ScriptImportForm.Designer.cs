@@ -7,15 +7,15 @@ public sealed partial class ScriptImportForm{
  /// Designer half: the six pages in the order Next walks them (file, load, parse options, parse, actors,
  /// finish) and the bindings of the form's handlers.
  /// </summary>
- private void N(){
+ private void InitializeComponent(){
  this.components=new System.ComponentModel.Container();
- this.wizard=new E();
- this.wizardPage1=new GD();
- this.wizardPage2=new GD();
- this.wizardPage3=new GD();
- this.wizardPage4=new GD();
- this.wizardPage5=new GD();
- this.wizardPage6=new GD();
+ this.wizard=new Wizard();
+ this.wizardPage1=new WizardPage();
+ this.wizardPage2=new WizardPage();
+ this.wizardPage3=new WizardPage();
+ this.wizardPage4=new WizardPage();
+ this.wizardPage5=new WizardPage();
+ this.wizardPage6=new WizardPage();
  this.headerLabel1=new Label();
  this.headerLabel2=new Label();
  this.headerLabel3=new Label();
@@ -79,7 +79,7 @@ public sealed partial class ScriptImportForm{
  this.openFileDialog.Filter="All files (*.*)|*.*";
  this.wizardPage2.Controls.AddRange(new Control[]{this.fileLabel,this.fileTextBox,this.browseButton});
  this.wizardPage2.Shown+=new System.EventHandler(this.OnFileTextChanged);
- this.wizardPage2.Commit+=new System.EventHandler<Q>(this.OnFilePageCommit);
+ this.wizardPage2.Commit+=new System.EventHandler<WizardCancelEventArgs>(this.OnFilePageCommit);
  // load page
  this.wizardPage1.Shown+=new System.EventHandler(this.OnLoadPageShown);
  // parse options page
@@ -154,7 +154,7 @@ public sealed partial class ScriptImportForm{
  this.wizard.AddPage(this.wizardPage5);
  this.wizard.AddPage(this.wizardPage3);
  this.wizard.AddPage(this.wizardPage4);
- this.wizard.Finish+=new System.EventHandler<Q>(this.OnFinish);
+ this.wizard.Finish+=new System.EventHandler<WizardCancelEventArgs>(this.OnFinish);
  this.wizard.PageChanged+=new System.EventHandler(this.OnPageChanged);
  // the form
  this.AutoScaleDimensions=new SizeF(6F,13F);
@@ -179,7 +179,7 @@ public sealed partial class ScriptImportForm{
  ((System.ComponentModel.ISupportInitialize)(this.actorGrid)).EndInit();
  this.ResumeLayout(false);
  }
- private void SetupPage(GD page,Label header,PictureBox picture,Label description,string title,string text){
+ private void SetupPage(WizardPage page,Label header,PictureBox picture,Label description,string title,string text){
  page.Size=new Size(560,360);
  header.AutoSize=true;
  header.Font=new Font(FontFamily.GenericSansSerif,11F,FontStyle.Bold);

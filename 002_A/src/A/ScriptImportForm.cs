@@ -23,7 +23,7 @@ public sealed partial class ScriptImportForm:Form{
  private System.Collections.Generic.List<ZalriDor.ScreenplayViewer.VoiceItem> voices;
  private System.Collections.Generic.List<NP> ttsVoices;
  private System.Collections.Generic.List<int> markedLines=new System.Collections.Generic.List<int>();
- private ER parser;
+ private ScriptParser parser;
  private Thread parseThread;
  private Thread loadThread;
  private string loadPath=string.Empty;
@@ -52,11 +52,11 @@ public sealed partial class ScriptImportForm:Form{
  /// </summary>
  private ZalriDor.ScreenplayViewer.CharacterItem noneCharacter=new ZalriDor.ScreenplayViewer.CharacterItem(EB.NONE.ToUpper(),LP.yb);
  private IContainer components;
- private E wizard;
- private GD wizardPage1;
- private GD wizardPage2;
- private GD wizardPage3;
- private GD wizardPage4;
+ private Wizard wizard;
+ private WizardPage wizardPage1;
+ private WizardPage wizardPage2;
+ private WizardPage wizardPage3;
+ private WizardPage wizardPage4;
  private Label headerLabel1;
  private Label headerLabel2;
  private Label headerLabel3;
@@ -73,7 +73,7 @@ public sealed partial class ScriptImportForm:Form{
  private TextBox fileTextBox;
  private Label fileLabel;
  private OpenFileDialog openFileDialog;
- private GD wizardPage5;
+ private WizardPage wizardPage5;
  private Label headerLabel5;
  private PictureBox headerPicture5;
  private ProgressBar progressBar;
@@ -85,7 +85,7 @@ public sealed partial class ScriptImportForm:Form{
  private DataGridViewComboBoxColumn ageColumn;
  private DataGridViewComboBoxColumn reassignColumn;
  private Label descriptionLabel5;
- private GD wizardPage6;
+ private WizardPage wizardPage6;
  private Label headerLabel6;
  private RadioButton autoDetectRadioButton;
  private GroupBox optionsGroupBox;
@@ -99,7 +99,7 @@ public sealed partial class ScriptImportForm:Form{
  private ToolStripMenuItem genderMenuItem;
  private ToolStripMenuItem ageMenuItem;
  public ScriptImportForm(ZalriDor.ScreenplayViewer.ScriptVoxData document,System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem> characters,System.Collections.Generic.List<ZalriDor.ScreenplayViewer.VoiceItem> voices,System.Collections.Generic.List<NP> ttsVoices){
- this.N();
+ this.InitializeComponent();
  this.document=document;this.characters=characters;this.voices=voices;this.ttsVoices=ttsVoices;
  this.LoadRtfReplacements();
  }
@@ -118,19 +118,19 @@ public sealed partial class ScriptImportForm:Form{
  public bool ParseOption1{
  get{return parseOption1CheckBox.Checked;}
  }
- public string ae_{
+ public string ScriptAuthor{
  get{return scriptAuthor;}
  }
- public string ad_{
+ public string ScriptTitle{
  get{return scriptTitle;}
  }
  public System.DateTime ScriptDate{
  get{return scriptDate;}
  }
- public string af_{
+ public string ScriptContact{
  get{return scriptContact;}
  }
- public System.Collections.Generic.List<MediaItem> G{
+ public System.Collections.Generic.List<MediaItem> MediaItems{
  get{return mediaItems;}
  }
  public string MediaFolder{
@@ -169,7 +169,7 @@ public sealed partial class ScriptImportForm:Form{
  /// <summary>
  /// Gives the form its script file: the file page opens with the path filled in.
  /// </summary>
- public void K(string path){
+ public void SetFileName(string path){
  fileTextBox.Text=path;
  }
  private void OnBrowseClick(object sender,System.EventArgs e){
@@ -182,11 +182,11 @@ public sealed partial class ScriptImportForm:Form{
  DR.G.Q=System.IO.Path.GetDirectoryName(openFileDialog.FileName);
  fileTextBox.Text=openFileDialog.FileName;
  if(System.IO.File.Exists(fileTextBox.Text)){
- wizard.G=true;
+ wizard.NextEnabled=true;
  }
  }
  }
- private void OnFilePageCommit(object sender,Q e){
+ private void OnFilePageCommit(object sender,WizardCancelEventArgs e){
  try{
  // cancelled is set before the abort so that a parse loop still running stops. The join waits at
  // most 250 ms.
@@ -220,7 +220,7 @@ public sealed partial class ScriptImportForm:Form{
  // Opening and closing the file first turns a lock held by another program into the IOException
  // handled below.
  file.OpenRead().Close();
- AR wordReader=new AR();
+ DocumentFilterReader wordReader=new DocumentFilterReader();
  wordReader.LoadDoc(fileTextBox.Text,ref scriptText);
  this.TrimLeadingBlankLines();
  scriptNode=ParseText(scriptText, false);
@@ -627,14 +627,14 @@ public sealed partial class ScriptImportForm:Form{
  scriptText=scriptText.TrimEnd(new char[0]);
  }
  private void OnFileTextChanged(object sender,System.EventArgs e){
- wizard.G=false;
+ wizard.NextEnabled=false;
  if(System.IO.File.Exists(fileTextBox.Text)){
- wizard.G=true;
+ wizard.NextEnabled=true;
  }
  }
  private void OnParsePageShown(object sender,System.EventArgs e){
- wizard.G=false;
- wizard.Z=false;
+ wizard.NextEnabled=false;
+ wizard.BackEnabled=false;
  voices.Clear();
  // Options are copied from the controls here on the UI thread because ParseScript reads them on a
  // worker thread.
@@ -652,35 +652,35 @@ public sealed partial class ScriptImportForm:Form{
  }
  private void ParseScript(){
  try{
- OR format=OR.O;
+ ScriptLayout format=ScriptLayout.O;
  int firstLine=0;
  if(presetFormat){
- format=OR.W;
+ format=ScriptLayout.W;
  }
- if(OR.O==format){
+ if(ScriptLayout.O==format){
  if(autoDetect){
- JR detector=new JR(xmlDocument);
- format=detector.G(scriptNode);
+ ScriptLayoutDetector detector=new ScriptLayoutDetector(xmlDocument);
+ format=detector.Detect(scriptNode);
  firstLine=detector.FirstLine;
  markedLines=detector.MarkedLines;
  }
  }
  parser=null;
  switch(format){
- case OR.G:
- parser=new FR(scriptNode,parseOption1,parseOption2);break;
- case OR.Z:
- parser=new NR(scriptNode,parseOption1,parseOption2);break;
- case OR.U:
- parser=new YR(scriptNode,parseOption1,parseOption2);break;
- case OR.S:
- parser=new WR(scriptNode,parseOption1,parseOption2);break;
+ case ScriptLayout.G:
+ parser=new IndentedCueParser(scriptNode,parseOption1,parseOption2);break;
+ case ScriptLayout.Z:
+ parser=new CapitalCueParser(scriptNode,parseOption1,parseOption2);break;
+ case ScriptLayout.U:
+ parser=new ColonCueParser(scriptNode,parseOption1,parseOption2);break;
+ case ScriptLayout.S:
+ parser=new PeriodCueParser(scriptNode,parseOption1,parseOption2);break;
  // Without a detected format, plain text is parsed again with one block per line.
- case OR.O:
+ case ScriptLayout.O:
  if(scriptText.Length>0){
  scriptNode=ParseText(scriptText, true);
  }
- parser=new GT(scriptNode,parseOption1,parseOption2);break;
+ parser=new PlainTextParser(scriptNode,parseOption1,parseOption2);break;
  }
  parser.Actors=firstLine;
  parser.LineNumberMatch.AddRange(markedLines);
@@ -737,8 +737,8 @@ public sealed partial class ScriptImportForm:Form{
  characters.Clear();
  characters.AddRange(parsedCharacters);
  wizard.Next();
- wizard.G=true;
- wizard.Z=false;
+ wizard.NextEnabled=true;
+ wizard.BackEnabled=false;
  }
  private void OnActorPageShown(object sender,System.EventArgs e){
  BuildActorMenu();
@@ -852,7 +852,7 @@ public sealed partial class ScriptImportForm:Form{
  }
  actorGrid.DataSource=actorSetups;
  }
- private void OnFinish(object sender,Q e){foreach(DataGridViewRow row in actorGrid.Rows){
+ private void OnFinish(object sender,WizardCancelEventArgs e){foreach(DataGridViewRow row in actorGrid.Rows){
  ActorSetupHolder setup=row.DataBoundItem as ActorSetupHolder;
  // A character reassigned to another character has its dialogue moved to the target whose Name
  // upper-cased equals the Reassign text. It is then removed from the list even if no target matched.
@@ -931,7 +931,7 @@ public sealed partial class ScriptImportForm:Form{
  private void OnLoadPageShown(object sender,System.EventArgs e){
  // Going back to the file page after a cancelled or failed load forces the user to choose again.
  if(cancelled){
- wizard.S(wizardPage2);
+ wizard.ShowPage(wizardPage2);
  }
  }
  private void OnHelpRequested(object sender,HelpEventArgs e){

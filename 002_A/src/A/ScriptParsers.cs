@@ -8,19 +8,19 @@ using ZalriDor.ScreenplayViewer;
 namespace A
 {
     /// <summary>
-    /// Script layouts the detector JR tells apart, each read by one ER parser.
+    /// Script layouts that ScriptLayoutDetector tells apart, each read by one ScriptParser.
     /// </summary>
-    public enum OR
+    public enum ScriptLayout
     {
-        /// <summary>A cue alone on its line, found by its indent (FR).</summary>
+        /// <summary>A cue alone on its line, found by its indent (IndentedCueParser).</summary>
         G,
-        /// <summary>A cue in capitals alone on its line, the speech below it (NR).</summary>
+        /// <summary>A cue in capitals alone on its line, the speech below it (CapitalCueParser).</summary>
         Z,
-        /// <summary>"NAME: speech" on one line (YR).</summary>
+        /// <summary>"NAME: speech" on one line (ColonCueParser).</summary>
         U,
-        /// <summary>"NAME. speech" on one line, the name in capitals (WR).</summary>
+        /// <summary>"NAME. speech" on one line, the name in capitals (PeriodCueParser).</summary>
         S,
-        /// <summary>Nothing detected: everything is narration (GT).</summary>
+        /// <summary>Nothing detected: everything is narration (PlainTextParser).</summary>
         O,
         /// <summary>The program's own preset format.</summary>
         W
@@ -31,7 +31,7 @@ namespace A
     /// indent in the "indent" attribute). The layout with the most cue lines wins; fewer than two cue
     /// lines of any layout means none was found.
     /// </summary>
-    public sealed class JR
+    public sealed class ScriptLayoutDetector
     {
         internal static readonly Regex ColonCue = new Regex(@"^([A-Za-z][A-Za-z0-9'\- ]{0,29}):\s*(\S.*)$");
         internal static readonly Regex PeriodCue = new Regex(@"^([A-Z][A-Z0-9'\- ]{0,29})\.\s+(\S.*)$");
@@ -40,7 +40,7 @@ namespace A
         private int firstLine;
         private List<int> markedLines = new List<int>();
 
-        public JR(XmlDocument document)
+        public ScriptLayoutDetector(XmlDocument document)
         {
             this.document = document;
         }
@@ -57,7 +57,7 @@ namespace A
             get { return markedLines; }
         }
 
-        public OR G(XmlNode scriptNode)
+        public ScriptLayout Detect(XmlNode scriptNode)
         {
             List<string> lines = new List<string>();
             List<int> indents = new List<int>();
@@ -66,8 +66,8 @@ namespace A
                 lines.Add(line.SelectSingleNode(EB.VALUE).InnerText);
                 indents.Add(Indent(line));
             }
-            Dictionary<OR, List<int>> found = new Dictionary<OR, List<int>>();
-            foreach (OR layout in new OR[] { OR.G, OR.Z, OR.U, OR.S })
+            Dictionary<ScriptLayout, List<int>> found = new Dictionary<ScriptLayout, List<int>>();
+            foreach (ScriptLayout layout in new ScriptLayout[] { ScriptLayout.G, ScriptLayout.Z, ScriptLayout.U, ScriptLayout.S })
             {
                 found[layout] = new List<int>();
             }
@@ -80,11 +80,11 @@ namespace A
                 int periodCues = paragraphLines.Count(line => IsInlineCue(PeriodCue, line.Trim()));
                 if (colonCues > 0)
                 {
-                    found[OR.U].AddRange(Enumerable.Repeat(i, colonCues));
+                    found[ScriptLayout.U].AddRange(Enumerable.Repeat(i, colonCues));
                 }
                 else if (periodCues > 0)
                 {
-                    found[OR.S].AddRange(Enumerable.Repeat(i, periodCues));
+                    found[ScriptLayout.S].AddRange(Enumerable.Repeat(i, periodCues));
                 }
                 else if (IsCueAlone(text))
                 {
@@ -95,19 +95,19 @@ namespace A
                     }
                     if (next < lines.Count && lines[next].Trim() != lines[next].Trim().ToUpper())
                     {
-                        found[OR.Z].Add(i);
+                        found[ScriptLayout.Z].Add(i);
                         if (indents[i] > indents[next])
                         {
-                            found[OR.G].Add(i);
+                            found[ScriptLayout.G].Add(i);
                         }
                     }
                 }
             }
             // A cue found by its indent is also a cue in capitals: the indent decides when most of them
             // stand deeper than their speech.
-            OR result = OR.O;
+            ScriptLayout result = ScriptLayout.O;
             int best = 1;
-            foreach (OR layout in new OR[] { OR.U, OR.S, OR.Z })
+            foreach (ScriptLayout layout in new ScriptLayout[] { ScriptLayout.U, ScriptLayout.S, ScriptLayout.Z })
             {
                 if (found[layout].Count > best)
                 {
@@ -115,11 +115,11 @@ namespace A
                     result = layout;
                 }
             }
-            if (result == OR.Z && found[OR.G].Count * 2 > found[OR.Z].Count)
+            if (result == ScriptLayout.Z && found[ScriptLayout.G].Count * 2 > found[ScriptLayout.Z].Count)
             {
-                result = OR.G;
+                result = ScriptLayout.G;
             }
-            if (result != OR.O)
+            if (result != ScriptLayout.O)
             {
                 markedLines = found[result];
                 firstLine = markedLines[0];
@@ -149,19 +149,19 @@ namespace A
         private static bool IsCueAlone(string text)
         {
             string name = LP.G(text, EB.STRNG_BRACKET_OPEN, EB.BRACKET_CLOSE, "").Trim();
-            return name.Length > 0 && name.Length < 30 && name == name.ToUpper() && ER.IsCenterTextCharacter(name.ToLower());
+            return name.Length > 0 && name.Length < 30 && name == name.ToUpper() && ScriptParser.IsCenterTextCharacter(name.ToLower());
         }
     }
 
     /// <summary>
     /// Reads cues alone on their line that stand deeper than the speech below them.
     /// </summary>
-    internal sealed class FR : NR
+    internal sealed class IndentedCueParser : CapitalCueParser
     {
-        public FR(XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
+        public IndentedCueParser(XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
             : base(scriptNode, skipExtraneousText, handleROBERTAE)
         {
-            this._sourceType = OR.G;
+            this._sourceType = ScriptLayout.G;
         }
 
         public override void IdentifyCharacters(List<CharacterItem> storedCharacters)
@@ -182,7 +182,7 @@ namespace A
                     next++;
                 }
                 if (!isStartScene(index) && next < lines.Count && value.Length > 0 && value.Length < 30
-                    && value == value.ToUpper() && JR.Indent(lines[index]) > JR.Indent(lines[next])
+                    && value == value.ToUpper() && ScriptLayoutDetector.Indent(lines[index]) > ScriptLayoutDetector.Indent(lines[next])
                     && IsCenterTextCharacter(value.ToLower()))
                 {
                     string name = value.ToLower();
@@ -204,19 +204,19 @@ namespace A
     /// next cue or the end of the paragraph. A paragraph of the script may hold several lines joined
     /// by the load's separator; a cue at the start of any of them begins a new speech there.
     /// </summary>
-    internal class YR : ER
+    internal class ColonCueParser : ScriptParser
     {
         private readonly Regex cuePattern;
         // Keyed, as _speakerNames is here, by where the cue's line starts in the script text.
         private readonly SortedDictionary<int, int> cueLengths = new SortedDictionary<int, int>();
         private readonly SortedDictionary<int, int> cueParagraphs = new SortedDictionary<int, int>();
 
-        public YR(XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
-            : this(OR.U, JR.ColonCue, scriptNode, skipExtraneousText, handleROBERTAE)
+        public ColonCueParser(XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
+            : this(ScriptLayout.U, ScriptLayoutDetector.ColonCue, scriptNode, skipExtraneousText, handleROBERTAE)
         {
         }
 
-        protected YR(OR sourceType, Regex cuePattern, XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
+        protected ColonCueParser(ScriptLayout sourceType, Regex cuePattern, XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
             : base(sourceType, scriptNode, skipExtraneousText, handleROBERTAE)
         {
             this.cuePattern = cuePattern;
@@ -239,7 +239,7 @@ namespace A
                 foreach (string value in lines[index].SelectSingleNode(EB.VALUE).InnerText.Split(new string[] { BL.G(2268) }, StringSplitOptions.None))
                 {
                     string text = value.TrimStart();
-                    if (!isStartScene(index) && JR.IsInlineCue(cuePattern, text.TrimEnd()))
+                    if (!isStartScene(index) && ScriptLayoutDetector.IsInlineCue(cuePattern, text.TrimEnd()))
                     {
                         string name = cuePattern.Match(text.TrimEnd()).Groups[1].Value.Trim();
                         if (IsCenterTextCharacter(name))
@@ -303,10 +303,10 @@ namespace A
     /// <summary>
     /// Reads "NAME. speech" lines with the name in capitals.
     /// </summary>
-    internal sealed class WR : YR
+    internal sealed class PeriodCueParser : ColonCueParser
     {
-        public WR(XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
-            : base(OR.S, JR.PeriodCue, scriptNode, skipExtraneousText, handleROBERTAE)
+        public PeriodCueParser(XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
+            : base(ScriptLayout.S, ScriptLayoutDetector.PeriodCue, scriptNode, skipExtraneousText, handleROBERTAE)
         {
         }
     }
@@ -314,10 +314,10 @@ namespace A
     /// <summary>
     /// Plain text: every line is narration.
     /// </summary>
-    internal sealed class GT : ER
+    internal sealed class PlainTextParser : ScriptParser
     {
-        public GT(XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
-            : base(OR.O, scriptNode, skipExtraneousText, handleROBERTAE)
+        public PlainTextParser(XmlNode scriptNode, bool skipExtraneousText, bool handleROBERTAE)
+            : base(ScriptLayout.O, scriptNode, skipExtraneousText, handleROBERTAE)
         {
         }
 

@@ -9,18 +9,18 @@ namespace A
     /// <summary>
     /// Arguments of a page commit and of the wizard's finish: a handler sets Cancel to stay on the page.
     /// </summary>
-    public sealed class Q : CancelEventArgs
+    public sealed class WizardCancelEventArgs : CancelEventArgs
     {
     }
 
     /// <summary>
-    /// One page of the wizard E. Shown is raised each time the page becomes the current one, Commit when
+    /// One page of the Wizard. Shown is raised each time the page becomes the current one, Commit when
     /// Next leaves it.
     /// </summary>
-    public class GD : Panel
+    public class WizardPage : Panel
     {
         public event EventHandler Shown;
-        public event EventHandler<Q> Commit;
+        public event EventHandler<WizardCancelEventArgs> Commit;
 
         internal void RaiseShown()
         {
@@ -32,7 +32,7 @@ namespace A
 
         internal bool RaiseCommit()
         {
-            Q args = new Q();
+            WizardCancelEventArgs args = new WizardCancelEventArgs();
             if (Commit != null)
             {
                 Commit(this, args);
@@ -45,20 +45,20 @@ namespace A
     /// A plain page wizard: the pages in order, one shown at a time, and a button bar with Back, Next
     /// (Finish on the last page) and Cancel. Finish and Cancel end the form's dialog.
     /// </summary>
-    public class E : UserControl
+    public class Wizard : UserControl
     {
-        private readonly List<GD> pages = new List<GD>();
+        private readonly List<WizardPage> pages = new List<WizardPage>();
         private readonly Panel pageArea = new Panel();
         private readonly Panel buttonBar = new Panel();
         private readonly Button backButton = new Button();
         private readonly Button nextButton = new Button();
         private readonly Button cancelButton = new Button();
-        private GD current;
+        private WizardPage current;
 
-        public event EventHandler<Q> Finish;
+        public event EventHandler<WizardCancelEventArgs> Finish;
         public event EventHandler PageChanged;
 
-        public E()
+        public Wizard()
         {
             // The sizes the pages and the bar are laid out for; anchors keep them in place when docked.
             Size = new Size(560, 400);
@@ -85,27 +85,27 @@ namespace A
         }
 
         /// <summary>The pages in the order Next walks them.</summary>
-        public List<GD> Pages
+        public List<WizardPage> Pages
         {
             get { return pages; }
         }
 
         /// <summary>Enables or disables Next (Finish on the last page).</summary>
-        public bool G
+        public bool NextEnabled
         {
             get { return nextButton.Enabled; }
             set { nextButton.Enabled = value; }
         }
 
         /// <summary>Enables or disables Back.</summary>
-        public bool Z
+        public bool BackEnabled
         {
             get { return backButton.Enabled; }
             set { backButton.Enabled = value; }
         }
 
         /// <summary>Adds a page at the end.</summary>
-        public void AddPage(GD page)
+        public void AddPage(WizardPage page)
         {
             page.Dock = DockStyle.Fill;
             page.Visible = false;
@@ -114,7 +114,7 @@ namespace A
         }
 
         /// <summary>Makes the page the current one.</summary>
-        public void S(GD page)
+        public void ShowPage(WizardPage page)
         {
             if (current != null)
             {
@@ -144,10 +144,10 @@ namespace A
             int index = pages.IndexOf(current);
             if (index < pages.Count - 1)
             {
-                S(pages[index + 1]);
+                ShowPage(pages[index + 1]);
                 return;
             }
-            Q args = new Q();
+            WizardCancelEventArgs args = new WizardCancelEventArgs();
             if (Finish != null)
             {
                 Finish(this, args);
@@ -163,7 +163,7 @@ namespace A
             int index = pages.IndexOf(current);
             if (index > 0)
             {
-                S(pages[index - 1]);
+                ShowPage(pages[index - 1]);
             }
         }
 
@@ -182,7 +182,7 @@ namespace A
             base.OnLoad(e);
             if (current == null && pages.Count > 0)
             {
-                S(pages[0]);
+                ShowPage(pages[0]);
             }
         }
     }

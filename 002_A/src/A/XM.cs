@@ -244,7 +244,7 @@ namespace A
 				DialogueScriptItem dialogue = items[i] as DialogueScriptItem;
 				if (dialogue != null)
 				{
-					CharacterItem character = characters != null ? ER.FindCharacterInGroup(dialogue.CharacterID, characters)
+					CharacterItem character = characters != null ? ScriptParser.FindCharacterInGroup(dialogue.CharacterID, characters)
 						: OC.G.G(this, dialogue.CharacterID);
 					if (character != null)
 					{
