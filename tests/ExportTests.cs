@@ -10,7 +10,7 @@ using ZalriDor.ScreenplayViewer;
 using ZalriDor.ScreenplayViewer.MediaTrack;
 
 /// <summary>
-/// File > Export's rendering, through the window's ExportBook (the step after the file dialog): BO
+/// File > Export's rendering, through the window's ExportBook (the step after the file dialog): ScriptRenderer
 /// speaks the script into the encoder behind the progress dialog.
 /// </summary>
 public class ExportTests
@@ -122,7 +122,7 @@ public class ExportTests
                     }
                     OC.G.ProgressChanged += progress;
                     OC.G.OperationCompleted += completed;
-                    window.ExportBook(file, BO.MO.G, WO.bip(3)[0].G);
+                    window.ExportBook(file, ScriptRenderer.OutputMode.G, WO.bip(3)[0].G);
                     // The render runs on a worker thread: wait until it has closed the file.
                     DateTime deadline = DateTime.Now.AddSeconds(30);
                     while (!IsClosed(file) && DateTime.Now < deadline)

@@ -51,7 +51,7 @@ public class HelpAndSettingsTests
                 timer.Interval = 100;
                 timer.Tick += delegate
                 {
-                    foreach (MP dialog in Application.OpenForms.OfType<MP>().ToList())
+                    foreach (UpdateDialog dialog in Application.OpenForms.OfType<UpdateDialog>().ToList())
                     {
                         dialogShown = true;
                         dialog.Close();
@@ -83,9 +83,9 @@ public class HelpAndSettingsTests
                 using (SP window = new SP())
                 {
                     window.Show();
-                    using (GR settings = new GR())
+                    using (AudioSettingsDialog settings = new AudioSettingsDialog())
                     {
-                        settings.G = window.Sout;
+                        settings.Engine = window.Sout;
                         settings.Show();
                         List<ComboBox> choices = settings.Controls.OfType<ComboBox>().ToList();
                         choices[1].SelectedItem = 8;

@@ -9,7 +9,7 @@ namespace A
     /// opens with, kept in DR. It shows the format the engine G reports; OK stores the choices and
     /// opens G again with them.
     /// </summary>
-    public sealed class GR : Form
+    public sealed class AudioSettingsDialog : Form
     {
         private readonly ComboBox deviceComboBox = new ComboBox();
         private readonly ComboBox bitsComboBox = new ComboBox();
@@ -17,9 +17,9 @@ namespace A
         private readonly ComboBox rateComboBox = new ComboBox();
 
         /// <summary>The audio engine the main window plays through.</summary>
-        public JO G;
+        public JO Engine;
 
-        public GR()
+        public AudioSettingsDialog()
         {
             Text = "Audio Settings";
             FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -81,9 +81,9 @@ namespace A
         {
             base.OnLoad(e);
             Select(deviceComboBox, DR.G.K.Length > 0 ? DR.G.K : "(default)");
-            Select(bitsComboBox, G.Format.BitsPerSample);
-            Select(channelsComboBox, G.Format.Channels);
-            Select(rateComboBox, G.Format.SampleRate);
+            Select(bitsComboBox, Engine.Format.BitsPerSample);
+            Select(channelsComboBox, Engine.Format.Channels);
+            Select(rateComboBox, Engine.Format.SampleRate);
         }
 
         private void OnOkClick(object sender, EventArgs e)
@@ -92,10 +92,10 @@ namespace A
             DR.G.z_ = (int)bitsComboBox.SelectedItem;
             DR.G.O = (int)channelsComboBox.SelectedItem;
             DR.G.Z = (int)rateComboBox.SelectedItem;
-            lock (G)
+            lock (Engine)
             {
-                G.G();
-                G.G(UO.G(DR.G.K), DR.G.z_, DR.G.O, (int)DR.G.Z);
+                Engine.G();
+                Engine.G(UO.G(DR.G.K), DR.G.z_, DR.G.O, (int)DR.G.Z);
             }
         }
     }
@@ -104,16 +104,16 @@ namespace A
     /// Tells of an update: the new version n_, its title Z and details U. Yes asks to open the download
     /// page, No declines.
     /// </summary>
-    public sealed class MP : Form
+    public sealed class UpdateDialog : Form
     {
         private readonly Label versionLabel = new Label();
         private readonly TextBox detailsTextBox = new TextBox();
 
-        public string n_;
-        public string Z;
-        public string U;
+        public string Version;
+        public string Title;
+        public string Details;
 
-        public MP()
+        public UpdateDialog()
         {
             Text = "Update available";
             FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -148,17 +148,17 @@ namespace A
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            versionLabel.Text = string.Format("Version {0} is available: {1}", n_, Z);
-            detailsTextBox.Text = U;
+            versionLabel.Text = string.Format("Version {0} is available: {1}", Version, Title);
+            detailsTextBox.Text = Details;
         }
     }
 
     /// <summary>
     /// The notice shown when the script is spoken with voices whose add-on is not licensed.
     /// </summary>
-    public sealed class KP : Form
+    public sealed class LicenseNoticeDialog : Form
     {
-        public KP()
+        public LicenseNoticeDialog()
         {
             Text = "Notice";
             FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -185,18 +185,18 @@ namespace A
     /// A problem report by mail: G names the recipient (its address; the name is not needed in
     /// the link), Z opens the user's mail program with the message.
     /// </summary>
-    public sealed class EC
+    public sealed class ProblemReport
     {
         private string address = string.Empty;
         private bool html;
 
-        public void G(string name, string address, bool html)
+        public void SetRecipient(string name, string address, bool html)
         {
             this.address = address;
             this.html = html;
         }
 
-        public void Z(string subject, string body)
+        public void Send(string subject, string body)
         {
             if (html)
             {

@@ -301,9 +301,9 @@ namespace A
 						this.previewName = this.previewName + BL.G(2178) + EB.VOICE_LICENSE_NAG;
 					}
 				}
-				BC presetLanguage = MC.h_.bjr(this.actor.Z);
-				this.previewVoice.PitchShift = item.TruePitch / presetLanguage.G;
-				this.previewVoice.Timbre = LP.G(presetLanguage.G, item.TruePitch);
+				BC voiceProfile = MC.h_.bjr(this.actor.Z);
+				this.previewVoice.PitchShift = item.TruePitch / voiceProfile.G;
+				this.previewVoice.Timbre = LP.G(voiceProfile.G, item.TruePitch);
 				this.previewVoice.TimbreStrength = item.TimbreStength;
 				if (item.Effects != null && item.Effects.Count > 0)
 				{

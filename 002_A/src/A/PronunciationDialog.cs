@@ -6,14 +6,15 @@ using ZalriDor.ScreenplayViewer;
 namespace A
 {
     /// <summary>
-    /// The item properties of a pronunciation item: the pronunciation editor QB on a copy of the
-    /// item, which OK (enabled while QB's entry is complete) writes back. Closing stops QB's preview.
+    /// The item properties of a pronunciation item: the pronunciation editor PronunciationControl on a
+    /// copy of the item, which OK (enabled while the editor's entry is complete) writes back. Closing
+    /// stops the editor's preview.
     /// </summary>
     public sealed class PronunciationDialog : Form
     {
         private readonly PronunciationItem item;
         private readonly PronunciationItem edited;
-        private readonly QB editor = new QB();
+        private readonly PronunciationControl editor = new PronunciationControl();
         private readonly Button okButton = new Button();
         private readonly Timer okTimer = new Timer();
 
@@ -28,13 +29,13 @@ namespace A
             MinimizeBox = false;
             ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
-            // Scaled with the font as QB is, so QB keeps its room.
+            // Scaled with the font as the editor is, so the editor keeps its room.
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;
             ClientSize = new Size(404, 368);
             editor.Dock = DockStyle.Fill;
-            // QB takes its entry once its own Load has filled the mode and character lists.
-            editor.Load += delegate { editor.G(edited); };
+            // The editor takes its entry once its own Load has filled the mode and character lists.
+            editor.Load += delegate { editor.SetPronunciationItem(edited); };
             Panel buttons = new Panel();
             buttons.Dock = DockStyle.Bottom;
             buttons.Size = new Size(404, 35);
@@ -55,12 +56,12 @@ namespace A
             CancelButton = cancelButton;
             ResumeLayout(false);
             okTimer.Interval = 100;
-            okTimer.Tick += delegate { okButton.Enabled = editor.blx(); };
+            okTimer.Tick += delegate { okButton.Enabled = editor.IsInputValid(); };
             Shown += delegate { okTimer.Start(); };
             FormClosed += delegate
             {
                 okTimer.Stop();
-                editor.J();
+                editor.StopPlayback();
             };
         }
 

@@ -51,7 +51,7 @@ namespace A
     }
 
     /// <summary>
-    /// QB's phoneme editor: the phoneme string of the entry.
+    /// PronunciationControl's phoneme editor: the phoneme string of the entry.
     /// </summary>
     public sealed class BB : PronunciationTextEditor
     {
@@ -78,7 +78,7 @@ namespace A
     }
 
     /// <summary>
-    /// QB's substitution editor: the text spoken in place of the word.
+    /// PronunciationControl's substitution editor: the text spoken in place of the word.
     /// </summary>
     public sealed class HB : PronunciationTextEditor
     {
@@ -105,7 +105,7 @@ namespace A
     }
 
     /// <summary>
-    /// QB's say-as editor: how the word is read (SayAsMode by name).
+    /// PronunciationControl's say-as editor: how the word is read (SayAsMode by name).
     /// </summary>
     public sealed class RB : UserControl
     {

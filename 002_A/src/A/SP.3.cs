@@ -489,9 +489,9 @@ namespace A
 
         private void AudioSettingsMenuItem_Click(object sender, EventArgs e)
         {
-            GR settings = new GR();
+            AudioSettingsDialog settings = new AudioSettingsDialog();
             settings.Owner = this;
-            settings.G = nh;
+            settings.Engine = nh;
 
             settings.ShowDialog(this);
         }
@@ -873,10 +873,10 @@ namespace A
                 if (!skipKnownVersion || DR.G.H != newVersion)
                 {
                     prompted = true;
-                    MP updateDialog = new MP();
-                    updateDialog.n_ = newVersion;
-                    updateDialog.Z = title;
-                    updateDialog.U = details;
+                    UpdateDialog updateDialog = new UpdateDialog();
+                    updateDialog.Version = newVersion;
+                    updateDialog.Title = title;
+                    updateDialog.Details = details;
 
                     // Once the dialog has been shown, its answer replaces openDownloadPage.
                     if (DialogResult.Yes == updateDialog.ShowDialog(this))
@@ -931,7 +931,7 @@ namespace A
 
         public void ShowNoticeDialog()
         {
-            KP dialog = new KP();
+            LicenseNoticeDialog dialog = new LicenseNoticeDialog();
             dialog.ShowDialog(this);
         }
 
@@ -971,8 +971,8 @@ namespace A
 
         private void ReportProblemMenuItem_Click(object sender, EventArgs e)
         {
-            EC report = new EC();
-            report.G(BL.G(8775), BL.G(8775), false);
+            ProblemReport report = new ProblemReport();
+            report.SetRecipient(BL.G(8775), BL.G(8775), false);
             string infoText = default(string);
             int infoNumber = default(int);
             JS.G(5377, ref infoText, ref infoNumber);
@@ -991,7 +991,7 @@ namespace A
             body.Append(Environment.NewLine);
             body.Append(BL.G(8869));
             body.Append(infoText);
-            report.Z(BL.G(8882), body.ToString());
+            report.Send(BL.G(8882), body.ToString());
         }
 
         private void SupportLink2_Click(object sender, EventArgs e)
@@ -1082,7 +1082,7 @@ namespace A
                 // The entries after the script text's four render the script.
                 if (rs.FilterIndex > 4)
                 {
-                    KeyValuePair<BO.MO, string> format = exportFormats[rs.FilterIndex - 5];
+                    KeyValuePair<ScriptRenderer.OutputMode, string> format = exportFormats[rs.FilterIndex - 5];
                     ExportBook(rs.FileName, format.Key, format.Value);
                     return;
                 }

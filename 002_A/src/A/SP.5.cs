@@ -173,7 +173,7 @@ namespace A
             rf.Enabled = !nm;
         }
 
-        // File > Export and the toolbar's export: the script's text or, through BO, its rendering.
+        // File > Export and the toolbar's export: the script's text or, through ScriptRenderer, its rendering.
         private void KD(object sender, EventArgs e)
         {
             ExportScriptMenuItem_Click(sender, e);
@@ -186,13 +186,13 @@ namespace A
 
         // The renderer's output modes and presets, in the order the export dialog lists them after
         // the script text's four entries.
-        private List<KeyValuePair<BO.MO, string>> exportFormats = new List<KeyValuePair<BO.MO, string>>();
+        private List<KeyValuePair<ScriptRenderer.OutputMode, string>> exportFormats = new List<KeyValuePair<ScriptRenderer.OutputMode, string>>();
 
         // The export dialog's entries for the renderer: each preset PopulateNames lists for a
         // category, with the mode whose output format that category's list belongs to.
         private string ExportFormats()
         {
-            BO.MO[] modes = { BO.MO.G, BO.MO.Z, BO.MO.U, BO.MO.W, BO.MO.S };
+            ScriptRenderer.OutputMode[] modes = { ScriptRenderer.OutputMode.G, ScriptRenderer.OutputMode.Z, ScriptRenderer.OutputMode.U, ScriptRenderer.OutputMode.W, ScriptRenderer.OutputMode.S };
             string filter = string.Empty;
             exportFormats.Clear();
             for (int category = 1; category <= 5; category++)
@@ -201,7 +201,7 @@ namespace A
                 PopulateNames(names, category);
                 foreach (string name in names.G)
                 {
-                    exportFormats.Add(new KeyValuePair<BO.MO, string>(modes[category - 1], name));
+                    exportFormats.Add(new KeyValuePair<ScriptRenderer.OutputMode, string>(modes[category - 1], name));
                     filter += "|" + name + "|*.*";
                 }
             }
@@ -210,23 +210,23 @@ namespace A
 
         // Renders the whole script to file in the mode with the preset, on a worker behind the
         // progress dialog; Cancel stops the renderer, which still closes the file.
-        internal void ExportBook(string file, BO.MO mode, string preset)
+        internal void ExportBook(string file, ScriptRenderer.OutputMode mode, string preset)
         {
-            BO renderer = new BO();
-            renderer.b_ = nl;
-            if (!renderer.G(file, preset, mode, mx, qg, tj, rj.Text, 0, oh, mu))
+            ScriptRenderer renderer = new ScriptRenderer();
+            renderer.VolumeScale = nl;
+            if (!renderer.Open(file, preset, mode, mx, qg, tj, rj.Text, 0, oh, mu))
             {
                 return;
             }
             ProgressDialog progress = new ProgressDialog();
             progress.Title = EB.EXPORTING;
             progress.MessageText = string.Empty;
-            Thread worker = new Thread(renderer.G);
+            Thread worker = new Thread(renderer.Render);
             worker.IsBackground = true;
             worker.Start();
             if (DialogResult.Cancel == progress.ShowDialog(this))
             {
-                renderer.Z();
+                renderer.Cancel();
             }
         }
 

@@ -21,7 +21,7 @@ namespace A
     /// Renders a script to the output in two steps: the overload with parameters opens the writer
     /// and output, then the parameterless G renders every sentence. Z cancels between sentences.
     /// </summary>
-    internal sealed class BO
+    internal sealed class ScriptRenderer
     {
         /// <summary>
         /// Scale applied to every voice's volume and as gain to sound clips. There is no range
@@ -29,7 +29,7 @@ namespace A
         /// instead of synthesizer volume.
         /// </summary>
         private float volumeScale = 1f;
-        public float b_
+        public float VolumeScale
         {
             get { return volumeScale; }
             set
@@ -41,7 +41,7 @@ namespace A
             /// Output modes. Each passes its own format number to writer.G: G 3, Z 4, U 5 (video),
             /// S 1, W 2.
             /// </summary>
-            public enum MO
+            public enum OutputMode
         {
             G = 0,
             Z = 1,
@@ -100,7 +100,7 @@ namespace A
         /// </summary>
         private const int ReverbFXlength = 5000;
 
-        private ScriptVoxData videoControl;
+        private ScriptVoxData document;
         private WO writer;
 
         /// <summary>
@@ -121,7 +121,7 @@ namespace A
         int subtitleStart = -1;
         int subtitleEnd = -1;
 
-        TT speechEngine;
+        TT castPanel;
 
         MediaTrackView mediaTrackView;
         /// <summary>
@@ -235,14 +235,14 @@ namespace A
         /// mode. Returns false after showing a message when the writer cannot start or the file
         /// cannot be opened. Metadata is written only on success.
         /// </summary>
-        public bool G(string outputFile, string presetName, BO.MO outputMode, ScriptVoxData videoControl, TT speechEngine, MediaTrackView mediaTrackView, string scriptText, int scriptOffset, string archivePath, ProjectOptions options)
+        public bool Open(string outputFile, string presetName, ScriptRenderer.OutputMode outputMode, ScriptVoxData document, TT castPanel, MediaTrackView mediaTrackView, string scriptText, int scriptOffset, string archivePath, ProjectOptions options)
         {
             bool result = true;
             
-            this.videoControl = videoControl;
+            this.document = document;
             this.scriptOffset = scriptOffset;
             this.scriptText = scriptText;
-            this.speechEngine = speechEngine;
+            this.castPanel = castPanel;
             this.mediaTrackView = mediaTrackView;
 
             this.archivePath = archivePath;
@@ -256,7 +256,7 @@ namespace A
             // fallback for unknown ids.
             voices = new Dictionary<string,NP>();
             defaultVoice = null;
-            foreach (NP voice in speechEngine.Voices)
+            foreach (NP voice in castPanel.Voices)
                 {
                 voices.Add(voice.Z, voice);
                 if (null == defaultVoice)
@@ -319,7 +319,7 @@ namespace A
 
             switch (outputMode)
             {
-                case MO.G:
+                case OutputMode.G:
                         {
                             if (!writer.G(outputFile, string.Empty, presetName, 0, 0, 0, 0L, 3))
                             {
@@ -329,7 +329,7 @@ namespace A
                             }
                     break;
                     }
-                case MO.Z:
+                case OutputMode.Z:
                         {
                             if (!writer.G(outputFile, string.Empty, presetName, 0, 0, 0, 0L, 4))
                             {
@@ -339,7 +339,7 @@ namespace A
                             }
                             break;
                     }
-                case MO.U:
+                case OutputMode.U:
                         {
                             // AVI export
                         if(writer.G(5, presetName, out bitDepth, out frameWidth, out frameHeight))
@@ -360,7 +360,7 @@ namespace A
                             }
                             break;
                     }
-                case MO.S:
+                case OutputMode.S:
                         {
                             // This mode needs the file at DR.G.F, passed as the second argument.
                             // Without it nothing is opened.
@@ -381,7 +381,7 @@ namespace A
                             }
                         break;
                     }
-                case MO.W:
+                case OutputMode.W:
                 {
                             if (!writer.G(outputFile, string.Empty, presetName, 0, 0, 0, 0L, 2))
                         {
@@ -405,7 +405,7 @@ namespace A
         /// the pinned buffers and images, calls writer.G() and reports completion with the cancel
         /// flag. This happens whether rendering finished, was cancelled or threw.
         /// </summary>
-        public void G()
+        public void Render()
         {
             audioBuffer = null;
             // GCHandle.Alloc accepts null, so the handle is allocated from the start. It is freed
@@ -1467,7 +1467,7 @@ namespace A
         /// Cancels a run. The sentence loop stops before the next sentence, and decoded clip data
         /// is no longer written; the sentence being rendered finishes.
         /// </summary>
-        public void Z()
+        public void Cancel()
         {
             cancelled = true;
         }

@@ -10,9 +10,9 @@ using System.Windows.Forms;
 
 namespace A
 {
-    public sealed class QB : UserControl
+    public sealed class PronunciationControl : UserControl
     {
-        public QB()
+        public PronunciationControl()
         {
             ssml = String.Empty;
             InitializeComponent();
@@ -20,11 +20,11 @@ namespace A
 			{
                 // If no context is returned, patch and the voice list stay null and no completion
                 // handler is attached.
-                SP ramStuff = OC.G.biu(this);
-				if (ramStuff != null)
+                SP mainForm = OC.G.biu(this);
+				if (mainForm != null)
 				{
-					patch = ramStuff.Sout;
-					ttsVoices = ramStuff.bkd();
+					patch = mainForm.Sout;
+					ttsVoices = mainForm.bkd();
                     PlaybackCompleted += OnPlaybackCompleted;
 				}
             }
@@ -44,7 +44,7 @@ namespace A
             }
             base.Dispose(disposing);
         }
-        private void QB_Load(object sender, EventArgs e)
+        private void PronunciationControl_Load(object sender, EventArgs e)
         {
             if (!DesignMode)
             {
@@ -57,13 +57,13 @@ namespace A
         {
             modeComboBox.Items.Clear();
 
-            IB phoneme = new IB(PronunciationMode.Phoneme, BL.G(33368));
+            ModeItem phoneme = new ModeItem(PronunciationMode.Phoneme, BL.G(33368));
             modeComboBox.Items.Add(phoneme);
 
-            IB sub = new IB(PronunciationMode.Substitution, BL.G(34285));
+            ModeItem sub = new ModeItem(PronunciationMode.Substitution, BL.G(34285));
             modeComboBox.Items.Add(sub);
 
-            IB sayas = new IB(PronunciationMode.SayAs, BL.G(34320));
+            ModeItem sayas = new ModeItem(PronunciationMode.SayAs, BL.G(34320));
             int sayasID = modeComboBox.Items.Add(sayas);
 
             modeComboBox.SelectedIndex = 0;
@@ -71,9 +71,9 @@ namespace A
 
         private void PopulateCharacters()
         {
-            SP ramStuff = OC.G.biu(this);
+            SP mainForm = OC.G.biu(this);
             characterComboBox.Items.Clear();
-            foreach (CharacterItem character in ramStuff.Characters)
+            foreach (CharacterItem character in mainForm.Characters)
             {
                 int id = characterComboBox.Items.Add(character);
             }
@@ -88,7 +88,7 @@ namespace A
         /// <param name="e"></param>
         private void ModeComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            IB itemSelected = modeComboBox.SelectedItem as IB;
+            ModeItem itemSelected = modeComboBox.SelectedItem as ModeItem;
             detailsGroupBox.Text = itemSelected.Description;
 
             switch (itemSelected.Mode)
@@ -122,7 +122,7 @@ namespace A
         /// Set this control with the details of the selected pronunciation item.
         /// </summary>
         /// <param name="item"></param>
-        public void G(PronunciationItem item)
+        public void SetPronunciationItem(PronunciationItem item)
         {
             // The item is stored before SelectMode, because the SelectedIndexChanged it triggers
             // writes the mode back to this item.
@@ -151,7 +151,7 @@ namespace A
         /// <param name="mode"></param>
         private void SelectMode(PronunciationMode mode)
         {
-            foreach (IB item in modeComboBox.Items)
+            foreach (ModeItem item in modeComboBox.Items)
             {
                 if (item.Mode == mode)
                 {
@@ -162,7 +162,7 @@ namespace A
             }
         }
 
-        public void G(CharacterItem item)
+        public void LimitToCharacter(CharacterItem item)
         {
             // Remove all items from the combobox such that only the given item is listed.
             for (int i = characterComboBox.Items.Count - 1; i >= 0; i--)
@@ -183,7 +183,7 @@ namespace A
 
         private void UpdateModeControl()
         {
-            IB itemSelected = modeComboBox.SelectedItem as IB;
+            ModeItem itemSelected = modeComboBox.SelectedItem as ModeItem;
 
             switch (itemSelected.Mode)
             {
@@ -208,10 +208,10 @@ namespace A
         /// This reports whether the current mode's editor holds valid input. Say-as always passes,
         /// and an unrecognised mode fails.
         /// </summary>
-        public bool blx()
+        public bool IsInputValid()
         {
             bool ok = false;
-            IB itemSelected = modeComboBox.SelectedItem as IB;
+            ModeItem itemSelected = modeComboBox.SelectedItem as ModeItem;
 
             switch (itemSelected.Mode)
             {
@@ -234,9 +234,9 @@ namespace A
         }
 
         // Event to invoke when playback has completed.
-        internal event VB PlaybackCompleted;
+        internal event PlaybackCompletedHandler PlaybackCompleted;
 
-        internal void G(object sender)
+        internal void RaisePlaybackCompleted(object sender)
         {
             // Invoke events only if at least one handler is assigned.
             if ((PlaybackCompleted != null))
@@ -254,7 +254,7 @@ namespace A
             // If this method was entered via another thread, then Invoke ourselves so that .InvokeRequired == false.
             if (InvokeRequired)
             {
-                VB method = new VB(OnPlaybackCompleted);
+                PlaybackCompletedHandler method = new PlaybackCompletedHandler(OnPlaybackCompleted);
                 // BeginInvoke is used rather than Invoke because the UI thread may be blocked in
                 // J's Join waiting for this thread. Invoke would never return there.
                 BeginInvoke(method, new object[] { state });
@@ -263,7 +263,7 @@ namespace A
             
             // On the UI thread this restores the buttons. If the UI has already stopped the
             // thread, playbackThread is null and only the UI is reset.
-            J();	// Called here in case the patch is playing but the user has closed the dialog.
+            StopPlayback();	// Called here in case the patch is playing but the user has closed the dialog.
         }
 
         private void OpenPatch()
@@ -276,20 +276,20 @@ namespace A
                     string path = UO.G(DR.G.K);
 
                     // Setup the default effects.
-                    OO log = new OO();
-                    log.G = 1f;  // targetRMSdB
-                    log.FrameSize = 2048;   // postRMSwindowSize
-                    log.Z = 4;  // normaliser strength
-                    log.Offset = 0f;  // min gain dB
-                    log.U = 1f;  // max gain dB
-                    log.HopSize = 1024;   // reverb gu
-                    log.J = 10; // reverb park (time for the reverb to fade to effectively zero)
-                    log.Enabled = true;
-                    log.K = 0;
-                    log.Normalize = false;
-                    log.Mono = false;
-                    log.Threshold = 60f; // reverb length
-                    log.S = 0f;
+                    OO settings = new OO();
+                    settings.G = 1f;  // targetRMSdB
+                    settings.FrameSize = 2048;   // postRMSwindowSize
+                    settings.Z = 4;  // normaliser strength
+                    settings.Offset = 0f;  // min gain dB
+                    settings.U = 1f;  // max gain dB
+                    settings.HopSize = 1024;   // reverb gu
+                    settings.J = 10; // reverb park (time for the reverb to fade to effectively zero)
+                    settings.Enabled = true;
+                    settings.K = 0;
+                    settings.Normalize = false;
+                    settings.Mono = false;
+                    settings.Threshold = 60f; // reverb length
+                    settings.S = 0f;
 
                     // An envelope of all ones applies the same gain to every bin, so the default
                     // patch adds no spectral shaping.
@@ -298,14 +298,14 @@ namespace A
                     {
                         envelope[i] = 1;
                     }
-                    log.Window = envelope;    // Spectral Envelope
-                    log.UseWindow = true;
+                    settings.Window = envelope;    // Spectral Envelope
+                    settings.UseWindow = true;
 
                     // Effects are applied and patchOpened is set only when the open succeeds. On
                     // failure the preview proceeds without marking the patch open.
                     if (patch.G(path, 16, 1, 44100))
                     {
-                        patch.G(log);
+                        patch.G(settings);
                         patchOpened = true;
                     }
                 }
@@ -331,7 +331,7 @@ namespace A
             if (playbackThread != null)
             {
                 // We are playing a patch - stop that.
-                J();
+                StopPlayback();
             }
             else
             {
@@ -346,7 +346,7 @@ namespace A
             // If a patch is playing, stop it.
             if (playbackThread != null)
             {
-                J();
+                StopPlayback();
             }
             else
             {
@@ -374,7 +374,7 @@ namespace A
             }
         }
 
-        public void J()
+        public void StopPlayback()
         {
             // The flag is set before the interrupt so that every loop in the playback thread exits
             // once it wakes.
@@ -487,7 +487,7 @@ namespace A
 
                                     int start = 0;
 
-                                    int t = audio.Length;
+                                    int length = audio.Length;
                                     // This scans backwards for the last non-zero byte and keeps a
                                     // fixed tail of bytes after it. If every byte is zero, t stays
                                     // at audio.Length and nothing is trimmed.
@@ -502,22 +502,22 @@ namespace A
                                             // = 50000 + 22050, which is clamped to 60000.
                                             if (audio.Length < 88100)
                                                 extra = 22050;
-                                            t = i + extra;
-                                            t = Math.Min(t, audio.Length);
+                                            length = i + extra;
+                                            length = Math.Min(length, audio.Length);
                                             break;
                                         }
                                     }
                                     // This is the wait time in milliseconds, computed from t at
                                     // 44100 per second. For example, t = 88200 gives 2000.
-                                    int ttt = (int)(t / 44100d * 1000);
+                                    int remainingMs = (int)(length / 44100d * 1000);
 
                                     // Each 2-byte sample is written twice into consecutive 2-byte
                                     // slots, so the output is twice as long as the t input bytes
                                     // it reads. For example, t = 8 gives 4 samples and 16 output
                                     // bytes. If t is odd, the last input byte is dropped by t / 2.
-                                    audioData = new byte[t * 2];
+                                    audioData = new byte[length * 2];
                                     int k = 0;
-                                    for (int i = start; i < t / 2; i++)
+                                    for (int i = start; i < length / 2; i++)
                                     {
                                         audioData[k] = audio[i * 2];
                                         audioData[k + 2] = audioData[k];
@@ -540,7 +540,7 @@ namespace A
 
                                     // Send to audio output; this returns immediately, but the below ensures we do not
                                     // end and go out of scope and disable the playback...
-                                    patch.G(audioHandle.AddrOfPinnedObject(), t * 2);
+                                    patch.G(audioHandle.AddrOfPinnedObject(), length * 2);
 
                                     // Sleep the length of the generated speech before returning/ending.
                                     if (patchOpened && !patch.a_)
@@ -553,10 +553,10 @@ namespace A
                                         // Sleeping in 20 ms steps means a stop request is noticed
                                         // within one step. J's Interrupt also wakes the sleep, and
                                         // that exception is swallowed below.
-                                        while (ttt > 0 && !stopRequested)
+                                        while (remainingMs > 0 && !stopRequested)
                                         {
                                             Thread.Sleep(20);
-                                            ttt -= 20;
+                                            remainingMs -= 20;
                                         }
                                     }
                                 }
@@ -585,7 +585,7 @@ namespace A
             }
             // This raises PlaybackCompleted on the worker thread after the patch is closed. The
             // handler moves the work to the UI thread.
-            G(this);
+            RaisePlaybackCompleted(this);
         }
 
         /// <summary>
@@ -594,7 +594,7 @@ namespace A
         /// <param name="engine"></param>
         /// <param name="voiceID"></param>
         /// <returns></returns>
-        public static VoiceInfo G(SpeechSynthesizer engine, string voiceID)
+        public static VoiceInfo FindInstalledVoice(SpeechSynthesizer engine, string voiceID)
         {
             VoiceInfo voice = null;
             try
@@ -638,11 +638,11 @@ namespace A
                 // raises completion.
                 ttsVoice = null;
                 voiceItem = null;
-                foreach (NP name in ttsVoices)
+                foreach (NP voice in ttsVoices)
                 {
-                    if (name.Z == character.Voice.TTSVoiceID)
+                    if (voice.Z == character.Voice.TTSVoiceID)
                     {
-                        ttsVoice = name;
+                        ttsVoice = voice;
                         break;
                     }
                 }
@@ -804,7 +804,7 @@ namespace A
             this.Controls.Add(this.wordLabel);
             this.Name = BL.G(34754);
             this.Size = new System.Drawing.Size(404, 333);
-            this.Load += new System.EventHandler(this.QB_Load);
+            this.Load += new System.EventHandler(this.PronunciationControl_Load);
             this.detailsGroupBox.ResumeLayout(false);
             this.ResumeLayout(false);
             this.PerformLayout();
@@ -814,22 +814,22 @@ namespace A
         /// This pairs a pronunciation mode with its display text. ToString returns the text so the
         /// combobox shows it.
         /// </summary>
-        public sealed class IB
+        public sealed class ModeItem
         {
-            private PronunciationMode bht;
-            private string bhu;
+            private PronunciationMode pronunciationMode;
+            private string displayText;
 
-            public IB(PronunciationMode mode, string description)
+            public ModeItem(PronunciationMode mode, string description)
             {
-                bht = mode;
-                bhu = description;
+                pronunciationMode = mode;
+                displayText = description;
             }
 
             public PronunciationMode Mode
             {
                 get
                 {
-                    return bht;
+                    return pronunciationMode;
                 }
             }
 
@@ -837,18 +837,18 @@ namespace A
             {
                 get
                 {
-                    return bhu;
+                    return displayText;
                 }
             }
 
             public override string ToString()
             {
-                return bhu;
+                return displayText;
             }
         }
 
         #region Fields
-        internal delegate void VB(object sender);
+        internal delegate void PlaybackCompletedHandler(object sender);
 
         private PronunciationItem pronunciationItem;
         private List<NP> ttsVoices;
