@@ -96,11 +96,11 @@ public class CastPanelTests
             Raise(button, "OnDragEnter", enter);
             accepted = enter.Effect;
             Raise(button, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
-            pictures = OC.G.RemoveImageItems(this, anna.ID);
-            OC.G.AddMediaItems(this, pictures, false);
+            pictures = ScriptController.Current.RemoveImageItems(this, anna.ID);
+            ScriptController.Current.AddMediaItems(this, pictures, false);
             UM.s_.Undo();
             imageAfterUndo = anna.CharacterImage;
-            afterUndo = OC.G.RemoveImageItems(this, anna.ID);
+            afterUndo = ScriptController.Current.RemoveImageItems(this, anna.ID);
         });
         File.Delete(picture);
 

@@ -120,8 +120,8 @@ public class ExportTests
                         // Imported on Anna's line, as the media menu does.
                         ((MediaTrackView)window.Controls.Find("_mediaTrack", true)[0]).ImportFile(clip, 50, 50);
                     }
-                    OC.G.ProgressChanged += progress;
-                    OC.G.OperationCompleted += completed;
+                    ScriptController.Current.ProgressChanged += progress;
+                    ScriptController.Current.OperationCompleted += completed;
                     window.ExportBook(file, ScriptRenderer.OutputMode.G, WO.bip(3)[0].G);
                     // The render runs on a worker thread: wait until it has closed the file.
                     DateTime deadline = DateTime.Now.AddSeconds(30);
@@ -137,8 +137,8 @@ public class ExportTests
             }
             finally
             {
-                OC.G.ProgressChanged -= progress;
-                OC.G.OperationCompleted -= completed;
+                ScriptController.Current.ProgressChanged -= progress;
+                ScriptController.Current.OperationCompleted -= completed;
             }
         });
 

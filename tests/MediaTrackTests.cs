@@ -48,15 +48,15 @@ public class MediaTrackTests
         string file = Path.Combine(folder, "play.project");
         // The window answers picture loads; here the picture is read from the disk.
         LoadImageHandler load = delegate(object sender, string path, bool fromProject) { return Image.FromFile(path); };
-        OC.G.ImageLoadRequested += load;
+        ScriptController.Current.ImageLoadRequested += load;
         WithEditorAndTrack(delegate(XM editor, MediaTrackView view)
         {
             MediaItem item = view.AddImageItem(Guid.NewGuid(), picture, false, 5, 17);
             view.SetCue(20);
-            Assert.Equal(item.ID, Assert.Single(OC.G.G(null, 10, 30, MediaTrackType.Video, false)).ID);
-            Assert.Empty(OC.G.G(null, 10, 30, MediaTrackType.VoiceOver, false));
-            Assert.Equal(new Size(32, 24), OC.G.G(null, 12f, 32, 24).Size);
-            Assert.Null(OC.G.G(null, 25f, 32, 24));
+            Assert.Equal(item.ID, Assert.Single(ScriptController.Current.RaiseMediaItemsInRangeRequested(null, 10, 30, MediaTrackType.Video, false)).ID);
+            Assert.Empty(ScriptController.Current.RaiseMediaItemsInRangeRequested(null, 10, 30, MediaTrackType.VoiceOver, false));
+            Assert.Equal(new Size(32, 24), ScriptController.Current.RaiseThumbnailRequested(null, 12f, 32, 24).Size);
+            Assert.Null(ScriptController.Current.RaiseThumbnailRequested(null, 25f, 32, 24));
 
             ProjectWriter writer = new ProjectWriter();
             writer.Setup(file, string.Empty, editor.Rtf, new ScriptVoxData(), new TT(), view, new ProjectOptions());
@@ -68,16 +68,16 @@ public class MediaTrackTests
             reader.Start();
             view.Clear();
             view.LoadTracks(tracks);
-            MediaItem reopened = Assert.Single(OC.G.G(null, 10, 30, MediaTrackType.Video, false));
+            MediaItem reopened = Assert.Single(ScriptController.Current.RaiseMediaItemsInRangeRequested(null, 10, 30, MediaTrackType.Video, false));
             Assert.Equal(item.ID, reopened.ID);
             Assert.Equal(5, reopened.CharStart);
             Assert.Equal(17, reopened.CharEnd);
             Assert.Equal(18, view.NextCue(0));
 
-            OC.G.bjc(null, item.ID);
-            Assert.Empty(OC.G.G(null, 0, 40, MediaTrackType.Video, false));
+            ScriptController.Current.RaiseMediaItemRemoveRequested(null, item.ID);
+            Assert.Empty(ScriptController.Current.RaiseMediaItemsInRangeRequested(null, 0, 40, MediaTrackType.Video, false));
         });
-        OC.G.ImageLoadRequested -= load;
+        ScriptController.Current.ImageLoadRequested -= load;
         Directory.Delete(folder, true);
     }
 
@@ -92,9 +92,9 @@ public class MediaTrackTests
             Assert.Equal(17, item.CharEnd);
 
             view.DeleteSelected();
-            Assert.Empty(OC.G.G(null, 0, 40, MediaTrackType.Video, false));
+            Assert.Empty(ScriptController.Current.RaiseMediaItemsInRangeRequested(null, 0, 40, MediaTrackType.Video, false));
             UM.s_.Undo();
-            Assert.Equal(item.ID, Assert.Single(OC.G.G(null, 0, 40, MediaTrackType.Video, false)).ID);
+            Assert.Equal(item.ID, Assert.Single(ScriptController.Current.RaiseMediaItemsInRangeRequested(null, 0, 40, MediaTrackType.Video, false)).ID);
         });
     }
 

@@ -110,8 +110,8 @@ public class PlaybackTests
                     editor.Text = text;
                     editor.G = false;
                     editor.Select(0, 0);
-                    OC.G.SelectRangeRequested += mark;
-                    OC.G.PlaybackStopped += stopped;
+                    ScriptController.Current.SelectRangeRequested += mark;
+                    ScriptController.Current.PlaybackStopped += stopped;
                     ((Button)window.Controls.Find("_scriptReloadButton", true)[0]).PerformClick();
                     DateTime deadline = DateTime.Now.AddSeconds(60);
                     while (playback.End < 0 && DateTime.Now < deadline)
@@ -126,8 +126,8 @@ public class PlaybackTests
             }
             finally
             {
-                OC.G.SelectRangeRequested -= mark;
-                OC.G.PlaybackStopped -= stopped;
+                ScriptController.Current.SelectRangeRequested -= mark;
+                ScriptController.Current.PlaybackStopped -= stopped;
             }
         });
 

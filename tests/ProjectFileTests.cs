@@ -148,14 +148,14 @@ public class ProjectFileTests
         File.WriteAllText(file, "HERO\nHello there.\n");
         bool refused = false;
         OperationCompletedHandler finished = delegate(object sender, bool aborted) { refused = aborted; };
-        OC.G.OperationCompleted += finished;
+        ScriptController.Current.OperationCompleted += finished;
 
         ScriptVoxData loaded = new ScriptVoxData();
         List<MediaTrack> tracks = new List<MediaTrack>();
         ProjectReader reader = new ProjectReader();
         reader.Init(file, ref loaded, ref tracks, new List<CharacterItem>(), new ProjectOptions());
         reader.Start();
-        OC.G.OperationCompleted -= finished;
+        ScriptController.Current.OperationCompleted -= finished;
         File.Delete(file);
 
         Assert.True(refused);
@@ -234,14 +234,14 @@ public class ProjectFileTests
         };
         bool aborted = false;
         OperationCompletedHandler finished = delegate(object sender, bool cancelled) { aborted = cancelled; };
-        OC.G.ProgressChanged += shown;
-        OC.G.OperationCompleted += finished;
+        ScriptController.Current.ProgressChanged += shown;
+        ScriptController.Current.OperationCompleted += finished;
         worker.Start();
         storing.WaitOne(10000);
         worker.Interrupt();
         worker.Join(10000);
-        OC.G.ProgressChanged -= shown;
-        OC.G.OperationCompleted -= finished;
+        ScriptController.Current.ProgressChanged -= shown;
+        ScriptController.Current.OperationCompleted -= finished;
         bool left = File.Exists(file);
         File.Delete(clip);
         File.Delete(file);

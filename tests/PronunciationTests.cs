@@ -80,8 +80,8 @@ public class PronunciationTests
                 marks.Add(new FileInfo(output).Length);
             };
             PlaybackStoppedHandler stopped = delegate(object sender) { end = new FileInfo(output).Length; };
-            OC.G.SelectRangeRequested += mark;
-            OC.G.PlaybackStopped += stopped;
+            ScriptController.Current.SelectRangeRequested += mark;
+            ScriptController.Current.PlaybackStopped += stopped;
             try
             {
                 // The window loads the dictionary as it starts.
@@ -109,8 +109,8 @@ public class PronunciationTests
             }
             finally
             {
-                OC.G.SelectRangeRequested -= mark;
-                OC.G.PlaybackStopped -= stopped;
+                ScriptController.Current.SelectRangeRequested -= mark;
+                ScriptController.Current.PlaybackStopped -= stopped;
             }
 
             Assert.Equal(4, marks.Count);

@@ -40,10 +40,10 @@ public class VoiceRecorderTests
                         recorder.IsModified = true;
                         yesToAll.PerformClick();
                     }
-                    assigned = OC.G.G(null, 0, 17, MediaTrackType.VoiceOver, false);
+                    assigned = ScriptController.Current.RaiseMediaItemsInRangeRequested(null, 0, 17, MediaTrackType.VoiceOver, false);
                     clear.PerformClick();
                     yesToAll.PerformClick();
-                    cleared = OC.G.G(null, 0, 17, MediaTrackType.VoiceOver, false);
+                    cleared = ScriptController.Current.RaiseMediaItemsInRangeRequested(null, 0, 17, MediaTrackType.VoiceOver, false);
                     recorder.Close();
                 }
                 projectChanged = window.IsModified;
@@ -108,7 +108,7 @@ public class VoiceRecorderTests
         string text = "HERO\nHello there.\nBye now.";
         using (MediaTrackView track = new MediaTrackView())
         {
-            OC.G.G(null, "hello.wav", false, 5, 17);
+            ScriptController.Current.RaiseMediaFileAddRequested(null, "hello.wav", false, 5, 17);
 
             // As the play thread walks: from just before the line, each sentence or the clip over it.
             YC clip = BaseScriptItem.ResolveVoiceOver(BaseScriptItem.NextSentence(new YC(string.Empty, 4, 4), text));

@@ -16,14 +16,14 @@ namespace A
     /// subscriber's result, and earlier results are discarded.
     /// </summary>
     public delegate BaseScriptItem FindItemAtLocationHandler(object sender, int location, bool findNext, bool highlightItem);
-    public delegate void YO(object sender);
-    public delegate void AO(object sender, int task, int percentComplete);
+    public delegate void ScriptLoadedHandler(object sender);
+    public delegate void TaskProgressHandler(object sender, int task, int percentComplete);
     public delegate void CharacterChangedHandler(object sender, CharacterItem actor);
     public delegate void ScriptClosedHandler(object sender);
     public delegate List<MediaTrack.MediaItem> MediaRangeMovedHandler(object sender, int oldStartLoc, int oldEndLoc, int curStartLoc, int curEndLoc, int movement);
     public delegate void ActorAddedHandler(object sender, NT actor);
     public delegate string GetTextRangeHandler(object sender, int charStart, int charEnd);
-    public delegate void MediaItemsRemovedHandler(object sender, List<MediaTrack.MediaItem> items, bool fullWipe);
+    public delegate void AddMediaItemsHandler(object sender, List<MediaTrack.MediaItem> items, bool fullWipe);
     public delegate int GetCountHandler(object sender);
     public delegate ZalriDor.ScreenplayViewer.ProjectHandling.ProjectOptions GetProjectSettingsHandler(object sender);
     public delegate void ScrollOffsetHandler(object sender, int offset, bool invalidate);
@@ -32,7 +32,7 @@ namespace A
     public delegate void OperationCompletedHandler(object sender, bool cancelled);
     public delegate BaseScriptItem NextItemHandler(object sender, BaseScriptItem currItem);
     public delegate void SelectionChangedHandler(object sender);
-    public delegate void EO(object sender, string text);
+    public delegate void StatusTextHandler(object sender, string text);
     public delegate void PlaybackStartedHandler(object sender);
     public delegate void DialogueColorHandler(object sender, List<DialogueScriptItem> items, Color color);
     public delegate void PlaybackStoppedHandler(object sender);
@@ -57,7 +57,7 @@ namespace A
     /// match.
     /// </summary>
     public delegate List<MediaTrack.MediaItem> MediaItemsInRangeHandler(object sender, int startLoc, int endLoc, MediaTrackType type, bool clip);
-    public delegate void MediaItemsAddedHandler(object sender, List<MediaTrack.MediaItem> items);
+    public delegate void RemoveMediaItemsHandler(object sender, List<MediaTrack.MediaItem> items);
     public delegate void ActorViewChangedHandler(object sender, NT view);
     public delegate SerializedColor CharacterColorHandler(object sender, CharacterItem charItem, SerializedColor color);
     public delegate void ColorChangedHandler(object sender, SerializedColor oldColor, SerializedColor newColor);
@@ -66,7 +66,7 @@ namespace A
     public delegate void ActorRemovedHandler(object sender, NT actor);
     public delegate void CharacterSelectedHandler(object sender, CharacterItem charItem);
     public delegate void RecordingStoppedHandler(object sender);
-    public delegate CharacterItem AddCharacterHandler(object sender, bool addToEnd, RenameOptions assignActorUndo);
+    public delegate CharacterItem AddCharacterHandler(object sender, bool addToEnd, RenameOptions options);
     public delegate Image ThumbnailHandler(object sender, float charLoc, int width, int height);
     /// <summary>
     /// endEnd pairs with startLoc as the end of the range.

@@ -62,7 +62,7 @@ namespace A
 
             this.setupContents(scriptNode);
 
-            OC.G.G(this, "Processing base document structure");
+            ScriptController.Current.RaiseStatusChanged(this, "Processing base document structure");
             int cnt = 0;
             _scenePlusLines.Clear();
             _speakerNames.Clear();
@@ -148,7 +148,7 @@ namespace A
         /// </summary>
         private void setupContents(XmlNode scriptNode)
         {
-            SP checker = OC.G.biu(null);
+            SP checker = ScriptController.Current.GetDocument(null);
             bool foundStart = false;
             bool foundFadeIn = false;
             string previousLine = string.Empty;
@@ -312,8 +312,8 @@ namespace A
         public virtual void FindSceneHeaders()
         {
             _sceneHeaders.Clear();
-            OC.G.G(this, EB.FIND_CHARACTER_NAMES);
-            SP checker = OC.G.biu(null);
+            ScriptController.Current.RaiseStatusChanged(this, EB.FIND_CHARACTER_NAMES);
+            SP checker = ScriptController.Current.GetDocument(null);
 
             string lineLower = string.Empty;
 
@@ -436,7 +436,7 @@ namespace A
         /// </summary>
         public virtual void CreateSceneAndHeaderList()
         {
-            SP checker = OC.G.biu(this);
+            SP checker = ScriptController.Current.GetDocument(this);
             int count = 0;
             while (count < this._contents.Count)
             {
@@ -534,7 +534,7 @@ namespace A
             {
                 found = false;
             }
-            SP checker = OC.G.biu(null);
+            SP checker = ScriptController.Current.GetDocument(null);
             if (found)
             {
                 bool result = false;
@@ -755,7 +755,7 @@ namespace A
         {
             float progressStepFloat = (float)currCount / (float)totalCount;
             int progressStepInt = (int)Math.Min(100f, progressStepFloat * 100f + 0.5f);
-            OC.G.Z(this, subStep, progressStepInt);
+            ScriptController.Current.RaiseTaskProgress(this, subStep, progressStepInt);
         }
 
         /// <summary>

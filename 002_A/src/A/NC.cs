@@ -49,7 +49,7 @@ namespace A
 		{
 			_imagePath = path;
 			_fromProjectFile = fromProject;
-			_image = OC.G.LoadImage(this, path, fromProject);
+			_image = ScriptController.Current.LoadImage(this, path, fromProject);
 			if (redraw)
 			{
 				Invalidate();

@@ -20,7 +20,7 @@ namespace A
         public override void IdentifyCharacters(System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem> storedCharacters)
         {
 
-            OC.G.G(this, EB.PARSING_FOR_CHARACTERS);
+            ScriptController.Current.RaiseStatusChanged(this, EB.PARSING_FOR_CHARACTERS);
             
 
             // The list is rebuilt with the narrator first, under ID LP.yb, which the gap-filling
@@ -139,7 +139,7 @@ namespace A
         /// </summary>
         public override void IdentifyDialogue(ScriptVoxData sScript, List<CharacterItem> storedCharacters)
         {
-            OC.G.G(this, EB.PARSING_FOR_DIALOGUE);
+            ScriptController.Current.RaiseStatusChanged(this, EB.PARSING_FOR_DIALOGUE);
 
             SortedDictionary<int, Guid>.KeyCollection.Enumerator keyEnum = this._speakerNames.Keys.GetEnumerator();
             int count = this._speakerNames.Count;
@@ -229,7 +229,7 @@ namespace A
             // start, as the gap filling requires.
             base.GatherOutBlockFromHeaders(sScript.Actions);
 
-            OC.G.U(this);
+            ScriptController.Current.RaiseParseFinished(this);
         }
     }
 }

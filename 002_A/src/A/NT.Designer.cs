@@ -236,7 +236,7 @@ namespace A
             }
             else
             {
-                Image image = (Image)OC.G.biu(this).GetHomePageImage().Clone();
+                Image image = (Image)ScriptController.Current.GetDocument(this).GetHomePageImage().Clone();
                 SetImage(image);
             }
             UpdateEffectsLabel();
@@ -845,10 +845,10 @@ namespace A
                 if (change.NewImage == string.Empty)
                 {
                     pictureButton.ClearImage();
-                    Image image = OC.G.biu(this).GetHomePageImage().Clone() as Image;
+                    Image image = ScriptController.Current.GetDocument(this).GetHomePageImage().Clone() as Image;
                     SetImage(image);
                     character.CharacterImage = string.Empty;
-                    OC.G.RemoveImageItems(this, character.ID);
+                    ScriptController.Current.RemoveImageItems(this, character.ID);
                 }
                 else
                 {
@@ -861,10 +861,10 @@ namespace A
             else if (change.OldImage == string.Empty)
             {
                 pictureButton.ClearImage();
-                Image image = OC.G.biu(this).GetHomePageImage().Clone() as Image;
+                Image image = ScriptController.Current.GetDocument(this).GetHomePageImage().Clone() as Image;
                 SetImage(image);
                 character.CharacterImage = string.Empty;
-                OC.G.RemoveImageItems(this, character.ID);
+                ScriptController.Current.RemoveImageItems(this, character.ID);
             }
             else
             {
@@ -873,7 +873,7 @@ namespace A
                 pictureButton.LoadImage(change.OldImage, change.OldFromProject, true);
                 ApplyImage(character, null);
             }
-            OC.G.J(this);
+            ScriptController.Current.RefreshMediaTrack(this);
             if (UM.s_.IsAtSavePoint())
             {
                 MarkUnmodified();
@@ -1001,18 +1001,18 @@ namespace A
 
         private void MarkModified()
         {
-            OC.G.SetModified(this, true);
+            ScriptController.Current.SetModified(this, true);
         }
 
         private void MarkUnmodified()
         {
-            OC.G.SetModified(this, false);
+            ScriptController.Current.SetModified(this, false);
         }
 
         private void OnPresetButtonClick(object sender, EventArgs e)
         {
-            OC.G.S(this, false);
-            OC.G.R(this);
+            ScriptController.Current.StopPlayback(this, false);
+            ScriptController.Current.CancelPreviews(this);
             PresetItem preset = presetCombo.SelectedItem as PresetItem;
             TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
             PresetSelectionForm dialog = new PresetSelectionForm(preset, voice);
@@ -1103,8 +1103,8 @@ namespace A
 
         private void OnEffectsButtonClick(object sender, EventArgs e)
         {
-            OC.G.S(this, false);
-            OC.G.R(this);
+            ScriptController.Current.StopPlayback(this, false);
+            ScriptController.Current.CancelPreviews(this);
             TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
             PresetItem preset = presetCombo.SelectedItem as PresetItem;
             EffectsChange change = new EffectsChange();
@@ -1260,27 +1260,27 @@ namespace A
 
         private void OnRenameClick(object sender, EventArgs e)
         {
-            OC.G.RenameCharacter(this, false, (RenameOptions)null);
+            ScriptController.Current.RenameCharacter(this, false, (RenameOptions)null);
         }
 
         private void OnMoveUpClick(object sender, EventArgs e)
         {
-            OC.G.MoveCharacterUp(this, this);
+            ScriptController.Current.MoveCharacterUp(this, this);
         }
 
         private void OnMergeCharactersClick(object sender, EventArgs e)
         {
-            OC.G.MergeCharacters(this, this, false);
+            ScriptController.Current.MergeCharacters(this, this, false);
         }
 
         private void OnChangeCharacterClick(object sender, EventArgs e)
         {
-            OC.G.ChangeCharacter(this, this);
+            ScriptController.Current.ChangeCharacter(this, this);
         }
 
         private void OnHighlightLinesClick(object sender, EventArgs e)
         {
-            OC.G.HighlightLines(this, this);
+            ScriptController.Current.HighlightLines(this, this);
         }
 
         private void OnChooseImageClick(object sender, EventArgs e)
@@ -1349,10 +1349,10 @@ namespace A
             }
             else
             {
-                Image image = OC.G.biu(this).GetHomePageImage().Clone() as Image;
+                Image image = ScriptController.Current.GetDocument(this).GetHomePageImage().Clone() as Image;
                 pictureButton.SetImage(image);
             }
-            OC.G.RemoveImageItems(this, item.ID);
+            ScriptController.Current.RemoveImageItems(this, item.ID);
             if (string.Empty != item.CharacterImage)
             {
                 List<MediaTrack.MediaItem> items = CollectImageItems();
@@ -1365,7 +1365,7 @@ namespace A
             {
                 applied = true;
             }
-            OC.G.J(this);
+            ScriptController.Current.RefreshMediaTrack(this);
             return applied;
         }
 
@@ -1374,7 +1374,7 @@ namespace A
             List<MediaTrack.MediaItem> items = new List<MediaTrack.MediaItem>();
             try
             {
-                SP document = OC.G.biu(this);
+                SP document = ScriptController.Current.GetDocument(this);
                 int i = 0;
                 while (i < document.ScriptItems.Count && !cancelImageScan)
                 {
@@ -1384,7 +1384,7 @@ namespace A
                         DialogueScriptItem dialogue = scriptItem as DialogueScriptItem;
                         if (dialogue.CharacterID == character.ID)
                         {
-                            MediaTrack.MediaItem mediaItem = OC.G.AddImageItem(this, character.ID, character.CharacterImage, character.ImageFromProjectFile, dialogue.AbsoluteStart, dialogue.AbsoluteEnd + 1);
+                            MediaTrack.MediaItem mediaItem = ScriptController.Current.AddImageItem(this, character.ID, character.CharacterImage, character.ImageFromProjectFile, dialogue.AbsoluteStart, dialogue.AbsoluteEnd + 1);
                             if (mediaItem != null)
                             {
                                 items.Add(mediaItem.Clone());
@@ -1405,11 +1405,11 @@ namespace A
             if (character.CharacterImage.Length > 0)
             {
                 ImageChange change = CaptureImage();
-                Image image = OC.G.biu(this).GetHomePageImage().Clone() as Image;
+                Image image = ScriptController.Current.GetDocument(this).GetHomePageImage().Clone() as Image;
                 SetImage(image);
                 character.CharacterImage = string.Empty;
-                List<MediaTrack.MediaItem> removed = OC.G.RemoveImageItems(this, character.ID);
-                OC.G.J(this);
+                List<MediaTrack.MediaItem> removed = ScriptController.Current.RemoveImageItems(this, character.ID);
+                ScriptController.Current.RefreshMediaTrack(this);
                 change.MediaItems.AddRange(removed);
                 PushImageUndo(Messages.RESET_IMAGE, change);
                 change.NewImage = string.Empty;
@@ -1497,8 +1497,8 @@ namespace A
                 StopPreview();
                 return;
             }
-            OC.G.S(this, false);
-            OC.G.R(this);
+            ScriptController.Current.StopPlayback(this, false);
+            ScriptController.Current.CancelPreviews(this);
             stopPreview = false;
             previewCheck.Checked = true;
             toolTip.SetToolTip(previewCheck, Messages.STOP_VOICE_PREVIEW);
@@ -1548,7 +1548,7 @@ namespace A
             try
             {
                 InitEngine();
-                SP document = OC.G.biu(this);
+                SP document = ScriptController.Current.GetDocument(this);
                 synthesizer = new SpeechSynthesizer();
                 while (!stopPreview)
                 {
@@ -1742,10 +1742,10 @@ namespace A
                 SerializedColor newColor = new SerializedColor(chosen);
                 if (!newColor.Equals(oldColor))
                 {
-                    newColor = OC.G.ResolveCharacterColor(this, character, newColor);
+                    newColor = ScriptController.Current.ResolveCharacterColor(this, character, newColor);
                     characterNumberLabel.BackColor = newColor.ToColor();
                     character.TextColor = newColor;
-                    OC.G.UpdateCharacterColor(this, oldColor, newColor);
+                    ScriptController.Current.UpdateCharacterColor(this, oldColor, newColor);
                     ColorChange change = new ColorChange();
                     change.OldColor = oldColor;
                     change.NewColor = newColor;
@@ -1765,12 +1765,12 @@ namespace A
             if (redo)
             {
                 character.TextColor = change.NewColor;
-                OC.G.UpdateCharacterColor(this, change.OldColor, change.NewColor);
+                ScriptController.Current.UpdateCharacterColor(this, change.OldColor, change.NewColor);
             }
             else
             {
                 character.TextColor = change.OldColor;
-                OC.G.UpdateCharacterColor(this, change.NewColor, change.OldColor);
+                ScriptController.Current.UpdateCharacterColor(this, change.NewColor, change.OldColor);
             }
             characterNumberLabel.BackColor = character.TextColor.ToColor();
             if (UM.s_.IsAtSavePoint())

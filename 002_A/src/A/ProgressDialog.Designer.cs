@@ -13,14 +13,14 @@ namespace A
             // With its handle made here, a finish raised by a worker before the dialog is shown is
             // queued to this thread and closes the dialog once it runs.
             this.CreateHandle();
-            OC.G.ProgressChanged += this.UpdateProgress;
-            OC.G.OperationCompleted += this.Finish;
+            ScriptController.Current.ProgressChanged += this.UpdateProgress;
+            ScriptController.Current.OperationCompleted += this.Finish;
         }
 
         private void ProgressDialog_FormClosed(object sender, FormClosedEventArgs e)
         {
-            OC.G.ProgressChanged -= this.UpdateProgress;
-            OC.G.OperationCompleted -= this.Finish;
+            ScriptController.Current.ProgressChanged -= this.UpdateProgress;
+            ScriptController.Current.OperationCompleted -= this.Finish;
         }
     }
 }

@@ -703,8 +703,8 @@ namespace A
 			System.Runtime.Remoting.Channels.ChannelServices.RegisterChannel( this.channel, false );
 
 			// try to fetch the active screenplay id...
-			int id = OC.G.biw(this);
-			BaseScriptItem bsi = OC.G.G(this, id, true, false);
+			int id = ScriptController.Current.RaisePositionRequested(this);
+			BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested(this, id, true, false);
 			//---------------
 			// Get the morph settings
 			this.morphGroupBox.Enabled = this.IsRemoteAvailable();
@@ -723,7 +723,7 @@ namespace A
 			// Build the list of characters in the drop-down list control
 			FillCharacterList();
 			//
-			SP sp = OC.G.biu(this);
+			SP sp = ScriptController.Current.GetDocument(this);
 			this.player = sp.Sout;
 			//
 			EnableMorphTimer(this.IsRemoteAvailable());
@@ -1106,23 +1106,23 @@ namespace A
 		{
 			// we need to know the character id of the speaker. Search for a Dialogue item.
 
-			BaseScriptItem bsi = OC.G.G( this, iStart, true, false );
+			BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, iStart, true, false );
 			
 			// With no script item at iStart, the range fields keep their values and the previous
 			// range is selected again below.
 			if(null!=bsi)
 			{
-				List<BaseScriptItem> oItems = OC.G.bja( this, bsi.AbsoluteStart, bsi.AbsoluteEnd );
+				List<BaseScriptItem> oItems = ScriptController.Current.RaiseSilentItemsRequested( this, bsi.AbsoluteStart, bsi.AbsoluteEnd );
 			
 				rangeStart = iStart;
 				rangeEnd = iEnd;
 
 				// get the screenplay id of the selected dialogue line
 				DialogueScriptItem di = bsi as DialogueScriptItem;
-				CharacterItem ci = OC.G.G( this, di.CharacterID );
+				CharacterItem ci = ScriptController.Current.RaiseCharacterRequested( this, di.CharacterID );
 
 				// get the text for this section
-				string sTxt = OC.G.G( this, iStart, iEnd );
+				string sTxt = ScriptController.Current.RaiseTextRequested( this, iStart, iEnd );
 
 				// if the first screenplay item is a silence we need to remove its text
 				if(oItems.Count>0)
@@ -1149,8 +1149,8 @@ namespace A
 				// set the speaker name 
 				speakerLabel.Text = ci.Name.ToUpper();
 
-				OC.G.W(this, string.Empty);
-				Image bi = OC.G.G(this, (float)bsi.AbsoluteStart, 320, 240 );
+				ScriptController.Current.RaiseSubtitleChanged(this, string.Empty);
+				Image bi = ScriptController.Current.RaiseThumbnailRequested(this, (float)bsi.AbsoluteStart, 320, 240 );
 				if(null!=bi)
 				{
 					miniStage.SetImage(bi);
@@ -1159,7 +1159,7 @@ namespace A
 					miniStage.ClearImage();
 
 				// is there a media item for this range?
-				List<MediaItem> oMis = OC.G.G( this, iStart, iEnd, MediaTrackType.VoiceOver, false );
+				List<MediaItem> oMis = ScriptController.Current.RaiseMediaItemsInRangeRequested( this, iStart, iEnd, MediaTrackType.VoiceOver, false );
 				if(oMis.Count>0)
 				{
 					// select that voice over if so
@@ -1175,7 +1175,7 @@ namespace A
 					rangeStart = mi.CharStart;
 					rangeEnd = mi.CharEnd;
 					if(rangeStart!=iStart || rangeEnd!=iEnd)
-						lineTextBox.Text = OC.G.G( this, rangeStart, rangeEnd );
+						lineTextBox.Text = ScriptController.Current.RaiseTextRequested( this, rangeStart, rangeEnd );
 
 					if(mi is VoiceOverMediaItem)
 					{
@@ -1194,7 +1194,7 @@ namespace A
 			this.ShowDuration(fileTextBox.Text);
 
 			// Select the range in the script for the extent of the speaking role
-			OC.G.U( this, rangeStart, rangeEnd-rangeStart, true );
+			ScriptController.Current.RaiseSelectRangeRequested( this, rangeStart, rangeEnd-rangeStart, true );
 
 			this.playbackFile = fileTextBox.Text;
 		} // ShowRange
@@ -1313,7 +1313,7 @@ namespace A
 			{
 				while(null!=range && bSatis==false)
 				{
-					BaseScriptItem bsi = OC.G.G( this, range.G, false, false );
+					BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, range.G, false, false );
 					if(null!=bsi)
 					{
 						DialogueScriptItem di = bsi as DialogueScriptItem;
@@ -1374,7 +1374,7 @@ namespace A
 			{
 				while(null!=range && bSatis==false)
 				{
-					BaseScriptItem bsi = OC.G.G( this, range.G, false, false );
+					BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, range.G, false, false );
 					if(null!=bsi)
 					{
 						DialogueScriptItem di = bsi as DialogueScriptItem;
@@ -1416,7 +1416,7 @@ namespace A
 			IC result = null;
 			bool bFound = false;
 
-			List<MediaItem> oMis = OC.G.G( this, range.G, range.Z, MediaTrackType.VoiceOver, false );
+			List<MediaItem> oMis = ScriptController.Current.RaiseMediaItemsInRangeRequested( this, range.G, range.Z, MediaTrackType.VoiceOver, false );
 			if(oMis.Count>0)
 			{
 				foreach(MediaItem mi in oMis)
@@ -1432,16 +1432,16 @@ namespace A
 
 			if(bFound==false)
 			{
-				BaseScriptItem bsi = OC.G.G( this, range.G, false, false );
+				BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, range.G, false, false );
 				if(null!=bsi)
 				{
 					if(bsi.AbsoluteEnd <= range.Z)
 					{
 						// the range reaches the end of this item, so move on to the next one
-						BaseScriptItem next = OC.G.U( this, bsi );
+						BaseScriptItem next = ScriptController.Current.RaiseNextItemRequested( this, bsi );
 						if(null!=next)
 						{
-							oMis = OC.G.G( this, next.AbsoluteStart, next.AbsoluteEnd, MediaTrackType.VoiceOver, false );
+							oMis = ScriptController.Current.RaiseMediaItemsInRangeRequested( this, next.AbsoluteStart, next.AbsoluteEnd, MediaTrackType.VoiceOver, false );
 							if(oMis.Count>0)
 							{
 								foreach(MediaItem mi in oMis)
@@ -1471,7 +1471,7 @@ namespace A
 					}
 					else
 					{
-						oMis = OC.G.G( this, bsi.AbsoluteStart, bsi.AbsoluteEnd, MediaTrackType.VoiceOver, false );
+						oMis = ScriptController.Current.RaiseMediaItemsInRangeRequested( this, bsi.AbsoluteStart, bsi.AbsoluteEnd, MediaTrackType.VoiceOver, false );
 						bFound = false;
 						if(oMis.Count>0)
 						{
@@ -1508,7 +1508,7 @@ namespace A
 			IC result = null;
 			bool bFound = false;
 
-			List<MediaItem> oMis = OC.G.G( this, range.G, range.Z, MediaTrackType.VoiceOver, false );
+			List<MediaItem> oMis = ScriptController.Current.RaiseMediaItemsInRangeRequested( this, range.G, range.Z, MediaTrackType.VoiceOver, false );
 			if(oMis.Count>0)
 			{
 				for(int i = oMis.Count - 1; i >= 0; i--)
@@ -1525,16 +1525,16 @@ namespace A
 
 			if(bFound==false)
 			{
-				BaseScriptItem bsi = OC.G.G( this, range.G, false, false );
+				BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, range.G, false, false );
 				if(null!=bsi)
 				{
 					if(bsi.AbsoluteStart >= range.G)
 					{
 						// the range starts at the beginning of this item, so move back to the previous one
-						BaseScriptItem prev = OC.G.bjf( this, bsi );
+						BaseScriptItem prev = ScriptController.Current.RaisePreviousItemRequested( this, bsi );
 						if(null!=prev)
 						{
-							oMis = OC.G.G( this, prev.AbsoluteStart, prev.AbsoluteEnd, MediaTrackType.VoiceOver, false );
+							oMis = ScriptController.Current.RaiseMediaItemsInRangeRequested( this, prev.AbsoluteStart, prev.AbsoluteEnd, MediaTrackType.VoiceOver, false );
 							if(oMis.Count>0)
 							{
 								for(int i = oMis.Count - 1; i >= 0; i--)
@@ -1568,7 +1568,7 @@ namespace A
 					}
 					else
 					{
-						oMis = OC.G.G( this, bsi.AbsoluteStart, bsi.AbsoluteEnd, MediaTrackType.VoiceOver, false );
+						oMis = ScriptController.Current.RaiseMediaItemsInRangeRequested( this, bsi.AbsoluteStart, bsi.AbsoluteEnd, MediaTrackType.VoiceOver, false );
 						bFound = false;
 						if(oMis.Count>0)
 						{
@@ -1645,8 +1645,8 @@ namespace A
 				return;
 			}
 
-			OC.G.S(this, false);
-			OC.G.R(this);
+			ScriptController.Current.StopPlayback(this, false);
+			ScriptController.Current.CancelPreviews(this);
 
 			this.stopPlayback = false;
 
@@ -1883,7 +1883,7 @@ namespace A
 		/// </summary>
 		void PlayStoredClip(string s)
 		{
-			ZipPathList nw = new ZipPathList(OC.G.biu(null).m_);
+			ZipPathList nw = new ZipPathList(ScriptController.Current.GetDocument(null).m_);
 			if(nw.Contains(s)==true)
 			{
 				int iChunk = 22050;
@@ -2190,7 +2190,7 @@ namespace A
 				}
 				else
 				{
-					ZipPathList nw = new ZipPathList(OC.G.biu(null).m_);
+					ZipPathList nw = new ZipPathList(ScriptController.Current.GetDocument(null).m_);
 					if(nw.Contains(sFile)==true)
 					{
 						MemoryStream ms = nw.Read(sFile);
@@ -2224,10 +2224,10 @@ namespace A
 			{
 				if(fileTextBox.Text.Length>0)
 				{
-					// Clips already in the range are handed to OC.G.G before the new item is
+					// Clips already in the range are handed to RemoveMediaItems before the new item is
 					// created for the same range.
-					List<MediaItem> oMis = OC.G.G( this, rangeStart, rangeEnd, MediaTrackType.VoiceOver, false );
-					OC.G.G(this, oMis);
+					List<MediaItem> oMis = ScriptController.Current.RaiseMediaItemsInRangeRequested( this, rangeStart, rangeEnd, MediaTrackType.VoiceOver, false );
+					ScriptController.Current.RemoveMediaItems(this, oMis);
 				
 					bool projectFile = false;
 
@@ -2243,22 +2243,22 @@ namespace A
 						vocId = (obj as GM).Z;
 					}
 
-					VoiceOverMediaItem mi = OC.G.G( this, fileTextBox.Text,projectFile, rangeStart, rangeEnd) as VoiceOverMediaItem;
+					VoiceOverMediaItem mi = ScriptController.Current.RaiseMediaFileAddRequested( this, fileTextBox.Text,projectFile, rangeStart, rangeEnd) as VoiceOverMediaItem;
 					mi.MVVoiceOverID = vocId;
 				}
 				else
 				{
 					// find any media item based on the start end region, remove it if there is one. 
-					List<MediaItem> oMis = OC.G.G( this, rangeStart, rangeEnd, MediaTrackType.VoiceOver, false );
+					List<MediaItem> oMis = ScriptController.Current.RaiseMediaItemsInRangeRequested( this, rangeStart, rangeEnd, MediaTrackType.VoiceOver, false );
 					// An empty file box removes only the first voice-over clip found in the range.
 					if(oMis.Count>0)
 					{
 						MediaItem mi = (MediaItem)oMis[0];
-						OC.G.bjc(this, mi.ID);
+						ScriptController.Current.RaiseMediaItemRemoveRequested(this, mi.ID);
 					}
 				}
 				// the project now holds a change to save
-				OC.G.SetModified(this, true);
+				ScriptController.Current.SetModified(this, true);
 								
 				this.IsModified = false;
 			}
@@ -2527,7 +2527,7 @@ namespace A
 			}
 
 			// get the postion of the last thing we processed - not necessarily at the beginning.
-			BaseScriptItem bsi = OC.G.G( this, rangeStart, true, false);
+			BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, rangeStart, true, false);
 			DialogueScriptItem di = null;
 			if(bsi is DialogueScriptItem)
 			{
@@ -2558,7 +2558,7 @@ namespace A
 					// move to the first line of text for this character...
 					bool bSatis = false;
 
-					BaseScriptItem bsiTmp = OC.G.G( this, 0, true, false );
+					BaseScriptItem bsiTmp = ScriptController.Current.RaiseItemAtRequested( this, 0, true, false );
 					while(bSatis==false && null!=bsiTmp)
 					{
 						di = bsiTmp as DialogueScriptItem;
@@ -2582,7 +2582,7 @@ namespace A
 
 						if(bSatis==false)
 						{
-							bsiTmp = OC.G.U( this, bsiTmp );
+							bsiTmp = ScriptController.Current.RaiseNextItemRequested( this, bsiTmp );
 						}
 					}
 	

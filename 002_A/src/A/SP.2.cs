@@ -110,9 +110,9 @@ namespace A
                         // 2000 ms left, 1000 ms processed gives 40.
                         int percent = (int)((float)processed / (float)millisecondsLong * percentRange + pr);
                         Z(percent);
-                        Image img = OC.G.G(this, (float)percent, 320, 240);
-                        OC.G.G(this, img);
-                        OC.G.G(this, percent);
+                        Image img = ScriptController.Current.RaiseThumbnailRequested(this, (float)percent, 320, 240);
+                        ScriptController.Current.RaiseFrameChanged(this, img);
+                        ScriptController.Current.RaiseLocationChanged(this, percent);
                         int sleep = Math.Min(increment, (int)milliseconds);
                         Thread.Sleep(sleep);
                         milliseconds -= sleep;
@@ -131,7 +131,7 @@ namespace A
                 L();
             }
             no = null;
-            OC.G.G(this);
+            ScriptController.Current.RaisePlaybackStopped(this);
             nm = false;
         }
 
@@ -171,7 +171,7 @@ namespace A
                 // on.
                 if ((ScriptElementType.Dialogue == elementType && characterID != LP.yb) || mu.SpeakNarration)
                 {
-                    foreach (BaseScriptItem bsi in OC.G.bja(this, sentence.Start, sentence.Z))
+                    foreach (BaseScriptItem bsi in ScriptController.Current.RaiseSilentItemsRequested(this, sentence.Start, sentence.Z))
                     {
                         // Each item returned by bja over the sentence is overwritten with spaces.
                         // This keeps the text length, so offsets stay valid. An item starting
@@ -219,7 +219,7 @@ namespace A
                         return;
                     }
 
-                    List<BaseScriptItem> items = OC.G.U(this, sentence.Start, sentence.Z);
+                    List<BaseScriptItem> items = ScriptController.Current.RaisePronunciationItemsRequested(this, sentence.Start, sentence.Z);
                     foreach (PronunciationItem item in HC.G.G(sentence.G))
                     {
                         // Dictionary words are matched case-insensitively, and the search resumes
@@ -428,9 +428,9 @@ namespace A
                             // approaches pp.
                             int newPos = (int)(((oldPos - increment) * percentage) + increment);
                             Z(newPos);
-                            Image img = OC.G.G(this, (float)newPos, 320, 240);
-                            OC.G.G(this, img);
-                            OC.G.G(this, newPos);
+                            Image img = ScriptController.Current.RaiseThumbnailRequested(this, (float)newPos, 320, 240);
+                            ScriptController.Current.RaiseFrameChanged(this, img);
+                            ScriptController.Current.RaiseLocationChanged(this, newPos);
                             int smallsleep = 60;
                             smallsleep = Math.Min((int)psetTime, 60);
                             if (smallsleep > 0)
@@ -465,12 +465,12 @@ namespace A
             int wordCount = sentence.Z - sentence.Start;
             nx = -1;
             nw = -1;
-            OC.G.U(this, sentence.Start, wordCount + 1, true);
+            ScriptController.Current.RaiseSelectRangeRequested(this, sentence.Start, wordCount + 1, true);
             Z(sentence.Start);
 
-            Image img = OC.G.G(this, (float)sentence.Start, 320, 240);
-            OC.G.G(this, img);
-            OC.G.G(this, sentence.Start);
+            Image img = ScriptController.Current.RaiseThumbnailRequested(this, (float)sentence.Start, 320, 240);
+            ScriptController.Current.RaiseFrameChanged(this, img);
+            ScriptController.Current.RaiseLocationChanged(this, sentence.Start);
             
             
             ZipPathList na = new ZipPathList(m_);
@@ -532,9 +532,9 @@ namespace A
                                 total += read;
                                 int position = (int)(percentage * wordCount) + sentence.Start;
                                 Z(position);
-                                img = OC.G.G(this, (float)position, 320, 240);
-                                OC.G.G(this, img);
-                                OC.G.G(this, position);
+                                img = ScriptController.Current.RaiseThumbnailRequested(this, (float)position, 320, 240);
+                                ScriptController.Current.RaiseFrameChanged(this, img);
+                                ScriptController.Current.RaiseLocationChanged(this, position);
                                 percentage = (float)((DateTime.Now - startTime).TotalMilliseconds / duration);
                             }
 
@@ -552,16 +552,16 @@ namespace A
                                 Z(position);
                                 percentage = (float)(elapsed.TotalMilliseconds / duration);
                             
-                                img = OC.G.G(this, (float)position, 320, 240);
-                                OC.G.G(this, img);
-                                OC.G.G(this, position);
+                                img = ScriptController.Current.RaiseThumbnailRequested(this, (float)position, 320, 240);
+                                ScriptController.Current.RaiseFrameChanged(this, img);
+                                ScriptController.Current.RaiseLocationChanged(this, position);
 
                                 Thread.Sleep(60);
                                 elapsed = DateTime.Now - startTime;
                             }
-                            img = OC.G.G(this, (float)sentence.Z, 320, 240);
-                            OC.G.G(this, img);
-                            OC.G.G(this, sentence.Z);
+                            img = ScriptController.Current.RaiseThumbnailRequested(this, (float)sentence.Z, 320, 240);
+                            ScriptController.Current.RaiseFrameChanged(this, img);
+                            ScriptController.Current.RaiseLocationChanged(this, sentence.Z);
                         }
                     }
                 }
@@ -629,10 +629,10 @@ namespace A
                                 }
                                 pl = GCHandle.Alloc(pj, GCHandleType.Pinned);
 
-                                OC.G.U(this, sentence.Start, sentence.Z - sentence.Start + 1, true);
-                                img = OC.G.G(this, (float)pm, 320, 240);
-                                OC.G.G(this, img);
-                                OC.G.G(this, pm);
+                                ScriptController.Current.RaiseSelectRangeRequested(this, sentence.Start, sentence.Z - sentence.Start + 1, true);
+                                img = ScriptController.Current.RaiseThumbnailRequested(this, (float)pm, 320, 240);
+                                ScriptController.Current.RaiseFrameChanged(this, img);
+                                ScriptController.Current.RaiseLocationChanged(this, pm);
                                 if (so.G(pi.AddrOfPinnedObject(), size, pf))
                                 {
                                     // bjx sets pg on the final zero-byte read, and WaitOne blocks
@@ -659,9 +659,9 @@ namespace A
                                         double percentage = t1.TotalMilliseconds / pp;
                                         int position = (int)(((pn - pm) * percentage) + pm);
                                         Z(position);
-                                        img = OC.G.G(this, (float)position, 320, 240);
-                                        OC.G.G(this, img);
-                                        OC.G.G(this, position);
+                                        img = ScriptController.Current.RaiseThumbnailRequested(this, (float)position, 320, 240);
+                                        ScriptController.Current.RaiseFrameChanged(this, img);
+                                        ScriptController.Current.RaiseLocationChanged(this, position);
                                         t1 = DateTime.Now - pu;
                                         howLong = (int)(pp - t1.TotalMilliseconds);
                                         int sleptAlready = 60;
@@ -676,9 +676,9 @@ namespace A
                                     nh.G(pl.AddrOfPinnedObject(), 4800);
                                     Thread.Sleep(60);
 
-                                    img = OC.G.G(this, (float)pn, 320, 240);
-                                    OC.G.G(this, img);
-                                    OC.G.G(this, pn);
+                                    img = ScriptController.Current.RaiseThumbnailRequested(this, (float)pn, 320, 240);
+                                    ScriptController.Current.RaiseFrameChanged(this, img);
+                                    ScriptController.Current.RaiseLocationChanged(this, pn);
                                     pl.Free();
                                 }
                             }
@@ -729,19 +729,19 @@ namespace A
                         }
                         if (text.Length > 0)
                         {
-                            OC.G.W(this, text);
+                            ScriptController.Current.RaiseSubtitleChanged(this, text);
                         }
                     }
                     else
                     {
-                        OC.G.W(this, BL.G(2268));
+                        ScriptController.Current.RaiseSubtitleChanged(this, BL.G(2268));
                     }
                 }
             }
             else
             {
                 // With subtitles off, the line is cleared on every call.
-                OC.G.W(this, String.Empty);
+                ScriptController.Current.RaiseSubtitleChanged(this, String.Empty);
             }
         }
 
@@ -801,7 +801,7 @@ namespace A
                 {
                     
                     DialogueScriptItem dlg = (DialogueScriptItem)bsi;
-                    CharacterItem ch = OC.G.G(this, dlg.CharacterID);
+                    CharacterItem ch = ScriptController.Current.RaiseCharacterRequested(this, dlg.CharacterID);
                     // Offsets in mx.j_ must match rj.Text, or Substring throws.
                     string txt = rj.Text.Substring(bsi.AbsoluteStart, bsi.AbsoluteEnd - bsi.AbsoluteStart);
                     int speechTime = G(txt, ch.Voice);

@@ -84,9 +84,9 @@ namespace A
                         // (1-0.25)*200+100 = 250.
                         int position = (int)((1f - (float)remaining / (float)total) * distance + pr);
                         Z(position);
-                        Image frame = OC.G.G(this, position, 320, 240);
-                        OC.G.G(this, frame);
-                        OC.G.G(this, position);
+                        Image frame = ScriptController.Current.RaiseThumbnailRequested(this, position, 320, 240);
+                        ScriptController.Current.RaiseFrameChanged(this, frame);
+                        ScriptController.Current.RaiseLocationChanged(this, position);
                         // Sleeps at most 30 ms, and never past the end of the wait on the last
                         // slice.
                         Thread.Sleep(Math.Min(interval, (int)remaining));
@@ -98,9 +98,9 @@ namespace A
                     // wait is over.
                     int endPosition = distance + pr;
                     Z(endPosition);
-                    Image endFrame = OC.G.G(this, endPosition, 320, 240);
-                    OC.G.G(this, endFrame);
-                    OC.G.G(this, endPosition);
+                    Image endFrame = ScriptController.Current.RaiseThumbnailRequested(this, endPosition, 320, 240);
+                    ScriptController.Current.RaiseFrameChanged(this, endFrame);
+                    ScriptController.Current.RaiseLocationChanged(this, endPosition);
                 }
             }
 
@@ -108,10 +108,10 @@ namespace A
             pt = DateTime.Now;
 
             Z(firstPosition);
-            Image firstFrame = OC.G.G(this, firstPosition, 320, 240);
-            OC.G.G(this, firstFrame);
+            Image firstFrame = ScriptController.Current.RaiseThumbnailRequested(this, firstPosition, 320, 240);
+            ScriptController.Current.RaiseFrameChanged(this, firstFrame);
             // The range is inclusive: positions 10 to 19 give a length of 10.
-            OC.G.U(this, firstPosition, lastPosition - firstPosition + 1, true);
+            ScriptController.Current.RaiseSelectRangeRequested(this, firstPosition, lastPosition - firstPosition + 1, true);
 
             // The buffer stays pinned until the next call frees it, because nh receives only its
             // raw address.
@@ -162,7 +162,7 @@ namespace A
         {
             if (InvokeRequired)
             {
-                EO callback = SetStatusText;
+                StatusTextHandler callback = SetStatusText;
                 BeginInvoke(callback, new object[] { sender, text });
                 return;
             }
@@ -380,7 +380,7 @@ namespace A
                     }
 
                     rj.SelectionStart = 0;
-                    OC.G.G(this, 0);
+                    ScriptController.Current.RaiseLocationChanged(this, 0);
                     SetModified(true);
                     UM.s_.ClearSavePoint();
                     // Marks the project as never saved to its own file, so the next Save goes
@@ -641,13 +641,13 @@ namespace A
                 rj.K();
                 qg.Z();
                 tj.Clear();
-                int panelWidth = OC.G.bjb(this) + 10 + 2;
+                int panelWidth = ScriptController.Current.RaiseTrackWidthRequested(this) + 10 + 2;
                 vw.Left = vw.Right - panelWidth;
                 vw.Width = panelWidth;
             }
 
-            OC.G.J(this);
-            trackWidth = OC.G.bjb(this);
+            ScriptController.Current.RefreshMediaTrack(this);
+            trackWidth = ScriptController.Current.RaiseTrackWidthRequested(this);
             // The panel is shrunk to the track width plus a 12-pixel margin, with its right edge
             // kept in place. With a width of 300 and a track of 200, the width becomes 212 and
             // Left moves by 88.
@@ -657,7 +657,7 @@ namespace A
                 vw.Width = trackWidth + 10 + 2;
                 vw.Left += shift;
             }
-            OC.G.O(this, vw.Width);
+            ScriptController.Current.RaisePanelWidthChanged(this, vw.Width);
             LP.G(this);
         }
 
@@ -772,7 +772,7 @@ namespace A
                 sk.PerformClick();
             }
             tj.Clear();
-            int panelWidth = OC.G.bjb(this) + 10 + 2;
+            int panelWidth = ScriptController.Current.RaiseTrackWidthRequested(this) + 10 + 2;
             vw.Left = vw.Right - panelWidth;
             vw.Width = panelWidth;
             mu = new ProjectOptions();
@@ -1108,7 +1108,7 @@ namespace A
 
         private void PositionTimer_Elapsed(object sender, ElapsedEventArgs e)
         {
-            OC.G.W(this);
+            ScriptController.Current.RaisePositionTimerTick(this);
         }
 
         private void EditMenu_Opening(object sender, EventArgs e)

@@ -69,18 +69,18 @@ namespace A
             ResetEqualizer();
             ResetTimeline();
             I();
-            OC.G.StatusChanged += SetStatusText;
-            OC.G.FrameChanged += ShowVideoFrame;
-            OC.G.LocationChanged += UpdateLocation;
-            OC.G.PlaybackStopped += OnPlaybackStopped;
-            OC.G.CharacterRequested += GetCharacter;
-            OC.G.SelectRangeRequested += Z;
-            OC.G.StopRequested += OnStopRequest;
-            OC.G.ImageLoadRequested += LoadImage;
-            OC.G.ModifiedChanged += OnModifiedChanged;
-            OC.G.ProductChanged += OnProductChanged;
-            OC.G.ProductsChanged += OnProductsChanged;
-            OC.G.SubtitleChanged += ShowSubtitle;
+            ScriptController.Current.StatusChanged += SetStatusText;
+            ScriptController.Current.FrameChanged += ShowVideoFrame;
+            ScriptController.Current.LocationChanged += UpdateLocation;
+            ScriptController.Current.PlaybackStopped += OnPlaybackStopped;
+            ScriptController.Current.CharacterRequested += GetCharacter;
+            ScriptController.Current.SelectRangeRequested += Z;
+            ScriptController.Current.StopRequested += OnStopRequest;
+            ScriptController.Current.ImageLoadRequested += LoadImage;
+            ScriptController.Current.ModifiedChanged += OnModifiedChanged;
+            ScriptController.Current.ProductChanged += OnProductChanged;
+            ScriptController.Current.ProductsChanged += OnProductsChanged;
+            ScriptController.Current.SubtitleChanged += ShowSubtitle;
             UM.s_.StackChanged += OnUndoStackChanged;
             ShowViewOptions();
             rj.Font = rj.NormalFont;
@@ -97,19 +97,19 @@ namespace A
             // A closed window no longer answers the hub.
             if (!e.Cancel)
             {
-                OC.G.FormRequested -= GetForm;
-                OC.G.StatusChanged -= SetStatusText;
-                OC.G.FrameChanged -= ShowVideoFrame;
-                OC.G.LocationChanged -= UpdateLocation;
-                OC.G.PlaybackStopped -= OnPlaybackStopped;
-                OC.G.CharacterRequested -= GetCharacter;
-                OC.G.SelectRangeRequested -= Z;
-                OC.G.StopRequested -= OnStopRequest;
-                OC.G.ImageLoadRequested -= LoadImage;
-                OC.G.ModifiedChanged -= OnModifiedChanged;
-                OC.G.ProductChanged -= OnProductChanged;
-                OC.G.ProductsChanged -= OnProductsChanged;
-                OC.G.SubtitleChanged -= ShowSubtitle;
+                ScriptController.Current.FormRequested -= GetForm;
+                ScriptController.Current.StatusChanged -= SetStatusText;
+                ScriptController.Current.FrameChanged -= ShowVideoFrame;
+                ScriptController.Current.LocationChanged -= UpdateLocation;
+                ScriptController.Current.PlaybackStopped -= OnPlaybackStopped;
+                ScriptController.Current.CharacterRequested -= GetCharacter;
+                ScriptController.Current.SelectRangeRequested -= Z;
+                ScriptController.Current.StopRequested -= OnStopRequest;
+                ScriptController.Current.ImageLoadRequested -= LoadImage;
+                ScriptController.Current.ModifiedChanged -= OnModifiedChanged;
+                ScriptController.Current.ProductChanged -= OnProductChanged;
+                ScriptController.Current.ProductsChanged -= OnProductsChanged;
+                ScriptController.Current.SubtitleChanged -= ShowSubtitle;
                 UM.s_.StackChanged -= OnUndoStackChanged;
             }
         }
@@ -564,7 +564,7 @@ namespace A
             BaseScriptItem item = null;
             do
             {
-                item = forward ? OC.G.U(this, item) : OC.G.bjf(this, item);
+                item = forward ? ScriptController.Current.RaiseNextItemRequested(this, item) : ScriptController.Current.RaisePreviousItemRequested(this, item);
             }
             while (item != null && (item.ElementType == ScriptElementType.Pronunciation
                 || (forward ? item.AbsoluteStart <= location : item.AbsoluteStart >= location)));
@@ -843,7 +843,7 @@ namespace A
         // A double click on the grip gives the panel the width of all the tracks again.
         private void S(object sender, MouseEventArgs e)
         {
-            SetMediaPanelWidth(OC.G.bjb(this) + 10 + 2);
+            SetMediaPanelWidth(ScriptController.Current.RaiseTrackWidthRequested(this) + 10 + 2);
         }
 
         private void G(object sender, MouseEventArgs e)
@@ -862,7 +862,7 @@ namespace A
             vw.Cursor = Cursors.SizeWE;
             if (panelDragX >= 0)
             {
-                int width = Math.Max(tj.Left + 2, Math.Min(OC.G.bjb(this) + 10 + 2, panelDragWidth + panelDragX - Control.MousePosition.X));
+                int width = Math.Max(tj.Left + 2, Math.Min(ScriptController.Current.RaiseTrackWidthRequested(this) + 10 + 2, panelDragWidth + panelDragX - Control.MousePosition.X));
                 vw.SetBounds(vw.Right - width, vw.Top, width, vw.Height);
             }
         }
@@ -872,7 +872,7 @@ namespace A
             if (panelDragX >= 0)
             {
                 panelDragX = -1;
-                OC.G.O(this, vw.Width);
+                ScriptController.Current.RaisePanelWidthChanged(this, vw.Width);
             }
         }
 
@@ -884,7 +884,7 @@ namespace A
         private void SetMediaPanelWidth(int width)
         {
             vw.SetBounds(vw.Right - width, vw.Top, width, vw.Height);
-            OC.G.O(this, vw.Width);
+            ScriptController.Current.RaisePanelWidthChanged(this, vw.Width);
         }
 
         // The editor's text changed.

@@ -316,7 +316,7 @@ namespace A
 			// The output is created, and the window answers the hub's requests for itself, before
 			// anything else can reach the output through Sout.
 			nh = new JScriptSout();
-			OC.G.FormRequested += GetForm;
+			ScriptController.Current.FormRequested += GetForm;
 			// The temp audio file survives startup only when startup option 16 or 17 is found. A
 			// failed delete is ignored so startup continues.
 			if (FindStartupOption(16) < 0)
@@ -1139,7 +1139,7 @@ namespace A
 				return;
 			}
 			EnterPlaybackMode();
-			OC.G.R(this);
+			ScriptController.Current.CancelPreviews(this);
 			vl.Enabled = true;
 			vl.Start();
 			iDocLen = rj.Text.Length;

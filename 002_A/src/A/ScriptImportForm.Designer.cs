@@ -170,11 +170,11 @@ public sealed partial class ScriptImportForm{
  this.HelpRequested+=new HelpEventHandler(this.OnHelpRequested);
  // The parsers report status and progress through the hub on the worker thread; the handlers
  // marshal to this form. The finish is ParseScript's own call, made once the results are ready.
- OC.G.StatusChanged+=this.OnParseStatus;
- OC.G.TaskProgress+=this.OnParseProgress;
+ ScriptController.Current.StatusChanged+=this.OnParseStatus;
+ ScriptController.Current.TaskProgress+=this.OnParseProgress;
  this.FormClosed+=delegate{
- OC.G.StatusChanged-=this.OnParseStatus;
- OC.G.TaskProgress-=this.OnParseProgress;
+ ScriptController.Current.StatusChanged-=this.OnParseStatus;
+ ScriptController.Current.TaskProgress-=this.OnParseProgress;
  };
  ((System.ComponentModel.ISupportInitialize)(this.actorGrid)).EndInit();
  this.ResumeLayout(false);

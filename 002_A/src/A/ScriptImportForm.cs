@@ -214,7 +214,7 @@ public sealed partial class ScriptImportForm:Form{
  private void LoadScriptFile(){FileInfo file = new FileInfo(loadPath);
  string fileName=Path.GetFileName(loadPath);
  presetFormat=false;
- OC.G.G(this,BL.G(26211)+file.Extension.ToLower()+BL.G(47283),BL.G(26211)+fileName,25f);
+ ScriptController.Current.RaiseProgressChanged(this,BL.G(26211)+file.Extension.ToLower()+BL.G(47283),BL.G(26211)+fileName,25f);
  if(file.Extension.ToLower()==BL.G(47294)){
  try{
  // Opening and closing the file first turns a lock held by another program into the IOException
@@ -300,8 +300,8 @@ public sealed partial class ScriptImportForm:Form{
  scriptText=string.Empty;
  message=BL.G(47749);
  }
- OC.G.G(this,BL.G(26211)+file.Extension.ToLower()+BL.G(47283),message,100f);
- OC.G.G(this,cancelled);
+ ScriptController.Current.RaiseProgressChanged(this,BL.G(26211)+file.Extension.ToLower()+BL.G(47283),message,100f);
+ ScriptController.Current.RaiseOperationCompleted(this,cancelled);
  }
  private int ReadSecondIndent(string rtf,int end,int defaultValue){
  int result=defaultValue;
@@ -704,11 +704,11 @@ public sealed partial class ScriptImportForm:Form{
  } catch(ThreadInterruptedException){
  }
  }
- private void OnParseProgress(object sender,int step,int percent){AO callback;
+ private void OnParseProgress(object sender,int step,int percent){TaskProgressHandler callback;
  // Progress, status and finish can be raised from the worker thread, so they are marshalled to the
  // UI thread with BeginInvoke.
  if(this.InvokeRequired){
- callback=new AO(OnParseProgress);
+ callback=new TaskProgressHandler(OnParseProgress);
  this.BeginInvoke(callback,new object[]{sender,step,percent});
  return;
  }
@@ -718,16 +718,16 @@ public sealed partial class ScriptImportForm:Form{
  progressBar.Value=value;progressBar.Update();
  }
  }
- private void OnParseStatus(object sender,string status){EO callback;
+ private void OnParseStatus(object sender,string status){StatusTextHandler callback;
  if(this.InvokeRequired){
- callback=new EO(OnParseStatus);
+ callback=new StatusTextHandler(OnParseStatus);
  this.BeginInvoke(callback,new object[]{sender,status});
  return;
  }
  statusLabel.Text=status;}
- private void OnParseFinished(object sender){YO callback;
+ private void OnParseFinished(object sender){ScriptLoadedHandler callback;
  if(this.InvokeRequired){
- callback=new YO(OnParseFinished);
+ callback=new ScriptLoadedHandler(OnParseFinished);
  this.BeginInvoke(callback,new object[]{sender});
  return;
  }

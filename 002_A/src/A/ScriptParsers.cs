@@ -166,7 +166,7 @@ namespace A
 
         public override void IdentifyCharacters(List<CharacterItem> storedCharacters)
         {
-            OC.G.G(this, EB.PARSING_FOR_CHARACTERS);
+            ScriptController.Current.RaiseStatusChanged(this, EB.PARSING_FOR_CHARACTERS);
             storedCharacters.Clear();
             this._speakerNames.Clear();
             CharacterItem narrator = new CharacterItem(EB.NARRATOR, LP.yb);
@@ -224,7 +224,7 @@ namespace A
 
         public override void IdentifyCharacters(List<CharacterItem> storedCharacters)
         {
-            OC.G.G(this, EB.PARSING_FOR_CHARACTERS);
+            ScriptController.Current.RaiseStatusChanged(this, EB.PARSING_FOR_CHARACTERS);
             storedCharacters.Clear();
             this._speakerNames.Clear();
             cueLengths.Clear();
@@ -264,7 +264,7 @@ namespace A
 
         public override void IdentifyDialogue(ScriptVoxData script, List<CharacterItem> storedCharacters)
         {
-            OC.G.G(this, EB.PARSING_FOR_DIALOGUE);
+            ScriptController.Current.RaiseStatusChanged(this, EB.PARSING_FOR_DIALOGUE);
             int previousParagraph = -1;
             foreach (KeyValuePair<int, Guid> speaker in _speakerNames)
             {
@@ -296,7 +296,7 @@ namespace A
             }
             script.SceneHeaders.AddRange(_sceneHeaders.Values);
             GatherOutBlockFromHeaders(script.Actions);
-            OC.G.U(this);
+            ScriptController.Current.RaiseParseFinished(this);
         }
     }
 
@@ -331,10 +331,10 @@ namespace A
 
         public override void IdentifyDialogue(ScriptVoxData script, List<CharacterItem> storedCharacters)
         {
-            OC.G.G(this, EB.PARSING_FOR_DIALOGUE);
+            ScriptController.Current.RaiseStatusChanged(this, EB.PARSING_FOR_DIALOGUE);
             script.SceneHeaders.AddRange(_sceneHeaders.Values);
             GatherOutBlockFromHeaders(script.Actions);
-            OC.G.U(this);
+            ScriptController.Current.RaiseParseFinished(this);
         }
     }
 }

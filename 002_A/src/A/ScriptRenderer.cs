@@ -520,7 +520,7 @@ namespace A
                     frameBitmap = null;
                 }
                 // Called last, after all resources are released.
-                OC.G.G(this, cancelled);
+                ScriptController.Current.RaiseOperationCompleted(this, cancelled);
             }
             }
 
@@ -540,7 +540,7 @@ namespace A
         {
             float progress = (float)(percentPerChar * position);
             if (progress > 100.0) progress = 100.0f;
-            OC.G.G(this, string.Empty, sentence.G, progress);
+            ScriptController.Current.RaiseProgressChanged(this, string.Empty, sentence.G, progress);
 
             SpeechSynthesizer synthesizer = new SpeechSynthesizer();
             
@@ -549,7 +549,7 @@ namespace A
                 writer.Z(true);
                 // The item one past the sentence start decides whether this is dialogue, and for
                 // which character.
-                BaseScriptItem scriptItem = OC.G.G(this, sentence.Start + 1, false, false);
+                BaseScriptItem scriptItem = ScriptController.Current.RaiseItemAtRequested(this, sentence.Start + 1, false, false);
                 Guid characterId = LP.yb;
                 ScriptElementType elementType = ScriptElementType.Narration;
                 if (null != scriptItem)
@@ -570,7 +570,7 @@ namespace A
                     // stays valid. An item starting before the sentence is clipped to its start,
                     // and the length is capped at the sentence end. For example, an item over
                     // 95–110 in a sentence at 100 of length 8 blanks offsets 0–7.
-                    foreach (BaseScriptItem blankedItem in OC.G.bja(this, sentence.Start, sentence.Z))
+                    foreach (BaseScriptItem blankedItem in ScriptController.Current.RaiseSilentItemsRequested(this, sentence.Start, sentence.Z))
                     {
                         int blankLength = blankedItem.AbsoluteEnd - blankedItem.AbsoluteStart;
                         int blankOffset = blankedItem.AbsoluteStart - sentence.Start;
@@ -586,7 +586,7 @@ namespace A
                     }
 
                                          
-                    List<BaseScriptItem> items = OC.G.U(this, sentence.Start, sentence.Z);
+                    List<BaseScriptItem> items = ScriptController.Current.RaisePronunciationItemsRequested(this, sentence.Start, sentence.Z);
                     List<BaseScriptItem> pronunciations = HC.G.G(sentence.G);
                     // Every entry in items and pronunciations must be a PronunciationItem, or the
                     // casts in these loops throw.
@@ -679,7 +679,7 @@ namespace A
                         }
                     }
 
-                    CharacterItem character = OC.G.G(this, characterId);
+                    CharacterItem character = ScriptController.Current.RaiseCharacterRequested(this, characterId);
                     VoiceItem voice = character.Voice;
 
                     if ((ScriptElementType.Dialogue == elementType && (SentenceItemType.Standard == sentence.Kind || sentence.Kind == SentenceItemType.ParentheticalEnd))
@@ -1052,23 +1052,23 @@ namespace A
                                 subtitle = BL.G(2268);
       
                             if(subtitle.Length > 0)
-                                OC.G.W(this, subtitle);
+                                ScriptController.Current.RaiseSubtitleChanged(this, subtitle);
                         }
                         else
                         {
-                            OC.G.W(this, BL.G(2268));
+                            ScriptController.Current.RaiseSubtitleChanged(this, BL.G(2268));
                         }
                         subtitleChanged = true;
                     }
                 }
                 else
                 {
-                    OC.G.W(this, string.Empty);
+                    ScriptController.Current.RaiseSubtitleChanged(this, string.Empty);
                 }
 
                 try
                 {
-                    Image image = OC.G.G(this, charPosition, frameWidth, frameHeight);
+                    Image image = ScriptController.Current.RaiseThumbnailRequested(this, charPosition, frameWidth, frameHeight);
                     string imageTag = string.Empty;
 
                     if (  image != null)
@@ -1098,9 +1098,9 @@ namespace A
                             }
 
                             // The clone is kept and owned here. It is disposed when replaced and
-                            // at the end of rendering; the original goes to OC.G.G.
+                            // at the end of rendering; the original goes to RaiseFrameChanged.
                             currentImage = image.Clone() as Image;
-                            OC.G.G(this, image);
+                            ScriptController.Current.RaiseFrameChanged(this, image);
 
                             // Rotate180FlipX mirrors the image vertically before drawing.
                             currentImage.RotateFlip(RotateFlipType.Rotate180FlipX);
@@ -1123,7 +1123,7 @@ namespace A
 							}
                             int left = (frameWidth - width) / 2;
                             int top = (frameHeight - height) / 2;
-                            SP project = OC.G.biu(null);
+                            SP project = ScriptController.Current.GetDocument(null);
                             
                             frameGraphics.Clear(project.ProjectOptions.VideoBackgroundColor.ToColor());
                             frameGraphics.DrawImage(currentImage, left, top, width, height);
@@ -1180,7 +1180,7 @@ namespace A
 
                     float progress = (float)(percentPerChar*(position+startFraction*currentSong.G.Length));
                     if (progress > 100.0) progress = 100.0f;
-                    OC.G.G(this, string.Empty, currentSong.G, progress);
+                    ScriptController.Current.RaiseProgressChanged(this, string.Empty, currentSong.G, progress);
                     
                     if ( exportVideo)
                     {
@@ -1326,7 +1326,7 @@ namespace A
         {
             int textLength = sentence.Z - sentence.Start;
 
-            ZipPathList archive = new ZipPathList(OC.G.biu(this).m_);
+            ZipPathList archive = new ZipPathList(ScriptController.Current.GetDocument(this).m_);
             
             if (archive.Contains(sentence.ClipFile))
             {
@@ -1366,7 +1366,7 @@ namespace A
 
                             float progress = (float)(percentPerChar * (position + startFraction * sentence.G.Length));
                             if (progress > 100.0) progress = 100.0f;
-                            OC.G.G(this, string.Empty, sentence.G, progress);
+                            ScriptController.Current.RaiseProgressChanged(this, string.Empty, sentence.G, progress);
 
                             if (exportVideo)
                             {

@@ -19,12 +19,12 @@ namespace A
 
 		public TT()
 		{
-			OC.G.CancelPreviewsRequested += OnCancelPreviewsRequested;
-			OC.G.RenameCharacterRequested += OnRenameCharacterRequested;
-			OC.G.MoveCharacterUpRequested += OnMoveCharacterUpRequested;
-			OC.G.ChangeCharacterRequested += OnChangeCharacterRequested;
-			OC.G.MergeCharactersRequested += OnMergeCharactersRequested;
-			OC.G.CharacterColorRequested += OnCharacterColorRequested;
+			ScriptController.Current.CancelPreviewsRequested += OnCancelPreviewsRequested;
+			ScriptController.Current.RenameCharacterRequested += OnRenameCharacterRequested;
+			ScriptController.Current.MoveCharacterUpRequested += OnMoveCharacterUpRequested;
+			ScriptController.Current.ChangeCharacterRequested += OnChangeCharacterRequested;
+			ScriptController.Current.MergeCharactersRequested += OnMergeCharactersRequested;
+			ScriptController.Current.CharacterColorRequested += OnCharacterColorRequested;
 		}
 
 		public List<CharacterItem> G
@@ -83,7 +83,7 @@ namespace A
 		{
 			SuspendLayout();
 			RemoveRows();
-			SP window = OC.G.biu(this);
+			SP window = ScriptController.Current.GetDocument(this);
 			JO engine = window != null ? window.Sout : null;
 			foreach (CharacterItem character in _characters)
 			{
@@ -157,7 +157,7 @@ namespace A
 			}
 			actor.UpdatePosition();
 			PushActorChange(EB.RENAME_CHARACTER, before);
-			OC.G.SetModified(this, true);
+			ScriptController.Current.SetModified(this, true);
 			return actor.Character;
 		}
 
@@ -172,7 +172,7 @@ namespace A
 				action.Data = actor.Character;
 				action.Apply += UndoMoveUp;
 				UM.s_.Add(action);
-				OC.G.SetModified(this, true);
+				ScriptController.Current.SetModified(this, true);
 			}
 		}
 
@@ -220,7 +220,7 @@ namespace A
 			}
 			actor.UpdatePosition();
 			PushActorChange(EB.CHANGE_CHARACTER, before);
-			OC.G.SetModified(this, true);
+			ScriptController.Current.SetModified(this, true);
 		}
 
 		/// <summary>
@@ -257,7 +257,7 @@ namespace A
 				action.Data = change;
 				action.Apply += UndoMerge;
 				UM.s_.Add(action);
-				OC.G.SetModified(this, true);
+				ScriptController.Current.SetModified(this, true);
 			}
 		}
 
@@ -270,7 +270,7 @@ namespace A
 			CharacterItem merged = change.Merged;
 			CharacterItem target = change.Target;
 			NT actor = FindRow(merged);
-			SP window = OC.G.biu(this);
+			SP window = ScriptController.Current.GetDocument(this);
 			change.Lines.Clear();
 			change.Cues.Clear();
 			foreach (BaseScriptItem item in window.ScriptItems)
@@ -291,12 +291,12 @@ namespace A
 					change.Cues.Add(cue);
 				}
 			}
-			change.Pictures = OC.G.RemoveImageItems(this, merged.ID);
+			change.Pictures = ScriptController.Current.RemoveImageItems(this, merged.ID);
 			_characters.Remove(merged);
 			Controls.Remove(actor);
 			actor.Dispose();
 			LayoutRows();
-			OC.G.UpdateCharacterColor(this, merged.TextColor, target.TextColor);
+			ScriptController.Current.UpdateCharacterColor(this, merged.TextColor, target.TextColor);
 		}
 
 		/// <summary>
@@ -322,9 +322,9 @@ namespace A
 				}
 				_characters.Insert(change.Index, change.Merged);
 				S();
-				OC.G.AddMediaItems(this, change.Pictures, false);
-				OC.G.J(this);
-				OC.G.UpdateCharacterColor(this, change.Target.TextColor, change.Merged.TextColor);
+				ScriptController.Current.AddMediaItems(this, change.Pictures, false);
+				ScriptController.Current.RefreshMediaTrack(this);
+				ScriptController.Current.UpdateCharacterColor(this, change.Target.TextColor, change.Merged.TextColor);
 			}
 			MarkModified();
 		}
@@ -379,7 +379,7 @@ namespace A
 		/// </summary>
 		private void MarkModified()
 		{
-			OC.G.SetModified(this, !UM.s_.IsAtSavePoint());
+			ScriptController.Current.SetModified(this, !UM.s_.IsAtSavePoint());
 		}
 
 		/// <summary>
@@ -413,12 +413,12 @@ namespace A
 		{
 			if (disposing)
 			{
-				OC.G.CancelPreviewsRequested -= OnCancelPreviewsRequested;
-				OC.G.RenameCharacterRequested -= OnRenameCharacterRequested;
-				OC.G.MoveCharacterUpRequested -= OnMoveCharacterUpRequested;
-				OC.G.ChangeCharacterRequested -= OnChangeCharacterRequested;
-				OC.G.MergeCharactersRequested -= OnMergeCharactersRequested;
-				OC.G.CharacterColorRequested -= OnCharacterColorRequested;
+				ScriptController.Current.CancelPreviewsRequested -= OnCancelPreviewsRequested;
+				ScriptController.Current.RenameCharacterRequested -= OnRenameCharacterRequested;
+				ScriptController.Current.MoveCharacterUpRequested -= OnMoveCharacterUpRequested;
+				ScriptController.Current.ChangeCharacterRequested -= OnChangeCharacterRequested;
+				ScriptController.Current.MergeCharactersRequested -= OnMergeCharactersRequested;
+				ScriptController.Current.CharacterColorRequested -= OnCharacterColorRequested;
 			}
 			base.Dispose(disposing);
 		}

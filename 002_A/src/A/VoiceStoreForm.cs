@@ -191,7 +191,7 @@ namespace A {
 			if (flag) {
 				holder.Activated = true;
 				this.LoadProducts();
-				OC.G.S(this, holder.ProductID);
+				ScriptController.Current.RaiseProductChanged(this, holder.ProductID);
 			}
 		}
 		private void RemoveLicense(VoiceStoreForm.ProductHolder holder, int productId) {
@@ -200,7 +200,7 @@ namespace A {
 				JS.U(productId);
 				holder.Activated = false;
 				this.LoadProducts();
-				OC.G.S(this, holder.ProductID);
+				ScriptController.Current.RaiseProductChanged(this, holder.ProductID);
 			}
 		}
 
@@ -274,7 +274,7 @@ namespace A {
 									// reload voices onto list
 									TC.G.Reload();
 									this.LoadProducts();
-									OC.G.E(this);
+									ScriptController.Current.RaiseProductsChanged(this);
 									break;
 								}
 							}

@@ -121,7 +121,7 @@ namespace A
 			Int64 recdtot = e.TotalBytesToReceive / 1024;
 			string sfmt1 = string.Format("{0}", bytesReceived);
 			string sfmt2 = string.Format("{0}", recdtot);
-			OC.G.G(this,"Download",sfmt1 + "/" + sfmt2 + " KB Complete",percentComplete);
+			ScriptController.Current.RaiseProgressChanged(this,"Download",sfmt1 + "/" + sfmt2 + " KB Complete",percentComplete);
 		}
 
 		private void wc_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
@@ -129,7 +129,7 @@ namespace A
 			// A failed or cancelled download has no result and ends the dialog as cancelled.
 			if (e.Error == null && !e.Cancelled)
 				_strResult = e.Result;
-			OC.G.G(this,_bCancelled || e.Error != null || e.Cancelled);
+			ScriptController.Current.RaiseOperationCompleted(this,_bCancelled || e.Error != null || e.Cancelled);
 		}
 	}
 }

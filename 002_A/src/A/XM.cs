@@ -34,17 +34,17 @@ namespace A
 
 		public XM()
 		{
-			OC.G.ItemAtRequested += OnItemAtRequested;
-			OC.G.TextRequested += OnTextRequested;
-			OC.G.NextItemRequested += OnNextItemRequested;
-			OC.G.PreviousItemRequested += OnPreviousItemRequested;
-			OC.G.PositionRequested += OnPositionRequested;
-			OC.G.SilentItemsRequested += OnSilentItemsRequested;
-			OC.G.PronunciationItemsRequested += OnPronunciationItemsRequested;
-			OC.G.HighlightLinesRequested += OnHighlightLinesRequested;
-			OC.G.CharacterColorChanged += OnCharacterColorChanged;
-			OC.G.CharToLineRequested += OnCharToLineRequested;
-			OC.G.LineToCharRequested += OnLineToCharRequested;
+			ScriptController.Current.ItemAtRequested += OnItemAtRequested;
+			ScriptController.Current.TextRequested += OnTextRequested;
+			ScriptController.Current.NextItemRequested += OnNextItemRequested;
+			ScriptController.Current.PreviousItemRequested += OnPreviousItemRequested;
+			ScriptController.Current.PositionRequested += OnPositionRequested;
+			ScriptController.Current.SilentItemsRequested += OnSilentItemsRequested;
+			ScriptController.Current.PronunciationItemsRequested += OnPronunciationItemsRequested;
+			ScriptController.Current.HighlightLinesRequested += OnHighlightLinesRequested;
+			ScriptController.Current.CharacterColorChanged += OnCharacterColorChanged;
+			ScriptController.Current.CharToLineRequested += OnCharToLineRequested;
+			ScriptController.Current.LineToCharRequested += OnLineToCharRequested;
 			UM.s_.StackChanged += OnUndoStackChanged;
 		}
 
@@ -103,7 +103,7 @@ namespace A
 		{
 			get
 			{
-				SP window = OC.G.biu(this);
+				SP window = ScriptController.Current.GetDocument(this);
 				return window != null ? window.ScriptItems : new List<BaseScriptItem>();
 			}
 		}
@@ -165,7 +165,7 @@ namespace A
 		/// </summary>
 		private void ReportScroll()
 		{
-			OC.G.ReportScroll(this, Font.Height, 1 - GetPositionFromCharIndex(0).Y);
+			ScriptController.Current.ReportScroll(this, Font.Height, 1 - GetPositionFromCharIndex(0).Y);
 		}
 
 		/// <summary>
@@ -228,7 +228,7 @@ namespace A
 			ClearUndo();
 			_shadow = Text;
 			_loading = false;
-			OC.G.G(this, false);
+			ScriptController.Current.RaiseOperationCompleted(this, false);
 		}
 
 		/// <summary>
@@ -245,7 +245,7 @@ namespace A
 				if (dialogue != null)
 				{
 					CharacterItem character = characters != null ? ScriptParser.FindCharacterInGroup(dialogue.CharacterID, characters)
-						: OC.G.G(this, dialogue.CharacterID);
+						: ScriptController.Current.RaiseCharacterRequested(this, dialogue.CharacterID);
 					if (character != null)
 					{
 						SelectItem(dialogue);
@@ -254,7 +254,7 @@ namespace A
 				}
 				if (report)
 				{
-					OC.G.G(this, string.Empty, string.Empty, (i + 1) * 100f / items.Count);
+					ScriptController.Current.RaiseProgressChanged(this, string.Empty, string.Empty, (i + 1) * 100f / items.Count);
 				}
 			}
 		}
@@ -416,7 +416,7 @@ namespace A
 			{
 				Invalidate();
 			}
-			OC.G.SetModified(this, true);
+			ScriptController.Current.SetModified(this, true);
 		}
 
 		/// <summary>
@@ -444,7 +444,7 @@ namespace A
 				DialogueScriptItem dialogue = item as DialogueScriptItem;
 				int start = Math.Max(edit.Start, item.AbsoluteStart);
 				int end = Math.Min(edit.Start + to.Length, item.AbsoluteEnd);
-				CharacterItem character = dialogue != null && start < end ? OC.G.G(this, dialogue.CharacterID) : null;
+				CharacterItem character = dialogue != null && start < end ? ScriptController.Current.RaiseCharacterRequested(this, dialogue.CharacterID) : null;
 				if (character != null)
 				{
 					Select(start, end - start);
@@ -456,7 +456,7 @@ namespace A
 			Invalidate();
 			_shadow = Text;
 			_applying = false;
-			OC.G.SetModified(this, !UM.s_.IsAtSavePoint());
+			ScriptController.Current.SetModified(this, !UM.s_.IsAtSavePoint());
 		}
 
 		/// <summary>
@@ -465,7 +465,7 @@ namespace A
 		private BaseScriptItem[] AllItems()
 		{
 			HashSet<BaseScriptItem> all = new HashSet<BaseScriptItem>(Items);
-			SP window = OC.G.biu(this);
+			SP window = ScriptController.Current.GetDocument(this);
 			if (window != null)
 			{
 				all.UnionWith(window.SilentItems);
@@ -712,7 +712,7 @@ namespace A
 		/// </summary>
 		private List<BaseScriptItem> OnSilentItemsRequested(object sender, int startLoc, int endLoc)
 		{
-			SP window = OC.G.biu(this);
+			SP window = ScriptController.Current.GetDocument(this);
 			return ItemsInRange(window != null ? window.SilentItems : new List<BaseScriptItem>(), startLoc, endLoc, ScriptElementType.None);
 		}
 
@@ -788,17 +788,17 @@ namespace A
 		{
 			if (disposing)
 			{
-				OC.G.ItemAtRequested -= OnItemAtRequested;
-				OC.G.TextRequested -= OnTextRequested;
-				OC.G.NextItemRequested -= OnNextItemRequested;
-				OC.G.PreviousItemRequested -= OnPreviousItemRequested;
-				OC.G.PositionRequested -= OnPositionRequested;
-				OC.G.SilentItemsRequested -= OnSilentItemsRequested;
-				OC.G.PronunciationItemsRequested -= OnPronunciationItemsRequested;
-				OC.G.HighlightLinesRequested -= OnHighlightLinesRequested;
-				OC.G.CharacterColorChanged -= OnCharacterColorChanged;
-				OC.G.CharToLineRequested -= OnCharToLineRequested;
-				OC.G.LineToCharRequested -= OnLineToCharRequested;
+				ScriptController.Current.ItemAtRequested -= OnItemAtRequested;
+				ScriptController.Current.TextRequested -= OnTextRequested;
+				ScriptController.Current.NextItemRequested -= OnNextItemRequested;
+				ScriptController.Current.PreviousItemRequested -= OnPreviousItemRequested;
+				ScriptController.Current.PositionRequested -= OnPositionRequested;
+				ScriptController.Current.SilentItemsRequested -= OnSilentItemsRequested;
+				ScriptController.Current.PronunciationItemsRequested -= OnPronunciationItemsRequested;
+				ScriptController.Current.HighlightLinesRequested -= OnHighlightLinesRequested;
+				ScriptController.Current.CharacterColorChanged -= OnCharacterColorChanged;
+				ScriptController.Current.CharToLineRequested -= OnCharToLineRequested;
+				ScriptController.Current.LineToCharRequested -= OnLineToCharRequested;
 				UM.s_.StackChanged -= OnUndoStackChanged;
 			}
 			base.Dispose(disposing);

@@ -151,7 +151,7 @@ namespace ZalriDor.ScreenplayViewer
 		/// </summary>
 		public static A.YC ResolveVoiceOver(A.YC sentence)
 		{
-			List<MediaItem> clips = A.OC.G.G(null, sentence.Start, sentence.Z, MediaTrackType.VoiceOver, false);
+			List<MediaItem> clips = A.ScriptController.Current.RaiseMediaItemsInRangeRequested(null, sentence.Start, sentence.Z, MediaTrackType.VoiceOver, false);
 			// The sentence runs from Start to Z (its last character): a clip that ends at its start (the
 			// clip just played) or starts at its end does not cover it.
 			MediaItem clip = clips == null ? null : clips.Find(delegate(MediaItem c) { return c.CharEnd > sentence.Start && c.CharStart < sentence.Z; });

@@ -33,19 +33,19 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			SetStyle(ControlStyles.DoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint
 				| ControlStyles.ResizeRedraw, true);
 			_lineHeight = Font.Height;
-			OC.G.ThumbnailRequested += OnThumbnailRequested;
-			OC.G.MediaItemsInRangeRequested += OnItemsInRangeRequested;
-			OC.G.MediaItemsRemoveRequested += OnItemsRemoveRequested;
-			OC.G.MediaItemsAddRequested += OnItemsAddRequested;
-			OC.G.MediaFileAddRequested += OnFileAddRequested;
-			OC.G.MediaItemRemoveRequested += OnItemRemoveRequested;
-			OC.G.ImageItemsRemoveRequested += OnImageItemsRemoveRequested;
-			OC.G.ImageItemAddRequested += OnImageItemAddRequested;
-			OC.G.TrackWidthRequested += OnTrackWidthRequested;
-			OC.G.MediaChanged += OnMediaChanged;
-			OC.G.LocationChanged += OnLocationChanged;
-			OC.G.PositionTimerTick += OnPositionTimerTick;
-			OC.G.EditorScrolled += OnEditorScrolled;
+			ScriptController.Current.ThumbnailRequested += OnThumbnailRequested;
+			ScriptController.Current.MediaItemsInRangeRequested += OnItemsInRangeRequested;
+			ScriptController.Current.MediaItemsRemoveRequested += OnItemsRemoveRequested;
+			ScriptController.Current.MediaItemsAddRequested += OnItemsAddRequested;
+			ScriptController.Current.MediaFileAddRequested += OnFileAddRequested;
+			ScriptController.Current.MediaItemRemoveRequested += OnItemRemoveRequested;
+			ScriptController.Current.ImageItemsRemoveRequested += OnImageItemsRemoveRequested;
+			ScriptController.Current.ImageItemAddRequested += OnImageItemAddRequested;
+			ScriptController.Current.TrackWidthRequested += OnTrackWidthRequested;
+			ScriptController.Current.MediaChanged += OnMediaChanged;
+			ScriptController.Current.LocationChanged += OnLocationChanged;
+			ScriptController.Current.PositionTimerTick += OnPositionTimerTick;
+			ScriptController.Current.EditorScrolled += OnEditorScrolled;
 		}
 
 		/// <summary>
@@ -128,7 +128,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			string text = ScriptText();
 			int start = LineStart(text, charStart);
 			int end = LineEnd(text, charEnd);
-			BaseScriptItem scriptItem = OC.G.G(this, start, false, false);
+			BaseScriptItem scriptItem = ScriptController.Current.RaiseItemAtRequested(this, start, false, false);
 			if (scriptItem != null && scriptItem.AbsoluteStart <= start && end <= scriptItem.AbsoluteEnd)
 			{
 				start = scriptItem.AbsoluteStart;
@@ -170,7 +170,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			_selected.CharStart = down ? LineEnd(text, first) + 1 : LineStart(text, first - 1);
 			_selected.CharEnd = down ? LineEnd(text, last + 1) : LineStart(text, last) - 1;
 			PushUndo(EB.MOVE_MEDIA, TrackOf(_selected), before, _selected.Clone());
-			OC.G.U(this, _selected.CharStart, _selected.CharEnd - _selected.CharStart, true);
+			ScriptController.Current.RaiseSelectRangeRequested(this, _selected.CharStart, _selected.CharEnd - _selected.CharStart, true);
 			Refresh();
 		}
 
@@ -188,7 +188,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			{
 				_tracks[0].Cues.Add(line);
 				_tracks[0].Cues.Sort();
-				OC.G.SetModified(this, true);
+				ScriptController.Current.SetModified(this, true);
 				Invalidate();
 			}
 		}
@@ -201,7 +201,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			if (HasCue(charLoc))
 			{
 				_tracks[0].Cues.Remove(LineStart(ScriptText(), charLoc));
-				OC.G.SetModified(this, true);
+				ScriptController.Current.SetModified(this, true);
 				Invalidate();
 			}
 		}
@@ -257,8 +257,8 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			base.OnPaint(e);
 			double scale = _lineHeight * _zoom;
 			int offset = (int)(_scrollOffset * _zoom);
-			int first = OC.G.LineToChar(this, LineAt(0));
-			int last = OC.G.LineToChar(this, LineAt(Height) + 1);
+			int first = ScriptController.Current.LineToChar(this, LineAt(0));
+			int last = ScriptController.Current.LineToChar(this, LineAt(Height) + 1);
 			for (int t = 0; t < _tracks.Count; t++)
 			{
 				Rectangle column = new Rectangle(AutoScrollPosition.X + t * ColumnWidth, 0, ColumnWidth, Height);
@@ -283,14 +283,14 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			{
 				foreach (int cue in _tracks[0].Cues)
 				{
-					int y = DisplayLocFromLineLoc(OC.G.CharToLine(this, cue), scale, offset);
+					int y = DisplayLocFromLineLoc(ScriptController.Current.CharToLine(this, cue), scale, offset);
 					e.Graphics.FillPolygon(Brushes.Orange, new Point[] { new Point(0, y - 5), new Point(8, y), new Point(0, y + 5) });
 					e.Graphics.DrawLine(Pens.Orange, 0, y, Width, y);
 				}
 			}
 			if (_playLoc >= 0)
 			{
-				int y = DisplayLocFromLineLoc(OC.G.CharToLine(this, _playLoc), scale, offset);
+				int y = DisplayLocFromLineLoc(ScriptController.Current.CharToLine(this, _playLoc), scale, offset);
 				e.Graphics.DrawLine(Pens.Red, 0, y, Width, y);
 			}
 			if (_isRTBEditMode)
@@ -324,11 +324,11 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			}
 			if (_selected != null)
 			{
-				OC.G.U(this, _selected.CharStart, _selected.CharEnd - _selected.CharStart, true);
+				ScriptController.Current.RaiseSelectRangeRequested(this, _selected.CharStart, _selected.CharEnd - _selected.CharStart, true);
 			}
 			else
 			{
-				OC.G.U(this, OC.G.LineToChar(this, line), 0, true);
+				ScriptController.Current.RaiseSelectRangeRequested(this, ScriptController.Current.LineToChar(this, line), 0, true);
 			}
 			Invalidate();
 		}
@@ -349,7 +349,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 		{
 			base.OnDragDrop(e);
 			string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
-			int charLoc = OC.G.LineToChar(this, LineAt(PointToClient(new Point(e.X, e.Y)).Y));
+			int charLoc = ScriptController.Current.LineToChar(this, LineAt(PointToClient(new Point(e.X, e.Y)).Y));
 			ImportFile(files[0], charLoc, charLoc);
 		}
 
@@ -367,8 +367,8 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 		/// </summary>
 		private void LayOut(MediaItem item)
 		{
-			float start = OC.G.CharToLine(this, item.CharStart);
-			float end = OC.G.CharToLine(this, Math.Max(item.CharStart, item.CharEnd - 1)) + 1;
+			float start = ScriptController.Current.CharToLine(this, item.CharStart);
+			float end = ScriptController.Current.CharToLine(this, Math.Max(item.CharStart, item.CharEnd - 1)) + 1;
 			if (start != item.StartLoc || end != item.EndLoc)
 			{
 				item.StartLoc = start;
@@ -378,7 +378,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 
 		private string ScriptText()
 		{
-			return OC.G.G(this, 0, int.MaxValue);
+			return ScriptController.Current.RaiseTextRequested(this, 0, int.MaxValue);
 		}
 
 		/// <summary>
@@ -413,7 +413,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			action.Data = change;
 			action.Apply += UndoMedia;
 			UM.s_.Add(action);
-			OC.G.SetModified(this, true);
+			ScriptController.Current.SetModified(this, true);
 		}
 
 		private void UndoMedia(UndoAction action, bool redo)
@@ -427,7 +427,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 				change.Track.MediaItems.Add(state.Clone());
 				Refresh();
 			}
-			OC.G.SetModified(this, !UM.s_.IsAtSavePoint());
+			ScriptController.Current.SetModified(this, !UM.s_.IsAtSavePoint());
 		}
 
 		/// <summary>
@@ -547,7 +547,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			Image image;
 			if (!_images.TryGetValue(key, out image))
 			{
-				image = OC.G.LoadImage(this, item.MediaFile, item.ProjectFile);
+				image = ScriptController.Current.LoadImage(this, item.MediaFile, item.ProjectFile);
 				_images[key] = image;
 			}
 			return image;
@@ -658,19 +658,19 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 		{
 			if (disposing)
 			{
-				OC.G.ThumbnailRequested -= OnThumbnailRequested;
-				OC.G.MediaItemsInRangeRequested -= OnItemsInRangeRequested;
-				OC.G.MediaItemsRemoveRequested -= OnItemsRemoveRequested;
-				OC.G.MediaItemsAddRequested -= OnItemsAddRequested;
-				OC.G.MediaFileAddRequested -= OnFileAddRequested;
-				OC.G.MediaItemRemoveRequested -= OnItemRemoveRequested;
-				OC.G.ImageItemsRemoveRequested -= OnImageItemsRemoveRequested;
-				OC.G.ImageItemAddRequested -= OnImageItemAddRequested;
-				OC.G.TrackWidthRequested -= OnTrackWidthRequested;
-				OC.G.MediaChanged -= OnMediaChanged;
-				OC.G.LocationChanged -= OnLocationChanged;
-				OC.G.PositionTimerTick -= OnPositionTimerTick;
-				OC.G.EditorScrolled -= OnEditorScrolled;
+				ScriptController.Current.ThumbnailRequested -= OnThumbnailRequested;
+				ScriptController.Current.MediaItemsInRangeRequested -= OnItemsInRangeRequested;
+				ScriptController.Current.MediaItemsRemoveRequested -= OnItemsRemoveRequested;
+				ScriptController.Current.MediaItemsAddRequested -= OnItemsAddRequested;
+				ScriptController.Current.MediaFileAddRequested -= OnFileAddRequested;
+				ScriptController.Current.MediaItemRemoveRequested -= OnItemRemoveRequested;
+				ScriptController.Current.ImageItemsRemoveRequested -= OnImageItemsRemoveRequested;
+				ScriptController.Current.ImageItemAddRequested -= OnImageItemAddRequested;
+				ScriptController.Current.TrackWidthRequested -= OnTrackWidthRequested;
+				ScriptController.Current.MediaChanged -= OnMediaChanged;
+				ScriptController.Current.LocationChanged -= OnLocationChanged;
+				ScriptController.Current.PositionTimerTick -= OnPositionTimerTick;
+				ScriptController.Current.EditorScrolled -= OnEditorScrolled;
 			}
 			base.Dispose(disposing);
 		}

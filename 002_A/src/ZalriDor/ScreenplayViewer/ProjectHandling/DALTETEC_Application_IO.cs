@@ -81,7 +81,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			catch
 			{
 				_errorMessage = Resource.EB.IV_DROP_PROJECT_INVALID;
-				A.OC.G.G(this, true);
+				A.ScriptController.Current.RaiseOperationCompleted(this, true);
 				return;
 			}
 
@@ -147,7 +147,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 									float progress = (float)(_progressScale * _progressCnt);
 									if (progress > 100.0)
 										progress = 100;
-									A.OC.G.G(this, string.Empty, Resource.EB.PPW_SAVE_CAST + Separators.Space + ci.Name, progress);
+									A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PPW_SAVE_CAST + Separators.Space + ci.Name, progress);
 									_progressCnt++;
 								}
 							}
@@ -177,7 +177,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 										float progress = (float)(_progressScale * _progressCnt) + 20;
 										if (progress > 100.0)
 											progress = 100;
-										A.OC.G.G(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTORS, progress);
+										A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTORS, progress);
 										_progressCnt++;
 									}
 								}
@@ -212,7 +212,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 
 										if (progress > 100.0)
 											progress = 100;
-										A.OC.G.G(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_SCENE_HEADERS, progress);
+										A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_SCENE_HEADERS, progress);
 										_progressCnt++;
 									}
 								}
@@ -244,7 +244,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 										float progress = (float)(_progressScale * _progressCnt) + 60;
 										if (progress > 100.0)
 											progress = 100;
-										A.OC.G.G(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTIONS, progress);
+										A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTIONS, progress);
 										_progressCnt++;
 									}
 								}
@@ -273,7 +273,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 										float progress = (float)(_progressScale * _progressCnt) + 80;
 										if (progress > 100.0)
 											progress = 100;
-										A.OC.G.G(this, string.Empty, Resource.EB.PPW_SAVE_MEDIA, progress);
+										A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PPW_SAVE_MEDIA, progress);
 										_progressCnt++;
 									}
 								}
@@ -324,7 +324,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 				_errorMessage = Resource.EB.PROJECT_INVALID_WITH_REASON + ex.Message;
 			}
 
-			A.OC.G.G(this, _abort);
+			A.ScriptController.Current.RaiseOperationCompleted(this, _abort);
 		}
 
 		public void Abort()
@@ -461,7 +461,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						float progress = (float)(_progressScale * _progressCnt);
 						if (progress > 100.0)
 							progress = 100;
-						A.OC.G.G(this, string.Empty, Resource.EB.PPW_SAVE_CAST + Separators.Space + ci.Name, progress);
+						A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PPW_SAVE_CAST + Separators.Space + ci.Name, progress);
 						_progressCnt++;
 
 						// The image path and flag are swapped for the package entry name only
@@ -571,7 +571,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						float progress = (float)(_progressScale * _progressCnt);
 						if (progress > 100.0)
 							progress = 100;
-						A.OC.G.G(this, string.Empty, Resource.EB.PPW_SAVE_FILE + Path.GetFileName(file), progress);
+						A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PPW_SAVE_FILE + Path.GetFileName(file), progress);
 						_progressCnt++;
 
 						bool willBePassedIn, collapseImageRequired;
@@ -703,7 +703,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 					File.Delete(tempFile);
 				}
 
-				A.OC.G.G(this, _abort);
+				A.ScriptController.Current.RaiseOperationCompleted(this, _abort);
 			}
 		}
 
@@ -712,7 +712,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			float progress = (float)(_progressScale * _progressCnt);
 			if (progress > 100.0)
 				progress = 100;
-			A.OC.G.G(this, string.Empty, Resource.EB.PPW_SAVE_MEDIA, progress);
+			A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PPW_SAVE_MEDIA, progress);
 			_progressCnt++;
 
 			List<Type> types = new List<Type>();
@@ -749,7 +749,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			float progress = (float)(_progressScale * _progressCnt);
 			if (progress > 100.0)
 				progress = 100;
-			A.OC.G.G(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTORS, progress);
+			A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTORS, progress);
 			_progressCnt++;
 
 			// Same swap-and-restore as for cast images: the saved XML refers to the package entry,

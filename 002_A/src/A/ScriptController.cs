@@ -7,14 +7,14 @@ namespace A
     using ZalriDor.ScreenplayViewer.MediaTrack;
 
     /// <summary>
-    /// The hub, OC.G: the one instance. The events and raise methods are in its base class Hub,
-    /// because C# cannot hold the static G next to methods named G in one class.
+    /// The hub, ScriptController.Current: the one instance. The events and raise methods are in its
+    /// base class Hub.
     /// </summary>
-    public sealed class OC : Hub
+    public sealed class ScriptController : Hub
     {
-        public static new readonly OC G = new OC();
+        public static readonly ScriptController Current = new ScriptController();
 
-        private OC()
+        private ScriptController()
         {
         }
     }
@@ -28,9 +28,9 @@ namespace A
     {
         public event ProgressInfoHandler ProgressChanged;
         public event OperationCompletedHandler OperationCompleted;
-        public event EO StatusChanged;
-        public event AO TaskProgress;
-        public event YO ParseFinished;
+        public event StatusTextHandler StatusChanged;
+        public event TaskProgressHandler TaskProgress;
+        public event ScriptLoadedHandler ParseFinished;
         public event GetFormHandler FormRequested;
         public event ThumbnailHandler ThumbnailRequested;
         public event ImageChangedHandler FrameChanged;
@@ -55,10 +55,8 @@ namespace A
         public event PreviousItemHandler PreviousItemRequested;
         public event ResetHandler StopRequested;
         public event PlaybackStartedHandler CancelPreviewsRequested;
-        // The two media list delegates are named the other way round from what their callers
-        // do: the two-argument one removes, the one with the flag adds.
-        public event MediaItemsAddedHandler MediaItemsRemoveRequested;
-        public event MediaItemsRemovedHandler MediaItemsAddRequested;
+        public event RemoveMediaItemsHandler MediaItemsRemoveRequested;
+        public event AddMediaItemsHandler MediaItemsAddRequested;
         public event AddMediaFileHandler MediaFileAddRequested;
         public event ItemIdHandler MediaItemRemoveRequested;
         public event MediaItemsByIdHandler ImageItemsRemoveRequested;
@@ -76,7 +74,7 @@ namespace A
         public event LineToCharHandler LineToCharRequested;
         public event HeightOffsetHandler EditorScrolled;
 
-        public void G(object sender, string action, string infoText, float progress)
+        public void RaiseProgressChanged(object sender, string action, string infoText, float progress)
         {
             ProgressInfoHandler handler = ProgressChanged;
             if (handler != null)
@@ -85,7 +83,7 @@ namespace A
             }
         }
 
-        public void G(object sender, bool cancelled)
+        public void RaiseOperationCompleted(object sender, bool cancelled)
         {
             OperationCompletedHandler handler = OperationCompleted;
             if (handler != null)
@@ -94,46 +92,46 @@ namespace A
             }
         }
 
-        public void G(object sender, string text)
+        public void RaiseStatusChanged(object sender, string text)
         {
-            EO handler = StatusChanged;
+            StatusTextHandler handler = StatusChanged;
             if (handler != null)
             {
                 handler(sender, text);
             }
         }
 
-        public void Z(object sender, int task, int percentComplete)
+        public void RaiseTaskProgress(object sender, int task, int percentComplete)
         {
-            AO handler = TaskProgress;
+            TaskProgressHandler handler = TaskProgress;
             if (handler != null)
             {
                 handler(sender, task, percentComplete);
             }
         }
 
-        public void U(object sender)
+        public void RaiseParseFinished(object sender)
         {
-            YO handler = ParseFinished;
+            ScriptLoadedHandler handler = ParseFinished;
             if (handler != null)
             {
                 handler(sender);
             }
         }
 
-        public SP biu(object sender)
+        public SP GetDocument(object sender)
         {
             GetFormHandler handler = FormRequested;
             return handler != null ? handler(sender) : null;
         }
 
-        public Image G(object sender, float charLoc, int width, int height)
+        public Image RaiseThumbnailRequested(object sender, float charLoc, int width, int height)
         {
             ThumbnailHandler handler = ThumbnailRequested;
             return handler != null ? handler(sender, charLoc, width, height) : null;
         }
 
-        public void G(object sender, Image image)
+        public void RaiseFrameChanged(object sender, Image image)
         {
             ImageChangedHandler handler = FrameChanged;
             if (handler != null)
@@ -142,7 +140,7 @@ namespace A
             }
         }
 
-        public void G(object sender, int charLoc)
+        public void RaiseLocationChanged(object sender, int charLoc)
         {
             CaretMovedHandler handler = LocationChanged;
             if (handler != null)
@@ -151,7 +149,7 @@ namespace A
             }
         }
 
-        public void G(object sender)
+        public void RaisePlaybackStopped(object sender)
         {
             PlaybackStoppedHandler handler = PlaybackStopped;
             if (handler != null)
@@ -160,25 +158,25 @@ namespace A
             }
         }
 
-        public CharacterItem G(object sender, Guid charId)
+        public CharacterItem RaiseCharacterRequested(object sender, Guid charId)
         {
             FindCharacterHandler handler = CharacterRequested;
             return handler != null ? handler(sender, charId) : null;
         }
 
-        public List<BaseScriptItem> bja(object sender, int startLoc, int endLoc)
+        public List<BaseScriptItem> RaiseSilentItemsRequested(object sender, int startLoc, int endLoc)
         {
             GetItemsInRangeHandler handler = SilentItemsRequested;
             return handler != null ? handler(sender, startLoc, endLoc) : null;
         }
 
-        public List<BaseScriptItem> U(object sender, int startLoc, int endLoc)
+        public List<BaseScriptItem> RaisePronunciationItemsRequested(object sender, int startLoc, int endLoc)
         {
             GetSelectedItemsHandler handler = PronunciationItemsRequested;
             return handler != null ? handler(sender, startLoc, endLoc) : null;
         }
 
-        public void U(object sender, int startLoc, int length, bool ensureVisible)
+        public void RaiseSelectRangeRequested(object sender, int startLoc, int length, bool ensureVisible)
         {
             SelectRangeHandler handler = SelectRangeRequested;
             if (handler != null)
@@ -187,7 +185,7 @@ namespace A
             }
         }
 
-        public void W(object sender, string text)
+        public void RaiseSubtitleChanged(object sender, string text)
         {
             TitleChangedHandler handler = SubtitleChanged;
             if (handler != null)
@@ -196,7 +194,7 @@ namespace A
             }
         }
 
-        public void W(object sender)
+        public void RaisePositionTimerTick(object sender)
         {
             ViewRefreshedHandler handler = PositionTimerTick;
             if (handler != null)
@@ -205,13 +203,13 @@ namespace A
             }
         }
 
-        public int bjb(object sender)
+        public int RaiseTrackWidthRequested(object sender)
         {
             GetCountHandler handler = TrackWidthRequested;
             return handler != null ? handler(sender) : 0;
         }
 
-        public void J(object sender)
+        public void RefreshMediaTrack(object sender)
         {
             MediaChangedHandler handler = MediaChanged;
             if (handler != null)
@@ -220,7 +218,7 @@ namespace A
             }
         }
 
-        public void O(object sender, int width)
+        public void RaisePanelWidthChanged(object sender, int width)
         {
             WidthChangedHandler handler = PanelWidthChanged;
             if (handler != null)
@@ -229,7 +227,7 @@ namespace A
             }
         }
 
-        public void S(object sender, string productID)
+        public void RaiseProductChanged(object sender, string productID)
         {
             ProductIdHandler handler = ProductChanged;
             if (handler != null)
@@ -238,7 +236,7 @@ namespace A
             }
         }
 
-        public void E(object sender)
+        public void RaiseProductsChanged(object sender)
         {
             SettingsChangedHandler handler = ProductsChanged;
             if (handler != null)
@@ -247,43 +245,43 @@ namespace A
             }
         }
 
-        public int biw(object sender)
+        public int RaisePositionRequested(object sender)
         {
             GetPositionHandler handler = PositionRequested;
             return handler != null ? handler(sender) : 0;
         }
 
-        public BaseScriptItem G(object sender, int location, bool findNext, bool highlightItem)
+        public BaseScriptItem RaiseItemAtRequested(object sender, int location, bool findNext, bool highlightItem)
         {
             FindItemAtLocationHandler handler = ItemAtRequested;
             return handler != null ? handler(sender, location, findNext, highlightItem) : null;
         }
 
-        public string G(object sender, int charStart, int charEnd)
+        public string RaiseTextRequested(object sender, int charStart, int charEnd)
         {
             GetTextRangeHandler handler = TextRequested;
             return handler != null ? handler(sender, charStart, charEnd) : null;
         }
 
-        public List<MediaItem> G(object sender, int startLoc, int endLoc, MediaTrackType type, bool clip)
+        public List<MediaItem> RaiseMediaItemsInRangeRequested(object sender, int startLoc, int endLoc, MediaTrackType type, bool clip)
         {
             MediaItemsInRangeHandler handler = MediaItemsInRangeRequested;
             return handler != null ? handler(sender, startLoc, endLoc, type, clip) : null;
         }
 
-        public BaseScriptItem U(object sender, BaseScriptItem currItem)
+        public BaseScriptItem RaiseNextItemRequested(object sender, BaseScriptItem currItem)
         {
             NextItemHandler handler = NextItemRequested;
             return handler != null ? handler(sender, currItem) : null;
         }
 
-        public BaseScriptItem bjf(object sender, BaseScriptItem currItem)
+        public BaseScriptItem RaisePreviousItemRequested(object sender, BaseScriptItem currItem)
         {
             PreviousItemHandler handler = PreviousItemRequested;
             return handler != null ? handler(sender, currItem) : null;
         }
 
-        public void S(object sender, bool resetEditor)
+        public void StopPlayback(object sender, bool resetEditor)
         {
             ResetHandler handler = StopRequested;
             if (handler != null)
@@ -292,7 +290,7 @@ namespace A
             }
         }
 
-        public void R(object sender)
+        public void CancelPreviews(object sender)
         {
             PlaybackStartedHandler handler = CancelPreviewsRequested;
             if (handler != null)
@@ -301,9 +299,9 @@ namespace A
             }
         }
 
-        public void G(object sender, List<MediaItem> items)
+        public void RemoveMediaItems(object sender, List<MediaItem> items)
         {
-            MediaItemsAddedHandler handler = MediaItemsRemoveRequested;
+            RemoveMediaItemsHandler handler = MediaItemsRemoveRequested;
             if (handler != null)
             {
                 handler(sender, items);
@@ -312,20 +310,20 @@ namespace A
 
         public void AddMediaItems(object sender, List<MediaItem> items, bool fullWipe)
         {
-            MediaItemsRemovedHandler handler = MediaItemsAddRequested;
+            AddMediaItemsHandler handler = MediaItemsAddRequested;
             if (handler != null)
             {
                 handler(sender, items, fullWipe);
             }
         }
 
-        public MediaItem G(object sender, string fileName, bool projectItem, int charStart, int charEnd)
+        public MediaItem RaiseMediaFileAddRequested(object sender, string fileName, bool projectItem, int charStart, int charEnd)
         {
             AddMediaFileHandler handler = MediaFileAddRequested;
             return handler != null ? handler(sender, fileName, projectItem, charStart, charEnd) : null;
         }
 
-        public void bjc(object sender, Guid itemID)
+        public void RaiseMediaItemRemoveRequested(object sender, Guid itemID)
         {
             ItemIdHandler handler = MediaItemRemoveRequested;
             if (handler != null)
