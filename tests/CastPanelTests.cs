@@ -25,7 +25,7 @@ public class CastPanelTests
         int redone = 0;
         InCastRow(delegate(SP window, CharacterItem anna, NT row)
         {
-            DO pitch = (DO)row.Controls.Find(BL.G(35744), true)[0];
+            DO pitch = (DO)row.Controls.Find(StringTable.G(35744), true)[0];
             MouseEventArgs atThreeQuarters = new MouseEventArgs(MouseButtons.Left, 1, pitch.Width * 3 / 4, pitch.Height / 2, 0);
             Raise(pitch, "OnMouseDown", atThreeQuarters);
             Raise(pitch, "OnMouseUp", atThreeQuarters);
@@ -54,7 +54,7 @@ public class CastPanelTests
         string afterUndo = null;
         InCastRow(delegate(SP window, CharacterItem anna, NT row)
         {
-            ComboBox presets = (ComboBox)row.Controls.Find(BL.G(54129), true)[0];
+            ComboBox presets = (ComboBox)row.Controls.Find(StringTable.G(54129), true)[0];
             presets.SelectedItem = TC.G.FindPreset(AnnouncerPreset);
             basePitch = MC.h_.bjr(anna.Voice.TTSVoiceID).G;
             pitch = anna.Voice.PitchShift;
@@ -79,7 +79,7 @@ public class CastPanelTests
     public void PictureDroppedOnTheRowGoesOnEachLineOfTheCharacter()
     {
         // The row takes a picture by its extension, a hidden string: the file carries its token.
-        string picture = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + BL.G(45873));
+        string picture = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + StringTable.G(45873));
         using (Bitmap bitmap = new Bitmap(4, 3))
         {
             bitmap.Save(picture, ImageFormat.Png);
@@ -90,7 +90,7 @@ public class CastPanelTests
         List<MediaItem> afterUndo = null;
         InCastRow(delegate(SP window, CharacterItem anna, NT row)
         {
-            Control button = row.Controls.Find(BL.G(21586), true)[0];
+            Control button = row.Controls.Find(StringTable.G(21586), true)[0];
             DataObject data = new DataObject(DataFormats.FileDrop, new string[] { picture });
             DragEventArgs enter = new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.None);
             Raise(button, "OnDragEnter", enter);

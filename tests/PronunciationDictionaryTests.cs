@@ -28,8 +28,8 @@ public class PronunciationDictionaryTests
             PronunciationItem found = (PronunciationItem)Assert.Single(HC.G.G(line));
             string ssml = HC.G.G(line.Replace(found.Word, found.CreateVoiceText()), "en-US");
 
-            Assert.Equal(BL.G(5795) + BL.G(5872) + "en-US" + BL.G(6024)
-                + "Say <phoneme ph=\"t ax m aa t ow\">tomato</phoneme>!" + BL.G(6029), ssml);
+            Assert.Equal(StringTable.G(5795) + StringTable.G(5872) + "en-US" + StringTable.G(6024)
+                + "Say <phoneme ph=\"t ax m aa t ow\">tomato</phoneme>!" + StringTable.G(6029), ssml);
         }
         finally
         {

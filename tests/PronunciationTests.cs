@@ -149,8 +149,8 @@ public class PronunciationTests
                     if (step == 0)
                     {
                         okAtFirst = ok.Enabled;
-                        ((ComboBox)dialog.Controls.Find(BL.G(34414), true)[0]).SelectedIndex = 1;
-                        Control substitution = dialog.Controls.Find(BL.G(34648), true)[0];
+                        ((ComboBox)dialog.Controls.Find(StringTable.G(34414), true)[0]).SelectedIndex = 1;
+                        Control substitution = dialog.Controls.Find(StringTable.G(34648), true)[0];
                         foreach (Control control in substitution.Controls)
                         {
                             if (control is TextBox)

@@ -15,7 +15,7 @@ using ZalriDor.ScreenplayViewer.Import;
 /// <summary>
 /// The import wizard, page by page through its own handlers: the file page and the load, parse
 /// options, parse, characters, finish; and File > New, which runs it and puts the script into the
-/// main window. A file's lines are joined by the load's separator (BL.G(2268), one character here).
+/// main window. A file's lines are joined by the load's separator (StringTable.G(2268), one character here).
 /// </summary>
 public class ScriptImportTests
 {
@@ -41,7 +41,7 @@ public class ScriptImportTests
 
     private static string Lines(params string[] lines)
     {
-        return string.Join(BL.G(2268), lines);
+        return string.Join(StringTable.G(2268), lines);
     }
 
     private static string TempFile(string text)

@@ -10,7 +10,7 @@ public class VoiceEqTests
         // As when a preset is chosen: its equalizer becomes an effect of the voice.
         PresetItem preset = new PresetItem("bright.xml");
         preset.EQ.Bands[9] = 2.0f;
-        EffectItem equalizer = new EffectItem(BL.G(52343), LocalEffectType.None);
+        EffectItem equalizer = new EffectItem(StringTable.G(52343), LocalEffectType.None);
         equalizer.EQ = preset.EQ;
         equalizer.Refresh();
         VoiceItem voice = new VoiceItem("Anna");

@@ -37,7 +37,7 @@ public class VoiceXmlTests
         XmlDocument reread = new XmlDocument();
         reread.LoadXml(document.OuterXml);
         PresetItem loaded = new PresetItem("deep.xml");
-        loaded.LoadFromXml(reread.DocumentElement.SelectSingleNode(BL.G(5004)));
+        loaded.LoadFromXml(reread.DocumentElement.SelectSingleNode(StringTable.G(5004)));
 
         Assert.Equal("Deep", loaded.PresetName);
         Assert.Equal(id, loaded.PresetID);

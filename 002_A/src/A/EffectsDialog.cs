@@ -169,13 +169,13 @@ namespace A
             okButton.Location = new Point(216, 224);
             okButton.Size = new Size(75, 23);
             okButton.TabIndex = 2;
-            okButton.Text = BL.G(1039);
+            okButton.Text = StringTable.G(1039);
             okButton.Click += OnOkClick;
             cancelButton.DialogResult = DialogResult.Cancel;
             cancelButton.Location = new Point(297, 224);
             cancelButton.Size = new Size(75, 23);
             cancelButton.TabIndex = 3;
-            cancelButton.Text = BL.G(2454);
+            cancelButton.Text = StringTable.G(2454);
             AcceptButton = okButton;
             CancelButton = cancelButton;
             AutoScaleDimensions = new SizeF(6F, 13F);

@@ -142,26 +142,26 @@ namespace A
 			selectedColumn.HeaderText = "";
 			selectedColumn.Image = null;
 			selectedColumn.MinimumWidth = 18;
-			selectedColumn.Name = BL.G(56676);
+			selectedColumn.Name = StringTable.G(56676);
 			selectedColumn.ReadOnly = true;
 			selectedColumn.DisplayIndex = 0;
 			this.presetGrid.Columns.Add(selectedColumn);
 			DataGridViewTextBoxColumn nameColumn = new DataGridViewTextBoxColumn();
-			nameColumn.DataPropertyName = BL.G(823);
+			nameColumn.DataPropertyName = StringTable.G(823);
 			nameColumn.FillWeight = 220.3534f;
-			nameColumn.HeaderText = BL.G(823);
+			nameColumn.HeaderText = StringTable.G(823);
 			nameColumn.MinimumWidth = 40;
-			nameColumn.Name = BL.G(493);
+			nameColumn.Name = StringTable.G(493);
 			nameColumn.ReadOnly = true;
 			nameColumn.DisplayIndex = 1;
 			nameColumn.SortMode = DataGridViewColumnSortMode.Automatic;
 			this.presetGrid.Columns.Add(nameColumn);
 			DataGridViewTextBoxColumn secondColumn = new DataGridViewTextBoxColumn();
-			secondColumn.DataPropertyName = BL.G(57815);
+			secondColumn.DataPropertyName = StringTable.G(57815);
 			secondColumn.FillWeight = 141.5114f;
-			secondColumn.HeaderText = BL.G(57836);
+			secondColumn.HeaderText = StringTable.G(57836);
 			secondColumn.MinimumWidth = 40;
-			secondColumn.Name = BL.G(57859);
+			secondColumn.Name = StringTable.G(57859);
 			secondColumn.ReadOnly = true;
 			secondColumn.DisplayIndex = 2;
 			secondColumn.SortMode = DataGridViewColumnSortMode.Automatic;
@@ -172,7 +172,7 @@ namespace A
 			favoritesColumn.HeaderText = "";
 			favoritesColumn.Image = null;
 			favoritesColumn.MinimumWidth = 18;
-			favoritesColumn.Name = BL.G(57880);
+			favoritesColumn.Name = StringTable.G(57880);
 			favoritesColumn.ReadOnly = true;
 			favoritesColumn.Width = 18;
 			favoritesColumn.DisplayIndex = 3;
@@ -210,7 +210,7 @@ namespace A
 			{
 				DataGridViewRow dataGridViewRow = this.presetGrid.Rows[i];
 				PresetItemHolder presetItemHolder = dataGridViewRow.DataBoundItem as PresetItemHolder;
-				DataGridViewCell favoriteCell = dataGridViewRow.Cells[BL.G(57880)];
+				DataGridViewCell favoriteCell = dataGridViewRow.Cells[StringTable.G(57880)];
 				if (presetItemHolder.Item.Favorite)
 				{
 					favoriteCell.Value = this.favoriteImages.Images[1];
@@ -219,7 +219,7 @@ namespace A
 				{
 					favoriteCell.Value = this.favoriteImages.Images[0];
 				}
-				DataGridViewCell selectionCell = dataGridViewRow.Cells[BL.G(56676)];
+				DataGridViewCell selectionCell = dataGridViewRow.Cells[StringTable.G(56676)];
 				if (presetItemHolder.Item == this.selectedPreset)
 				{
 					selectionCell.Value = this.selectionImages.Images[1];
@@ -242,7 +242,7 @@ namespace A
 				PresetItemHolder presetItemHolder = dataGridViewRow.DataBoundItem as PresetItemHolder;
 				DataGridViewColumn dataGridViewColumn = this.presetGrid.Columns[e.ColumnIndex];
 				DataGridViewCell dataGridViewCell = dataGridViewRow.Cells[dataGridViewColumn.Name];
-				if (BL.G(57880) == dataGridViewColumn.Name)
+				if (StringTable.G(57880) == dataGridViewColumn.Name)
 				{
 					presetItemHolder.Item.Favorite = !presetItemHolder.Item.Favorite;
 					if (presetItemHolder.Item.Favorite)
@@ -255,7 +255,7 @@ namespace A
 				}
 				else
 				{
-					if (BL.G(56676) == dataGridViewColumn.Name)
+					if (StringTable.G(56676) == dataGridViewColumn.Name)
 					{
 						if (this.selectedCell != null)
 						{
@@ -298,7 +298,7 @@ namespace A
 					WS previewLicenseStatus = JS.G(productId, ref licenseText, ref licenseValue);
 					if (previewLicenseStatus != WS.Z)
 					{
-						this.previewName = this.previewName + BL.G(2178) + EB.VOICE_LICENSE_NAG;
+						this.previewName = this.previewName + StringTable.G(2178) + EB.VOICE_LICENSE_NAG;
 					}
 				}
 				BC voiceProfile = MC.h_.bjr(this.actor.Z);
@@ -314,7 +314,7 @@ namespace A
 						this.previewVoice.Effects.Add(effectItem);
 					}
 				}
-				EffectItem eqItem = new EffectItem(BL.G(52343), LocalEffectType.None);
+				EffectItem eqItem = new EffectItem(StringTable.G(52343), LocalEffectType.None);
 				eqItem.EQ = item.EQ;
 				eqItem.Refresh();
 				this.previewVoice.Effects.Add(eqItem);
@@ -329,7 +329,7 @@ namespace A
 			if (e.RowIndex == -1)
 			{
 				DataGridViewColumn dataGridViewColumn = this.presetGrid.Columns[e.ColumnIndex];
-				if (dataGridViewColumn.Name == BL.G(57880))
+				if (dataGridViewColumn.Name == StringTable.G(57880))
 				{
 					e.PaintBackground(e.ClipBounds, false);
 					Image image = this.favoriteImages.Images[1];
@@ -344,7 +344,7 @@ namespace A
 				}
 				else
 				{
-					if (dataGridViewColumn.Name == BL.G(56676))
+					if (dataGridViewColumn.Name == StringTable.G(56676))
 					{
 						e.PaintBackground(e.ClipBounds, false);
 						Image image2 = this.selectionImages.Images[0];
@@ -364,7 +364,7 @@ namespace A
 		private void PresetGrid_CellMouseEnter(object sender, DataGridViewCellEventArgs e)
 		{
 			DataGridViewColumn dataGridViewColumn = this.presetGrid.Columns[e.ColumnIndex];
-			if (BL.G(57880) == dataGridViewColumn.Name || BL.G(56676) == dataGridViewColumn.Name)
+			if (StringTable.G(57880) == dataGridViewColumn.Name || StringTable.G(56676) == dataGridViewColumn.Name)
 			{
 				this.Cursor = Cursors.Hand;
 			}
@@ -373,7 +373,7 @@ namespace A
 		private void PresetGrid_CellMouseLeave(object sender, DataGridViewCellEventArgs e)
 		{
 			DataGridViewColumn dataGridViewColumn = this.presetGrid.Columns[e.ColumnIndex];
-			if (BL.G(57880) == dataGridViewColumn.Name || BL.G(56676) == dataGridViewColumn.Name)
+			if (StringTable.G(57880) == dataGridViewColumn.Name || StringTable.G(56676) == dataGridViewColumn.Name)
 			{
 				this.Cursor = Cursors.Default;
 			}
@@ -391,7 +391,7 @@ namespace A
 		private void SelectRow(DataGridViewRow row)
 		{
 			PresetItemHolder presetItemHolder = row.DataBoundItem as PresetItemHolder;
-			DataGridViewCell dataGridViewCell = row.Cells[BL.G(56676)];
+			DataGridViewCell dataGridViewCell = row.Cells[StringTable.G(56676)];
 			if (this.selectedCell != null)
 			{
 				this.selectedCell.Value = this.selectionImages.Images[2];
@@ -424,7 +424,7 @@ namespace A
 				DataGridViewRow dataGridViewRow = this.presetGrid.SelectedRows[0];
 				PresetItemHolder presetItemHolder = dataGridViewRow.DataBoundItem as PresetItemHolder;
 				presetItemHolder.Item.Favorite = !presetItemHolder.Item.Favorite;
-				DataGridViewCell dataGridViewCell = dataGridViewRow.Cells[BL.G(57880)];
+				DataGridViewCell dataGridViewCell = dataGridViewRow.Cells[StringTable.G(57880)];
 				if (presetItemHolder.Item.Favorite)
 				{
 					dataGridViewCell.Value = this.favoriteImages.Images[1];
@@ -667,7 +667,7 @@ namespace A
 
 		private void PresetSelectionForm_HelpRequested(object sender, HelpEventArgs e)
 		{
-			CC.Z(this, BL.G(909));
+			CC.Z(this, StringTable.G(909));
 		}
 
 		private void PresetGrid_KeyPress(object sender, KeyPressEventArgs e)
@@ -675,7 +675,7 @@ namespace A
 			if (e.KeyChar == ' ' && this.presetGrid.SelectedCells.Count > 0 && this.presetGrid.SelectedRows.Count > 0)
 			{
 				DataGridViewCell dataGridViewCell = this.presetGrid.SelectedCells[0];
-				if (dataGridViewCell.OwningColumn.Name == BL.G(56676))
+				if (dataGridViewCell.OwningColumn.Name == StringTable.G(56676))
 				{
 					this.SelectButton_Click(this, new EventArgs());
 				}
@@ -725,85 +725,85 @@ namespace A
 			this.cancelButton.DialogResult = DialogResult.Cancel;
 			this.cancelButton.FlatStyle = FlatStyle.System;
 			this.cancelButton.Location = new Point(334, 273);
-			this.cancelButton.Name = BL.G(2435);
+			this.cancelButton.Name = StringTable.G(2435);
 			this.cancelButton.Size = new Size(75, 23);
 			this.cancelButton.TabIndex = 1;
-			this.cancelButton.Text = BL.G(2454);
+			this.cancelButton.Text = StringTable.G(2454);
 			this.cancelButton.UseVisualStyleBackColor = true;
 			this.okButton.Anchor = (AnchorStyles.Bottom | AnchorStyles.Right);
 			this.okButton.DialogResult = DialogResult.OK;
 			this.okButton.FlatStyle = FlatStyle.System;
 			this.okButton.Location = new Point(253, 273);
-			this.okButton.Name = BL.G(1028);
+			this.okButton.Name = StringTable.G(1028);
 			this.okButton.Size = new Size(75, 23);
 			this.okButton.TabIndex = 2;
-			this.okButton.Text = BL.G(1039);
+			this.okButton.Text = StringTable.G(1039);
 			this.okButton.UseVisualStyleBackColor = true;
 			this.showLabel.AutoSize = true;
 			this.showLabel.FlatStyle = FlatStyle.System;
 			this.showLabel.Location = new Point(12, 52);
-			this.showLabel.Name = BL.G(3140);
+			this.showLabel.Name = StringTable.G(3140);
 			this.showLabel.Size = new Size(37, 13);
 			this.showLabel.TabIndex = 4;
-			this.showLabel.Text = BL.G(57911);
+			this.showLabel.Text = StringTable.G(57911);
 			this.allRadioButton.AutoSize = true;
 			this.allRadioButton.Checked = true;
 			this.allRadioButton.FlatStyle = FlatStyle.System;
 			this.allRadioButton.Location = new Point(55, 50);
-			this.allRadioButton.Name = BL.G(57922);
+			this.allRadioButton.Name = StringTable.G(57922);
 			this.allRadioButton.Size = new Size(42, 18);
 			this.allRadioButton.TabIndex = 5;
 			this.allRadioButton.TabStop = true;
-			this.allRadioButton.Text = BL.G(57939);
+			this.allRadioButton.Text = StringTable.G(57939);
 			this.allRadioButton.UseVisualStyleBackColor = true;
 			this.allRadioButton.CheckedChanged += new EventHandler(this.AllRadioButton_CheckedChanged);
 			this.filterLabel.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left);
 			this.filterLabel.AutoSize = true;
 			this.filterLabel.FlatStyle = FlatStyle.System;
 			this.filterLabel.Location = new Point(12, 238);
-			this.filterLabel.Name = BL.G(57946);
+			this.filterLabel.Name = StringTable.G(57946);
 			this.filterLabel.Size = new Size(44, 13);
 			this.filterLabel.TabIndex = 7;
-			this.filterLabel.Text = BL.G(57965);
+			this.filterLabel.Text = StringTable.G(57965);
 			this.filterTextBox.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
 			this.filterTextBox.Location = new Point(64, 235);
-			this.filterTextBox.Name = BL.G(57980);
+			this.filterTextBox.Name = StringTable.G(57980);
 			this.filterTextBox.Size = new Size(345, 20);
 			this.filterTextBox.TabIndex = 8;
 			this.filterTextBox.TextChanged += new EventHandler(this.FilterTextBox_TextChanged);
 			this.separatorGroupBox.Anchor = (AnchorStyles.Bottom | AnchorStyles.Left | AnchorStyles.Right);
 			this.separatorGroupBox.Location = new Point(15, 257);
-			this.separatorGroupBox.Name = BL.G(22923);
+			this.separatorGroupBox.Name = StringTable.G(22923);
 			this.separatorGroupBox.Size = new Size(394, 8);
 			this.separatorGroupBox.TabIndex = 10;
 			this.separatorGroupBox.TabStop = false;
 			this.favoritesRadioButton.AutoSize = true;
 			this.favoritesRadioButton.FlatStyle = FlatStyle.System;
 			this.favoritesRadioButton.Location = new Point(106, 50);
-			this.favoritesRadioButton.Name = BL.G(58007);
+			this.favoritesRadioButton.Name = StringTable.G(58007);
 			this.favoritesRadioButton.Size = new Size(74, 18);
 			this.favoritesRadioButton.TabIndex = 11;
-			this.favoritesRadioButton.Text = BL.G(58036);
+			this.favoritesRadioButton.Text = StringTable.G(58036);
 			this.favoritesRadioButton.UseVisualStyleBackColor = true;
 			this.favoritesRadioButton.CheckedChanged += new EventHandler(this.FavoritesRadioButton_CheckedChanged);
 			this.currentPresetCaptionLabel.AutoSize = true;
 			this.currentPresetCaptionLabel.FlatStyle = FlatStyle.System;
-			this.currentPresetCaptionLabel.Font = new Font(BL.G(1256), 11f, FontStyle.Italic | FontStyle.Bold, GraphicsUnit.Point, 0);
+			this.currentPresetCaptionLabel.Font = new Font(StringTable.G(1256), 11f, FontStyle.Italic | FontStyle.Bold, GraphicsUnit.Point, 0);
 			this.currentPresetCaptionLabel.ForeColor = Color.White;
 			this.currentPresetCaptionLabel.Location = new Point(6, 9);
-			this.currentPresetCaptionLabel.Name = BL.G(58055);
+			this.currentPresetCaptionLabel.Name = StringTable.G(58055);
 			this.currentPresetCaptionLabel.Size = new Size(153, 20);
 			this.currentPresetCaptionLabel.TabIndex = 13;
-			this.currentPresetCaptionLabel.Text = BL.G(58094);
+			this.currentPresetCaptionLabel.Text = StringTable.G(58094);
 			this.currentPresetLabel.AutoSize = true;
 			this.currentPresetLabel.FlatStyle = FlatStyle.System;
-			this.currentPresetLabel.Font = new Font(BL.G(1256), 11f, FontStyle.Italic | FontStyle.Bold, GraphicsUnit.Point, 0);
+			this.currentPresetLabel.Font = new Font(StringTable.G(1256), 11f, FontStyle.Italic | FontStyle.Bold, GraphicsUnit.Point, 0);
 			this.currentPresetLabel.ForeColor = Color.White;
 			this.currentPresetLabel.Location = new Point(153, 9);
-			this.currentPresetLabel.Name = BL.G(58133);
+			this.currentPresetLabel.Name = StringTable.G(58133);
 			this.currentPresetLabel.Size = new Size(126, 20);
 			this.currentPresetLabel.TabIndex = 14;
-			this.currentPresetLabel.Text = BL.G(58176);
+			this.currentPresetLabel.Text = StringTable.G(58176);
 			this.presetGrid.AllowUserToAddRows = false;
 			this.presetGrid.AllowUserToDeleteRows = false;
 			this.presetGrid.AllowUserToResizeColumns = false;
@@ -819,7 +819,7 @@ namespace A
 			this.presetGrid.GridColor = Color.Gainsboro;
 			this.presetGrid.Location = new Point(15, 76);
 			this.presetGrid.MultiSelect = false;
-			this.presetGrid.Name = BL.G(1044);
+			this.presetGrid.Name = StringTable.G(1044);
 			this.presetGrid.ReadOnly = true;
 			this.presetGrid.RowHeadersVisible = false;
 			dataGridViewCellStyle2.BackColor = Color.Ivory;
@@ -842,41 +842,41 @@ namespace A
 				this.selectMenuItem,
 				this.toggleFavoriteMenuItem
 			});
-			this.gridContextMenu.Name = BL.G(32315);
+			this.gridContextMenu.Name = StringTable.G(32315);
 			this.gridContextMenu.Size = new Size(150, 48);
-			this.selectMenuItem.Name = BL.G(58209);
+			this.selectMenuItem.Name = StringTable.G(58209);
 			this.selectMenuItem.Size = new Size(149, 22);
-			this.selectMenuItem.Text = BL.G(58266);
+			this.selectMenuItem.Text = StringTable.G(58266);
 			this.selectMenuItem.Click += new EventHandler(this.SelectMenuItem_Click);
-			this.toggleFavoriteMenuItem.Name = BL.G(58293);
+			this.toggleFavoriteMenuItem.Name = StringTable.G(58293);
 			this.toggleFavoriteMenuItem.Size = new Size(149, 22);
-			this.toggleFavoriteMenuItem.Text = BL.G(58356);
+			this.toggleFavoriteMenuItem.Text = StringTable.G(58356);
 			this.toggleFavoriteMenuItem.Click += new EventHandler(this.ToggleFavoriteMenuItem_Click);
-			this.favoriteImages.ImageStream = (ImageListStreamer)componentResourceManager.GetObject(BL.G(58389));
+			this.favoriteImages.ImageStream = (ImageListStreamer)componentResourceManager.GetObject(StringTable.G(58389));
 			this.favoriteImages.TransparentColor = Color.Transparent;
-			this.favoriteImages.Images.SetKeyName(0, BL.G(58448));
-			this.favoriteImages.Images.SetKeyName(1, BL.G(58481));
-			this.selectionImages.ImageStream = (ImageListStreamer)componentResourceManager.GetObject(BL.G(57236));
+			this.favoriteImages.Images.SetKeyName(0, StringTable.G(58448));
+			this.favoriteImages.Images.SetKeyName(1, StringTable.G(58481));
+			this.selectionImages.ImageStream = (ImageListStreamer)componentResourceManager.GetObject(StringTable.G(57236));
 			this.selectionImages.TransparentColor = Color.Transparent;
-			this.selectionImages.Images.SetKeyName(0, BL.G(58510));
-			this.selectionImages.Images.SetKeyName(1, BL.G(1219));
-			this.selectionImages.Images.SetKeyName(2, BL.G(57328));
+			this.selectionImages.Images.SetKeyName(0, StringTable.G(58510));
+			this.selectionImages.Images.SetKeyName(1, StringTable.G(1219));
+			this.selectionImages.Images.SetKeyName(2, StringTable.G(57328));
 			this.selectButton.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.selectButton.FlatStyle = FlatStyle.System;
 			this.selectButton.Location = new Point(310, 47);
-			this.selectButton.Name = BL.G(58545);
+			this.selectButton.Name = StringTable.G(58545);
 			this.selectButton.Size = new Size(99, 23);
 			this.selectButton.TabIndex = 16;
-			this.selectButton.Text = BL.G(58576);
+			this.selectButton.Text = StringTable.G(58576);
 			this.selectButton.UseVisualStyleBackColor = true;
 			this.selectButton.Click += new EventHandler(this.SelectButton_Click);
 			this.previewButton.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.previewButton.FlatStyle = FlatStyle.System;
 			this.previewButton.Location = new Point(205, 47);
-			this.previewButton.Name = BL.G(34525);
+			this.previewButton.Name = StringTable.G(34525);
 			this.previewButton.Size = new Size(99, 23);
 			this.previewButton.TabIndex = 17;
-			this.previewButton.Text = BL.G(34552);
+			this.previewButton.Text = StringTable.G(34552);
 			this.previewButton.UseVisualStyleBackColor = true;
 			this.previewButton.Click += new EventHandler(this.PreviewButton_Click);
 			this.headerPanel.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
@@ -884,7 +884,7 @@ namespace A
 			this.headerPanel.Controls.Add(this.currentPresetLabel);
 			this.headerPanel.Controls.Add(this.currentPresetCaptionLabel);
 			this.headerPanel.Location = new Point(15, 7);
-			this.headerPanel.Name = BL.G(1325);
+			this.headerPanel.Name = StringTable.G(1325);
 			this.headerPanel.Size = new Size(394, 34);
 			this.headerPanel.TabIndex = 18;
 			base.AcceptButton = this.okButton;
@@ -907,12 +907,12 @@ namespace A
 			base.MaximizeBox = false;
 			base.MinimizeBox = false;
 			this.MinimumSize = new Size(420, 320);
-			base.Name = BL.G(58601);
+			base.Name = StringTable.G(58601);
 			this.ShowIcon = false;
 			this.ShowInTaskbar = false;
 			base.SizeGripStyle = SizeGripStyle.Hide;
 			base.StartPosition = FormStartPosition.CenterParent;
-			this.Text = BL.G(58626);
+			this.Text = StringTable.G(58626);
 			base.FormClosing += new FormClosingEventHandler(this.PresetSelectionForm_FormClosing);
 			base.HelpRequested += new HelpEventHandler(this.PresetSelectionForm_HelpRequested);
 			base.Load += new EventHandler(this.PresetSelectionForm_Load);

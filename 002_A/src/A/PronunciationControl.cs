@@ -57,13 +57,13 @@ namespace A
         {
             modeComboBox.Items.Clear();
 
-            ModeItem phoneme = new ModeItem(PronunciationMode.Phoneme, BL.G(33368));
+            ModeItem phoneme = new ModeItem(PronunciationMode.Phoneme, StringTable.G(33368));
             modeComboBox.Items.Add(phoneme);
 
-            ModeItem sub = new ModeItem(PronunciationMode.Substitution, BL.G(34285));
+            ModeItem sub = new ModeItem(PronunciationMode.Substitution, StringTable.G(34285));
             modeComboBox.Items.Add(sub);
 
-            ModeItem sayas = new ModeItem(PronunciationMode.SayAs, BL.G(34320));
+            ModeItem sayas = new ModeItem(PronunciationMode.SayAs, StringTable.G(34320));
             int sayasID = modeComboBox.Items.Add(sayas);
 
             modeComboBox.SelectedIndex = 0;
@@ -675,10 +675,10 @@ namespace A
             // 
             this.wordLabel.AutoSize = true;
             this.wordLabel.Location = new System.Drawing.Point(13, 13);
-            this.wordLabel.Name = BL.G(34343);
+            this.wordLabel.Name = StringTable.G(34343);
             this.wordLabel.Size = new System.Drawing.Size(36, 13);
             this.wordLabel.TabIndex = 0;
-            this.wordLabel.Text = BL.G(34378);
+            this.wordLabel.Text = StringTable.G(34378);
             // 
             // textBox1
             // 
@@ -686,7 +686,7 @@ namespace A
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.wordTextBox.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(220)))), ((int)(((byte)(220)))), ((int)(((byte)(230)))));
             this.wordTextBox.Location = new System.Drawing.Point(98, 10);
-            this.wordTextBox.Name = BL.G(34389);
+            this.wordTextBox.Name = StringTable.G(34389);
             this.wordTextBox.ReadOnly = true;
             this.wordTextBox.Size = new System.Drawing.Size(292, 20);
             this.wordTextBox.TabIndex = 1;
@@ -698,7 +698,7 @@ namespace A
             this.modeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.modeComboBox.FormattingEnabled = true;
             this.modeComboBox.Location = new System.Drawing.Point(98, 36);
-            this.modeComboBox.Name = BL.G(34414);
+            this.modeComboBox.Name = StringTable.G(34414);
             this.modeComboBox.Size = new System.Drawing.Size(292, 21);
             this.modeComboBox.TabIndex = 2;
             this.modeComboBox.SelectedIndexChanged += new System.EventHandler(this.ModeComboBox_SelectedIndexChanged);
@@ -707,10 +707,10 @@ namespace A
             // 
             this.modeLabel.AutoSize = true;
             this.modeLabel.Location = new System.Drawing.Point(13, 39);
-            this.modeLabel.Name = BL.G(34443);
+            this.modeLabel.Name = StringTable.G(34443);
             this.modeLabel.Size = new System.Drawing.Size(43, 13);
             this.modeLabel.TabIndex = 3;
-            this.modeLabel.Text = BL.G(34466);
+            this.modeLabel.Text = StringTable.G(34466);
             // 
             // groupBox1
             // 
@@ -721,20 +721,20 @@ namespace A
             this.detailsGroupBox.Controls.Add(this.substitutionControl);
             this.detailsGroupBox.Controls.Add(this.sayAsControl);
             this.detailsGroupBox.Location = new System.Drawing.Point(3, 63);
-            this.detailsGroupBox.Name = BL.G(34479);
+            this.detailsGroupBox.Name = StringTable.G(34479);
             this.detailsGroupBox.Size = new System.Drawing.Size(398, 238);
             this.detailsGroupBox.TabIndex = 4;
             this.detailsGroupBox.TabStop = false;
-            this.detailsGroupBox.Text = BL.G(34508);
+            this.detailsGroupBox.Text = StringTable.G(34508);
             // 
             // button1
             // 
             this.previewButton.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
             this.previewButton.Location = new System.Drawing.Point(297, 307);
-            this.previewButton.Name = BL.G(34525);
+            this.previewButton.Name = StringTable.G(34525);
             this.previewButton.Size = new System.Drawing.Size(104, 23);
             this.previewButton.TabIndex = 5;
-            this.previewButton.Text = BL.G(34552);
+            this.previewButton.Text = StringTable.G(34552);
             this.previewButton.UseVisualStyleBackColor = true;
             this.previewButton.Click += new System.EventHandler(this.PreviewButton_Click);
             // 
@@ -743,10 +743,10 @@ namespace A
             this.characterLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
             this.characterLabel.AutoSize = true;
             this.characterLabel.Location = new System.Drawing.Point(7, 312);
-            this.characterLabel.Name = BL.G(28866);
+            this.characterLabel.Name = StringTable.G(28866);
             this.characterLabel.Size = new System.Drawing.Size(35, 13);
             this.characterLabel.TabIndex = 6;
-            this.characterLabel.Text = BL.G(34567);
+            this.characterLabel.Text = StringTable.G(34567);
             // 
             // comboBox2
             // 
@@ -755,7 +755,7 @@ namespace A
             this.characterComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.characterComboBox.FormattingEnabled = true;
             this.characterComboBox.Location = new System.Drawing.Point(48, 307);
-            this.characterComboBox.Name = BL.G(34580);
+            this.characterComboBox.Name = StringTable.G(34580);
             this.characterComboBox.Size = new System.Drawing.Size(243, 21);
             this.characterComboBox.TabIndex = 7;
             this.characterComboBox.SelectedIndexChanged += new System.EventHandler(this.CharacterComboBox_SelectedIndexChanged);
@@ -766,7 +766,7 @@ namespace A
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.phonemeControl.Location = new System.Drawing.Point(7, 15);
-            this.phonemeControl.Name = BL.G(34601);
+            this.phonemeControl.Name = StringTable.G(34601);
             this.phonemeControl.Size = new System.Drawing.Size(385, 216);
             this.phonemeControl.TabIndex = 0;
             // 
@@ -776,7 +776,7 @@ namespace A
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.substitutionControl.Location = new System.Drawing.Point(7, 15);
-            this.substitutionControl.Name = BL.G(34648);
+            this.substitutionControl.Name = StringTable.G(34648);
             this.substitutionControl.Size = new System.Drawing.Size(385, 216);
             this.substitutionControl.TabIndex = 1;
             // 
@@ -786,7 +786,7 @@ namespace A
                         | System.Windows.Forms.AnchorStyles.Left)
                         | System.Windows.Forms.AnchorStyles.Right)));
             this.sayAsControl.Location = new System.Drawing.Point(7, 15);
-            this.sayAsControl.Name = BL.G(34705);
+            this.sayAsControl.Name = StringTable.G(34705);
             this.sayAsControl.Size = new System.Drawing.Size(385, 216);
             this.sayAsControl.TabIndex = 2;
             // 
@@ -802,7 +802,7 @@ namespace A
             this.Controls.Add(this.modeComboBox);
             this.Controls.Add(this.wordTextBox);
             this.Controls.Add(this.wordLabel);
-            this.Name = BL.G(34754);
+            this.Name = StringTable.G(34754);
             this.Size = new System.Drawing.Size(404, 333);
             this.Load += new System.EventHandler(this.PronunciationControl_Load);
             this.detailsGroupBox.ResumeLayout(false);

@@ -118,20 +118,20 @@ namespace A
             foreach (string word in strArray)
             {
                 string str = word;
-                if (str.EndsWith(BL.G(2271)))
+                if (str.EndsWith(StringTable.G(2271)))
                 {
                     // Each check strips at most one character from that end of the word.
                     str = str.Substring(0, str.Length - 1);
                 }
-                if (str.StartsWith(BL.G(2271)))
+                if (str.StartsWith(StringTable.G(2271)))
                 {
                     str = str.Substring(1, str.Length - 1);
                 }
-                if (str.EndsWith(BL.G(5536)))
+                if (str.EndsWith(StringTable.G(5536)))
                 {
                     str = str.Substring(0, str.Length - 1);
                 }
-                if (str.StartsWith(BL.G(5536)))
+                if (str.StartsWith(StringTable.G(5536)))
                 {
                     str = str.Substring(1, str.Length - 1);
                 }
@@ -153,7 +153,7 @@ namespace A
         /// </summary>
         public string GetDataFolder(bool create)
         {
-            string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), BL.G(65));
+            string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), StringTable.G(65));
             if (create)
             {
                 if (!Directory.Exists(path))
@@ -161,7 +161,7 @@ namespace A
                     DirectoryInfo info = Directory.CreateDirectory(path);
                 }
             }
-            string str2 = Path.Combine(path, BL.G(5539));
+            string str2 = Path.Combine(path, StringTable.G(5539));
             if (create)
             {
                 if (!Directory.Exists(str2))
@@ -169,7 +169,7 @@ namespace A
                     DirectoryInfo info2 = Directory.CreateDirectory(str2);
                 }
             }
-            string str3 = Path.Combine(str2, BL.G(5572));
+            string str3 = Path.Combine(str2, StringTable.G(5572));
             if (create)
             {
                 if (!Directory.Exists(str3))
@@ -182,7 +182,7 @@ namespace A
 
         public void Load()
         {
-            string path = Path.Combine(this.GetDataFolder(false), BL.G(5599));
+            string path = Path.Combine(this.GetDataFolder(false), StringTable.G(5599));
             this._items.Clear();
             XmlDocument document = new XmlDocument();
             // A null resolver keeps loading from fetching external DTDs or entities.
@@ -195,8 +195,8 @@ namespace A
             }
             else
             {
-                string str2 = BL.G(5634);
-                using (Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(BL.G(5639) + str2 + BL.G(4869)))
+                string str2 = StringTable.G(5634);
+                using (Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(StringTable.G(5639) + str2 + StringTable.G(4869)))
                 {
                     if (manifestResourceStream != null)
                     {
@@ -204,10 +204,10 @@ namespace A
                     }
                 }
             }
-            XmlNode node = document.SelectSingleNode(BL.G(5572));
+            XmlNode node = document.SelectSingleNode(StringTable.G(5572));
             if (node != null)
             {
-                foreach (XmlNode node2 in node.SelectNodes(BL.G(5760)))
+                foreach (XmlNode node2 in node.SelectNodes(StringTable.G(5760)))
                 {
                     PronunciationItem item = new PronunciationItem();
                     item.LoadFromXml(node2);
@@ -222,9 +222,9 @@ namespace A
         {
             // Creates the folder chain if needed and overwrites the whole file with the current
             // items.
-            string filename = Path.Combine(this.GetDataFolder(true), BL.G(5599));
+            string filename = Path.Combine(this.GetDataFolder(true), StringTable.G(5599));
             XmlDocument document = new XmlDocument();
-            XmlNode node = document.CreateElement(BL.G(5572));
+            XmlNode node = document.CreateElement(StringTable.G(5572));
             foreach (PronunciationItem item in this._items)
             {
                 item.SaveToXml(document, node);
@@ -240,10 +240,10 @@ namespace A
         public string G(string text, string attributeValue)
         {
             StringBuilder builder = new StringBuilder();
-            builder.Append(BL.G(5795));
-            StringBuilder builder2 = builder.Append(BL.G(5872) + attributeValue + BL.G(6024));
+            builder.Append(StringTable.G(5795));
+            StringBuilder builder2 = builder.Append(StringTable.G(5872) + attributeValue + StringTable.G(6024));
             builder.Append(text);
-            StringBuilder builder3 = builder.Append(BL.G(6029));
+            StringBuilder builder3 = builder.Append(StringTable.G(6029));
             return builder.ToString();
         }
     }

@@ -688,10 +688,10 @@ namespace A
 		void RecorderForm_Load(object sender, System.EventArgs e)
 		{
 			// Set the file dialog filters
-			this.openFileDialog.Filter = BL.G(27305);
+			this.openFileDialog.Filter = StringTable.G(27305);
 			this.openFileDialog.FilterIndex = 0;
 
-			this.saveFileDialog.Filter = BL.G(27805);
+			this.saveFileDialog.Filter = StringTable.G(27805);
 			this.saveFileDialog.FilterIndex = 0;
 
 			// We're communicating with remoting so
@@ -845,7 +845,7 @@ namespace A
 				{
 					// The first audio service whose name contains this marker counts as the remote
 					// voice input.
-					if (service.G.Contains(BL.G(27862)) == true)
+					if (service.G.Contains(StringTable.G(27862)) == true)
 					{
 						ret = true;
 						
@@ -908,7 +908,7 @@ namespace A
 			morphVoxRunning = false;
 			try
 			{
-				if (System.Diagnostics.Process.GetProcessesByName(BL.G(27881)).Length > 0)
+				if (System.Diagnostics.Process.GetProcessesByName(StringTable.G(27881)).Length > 0)
 				{
 					morphVoxRunning = true;
 				}
@@ -954,7 +954,7 @@ namespace A
 				{
 					// Activator.GetObject only builds a proxy; the server is first contacted by
 					// the IsServerAlive call below.
-					this.voiceRemote = (VoiceRemoting)Activator.GetObject( typeof (ZalriDor.Voice.VoiceRemoting), BL.G(27904) );
+					this.voiceRemote = (VoiceRemoting)Activator.GetObject( typeof (ZalriDor.Voice.VoiceRemoting), StringTable.G(27904) );
 				}
 			}
 
@@ -1004,10 +1004,10 @@ namespace A
 		void FillCharacterList()
 		{
 			characterComboBox.Items.Clear();
-			characterComboBox.Items.Add(BL.G(27975));
+			characterComboBox.Items.Add(StringTable.G(27975));
 			if( characters.Count > 1 )
 			{
-				characterComboBox.Items.Add(BL.G(27994));
+				characterComboBox.Items.Add(StringTable.G(27994));
 				// fill the combobox with CharacterItem objects
 				foreach( CharacterItem item in characters )
 				{
@@ -1298,7 +1298,7 @@ namespace A
 			{
 				ci = obj as CharacterItem;
 			}
-			else if((string)obj!=BL.G(27975))
+			else if((string)obj!=StringTable.G(27975))
 			{
 				bNonNarrator = true;
 			}
@@ -1359,7 +1359,7 @@ namespace A
 			{
 				ci = obj as CharacterItem;
 			}
-			else if((string)obj!=BL.G(27975))
+			else if((string)obj!=StringTable.G(27975))
 			{
 				bNonNarrator = true;
 			}
@@ -2121,7 +2121,7 @@ namespace A
 						}
 						else
 						{
-							DialogResult dr = MessageBox.Show(BL.G(28031));
+							DialogResult dr = MessageBox.Show(StringTable.G(28031));
 						}
 					}
 				}
@@ -2321,7 +2321,7 @@ namespace A
 							// service instead of DR.G.N.
 							foreach(ZO service in UO.G())
 							{
-								if (service.G.Contains(BL.G(27862)) == true)
+								if (service.G.Contains(StringTable.G(27862)) == true)
 								{
 									sVdev = service.G;
 									break;
@@ -2390,11 +2390,11 @@ namespace A
 				// The default name is the speaker, a separator and at most the first 30 characters
 				// of the cleaned line text.
 				string sTxt = LP.N(this.lineTextBox.Text);
-				sTxt = sTxt.Replace(BL.G(2178),string.Empty);
+				sTxt = sTxt.Replace(StringTable.G(2178),string.Empty);
 				if(sTxt.Length>30)
 					sTxt = sTxt.Substring(0,30);
 
-				sTxt = LP.N(this.speakerLabel.Text) + BL.G(4049) + sTxt;
+				sTxt = LP.N(this.speakerLabel.Text) + StringTable.G(4049) + sTxt;
 				this.saveFileDialog.FileName = sTxt;
 				if(DialogResult.OK==this.saveFileDialog.ShowDialog())
 				{
@@ -2521,7 +2521,7 @@ namespace A
 			{
 				ci = obj as CharacterItem;
 			}
-			else if((string)obj!=BL.G(27975))
+			else if((string)obj!=StringTable.G(27975))
 			{
 				bNonNarrator = true;
 			}
@@ -2709,7 +2709,7 @@ namespace A
 
 		private void morphVoxLinkLabel_LinkClicked( object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e )
 		{
-			CC.G( this, BL.G(28099) );
+			CC.G( this, StringTable.G(28099) );
 		}
 
 		/// <summary>
@@ -2726,13 +2726,13 @@ namespace A
 				// it.
 				expandedHeight = this.Height;
 				this.Height = this.MinimumSize.Height;
-				toolTip.SetToolTip(viewCheckBox, BL.G(28208));
+				toolTip.SetToolTip(viewCheckBox, StringTable.G(28208));
 			}
 			else
 			{
 				viewCheckBox.ImageIndex = 0;
 				this.Height = expandedHeight;
-				toolTip.SetToolTip(viewCheckBox, BL.G(28241));
+				toolTip.SetToolTip(viewCheckBox, StringTable.G(28241));
 			}
 		}
 

@@ -38,7 +38,7 @@ namespace A
             vl.Enabled = false;
             vj.p_ = 0f;
             vj.U = 0f;
-            sl.SetToolTip( qe, BL.G(7807));
+            sl.SetToolTip( qe, StringTable.G(7807));
 
             if (resetEditor)
             {
@@ -58,7 +58,7 @@ namespace A
             {
                 my.Clear();
                 R();
-                YC workingSentence = BaseScriptItem.NextSentence(new YC(BL.G(1684), playLineStart, playLineStart), np);
+                YC workingSentence = BaseScriptItem.NextSentence(new YC(StringTable.G(1684), playLineStart, playLineStart), np);
                 bool hitEndPoint = false;
                 while (workingSentence != null && !ns && !hitEndPoint)
                 {
@@ -340,11 +340,11 @@ namespace A
                             int written = 0;
                             byte[] xq = this.G(sentence, voice, maxWritten, ref written);
                             bool filter = false;
-                            // A parenthetical start beginning with BL.G(2211) is synthesized but
+                            // A parenthetical start beginning with StringTable.G(2211) is synthesized but
                             // not queued.
                             if (sentence.Kind == SentenceItemType.ParentheticalStart)
                             {
-                                if (remainingText.Trim().StartsWith(BL.G(2211)))
+                                if (remainingText.Trim().StartsWith(StringTable.G(2211)))
                                 {
                                     filter = true;
                                 }
@@ -365,7 +365,7 @@ namespace A
             }
             else
             {
-                new VoiceItem(BL.G(1684));
+                new VoiceItem(StringTable.G(1684));
                 nh.U(false);
                 // nv is cleared so the next spoken sentence rebuilds the chain. pf is set before
                 // playback so clip data arrives in bjx.
@@ -721,11 +721,11 @@ namespace A
                         nw = nx + 1;
                         nx = nw + text.Length;
                         text = text.Trim();
-                        // Text starting with either marker is replaced by BL.G(2268), the same
+                        // Text starting with either marker is replaced by StringTable.G(2268), the same
                         // text shown when nothing is found.
-                        if (text.StartsWith(BL.G(2214)) || text.StartsWith(BL.G(2243)))
+                        if (text.StartsWith(StringTable.G(2214)) || text.StartsWith(StringTable.G(2243)))
                         {
-                            text = BL.G(2268);
+                            text = StringTable.G(2268);
                         }
                         if (text.Length > 0)
                         {
@@ -734,7 +734,7 @@ namespace A
                     }
                     else
                     {
-                        ScriptController.Current.RaiseSubtitleChanged(this, BL.G(2268));
+                        ScriptController.Current.RaiseSubtitleChanged(this, StringTable.G(2268));
                     }
                 }
             }
@@ -901,13 +901,13 @@ namespace A
                     // The prompt is shown only when both SP.G(16) and SP.G(17) are negative.
                     if (SP.FindStartupOption(16) < 0 && SP.FindStartupOption(17) < 0)
                     {
-                        ErrorDialog dialog = new ErrorDialog(String.Concat(BL.G(7846), voice.TTSVoiceID, BL.G(7949), voice.Name));
+                        ErrorDialog dialog = new ErrorDialog(String.Concat(StringTable.G(7846), voice.TTSVoiceID, StringTable.G(7949), voice.Name));
                         dialog.ShowDialog();
                     }
                 }
                 else if (SP.FindStartupOption(16) < 0 && SP.FindStartupOption(17) < 0)
                 {
-                    ErrorDialog dialog = new ErrorDialog(String.Concat(BL.G(7972), npVoice.Z, BL.G(7949), npVoice.G));
+                    ErrorDialog dialog = new ErrorDialog(String.Concat(StringTable.G(7972), npVoice.Z, StringTable.G(7949), npVoice.G));
                     DialogResult answer = dialog.ShowDialog();
                 }
                 VoiceInfo vInfo = LP.G(spSynth, npVoice.Z);
@@ -929,18 +929,18 @@ namespace A
                             string word = words[i];
                             // The notice is never inserted while between an opening marker and a
                             // closing marker.
-                            if (!insideTag && word.Contains(BL.G(2165)))
+                            if (!insideTag && word.Contains(StringTable.G(2165)))
                             {
                                 insideTag = true;
                             }
-                            else if (insideTag && (word.Contains(BL.G(2168)) || word.Contains(BL.G(2173))))
+                            else if (insideTag && (word.Contains(StringTable.G(2168)) || word.Contains(StringTable.G(2173))))
                             {
                                 insideTag = false;
                             }
-                            spokenText = String.Concat(spokenText, word, BL.G(2178));
+                            spokenText = String.Concat(spokenText, word, StringTable.G(2178));
                             if (i == nagIndex && !insideTag)
                             {
-                                spokenText = String.Concat(spokenText, BL.G(2178), EB.VOICE_LICENSE_NAG, BL.G(2178));
+                                spokenText = String.Concat(spokenText, StringTable.G(2178), EB.VOICE_LICENSE_NAG, StringTable.G(2178));
                             }
                         }
                         nu = 0;
@@ -952,15 +952,15 @@ namespace A
                         for (int i = 0; i < words.Length; i++)
                         {
                             string word = words[i];
-                            if (!insideTag && word.Contains(BL.G(2165)))
+                            if (!insideTag && word.Contains(StringTable.G(2165)))
                             {
                                 insideTag = true;
                             }
-                            else if (insideTag && (word.Contains(BL.G(2168)) || word.Contains(BL.G(2173))))
+                            else if (insideTag && (word.Contains(StringTable.G(2168)) || word.Contains(StringTable.G(2173))))
                             {
                                 insideTag = false;
                             }
-                            spokenText = String.Concat(spokenText, word, BL.G(2178));
+                            spokenText = String.Concat(spokenText, word, StringTable.G(2178));
                             if (i % 15 == 0)
                             {
                                 // Each block of 15 words gets one notice at a random offset within
@@ -970,7 +970,7 @@ namespace A
                             }
                             if (nagIndex != -1 && nagIndex < words.Length && i == nagIndex && !insideTag)
                             {
-                                spokenText = String.Concat(spokenText, BL.G(2178), EB.VOICE_LICENSE_NAG, BL.G(2178));
+                                spokenText = String.Concat(spokenText, StringTable.G(2178), EB.VOICE_LICENSE_NAG, StringTable.G(2178));
                             }
                         }
                     }
@@ -985,12 +985,12 @@ namespace A
                     {
                         ms.Seek(0, SeekOrigin.Begin);
                         byte[] samples = ms.ToArray();
-                        if (ssml.Contains(BL.G(2181)))
+                        if (ssml.Contains(StringTable.G(2181)))
                         {
                             // The value is read from 12 characters after the start of the marker
                             // up to the closing marker.
-                            int valueStart = ssml.IndexOf(BL.G(2181)) + 12;
-                            int valueEnd = ssml.IndexOf(BL.G(2204), valueStart);
+                            int valueStart = ssml.IndexOf(StringTable.G(2181)) + 12;
+                            int valueEnd = ssml.IndexOf(StringTable.G(2204), valueStart);
                             if (valueStart >= 0 && valueEnd > valueStart)
                             {
                                 string value = ssml.Substring(valueStart, valueEnd - valueStart);

@@ -294,12 +294,12 @@ namespace A
                     length = rj.Text.Length;
                 }
                 string name = rj.Text.Substring(firstItem.AbsoluteStart, length).Trim();
-                // Names longer than 40 characters are cut at the first BL.G(2178) found from index
+                // Names longer than 40 characters are cut at the first StringTable.G(2178) found from index
                 // 39 on. The cut is capped at 50 characters, and with no match the name is kept
                 // whole. A match at 45 gives 45 characters, and one at 60 gives 50.
                 if (name.Length > 40)
                 {
-                    int breakIndex = name.IndexOf(BL.G(2178), 39);
+                    int breakIndex = name.IndexOf(StringTable.G(2178), 39);
                     if (-1 != breakIndex)
                     {
                         if (breakIndex > 50)
@@ -313,7 +313,7 @@ namespace A
                     }
                 }
                 name = LP.N(name);
-                oh = name + BL.G(6779);
+                oh = name + StringTable.G(6779);
                 UpdateTitle(oh);
             }
         }
@@ -375,7 +375,7 @@ namespace A
                             mu.Metadata.TimeStamp = importDialog.ScriptDate;
                         }
                         string title = LP.N(importDialog.ScriptTitle);
-                        oh = title + BL.G(6779);
+                        oh = title + StringTable.G(6779);
                         UpdateTitle(oh);
                     }
 
@@ -572,7 +572,7 @@ namespace A
                 ri.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             }
             ri.FileName = string.Empty;
-            ri.Filter = BL.G(8362);
+            ri.Filter = StringTable.G(8362);
 
             if (DialogResult.OK == ri.ShowDialog(this))
             {
@@ -688,14 +688,14 @@ namespace A
             Text = Application.ProductName;
             if (fileName.Length > 0)
             {
-                Text += BL.G(8439) + fileName;
+                Text += StringTable.G(8439) + fileName;
             }
 
             // IsModified must already be set before this runs, or the suffix will not match the
             // state.
             if (IsModified)
             {
-                Text += BL.G(8446);
+                Text += StringTable.G(8446);
             }
         }
 
@@ -710,7 +710,7 @@ namespace A
                 rh.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             }
             rh.FileName = oh;
-            rh.Filter = BL.G(8362);
+            rh.Filter = StringTable.G(8362);
             if (DialogResult.OK == rh.ShowDialog(this))
             {
                 DR.G.R = Path.GetDirectoryName(rh.FileName);
@@ -823,11 +823,11 @@ namespace A
             int infoNumber = default(int);
             string infoText = default(string);
             JS.Z(5377, ref infoNumber, ref infoText);
-            string url = string.Format(BL.G(3922), page, infoText, infoNumber);
+            string url = string.Format(StringTable.G(3922), page, infoText, infoNumber);
             // The product id parameter is appended unless the caller asks for it to be left out.
             if (!omitProductId)
             {
-                url += string.Format(BL.G(8451), 5377);
+                url += string.Format(StringTable.G(8451), 5377);
             }
             CC.G(this, url);
         }
@@ -897,18 +897,18 @@ namespace A
 
             if (openPage)
             {
-                string url = BL.G(8464);
-                url += 5377 + BL.G(8571) + Application.ProductVersion;
+                string url = StringTable.G(8464);
+                url += 5377 + StringTable.G(8571) + Application.ProductVersion;
                 int infoNumber = default(int);
                 string infoText = default(string);
                 if (JS.Z(5377, ref infoNumber, ref infoText))
                 {
-                    url += BL.G(8582) + infoNumber + BL.G(8595) + infoText;
+                    url += StringTable.G(8582) + infoNumber + StringTable.G(8595) + infoText;
                 }
                 // The culture parameter is added only when the UI culture could be read.
                 if (culture.Length > 0)
                 {
-                    url += BL.G(8612) + culture;
+                    url += StringTable.G(8612) + culture;
                 }
                 CC.G(this, url);
             }
@@ -961,18 +961,18 @@ namespace A
 
         private void WebSiteMenuItem_Click(object sender, EventArgs e)
         {
-            OpenSupportPage(BL.G(8625), true);
+            OpenSupportPage(StringTable.G(8625), true);
         }
 
         private void SupportLink1_Click(object sender, EventArgs e)
         {
-            OpenSupportPage(BL.G(8674));
+            OpenSupportPage(StringTable.G(8674));
         }
 
         private void ReportProblemMenuItem_Click(object sender, EventArgs e)
         {
             ProblemReport report = new ProblemReport();
-            report.SetRecipient(BL.G(8775), BL.G(8775), false);
+            report.SetRecipient(StringTable.G(8775), StringTable.G(8775), false);
             string infoText = default(string);
             int infoNumber = default(int);
             JS.G(5377, ref infoText, ref infoNumber);
@@ -980,33 +980,33 @@ namespace A
             body.Append(Environment.NewLine);
             body.Append(Environment.NewLine);
             body.Append(Application.ProductName);
-            body.Append(BL.G(8824));
+            body.Append(StringTable.G(8824));
             body.Append(Application.ProductVersion);
             body.Append(Environment.NewLine);
-            body.Append(BL.G(8837));
+            body.Append(StringTable.G(8837));
             body.Append(Environment.OSVersion);
             body.Append(Environment.NewLine);
-            body.Append(BL.G(8846));
+            body.Append(StringTable.G(8846));
             body.Append(Environment.Version);
             body.Append(Environment.NewLine);
-            body.Append(BL.G(8869));
+            body.Append(StringTable.G(8869));
             body.Append(infoText);
-            report.Send(BL.G(8882), body.ToString());
+            report.Send(StringTable.G(8882), body.ToString());
         }
 
         private void SupportLink2_Click(object sender, EventArgs e)
         {
-            OpenSupportPage(BL.G(8933));
+            OpenSupportPage(StringTable.G(8933));
         }
 
         private void SupportLink3_Click(object sender, EventArgs e)
         {
-            OpenSupportPage(BL.G(9052));
+            OpenSupportPage(StringTable.G(9052));
         }
 
         private void SupportLink4_Click(object sender, EventArgs e)
         {
-            OpenSupportPage(BL.G(9210));
+            OpenSupportPage(StringTable.G(9210));
         }
 
         private void ProductPageMenuItem_Click(object sender, EventArgs e)
@@ -1057,7 +1057,7 @@ namespace A
                 {
                     // Capped at 100. Position 250 of 1000 characters shows 25.
                     int percent = Math.Min(100, position * 100 / rj.Text.Length);
-                    rr.Text = EB.LOCATION + BL.G(2178) + position + BL.G(3995) + rj.Text.Length + BL.G(3113) + percent + BL.G(9344);
+                    rr.Text = EB.LOCATION + StringTable.G(2178) + position + StringTable.G(3995) + rj.Text.Length + StringTable.G(3113) + percent + StringTable.G(9344);
                 }
             }
         }
@@ -1073,7 +1073,7 @@ namespace A
                 rs.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             }
             rs.FileName = string.Empty;
-            rs.Filter = BL.G(9349) + ExportFormats();
+            rs.Filter = StringTable.G(9349) + ExportFormats();
             rs.FilterIndex = DR.G.U;
             if (DialogResult.OK == rs.ShowDialog(this))
             {

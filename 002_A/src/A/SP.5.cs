@@ -682,7 +682,7 @@ namespace A
         // The help file: the topic the dialogs' F1 opens.
         private void QD(object sender, EventArgs e)
         {
-            CC.Z(this, BL.G(909));
+            CC.Z(this, StringTable.G(909));
         }
 
         // Group information: the voice add-on dialog, each add-on with its licence state.

@@ -15,7 +15,6 @@ using System.Drawing.Text;
 using Microsoft.Win32;
 using System.Configuration;
 using System.Globalization;
-using StringTable = A.BL;
 using JScriptSout = A.JO;
 using SpeechSynthesizerWrapper = A.NP;
 using SpeechOut = A.JO;

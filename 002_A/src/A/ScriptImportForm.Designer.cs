@@ -120,13 +120,13 @@ public sealed partial class ScriptImportForm{
  this.nameColumn.Name="ColumnName";
  this.nameColumn.HeaderText="Character";
  this.nameColumn.DataPropertyName="ActorName";
- this.genderColumn.Name=BL.G(47815);
+ this.genderColumn.Name=StringTable.G(47815);
  this.genderColumn.HeaderText="Gender";
  this.genderColumn.DataPropertyName="ActorGender";
- this.ageColumn.Name=BL.G(47840);
+ this.ageColumn.Name=StringTable.G(47840);
  this.ageColumn.HeaderText="Age";
  this.ageColumn.DataPropertyName="ActorAge";
- this.reassignColumn.Name=BL.G(47859);
+ this.reassignColumn.Name=StringTable.G(47859);
  this.reassignColumn.HeaderText="Reassign";
  this.reassignColumn.DataPropertyName="Reassign";
  this.actorGrid.AutoGenerateColumns=false;

@@ -144,7 +144,7 @@ public sealed partial class ScriptImportForm:Form{
  private void LoadRtfReplacements(){
  System.Reflection.Assembly assembly=System.Reflection.Assembly.GetEntryAssembly();
  if(null!=assembly){
- System.IO.Stream stream=assembly.GetManifestResourceStream(BL.G(31158));
+ System.IO.Stream stream=assembly.GetManifestResourceStream(StringTable.G(31158));
  if(stream!=null){
  int length=(int)stream.Length;
  byte[] buffer=new byte[length];
@@ -214,8 +214,8 @@ public sealed partial class ScriptImportForm:Form{
  private void LoadScriptFile(){FileInfo file = new FileInfo(loadPath);
  string fileName=Path.GetFileName(loadPath);
  presetFormat=false;
- ScriptController.Current.RaiseProgressChanged(this,BL.G(26211)+file.Extension.ToLower()+BL.G(47283),BL.G(26211)+fileName,25f);
- if(file.Extension.ToLower()==BL.G(47294)){
+ ScriptController.Current.RaiseProgressChanged(this,StringTable.G(26211)+file.Extension.ToLower()+StringTable.G(47283),StringTable.G(26211)+fileName,25f);
+ if(file.Extension.ToLower()==StringTable.G(47294)){
  try{
  // Opening and closing the file first turns a lock held by another program into the IOException
  // handled below.
@@ -228,15 +228,15 @@ public sealed partial class ScriptImportForm:Form{
  MessageBox.Show(System.String.Format(EB.DOC_LOCKED_BY_APP,file.Name));
  cancelled=true;
  }
- } else if(file.Extension.ToLower()==BL.G(47303)){
+ } else if(file.Extension.ToLower()==StringTable.G(47303)){
  try{
- string converter=System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath,BL.G(47312));
+ string converter=System.IO.Path.Combine(System.Windows.Forms.Application.StartupPath,StringTable.G(47312));
  if(System.IO.File.Exists(converter)){
  string tempFolder=System.IO.Path.GetTempPath();
  // A Guid in the name keeps concurrent conversions from sharing a temp file.
- string tempName=string.Concat(BL.G(47339),Guid.NewGuid(),BL.G(7050));
+ string tempName=string.Concat(StringTable.G(47339),Guid.NewGuid(),StringTable.G(7050));
  string tempFile=Path.Combine(tempFolder,tempName);
- string arguments=string.Concat(new string[]{BL.G(47366),fileTextBox.Text,BL.G(47391),tempFile,BL.G(3413)});
+ string arguments=string.Concat(new string[]{StringTable.G(47366),fileTextBox.Text,StringTable.G(47391),tempFile,StringTable.G(3413)});
  Process converterProcess=new Process(){StartInfo={CreateNoWindow=false,WindowStyle=ProcessWindowStyle.Hidden,FileName=converter,Arguments=arguments}};
  converterProcess.Start();
  // Waits at most 30 seconds. If the output file is missing after that, the load is treated as
@@ -253,18 +253,18 @@ public sealed partial class ScriptImportForm:Form{
  this.TrimLeadingBlankLines();
  scriptNode=ParseText(scriptText, false);
  } else {
- MessageBox.Show(BL.G(47398));
+ MessageBox.Show(StringTable.G(47398));
  cancelled=true;
  }
  } else {
- MessageBox.Show(BL.G(47503));
+ MessageBox.Show(StringTable.G(47503));
  cancelled=true;
  }
  } catch{
- MessageBox.Show(BL.G(47649));
+ MessageBox.Show(StringTable.G(47649));
  cancelled=true;
  }
- } else if(file.Extension.ToLower()==BL.G(47694)){
+ } else if(file.Extension.ToLower()==StringTable.G(47694)){
  try{
  RichTextBox richTextBox=new RichTextBox();
  richTextBox.LoadFile(fileTextBox.Text);
@@ -272,7 +272,7 @@ public sealed partial class ScriptImportForm:Form{
  // text by position.
  rtfText=richTextBox.Rtf;
  scriptText=richTextBox.Text;
- rtfText=LP.G(rtfText,BL.G(47703),BL.G(31652),"");
+ rtfText=LP.G(rtfText,StringTable.G(47703),StringTable.G(31652),"");
  scriptNode=ParseRtf(rtfText, scriptText);
  } catch(System.IO.IOException){
  MessageBox.Show(System.String.Format(EB.DOC_LOCKED_BY_APP,file.Name));
@@ -293,19 +293,19 @@ public sealed partial class ScriptImportForm:Form{
  cancelled=true;
  }
  }
- string message=BL.G(47716);
+ string message=StringTable.G(47716);
  // A cancelled load clears scriptText, so the parse step later keeps the existing node instead of
  // reparsing text.
  if(cancelled){
  scriptText=string.Empty;
- message=BL.G(47749);
+ message=StringTable.G(47749);
  }
- ScriptController.Current.RaiseProgressChanged(this,BL.G(26211)+file.Extension.ToLower()+BL.G(47283),message,100f);
+ ScriptController.Current.RaiseProgressChanged(this,StringTable.G(26211)+file.Extension.ToLower()+StringTable.G(47283),message,100f);
  ScriptController.Current.RaiseOperationCompleted(this,cancelled);
  }
  private int ReadSecondIndent(string rtf,int end,int defaultValue){
  int result=defaultValue;
- int tagIndex=rtf.LastIndexOf(BL.G(31771),end);
+ int tagIndex=rtf.LastIndexOf(StringTable.G(31771),end);
  if(-1!=tagIndex){
  // The digits are read from three characters past the match, so the tag must be three characters
  // long. A minus sign is not a digit, so a negative value yields defaultValue. A digit run too
@@ -329,7 +329,7 @@ public sealed partial class ScriptImportForm:Form{
  return result;
  }
  private int ReadSpacing(string rtf,int end,int defaultValue){int result = defaultValue;
- int tagIndex=rtf.LastIndexOf(BL.G(31757),end);
+ int tagIndex=rtf.LastIndexOf(StringTable.G(31757),end);
  if(-1!=tagIndex){
  int numberStart=tagIndex+3;
  int numberEnd=numberStart;
@@ -351,7 +351,7 @@ public sealed partial class ScriptImportForm:Form{
  }
  private int ReadBreakCount(string rtf,int end){
  int result=0;
- int tagIndex=rtf.LastIndexOf(BL.G(47780),end);
+ int tagIndex=rtf.LastIndexOf(StringTable.G(47780),end);
  if(-1!=tagIndex){
  int numberStart=tagIndex+3;
  int numberEnd=numberStart;
@@ -372,7 +372,7 @@ public sealed partial class ScriptImportForm:Form{
  return result;
  }
  private int ReadIndent(string rtf,int end,int defaultValue){int result = defaultValue;
- int tagIndex=rtf.LastIndexOf(BL.G(31764),end);
+ int tagIndex=rtf.LastIndexOf(StringTable.G(31764),end);
  if(-1!=tagIndex){
  int numberStart=tagIndex+3;
  int numberEnd=numberStart;
@@ -399,8 +399,8 @@ public sealed partial class ScriptImportForm:Form{
  /// </summary>
  private XmlNode ParseRtf(string rtf,string text){
  xmlDocument.RemoveAll();
- XmlNode root=xmlDocument.CreateElement(BL.G(47787));xmlDocument.AppendChild(root);
- int start=rtf.IndexOf(BL.G(47804));string paragraphMark=BL.G(31900);
+ XmlNode root=xmlDocument.CreateElement(StringTable.G(47787));xmlDocument.AppendChild(root);
+ int start=rtf.IndexOf(StringTable.G(47804));string paragraphMark=StringTable.G(31900);
  int end=rtf.IndexOf(paragraphMark);
  int indent=288;
  int lastIndent=288;
@@ -420,7 +420,7 @@ public sealed partial class ScriptImportForm:Form{
  indent=lastIndent;
  secondIndent=lastSecondIndent;
  spacing=lastSpacing;
- int controlIndex=segment.IndexOf(BL.G(25462));
+ int controlIndex=segment.IndexOf(StringTable.G(25462));
  while(-1!=controlIndex){
  // Text before the control is counted and dropped, so the control always sits at index 0. The
  // Substring(0, ...) and StartsWith checks below rely on that.
@@ -433,8 +433,8 @@ public sealed partial class ScriptImportForm:Form{
  // A control word ends at the next control marker or space, whichever comes first. A terminating
  // space is removed with the word.
  int wordEnd=segment.Length;
- int nextControl=segment.IndexOf(BL.G(25462),1);
- int nextSpace=segment.IndexOf(BL.G(2178),1);
+ int nextControl=segment.IndexOf(StringTable.G(25462),1);
+ int nextSpace=segment.IndexOf(StringTable.G(2178),1);
  bool endsWithSpace=false;
  if(-1!=nextControl && nextControl<wordEnd){
  wordEnd=nextControl;
@@ -447,18 +447,18 @@ public sealed partial class ScriptImportForm:Form{
  if(rtfReplacements.ContainsKey(controlWord)){
  replacement=rtfReplacements[controlWord];
  }
- if(controlWord.StartsWith(BL.G(31764))){
+ if(controlWord.StartsWith(StringTable.G(31764))){
  // The value is searched backwards from the end of the remaining segment, so the last occurrence
  // in this paragraph is the one that wins.
  indent=this.ReadIndent(segment,segment.Length-1,0);
  }
- if(controlWord.StartsWith(BL.G(31771))){
+ if(controlWord.StartsWith(StringTable.G(31771))){
  secondIndent=this.ReadSecondIndent(segment,segment.Length-1,0);
  }
- if(controlWord.StartsWith(BL.G(31757))){
+ if(controlWord.StartsWith(StringTable.G(31757))){
  spacing=this.ReadSpacing(segment,segment.Length-1,0);
  }
- if(controlWord.StartsWith(BL.G(47780))){
+ if(controlWord.StartsWith(StringTable.G(47780))){
  hasBreak=true;breakCount=this.ReadBreakCount(segment,segment.Length-1);
  }
  int removeLength=wordEnd;
@@ -471,26 +471,26 @@ public sealed partial class ScriptImportForm:Form{
  }
  } else if('\''==nextChar){
  // A four-character escape is replaced by one placeholder so it still counts toward textLength.
- segment=segment.Remove(0,4);segment=segment.Insert(0,BL.G(23097));
- } else if(segment.StartsWith(BL.G(31934))){
- segment=segment.Remove(0,2);segment=segment.Insert(0,BL.G(23097));
- } else if(segment.StartsWith(BL.G(31939))){
- segment=segment.Remove(0,2);segment=segment.Insert(0,BL.G(23097));
- } else if(segment.StartsWith(BL.G(31944))){
- segment=segment.Remove(0,2);segment=segment.Insert(0,BL.G(23097));
- } else if(segment.StartsWith(BL.G(23732))){
- segment=segment.Remove(0,2);segment=segment.Insert(0,BL.G(23097));
- } else if(segment.StartsWith(BL.G(31949))){
- segment=segment.Remove(0,2);segment=segment.Insert(0,BL.G(23097));
- } else if(segment.StartsWith(BL.G(31954))){
- segment=segment.Remove(0,2);segment=segment.Insert(0,BL.G(23097));
- } else if(segment.StartsWith(BL.G(31959))){
- segment=segment.Remove(0,2);segment=segment.Insert(0,BL.G(23097));
- } else if(segment.StartsWith(BL.G(25462))){
- segment=segment.Remove(0,1);segment=segment.Insert(0,BL.G(23097));
+ segment=segment.Remove(0,4);segment=segment.Insert(0,StringTable.G(23097));
+ } else if(segment.StartsWith(StringTable.G(31934))){
+ segment=segment.Remove(0,2);segment=segment.Insert(0,StringTable.G(23097));
+ } else if(segment.StartsWith(StringTable.G(31939))){
+ segment=segment.Remove(0,2);segment=segment.Insert(0,StringTable.G(23097));
+ } else if(segment.StartsWith(StringTable.G(31944))){
+ segment=segment.Remove(0,2);segment=segment.Insert(0,StringTable.G(23097));
+ } else if(segment.StartsWith(StringTable.G(23732))){
+ segment=segment.Remove(0,2);segment=segment.Insert(0,StringTable.G(23097));
+ } else if(segment.StartsWith(StringTable.G(31949))){
+ segment=segment.Remove(0,2);segment=segment.Insert(0,StringTable.G(23097));
+ } else if(segment.StartsWith(StringTable.G(31954))){
+ segment=segment.Remove(0,2);segment=segment.Insert(0,StringTable.G(23097));
+ } else if(segment.StartsWith(StringTable.G(31959))){
+ segment=segment.Remove(0,2);segment=segment.Insert(0,StringTable.G(23097));
+ } else if(segment.StartsWith(StringTable.G(25462))){
+ segment=segment.Remove(0,1);segment=segment.Insert(0,StringTable.G(23097));
  }
  }
- controlIndex=segment.IndexOf(BL.G(25462));
+ controlIndex=segment.IndexOf(StringTable.G(25462));
  }
  textLength+=segment.Length;
  // An explicit break adds an empty entry before this paragraph, except at the very start. Without
@@ -517,7 +517,7 @@ public sealed partial class ScriptImportForm:Form{
  return root;
  }
  private XmlNode ParseText(string text,bool splitEveryLine){
- xmlDocument.RemoveAll();XmlNode root = xmlDocument.CreateElement(BL.G(47787));xmlDocument.AppendChild(root);
+ xmlDocument.RemoveAll();XmlNode root = xmlDocument.CreateElement(StringTable.G(47787));xmlDocument.AppendChild(root);
  string block=string.Empty;
  int start=0;
  int previousIndent=-1;
@@ -525,7 +525,7 @@ public sealed partial class ScriptImportForm:Form{
  int blockWidth=-1;
  int blockLevel=0;
  int blockSpacing=0;
- int end=text.IndexOf(BL.G(2268));
+ int end=text.IndexOf(StringTable.G(2268));
  bool done=false;
  string previousLine=string.Empty;
  // The loop continues while another separator exists or unread text remains. A last line without a
@@ -548,7 +548,7 @@ public sealed partial class ScriptImportForm:Form{
  int indent=leading;
  if(trimmedLength==0){
  indent=0;
- }string blockText=LP.G(block,BL.G(2211),BL.G(3118),"");
+ }string blockText=LP.G(block,StringTable.G(2211),StringTable.G(3118),"");
  string blockUpper=blockText.ToUpper();
  string lineUpper=trimmed.ToUpper();
  bool blockIsUpper=false;
@@ -592,7 +592,7 @@ public sealed partial class ScriptImportForm:Form{
  } else if(previousIndent>=0){
  if(block.Length>0){
  // Lines in one block are joined with the same separator used to split them.
- block+=BL.G(2268);
+ block+=StringTable.G(2268);
  }
  }
  // The width is 75 for every block that has received a line. -1 only reaches LP.G on a flush that
@@ -602,7 +602,7 @@ public sealed partial class ScriptImportForm:Form{
  previousIndent=indent;
  if(end<text.Length-1){
  start=end+1;
- end=text.IndexOf(BL.G(2268),start);
+ end=text.IndexOf(StringTable.G(2268),start);
  } else {
  LP.G(xmlDocument,root,block,blockIndent,blockWidth,blockLevel,blockSpacing,false);
  done=true;
@@ -613,15 +613,15 @@ public sealed partial class ScriptImportForm:Form{
  private void TrimLeadingBlankLines(){
  // Appending a separator guarantees the last line is terminated so the scan below finds it. The
  // final TrimEnd removes it again. Text that is all blank ends up empty.
- scriptText=scriptText.Replace(BL.G(7059),string.Empty);scriptText+=BL.G(2268);
- int lineEnd=scriptText.IndexOf(BL.G(2268));
+ scriptText=scriptText.Replace(StringTable.G(7059),string.Empty);scriptText+=StringTable.G(2268);
+ int lineEnd=scriptText.IndexOf(StringTable.G(2268));
  bool blank=true;
  while(!(-1==lineEnd) && blank){
  if(scriptText.Substring(0,lineEnd+1).Trim().Length>0){
  blank=false;
  } else {
  scriptText=scriptText.Substring(lineEnd+1);
- lineEnd=scriptText.IndexOf(BL.G(2268));
+ lineEnd=scriptText.IndexOf(StringTable.G(2268));
  }
  }
  scriptText=scriptText.TrimEnd(new char[0]);
@@ -830,17 +830,17 @@ public sealed partial class ScriptImportForm:Form{
  actorSetups.Clear();
  // A combo column must contain every value its bound property can hold, otherwise the grid raises
  // DataError.
- DataGridViewComboBoxColumn genderComboColumn=actorGrid.Columns[BL.G(47815)] as DataGridViewComboBoxColumn;
+ DataGridViewComboBoxColumn genderComboColumn=actorGrid.Columns[StringTable.G(47815)] as DataGridViewComboBoxColumn;
  genderComboColumn.Items.Clear();
  foreach(System.Speech.Synthesis.VoiceGender gender in System.Enum.GetValues(typeof(System.Speech.Synthesis.VoiceGender))){
  genderComboColumn.Items.Add(gender);
  }
- DataGridViewComboBoxColumn ageComboColumn=actorGrid.Columns[BL.G(47840)] as DataGridViewComboBoxColumn;
+ DataGridViewComboBoxColumn ageComboColumn=actorGrid.Columns[StringTable.G(47840)] as DataGridViewComboBoxColumn;
  ageComboColumn.Items.Clear();
  foreach(System.Speech.Synthesis.VoiceAge age in System.Enum.GetValues(typeof(System.Speech.Synthesis.VoiceAge))){
  ageComboColumn.Items.Add(age);
  }
- DataGridViewComboBoxColumn reassignComboColumn=actorGrid.Columns[BL.G(47859)] as DataGridViewComboBoxColumn;
+ DataGridViewComboBoxColumn reassignComboColumn=actorGrid.Columns[StringTable.G(47859)] as DataGridViewComboBoxColumn;
  reassignComboColumn.Items.Clear();
  reassignComboColumn.Items.Add(EB.NONE.ToUpper());
  reassignComboColumn.Items.Add(EB.NOT_ACTOR.ToUpper());
@@ -913,8 +913,8 @@ public sealed partial class ScriptImportForm:Form{
  }
  }
  }}
- private void OnActorCellEnter(object sender,DataGridViewCellEventArgs e){if(actorGrid.CurrentCell.EditType.ToString()==BL.G(47888)){
- SendKeys.Send(BL.G(47999));
+ private void OnActorCellEnter(object sender,DataGridViewCellEventArgs e){if(actorGrid.CurrentCell.EditType.ToString()==StringTable.G(47888)){
+ SendKeys.Send(StringTable.G(47999));
  }}
  private void OnAutoDetectCheckedChanged(object sender,System.EventArgs e){
  if(autoDetectRadioButton.Checked){
@@ -935,7 +935,7 @@ public sealed partial class ScriptImportForm:Form{
  }
  }
  private void OnHelpRequested(object sender,HelpEventArgs e){
- CC.Z(this,BL.G(909));
+ CC.Z(this,StringTable.G(909));
  }
  protected override void Dispose(bool disposing){
  if(disposing){

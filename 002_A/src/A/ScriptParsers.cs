@@ -75,7 +75,7 @@ namespace A
             {
                 string text = lines[i].Trim();
                 // An inline cue may stand at the start of any line of a paragraph; each one counts.
-                string[] paragraphLines = lines[i].Split(new string[] { BL.G(2268) }, StringSplitOptions.None);
+                string[] paragraphLines = lines[i].Split(new string[] { StringTable.G(2268) }, StringSplitOptions.None);
                 int colonCues = paragraphLines.Count(line => IsInlineCue(ColonCue, line.Trim()));
                 int periodCues = paragraphLines.Count(line => IsInlineCue(PeriodCue, line.Trim()));
                 if (colonCues > 0)
@@ -236,7 +236,7 @@ namespace A
             for (int index = 0; index < lines.Count; index++)
             {
                 int lineStart = _indexStarts[index];
-                foreach (string value in lines[index].SelectSingleNode(EB.VALUE).InnerText.Split(new string[] { BL.G(2268) }, StringSplitOptions.None))
+                foreach (string value in lines[index].SelectSingleNode(EB.VALUE).InnerText.Split(new string[] { StringTable.G(2268) }, StringSplitOptions.None))
                 {
                     string text = value.TrimStart();
                     if (!isStartScene(index) && ScriptLayoutDetector.IsInlineCue(cuePattern, text.TrimEnd()))
@@ -256,7 +256,7 @@ namespace A
                             cueLengths.Add(lineStart, value.Length - text.Length + text.IndexOf(name) + name.Length + 1);
                         }
                     }
-                    lineStart += value.Length + BL.G(2268).Length;
+                    lineStart += value.Length + StringTable.G(2268).Length;
                 }
                 setProgressBar(index + 1, 2, lines.Count);
             }

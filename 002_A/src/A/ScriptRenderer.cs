@@ -276,7 +276,7 @@ namespace A
             // sample rate, matching how PlaySoundFile compares them.
             if (!writer.G(DR.G.z_, DR.G.O, (int)DR.G.Z))
             {
-                MessageBox.Show(BL.G(1600), BL.G(1659));
+                MessageBox.Show(StringTable.G(1600), StringTable.G(1659));
                 return false;
             }
 
@@ -444,7 +444,7 @@ namespace A
                     position = 0;
                     elapsedTime = 0L;
 
-                    YC sentence = BaseScriptItem.NextSentence(new YC(BL.G(1684), -1, -1), scriptText);
+                    YC sentence = BaseScriptItem.NextSentence(new YC(StringTable.G(1684), -1, -1), scriptText);
                     while (sentence != null && !cancelled)
                     {
                         sentence = BaseScriptItem.ResolveVoiceOver(sentence);
@@ -466,12 +466,12 @@ namespace A
                 }
                 else
                 {
-                    ErrorDialog dialog = new ErrorDialog(BL.G(1699) +
-                                                                       BL.G(1949) +
-                                                                       BL.G(2079) +
-                                                                       BL.G(2079) +
+                    ErrorDialog dialog = new ErrorDialog(StringTable.G(1699) +
+                                                                       StringTable.G(1949) +
+                                                                       StringTable.G(2079) +
+                                                                       StringTable.G(2079) +
                                                                        EB.NO_TTS_VOICES +
-                                                                       BL.G(2084) +
+                                                                       StringTable.G(2084) +
                                                                        product);
                     dialog.ShowDialog();
                 }
@@ -479,7 +479,7 @@ namespace A
             }
             catch (Exception ex)
             {
-                product = product + BL.G(2099) + ex.Message + BL.G(2154) + ex.StackTrace;
+                product = product + StringTable.G(2099) + ex.Message + StringTable.G(2154) + ex.StackTrace;
                 ErrorDialog errorDialog = new ErrorDialog(product);
                 errorDialog.ShowDialog();
             }
@@ -761,23 +761,23 @@ namespace A
                                     string word = words[i];
                                     // The opening marker starts a say-as span; either of two
                                     // closing markers ends it.
-                                    if (false == inSayAs && word.Contains(BL.G(2165)))
+                                    if (false == inSayAs && word.Contains(StringTable.G(2165)))
                                     {
                                         inSayAs = true;
                                     }
                                     else if (true == inSayAs)
                                     {
-                                        if (word.Contains(BL.G(2168)) || word.Contains(BL.G(2173)))
+                                        if (word.Contains(StringTable.G(2168)) || word.Contains(StringTable.G(2173)))
                                         {
                                             inSayAs = false;
                                         }
                                     }
-                                    spokenText += word + BL.G(2178);
+                                    spokenText += word + StringTable.G(2178);
                                     if (i == noticeIndex)
                                     {
                                         if (!inSayAs) //don't insert the notice if we're in a <say-as> tag.
                                         {
-                                            spokenText += BL.G(2178) + EB.VOICE_LICENSE_NAG + BL.G(2178);
+                                            spokenText += StringTable.G(2178) + EB.VOICE_LICENSE_NAG + StringTable.G(2178);
                                         }
                                     }
                                 }
@@ -793,18 +793,18 @@ namespace A
                                 for (int i = 0; i < words.Length; i++)
                                 {
                                     string word = words[i];
-                                    if (false == inSayAs && word.Contains(BL.G(2165)))
+                                    if (false == inSayAs && word.Contains(StringTable.G(2165)))
                                     {
                                         inSayAs = true;
                                     }
                                     else if (true == inSayAs)
                                     {
-                                        if (word.Contains(BL.G(2168)) || word.Contains(BL.G(2173)))
+                                        if (word.Contains(StringTable.G(2168)) || word.Contains(StringTable.G(2173)))
                                         {
                                             inSayAs = false;
                                         }
                                     }
-                                    spokenText += word + BL.G(2178);
+                                    spokenText += word + StringTable.G(2178);
                                     // One notice position is picked per block of NoticeInterval
                                     // words, at random within the block. A position past the last
                                     // word is dropped. This branch never resets wordsSinceNotice.
@@ -816,7 +816,7 @@ namespace A
                                     {
                                         if (!inSayAs) //don't insert the notice if we're in a <say-as> tag.
                                         {
-                                            spokenText += BL.G(2178) + EB.VOICE_LICENSE_NAG + BL.G(2178);
+                                            spokenText += StringTable.G(2178) + EB.VOICE_LICENSE_NAG + StringTable.G(2178);
                                         }
                                     }
                                 }
@@ -853,11 +853,11 @@ namespace A
                                 // marker, replaces near-empty output (under 100 bytes) with that
                                 // much silence. For example, 500 ms gives 500 × 44100 / 1000 =
                                 // 22050 zero bytes.
-                                if (ssml.Contains(BL.G(2181)))
+                                if (ssml.Contains(StringTable.G(2181)))
                                 {
                                     int valueStart, valueEnd, silenceMs;
-                                    valueStart = ssml.IndexOf(BL.G(2181)) + 12;
-                                    valueEnd = ssml.IndexOf(BL.G(2204), valueStart);
+                                    valueStart = ssml.IndexOf(StringTable.G(2181)) + 12;
+                                    valueEnd = ssml.IndexOf(StringTable.G(2204), valueStart);
                                     if (valueStart >= 0 && valueEnd > valueStart)
                                     {
                                         string value = ssml.Substring(valueStart, valueEnd - valueStart);
@@ -934,7 +934,7 @@ namespace A
                                 // Its duration is still counted and its frames still rendered.
                                 if (sentence.Kind == SentenceItemType.ParentheticalStart)
                                 {
-                                    if (text.Trim().StartsWith(BL.G(2211)))
+                                    if (text.Trim().StartsWith(StringTable.G(2211)))
                                     {
                                         skipOutput = true;
                                     }
@@ -978,7 +978,7 @@ namespace A
                 // Voice-overs play with neutral writer settings. Clearing currentCharacter forces
                 // the next spoken line to reapply its character's voice.
                 writer.Z(false);
-                VoiceItem plainVoice = new VoiceItem(BL.G(1684));
+                VoiceItem plainVoice = new VoiceItem(StringTable.G(1684));
                 writer.G(1.0f);
                 writer.Z(0f, 0f);
                 writer.G(plainVoice.GlobalEQ);
@@ -1048,15 +1048,15 @@ namespace A
                             subtitle = subtitle.Trim();
                             // Subtitles starting with either marker are shown as the blank
                             // subtitle.
-                            if (subtitle.StartsWith(BL.G(2214)) || subtitle.StartsWith(BL.G(2243)))
-                                subtitle = BL.G(2268);
+                            if (subtitle.StartsWith(StringTable.G(2214)) || subtitle.StartsWith(StringTable.G(2243)))
+                                subtitle = StringTable.G(2268);
       
                             if(subtitle.Length > 0)
                                 ScriptController.Current.RaiseSubtitleChanged(this, subtitle);
                         }
                         else
                         {
-                            ScriptController.Current.RaiseSubtitleChanged(this, BL.G(2268));
+                            ScriptController.Current.RaiseSubtitleChanged(this, StringTable.G(2268));
                         }
                         subtitleChanged = true;
                     }

@@ -8,7 +8,6 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Reflection;
 using System.Collections.Generic;
-using StringTable = A.BL;
 
 namespace A
 {

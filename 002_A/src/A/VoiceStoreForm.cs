@@ -44,7 +44,7 @@ namespace A {
 
 			DataGridViewImageColumn column3 = new DataGridViewImageColumn();
 			column3.Name = "ColumnActivated";
-			column3.HeaderText = BL.G(633);
+			column3.HeaderText = StringTable.G(633);
 			column3.Width = 76;
 			column3.FillWeight = .032f * 1000f;
 			column3.DisplayIndex = 2;
@@ -144,7 +144,7 @@ namespace A {
 				buttonActivate.ForeColor = Color.DarkRed;
 			}
 			else {
-				buttonActivate.Text = BL.G(703);
+				buttonActivate.Text = StringTable.G(703);
 				buttonActivate.ForeColor = Color.ForestGreen;
 			}
 		}
@@ -184,7 +184,7 @@ namespace A {
 				flag = true;
 			}
 			else {
-				if (JS.G(productId, BL.G(736), holder.ProductName, null)) {
+				if (JS.G(productId, StringTable.G(736), holder.ProductName, null)) {
 					flag = true;
 				}
 			}
@@ -243,7 +243,7 @@ namespace A {
 					if (!System.IO.Directory.Exists(commonAppDataRoot)) {
 						System.IO.DirectoryInfo rootInfo = System.IO.Directory.CreateDirectory(commonAppDataRoot);
 					}
-					string sbFolder = System.IO.Path.Combine(commonAppDataRoot, BL.G(65));
+					string sbFolder = System.IO.Path.Combine(commonAppDataRoot, StringTable.G(65));
 					if (!System.IO.Directory.Exists(sbFolder)) {
 						System.IO.DirectoryInfo sbInfo = System.IO.Directory.CreateDirectory(sbFolder);
 					}
@@ -496,7 +496,7 @@ namespace A {
 			columnInstalled.Name = "ColumnInstalled";
 			columnInstalled.ReadOnly = true;
 			columnActivated.FillWeight = 32.76142f;
-			columnActivated.HeaderText = BL.G(633);
+			columnActivated.HeaderText = StringTable.G(633);
 			columnActivated.Name = "ColumnActivated";
 			columnActivated.ReadOnly = true;
 			columnActivated.Resizable = DataGridViewTriState.True;

@@ -39,7 +39,7 @@ namespace A
 					if (style != -1)
 					{
 						string text = strStartTag.Substring(style + 1).Trim();
-						if (text.ToLower().StartsWith(BL.G(25570)))
+						if (text.ToLower().StartsWith(StringTable.G(25570)))
 						{
 							string tag = strStartTag.Substring(0, style).Trim();
 							strStartTag = text + ".*" + tag;

@@ -45,7 +45,7 @@ namespace ZalriDor.ScreenplayViewer
 		public void SaveToXml(XmlDocument xmlDocument, XmlNode xmlNode)
 		{
 			IFormatProvider provider = A.PC.G();
-			XmlNode eqNode = xmlDocument.CreateElement(A.BL.G(4492));
+			XmlNode eqNode = xmlDocument.CreateElement(A.StringTable.G(4492));
 
 			XmlNode node = xmlDocument.CreateElement("Name");
 			node.InnerText = _name;

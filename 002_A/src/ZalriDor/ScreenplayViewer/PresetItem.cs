@@ -50,7 +50,7 @@ namespace ZalriDor.ScreenplayViewer
         {
             _presetFile = presetFile;
             _productID = string.Empty;
-            _productVersion = A.BL.G(736);
+            _productVersion = A.StringTable.G(736);
             _presetName = string.Empty;
             _requiresCertificate = false;
             _requiresPurchase = false;
@@ -73,7 +73,7 @@ namespace ZalriDor.ScreenplayViewer
             _comments = string.Empty;
             _timbreOffset = 0f;
             _truePitch = 0f;
-            _eq = new EqualizerItem(presetName + A.BL.G(5284));
+            _eq = new EqualizerItem(presetName + A.StringTable.G(5284));
             _tdMode = true;
             _favorite = false;
             _productName = productName;
@@ -226,7 +226,7 @@ namespace ZalriDor.ScreenplayViewer
 
             // Any product ID other than this fixed one forces both flags to true, overriding the
             // arguments passed in.
-            if (_productID != A.BL.G(5021))
+            if (_productID != A.StringTable.G(5021))
             {
                 _requiresCertificate = true;
                 _requiresPurchase = true;
@@ -255,35 +255,35 @@ namespace ZalriDor.ScreenplayViewer
             // Load parses with the same provider, so the float text written here reads back the
             // same.
             IFormatProvider provider = A.PC.G();
-            XmlNode presetNode = xmlDocument.CreateElement(A.BL.G(5004));
+            XmlNode presetNode = xmlDocument.CreateElement(A.StringTable.G(5004));
 
-            XmlNode node = xmlDocument.CreateElement(A.BL.G(5030));
+            XmlNode node = xmlDocument.CreateElement(A.StringTable.G(5030));
             node.InnerText = PresetID.ToString();
             presetNode.AppendChild(node);
             // The newline text nodes only lay out the file; the reader selects elements by name.
             presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
 
-            node = xmlDocument.CreateElement(A.BL.G(5051));
+            node = xmlDocument.CreateElement(A.StringTable.G(5051));
             node.InnerText = PresetName.ToString();
             presetNode.AppendChild(node);
             presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
 
-            node = xmlDocument.CreateElement(A.BL.G(5072));
+            node = xmlDocument.CreateElement(A.StringTable.G(5072));
             node.InnerText = TruePitch.ToString(provider);
             presetNode.AppendChild(node);
             presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
 
-            node = xmlDocument.CreateElement(A.BL.G(5091));
+            node = xmlDocument.CreateElement(A.StringTable.G(5091));
             node.InnerText = TimbreOffset.ToString(provider);
             presetNode.AppendChild(node);
             presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
 
-            node = xmlDocument.CreateElement(A.BL.G(5116));
+            node = xmlDocument.CreateElement(A.StringTable.G(5116));
             node.InnerText = TimbreStength.ToString(provider);
             presetNode.AppendChild(node);
             presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
 
-            node = xmlDocument.CreateElement(A.BL.G(5145));
+            node = xmlDocument.CreateElement(A.StringTable.G(5145));
             node.InnerText = SampleFile.ToString();
             presetNode.AppendChild(node);
             presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
@@ -292,7 +292,7 @@ namespace ZalriDor.ScreenplayViewer
             // they are absent.
             if (Icon != null)
             {
-                node = xmlDocument.CreateElement(A.BL.G(5166));
+                node = xmlDocument.CreateElement(A.StringTable.G(5166));
                 node.InnerText = Icon.ToString();
                 presetNode.AppendChild(node);
                 presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
@@ -300,7 +300,7 @@ namespace ZalriDor.ScreenplayViewer
 
             if (Comments != null)
             {
-                node = xmlDocument.CreateElement(A.BL.G(5177));
+                node = xmlDocument.CreateElement(A.StringTable.G(5177));
                 node.InnerText = Comments;
                 presetNode.AppendChild(node);
                 presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
@@ -314,11 +314,11 @@ namespace ZalriDor.ScreenplayViewer
             if (_effects != null)
             {
                 bool first = true;
-                node = xmlDocument.CreateElement(A.BL.G(5194));
+                node = xmlDocument.CreateElement(A.StringTable.G(5194));
 
                 foreach (PostEffect effect in _effects)
                 {
-                    XmlNode effectNode = xmlDocument.CreateElement(A.BL.G(5209));
+                    XmlNode effectNode = xmlDocument.CreateElement(A.StringTable.G(5209));
                     effect.SaveToXml(xmlDocument, effectNode);
 
                     // Puts a newline before the first effect so each effect starts on its own
@@ -337,17 +337,17 @@ namespace ZalriDor.ScreenplayViewer
                 presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
             }
 
-            node = xmlDocument.CreateElement(A.BL.G(5222));
+            node = xmlDocument.CreateElement(A.StringTable.G(5222));
             node.InnerText = _tdMode.ToString();
             presetNode.AppendChild(node);
             presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
 
-            node = xmlDocument.CreateElement(A.BL.G(5235));
+            node = xmlDocument.CreateElement(A.StringTable.G(5235));
             node.InnerText = _gender.ToString();
             presetNode.AppendChild(node);
             presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
 
-            node = xmlDocument.CreateElement(A.BL.G(5248));
+            node = xmlDocument.CreateElement(A.StringTable.G(5248));
             node.InnerText = _age.ToString();
             presetNode.AppendChild(node);
             presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
@@ -355,7 +355,7 @@ namespace ZalriDor.ScreenplayViewer
             // Written in the form LoadFromXml reads: the floats' bytes in machine order, Base64.
             byte[] data = new byte[_spectralEnvelope.Length * 4];
             Buffer.BlockCopy(_spectralEnvelope, 0, data, 0, data.Length);
-            node = xmlDocument.CreateElement(A.BL.G(5255));
+            node = xmlDocument.CreateElement(A.StringTable.G(5255));
             node.InnerText = Convert.ToBase64String(data);
             presetNode.AppendChild(node);
             presetNode.AppendChild(xmlDocument.CreateWhitespace(Environment.NewLine));
@@ -374,46 +374,46 @@ namespace ZalriDor.ScreenplayViewer
         {
             IFormatProvider provider = A.PC.G();
 
-            XmlNode node = xmlNode.SelectSingleNode(A.BL.G(5051));
+            XmlNode node = xmlNode.SelectSingleNode(A.StringTable.G(5051));
             _presetName = node.InnerText;
 
-            node = xmlNode.SelectSingleNode(A.BL.G(5030));
+            node = xmlNode.SelectSingleNode(A.StringTable.G(5030));
             _presetID = new Guid(node.InnerText);
 
-            node = xmlNode.SelectSingleNode(A.BL.G(5072));
+            node = xmlNode.SelectSingleNode(A.StringTable.G(5072));
             _truePitch = float.Parse(node.InnerText, provider);
 
-            node = xmlNode.SelectSingleNode(A.BL.G(5091));
+            node = xmlNode.SelectSingleNode(A.StringTable.G(5091));
             _timbreOffset = float.Parse(node.InnerText, provider);
 
-            node = xmlNode.SelectSingleNode(A.BL.G(5116));
+            node = xmlNode.SelectSingleNode(A.StringTable.G(5116));
             _timbreStrength = float.Parse(node.InnerText, provider);
 
-            node = xmlNode.SelectSingleNode(A.BL.G(5145));
+            node = xmlNode.SelectSingleNode(A.StringTable.G(5145));
             SampleFile = node.InnerText;
 
-            node = xmlNode.SelectSingleNode(A.BL.G(5166));
+            node = xmlNode.SelectSingleNode(A.StringTable.G(5166));
             if (node != null)
             {
                 Icon = node.InnerText;
             }
 
-            node = xmlNode.SelectSingleNode(A.BL.G(5177));
+            node = xmlNode.SelectSingleNode(A.StringTable.G(5177));
             if (node != null)
             {
                 Comments = node.InnerText;
             }
 
-            node = xmlNode.SelectSingleNode(A.BL.G(4492));
+            node = xmlNode.SelectSingleNode(A.StringTable.G(4492));
             // A new EqualizerItem replaces the current one, so after loading, a clone no longer
             // shares EQ with this item.
             EQ = new EqualizerItem();
             EQ.LoadFromXml(node);
 
-            node = xmlNode.SelectSingleNode(A.BL.G(5194));
+            node = xmlNode.SelectSingleNode(A.StringTable.G(5194));
             if (node != null)
             {
-                XmlNodeList effectNodes = node.SelectNodes(A.BL.G(5209));
+                XmlNodeList effectNodes = node.SelectNodes(A.StringTable.G(5209));
                 if (effectNodes != null)
                 {
                     // The effect list is replaced only when the effects element exists; otherwise
@@ -431,25 +431,25 @@ namespace ZalriDor.ScreenplayViewer
                 }
             }
 
-            node = xmlNode.SelectSingleNode(A.BL.G(5222));
+            node = xmlNode.SelectSingleNode(A.StringTable.G(5222));
             if (node != null)
             {
                 TDMode = bool.Parse(node.InnerText);
             }
 
-            node = xmlNode.SelectSingleNode(A.BL.G(5235));
+            node = xmlNode.SelectSingleNode(A.StringTable.G(5235));
             if (node != null)
             {
                 PresetGender = (VoiceGender)Enum.Parse(typeof(VoiceGender), node.InnerText);
             }
 
-            node = xmlNode.SelectSingleNode(A.BL.G(5248));
+            node = xmlNode.SelectSingleNode(A.StringTable.G(5248));
             if (node != null)
             {
                 PresetAge = (VoiceAge)Enum.Parse(typeof(VoiceAge), node.InnerText);
             }
 
-            node = xmlNode.SelectSingleNode(A.BL.G(5255));
+            node = xmlNode.SelectSingleNode(A.StringTable.G(5255));
             if (node != null)
             {
                 byte[] data = Convert.FromBase64String(node.InnerText);

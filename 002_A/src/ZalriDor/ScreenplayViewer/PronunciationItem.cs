@@ -247,7 +247,7 @@ namespace ZalriDor.ScreenplayViewer
         /// </summary>
         public void SaveToXml(XmlDocument xmlDocument, XmlNode xmlNode)
         {
-            XmlNode thatPronunciation = xmlDocument.CreateElement(A.BL.G(5760));
+            XmlNode thatPronunciation = xmlDocument.CreateElement(A.StringTable.G(5760));
 
             XmlNode modeNode = xmlDocument.CreateElement("Mode");
             modeNode.InnerText = _mode.ToString() as string;

@@ -5,7 +5,7 @@ namespace ZalriDor.ScreenplayViewer.ActorView
 {
 	/// <summary>
 	/// One row of the preset dialog's grid: the preset it shows and the name it lists it under.
-	/// The grid binds its two text columns by the names BL gives 823 and 57815, so the rows show
+	/// The grid binds its two text columns by the names StringTable gives 823 and 57815, so the rows show
 	/// those two columns (the preset's name and its description) under these names only.
 	/// </summary>
 	[TypeDescriptionProvider(typeof(PresetItemHolder.ColumnProvider))]
@@ -58,8 +58,8 @@ namespace ZalriDor.ScreenplayViewer.ActorView
 			{
 				return new PropertyDescriptorCollection(new PropertyDescriptor[]
 				{
-					new Column(A.BL.G(823), false),
-					new Column(A.BL.G(57815), true)
+					new Column(A.StringTable.G(823), false),
+					new Column(A.StringTable.G(57815), true)
 				});
 			}
 

@@ -7,7 +7,7 @@ namespace A
     /// picture extensions a cast row accepts get it with a leading dot, the import's line separator
     /// (2268) as one character.
     /// </summary>
-    public static class BL
+    public static class StringTable
     {
         public static string G(int n)
         {
@@ -42,7 +42,7 @@ namespace A
             return "s" + n;
         }
 
-        /// <summary>The same table under the name SP.cs, NT and SL call it by (StringTable.Get).</summary>
+        /// <summary>The same lookup as G.</summary>
         public static string Get(int n)
         {
             return G(n);
