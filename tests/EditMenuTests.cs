@@ -69,7 +69,7 @@ public class EditMenuTests
             Assert.Equal("MARY\nWhere is the ", editor.Text);
             Assert.Equal(18, line.AbsoluteEnd);
             Item(menu, "_editMenu").ShowDropDown();
-            Assert.Equal(string.Format(EB.UNDO, EB.DELETE), Item(menu, "_undoMenuItem").Text);
+            Assert.Equal(string.Format(Messages.UNDO, Messages.DELETE), Item(menu, "_undoMenuItem").Text);
             Item(menu, "_editMenu").HideDropDown();
 
             Item(menu, "_undoMenuItem").PerformClick();

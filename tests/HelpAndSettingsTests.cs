@@ -32,8 +32,8 @@ public class HelpAndSettingsTests
             }
         });
 
-        Assert.Contains(EB.ABOUT_NEEDSACTIVATE, texts);
-        Assert.Contains(string.Format(EB.ABOUT_DAYSLEFT, 0, 0, 0), texts);
+        Assert.Contains(Messages.ABOUT_NEEDSACTIVATE, texts);
+        Assert.Contains(string.Format(Messages.ABOUT_DAYSLEFT, 0, 0, 0), texts);
     }
 
     [Fact]

@@ -22,6 +22,6 @@ public class MainWindowTests
         });
 
         Assert.True(voices > 0);
-        Assert.Equal(EB.NARRATOR, firstCharacter);
+        Assert.Equal(Messages.NARRATOR, firstCharacter);
     }
 }

@@ -159,7 +159,7 @@ public class ProjectFileTests
         File.Delete(file);
 
         Assert.True(refused);
-        Assert.Equal(EB.IV_DROP_PROJECT_INVALID, reader.ErrorMessage);
+        Assert.Equal(Messages.IV_DROP_PROJECT_INVALID, reader.ErrorMessage);
     }
 
     [Fact]
@@ -226,7 +226,7 @@ public class ProjectFileTests
         // is interrupted there while it stores the clip.
         ProgressInfoHandler shown = delegate(object sender, string title, string message, float percent)
         {
-            if (message.StartsWith(EB.PPW_SAVE_FILE))
+            if (message.StartsWith(Messages.PPW_SAVE_FILE))
             {
                 storing.Set();
                 new ManualResetEvent(false).WaitOne();

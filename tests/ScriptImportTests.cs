@@ -105,7 +105,7 @@ public class ScriptImportTests
                 List<string> lines = new List<string>();
                 foreach (XmlNode line in import.Form.ScriptXml.ChildNodes)
                 {
-                    lines.Add(line.SelectSingleNode(EB.VALUE).InnerText);
+                    lines.Add(line.SelectSingleNode(Messages.VALUE).InnerText);
                 }
                 import.Text = string.Join("\n", lines.ToArray());
                 window.Close();
@@ -167,7 +167,7 @@ public class ScriptImportTests
             "JOHN", "Good morning. Is there coffee?", "", "MARY", "There is always coffee.", "",
             "EXT. GARDEN - NIGHT", "", "JOHN", "I will miss this place.", "", "He walks away."), null);
 
-        Assert.Equal(new string[] { EB.NARRATOR, "john", "mary" }, import.Cast.ConvertAll(c => c.Name));
+        Assert.Equal(new string[] { Messages.NARRATOR, "john", "mary" }, import.Cast.ConvertAll(c => c.Name));
         Assert.Equal(new string[] { "THE LAST CUP", "INT. KITCHEN - DAY", "EXT. GARDEN - NIGHT" }, import.Script.SceneHeaders.ConvertAll(import.Part));
         Assert.Equal(new string[] {
             "Narrator: THE LAST CUP", "Narrator: Written by Ann Lee", "Narrator: January 26, 2009", "Narrator: FADE IN:",
@@ -188,9 +188,9 @@ public class ScriptImportTests
             "                    JOHN", "          Good morning.", "",
             "                    WAITER", "          More milk?", "",
             "                    MARY", "          There is always coffee.", "", "Nobody answers."),
-            rows => rows.Find(r => r.ActorName == "WAITER").Reassign = EB.NOT_ACTOR.ToUpper());
+            rows => rows.Find(r => r.ActorName == "WAITER").Reassign = Messages.NOT_ACTOR.ToUpper());
 
-        Assert.Equal(new string[] { EB.NARRATOR, "john", "mary" }, import.Cast.ConvertAll(c => c.Name));
+        Assert.Equal(new string[] { Messages.NARRATOR, "john", "mary" }, import.Cast.ConvertAll(c => c.Name));
         Assert.Equal(new string[] {
             "Narrator: INT. KITCHEN - DAY", "Narrator: Mary pours two cups.", "john: JOHN / Good morning.",
             "Narrator: WAITER / More milk?", "mary: MARY / There is always coffee.", "Narrator: Nobody answers." },
@@ -207,7 +207,7 @@ public class ScriptImportTests
             "John: Good morning. Is there coffee?", "Mary: There is always coffee, dear John.", "Jon: Thanks.", "", "They drink."),
             rows => rows.Find(r => r.ActorName == "JON").Reassign = "JOHN");
 
-        Assert.Equal(new string[] { EB.NARRATOR, "John", "Mary" }, import.Cast.ConvertAll(c => c.Name));
+        Assert.Equal(new string[] { Messages.NARRATOR, "John", "Mary" }, import.Cast.ConvertAll(c => c.Name));
         Assert.Equal(new string[] {
             "Narrator: INT. KITCHEN - DAY", "Narrator: Mary pours two cups of coffee, one for John.", "John: John: Good morning. Is there coffee?",
             "Mary: Mary: There is always coffee, dear John.", "John: Jon: Thanks.", "Narrator: They drink." },
@@ -222,7 +222,7 @@ public class ScriptImportTests
             "EXT. GARDEN - NIGHT", "", "JOHN. I will miss this place."),
             rows => rows.Find(r => r.ActorName == "MARY").ActorGender = VoiceGender.Female);
 
-        Assert.Equal(new string[] { EB.NARRATOR, "JOHN", "MARY" }, import.Cast.ConvertAll(c => c.Name));
+        Assert.Equal(new string[] { Messages.NARRATOR, "JOHN", "MARY" }, import.Cast.ConvertAll(c => c.Name));
         Assert.Equal(new string[] { "INT. KITCHEN - DAY", "EXT. GARDEN - NIGHT" }, import.Script.SceneHeaders.ConvertAll(import.Part));
         Assert.Equal(new string[] {
             "Narrator: INT. KITCHEN - DAY", "JOHN: JOHN. Good morning. Is there coffee?", "MARY: MARY. There is always coffee.",
@@ -264,7 +264,7 @@ public class ScriptImportTests
             }
         });
 
-        Assert.Equal(new string[] { EB.NARRATOR, "pete", "rita" }, import.Cast.ConvertAll(c => c.Name));
+        Assert.Equal(new string[] { Messages.NARRATOR, "pete", "rita" }, import.Cast.ConvertAll(c => c.Name));
         Assert.Equal(new string[] {
             "Narrator: EXT. HIGHWAY - DAY", "Narrator: A car speeds past.", "pete: PETE / Are we there yet?", "rita: RITA / Not even close." },
             import.Script.Actions.ConvertAll(import.Say));
@@ -326,7 +326,7 @@ public class ScriptImportTests
     {
         Import import = Run("It was a dark and stormy night.\n\nThe rain fell in torrents.\nNobody spoke.\n", null);
 
-        Assert.Equal(new string[] { EB.NARRATOR }, import.Cast.ConvertAll(c => c.Name));
+        Assert.Equal(new string[] { Messages.NARRATOR }, import.Cast.ConvertAll(c => c.Name));
         Assert.NotEmpty(import.Script.Actions);
         Assert.All(import.Script.Actions, item => Assert.Equal(LP.yb, ((DialogueScriptItem)item).CharacterID));
         Assert.Contains("It was a dark and stormy night.\n\nThe rain fell in torrents.\nNobody spoke.", import.Text);

@@ -65,7 +65,7 @@ namespace A
                             }
                             catch (System.Runtime.InteropServices.COMException comExc)
                             {
-                                System.Console.WriteLine(comExc.Data + EB.BLACKSLASH_N + comExc.Message + EB.BLACKSLASH_N);
+                                System.Console.WriteLine(comExc.Data + Messages.BLACKSLASH_N + comExc.Message + Messages.BLACKSLASH_N);
                                 break;
                             }
                         }
@@ -74,7 +74,7 @@ namespace A
             }
             catch (System.Runtime.InteropServices.COMException comExc)
             {
-                Console.WriteLine(comExc.Data + EB.BLACKSLASH_N + comExc.Message + EB.BLACKSLASH_N);
+                Console.WriteLine(comExc.Data + Messages.BLACKSLASH_N + comExc.Message + Messages.BLACKSLASH_N);
             }
             sTextOut = sText;
         }

@@ -25,7 +25,7 @@ namespace A {
 			int minutesd = days-(daysd)*24*60-(hoursd)*60;
 			switch (licstate) {
 			case WS.ERWTO:
-				expdetails = EB.ABOUT_LIC_TO;
+				expdetails = Messages.ABOUT_LIC_TO;
 				expwarning = licto + StringTable.G(2079);
 				break;
 
@@ -34,16 +34,16 @@ namespace A {
 				expwarning = licto + StringTable.G(61305);
 				break;
 			case WS.ERWOTO:
-				expdetails = EB.ABOUT_TRIAL;
-				expwarning = String.Format(EB.ABOUT_DAYSLEFT, daysd, hoursd, minutesd);
+				expdetails = Messages.ABOUT_TRIAL;
+				expwarning = String.Format(Messages.ABOUT_DAYSLEFT, daysd, hoursd, minutesd);
 				break;
 			case WS.ETI: 
 				expdetails = StringTable.G(61430);
 				expwarning = StringTable.G(61479);
 				break;
 			case WS.ETO:
-				expdetails = EB.ABOUT_NEEDSACTIVATE;
-				expwarning = String.Format(EB.ABOUT_DAYSLEFT, daysd, hoursd, minutesd);
+				expdetails = Messages.ABOUT_NEEDSACTIVATE;
+				expwarning = String.Format(Messages.ABOUT_DAYSLEFT, daysd, hoursd, minutesd);
 				break;
 			}
 			licenseDetailsLabel.Text    = expdetails;
@@ -62,7 +62,7 @@ namespace A {
 		}
 		private void OnDeleteLicenseLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
 			// Only Yes deletes the stored licence. No leaves it in place.
-			if (MessageBox.Show(this, EB.DELETELICENSE_TEXT, EB.DELETELICENSE_TITLE, MessageBoxButtons.YesNo) == DialogResult.Yes)
+			if (MessageBox.Show(this, Messages.DELETELICENSE_TEXT, Messages.DELETELICENSE_TITLE, MessageBoxButtons.YesNo) == DialogResult.Yes)
 			{
 				JS.U(5377);
 			}

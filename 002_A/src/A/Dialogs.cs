@@ -170,7 +170,7 @@ namespace A
             Label notice = new Label();
             notice.Location = new Point(12, 12);
             notice.Size = new Size(336, 60);
-            notice.Text = EB.VOICE_LICENSE_NAG + " Its lines are spoken with a licence notice until its add-on is activated in the voice add-on dialog.";
+            notice.Text = Messages.VOICE_LICENSE_NAG + " Its lines are spoken with a licence notice until its add-on is activated in the voice add-on dialog.";
             Button okButton = new Button();
             okButton.Text = "OK";
             okButton.DialogResult = DialogResult.OK;

@@ -77,7 +77,7 @@ namespace A
             {
                 this._indexStarts.Add(indx);
                 // Every line node must have a value child; a missing one throws here.
-                XmlNode valueNode = currLineNode.SelectSingleNode(A.EB.VALUE);
+                XmlNode valueNode = currLineNode.SelectSingleNode(A.Messages.VALUE);
                 indx += valueNode.InnerText.Length + 1;
 
                 cnt++;
@@ -157,7 +157,7 @@ namespace A
             int cnt = 0;
             foreach (XmlNode valueNode in scriptNode)
             {
-                string line = valueNode.SelectSingleNode(A.EB.VALUE).InnerText.Trim();
+                string line = valueNode.SelectSingleNode(A.Messages.VALUE).InnerText.Trim();
 
                 string lineLower = line.ToLower();
                 bool breakLoop = false;
@@ -177,7 +177,7 @@ namespace A
                 {
                     if ((previousLine != string.Empty) || (line.Trim().Length != 0))
                     {
-                        openingText += line.Trim() + A.EB.LINE_BREAK;
+                        openingText += line.Trim() + A.Messages.LINE_BREAK;
                     }
                 }
                 // This runs before the marker test below, so the marker line itself is never taken
@@ -195,18 +195,18 @@ namespace A
                 {
                     // Together these tests match any line that contains the marker.
                     if (
-                        (lineLower == EB.FADE_IN)
-                        || lineLower.EndsWith(EB.FADE_IN)
-                        || lineLower.StartsWith(EB.FADE_IN)
-                        || lineLower.Contains(EB.FADE_IN)
+                        (lineLower == Messages.FADE_IN)
+                        || lineLower.EndsWith(Messages.FADE_IN)
+                        || lineLower.StartsWith(Messages.FADE_IN)
+                        || lineLower.Contains(Messages.FADE_IN)
                         )
                     {
                         foundFadeIn = true;
                         // When more text follows the marker on the same line, the first line may
                         // start on that line. The length test keeps lineLower[idx2] in range.
-                        if (false == lineLower.EndsWith(EB.FADE_IN))
+                        if (false == lineLower.EndsWith(Messages.FADE_IN))
                         {
-                            int idx = lineLower.IndexOf(EB.FADE_IN);
+                            int idx = lineLower.IndexOf(Messages.FADE_IN);
                             if (-1 != idx)
                             {
                                 int idx2 = idx + 2;
@@ -312,7 +312,7 @@ namespace A
         public virtual void FindSceneHeaders()
         {
             _sceneHeaders.Clear();
-            ScriptController.Current.RaiseStatusChanged(this, EB.FIND_CHARACTER_NAMES);
+            ScriptController.Current.RaiseStatusChanged(this, Messages.FIND_CHARACTER_NAMES);
             SP checker = ScriptController.Current.GetDocument(null);
 
             string lineLower = string.Empty;
@@ -324,8 +324,8 @@ namespace A
             for (int loop = 0; loop < _scriptNode.ChildNodes.Count; loop++)
             {
                 XmlNode extractedChild = this._scriptNode.ChildNodes[loop];
-                XmlNode valueChild = extractedChild.SelectSingleNode(A.EB.VALUE);
-                XmlNode lineNumberChild = extractedChild.SelectSingleNode(A.EB.LINENUMBER);
+                XmlNode valueChild = extractedChild.SelectSingleNode(A.Messages.VALUE);
+                XmlNode lineNumberChild = extractedChild.SelectSingleNode(A.Messages.LINENUMBER);
 
                 if (valueChild.InnerText.Trim().Length > 0)
                 {
@@ -352,8 +352,8 @@ namespace A
             {
                 
                 XmlNode extractedChild = this._scriptNode.ChildNodes[cnt];
-                XmlNode valueChild = extractedChild.SelectSingleNode(A.EB.VALUE);
-                XmlNode lineNumberChild = extractedChild.SelectSingleNode(A.EB.LINENUMBER);
+                XmlNode valueChild = extractedChild.SelectSingleNode(A.Messages.VALUE);
+                XmlNode lineNumberChild = extractedChild.SelectSingleNode(A.Messages.LINENUMBER);
 
                 int number = int.Parse(lineNumberChild.InnerText);
                 string content = valueChild.InnerText;
@@ -381,15 +381,15 @@ namespace A
                                 possiblePlace = true;
                             }
 
-                            // Also accepts a line whose first and last words, split on EB.P, are
+                            // Also accepts a line whose first and last words, split on Messages.SPACE, are
                             // equal and pass LP.bkm; the two occurrences must be at different
                             // positions.
                             bool useLast = false;
-                            int indexOfScene = content.IndexOf(EB.P);
+                            int indexOfScene = content.IndexOf(Messages.SPACE);
                             if (-1 != indexOfScene)
                             {
                                 string firstSceneWord = content.Substring(0, indexOfScene).Trim();
-                                int lastIndexScene = content.LastIndexOf(EB.P);
+                                int lastIndexScene = content.LastIndexOf(Messages.SPACE);
                                 if (-1 != lastIndexScene)
                                 {
                                     if (indexOfScene < lastIndexScene)
@@ -512,24 +512,24 @@ namespace A
         public static bool IsCenterTextCharacter(string characterCheck)
         {
             bool found = true;
-            if (characterCheck.ToLower().Contains(EB.ROBERT_E))
+            if (characterCheck.ToLower().Contains(Messages.ROBERT_E))
             {
                 found = false;
             }
             // These keyword tests compare in lower case.
-            if ((characterCheck.ToLower().Contains(EB.TITLE))
-                || (characterCheck.ToLower().Contains(EB.CREDITS))
-                || (characterCheck.ToLower().Contains(EB.CONTINUED))
-                || (characterCheck.ToLower().Contains(EB.CONT_D))
-                || (characterCheck.ToLower().Contains(EB.UPDATED))
-                || (characterCheck.ToLower().Contains(EB.MORE_TAG))
-                || (characterCheck.ToLower().Contains(EB.SCREEN))
-                || (characterCheck.ToLower().Contains(EB.SCRIPT))
-                || (characterCheck.ToLower().Contains(EB.REVISION))
-                || (characterCheck.ToLower() == EB.BY)
-                || (characterCheck.ToLower().EndsWith(EB.DRAFT))
-                || (characterCheck.ToLower().Contains(EB.TRANSITION))
-                || (characterCheck.ToLower().EndsWith(EB.P + EB.BY))
+            if ((characterCheck.ToLower().Contains(Messages.TITLE))
+                || (characterCheck.ToLower().Contains(Messages.CREDITS))
+                || (characterCheck.ToLower().Contains(Messages.CONTINUED))
+                || (characterCheck.ToLower().Contains(Messages.CONT_D))
+                || (characterCheck.ToLower().Contains(Messages.UPDATED))
+                || (characterCheck.ToLower().Contains(Messages.MORE_TAG))
+                || (characterCheck.ToLower().Contains(Messages.SCREEN))
+                || (characterCheck.ToLower().Contains(Messages.SCRIPT))
+                || (characterCheck.ToLower().Contains(Messages.REVISION))
+                || (characterCheck.ToLower() == Messages.BY)
+                || (characterCheck.ToLower().EndsWith(Messages.DRAFT))
+                || (characterCheck.ToLower().Contains(Messages.TRANSITION))
+                || (characterCheck.ToLower().EndsWith(Messages.SPACE + Messages.BY))
                 )
             {
                 found = false;
@@ -560,9 +560,9 @@ namespace A
             }
             if (found)
             {
-                if (characterCheck.StartsWith(EB.STRNG_BRACKET_OPEN))
+                if (characterCheck.StartsWith(Messages.STRNG_BRACKET_OPEN))
                 {
-                    if (characterCheck.EndsWith(EB.BRACKET_CLOSE))
+                    if (characterCheck.EndsWith(Messages.BRACKET_CLOSE))
                     {
                         found = false;
                     }
@@ -586,35 +586,35 @@ namespace A
             // From here on, the suffix and substring tests compare case as given.
             if (found)
             {
-                if (characterCheck.EndsWith(EB.P + EB.CONT))
+                if (characterCheck.EndsWith(Messages.SPACE + Messages.CONT))
                 {
                     found = false;
                 }
             }
             if (found)
             {
-                if (characterCheck.EndsWith(EB.P + EB.AND + EB.P))
+                if (characterCheck.EndsWith(Messages.SPACE + Messages.AND + Messages.SPACE))
                 {
                     found = false;
                 }
             }
             if (found)
             {
-                if (characterCheck.EndsWith(EB.S + EB.P))
+                if (characterCheck.EndsWith(Messages.POSSESSIVE_S + Messages.SPACE))
                 {
                     found = false;
                 }
             }
             if (found)
             {
-                if (characterCheck.Contains(EB.STRJOIN_2))
+                if (characterCheck.Contains(Messages.STRJOIN_2))
                 {
                     found = false;
                 }
             }
             if (found)
             {
-                if (characterCheck.Contains(EB.ISALSO))
+                if (characterCheck.Contains(Messages.ISALSO))
                 {
                     found = false;
                 }
@@ -663,7 +663,7 @@ namespace A
             BaseScriptItem lastItem = null;
             for (int loop = 0; loop < _scriptNode.ChildNodes.Count; loop++)
             {
-                string value = _scriptNode.ChildNodes[loop].SelectSingleNode(A.EB.VALUE).InnerText;
+                string value = _scriptNode.ChildNodes[loop].SelectSingleNode(A.Messages.VALUE).InnerText;
                 int itemStart = _indexStarts[loop];
                 // The line end excludes the separator: a line starting at 4, with the next line at
                 // 8, ends at 7.

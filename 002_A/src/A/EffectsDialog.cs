@@ -35,7 +35,7 @@ namespace A
         {
             this.effects = effects;
             InitializeComponent();
-            Text = EB.CHANGE_EFFECTS + " - " + character.Name;
+            Text = Messages.CHANGE_EFFECTS + " - " + character.Name;
             foreach (EffectItem effect in effects)
             {
                 if (effect.LocalEffect != LocalEffectType.None)

@@ -210,10 +210,10 @@ namespace A
             line.SetAttribute("level", level.ToString(CultureInfo.InvariantCulture));
             line.SetAttribute("spacing", spacing.ToString(CultureInfo.InvariantCulture));
             line.SetAttribute("rtf", rtf.ToString());
-            XmlNode number = document.CreateElement(EB.LINENUMBER);
+            XmlNode number = document.CreateElement(Messages.LINENUMBER);
             number.InnerText = parent.ChildNodes.Count.ToString(CultureInfo.InvariantCulture);
             line.AppendChild(number);
-            XmlNode value = document.CreateElement(EB.VALUE);
+            XmlNode value = document.CreateElement(Messages.VALUE);
             value.InnerText = text;
             line.AppendChild(value);
             parent.AppendChild(line);

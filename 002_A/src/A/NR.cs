@@ -20,7 +20,7 @@ namespace A
         public override void IdentifyCharacters(System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem> storedCharacters)
         {
 
-            ScriptController.Current.RaiseStatusChanged(this, EB.PARSING_FOR_CHARACTERS);
+            ScriptController.Current.RaiseStatusChanged(this, Messages.PARSING_FOR_CHARACTERS);
             
 
             // The list is rebuilt with the narrator first, under ID LP.yb, which the gap-filling
@@ -28,23 +28,23 @@ namespace A
             storedCharacters.Clear();
             this._speakerNames.Clear();
             this._scenePlusLines.Clear();
-            CharacterItem itemNarrator = new CharacterItem(EB.NARRATOR, LP.yb);
+            CharacterItem itemNarrator = new CharacterItem(Messages.NARRATOR, LP.yb);
             storedCharacters.Add(itemNarrator);
             itemNarrator.Orphan = false;
             string lineLower = string.Empty;
             int indexStart = 0;
             foreach (XmlNode loopNode in _scriptNode.ChildNodes)
             {
-                XmlNode attribChild = loopNode.SelectSingleNode(EB.LINENUMBER);
-                XmlNode valueNode = loopNode.SelectSingleNode(EB.VALUE);
+                XmlNode attribChild = loopNode.SelectSingleNode(Messages.LINENUMBER);
+                XmlNode valueNode = loopNode.SelectSingleNode(Messages.VALUE);
                 string value = valueNode.InnerText;
                 // indexStart counts every child node, so it matches the line indices used as
                 // header and speaker keys.
                 if (false == base.isStartScene(indexStart))
                 {
                     string transformValue = value;
-                    transformValue = LP.G(transformValue, EB.STRNG_BRACKET_OPEN, EB.BRACKET_CLOSE, "");
-                    transformValue = LP.G(transformValue, EB.P + EB.S, EB.P + EB.DASH_2, "");
+                    transformValue = LP.G(transformValue, Messages.STRNG_BRACKET_OPEN, Messages.BRACKET_CLOSE, "");
+                    transformValue = LP.G(transformValue, Messages.SPACE + Messages.POSSESSIVE_S, Messages.SPACE + Messages.DASH_2, "");
                     string transformUpper = transformValue.ToUpper();
                     string transformLower = transformValue.TrimStart(new char[] { });
 
@@ -70,8 +70,8 @@ namespace A
                         // cues.
                         if (indexStart < _scriptNode.ChildNodes.Count - 2)
                         {
-                            XmlNode forwardLine = this._scriptNode.ChildNodes[indexStart + 1].SelectSingleNode(A.EB.VALUE);
-                            XmlNode forward2Line = this._scriptNode.ChildNodes[indexStart + 2].SelectSingleNode(A.EB.VALUE);
+                            XmlNode forwardLine = this._scriptNode.ChildNodes[indexStart + 1].SelectSingleNode(A.Messages.VALUE);
+                            XmlNode forward2Line = this._scriptNode.ChildNodes[indexStart + 2].SelectSingleNode(A.Messages.VALUE);
                             string forwardValue = forwardLine.InnerText.Trim();
                             string forward2Value = forward2Line.InnerText.Trim();
                             string forwardUpper = forwardValue.ToUpper();
@@ -139,7 +139,7 @@ namespace A
         /// </summary>
         public override void IdentifyDialogue(ScriptVoxData sScript, List<CharacterItem> storedCharacters)
         {
-            ScriptController.Current.RaiseStatusChanged(this, EB.PARSING_FOR_DIALOGUE);
+            ScriptController.Current.RaiseStatusChanged(this, Messages.PARSING_FOR_DIALOGUE);
 
             SortedDictionary<int, Guid>.KeyCollection.Enumerator keyEnum = this._speakerNames.Keys.GetEnumerator();
             int count = this._speakerNames.Count;
@@ -161,7 +161,7 @@ namespace A
                 for (int keyLoop = keyStart + 1; keyLoop <= keyEndPre; keyLoop++)
                 {
                     int itemIndex = keyLoop;
-                    XmlNode nextValueChild = this._scriptNode.ChildNodes[itemIndex].SelectSingleNode(EB.VALUE);
+                    XmlNode nextValueChild = this._scriptNode.ChildNodes[itemIndex].SelectSingleNode(Messages.VALUE);
                     string nextValue = nextValueChild.InnerText;
                     keyEnd = keyLoop;
                     // Once some text has been seen, the first blank line ends the block; blank
@@ -178,14 +178,14 @@ namespace A
                     // A line starting with the open bracket counts as a parenthetical when it has
                     // no closing bracket or ends with one. Parentheticals alone do not count as
                     // text, so a blank line after them does not end the block.
-                    if (nextValue.StartsWith(EB.STRNG_BRACKET_OPEN))
+                    if (nextValue.StartsWith(Messages.STRNG_BRACKET_OPEN))
                     {
-                        int closeIndex = nextValue.IndexOf(EB.BRACKET_CLOSE);
+                        int closeIndex = nextValue.IndexOf(Messages.BRACKET_CLOSE);
                         bool closed = true;
                         if (-1 != closeIndex)
                         {
                             closed = false;
-                            if (nextValue.EndsWith(EB.BRACKET_CLOSE))
+                            if (nextValue.EndsWith(Messages.BRACKET_CLOSE))
                             {
                                 closed = true;
                             }
@@ -217,7 +217,7 @@ namespace A
                 // A block that runs into the final line, which is neither blank nor another
                 // speaker's, takes that line too.
                 if (keyEnd == this._scriptNode.ChildNodes.Count - 1 && keyEnd > keyStart && !_speakerNames.ContainsKey(keyEnd)
-                    && this._scriptNode.ChildNodes[keyEnd].SelectSingleNode(EB.VALUE).InnerText.Trim().Length > 0)
+                    && this._scriptNode.ChildNodes[keyEnd].SelectSingleNode(Messages.VALUE).InnerText.Trim().Length > 0)
                 {
                     scriptItem.AbsoluteEnd = this._indexStarts[keyEnd + 1] - 1;
                 }

@@ -12,7 +12,6 @@ namespace A
     using ZalriDor.ScreenplayViewer;
     using ZalriDor.SVGlue;
     using MediaTrack = ZalriDor.ScreenplayViewer.MediaTrack;
-    using Messages = EB;
     using TtsVoice = NP;
     using ValueSlider = DO;
     using ImageButton = NC;

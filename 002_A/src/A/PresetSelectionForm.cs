@@ -298,7 +298,7 @@ namespace A
 					WS previewLicenseStatus = JS.G(productId, ref licenseText, ref licenseValue);
 					if (previewLicenseStatus != WS.Z)
 					{
-						this.previewName = this.previewName + StringTable.G(2178) + EB.VOICE_LICENSE_NAG;
+						this.previewName = this.previewName + StringTable.G(2178) + Messages.VOICE_LICENSE_NAG;
 					}
 				}
 				BC voiceProfile = MC.h_.bjr(this.actor.Z);
@@ -456,7 +456,7 @@ namespace A
 				return;
 			}
 			this.stopRequested = false;
-			this.previewButton.Text = EB.STOP;
+			this.previewButton.Text = Messages.STOP;
 			this.previewThread = new Thread(new ThreadStart(this.PreviewThreadProc));
 			this.previewThread.Priority = ThreadPriority.BelowNormal;
 			this.previewThread.Start();
@@ -471,7 +471,7 @@ namespace A
 				this.previewThread.Join();
 				this.previewThread = null;
 			}
-			this.previewButton.Text = EB.PREVIEW;
+			this.previewButton.Text = Messages.PREVIEW;
 		}
 
 		private void PreviewThreadProc()
@@ -517,7 +517,7 @@ namespace A
 					using (MemoryStream memoryStream = new MemoryStream())
 					{
 						speechSynthesizer.SetOutputToWaveStream(memoryStream);
-						string speakText = HC.G.G(string.Format(EB.TEST_PRESET, this.previewName), voiceInfo.Culture.Name);
+						string speakText = HC.G.G(string.Format(Messages.TEST_PRESET, this.previewName), voiceInfo.Culture.Name);
 						speechSynthesizer.SpeakSsml(speakText);
 						memoryStream.Seek(0L, SeekOrigin.Begin);
 						using (MemoryStream convertedStream = LP.G(1, memoryStream))

@@ -127,7 +127,7 @@ namespace A
                 DateTime time2 = DateTime.MinValue.Add(new TimeSpan(num));
                 string str = time.ToString(StringTable.G(5303));
                 string str2 = time2.ToString(StringTable.G(5303));
-                this.timeLabel.Text = string.Format(EB.PROGRESS_ELAPSED_TIME, str, str2);
+                this.timeLabel.Text = string.Format(Messages.PROGRESS_ELAPSED_TIME, str, str2);
             }
         }
 

@@ -363,7 +363,7 @@ namespace A
                 sayAsControl.Enabled = false;
                 substitutionControl.Enabled = false;
                 modeComboBox.Enabled = false;
-                previewButton.Text = EB.STOP;
+                previewButton.Text = Messages.STOP;
 
                 // Create a thread - pass it a reference to ourselves and both the patch and the temp folder to play.
                 playbackThread = new Thread(new ThreadStart(this.PlaybackThread));
@@ -395,7 +395,7 @@ namespace A
             sayAsControl.Enabled = true;
             substitutionControl.Enabled = true;
             modeComboBox.Enabled = true;
-            previewButton.Text = EB.PREVIEW;
+            previewButton.Text = Messages.PREVIEW;
         }
 
         /// <summary>

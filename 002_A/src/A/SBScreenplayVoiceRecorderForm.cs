@@ -320,7 +320,7 @@ namespace A
 			this.lineTextBox.ReadOnly = true;
 			this.lineTextBox.Size = new System.Drawing.Size(502, 197);
 			this.lineTextBox.TabIndex = 3;
-			this.lineTextBox.Text = EB.String1;
+			this.lineTextBox.Text = Messages.EMPTY;
 			this.recordButton.Image = ((System.Drawing.Image)(resources.GetObject("abz.Image")));
 			this.recordButton.Location = new System.Drawing.Point(15, 27);
 			this.recordButton.Name = "button1";
@@ -496,7 +496,7 @@ namespace A
 			this.nextLineButton.Click += new System.EventHandler(this.nextLineButton_Click);
 			this.miniStage.BackColor = System.Drawing.Color.Black;
 			this.miniStage.FrameColor = System.Drawing.Color.Black;
-			this.miniStage.ImagePath = EB.String1;
+			this.miniStage.ImagePath = Messages.EMPTY;
 			this.miniStage.FromProjectFile = false;
 			this.miniStage.Location = new System.Drawing.Point(13, 37);
 			this.miniStage.Name = "miniStage1";
@@ -773,7 +773,7 @@ namespace A
 					}
 					catch
 					{
-						MessageBox.Show(EB.UNABLE_LAUNCH_MORPHVOX);
+						MessageBox.Show(Messages.UNABLE_LAUNCH_MORPHVOX);
 					}
 				}
 				// set the gui properties
@@ -929,14 +929,14 @@ namespace A
 		{
 			if (IsMorphVoxRunning() == true)
 			{
-				processStatusLabel.Text = EB.ONLINE;
+				processStatusLabel.Text = Messages.ONLINE;
 				processStatusLabel.ForeColor = Color.Green;
 				morphVoxRunning = true;
 				morphVoxLinkLabel.Visible = false;
 			}
 			else
 			{
-				processStatusLabel.Text = EB.OFFLINE;
+				processStatusLabel.Text = Messages.OFFLINE;
 				processStatusLabel.ForeColor = Color.DarkRed;
 				morphVoxRunning = false;
 				morphVoxLinkLabel.Visible = true;
@@ -974,7 +974,7 @@ namespace A
 			{
 				if(bMorphOn==false)
 				{
-					this.remoteStatusLabel.Text = EB.OFFLINE;
+					this.remoteStatusLabel.Text = Messages.OFFLINE;
 					this.remoteStatusLabel.ForeColor = System.Drawing.Color.DarkRed;
 					this.voiceComboBox.Enabled = false;
 					this.listenCheckBox.Enabled = false;
@@ -983,7 +983,7 @@ namespace A
 				}
 				else
 				{
-					this.remoteStatusLabel.Text = EB.ONLINE;
+					this.remoteStatusLabel.Text = Messages.ONLINE;
 					this.remoteStatusLabel.ForeColor = System.Drawing.Color.Green;
 					this.voiceComboBox.Enabled = true;
 					this.listenCheckBox.Enabled = true;
@@ -1056,7 +1056,7 @@ namespace A
 							}
 
 							//-------- get tooltips set here...
-							toolTip.SetToolTip(voiceComboBox, EB.SELECT_VOICE_RECORD);
+							toolTip.SetToolTip(voiceComboBox, Messages.SELECT_VOICE_RECORD);
 
 							this.morphCheckBox.Checked = this.voiceRemote.GetMorph();
 							this.listenCheckBox.Checked = this.voiceRemote.GetListen();
@@ -1070,22 +1070,22 @@ namespace A
 					{
 						this.listenCheckBox.Enabled = false;
 						this.morphCheckBox.Enabled = false;
-						this.voiceComboBox.Items.Add(EB.RECORDING_SILENCE);
-						toolTip.SetToolTip(voiceComboBox, EB.ENABLE_VOICE_MORPHING );
+						this.voiceComboBox.Items.Add(Messages.RECORDING_SILENCE);
+						toolTip.SetToolTip(voiceComboBox, Messages.ENABLE_VOICE_MORPHING );
 					}
 				}
 				else
 				{
-					this.voiceComboBox.Items.Add(EB.VOICE_MORPH_DISABLED);
-					toolTip.SetToolTip(voiceComboBox, EB.CHECK_MORPH_ON );
+					this.voiceComboBox.Items.Add(Messages.VOICE_MORPH_DISABLED);
+					toolTip.SetToolTip(voiceComboBox, Messages.CHECK_MORPH_ON );
 				}
 			}
 			catch
 			{
 				// Any failure above, including a proxy not yet created by UpdateRemoteStatus,
 				// leaves this single entry.
-				this.voiceComboBox.Items.Add(EB.REMOTE_NOT_AVAILABLE);
-				toolTip.SetToolTip(voiceComboBox, EB.CHECK_REMOTE );
+				this.voiceComboBox.Items.Add(Messages.REMOTE_NOT_AVAILABLE);
+				toolTip.SetToolTip(voiceComboBox, Messages.CHECK_REMOTE );
 			}
 
 			if(voiceComboBox.SelectedIndex<0)
@@ -1606,7 +1606,7 @@ namespace A
 				this.recordStartTicks = System.DateTime.Now.Ticks;
 				this.paused = false;
 				playPauseButton.ImageIndex = 1;
-				toolTip.SetToolTip(playPauseButton, EB.PAUSE_RECORDING );
+				toolTip.SetToolTip(playPauseButton, Messages.PAUSE_RECORDING );
 			}
 			else
 			{
@@ -1618,7 +1618,7 @@ namespace A
 				recorder.bir();
 				this.paused = true;
 				playPauseButton.ImageIndex = 0;
-				toolTip.SetToolTip(playPauseButton, EB.RESUME_RECORDING );
+				toolTip.SetToolTip(playPauseButton, Messages.RESUME_RECORDING );
 			}
 		}
 
@@ -1665,7 +1665,7 @@ namespace A
 			this.playbackStartTicks = long.MaxValue;
 
 			statusLabel.ForeColor = Color.DarkGreen;
-			this.statusLabel.Text = EB.PLAYING_SOUND_CLIP;
+			this.statusLabel.Text = Messages.PLAYING_SOUND_CLIP;
 			statusLabel.Visible = true;
 
 			this.playbackThread = new Thread(new ThreadStart(this.PlaybackThread));
@@ -2283,8 +2283,8 @@ namespace A
 
 					this.recordButton.Enabled = false;
 					this.playPauseButton.ImageIndex = 1;
-					toolTip.SetToolTip(playPauseButton, EB.PAUSE_RECORDING );
-					toolTip.SetToolTip(stopButton, EB.STOP_RECORDING );
+					toolTip.SetToolTip(playPauseButton, Messages.PAUSE_RECORDING );
+					toolTip.SetToolTip(stopButton, Messages.STOP_RECORDING );
 					this.browseButton.Enabled = false;
 					this.clearButton.Enabled = false;
 					this.nextLineButton.Enabled = false;
@@ -2330,7 +2330,7 @@ namespace A
 						}
 					}
 					statusLabel.ForeColor = Color.OrangeRed;
-					this.statusLabel.Text = EB.RECORDING_VOICE_OVER;
+					this.statusLabel.Text = Messages.RECORDING_VOICE_OVER;
 					statusLabel.Visible = true;
 					this.recordedTicksBeforePause = 0;
 					this.paused = false;
@@ -2428,9 +2428,9 @@ namespace A
 			// update the gui
 			this.ShowDuration(fileTextBox.Text);
 
-			toolTip.SetToolTip(playPauseButton, EB.PLAY_SAMPLE );
+			toolTip.SetToolTip(playPauseButton, Messages.PLAY_SAMPLE );
 			playPauseButton.ImageIndex = 0;
-			toolTip.SetToolTip(stopButton, EB.STOP_PLAYBACK );
+			toolTip.SetToolTip(stopButton, Messages.STOP_PLAYBACK );
 			this.recordButton.Enabled = true;
 			this.browseButton.Enabled = true;
 			this.clearButton.Enabled = true;
@@ -2636,12 +2636,12 @@ namespace A
 		{
 			if(this.morphCheckBox.Checked==true)
 			{
-				this.morphCheckBox.Text = EB.MORPH_ON;
+				this.morphCheckBox.Text = Messages.MORPH_ON;
 				this.morphCheckBox.ForeColor = System.Drawing.Color.Green;
 			}
 			else
 			{
-				this.morphCheckBox.Text = EB.MORPH_OFF;
+				this.morphCheckBox.Text = Messages.MORPH_OFF;
 				this.morphCheckBox.ForeColor = System.Drawing.Color.DarkRed;
 			}
 		}
@@ -2660,12 +2660,12 @@ namespace A
 		{
 			if(this.listenCheckBox.Checked==true)
 			{
-				this.listenCheckBox.Text = EB.LISTEN_ON;
+				this.listenCheckBox.Text = Messages.LISTEN_ON;
 				this.listenCheckBox.ForeColor = System.Drawing.Color.Green;
 			}
 			else
 			{
-				this.listenCheckBox.Text = EB.LISTEN_OFF;
+				this.listenCheckBox.Text = Messages.LISTEN_OFF;
 				this.listenCheckBox.ForeColor = System.Drawing.Color.DarkRed;
 			}
 		}

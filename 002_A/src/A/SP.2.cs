@@ -940,7 +940,7 @@ namespace A
                             spokenText = String.Concat(spokenText, word, StringTable.G(2178));
                             if (i == nagIndex && !insideTag)
                             {
-                                spokenText = String.Concat(spokenText, StringTable.G(2178), EB.VOICE_LICENSE_NAG, StringTable.G(2178));
+                                spokenText = String.Concat(spokenText, StringTable.G(2178), Messages.VOICE_LICENSE_NAG, StringTable.G(2178));
                             }
                         }
                         nu = 0;
@@ -970,7 +970,7 @@ namespace A
                             }
                             if (nagIndex != -1 && nagIndex < words.Length && i == nagIndex && !insideTag)
                             {
-                                spokenText = String.Concat(spokenText, StringTable.G(2178), EB.VOICE_LICENSE_NAG, StringTable.G(2178));
+                                spokenText = String.Concat(spokenText, StringTable.G(2178), Messages.VOICE_LICENSE_NAG, StringTable.G(2178));
                             }
                         }
                     }

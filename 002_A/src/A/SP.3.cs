@@ -586,7 +586,7 @@ namespace A
             CloseProject();
             bool failed = false;
             ProgressDialog progress = new ProgressDialog();
-            progress.Title = EB.LOADING_PROJECT;
+            progress.Title = Messages.LOADING_PROJECT;
             progress.MessageText = string.Empty;
             ProjectReader reader = new ProjectReader();
             List<MediaTrack> tracks = new List<MediaTrack>();
@@ -608,7 +608,7 @@ namespace A
             {
                 if (reader.ErrorMessage.Length > 0)
                 {
-                    MessageBox.Show(reader.ErrorMessage, EB.UNABLE_TO_LOAD_PROJECT);
+                    MessageBox.Show(reader.ErrorMessage, Messages.UNABLE_TO_LOAD_PROJECT);
                 }
                 // On failure or cancel the reader is aborted and given up to 2 seconds to stop
                 // before the state is cleared.
@@ -743,7 +743,7 @@ namespace A
 
             if (IsModified)
             {
-                if (DialogResult.Yes == MessageBox.Show(this, EB.SAVE_PROJECT_MESSAGE, EB.SAVE_PROJECT_CAPTION, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
+                if (DialogResult.Yes == MessageBox.Show(this, Messages.SAVE_PROJECT_MESSAGE, Messages.SAVE_PROJECT_CAPTION, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                 {
                     // Same rule as Save: a new import or a missing file always needs Save As.
                     if (ok || !File.Exists(oh))
@@ -798,7 +798,7 @@ namespace A
             ProjectWriter writer = new ProjectWriter();
             writer.Setup(path, sourcePath, rj.Rtf, mx, qg, tj, mu);
             ProgressDialog progress = new ProgressDialog();
-            progress.Title = EB.WRITING_PROJECT;
+            progress.Title = Messages.WRITING_PROJECT;
             progress.MessageText = string.Empty;
             Thread worker = new Thread(writer.Start);
             worker.Start();
@@ -811,7 +811,7 @@ namespace A
                 worker.Join(2000);
                 if (writer.ErrorMessage.Length > 0)
                 {
-                    MessageBox.Show(this, writer.ErrorMessage, EB.SAVE_PROJECT_CAPTION);
+                    MessageBox.Show(this, writer.ErrorMessage, Messages.SAVE_PROJECT_CAPTION);
                 }
                 return false;
             }
@@ -1057,7 +1057,7 @@ namespace A
                 {
                     // Capped at 100. Position 250 of 1000 characters shows 25.
                     int percent = Math.Min(100, position * 100 / rj.Text.Length);
-                    rr.Text = EB.LOCATION + StringTable.G(2178) + position + StringTable.G(3995) + rj.Text.Length + StringTable.G(3113) + percent + StringTable.G(9344);
+                    rr.Text = Messages.LOCATION + StringTable.G(2178) + position + StringTable.G(3995) + rj.Text.Length + StringTable.G(3113) + percent + StringTable.G(9344);
                 }
             }
         }
@@ -1128,9 +1128,9 @@ namespace A
                 ve.Enabled = true;
                 td.Enabled = true;
                 tl.Enabled = !UM.s_.bkx();
-                tl.Text = string.Format(EB.REDO, UM.s_.bky());
+                tl.Text = string.Format(Messages.REDO, UM.s_.bky());
                 tk.Enabled = !UM.s_.bkv();
-                tk.Text = string.Format(EB.UNDO, UM.s_.bkw());
+                tk.Text = string.Format(Messages.UNDO, UM.s_.bkw());
                 // qr and qq are enabled only while the editor has focus.
                 if (rj.Focused)
                 {

@@ -219,7 +219,7 @@ namespace A
                 return;
             }
             ProgressDialog progress = new ProgressDialog();
-            progress.Title = EB.EXPORTING;
+            progress.Title = Messages.EXPORTING;
             progress.MessageText = string.Empty;
             Thread worker = new Thread(renderer.Render);
             worker.IsBackground = true;
@@ -477,7 +477,7 @@ namespace A
         // Import media: a picture or sound file onto the lines of the caret or the selection.
         private void GS(object sender, EventArgs e)
         {
-            uf.Filter = EB.MEDIA_FILTER;
+            uf.Filter = Messages.MEDIA_FILTER;
             uf.InitialDirectory = DR.G.I;
             if (DialogResult.OK == uf.ShowDialog(this))
             {

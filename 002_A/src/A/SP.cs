@@ -18,7 +18,6 @@ using System.Globalization;
 using JScriptSout = A.JO;
 using SpeechSynthesizerWrapper = A.NP;
 using SpeechOut = A.JO;
-using AppStrings = A.EB;
 using AudioSettings = A.OO;
 using ProjectRequestCallback = A.NewVersionHandler;
 using SenderCallback = A.ScriptClosedHandler;
@@ -834,7 +833,7 @@ namespace A
 				}
 				if (qg.Voices.Count == 0)
 				{
-					ErrorDialog dialog = new ErrorDialog(StringTable.Get(1699) + StringTable.Get(1949) + StringTable.Get(2079) + StringTable.Get(2079) + AppStrings.NO_TTS_VOICES + StringTable.Get(2084) + errors);
+					ErrorDialog dialog = new ErrorDialog(StringTable.Get(1699) + StringTable.Get(1949) + StringTable.Get(2079) + StringTable.Get(2079) + Messages.NO_TTS_VOICES + StringTable.Get(2084) + errors);
 					dialog.ShowDialog();
 					result = false;
 					Close();
@@ -842,7 +841,7 @@ namespace A
 			}
 			catch (PlatformNotSupportedException)
 			{
-				MessageBox.Show(AppStrings.SAPI_NOT_FOUND);
+				MessageBox.Show(Messages.SAPI_NOT_FOUND);
 				result = false;
 				Close();
 			}
@@ -1014,7 +1013,7 @@ namespace A
 		private void I()
 		{
 			// The narrator is always added with the fixed narrator id and adult male defaults.
-			ZalriDor.ScreenplayViewer.CharacterItem narrator = new ZalriDor.ScreenplayViewer.CharacterItem(AppStrings.NARRATOR, LP.yb);
+			ZalriDor.ScreenplayViewer.CharacterItem narrator = new ZalriDor.ScreenplayViewer.CharacterItem(Messages.NARRATOR, LP.yb);
 			if (narrator != null)
 			{
 				narrator.ActorAge = VoiceAge.Adult;

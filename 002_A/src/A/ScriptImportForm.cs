@@ -50,7 +50,7 @@ public sealed partial class ScriptImportForm:Form{
  /// Stands for NONE in the reassign choices. It uses the same ID that RemoveCharacterLines gives to
  /// orphaned dialogue.
  /// </summary>
- private ZalriDor.ScreenplayViewer.CharacterItem noneCharacter=new ZalriDor.ScreenplayViewer.CharacterItem(EB.NONE.ToUpper(),LP.yb);
+ private ZalriDor.ScreenplayViewer.CharacterItem noneCharacter=new ZalriDor.ScreenplayViewer.CharacterItem(Messages.NONE.ToUpper(),LP.yb);
  private IContainer components;
  private Wizard wizard;
  private WizardPage wizardPage1;
@@ -225,7 +225,7 @@ public sealed partial class ScriptImportForm:Form{
  this.TrimLeadingBlankLines();
  scriptNode=ParseText(scriptText, false);
  } catch(System.IO.IOException){
- MessageBox.Show(System.String.Format(EB.DOC_LOCKED_BY_APP,file.Name));
+ MessageBox.Show(System.String.Format(Messages.DOC_LOCKED_BY_APP,file.Name));
  cancelled=true;
  }
  } else if(file.Extension.ToLower()==StringTable.G(47303)){
@@ -275,7 +275,7 @@ public sealed partial class ScriptImportForm:Form{
  rtfText=LP.G(rtfText,StringTable.G(47703),StringTable.G(31652),"");
  scriptNode=ParseRtf(rtfText, scriptText);
  } catch(System.IO.IOException){
- MessageBox.Show(System.String.Format(EB.DOC_LOCKED_BY_APP,file.Name));
+ MessageBox.Show(System.String.Format(Messages.DOC_LOCKED_BY_APP,file.Name));
  cancelled=true;
  }
  } else {
@@ -286,7 +286,7 @@ public sealed partial class ScriptImportForm:Form{
  this.TrimLeadingBlankLines();
  scriptNode=ParseText(scriptText, false);
  } catch(System.IO.IOException){
- MessageBox.Show(System.String.Format(EB.DOC_LOCKED_BY_APP,file.Name));
+ MessageBox.Show(System.String.Format(Messages.DOC_LOCKED_BY_APP,file.Name));
  cancelled=true;
  } catch(System.UnauthorizedAccessException e){
  MessageBox.Show(e.Message);
@@ -758,13 +758,13 @@ public sealed partial class ScriptImportForm:Form{
  ageItem.Click+=new EventHandler(OnAgeMenuClick);
  ageMenuItem.DropDownItems.Add(ageItem);
  }
- ToolStripMenuItem noneItem=new ToolStripMenuItem(EB.NONE.ToUpper());
+ ToolStripMenuItem noneItem=new ToolStripMenuItem(Messages.NONE.ToUpper());
  noneItem.Click+=new EventHandler(OnReassignMenuClick);
  // The Tag is a string for NONE and NOT_ACTOR and a CharacterItem for real characters.
  // OnReassignMenuClick tells them apart by type.
  noneItem.Tag=noneItem.Text;
  reassignMenuItem.DropDownItems.Add(noneItem);
- ToolStripMenuItem notActorItem=new ToolStripMenuItem(EB.NOT_ACTOR.ToUpper());
+ ToolStripMenuItem notActorItem=new ToolStripMenuItem(Messages.NOT_ACTOR.ToUpper());
  notActorItem.Click+=new EventHandler(OnReassignMenuClick);
  notActorItem.Tag=notActorItem.Text;
  reassignMenuItem.DropDownItems.Add(notActorItem);
@@ -842,8 +842,8 @@ public sealed partial class ScriptImportForm:Form{
  }
  DataGridViewComboBoxColumn reassignComboColumn=actorGrid.Columns[StringTable.G(47859)] as DataGridViewComboBoxColumn;
  reassignComboColumn.Items.Clear();
- reassignComboColumn.Items.Add(EB.NONE.ToUpper());
- reassignComboColumn.Items.Add(EB.NOT_ACTOR.ToUpper());
+ reassignComboColumn.Items.Add(Messages.NONE.ToUpper());
+ reassignComboColumn.Items.Add(Messages.NOT_ACTOR.ToUpper());
  foreach(ZalriDor.ScreenplayViewer.CharacterItem character in characters){
  // Names are uppercased here to match the text OnReassignMenuClick writes into Reassign.
  reassignComboColumn.Items.Add(character.Name.ToUpper());
@@ -856,8 +856,8 @@ public sealed partial class ScriptImportForm:Form{
  ActorSetupHolder setup=row.DataBoundItem as ActorSetupHolder;
  // A character reassigned to another character has its dialogue moved to the target whose Name
  // upper-cased equals the Reassign text. It is then removed from the list even if no target matched.
- if(setup.Reassign!=EB.NONE.ToUpper()){
- if(setup.Reassign!=EB.NOT_ACTOR.ToUpper()){
+ if(setup.Reassign!=Messages.NONE.ToUpper()){
+ if(setup.Reassign!=Messages.NOT_ACTOR.ToUpper()){
  ZalriDor.ScreenplayViewer.CharacterItem actor=setup.Actor;
  foreach(ZalriDor.ScreenplayViewer.CharacterItem target in characters){
  if(target.Name.ToUpper()==setup.Reassign){
@@ -869,7 +869,7 @@ public sealed partial class ScriptImportForm:Form{
  continue;
  }
  }
- if(setup.Reassign==EB.NOT_ACTOR.ToUpper()){
+ if(setup.Reassign==Messages.NOT_ACTOR.ToUpper()){
  this.RemoveCharacterLines(setup.Actor);
  characters.Remove(setup.Actor);
  }

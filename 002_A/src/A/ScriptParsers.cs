@@ -27,7 +27,7 @@ namespace A
     }
 
     /// <summary>
-    /// Detects the layout of a script whose lines are the children of a node (text in EB.VALUE, the
+    /// Detects the layout of a script whose lines are the children of a node (text in Messages.VALUE, the
     /// indent in the "indent" attribute). The layout with the most cue lines wins; fewer than two cue
     /// lines of any layout means none was found.
     /// </summary>
@@ -63,7 +63,7 @@ namespace A
             List<int> indents = new List<int>();
             foreach (XmlNode line in scriptNode.ChildNodes)
             {
-                lines.Add(line.SelectSingleNode(EB.VALUE).InnerText);
+                lines.Add(line.SelectSingleNode(Messages.VALUE).InnerText);
                 indents.Add(Indent(line));
             }
             Dictionary<ScriptLayout, List<int>> found = new Dictionary<ScriptLayout, List<int>>();
@@ -148,7 +148,7 @@ namespace A
 
         private static bool IsCueAlone(string text)
         {
-            string name = LP.G(text, EB.STRNG_BRACKET_OPEN, EB.BRACKET_CLOSE, "").Trim();
+            string name = LP.G(text, Messages.STRNG_BRACKET_OPEN, Messages.BRACKET_CLOSE, "").Trim();
             return name.Length > 0 && name.Length < 30 && name == name.ToUpper() && ScriptParser.IsCenterTextCharacter(name.ToLower());
         }
     }
@@ -166,18 +166,18 @@ namespace A
 
         public override void IdentifyCharacters(List<CharacterItem> storedCharacters)
         {
-            ScriptController.Current.RaiseStatusChanged(this, EB.PARSING_FOR_CHARACTERS);
+            ScriptController.Current.RaiseStatusChanged(this, Messages.PARSING_FOR_CHARACTERS);
             storedCharacters.Clear();
             this._speakerNames.Clear();
-            CharacterItem narrator = new CharacterItem(EB.NARRATOR, LP.yb);
+            CharacterItem narrator = new CharacterItem(Messages.NARRATOR, LP.yb);
             narrator.Orphan = false;
             storedCharacters.Add(narrator);
             XmlNodeList lines = _scriptNode.ChildNodes;
             for (int index = 0; index < lines.Count; index++)
             {
-                string value = LP.G(lines[index].SelectSingleNode(EB.VALUE).InnerText, EB.STRNG_BRACKET_OPEN, EB.BRACKET_CLOSE, "").Trim();
+                string value = LP.G(lines[index].SelectSingleNode(Messages.VALUE).InnerText, Messages.STRNG_BRACKET_OPEN, Messages.BRACKET_CLOSE, "").Trim();
                 int next = index + 1;
-                while (next < lines.Count && lines[next].SelectSingleNode(EB.VALUE).InnerText.Trim().Length == 0)
+                while (next < lines.Count && lines[next].SelectSingleNode(Messages.VALUE).InnerText.Trim().Length == 0)
                 {
                     next++;
                 }
@@ -224,19 +224,19 @@ namespace A
 
         public override void IdentifyCharacters(List<CharacterItem> storedCharacters)
         {
-            ScriptController.Current.RaiseStatusChanged(this, EB.PARSING_FOR_CHARACTERS);
+            ScriptController.Current.RaiseStatusChanged(this, Messages.PARSING_FOR_CHARACTERS);
             storedCharacters.Clear();
             this._speakerNames.Clear();
             cueLengths.Clear();
             cueParagraphs.Clear();
-            CharacterItem narrator = new CharacterItem(EB.NARRATOR, LP.yb);
+            CharacterItem narrator = new CharacterItem(Messages.NARRATOR, LP.yb);
             narrator.Orphan = false;
             storedCharacters.Add(narrator);
             XmlNodeList lines = _scriptNode.ChildNodes;
             for (int index = 0; index < lines.Count; index++)
             {
                 int lineStart = _indexStarts[index];
-                foreach (string value in lines[index].SelectSingleNode(EB.VALUE).InnerText.Split(new string[] { StringTable.G(2268) }, StringSplitOptions.None))
+                foreach (string value in lines[index].SelectSingleNode(Messages.VALUE).InnerText.Split(new string[] { StringTable.G(2268) }, StringSplitOptions.None))
                 {
                     string text = value.TrimStart();
                     if (!isStartScene(index) && ScriptLayoutDetector.IsInlineCue(cuePattern, text.TrimEnd()))
@@ -264,7 +264,7 @@ namespace A
 
         public override void IdentifyDialogue(ScriptVoxData script, List<CharacterItem> storedCharacters)
         {
-            ScriptController.Current.RaiseStatusChanged(this, EB.PARSING_FOR_DIALOGUE);
+            ScriptController.Current.RaiseStatusChanged(this, Messages.PARSING_FOR_DIALOGUE);
             int previousParagraph = -1;
             foreach (KeyValuePair<int, Guid> speaker in _speakerNames)
             {
@@ -324,14 +324,14 @@ namespace A
         public override void IdentifyCharacters(List<CharacterItem> storedCharacters)
         {
             storedCharacters.Clear();
-            CharacterItem narrator = new CharacterItem(EB.NARRATOR, LP.yb);
+            CharacterItem narrator = new CharacterItem(Messages.NARRATOR, LP.yb);
             narrator.Orphan = false;
             storedCharacters.Add(narrator);
         }
 
         public override void IdentifyDialogue(ScriptVoxData script, List<CharacterItem> storedCharacters)
         {
-            ScriptController.Current.RaiseStatusChanged(this, EB.PARSING_FOR_DIALOGUE);
+            ScriptController.Current.RaiseStatusChanged(this, Messages.PARSING_FOR_DIALOGUE);
             script.SceneHeaders.AddRange(_sceneHeaders.Values);
             GatherOutBlockFromHeaders(script.Actions);
             ScriptController.Current.RaiseParseFinished(this);

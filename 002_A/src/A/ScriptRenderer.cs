@@ -324,7 +324,7 @@ namespace A
                             if (!writer.G(outputFile, string.Empty, presetName, 0, 0, 0, 0L, 3))
                             {
                                 writer.G();
-                                MessageBox.Show(EB.CANNOT_WRITE_FILE, EB.FILE_CREATION);
+                                MessageBox.Show(Messages.CANNOT_WRITE_FILE, Messages.FILE_CREATION);
                                 result = false;
                             }
                     break;
@@ -334,7 +334,7 @@ namespace A
                             if (!writer.G(outputFile, string.Empty, presetName, 0, 0, 0, 0L, 4))
                             {
                                 writer.G();
-                                MessageBox.Show(EB.CANNOT_WRITE_FILE, EB.FILE_CREATION);
+                                MessageBox.Show(Messages.CANNOT_WRITE_FILE, Messages.FILE_CREATION);
                                 result = false;
                             }
                             break;
@@ -347,7 +347,7 @@ namespace A
                             if (!writer.G(outputFile, string.Empty, presetName, bitDepth, frameWidth, frameHeight, 666667L, 5))
                             {
                                 writer.G();
-                                MessageBox.Show(EB.CANNOT_WRITE_FILE, EB.FILE_CREATION);
+                                MessageBox.Show(Messages.CANNOT_WRITE_FILE, Messages.FILE_CREATION);
                                 result = false;
                             }
                                 exportVideo = true;
@@ -355,7 +355,7 @@ namespace A
                             else
                             {
                                 writer.G();
-                                MessageBox.Show(EB.INVALID_PRESETINFO, EB.FILE_CREATION);
+                                MessageBox.Show(Messages.INVALID_PRESETINFO, Messages.FILE_CREATION);
                                 result = false;
                             }
                             break;
@@ -369,14 +369,14 @@ namespace A
                                 if (!writer.G(outputFile, DR.G.F, presetName, 0, 0, 0, 0L, 1))
                                 {
                                     writer.G();
-                                    MessageBox.Show(EB.CANNOT_WRITE_FILE, EB.FILE_CREATION);
+                                    MessageBox.Show(Messages.CANNOT_WRITE_FILE, Messages.FILE_CREATION);
                                     result = false;
                                 }
                             }
                             else
                             {
                                 writer.G();
-                                MessageBox.Show(EB.CANNOT_WRITE_FILE, EB.FILE_CREATION);
+                                MessageBox.Show(Messages.CANNOT_WRITE_FILE, Messages.FILE_CREATION);
                                 result = false;
                             }
                         break;
@@ -386,7 +386,7 @@ namespace A
                             if (!writer.G(outputFile, string.Empty, presetName, 0, 0, 0, 0L, 2))
                         {
                             writer.G();
-                            MessageBox.Show(EB.CANNOT_WRITE_FILE, EB.FILE_CREATION);
+                            MessageBox.Show(Messages.CANNOT_WRITE_FILE, Messages.FILE_CREATION);
                             result = false;
                         }
                     break;
@@ -470,7 +470,7 @@ namespace A
                                                                        StringTable.G(1949) +
                                                                        StringTable.G(2079) +
                                                                        StringTable.G(2079) +
-                                                                       EB.NO_TTS_VOICES +
+                                                                       Messages.NO_TTS_VOICES +
                                                                        StringTable.G(2084) +
                                                                        product);
                     dialog.ShowDialog();
@@ -777,7 +777,7 @@ namespace A
                                     {
                                         if (!inSayAs) //don't insert the notice if we're in a <say-as> tag.
                                         {
-                                            spokenText += StringTable.G(2178) + EB.VOICE_LICENSE_NAG + StringTable.G(2178);
+                                            spokenText += StringTable.G(2178) + Messages.VOICE_LICENSE_NAG + StringTable.G(2178);
                                         }
                                     }
                                 }
@@ -816,7 +816,7 @@ namespace A
                                     {
                                         if (!inSayAs) //don't insert the notice if we're in a <say-as> tag.
                                         {
-                                            spokenText += StringTable.G(2178) + EB.VOICE_LICENSE_NAG + StringTable.G(2178);
+                                            spokenText += StringTable.G(2178) + Messages.VOICE_LICENSE_NAG + StringTable.G(2178);
                                         }
                                     }
                                 }

@@ -387,7 +387,7 @@ namespace A
             this.machineTB.Size = new System.Drawing.Size(368, 216);
             this.machineTB.TabIndex = 5;
             this.machineTB.TabStop = false;
-            this.machineTB.Text = EB.String1;
+            this.machineTB.Text = Messages.EMPTY;
             this.machineTB.WordWrap = false;
             // 
             // machineContextMenu

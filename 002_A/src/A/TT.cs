@@ -156,7 +156,7 @@ namespace A
 				actor.Character.Name = dialog.ActorName;
 			}
 			actor.UpdatePosition();
-			PushActorChange(EB.RENAME_CHARACTER, before);
+			PushActorChange(Messages.RENAME_CHARACTER, before);
 			ScriptController.Current.SetModified(this, true);
 			return actor.Character;
 		}
@@ -168,7 +168,7 @@ namespace A
 			{
 				MoveUp(index);
 				UndoAction action = new UndoAction();
-				action.Description = EB.MOVE_CHARACTER_UP;
+				action.Description = Messages.MOVE_CHARACTER_UP;
 				action.Data = actor.Character;
 				action.Apply += UndoMoveUp;
 				UM.s_.Add(action);
@@ -219,7 +219,7 @@ namespace A
 				}
 			}
 			actor.UpdatePosition();
-			PushActorChange(EB.CHANGE_CHARACTER, before);
+			PushActorChange(Messages.CHANGE_CHARACTER, before);
 			ScriptController.Current.SetModified(this, true);
 		}
 
@@ -253,7 +253,7 @@ namespace A
 			if (!silent)
 			{
 				UndoAction action = new UndoAction();
-				action.Description = EB.MERGE_CHARACTERS;
+				action.Description = Messages.MERGE_CHARACTERS;
 				action.Data = change;
 				action.Apply += UndoMerge;
 				UM.s_.Add(action);

@@ -140,7 +140,7 @@ namespace A {
 		}
 		private void UpdateActivateButton(bool activated) {
 			if (activated) {
-				buttonActivate.Text = EB.REMOVE_LICENSE;
+				buttonActivate.Text = Messages.REMOVE_LICENSE;
 				buttonActivate.ForeColor = Color.DarkRed;
 			}
 			else {
@@ -195,8 +195,8 @@ namespace A {
 			}
 		}
 		private void RemoveLicense(VoiceStoreForm.ProductHolder holder, int productId) {
-			if (System.Windows.Forms.DialogResult.Yes == System.Windows.Forms.MessageBox.Show(this, EB.DELETELICENSE_TEXT
-				, EB.DELETELICENSE_TITLE, System.Windows.Forms.MessageBoxButtons.YesNo)) {
+			if (System.Windows.Forms.DialogResult.Yes == System.Windows.Forms.MessageBox.Show(this, Messages.DELETELICENSE_TEXT
+				, Messages.DELETELICENSE_TITLE, System.Windows.Forms.MessageBoxButtons.YesNo)) {
 				JS.U(productId);
 				holder.Activated = false;
 				this.LoadProducts();
@@ -211,12 +211,12 @@ namespace A {
 				if (int.TryParse(DataBoundItem.ProductID, out num)) {
 
 					if (DataBoundItem.Activated) {
-						MessageBox.Show(EB.DEACTIVATE_VOICE_MOD);
+						MessageBox.Show(Messages.DEACTIVATE_VOICE_MOD);
 						return;
 					}
 					if (DialogResult.Yes == MessageBox.Show(
-						string.Format(EB.UNINSTALL_VOICE_MOD_MESSAGE, DataBoundItem.ProductName),
-						EB.UNINSTALL_VOICE_MOD_CAPTION,
+						string.Format(Messages.UNINSTALL_VOICE_MOD_MESSAGE, DataBoundItem.ProductName),
+						Messages.UNINSTALL_VOICE_MOD_CAPTION,
 						MessageBoxButtons.YesNo)) {
 						UninstallProduct(DataBoundItem, num);
 					}

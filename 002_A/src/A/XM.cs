@@ -218,7 +218,7 @@ namespace A
 				{
 					text.Append('\n');
 				}
-				text.Append(line.SelectSingleNode(EB.VALUE).InnerText);
+				text.Append(line.SelectSingleNode(Messages.VALUE).InnerText);
 			}
 
 			_loading = true;
@@ -320,7 +320,7 @@ namespace A
 
 		public void SD()
 		{
-			_editName = EB.CUT;
+			_editName = Messages.CUT;
 			Cut();
 			_editName = null;
 		}
@@ -335,7 +335,7 @@ namespace A
 		/// </summary>
 		public void UD()
 		{
-			_editName = EB.PASTE;
+			_editName = Messages.PASTE;
 			Paste(DataFormats.GetFormat(DataFormats.Text));
 			_editName = null;
 		}
@@ -369,17 +369,17 @@ namespace A
 				return;
 			}
 
-			string name = _editName != null ? _editName : inserted.Length > 0 ? EB.TYPING : EB.DELETE;
+			string name = _editName != null ? _editName : inserted.Length > 0 ? Messages.TYPING : Messages.DELETE;
 			TextEdit last = _lastEdit != null && _lastEdit.Description == name && !UM.s_.IsAtSavePoint() ? (TextEdit)_lastEdit.Data : null;
-			if (last != null && name == EB.TYPING && removed.Length == 0 && start == last.Start + last.Inserted.Length)
+			if (last != null && name == Messages.TYPING && removed.Length == 0 && start == last.Start + last.Inserted.Length)
 			{
 				last.Inserted += inserted;
 			}
-			else if (last != null && name == EB.DELETE && start == last.Start)
+			else if (last != null && name == Messages.DELETE && start == last.Start)
 			{
 				last.Removed += removed;
 			}
-			else if (last != null && name == EB.DELETE && start + removed.Length == last.Start)
+			else if (last != null && name == Messages.DELETE && start + removed.Length == last.Start)
 			{
 				last.Removed = removed + last.Removed;
 				last.Start = start;

@@ -56,7 +56,7 @@ namespace ScriptVOX
             else
             {
                 // Only a new actor gets this title; editing keeps the designer title.
-                Text = EB.NEW_ACTOR;
+                Text = Messages.NEW_ACTOR;
             }
         }
 
@@ -135,7 +135,7 @@ namespace ScriptVOX
             {
                 if (this.nameTextBox.Text.Length == 0)
                 {
-                    DialogResult result = MessageBox.Show(EB.EMPTY_NAME_FIELD_WARNING);
+                    DialogResult result = MessageBox.Show(Messages.EMPTY_NAME_FIELD_WARNING);
                     e.Cancel = true;
                 }
             }

@@ -19,7 +19,7 @@ namespace ZalriDor.ScreenplayViewer.Import
         public ActorSetupHolder(CharacterItem item)
         {
             _item = item;
-            _reassign = A.EB.NONE.ToUpper();
+            _reassign = A.Messages.NONE.ToUpper();
         }
 
         #region Returned Properties

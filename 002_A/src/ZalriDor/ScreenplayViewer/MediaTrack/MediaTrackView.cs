@@ -135,7 +135,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 				end = scriptItem.AbsoluteEnd;
 			}
 			MediaItem item = OnFileAddRequested(this, fileName, false, start, end);
-			PushUndo(EB.IMPORT_MEDIA, TrackOf(item), null, item.Clone());
+			PushUndo(Messages.IMPORT_MEDIA, TrackOf(item), null, item.Clone());
 			_selected = item;
 			Invalidate();
 			return item;
@@ -148,7 +148,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 		{
 			MediaTrack track = TrackOf(_selected);
 			track.MediaItems.Remove(_selected);
-			PushUndo(EB.DELETE_MEDIA, track, _selected.Clone(), null);
+			PushUndo(Messages.DELETE_MEDIA, track, _selected.Clone(), null);
 			_selected = null;
 			Refresh();
 		}
@@ -169,7 +169,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			MediaItem before = _selected.Clone();
 			_selected.CharStart = down ? LineEnd(text, first) + 1 : LineStart(text, first - 1);
 			_selected.CharEnd = down ? LineEnd(text, last + 1) : LineStart(text, last) - 1;
-			PushUndo(EB.MOVE_MEDIA, TrackOf(_selected), before, _selected.Clone());
+			PushUndo(Messages.MOVE_MEDIA, TrackOf(_selected), before, _selected.Clone());
 			ScriptController.Current.RaiseSelectRangeRequested(this, _selected.CharStart, _selected.CharEnd - _selected.CharStart, true);
 			Refresh();
 		}

@@ -80,7 +80,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			}
 			catch
 			{
-				_errorMessage = Resource.EB.IV_DROP_PROJECT_INVALID;
+				_errorMessage = Resource.Messages.IV_DROP_PROJECT_INVALID;
 				A.ScriptController.Current.RaiseOperationCompleted(this, true);
 				return;
 			}
@@ -147,7 +147,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 									float progress = (float)(_progressScale * _progressCnt);
 									if (progress > 100.0)
 										progress = 100;
-									A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PPW_SAVE_CAST + Separators.Space + ci.Name, progress);
+									A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.Messages.PPW_SAVE_CAST + Separators.Space + ci.Name, progress);
 									_progressCnt++;
 								}
 							}
@@ -177,7 +177,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 										float progress = (float)(_progressScale * _progressCnt) + 20;
 										if (progress > 100.0)
 											progress = 100;
-										A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTORS, progress);
+										A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.Messages.PART_SS_SAVE_STREAM_ACTORS, progress);
 										_progressCnt++;
 									}
 								}
@@ -212,7 +212,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 
 										if (progress > 100.0)
 											progress = 100;
-										A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_SCENE_HEADERS, progress);
+										A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.Messages.PART_SS_SAVE_STREAM_SCENE_HEADERS, progress);
 										_progressCnt++;
 									}
 								}
@@ -244,7 +244,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 										float progress = (float)(_progressScale * _progressCnt) + 60;
 										if (progress > 100.0)
 											progress = 100;
-										A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTIONS, progress);
+										A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.Messages.PART_SS_SAVE_STREAM_ACTIONS, progress);
 										_progressCnt++;
 									}
 								}
@@ -273,7 +273,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 										float progress = (float)(_progressScale * _progressCnt) + 80;
 										if (progress > 100.0)
 											progress = 100;
-										A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PPW_SAVE_MEDIA, progress);
+										A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.Messages.PPW_SAVE_MEDIA, progress);
 										_progressCnt++;
 									}
 								}
@@ -304,14 +304,14 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						// Flagging an abort makes the final status report this as a cancelled
 						// load.
 						_abort = true;
-						_errorMessage = Resource.EB.PROJECT_NOT_COMPATIBLE;
+						_errorMessage = Resource.Messages.PROJECT_NOT_COMPATIBLE;
 					}
 				}
 				else
 				{
 					// No root node: not a project, refused like an incompatible one.
 					_abort = true;
-					_errorMessage = Resource.EB.IV_DROP_PROJECT_INVALID;
+					_errorMessage = Resource.Messages.IV_DROP_PROJECT_INVALID;
 				}
 			}
 			catch (ThreadInterruptedException)
@@ -321,7 +321,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			catch (Exception ex)
 			{
 				_abort = true;
-				_errorMessage = Resource.EB.PROJECT_INVALID_WITH_REASON + ex.Message;
+				_errorMessage = Resource.Messages.PROJECT_INVALID_WITH_REASON + ex.Message;
 			}
 
 			A.ScriptController.Current.RaiseOperationCompleted(this, _abort);
@@ -461,7 +461,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						float progress = (float)(_progressScale * _progressCnt);
 						if (progress > 100.0)
 							progress = 100;
-						A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PPW_SAVE_CAST + Separators.Space + ci.Name, progress);
+						A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.Messages.PPW_SAVE_CAST + Separators.Space + ci.Name, progress);
 						_progressCnt++;
 
 						// The image path and flag are swapped for the package entry name only
@@ -571,7 +571,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 						float progress = (float)(_progressScale * _progressCnt);
 						if (progress > 100.0)
 							progress = 100;
-						A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PPW_SAVE_FILE + Path.GetFileName(file), progress);
+						A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.Messages.PPW_SAVE_FILE + Path.GetFileName(file), progress);
 						_progressCnt++;
 
 						bool willBePassedIn, collapseImageRequired;
@@ -679,7 +679,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			catch (Exception ex)
 			{
 				_abort = true;
-				_errorMessage = Resource.EB.CANNOT_WRITE_FILE + Separators.Space + ex.Message;
+				_errorMessage = Resource.Messages.CANNOT_WRITE_FILE + Separators.Space + ex.Message;
 			}
 			finally
 			{
@@ -712,7 +712,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			float progress = (float)(_progressScale * _progressCnt);
 			if (progress > 100.0)
 				progress = 100;
-			A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PPW_SAVE_MEDIA, progress);
+			A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.Messages.PPW_SAVE_MEDIA, progress);
 			_progressCnt++;
 
 			List<Type> types = new List<Type>();
@@ -749,7 +749,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 			float progress = (float)(_progressScale * _progressCnt);
 			if (progress > 100.0)
 				progress = 100;
-			A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.EB.PART_SS_SAVE_STREAM_ACTORS, progress);
+			A.ScriptController.Current.RaiseProgressChanged(this, string.Empty, Resource.Messages.PART_SS_SAVE_STREAM_ACTORS, progress);
 			_progressCnt++;
 
 			// Same swap-and-restore as for cast images: the saved XML refers to the package entry,

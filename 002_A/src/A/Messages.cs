@@ -1,11 +1,10 @@
 namespace A
 {
     /// <summary>
-    /// The program's named strings. Some files call this class Resource.EB, AppStrings or
-    /// Messages. The lower-case words are matched against lower-cased script lines and the
-    /// upper-case ones against character cues, so their case matters.
+    /// The program's named strings. The lower-case words are matched against lower-cased script
+    /// lines and the upper-case ones against character cues, so their case matters.
     /// </summary>
-    public static class EB
+    public static class Messages
     {
         public const string ABOUT_DAYSLEFT = "{0} days, {1} hours and {2} minutes left";
         public const string ABOUT_LIC_TO = "Licensed to";
@@ -72,7 +71,7 @@ namespace A
         public const string NO_TTS_VOICES = "No text-to-speech voices are installed.";
         public const string OFFLINE = "Offline";
         public const string ONLINE = "Online";
-        public const string P = " ";
+        public const string SPACE = " ";
         public const string PARSING_FOR_CHARACTERS = "Parsing for characters...";
         public const string PARSING_FOR_DIALOGUE = "Parsing for dialogue...";
         public const string PART_SS_SAVE_STREAM_ACTIONS = "Saving action...";
@@ -100,7 +99,7 @@ namespace A
         public const string RESUME_RECORDING = "Resume recording";
         public const string REVISION = "revision";
         public const string ROBERT_E = "robert e";
-        public const string S = "'S";
+        public const string POSSESSIVE_S = "'S";
         public const string SAPI_NOT_FOUND = "The speech engine was not found.";
         public const string SAVE_PROJECT_CAPTION = "Save Project";
         public const string SAVE_PROJECT_MESSAGE = "The project has changed. Do you want to save it?";
@@ -113,7 +112,7 @@ namespace A
         public const string STOP_VOICE_PREVIEW = "Stop voice preview";
         public const string STRJOIN_2 = " & ";
         public const string STRNG_BRACKET_OPEN = "(";
-        public const string String1 = "";
+        public const string EMPTY = "";
         public const string TEST_PRESET = "This is the {0} voice.";
         public const string TITLE = "title";
         public const string TRANSITION = "transition";
