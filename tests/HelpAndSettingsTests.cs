@@ -72,10 +72,10 @@ public class HelpAndSettingsTests
     public void TheEngineOpensWithTheFormatChosenInAudioSettings()
     {
         WaveFormat opened = null;
-        string device = DR.G.K;
-        int bits = DR.G.z_;
-        int channels = DR.G.O;
-        double rate = DR.G.Z;
+        string device = UserSettings.Default.OutputDevice;
+        int bits = UserSettings.Default.BitsPerSample;
+        int channels = UserSettings.Default.Channels;
+        double rate = UserSettings.Default.SampleRate;
         try
         {
             Sta.Run(delegate
@@ -106,10 +106,10 @@ public class HelpAndSettingsTests
         }
         finally
         {
-            DR.G.K = device;
-            DR.G.z_ = bits;
-            DR.G.O = channels;
-            DR.G.Z = rate;
+            UserSettings.Default.OutputDevice = device;
+            UserSettings.Default.BitsPerSample = bits;
+            UserSettings.Default.Channels = channels;
+            UserSettings.Default.SampleRate = rate;
         }
 
         Assert.Equal(8, opened.BitsPerSample);

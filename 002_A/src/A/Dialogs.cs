@@ -6,8 +6,8 @@ namespace A
 {
     /// <summary>
     /// Audio settings: the output device and the format (bits, channels, sample rate) the engine
-    /// opens with, kept in DR. It shows the format the engine G reports; OK stores the choices and
-    /// opens G again with them.
+    /// opens with, kept in UserSettings. It shows the format the Engine reports; OK stores the
+    /// choices and opens the Engine again with them.
     /// </summary>
     public sealed class AudioSettingsDialog : Form
     {
@@ -80,7 +80,7 @@ namespace A
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            Select(deviceComboBox, DR.G.K.Length > 0 ? DR.G.K : "(default)");
+            Select(deviceComboBox, UserSettings.Default.OutputDevice.Length > 0 ? UserSettings.Default.OutputDevice : "(default)");
             Select(bitsComboBox, Engine.Format.BitsPerSample);
             Select(channelsComboBox, Engine.Format.Channels);
             Select(rateComboBox, Engine.Format.SampleRate);
@@ -88,14 +88,14 @@ namespace A
 
         private void OnOkClick(object sender, EventArgs e)
         {
-            DR.G.K = deviceComboBox.SelectedIndex > 0 ? (string)deviceComboBox.SelectedItem : string.Empty;
-            DR.G.z_ = (int)bitsComboBox.SelectedItem;
-            DR.G.O = (int)channelsComboBox.SelectedItem;
-            DR.G.Z = (int)rateComboBox.SelectedItem;
+            UserSettings.Default.OutputDevice = deviceComboBox.SelectedIndex > 0 ? (string)deviceComboBox.SelectedItem : string.Empty;
+            UserSettings.Default.BitsPerSample = (int)bitsComboBox.SelectedItem;
+            UserSettings.Default.Channels = (int)channelsComboBox.SelectedItem;
+            UserSettings.Default.SampleRate = (int)rateComboBox.SelectedItem;
             lock (Engine)
             {
                 Engine.G();
-                Engine.G(UO.G(DR.G.K), DR.G.z_, DR.G.O, (int)DR.G.Z);
+                Engine.G(UO.G(UserSettings.Default.OutputDevice), UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate);
             }
         }
     }

@@ -259,7 +259,7 @@ namespace A
         /// </summary>
         public static string Z()
         {
-            return DR.G.VoiceChangerPath;
+            return UserSettings.Default.VoiceChangerPath;
         }
 
         /// <summary>

@@ -1303,9 +1303,9 @@ namespace A
             }
             if (proceed)
             {
-                if (DR.G.I.Length > 0)
+                if (UserSettings.Default.LastImageFolder.Length > 0)
                 {
-                    chooseImageDialog.InitialDirectory = DR.G.I;
+                    chooseImageDialog.InitialDirectory = UserSettings.Default.LastImageFolder;
                 }
                 else
                 {
@@ -1314,7 +1314,7 @@ namespace A
                 chooseImageDialog.FileName = string.Empty;
                 if (DialogResult.OK == chooseImageDialog.ShowDialog())
                 {
-                    DR.G.I = Path.GetDirectoryName(chooseImageDialog.FileName);
+                    UserSettings.Default.LastImageFolder = Path.GetDirectoryName(chooseImageDialog.FileName);
                     ChangeImage(chooseImageDialog.FileName);
                 }
             }
@@ -1687,7 +1687,7 @@ namespace A
             {
                 try
                 {
-                    string path = UO.G(DR.G.K);
+                    string path = UO.G(UserSettings.Default.OutputDevice);
                     EngineSettings settings = new EngineSettings();
                     settings.G = 1f;
                     settings.FrameSize = 2048;
@@ -1709,7 +1709,7 @@ namespace A
                     }
                     settings.Window = window;
                     settings.UseWindow = true;
-                    if (voiceEngine.G(path, DR.G.z_, 1, (int)DR.G.Z))
+                    if (voiceEngine.G(path, UserSettings.Default.BitsPerSample, 1, (int)UserSettings.Default.SampleRate))
                     {
                         voiceEngine.G(settings);
                         engineReady = true;

@@ -617,7 +617,7 @@ namespace A
 			{
 				try
 				{
-					string packPath = UO.G(DR.G.K);
+					string packPath = UO.G(UserSettings.Default.OutputDevice);
 					OO engineSettings = new OO();
 					engineSettings.G = 1f;
 					engineSettings.FrameSize = 2048;
@@ -639,7 +639,7 @@ namespace A
 					}
 					engineSettings.Window = weights;
 					engineSettings.UseWindow = true;
-					if (this.voiceEngine.G(packPath, DR.G.z_, 1, (int)DR.G.Z))
+					if (this.voiceEngine.G(packPath, UserSettings.Default.BitsPerSample, 1, (int)UserSettings.Default.SampleRate))
 					{
 						this.voiceEngine.G(engineSettings);
 						this.engineNeedsStart = true;

@@ -273,7 +273,7 @@ namespace A
                 try
                 {
                     // Always open a barebones patch and add effects to this (never one of the pag files - just a temporary mechanism).
-                    string path = UO.G(DR.G.K);
+                    string path = UO.G(UserSettings.Default.OutputDevice);
 
                     // Setup the default effects.
                     OO settings = new OO();

@@ -711,10 +711,10 @@ namespace A
 			//---------------
 			// fetch the background audio buffer
 			this.backgroundAudio = RP.bkl();
-			// Background length in ticks: bytes over the product of the three DR.G values, times
+			// Background length in ticks: bytes over the product of the three UserSettings values, times
 			// 1,000, truncated to whole milliseconds by the cast, then times 10,000. Example:
 			// 441,000 bytes over 176,400 is 2.5, giving 2,500 ms and 25,000,000 ticks.
-			this.backgroundDuration = (long)(backgroundAudio.Length / (DR.G.Z*DR.G.O*(DR.G.z_/8))*1000.0)*10000;
+			this.backgroundDuration = (long)(backgroundAudio.Length / (UserSettings.Default.SampleRate*UserSettings.Default.Channels*(UserSettings.Default.BitsPerSample/8))*1000.0)*10000;
 			//---------------
 			// Display what state morph is in;
 			this.FillVoiceList();
@@ -728,9 +728,9 @@ namespace A
 			//
 			EnableMorphTimer(this.IsRemoteAvailable());
 			bool bMorphOn = this.IsMorphVoxRunning();
-			// At load, morphing is re-enabled only when DR.G.MorphEnabled is set and the application is
+			// At load, morphing is re-enabled only when UserSettings.Default.MorphEnabled is set and the application is
 			// already running, so loading never launches it.
-			if(DR.G.MorphEnabled==true && bMorphOn==true)
+			if(UserSettings.Default.MorphEnabled==true && bMorphOn==true)
 				morphEnableCheckBox.Checked = true;
 			morphVoxLinkLabel.Visible = false;
 			if(bMorphOn==false)
@@ -1239,17 +1239,17 @@ namespace A
 					// see if the format matches the standard.
 					int iBits, iChannels, iRate;
 					fe.G( out iBits, out iChannels, out iRate );
-					if(DR.G.z_ != iBits || DR.G.O != iChannels || (int)DR.G.Z != iRate )
+					if(UserSettings.Default.BitsPerSample != iBits || UserSettings.Default.Channels != iChannels || (int)UserSettings.Default.SampleRate != iRate )
 					{
 						// Try to resample it if it needs it
-						fe.G( DR.G.z_, DR.G.O, (int)DR.G.Z );
+						fe.G( UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate );
 					}
 
 					// Then re-read the audio info for it.
 					fe.G( out iBits, out iChannels, out iRate );
 					// A file whose format still differs after resampling is shown and marked as
 					// changed, but does not become the playback file.
-					if( DR.G.z_ == iBits && DR.G.O == iChannels && (int)DR.G.Z == iRate )
+					if( UserSettings.Default.BitsPerSample == iBits && UserSettings.Default.Channels == iChannels && (int)UserSettings.Default.SampleRate == iRate )
 					{
 						this.playbackFile = s;
 					}
@@ -1772,20 +1772,20 @@ namespace A
 				// see if the format matches the standard.
 				int iBits, iChannels, iRate;
 				fe.G( out iBits, out iChannels, out iRate );
-				if(DR.G.z_ != iBits || DR.G.O != iChannels || (int)DR.G.Z != iRate )
+				if(UserSettings.Default.BitsPerSample != iBits || UserSettings.Default.Channels != iChannels || (int)UserSettings.Default.SampleRate != iRate )
 				{
 					// Try to resample it if it needs it
-					bool bWasInvalid = fe.G( DR.G.z_, DR.G.O, (int)DR.G.Z );
+					bool bWasInvalid = fe.G( UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate );
 				}
 
 				// Then re-read the audio info for it.
 				fe.G( out iBits, out iChannels, out iRate );
 				// A file that still does not match after resampling is not played, but it is still
 				// closed below.
-				if( DR.G.z_ == iBits && DR.G.O == iChannels && (int)DR.G.Z == iRate )
+				if( UserSettings.Default.BitsPerSample == iBits && UserSettings.Default.Channels == iChannels && (int)UserSettings.Default.SampleRate == iRate )
 				{
 					// bufLen is twice the product used as iSz and iDiv below, since the format
-					// check has just matched these three values to DR.G. playBuffer is twice
+					// check has just matched these three values to UserSettings. playBuffer is twice
 					// bufLen again because OnAudioRead appends reads to it until a quarter of iDiv
 					// has built up. Example: a product of 176,400 gives bufLen 352,800 and a
 					// playBuffer of 705,600 bytes.
@@ -1834,7 +1834,7 @@ namespace A
 						// copy over whatever was left in the state buffer from the last read into the play buffer
 						if(bytesBuffered>0)
 						{
-							int iSz = (int)(DR.G.Z*DR.G.O*(DR.G.z_/8));
+							int iSz = (int)(UserSettings.Default.SampleRate*UserSettings.Default.Channels*(UserSettings.Default.BitsPerSample/8));
 							int iWait = (int)(((double)bytesBuffered / (double)iSz ) * (double)1000);
 							if(mixBackground==true)
 								RP.G( ref playBuffer, backgroundAudio, (int)bytesPlayed );
@@ -1849,7 +1849,7 @@ namespace A
 						if(this.mixBackground == true && bytesPlayed < backgroundAudio.Length )
 						{
 							int iExtra = (int)(backgroundAudio.Length - bytesPlayed);
-							int iSz = (int)(DR.G.Z*DR.G.O*(DR.G.z_/8));
+							int iSz = (int)(UserSettings.Default.SampleRate*UserSettings.Default.Channels*(UserSettings.Default.BitsPerSample/8));
 							int iWait = (int)(((double)iExtra / (double)iSz ) * (double)1000);
 							new byte[iExtra].CopyTo(this.playBuffer,0);
 							RP.G( ref playBuffer, backgroundAudio, (int)bytesPlayed );
@@ -1904,7 +1904,7 @@ namespace A
 					{
 						playbackStartTicks = System.DateTime.Now.Ticks;
 						bytesPlayed = 0;
-						stream = A.S.Z(ms, 1.0, DR.G.z_,DR.G.O,DR.G.Z);
+						stream = A.S.Z(ms, 1.0, UserSettings.Default.BitsPerSample,UserSettings.Default.Channels,UserSettings.Default.SampleRate);
 						stream.Seek(0, SeekOrigin.Begin);
 
 						bool bNoBackground = !mixBackground;
@@ -1965,7 +1965,7 @@ namespace A
 							while(bytesPlayed < backgroundAudio.Length)
 							{
 								silence.CopyTo(readBuffer, 0);
-								int iSz = (int)(DR.G.Z*DR.G.O*(DR.G.z_/8));
+								int iSz = (int)(UserSettings.Default.SampleRate*UserSettings.Default.Channels*(UserSettings.Default.BitsPerSample/8));
 								int iWait = (int)(((double)iSize / (double)iSz ) * (double)1000);
 								RP.G( ref readBuffer, backgroundAudio, (int)bytesPlayed );
 								player.G(readBufferHandle.AddrOfPinnedObject(), iSize);
@@ -2050,7 +2050,7 @@ namespace A
 				}
 
 				// check for playback requirement
-				int iDiv = (int)(DR.G.Z*DR.G.O*(DR.G.z_/8));
+				int iDiv = (int)(UserSettings.Default.SampleRate*UserSettings.Default.Channels*(UserSettings.Default.BitsPerSample/8));
 				// Data goes out in blocks of at least a quarter of iDiv. The wait is the block's
 				// share of iDiv in milliseconds, less 60, less the time spent inside player.G.
 				// Example: iDiv 176,400 with 44,100 bytes buffered gives 250 - 60 = 190 ms; if
@@ -2108,11 +2108,11 @@ namespace A
 			{
 				try
 				{
-					string s = UO.G(DR.G.K);
+					string s = UO.G(UserSettings.Default.OutputDevice);
 
 					lock(this.player)
 					{
-						if ( this.player.G(s, DR.G.z_, DR.G.O, (int)DR.G.Z) == true )
+						if ( this.player.G(s, UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate) == true )
 						{
 							// With startPending set, the first read callback or stored-clip chunk
 							// calls player.Z() once.
@@ -2201,7 +2201,7 @@ namespace A
 							{
 								if( A.S.G(ms) == true )
 								{
-									s = A.S.Z(ms, 1.0, DR.G.z_,DR.G.O,DR.G.Z);
+									s = A.S.Z(ms, 1.0, UserSettings.Default.BitsPerSample,UserSettings.Default.Channels,UserSettings.Default.SampleRate);
 									if(null!=s)
 									{
 										// bytes in size
@@ -2311,14 +2311,14 @@ namespace A
 					np.Window = window;
 					np.UseWindow = true;
 
-					string sVdev = DR.G.N;
+					string sVdev = UserSettings.Default.RecordingDevice;
 					if(this.morphEnableCheckBox.Checked==true)
 					{
 						if(this.IsMorphVoxRunning()==true)
 						{
 							// Same service-name match as IsRemoteAvailable. With morphing on and
 							// the voice application running, recording takes its input from that
-							// service instead of DR.G.N.
+							// service instead of RecordingDevice.
 							foreach(ZO service in UO.G())
 							{
 								if (service.G.Contains(StringTable.G(27862)) == true)
@@ -2334,7 +2334,7 @@ namespace A
 					statusLabel.Visible = true;
 					this.recordedTicksBeforePause = 0;
 					this.paused = false;
-					if(recorder.G(this.tempRecordFile, sVdev, DR.G.z_, DR.G.O, (int)DR.G.Z, np, 300, true)==true)
+					if(recorder.G(this.tempRecordFile, sVdev, UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate, np, 300, true)==true)
 					{
 						bool st = recorder.G();
 
@@ -2673,7 +2673,7 @@ namespace A
 		void morphEnableCheckBox_CheckedChanged( object sender, System.EventArgs e )
 		{
 			// submit changes made to application settings to the setting manager...
-			DR.G.MorphEnabled = this.morphEnableCheckBox.Checked;
+			UserSettings.Default.MorphEnabled = this.morphEnableCheckBox.Checked;
 
 			this.SetMorphEnabled( this.morphEnableCheckBox.Checked );
 		}

@@ -393,7 +393,7 @@ namespace A
                     // totalLength is one second of output in bytes: at 44100 Hz, 2 channels and 16
                     // bits it is 176400. A block is sent once a quarter second, 44100 bytes, has
                     // built up.
-                    int totalLength = (int)(DR.G.Z * DR.G.O * (DR.G.z_ / 8));
+                    int totalLength = (int)(UserSettings.Default.SampleRate * UserSettings.Default.Channels * (UserSettings.Default.BitsPerSample / 8));
                     if (pk >= (totalLength / 4))
                     {
                         LP.G(ref pj, pk, nl);
@@ -495,7 +495,7 @@ namespace A
                     {
                         if (A.S.G(ms))
                         {
-                            stream = A.S.Z(ms, 1, DR.G.z_, DR.G.O, DR.G.Z);
+                            stream = A.S.Z(ms, 1, UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, UserSettings.Default.SampleRate);
 
                             stream.Seek(0, SeekOrigin.Begin);
                             // Duration in ms, assuming 176400 bytes per second (88200 * 2); 1764000
@@ -595,18 +595,18 @@ namespace A
                     // A clip whose format differs from the output is converted, then its format is
                     // read again. Only 16-bit, 44100 Hz clips with the output's channel count are
                     // played.
-                    if (DR.G.z_ != bits 
-                        || DR.G.O != channels
-                        || (int)DR.G.Z != sampleRate)
+                    if (UserSettings.Default.BitsPerSample != bits 
+                        || UserSettings.Default.Channels != channels
+                        || (int)UserSettings.Default.SampleRate != sampleRate)
                     {
-                        bool result = so.G(DR.G.z_, DR.G.O, (int)DR.G.Z);
+                        bool result = so.G(UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate);
                     }
                 
                     so.G(out bits, out channels, out sampleRate);
 
                     if (16 == bits)
                     {
-                        if (DR.G.O == channels)
+                        if (UserSettings.Default.Channels == channels)
                         {
                             if (44100 == sampleRate)
                             {
@@ -1005,7 +1005,7 @@ namespace A
                             }
                         }
 
-                        int sourceLength = samples.Length * DR.G.O;
+                        int sourceLength = samples.Length * UserSettings.Default.Channels;
                         int outputLength = sourceLength;
                         if (padding > 0)
                         {
@@ -1014,7 +1014,7 @@ namespace A
                         // Duration in ms includes the padding. With two channels, 88200 sample
                         // bytes give a sourceLength of 176400. Adding padding 5000 gives 181400,
                         // and 181400 / 44100 * 1000 / 2 is about 2056 ms.
-                        milliseconds = (int)(outputLength / 44100d * 1000d / DR.G.O);
+                        milliseconds = (int)(outputLength / 44100d * 1000d / UserSettings.Default.Channels);
                         xq = new byte[outputLength * 2];
                         int position = 0;
                         float gain = 1f;
@@ -1024,7 +1024,7 @@ namespace A
                         {
                             gain = volume / 100f;
                         }
-                        int frameSize = 2 * DR.G.O;
+                        int frameSize = 2 * UserSettings.Default.Channels;
                         // Each 16-bit source sample is written twice, at position and position+2,
                         // so one sample fills a 4-byte frame. With two channels the frame is
                         // written again. That is 4 bytes per sample for mono and 8 for stereo,
@@ -1037,7 +1037,7 @@ namespace A
                             xq[position] = samples[i * 2 + 1];
                             xq[position + 2] = xq[position];
                             position += 3;
-                            if (DR.G.O == 2)
+                            if (UserSettings.Default.Channels == 2)
                             {
                                 xq[position] = samples[i * 2];
                                 xq[position + 2] = xq[position];

@@ -563,9 +563,9 @@ namespace A
 
         private void OpenMenuItem_Click(object sender, EventArgs e)
         {
-            if (DR.G.L.Length > 0)
+            if (UserSettings.Default.LastOpenFolder.Length > 0)
             {
-                ri.InitialDirectory = DR.G.L;
+                ri.InitialDirectory = UserSettings.Default.LastOpenFolder;
             }
             else
             {
@@ -576,7 +576,7 @@ namespace A
 
             if (DialogResult.OK == ri.ShowDialog(this))
             {
-                DR.G.L = Path.GetDirectoryName(ri.FileName);
+                UserSettings.Default.LastOpenFolder = Path.GetDirectoryName(ri.FileName);
                 OpenProject(ri.FileName);
             }
         }
@@ -701,9 +701,9 @@ namespace A
 
         private void SaveProjectAs()
         {
-            if (DR.G.R.Length > 0)
+            if (UserSettings.Default.LastSaveFolder.Length > 0)
             {
-                rh.InitialDirectory = DR.G.R;
+                rh.InitialDirectory = UserSettings.Default.LastSaveFolder;
             }
             else
             {
@@ -713,7 +713,7 @@ namespace A
             rh.Filter = StringTable.G(8362);
             if (DialogResult.OK == rh.ShowDialog(this))
             {
-                DR.G.R = Path.GetDirectoryName(rh.FileName);
+                UserSettings.Default.LastSaveFolder = Path.GetDirectoryName(rh.FileName);
                 // The old path oh is passed as the source, and oh changes only after the write, so
                 // the new file is built from the current project.
                 if (!WriteProject(rh.FileName, oh))
@@ -868,9 +868,9 @@ namespace A
 
             if (updateAvailable)
             {
-                // With skipKnownVersion, a version already stored in DR.G.H is not offered again,
+                // With skipKnownVersion, a version already stored in LastOfferedVersion is not offered again,
                 // and any version that is shown gets stored.
-                if (!skipKnownVersion || DR.G.H != newVersion)
+                if (!skipKnownVersion || UserSettings.Default.LastOfferedVersion != newVersion)
                 {
                     prompted = true;
                     UpdateDialog updateDialog = new UpdateDialog();
@@ -890,7 +890,7 @@ namespace A
 
                     if (skipKnownVersion)
                     {
-                        DR.G.H = newVersion;
+                        UserSettings.Default.LastOfferedVersion = newVersion;
                     }
                 }
             }
@@ -1064,9 +1064,9 @@ namespace A
 
         private void ExportScriptMenuItem_Click(object sender, EventArgs e)
         {
-            if (DR.G.V.Length > 0)
+            if (UserSettings.Default.LastExportFolder.Length > 0)
             {
-                rs.InitialDirectory = DR.G.V;
+                rs.InitialDirectory = UserSettings.Default.LastExportFolder;
             }
             else
             {
@@ -1074,11 +1074,11 @@ namespace A
             }
             rs.FileName = string.Empty;
             rs.Filter = StringTable.G(9349) + ExportFormats();
-            rs.FilterIndex = DR.G.U;
+            rs.FilterIndex = UserSettings.Default.ExportFilterIndex;
             if (DialogResult.OK == rs.ShowDialog(this))
             {
-                DR.G.V = Path.GetDirectoryName(rs.FileName);
-                DR.G.U = rs.FilterIndex;
+                UserSettings.Default.LastExportFolder = Path.GetDirectoryName(rs.FileName);
+                UserSettings.Default.ExportFilterIndex = rs.FilterIndex;
                 // The entries after the script text's four render the script.
                 if (rs.FilterIndex > 4)
                 {

@@ -478,10 +478,10 @@ namespace A
         private void GS(object sender, EventArgs e)
         {
             uf.Filter = Messages.MEDIA_FILTER;
-            uf.InitialDirectory = DR.G.I;
+            uf.InitialDirectory = UserSettings.Default.LastImageFolder;
             if (DialogResult.OK == uf.ShowDialog(this))
             {
-                DR.G.I = System.IO.Path.GetDirectoryName(uf.FileName);
+                UserSettings.Default.LastImageFolder = System.IO.Path.GetDirectoryName(uf.FileName);
                 tj.ImportFile(uf.FileName, rj.SelectionStart, rj.SelectionStart + rj.SelectionLength);
             }
         }

@@ -323,9 +323,9 @@ namespace A
 				{
 					try
 					{
-						if (File.Exists(DR.G.TempAudioFile))
+						if (File.Exists(UserSettings.Default.TempAudioFile))
 						{
-							File.Delete(DR.G.TempAudioFile);
+							File.Delete(UserSettings.Default.TempAudioFile);
 						}
 					}
 					catch
@@ -460,24 +460,24 @@ namespace A
 		/// </summary>
 		private void UpdateRecentFilesMenu()
 		{
-			sa.Text = Path.GetFileName(DR.G.RecentFile1);
+			sa.Text = Path.GetFileName(UserSettings.Default.RecentFile1);
 			sa.Visible = sa.Text.Length > 0;
-			lastLoadFiles[0] = DR.G.RecentFile1;
-			sb.Text = Path.GetFileName(DR.G.RecentFile2);
+			lastLoadFiles[0] = UserSettings.Default.RecentFile1;
+			sb.Text = Path.GetFileName(UserSettings.Default.RecentFile2);
 			sb.Visible = sb.Text.Length > 0;
-			lastLoadFiles[1] = DR.G.RecentFile2;
-			sc.Text = Path.GetFileName(DR.G.RecentFile3);
+			lastLoadFiles[1] = UserSettings.Default.RecentFile2;
+			sc.Text = Path.GetFileName(UserSettings.Default.RecentFile3);
 			sc.Visible = sc.Text.Length > 0;
-			lastLoadFiles[2] = DR.G.RecentFile3;
-			sd.Text = Path.GetFileName(DR.G.RecentFile4);
+			lastLoadFiles[2] = UserSettings.Default.RecentFile3;
+			sd.Text = Path.GetFileName(UserSettings.Default.RecentFile4);
 			sd.Visible = sd.Text.Length > 0;
-			lastLoadFiles[3] = DR.G.RecentFile4;
-			se.Text = Path.GetFileName(DR.G.RecentFile5);
+			lastLoadFiles[3] = UserSettings.Default.RecentFile4;
+			se.Text = Path.GetFileName(UserSettings.Default.RecentFile5);
 			se.Visible = se.Text.Length > 0;
-			lastLoadFiles[4] = DR.G.RecentFile5;
-			sf.Text = Path.GetFileName(DR.G.RecentFile6);
+			lastLoadFiles[4] = UserSettings.Default.RecentFile5;
+			sf.Text = Path.GetFileName(UserSettings.Default.RecentFile6);
 			sf.Visible = sf.Text.Length > 0;
-			lastLoadFiles[5] = DR.G.RecentFile6;
+			lastLoadFiles[5] = UserSettings.Default.RecentFile6;
 		}
 
 		/// <summary>
@@ -485,12 +485,12 @@ namespace A
 		/// </summary>
 		private void StoreRecentFiles()
 		{
-			DR.G.RecentFile1 = lastLoadFiles[0];
-			DR.G.RecentFile2 = lastLoadFiles[1];
-			DR.G.RecentFile3 = lastLoadFiles[2];
-			DR.G.RecentFile4 = lastLoadFiles[3];
-			DR.G.RecentFile5 = lastLoadFiles[4];
-			DR.G.RecentFile6 = lastLoadFiles[5];
+			UserSettings.Default.RecentFile1 = lastLoadFiles[0];
+			UserSettings.Default.RecentFile2 = lastLoadFiles[1];
+			UserSettings.Default.RecentFile3 = lastLoadFiles[2];
+			UserSettings.Default.RecentFile4 = lastLoadFiles[3];
+			UserSettings.Default.RecentFile5 = lastLoadFiles[4];
+			UserSettings.Default.RecentFile6 = lastLoadFiles[5];
 			UpdateRecentFilesMenu();
 		}
 
@@ -928,7 +928,7 @@ namespace A
 			{
 				try
 				{
-					string device = UO.G(DR.G.K);
+					string device = UO.G(UserSettings.Default.OutputDevice);
 					AudioSettings settings = new AudioSettings();
 					settings.G = 1f;
 					settings.FrameSize = 2048;
@@ -953,7 +953,7 @@ namespace A
 					settings.UseWindow = true;
 					// Settings are applied, and the direct output flag is set, only after Open
 					// succeeds. A thrown error is shown to the user and leaves the flag unchanged.
-					if (nh.G(device, DR.G.z_, DR.G.O, (int)DR.G.Z))
+					if (nh.G(device, UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate))
 					{
 						nh.G(settings);
 						nk = true;
@@ -993,7 +993,7 @@ namespace A
 			if (!this.CheckForUpdates(false, true, true, first, second, third))
 			{
 				// The welcome page appears only when the load fails and the setting allows it.
-				if (DR.G.ShowWelcomeOnFail)
+				if (UserSettings.Default.ShowWelcomeOnFail)
 				{
 					ShowWelcome();
 				}

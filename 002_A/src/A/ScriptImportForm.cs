@@ -173,13 +173,13 @@ public sealed partial class ScriptImportForm:Form{
  fileTextBox.Text=path;
  }
  private void OnBrowseClick(object sender,System.EventArgs e){
- if(DR.G.Q.Length>0){
- openFileDialog.InitialDirectory=DR.G.Q;
+ if(UserSettings.Default.LastImportFolder.Length>0){
+ openFileDialog.InitialDirectory=UserSettings.Default.LastImportFolder;
  } else {
  openFileDialog.InitialDirectory=System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
  }
  if(DialogResult.OK==openFileDialog.ShowDialog()){
- DR.G.Q=System.IO.Path.GetDirectoryName(openFileDialog.FileName);
+ UserSettings.Default.LastImportFolder=System.IO.Path.GetDirectoryName(openFileDialog.FileName);
  fileTextBox.Text=openFileDialog.FileName;
  if(System.IO.File.Exists(fileTextBox.Text)){
  wizard.NextEnabled=true;

@@ -272,9 +272,9 @@ namespace A
             wordsSinceNotice = random.Next(NoticeInterval);
 
             writer = new WO();
-            // Output format: DR.G.z_ is bits per sample, DR.G.O the channel count and DR.G.Z the
-            // sample rate, matching how PlaySoundFile compares them.
-            if (!writer.G(DR.G.z_, DR.G.O, (int)DR.G.Z))
+            // Output format: bits per sample, channel count and sample rate, matching how
+            // PlaySoundFile compares them.
+            if (!writer.G(UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate))
             {
                 MessageBox.Show(StringTable.G(1600), StringTable.G(1659));
                 return false;
@@ -362,11 +362,11 @@ namespace A
                     }
                 case OutputMode.S:
                         {
-                            // This mode needs the file at DR.G.F, passed as the second argument.
+                            // This mode needs the file at ExportAuxFile, passed as the second argument.
                             // Without it nothing is opened.
-                            if (File.Exists(DR.G.F))
+                            if (File.Exists(UserSettings.Default.ExportAuxFile))
                             {
-                                if (!writer.G(outputFile, DR.G.F, presetName, 0, 0, 0, 0L, 1))
+                                if (!writer.G(outputFile, UserSettings.Default.ExportAuxFile, presetName, 0, 0, 0, 0L, 1))
                                 {
                                     writer.G();
                                     MessageBox.Show(Messages.CANNOT_WRITE_FILE, Messages.FILE_CREATION);
@@ -875,7 +875,7 @@ namespace A
                                 // Counted once per output channel; the effect tail is added on
                                 // top.
                                 int sampleLength = samples.Length;
-                                sampleLength *= DR.G.O;
+                                sampleLength *= UserSettings.Default.Channels;
                                 int totalLength = sampleLength;
 
                                 if (effectsLength > 0)
@@ -898,7 +898,7 @@ namespace A
                                 // example, 1000 input bytes with two channels give 500 pairs × 8 =
                                 // 4000 bytes, which is sampleLength × 2.
                                 int target = 0;
-                                int step = 2 * DR.G.O;
+                                int step = 2 * UserSettings.Default.Channels;
                                 for (int i = 0; i < sampleLength / step; i++)
                                 {
                                     audioBuffer[target] = samples[i * 2];
@@ -907,7 +907,7 @@ namespace A
                                     audioBuffer[target] = samples[i * 2 + 1];
                                     audioBuffer[target + 2] = audioBuffer[target];
                                     target = target + 3;
-                                    if (DR.G.O == 2)
+                                    if (UserSettings.Default.Channels == 2)
                                     {
                                         audioBuffer[target] = samples[i * 2];
                                         audioBuffer[target + 2] = audioBuffer[target];
@@ -942,7 +942,7 @@ namespace A
 
                                 // Duration in 100-ns ticks. For example, 88200 bytes with two
                                 // channels gives 88200 / 44100 × 10^7 / 2 = 10^7, one second.
-                                long duration = (long)(((double)totalLength / 44100.0) * 10000000.0) / DR.G.O;
+                                long duration = (long)(((double)totalLength / 44100.0) * 10000000.0) / UserSettings.Default.Channels;
 
                                 if (exportVideo)
                                 {
@@ -1171,7 +1171,7 @@ namespace A
                 pendingBytes += byteCount;
                 // For example, 16-bit stereo at 44100 Hz gives 176400 bytes per second, so writes
                 // happen in batches of at least 44100 bytes.
-                int bytesPerSecond = (int)(DR.G.Z * DR.G.O * (DR.G.z_ / 8));
+                int bytesPerSecond = (int)(UserSettings.Default.SampleRate * UserSettings.Default.Channels * (UserSettings.Default.BitsPerSample / 8));
                 // if we've got enough information to start playing, go for it.
                 if (pendingBytes >= bytesPerSecond / 4)
                 {
@@ -1240,16 +1240,16 @@ namespace A
                 // Conversion is requested only when the format differs, then the format is
                 // rechecked. If it still differs, nothing is decoded, but elapsedTime still
                 // advances by the clip length.
-                if ((bits != DR.G.z_) || (channels != DR.G.O) || (rate != (int)DR.G.Z))
+                if ((bits != UserSettings.Default.BitsPerSample) || (channels != UserSettings.Default.Channels) || (rate != (int)UserSettings.Default.SampleRate))
                 {
-                    decoder.G(DR.G.z_, DR.G.O, (int)DR.G.Z);
+                    decoder.G(UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate);
                 }
                  decoder.G (out bits, out channels, out rate);
-                 if (DR.G.z_ == bits && (DR.G.O == channels) && (DR.G.Z == rate))
+                 if (UserSettings.Default.BitsPerSample == bits && (UserSettings.Default.Channels == channels) && (UserSettings.Default.SampleRate == rate))
                 {
                     // Bytes of 16-bit audio at 44100 Hz. For example, 1000 ms in stereo gives 1000
                     // × 44100 / 500 × 2 = 176400.
-                    totalSamples = songLength*44100L/500*DR.G.O ; // total number of samples to decode, according to the information we've got on the song item.
+                    totalSamples = songLength*44100L/500*UserSettings.Default.Channels ; // total number of samples to decode, according to the information we've got on the song item.
 
                     // Two seconds of audio; pendingAudio gets twice that.
                     int bufferSize = (rate * channels) * (bits / 8) * 2;
@@ -1289,7 +1289,7 @@ namespace A
                             pendingBytes = 0L;
 
                             // Zero bytes after the clip, 4800 per channel.
-                            int silenceLength=4800*DR.G.O;
+                            int silenceLength=4800*UserSettings.Default.Channels;
                             silence.CopyTo(decodeBuffer , 0);
                             writer.G(decodeBufferHandle.AddrOfPinnedObject(), silenceLength);
                             samplesSent += silenceLength;
@@ -1333,8 +1333,8 @@ namespace A
 
                 // With two channels a chunk is 44100 bytes, which is a quarter second of 16-bit
                 // stereo at 44100 Hz.
-                int chunkSize = 22050*DR.G.O;
-                int bufferSize = 88200*DR.G.O;
+                int chunkSize = 22050*UserSettings.Default.Channels;
+                int bufferSize = 88200*UserSettings.Default.Channels;
                 decodeBuffer = new byte[bufferSize];
                 byte[] silence = new byte[bufferSize];
 
@@ -1348,12 +1348,12 @@ namespace A
                 {
                     if (A.S.G(source))
                     {
-                        decoded = A.S.Z(source, 1.0, DR.G.z_, DR.G.O, DR.G.Z);
+                        decoded = A.S.Z(source, 1.0, UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, UserSettings.Default.SampleRate);
                         decoded.Seek(0, SeekOrigin.Begin);
 
                         long totalLength = decoded.Length;
 
-                        int bytesPerSecond = (int)(DR.G.Z * DR.G.O * (DR.G.z_ / 8));
+                        int bytesPerSecond = (int)(UserSettings.Default.SampleRate * UserSettings.Default.Channels * (UserSettings.Default.BitsPerSample / 8));
                         // For example, 176400 bytes at 176400 bytes per second gives 1000 ms.
                         long durationMs = (long)((double)totalLength / (double)bytesPerSecond * 1000.0);
                         long bytesRead = 0L;
@@ -1389,7 +1389,7 @@ namespace A
                         decoded.Close();
                         silence.CopyTo(decodeBuffer, 0);
 
-                        writer.G(decodeBufferHandle.AddrOfPinnedObject(), 4800*DR.G.O);
+                        writer.G(decodeBufferHandle.AddrOfPinnedObject(), 4800*UserSettings.Default.Channels);
 
                         long trailingTime = 544217L;
                         long songTime = durationMs;

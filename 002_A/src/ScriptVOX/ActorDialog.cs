@@ -145,9 +145,9 @@ namespace ScriptVOX
         {
             // Starts in the folder of the last chosen picture, or in the user's documents folder
             // the first time.
-            if (DR.G.I.Length > 0)
+            if (UserSettings.Default.LastImageFolder.Length > 0)
             {
-                this.openImageDialog.InitialDirectory = DR.G.I;
+                this.openImageDialog.InitialDirectory = UserSettings.Default.LastImageFolder;
             }
             else
             {
@@ -158,7 +158,7 @@ namespace ScriptVOX
             if (DialogResult.OK == this.openImageDialog.ShowDialog())
             {
                 // Remembers this folder for the next browse, in this or another dialog.
-                DR.G.I = System.IO.Path.GetDirectoryName(this.openImageDialog.FileName);
+                UserSettings.Default.LastImageFolder = System.IO.Path.GetDirectoryName(this.openImageDialog.FileName);
                 this.imagePreview.Tag = this.openImageDialog.FileName;
                 this.imagePreview.LoadImage( this.openImageDialog.FileName, false, true);
             }

@@ -7,13 +7,14 @@ namespace A
     /// <summary>
     /// The user's settings: the audio format, devices, folders and recent files. They are read
     /// from a small XML file in the user's application data when first used and written back when
-    /// the program exits.
+    /// the program exits. The file keeps the element names it has always had.
     /// </summary>
-    public class DR
+    [XmlRoot("DR")]
+    public class UserSettings
     {
-        private static DR settings;
+        private static UserSettings settings;
 
-        public static DR G
+        public static UserSettings Default
         {
             get
             {
@@ -29,33 +30,39 @@ namespace A
         /// <summary>
         /// Bits per sample of the audio output and recordings.
         /// </summary>
-        public int z_ = 16;
+        [XmlElement("z_")]
+        public int BitsPerSample = 16;
 
         /// <summary>
         /// Channels of the audio output and recordings.
         /// </summary>
-        public int O = 2;
+        [XmlElement("O")]
+        public int Channels = 2;
 
         /// <summary>
         /// Sample rate of the audio output and recordings.
         /// </summary>
-        public double Z = 44100;
+        [XmlElement("Z")]
+        public double SampleRate = 44100;
 
         /// <summary>
         /// The recording device.
         /// </summary>
-        public string N = string.Empty;
+        [XmlElement("N")]
+        public string RecordingDevice = string.Empty;
 
         /// <summary>
-        /// What the audio engine opens its output with, through UO.G: the device chosen in the
-        /// audio settings (SP.cs's OutputDevice); empty for the default.
+        /// The output device chosen in the audio settings, which UO.G resolves for the audio engine;
+        /// empty for the default.
         /// </summary>
-        public string K = string.Empty;
+        [XmlElement("K")]
+        public string OutputDevice = string.Empty;
 
         /// <summary>
         /// The file the export format that needs one is given.
         /// </summary>
-        public string F = string.Empty;
+        [XmlElement("F")]
+        public string ExportAuxFile = string.Empty;
 
         public string TempAudioFile = Path.Combine(Path.GetTempPath(), "screenplay-output.wav");
 
@@ -72,21 +79,28 @@ namespace A
         /// Last folders of: opening a project, saving a project, exporting, choosing an image,
         /// importing a script.
         /// </summary>
-        public string L = string.Empty;
-        public string R = string.Empty;
-        public string V = string.Empty;
-        public string I = string.Empty;
-        public string Q = string.Empty;
+        [XmlElement("L")]
+        public string LastOpenFolder = string.Empty;
+        [XmlElement("R")]
+        public string LastSaveFolder = string.Empty;
+        [XmlElement("V")]
+        public string LastExportFolder = string.Empty;
+        [XmlElement("I")]
+        public string LastImageFolder = string.Empty;
+        [XmlElement("Q")]
+        public string LastImportFolder = string.Empty;
 
         /// <summary>
         /// The file type last chosen for an export.
         /// </summary>
-        public int U = 1;
+        [XmlElement("U")]
+        public int ExportFilterIndex = 1;
 
         /// <summary>
-        /// The update version the user chose to skip.
+        /// The update version the automatic check last offered; it is not offered again.
         /// </summary>
-        public string H = string.Empty;
+        [XmlElement("H")]
+        public string LastOfferedVersion = string.Empty;
 
         public string RecentFile1 = string.Empty;
         public string RecentFile2 = string.Empty;
@@ -100,7 +114,7 @@ namespace A
             get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "ScreenplayReader", "settings.xml"); }
         }
 
-        private static DR Load()
+        private static UserSettings Load()
         {
             if (File.Exists(FilePath))
             {
@@ -108,7 +122,7 @@ namespace A
                 {
                     using (FileStream file = File.OpenRead(FilePath))
                     {
-                        return (DR)new XmlSerializer(typeof(DR)).Deserialize(file);
+                        return (UserSettings)new XmlSerializer(typeof(UserSettings)).Deserialize(file);
                     }
                 }
                 catch (InvalidOperationException)
@@ -116,7 +130,7 @@ namespace A
                     // An unreadable file gives the defaults, and is replaced at exit.
                 }
             }
-            return new DR();
+            return new UserSettings();
         }
 
         private void Save()
@@ -124,7 +138,7 @@ namespace A
             Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
             using (FileStream file = File.Create(FilePath))
             {
-                new XmlSerializer(typeof(DR)).Serialize(file, this);
+                new XmlSerializer(typeof(UserSettings)).Serialize(file, this);
             }
         }
     }
