@@ -55,7 +55,7 @@ public class CastPanelTests
         InCastRow(delegate(SP window, CharacterItem anna, NT row)
         {
             ComboBox presets = (ComboBox)row.Controls.Find(StringTable.G(54129), true)[0];
-            presets.SelectedItem = TC.G.FindPreset(AnnouncerPreset);
+            presets.SelectedItem = InstalledPresets.Library.FindPreset(AnnouncerPreset);
             basePitch = MC.h_.bjr(anna.Voice.TTSVoiceID).G;
             pitch = anna.Voice.PitchShift;
             timbre = anna.Voice.Timbre;
@@ -69,7 +69,7 @@ public class CastPanelTests
         });
 
         Assert.Equal(Math.Max(Math.Min(105f / basePitch, 2f), 0.5f), pitch);
-        Assert.Equal(LP.G(basePitch, 105f) - 0.05f, timbre);
+        Assert.Equal(VoiceTools.ComputeTimbre(basePitch, 105f) - 0.05f, timbre);
         Assert.Equal(EffectType.Reverb, reverb.EffectsType);
         Assert.True(flagged);
         Assert.Equal(ManPreset, afterUndo);

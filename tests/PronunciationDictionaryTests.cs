@@ -15,7 +15,7 @@ public class PronunciationDictionaryTests
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
         try
         {
-            PronunciationDictionary dictionary = HC.G;
+            PronunciationDictionary dictionary = Pronunciations.Dictionary;
             dictionary.Clear();
             PronunciationItem tomato = new PronunciationItem(PronunciationMode.Phoneme, "tomato");
             tomato.TargetPhoneme = "t ax m aa t ow";
@@ -25,15 +25,15 @@ public class PronunciationDictionaryTests
 
             dictionary.Load();
             string line = "Say tomato!";
-            PronunciationItem found = (PronunciationItem)Assert.Single(HC.G.G(line));
-            string ssml = HC.G.G(line.Replace(found.Word, found.CreateVoiceText()), "en-US");
+            PronunciationItem found = (PronunciationItem)Assert.Single(Pronunciations.Dictionary.FindItems(line));
+            string ssml = Pronunciations.Dictionary.CreateSsml(line.Replace(found.Word, found.CreateVoiceText()), "en-US");
 
             Assert.Equal(StringTable.G(5795) + StringTable.G(5872) + "en-US" + StringTable.G(6024)
                 + "Say <phoneme ph=\"t ax m aa t ow\">tomato</phoneme>!" + StringTable.G(6029), ssml);
         }
         finally
         {
-            HC.G.Clear();
+            Pronunciations.Dictionary.Clear();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
             if (Directory.Exists(folder))
             {

@@ -18,12 +18,12 @@ public class PronunciationTests
         Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", folder);
         try
         {
-            HC.G.Clear();
+            Pronunciations.Dictionary.Clear();
             job();
         }
         finally
         {
-            HC.G.Clear();
+            Pronunciations.Dictionary.Clear();
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", oldConfig);
             if (Directory.Exists(folder))
             {
@@ -61,10 +61,10 @@ public class PronunciationTests
             nasa.TargetSubstitute = "National Aeronautics and Space Administration";
             PronunciationItem fbi = new PronunciationItem(PronunciationMode.SayAs, "FBI");
             fbi.TargetSayAs = SayAsMode.Acronym.ToString();
-            HC.G.Add(nasa);
-            HC.G.Add(fbi);
-            HC.G.Save();
-            HC.G.Clear();
+            Pronunciations.Dictionary.Add(nasa);
+            Pronunciations.Dictionary.Add(fbi);
+            Pronunciations.Dictionary.Save();
+            Pronunciations.Dictionary.Clear();
 
             // Four lines, two voices alike: the say-as word and the line without it; the word and
             // its substitute written out.
@@ -177,9 +177,9 @@ public class PronunciationTests
             });
             Assert.False(okAtFirst);
 
-            HC.G.Clear();
-            HC.G.Load();
-            PronunciationItem entry = (PronunciationItem)Assert.Single(HC.G.G("about NASA"));
+            Pronunciations.Dictionary.Clear();
+            Pronunciations.Dictionary.Load();
+            PronunciationItem entry = (PronunciationItem)Assert.Single(Pronunciations.Dictionary.FindItems("about NASA"));
             Assert.Equal("National Aeronautics and Space Administration", entry.TargetSubstitute);
         });
     }

@@ -229,7 +229,7 @@ public class ScriptImportTests
             "Narrator: EXT. GARDEN - NIGHT", "JOHN: JOHN. I will miss this place." },
             import.Script.Actions.ConvertAll(import.Say));
         Assert.Equal(new string[] { "JOHN.", "MARY.", "JOHN." }, import.Script.Action.ConvertAll(import.Part));
-        PresetItem preset = TC.G.FindPreset(import.Cast[2].Voice.PresetID);
+        PresetItem preset = InstalledPresets.Library.FindPreset(import.Cast[2].Voice.PresetID);
         Assert.Equal(VoiceGender.Female, preset.PresetGender);
     }
 
@@ -328,7 +328,7 @@ public class ScriptImportTests
 
         Assert.Equal(new string[] { Messages.NARRATOR }, import.Cast.ConvertAll(c => c.Name));
         Assert.NotEmpty(import.Script.Actions);
-        Assert.All(import.Script.Actions, item => Assert.Equal(LP.yb, ((DialogueScriptItem)item).CharacterID));
+        Assert.All(import.Script.Actions, item => Assert.Equal(VoiceTools.NarratorId, ((DialogueScriptItem)item).CharacterID));
         Assert.Contains("It was a dark and stormy night.\n\nThe rain fell in torrents.\nNobody spoke.", import.Text);
     }
 }

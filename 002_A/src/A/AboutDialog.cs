@@ -55,10 +55,10 @@ namespace A {
 				detailsDialog.ShowDialog();
 		}
 		private void OnWebsiteLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
-			CC.G(this, StringTable.G(8775));
+			LinkOpener.Open(this, StringTable.G(8775));
 		}
 		private void OnContactLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
-			CC.Z(this, contactTarget);
+			LinkOpener.OpenHelp(this, contactTarget);
 		}
 		private void OnDeleteLicenseLinkClicked(object sender, LinkLabelLinkClickedEventArgs e) {
 			// Only Yes deletes the stored licence. No leaves it in place.

@@ -202,7 +202,7 @@ namespace A
             {
                 body = body.Replace(Environment.NewLine, "<br>");
             }
-            CC.G(null, "mailto:" + address + "?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body));
+            LinkOpener.Open(null, "mailto:" + address + "?subject=" + Uri.EscapeDataString(subject) + "&body=" + Uri.EscapeDataString(body));
         }
     }
 }

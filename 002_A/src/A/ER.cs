@@ -239,7 +239,7 @@ namespace A
                 if (false == foundFadeIn)
                 {
                     char[] splitter2 = new char[] { ' ', '-', ':', '?', '!', ';' };
-                    IFormatProvider dtProvider = PC.G();
+                    IFormatProvider dtProvider = FileCulture.FormatProvider();
                     // Each token is tried on its own. The latest date found so far wins, so an
                     // earlier date on a later line never replaces it.
                     foreach (string word in line.Split(splitter2))
@@ -382,7 +382,7 @@ namespace A
                             }
 
                             // Also accepts a line whose first and last words, split on Messages.SPACE, are
-                            // equal and pass LP.bkm; the two occurrences must be at different
+                            // equal and pass VoiceTools.IsSceneNumber; the two occurrences must be at different
                             // positions.
                             bool useLast = false;
                             int indexOfScene = content.IndexOf(Messages.SPACE);
@@ -397,7 +397,7 @@ namespace A
                                         string lastSceneWord = content.Substring(lastIndexScene).Trim();
                                         if (firstSceneWord == lastSceneWord)
                                         {
-                                            if (LP.bkm(firstSceneWord))
+                                            if (VoiceTools.IsSceneNumber(firstSceneWord))
                                             {
                                                 useLast = true;
                                             }
@@ -649,8 +649,8 @@ namespace A
         }
 
         /// <summary>
-        /// Fills the gaps between existing items with items carrying LP.yb, the ID CapitalCueParser gives its
-        /// narrator. contents must be sorted by AbsoluteStart without overlaps, since the cursor
+        /// Fills the gaps between existing items with items carrying VoiceTools.NarratorId, the ID
+        /// CapitalCueParser gives its narrator. contents must be sorted by AbsoluteStart without overlaps, since the cursor
         /// only moves forward. Each non-blank line outside every item becomes its own item, and
         /// blank lines after it extend it.
         /// </summary>
@@ -695,7 +695,7 @@ namespace A
                     {
                         if (value.Trim().Length > 0)
                         {
-                            BaseScriptItem actingItem = new DialogueScriptItem(LP.yb);
+                            BaseScriptItem actingItem = new DialogueScriptItem(VoiceTools.NarratorId);
                             actingItem.AbsoluteStart = itemStart;
                             actingItem.AbsoluteEnd = itemEnd;
                             if (false == add)
@@ -737,7 +737,7 @@ namespace A
                     {
                         // With no items at all, each non-blank line becomes its own narrator item
                         // and blank lines are dropped.
-                        BaseScriptItem actingItem = new DialogueScriptItem(LP.yb);
+                        BaseScriptItem actingItem = new DialogueScriptItem(VoiceTools.NarratorId);
                         actingItem.AbsoluteStart = itemStart;
                         actingItem.AbsoluteEnd = itemEnd;
                         contents.Add(actingItem);

@@ -21,7 +21,7 @@ namespace A
             BC profile;
             if (!profiles.TryGetValue(voiceId, out profile))
             {
-                VoiceInfo voice = LP.G(new SpeechSynthesizer(), voiceId);
+                VoiceInfo voice = VoiceTools.FindInstalledVoice(new SpeechSynthesizer(), voiceId);
                 profile = new BC();
                 profile.G = 165f;
                 if (voice != null && voice.Gender == VoiceGender.Male)

@@ -23,12 +23,12 @@ namespace A
             ScriptController.Current.RaiseStatusChanged(this, Messages.PARSING_FOR_CHARACTERS);
             
 
-            // The list is rebuilt with the narrator first, under ID LP.yb, which the gap-filling
+            // The list is rebuilt with the narrator first, under ID VoiceTools.NarratorId, which the gap-filling
             // pass gives to narration.
             storedCharacters.Clear();
             this._speakerNames.Clear();
             this._scenePlusLines.Clear();
-            CharacterItem itemNarrator = new CharacterItem(Messages.NARRATOR, LP.yb);
+            CharacterItem itemNarrator = new CharacterItem(Messages.NARRATOR, VoiceTools.NarratorId);
             storedCharacters.Add(itemNarrator);
             itemNarrator.Orphan = false;
             string lineLower = string.Empty;
@@ -43,8 +43,8 @@ namespace A
                 if (false == base.isStartScene(indexStart))
                 {
                     string transformValue = value;
-                    transformValue = LP.G(transformValue, Messages.STRNG_BRACKET_OPEN, Messages.BRACKET_CLOSE, "");
-                    transformValue = LP.G(transformValue, Messages.SPACE + Messages.POSSESSIVE_S, Messages.SPACE + Messages.DASH_2, "");
+                    transformValue = VoiceTools.ReplaceSpans(transformValue, Messages.STRNG_BRACKET_OPEN, Messages.BRACKET_CLOSE, "");
+                    transformValue = VoiceTools.ReplaceSpans(transformValue, Messages.SPACE + Messages.POSSESSIVE_S, Messages.SPACE + Messages.DASH_2, "");
                     string transformUpper = transformValue.ToUpper();
                     string transformLower = transformValue.TrimStart(new char[] { });
 

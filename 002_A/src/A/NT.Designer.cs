@@ -292,7 +292,7 @@ namespace A
             if (ttsVoiceCombo.Items.Count > 0 && ttsVoiceCombo.SelectedIndex == -1)
             {
                 VoiceGender gender = character.ActorGender;
-                TtsVoice best = LP.G(owner.Voices, character);
+                TtsVoice best = VoiceTools.FindBestVoice(owner.Voices, character);
                 if (best != null)
                 {
                     foreach (TtsVoice voice in ttsVoiceCombo.Items)
@@ -337,7 +337,7 @@ namespace A
         {
             suppressUndo = true;
             presetCombo.Items.Clear();
-            foreach (PresetItem preset in TC.G.G)
+            foreach (PresetItem preset in InstalledPresets.Library.Presets)
             {
                 presetCombo.Items.Add(preset);
                 if (preset.PresetID.ToString() == character.Voice.PresetID)
@@ -363,7 +363,7 @@ namespace A
 
         private void RefreshPresetState()
         {
-            PresetItem preset = TC.G.FindPreset(character.Voice.PresetID);
+            PresetItem preset = InstalledPresets.Library.FindPreset(character.Voice.PresetID);
             if (preset != null)
             {
                 presetCombo.Tag = preset;
@@ -576,7 +576,7 @@ namespace A
                 float presetTimbre = 0f;
                 if (preset != null)
                 {
-                    presetTimbre = LP.G(basePitch, targetPitch) + preset.TimbreOffset;
+                    presetTimbre = VoiceTools.ComputeTimbre(basePitch, targetPitch) + preset.TimbreOffset;
                 }
                 float octaves = pitchSlider.Value / 100f;
                 float pitch = (float)Math.Pow(2d, octaves);
@@ -611,7 +611,7 @@ namespace A
             float timbre = 0f;
             if (preset != null)
             {
-                timbre = LP.G(basePitch, targetPitch) + preset.TimbreOffset;
+                timbre = VoiceTools.ComputeTimbre(basePitch, targetPitch) + preset.TimbreOffset;
             }
             SetPitch(pitch);
             SetTimbre(timbre);
@@ -1294,7 +1294,7 @@ namespace A
         private void ChooseImage()
         {
             bool proceed = true;
-            if (character.ID == LP.yb)
+            if (character.ID == VoiceTools.NarratorId)
             {
                 if (DialogResult.No == MessageBox.Show(Messages.CHANGE_NARRATION_IMAGE, StringTable.Get(52374), MessageBoxButtons.YesNo))
                 {
@@ -1550,7 +1550,7 @@ namespace A
                 synthesizer = new SpeechSynthesizer();
                 while (!stopPreview)
                 {
-                    VoiceInfo voiceInfo = LP.G(synthesizer, previewVoice.Z);
+                    VoiceInfo voiceInfo = VoiceTools.FindInstalledVoice(synthesizer, previewVoice.Z);
                     synthesizer.SelectVoice(voiceInfo.Name);
                     int volume = (int)(character.Voice.Volume * document.Volume);
                     synthesizer.Volume = Math.Min(volume, 100);
@@ -1589,9 +1589,9 @@ namespace A
                     using (MemoryStream wave = new MemoryStream())
                     {
                         synthesizer.SetOutputToWaveStream(wave);
-                        synthesizer.SpeakSsml(HC.G.G(text, voiceInfo.Culture.Name));
+                        synthesizer.SpeakSsml(Pronunciations.Dictionary.CreateSsml(text, voiceInfo.Culture.Name));
                         wave.Seek(0L, SeekOrigin.Begin);
-                        using (MemoryStream pcm = LP.G(1, wave))
+                        using (MemoryStream pcm = VoiceTools.ConvertToPcm(1, wave))
                         {
                             pcm.Seek(0L, SeekOrigin.Begin);
                             byte[] samples = pcm.ToArray();
@@ -1638,7 +1638,7 @@ namespace A
                                 {
                                     sample -= 65536;
                                 }
-                                sample = (int)(LP.Clip(sample * gain / 32768f) * 32768f);
+                                sample = (int)(VoiceTools.Clip(sample * gain / 32768f) * 32768f);
                                 previewBuffer[index] = (byte)(sample & 255);
                                 previewBuffer[index + 1] = (byte)(sample >> 8);
                             }

@@ -186,7 +186,7 @@ namespace A
 			this.presetHolders = new List<PresetItemHolder>();
 			this.CreateColumns();
 			string text = this.filterTextBox.Text;
-			foreach (PresetItem current in TC.G.G)
+			foreach (PresetItem current in InstalledPresets.Library.Presets)
 			{
 				if (this.allRadioButton.Checked || current.Favorite)
 				{
@@ -303,7 +303,7 @@ namespace A
 				}
 				BC voiceProfile = MC.h_.bjr(this.actor.Z);
 				this.previewVoice.PitchShift = item.TruePitch / voiceProfile.G;
-				this.previewVoice.Timbre = LP.G(voiceProfile.G, item.TruePitch);
+				this.previewVoice.Timbre = VoiceTools.ComputeTimbre(voiceProfile.G, item.TruePitch);
 				this.previewVoice.TimbreStrength = item.TimbreStength;
 				if (item.Effects != null && item.Effects.Count > 0)
 				{
@@ -486,7 +486,7 @@ namespace A
 				speechSynthesizer = new SpeechSynthesizer();
 				while (!this.stopRequested)
 				{
-					VoiceInfo voiceInfo = LP.G(speechSynthesizer, this.actor.Z);
+					VoiceInfo voiceInfo = VoiceTools.FindInstalledVoice(speechSynthesizer, this.actor.Z);
 					speechSynthesizer.SelectVoice(voiceInfo.Name);
 					speechSynthesizer.Volume = 50;
 					speechSynthesizer.Rate = 0;
@@ -517,10 +517,10 @@ namespace A
 					using (MemoryStream memoryStream = new MemoryStream())
 					{
 						speechSynthesizer.SetOutputToWaveStream(memoryStream);
-						string speakText = HC.G.G(string.Format(Messages.TEST_PRESET, this.previewName), voiceInfo.Culture.Name);
+						string speakText = Pronunciations.Dictionary.CreateSsml(string.Format(Messages.TEST_PRESET, this.previewName), voiceInfo.Culture.Name);
 						speechSynthesizer.SpeakSsml(speakText);
 						memoryStream.Seek(0L, SeekOrigin.Begin);
-						using (MemoryStream convertedStream = LP.G(1, memoryStream))
+						using (MemoryStream convertedStream = VoiceTools.ConvertToPcm(1, memoryStream))
 						{
 							convertedStream.Seek(0L, SeekOrigin.Begin);
 							byte[] samples = convertedStream.ToArray();
@@ -667,7 +667,7 @@ namespace A
 
 		private void PresetSelectionForm_HelpRequested(object sender, HelpEventArgs e)
 		{
-			CC.Z(this, StringTable.G(909));
+			LinkOpener.OpenHelp(this, StringTable.G(909));
 		}
 
 		private void PresetGrid_KeyPress(object sender, KeyPressEventArgs e)

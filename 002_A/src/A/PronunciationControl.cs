@@ -427,7 +427,7 @@ namespace A
                         while (!stopRequested)
                         {
                             // Retrieve the selected voice.
-                            VoiceInfo voice = LP.G(engine, ttsVoice.Z);
+                            VoiceInfo voice = VoiceTools.FindInstalledVoice(engine, ttsVoice.Z);
                             // If no installed voice has the character's ID, the lookup returns
                             // null. The NullReferenceException here is swallowed by the catch
                             // below, which ends the preview silently.
@@ -475,12 +475,12 @@ namespace A
                             using (MemoryStream stream = new MemoryStream())
                             {
                                 engine.SetOutputToWaveStream(stream);
-                                engine.SpeakSsml(HC.G.G(ssml, voice.Culture.Name));
+                                engine.SpeakSsml(Pronunciations.Dictionary.CreateSsml(ssml, voice.Culture.Name));
 
                                 // The wave stream is rewound so it is read from its first byte.
                                 long q = stream.Seek(0, SeekOrigin.Begin);
 
-                                using (MemoryStream stream2 = LP.G(1, stream))
+                                using (MemoryStream stream2 = VoiceTools.ConvertToPcm(1, stream))
                                 {
                                     long r = stream2.Seek(0, SeekOrigin.Begin);
                                     byte[] audio = stream2.ToArray();

@@ -107,7 +107,7 @@ namespace A
         /// Returns one entry per matching word in text order, so a word that appears twice gives
         /// two entries.
         /// </summary>
-        public List<BaseScriptItem> G(string text)
+        public List<BaseScriptItem> FindItems(string text)
         {
             List<BaseScriptItem> list = new List<BaseScriptItem>();
             char[] separator = new char[] { ' ', '?', ',', '-', '"', ')', '(', '[', ']', '!', '/', '\\', ':', ';', '\t' };
@@ -237,7 +237,7 @@ namespace A
         /// text and attributeValue are inserted as they are, without escaping, so they must already
         /// be valid inside the surrounding markup.
         /// </summary>
-        public string G(string text, string attributeValue)
+        public string CreateSsml(string text, string attributeValue)
         {
             StringBuilder builder = new StringBuilder();
             builder.Append(StringTable.G(5795));

@@ -710,7 +710,7 @@ namespace A
 			this.morphGroupBox.Enabled = this.IsRemoteAvailable();
 			//---------------
 			// fetch the background audio buffer
-			this.backgroundAudio = RP.bkl();
+			this.backgroundAudio = BackgroundAudio.GetSamples();
 			// Background length in ticks: bytes over the product of the three UserSettings values, times
 			// 1,000, truncated to whole milliseconds by the cast, then times 10,000. Example:
 			// 441,000 bytes over 176,400 is 2.5, giving 2,500 ms and 25,000,000 ticks.
@@ -760,7 +760,7 @@ namespace A
 				{
 					try
 					{
-						string sAudioApp = LP.Z();
+						string sAudioApp = VoiceTools.GetVoiceChangerPath();
 						if( File.Exists(sAudioApp) == true )
 						{
 							// try to start the voice transformation engine
@@ -859,9 +859,9 @@ namespace A
 					if( false == this.IsMorphVoxRunning() )
 					{
 						// but if morphvox itself isn't there then we can't start the voice interface
-						string sAudioApp = LP.Z();
+						string sAudioApp = VoiceTools.GetVoiceChangerPath();
 						// When the application is not running, it must at least exist at the path
-						// LP.Z() returns so it can be launched.
+						// GetVoiceChangerPath returns so it can be launched.
 						if ( false == File.Exists(sAudioApp) )
 						{
 							ret = false;
@@ -1292,7 +1292,7 @@ namespace A
 			bool bNonNarrator = false;
 			CharacterItem ci = null;
 			// The first string entry means no filter. The second, present only with more than one
-			// character, matches any dialogue whose CharacterID differs from LP.yb.
+			// character, matches any dialogue whose CharacterID differs from VoiceTools.NarratorId.
 			object obj = characterComboBox.SelectedItem;
 			if(obj is CharacterItem)
 			{
@@ -1321,7 +1321,7 @@ namespace A
 						{
 							if(bNonNarrator==true)
 							{
-								if(di.CharacterID != LP.yb)
+								if(di.CharacterID != VoiceTools.NarratorId)
 									bSatis = true;
 							}
 							else if(di.CharacterID == ci.ID)
@@ -1382,7 +1382,7 @@ namespace A
 						{
 							if(bNonNarrator==true)
 							{
-								if(di.CharacterID != LP.yb)
+								if(di.CharacterID != VoiceTools.NarratorId)
 									bSatis = true;
 							}
 							else if(di.CharacterID == ci.ID)
@@ -1837,7 +1837,7 @@ namespace A
 							int iSz = (int)(UserSettings.Default.SampleRate*UserSettings.Default.Channels*(UserSettings.Default.BitsPerSample/8));
 							int iWait = (int)(((double)bytesBuffered / (double)iSz ) * (double)1000);
 							if(mixBackground==true)
-								RP.G( ref playBuffer, backgroundAudio, (int)bytesPlayed );
+								BackgroundAudio.Mix( ref playBuffer, backgroundAudio, (int)bytesPlayed );
 							player.G(playBufferHandle.AddrOfPinnedObject(), (int)bytesBuffered);
 							bytesPlayed += bytesBuffered;
 							bytesBuffered = 0;
@@ -1852,7 +1852,7 @@ namespace A
 							int iSz = (int)(UserSettings.Default.SampleRate*UserSettings.Default.Channels*(UserSettings.Default.BitsPerSample/8));
 							int iWait = (int)(((double)iExtra / (double)iSz ) * (double)1000);
 							new byte[iExtra].CopyTo(this.playBuffer,0);
-							RP.G( ref playBuffer, backgroundAudio, (int)bytesPlayed );
+							BackgroundAudio.Mix( ref playBuffer, backgroundAudio, (int)bytesPlayed );
 							player.G(playBufferHandle.AddrOfPinnedObject(), iExtra);
 
 							// lazy buffering...
@@ -1900,11 +1900,11 @@ namespace A
 				MemoryStream ms = nw.Read(s);
 				if( null != ms )
 				{
-					if( A.S.G(ms) == true )
+					if( A.SoundClips.IsWave(ms) == true )
 					{
 						playbackStartTicks = System.DateTime.Now.Ticks;
 						bytesPlayed = 0;
-						stream = A.S.Z(ms, 1.0, UserSettings.Default.BitsPerSample,UserSettings.Default.Channels,UserSettings.Default.SampleRate);
+						stream = A.SoundClips.DecodeToPcm(ms, 1.0, UserSettings.Default.BitsPerSample,UserSettings.Default.Channels,UserSettings.Default.SampleRate);
 						stream.Seek(0, SeekOrigin.Begin);
 
 						bool bNoBackground = !mixBackground;
@@ -1938,7 +1938,7 @@ namespace A
 						{
 							if(bNoBackground==false)
 							{
-								RP.G( ref readBuffer, backgroundAudio, (int)offset );
+								BackgroundAudio.Mix( ref readBuffer, backgroundAudio, (int)offset );
 								bytesPlayed += iRead;
 							}
 							player.G(readBufferHandle.AddrOfPinnedObject(), iRead);
@@ -1967,7 +1967,7 @@ namespace A
 								silence.CopyTo(readBuffer, 0);
 								int iSz = (int)(UserSettings.Default.SampleRate*UserSettings.Default.Channels*(UserSettings.Default.BitsPerSample/8));
 								int iWait = (int)(((double)iSize / (double)iSz ) * (double)1000);
-								RP.G( ref readBuffer, backgroundAudio, (int)bytesPlayed );
+								BackgroundAudio.Mix( ref readBuffer, backgroundAudio, (int)bytesPlayed );
 								player.G(readBufferHandle.AddrOfPinnedObject(), iSize);
 								bytesPlayed += iSize;
 								if(backgroundAudio.Length - bytesPlayed < iSize)
@@ -2036,7 +2036,7 @@ namespace A
 			if ( false == stopPlayback )
 			{
 				// copy buffers over
-				LP.G( this.readBuffer, 0, this.playBuffer, this.bytesBuffered, bytesRead );
+				VoiceTools.CopyBytes( this.readBuffer, 0, this.playBuffer, this.bytesBuffered, bytesRead );
 				this.bytesBuffered += bytesRead;
 
 				// The first buffer after OpenPlayer set startPending calls player.Z() once and
@@ -2064,7 +2064,7 @@ namespace A
 					// Concatenate sound clip. Overwrite whatever we read into it
 					if(this.mixBackground==true)
 					{
-						RP.G( ref this.playBuffer, this.backgroundAudio, (int)this.bytesPlayed );
+						BackgroundAudio.Mix( ref this.playBuffer, this.backgroundAudio, (int)this.bytesPlayed );
 					}
 				
 					player.G( this.playBufferHandle.AddrOfPinnedObject(), (int)this.bytesBuffered );
@@ -2199,9 +2199,9 @@ namespace A
 							Stream s = null;
 							if(ms.Length > 5000)
 							{
-								if( A.S.G(ms) == true )
+								if( A.SoundClips.IsWave(ms) == true )
 								{
-									s = A.S.Z(ms, 1.0, UserSettings.Default.BitsPerSample,UserSettings.Default.Channels,UserSettings.Default.SampleRate);
+									s = A.SoundClips.DecodeToPcm(ms, 1.0, UserSettings.Default.BitsPerSample,UserSettings.Default.Channels,UserSettings.Default.SampleRate);
 									if(null!=s)
 									{
 										// bytes in size
@@ -2389,12 +2389,12 @@ namespace A
 			{
 				// The default name is the speaker, a separator and at most the first 30 characters
 				// of the cleaned line text.
-				string sTxt = LP.N(this.lineTextBox.Text);
+				string sTxt = VoiceTools.SanitizeFileName(this.lineTextBox.Text);
 				sTxt = sTxt.Replace(StringTable.G(2178),string.Empty);
 				if(sTxt.Length>30)
 					sTxt = sTxt.Substring(0,30);
 
-				sTxt = LP.N(this.speakerLabel.Text) + StringTable.G(4049) + sTxt;
+				sTxt = VoiceTools.SanitizeFileName(this.speakerLabel.Text) + StringTable.G(4049) + sTxt;
 				this.saveFileDialog.FileName = sTxt;
 				if(DialogResult.OK==this.saveFileDialog.ShowDialog())
 				{
@@ -2541,7 +2541,7 @@ namespace A
 				bool bNext = false;
 				if(bNonNarrator==true)
 				{
-					if(di.CharacterID == LP.yb)
+					if(di.CharacterID == VoiceTools.NarratorId)
 					{
 						bNext = true;
 					}
@@ -2566,7 +2566,7 @@ namespace A
 						{
 							if(bNonNarrator==true)
 							{
-								if(di.CharacterID != LP.yb)
+								if(di.CharacterID != VoiceTools.NarratorId)
 								{
 									bSatis = true;
 								}
@@ -2709,7 +2709,7 @@ namespace A
 
 		private void morphVoxLinkLabel_LinkClicked( object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e )
 		{
-			CC.G( this, StringTable.G(28099) );
+			LinkOpener.Open( this, StringTable.G(28099) );
 		}
 
 		/// <summary>

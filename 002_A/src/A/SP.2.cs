@@ -157,7 +157,7 @@ namespace A
                 // Looks up the script item one character past the sentence start to get its
                 // element type and character.
                 BaseScriptItem focusargablah = rj.blj(sentence.Start + 1);
-                Guid characterID = LP.yb;
+                Guid characterID = VoiceTools.NarratorId;
                 ScriptElementType elementType = ScriptElementType.Narration;
                 if (focusargablah != null)
                 {
@@ -169,7 +169,7 @@ namespace A
                 }
                 // Only dialogue with an assigned character is spoken, unless narration is switched
                 // on.
-                if ((ScriptElementType.Dialogue == elementType && characterID != LP.yb) || mu.SpeakNarration)
+                if ((ScriptElementType.Dialogue == elementType && characterID != VoiceTools.NarratorId) || mu.SpeakNarration)
                 {
                     foreach (BaseScriptItem bsi in ScriptController.Current.RaiseSilentItemsRequested(this, sentence.Start, sentence.Z))
                     {
@@ -220,7 +220,7 @@ namespace A
                     }
 
                     List<BaseScriptItem> items = ScriptController.Current.RaisePronunciationItemsRequested(this, sentence.Start, sentence.Z);
-                    foreach (PronunciationItem item in HC.G.G(sentence.G))
+                    foreach (PronunciationItem item in Pronunciations.Dictionary.FindItems(sentence.G))
                     {
                         // Dictionary words are matched case-insensitively, and the search resumes
                         // after each match.
@@ -334,7 +334,7 @@ namespace A
                     // narration for anything but an act break.
                     if ((ScriptElementType.Dialogue == elementType
                         && (SentenceItemType.Standard == sentence.Kind || SentenceItemType.ParentheticalEnd == sentence.Kind))
-                        || (characterID == LP.yb && sentence.Kind != SentenceItemType.ActBreak))
+                        || (characterID == VoiceTools.NarratorId && sentence.Kind != SentenceItemType.ActBreak))
                     {
                             string remainingText = sentence.G;
                             int written = 0;
@@ -396,7 +396,7 @@ namespace A
                     int totalLength = (int)(UserSettings.Default.SampleRate * UserSettings.Default.Channels * (UserSettings.Default.BitsPerSample / 8));
                     if (pk >= (totalLength / 4))
                     {
-                        LP.G(ref pj, pk, nl);
+                        VoiceTools.ApplyGain(ref pj, pk, nl);
                         // The wait is the block's play time less 60 ms; 44100 of 176400 bytes
                         // gives 250 - 60 = 190 ms.
                         long waitTime = (int)(((double)pk / totalLength) * 1000) - 60;
@@ -493,9 +493,9 @@ namespace A
                     MemoryStream ms = na.Read(sentence.ClipFile);
                     if (ms != null)
                     {
-                        if (A.S.G(ms))
+                        if (A.SoundClips.IsWave(ms))
                         {
-                            stream = A.S.Z(ms, 1, UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, UserSettings.Default.SampleRate);
+                            stream = A.SoundClips.DecodeToPcm(ms, 1, UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, UserSettings.Default.SampleRate);
 
                             stream.Seek(0, SeekOrigin.Begin);
                             // Duration in ms, assuming 176400 bytes per second (88200 * 2); 1764000
@@ -511,7 +511,7 @@ namespace A
                             TimeSpan elapsed;
                             while (read > 0)
                             {
-                                LP.G(ref ph, read, nl);
+                                VoiceTools.ApplyGain(ref ph, read, nl);
                                 nh.G(pi.AddrOfPinnedObject(), read);
                             
                                 bool stopped = false;
@@ -712,9 +712,9 @@ namespace A
                     string text = String.Empty;
                     if (np.Length > position + 1)
                     {
-                        // LP.G reads from nx and moves it. nw becomes the subtitle start and nx
+                        // GetSubtitle reads from nx and moves it. nw becomes the subtitle start and nx
                         // its end.
-                        text = LP.G(np, ref nx);
+                        text = VoiceTools.GetSubtitle(np, ref nx);
                     }
                     if (text.Length > 0)
                     {
@@ -747,7 +747,7 @@ namespace A
 
         void G(BaseScriptItem item, bool force)
         {
-            Guid characterID = LP.yb;
+            Guid characterID = VoiceTools.NarratorId;
             if (ScriptElementType.Dialogue == item.ElementType
                 || force
                 || mu.SpeakNarration)
@@ -831,14 +831,14 @@ namespace A
                 {
                     npVoice = m_WorkingSpeechSynthRef;
                 }
-                VoiceInfo vInfo = LP.G(spSynth, npVoice.Z);
+                VoiceInfo vInfo = VoiceTools.FindInstalledVoice(spSynth, npVoice.Z);
                 spSynth.SelectVoice(vInfo.Name);
                 using (MemoryStream memStream = new MemoryStream())
                 {
                     spSynth.SetOutputToWaveStream(memStream);
-                    spSynth.SpeakSsml(HC.G.G(text, vInfo.Culture.Name));
+                    spSynth.SpeakSsml(Pronunciations.Dictionary.CreateSsml(text, vInfo.Culture.Name));
                     long pos = memStream.Seek(0, SeekOrigin.Begin);
-                    using (MemoryStream ms = LP.G(1, memStream))
+                    using (MemoryStream ms = VoiceTools.ConvertToPcm(1, memStream))
                     {
                         ms.Seek(0, SeekOrigin.Begin);
                         byte[] tackleMe = ms.ToArray();
@@ -910,7 +910,7 @@ namespace A
                     ErrorDialog dialog = new ErrorDialog(String.Concat(StringTable.G(7972), npVoice.Z, StringTable.G(7949), npVoice.G));
                     DialogResult answer = dialog.ShowDialog();
                 }
-                VoiceInfo vInfo = LP.G(spSynth, npVoice.Z);
+                VoiceInfo vInfo = VoiceTools.FindInstalledVoice(spSynth, npVoice.Z);
                 spSynth.SelectVoice(vInfo.Name);
                 string spokenText = sentence.G;
                 bool insideTag = false;
@@ -978,10 +978,10 @@ namespace A
                 using (MemoryStream memStream = new MemoryStream())
                 {
                     spSynth.SetOutputToWaveStream(memStream);
-                    string ssml = HC.G.G(spokenText, vInfo.Culture.Name);
+                    string ssml = Pronunciations.Dictionary.CreateSsml(spokenText, vInfo.Culture.Name);
                     spSynth.SpeakSsml(ssml);
                     long pos = memStream.Seek(0, SeekOrigin.Begin);
-                    using (MemoryStream ms = LP.G(1, memStream))
+                    using (MemoryStream ms = VoiceTools.ConvertToPcm(1, memStream))
                     {
                         ms.Seek(0, SeekOrigin.Begin);
                         byte[] samples = ms.ToArray();
@@ -1047,7 +1047,7 @@ namespace A
                                 position += 3;
                             }
                         }
-                        LP.G(ref xq, xq.Length, gain);
+                        VoiceTools.ApplyGain(ref xq, xq.Length, gain);
                     }
                 }
             }

@@ -312,7 +312,7 @@ namespace A
                         }
                     }
                 }
-                name = LP.N(name);
+                name = VoiceTools.SanitizeFileName(name);
                 oh = name + StringTable.G(6779);
                 UpdateTitle(oh);
             }
@@ -359,7 +359,7 @@ namespace A
                     {
                         foreach (MediaItem mediaItem in importDialog.MediaItems)
                         {
-                            tj.AddImageItem(LP.yb, mediaItem.MediaFile, false, mediaItem.CharStart, mediaItem.CharEnd);
+                            tj.AddImageItem(VoiceTools.NarratorId, mediaItem.MediaFile, false, mediaItem.CharStart, mediaItem.CharEnd);
                         }
 
                         tj.Refresh();
@@ -374,7 +374,7 @@ namespace A
                         {
                             mu.Metadata.TimeStamp = importDialog.ScriptDate;
                         }
-                        string title = LP.N(importDialog.ScriptTitle);
+                        string title = VoiceTools.SanitizeFileName(importDialog.ScriptTitle);
                         oh = title + StringTable.G(6779);
                         UpdateTitle(oh);
                     }
@@ -386,7 +386,7 @@ namespace A
                     // Marks the project as never saved to its own file, so the next Save goes
                     // through Save As.
                     ok = true;
-                    LP.G(this);
+                    VoiceTools.RefreshWindow(this);
                 }
             }
             else
@@ -658,7 +658,7 @@ namespace A
                 vw.Left += shift;
             }
             ScriptController.Current.RaisePanelWidthChanged(this, vw.Width);
-            LP.G(this);
+            VoiceTools.RefreshWindow(this);
         }
 
         private void OnModifiedChanged(object sender, bool modified)
@@ -780,7 +780,7 @@ namespace A
 
             // Cleared last, so later callers never prompt again for the project just discarded.
             IsModified = false;
-            LP.bko();
+            VoiceTools.CollectGarbage();
         }
         #endregion nameless
         #region nameless
@@ -829,7 +829,7 @@ namespace A
             {
                 url += string.Format(StringTable.G(8451), 5377);
             }
-            CC.G(this, url);
+            LinkOpener.Open(this, url);
         }
 
         private void OpenSupportPage(string page)
@@ -910,7 +910,7 @@ namespace A
                 {
                     url += StringTable.G(8612) + culture;
                 }
-                CC.G(this, url);
+                LinkOpener.Open(this, url);
             }
 
             // True only when the update dialog was shown.
@@ -920,7 +920,7 @@ namespace A
         public void OpenProductPage()
         {
             string url = JS.J(5377);
-            CC.G(this, url);
+            LinkOpener.Open(this, url);
         }
 
         private void StartPositionTimer()

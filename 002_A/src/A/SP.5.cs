@@ -58,7 +58,7 @@ namespace A
             // The user's pronunciation dictionary; an unreadable one leaves it empty.
             try
             {
-                HC.G.Load();
+                Pronunciations.Dictionary.Load();
             }
             catch (System.Xml.XmlException)
             {
@@ -682,7 +682,7 @@ namespace A
         // The help file: the topic the dialogs' F1 opens.
         private void QD(object sender, EventArgs e)
         {
-            CC.Z(this, StringTable.G(909));
+            LinkOpener.OpenHelp(this, StringTable.G(909));
         }
 
         // Group information: the voice add-on dialog, each add-on with its licence state.

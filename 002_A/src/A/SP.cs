@@ -1013,7 +1013,7 @@ namespace A
 		private void I()
 		{
 			// The narrator is always added with the fixed narrator id and adult male defaults.
-			ZalriDor.ScreenplayViewer.CharacterItem narrator = new ZalriDor.ScreenplayViewer.CharacterItem(Messages.NARRATOR, LP.yb);
+			ZalriDor.ScreenplayViewer.CharacterItem narrator = new ZalriDor.ScreenplayViewer.CharacterItem(Messages.NARRATOR, VoiceTools.NarratorId);
 			if (narrator != null)
 			{
 				narrator.ActorAge = VoiceAge.Adult;
@@ -1062,7 +1062,7 @@ namespace A
 							word.IsTempItem = false;
 							this.ScriptItems.Add(word);
 						}
-						ZalriDor.ScreenplayViewer.PronunciationItem entry = HC.G.Items.Find(delegate(ZalriDor.ScreenplayViewer.PronunciationItem known)
+						ZalriDor.ScreenplayViewer.PronunciationItem entry = Pronunciations.Dictionary.Items.Find(delegate(ZalriDor.ScreenplayViewer.PronunciationItem known)
 						{
 							return known.Word.Trim().ToLower() == word.Word.Trim().ToLower();
 						});
@@ -1072,9 +1072,9 @@ namespace A
 						}
 						else
 						{
-							HC.G.Add((ZalriDor.ScreenplayViewer.PronunciationItem)word.Clone());
+							Pronunciations.Dictionary.Add((ZalriDor.ScreenplayViewer.PronunciationItem)word.Clone());
 						}
-						HC.G.Save();
+						Pronunciations.Dictionary.Save();
 						this.SetModified(true);
 					}
 				}

@@ -50,7 +50,7 @@ public sealed partial class ScriptImportForm:Form{
  /// Stands for NONE in the reassign choices. It uses the same ID that RemoveCharacterLines gives to
  /// orphaned dialogue.
  /// </summary>
- private ZalriDor.ScreenplayViewer.CharacterItem noneCharacter=new ZalriDor.ScreenplayViewer.CharacterItem(Messages.NONE.ToUpper(),LP.yb);
+ private ZalriDor.ScreenplayViewer.CharacterItem noneCharacter=new ZalriDor.ScreenplayViewer.CharacterItem(Messages.NONE.ToUpper(),VoiceTools.NarratorId);
  private IContainer components;
  private Wizard wizard;
  private WizardPage wizardPage1;
@@ -272,7 +272,7 @@ public sealed partial class ScriptImportForm:Form{
  // text by position.
  rtfText=richTextBox.Rtf;
  scriptText=richTextBox.Text;
- rtfText=LP.G(rtfText,StringTable.G(47703),StringTable.G(31652),"");
+ rtfText=VoiceTools.ReplaceSpans(rtfText,StringTable.G(47703),StringTable.G(31652),"");
  scriptNode=ParseRtf(rtfText, scriptText);
  } catch(System.IO.IOException){
  MessageBox.Show(System.String.Format(Messages.DOC_LOCKED_BY_APP,file.Name));
@@ -498,18 +498,18 @@ public sealed partial class ScriptImportForm:Form{
  // it.
  if(hasBreak){
  if(root.ChildNodes.Count>0){
- LP.G(xmlDocument,root,"",indent,secondIndent,0,spacing,true);
+ VoiceTools.AppendScriptLine(xmlDocument,root,"",indent,secondIndent,0,spacing,true);
  }
  } else if(lastIndent!=indent){
  breakCount=0;
  } else if(breakCount>0){
- LP.G(xmlDocument,root,"",indent,secondIndent,0,spacing,true);
+ VoiceTools.AppendScriptLine(xmlDocument,root,"",indent,secondIndent,0,spacing,true);
  }
  // The paragraph text is cut from the plain text, not from the RTF. This only lines up if
  // textLength equals the paragraph's plain-text length, so every replacement inserted above must
  // have the same length as what that control renders in the plain text.
  start=end+paragraphMark.Length;end=rtf.IndexOf(paragraphMark,start);string paragraph=text.Substring(textPosition,textLength);
- LP.G(xmlDocument,root,paragraph,indent,secondIndent,0,spacing,true);
+ VoiceTools.AppendScriptLine(xmlDocument,root,paragraph,indent,secondIndent,0,spacing,true);
  // The +1 skips the single separator between paragraphs in the plain text. Indent, second indent
  // and spacing carry over to the next paragraph unless it sets its own.
  textPosition+=textLength+1;lastSecondIndent=secondIndent;lastIndent=indent;lastSpacing=spacing;
@@ -548,7 +548,7 @@ public sealed partial class ScriptImportForm:Form{
  int indent=leading;
  if(trimmedLength==0){
  indent=0;
- }string blockText=LP.G(block,StringTable.G(2211),StringTable.G(3118),"");
+ }string blockText=VoiceTools.ReplaceSpans(block,StringTable.G(2211),StringTable.G(3118),"");
  string blockUpper=blockText.ToUpper();
  string lineUpper=trimmed.ToUpper();
  bool blockIsUpper=false;
@@ -563,29 +563,29 @@ public sealed partial class ScriptImportForm:Form{
  // than 30 characters, which keeps short lines as blocks of their own. A block with no letters
  // counts as upper case.
  if(blockIsUpper && !lineIsUpper || !blockIsUpper && lineIsUpper || previousLine.Length>0 && previousLine.Length<30){
- LP.G(xmlDocument,root,block,blockIndent,blockWidth,blockLevel,blockSpacing,false);
+ VoiceTools.AppendScriptLine(xmlDocument,root,block,blockIndent,blockWidth,blockLevel,blockSpacing,false);
  blockIndent=indent;
  blockWidth=-1;
  block=string.Empty;
  } else if(splitEveryLine && start!=0 || previousIndent!=indent && previousIndent>=0 && trimmedLength>0){
- LP.G(xmlDocument,root,block,blockIndent,blockWidth,blockLevel,blockSpacing,false);
+ VoiceTools.AppendScriptLine(xmlDocument,root,block,blockIndent,blockWidth,blockLevel,blockSpacing,false);
  blockIndent=indent;
  blockWidth=-1;
  block=string.Empty;
  } else if(previousLine.Length==0 && trimmedLength>0){
  if(previousIndent==0){
- LP.G(xmlDocument,root,block,blockIndent,blockWidth,blockLevel,blockSpacing,false);
+ VoiceTools.AppendScriptLine(xmlDocument,root,block,blockIndent,blockWidth,blockLevel,blockSpacing,false);
  }
  blockIndent=indent;
  blockWidth=-1;
  block=string.Empty;
  } else if(previousLine.Length>0 && trimmedLength==0){
- LP.G(xmlDocument,root,block,blockIndent,blockWidth,blockLevel,blockSpacing,false);
+ VoiceTools.AppendScriptLine(xmlDocument,root,block,blockIndent,blockWidth,blockLevel,blockSpacing,false);
  blockIndent=indent;
  blockWidth=-1;
  block=string.Empty;
  } else if(indent<=0 && previousIndent==0 && trimmedLength==0 && previousLine.Length==0){
- LP.G(xmlDocument,root,block,blockIndent,blockWidth,blockLevel,blockSpacing,false);
+ VoiceTools.AppendScriptLine(xmlDocument,root,block,blockIndent,blockWidth,blockLevel,blockSpacing,false);
  blockWidth=-1;
  blockIndent=indent;
  block=string.Empty;
@@ -595,7 +595,7 @@ public sealed partial class ScriptImportForm:Form{
  block+=StringTable.G(2268);
  }
  }
- // The width is 75 for every block that has received a line. -1 only reaches LP.G on a flush that
+ // The width is 75 for every block that has received a line. -1 only reaches AppendScriptLine on a flush that
  // happens before any line was added.
  blockWidth=75;block+=trimmed;
  previousLine=trimmed;
@@ -604,7 +604,7 @@ public sealed partial class ScriptImportForm:Form{
  start=end+1;
  end=text.IndexOf(StringTable.G(2268),start);
  } else {
- LP.G(xmlDocument,root,block,blockIndent,blockWidth,blockLevel,blockSpacing,false);
+ VoiceTools.AppendScriptLine(xmlDocument,root,block,blockIndent,blockWidth,blockLevel,blockSpacing,false);
  done=true;
  }
  }
@@ -876,9 +876,9 @@ public sealed partial class ScriptImportForm:Form{
  }
  foreach(ZalriDor.ScreenplayViewer.CharacterItem character in characters){
  // Voices are assigned only to characters that remain after reassignment and removal.
- NP ttsVoice=LP.G(ttsVoices,character);
+ NP ttsVoice=VoiceTools.FindBestVoice(ttsVoices,character);
  character.Voice.TTSVoiceID=ttsVoice.Z;
- ZalriDor.ScreenplayViewer.PresetItem preset=LP.G(TC.G.G,character);
+ ZalriDor.ScreenplayViewer.PresetItem preset=VoiceTools.FindBestPreset(InstalledPresets.Library.Presets,character);
  if(null!=preset){
  character.Voice.PresetID=preset.PresetID.ToString();
  character.Voice.FirstRun=true;
@@ -898,9 +898,9 @@ public sealed partial class ScriptImportForm:Form{
  if(item.ElementType==ZalriDor.ScreenplayViewer.ScriptElementType.Dialogue){
  ZalriDor.ScreenplayViewer.DialogueScriptItem dialogue=item as ZalriDor.ScreenplayViewer.DialogueScriptItem;
  if(dialogue.CharacterID==character.ID){
- // Dialogue is kept but moved to LP.yb, the same ID as noneCharacter. Silence items for the
+ // Dialogue is kept but moved to VoiceTools.NarratorId, the same ID as noneCharacter. Silence items for the
  // character are deleted instead.
- dialogue.CharacterID=LP.yb;
+ dialogue.CharacterID=VoiceTools.NarratorId;
  }
  }
  }
@@ -935,7 +935,7 @@ public sealed partial class ScriptImportForm:Form{
  }
  }
  private void OnHelpRequested(object sender,HelpEventArgs e){
- CC.Z(this,StringTable.G(909));
+ LinkOpener.OpenHelp(this,StringTable.G(909));
  }
  protected override void Dispose(bool disposing){
  if(disposing){

@@ -148,7 +148,7 @@ namespace A
 
         private static bool IsCueAlone(string text)
         {
-            string name = LP.G(text, Messages.STRNG_BRACKET_OPEN, Messages.BRACKET_CLOSE, "").Trim();
+            string name = VoiceTools.ReplaceSpans(text, Messages.STRNG_BRACKET_OPEN, Messages.BRACKET_CLOSE, "").Trim();
             return name.Length > 0 && name.Length < 30 && name == name.ToUpper() && ScriptParser.IsCenterTextCharacter(name.ToLower());
         }
     }
@@ -169,13 +169,13 @@ namespace A
             ScriptController.Current.RaiseStatusChanged(this, Messages.PARSING_FOR_CHARACTERS);
             storedCharacters.Clear();
             this._speakerNames.Clear();
-            CharacterItem narrator = new CharacterItem(Messages.NARRATOR, LP.yb);
+            CharacterItem narrator = new CharacterItem(Messages.NARRATOR, VoiceTools.NarratorId);
             narrator.Orphan = false;
             storedCharacters.Add(narrator);
             XmlNodeList lines = _scriptNode.ChildNodes;
             for (int index = 0; index < lines.Count; index++)
             {
-                string value = LP.G(lines[index].SelectSingleNode(Messages.VALUE).InnerText, Messages.STRNG_BRACKET_OPEN, Messages.BRACKET_CLOSE, "").Trim();
+                string value = VoiceTools.ReplaceSpans(lines[index].SelectSingleNode(Messages.VALUE).InnerText, Messages.STRNG_BRACKET_OPEN, Messages.BRACKET_CLOSE, "").Trim();
                 int next = index + 1;
                 while (next < lines.Count && lines[next].SelectSingleNode(Messages.VALUE).InnerText.Trim().Length == 0)
                 {
@@ -229,7 +229,7 @@ namespace A
             this._speakerNames.Clear();
             cueLengths.Clear();
             cueParagraphs.Clear();
-            CharacterItem narrator = new CharacterItem(Messages.NARRATOR, LP.yb);
+            CharacterItem narrator = new CharacterItem(Messages.NARRATOR, VoiceTools.NarratorId);
             narrator.Orphan = false;
             storedCharacters.Add(narrator);
             XmlNodeList lines = _scriptNode.ChildNodes;
@@ -272,7 +272,7 @@ namespace A
                 // Lines of the paragraph before its first cue stay narration.
                 if (paragraph != previousParagraph && speaker.Key > _indexStarts[paragraph])
                 {
-                    DialogueScriptItem narration = new DialogueScriptItem(LP.yb);
+                    DialogueScriptItem narration = new DialogueScriptItem(VoiceTools.NarratorId);
                     narration.AbsoluteStart = _indexStarts[paragraph];
                     narration.AbsoluteEnd = speaker.Key - 1;
                     script.Actions.Add(narration);
@@ -324,7 +324,7 @@ namespace A
         public override void IdentifyCharacters(List<CharacterItem> storedCharacters)
         {
             storedCharacters.Clear();
-            CharacterItem narrator = new CharacterItem(Messages.NARRATOR, LP.yb);
+            CharacterItem narrator = new CharacterItem(Messages.NARRATOR, VoiceTools.NarratorId);
             narrator.Orphan = false;
             storedCharacters.Add(narrator);
         }

@@ -79,7 +79,7 @@ namespace A
 
         /// <summary>
         /// In 100-ns ticks, 1,200,000,000 × 100 ns is 120 s of rendered speech between calls to
-        /// LP.bko().
+        /// VoiceTools.CollectGarbage().
         /// </summary>
         private const long ClockInterval = 1200000000L;
 
@@ -550,7 +550,7 @@ namespace A
                 // The item one past the sentence start decides whether this is dialogue, and for
                 // which character.
                 BaseScriptItem scriptItem = ScriptController.Current.RaiseItemAtRequested(this, sentence.Start + 1, false, false);
-                Guid characterId = LP.yb;
+                Guid characterId = VoiceTools.NarratorId;
                 ScriptElementType elementType = ScriptElementType.Narration;
                 if (null != scriptItem)
                 {
@@ -561,7 +561,7 @@ namespace A
                     }
                 }
 
-                bool isCharacterDialogue = (ScriptElementType.Dialogue == elementType) && (characterId != LP.yb);
+                bool isCharacterDialogue = (ScriptElementType.Dialogue == elementType) && (characterId != VoiceTools.NarratorId);
                 // Only character dialogue is spoken, and narration only when SpeakNarration is
                 // set. Otherwise the sentence produces no output.
                 if ((isCharacterDialogue == true) || (options.SpeakNarration == true))
@@ -587,7 +587,7 @@ namespace A
 
                                          
                     List<BaseScriptItem> items = ScriptController.Current.RaisePronunciationItemsRequested(this, sentence.Start, sentence.Z);
-                    List<BaseScriptItem> pronunciations = HC.G.G(sentence.G);
+                    List<BaseScriptItem> pronunciations = Pronunciations.Dictionary.FindItems(sentence.G);
                     // Every entry in items and pronunciations must be a PronunciationItem, or the
                     // casts in these loops throw.
                     foreach (PronunciationItem pronunciation in pronunciations)
@@ -683,7 +683,7 @@ namespace A
                     VoiceItem voice = character.Voice;
 
                     if ((ScriptElementType.Dialogue == elementType && (SentenceItemType.Standard == sentence.Kind || sentence.Kind == SentenceItemType.ParentheticalEnd))
-                        || ((characterId == LP.yb) && (sentence.Kind != SentenceItemType.ActBreak)))
+                        || ((characterId == VoiceTools.NarratorId) && (sentence.Kind != SentenceItemType.ActBreak)))
                     {
                         string text = sentence.G;
                         int effectsLength = 0;
@@ -729,7 +729,7 @@ namespace A
                         if (voices.ContainsKey(voice.TTSVoiceID))
                             ttsVoice = voices[voice.TTSVoiceID];
 
-                        System.Speech.Synthesis.VoiceInfo voiceInfo = LP.G(synthesizer, ttsVoice.Z);
+                        System.Speech.Synthesis.VoiceInfo voiceInfo = VoiceTools.FindInstalledVoice(synthesizer, ttsVoice.Z);
                         synthesizer.SelectVoice(voiceInfo.Name);
 
                         char[] separators = new char[3];
@@ -832,7 +832,7 @@ namespace A
                             try
                             {
                                 synthesizer.SetOutputToWaveStream((Stream)waveStream);
-                                ssml = HC.G.G(spokenText, voiceInfo.Culture.Name);
+                                ssml = Pronunciations.Dictionary.CreateSsml(spokenText, voiceInfo.Culture.Name);
 
                                 synthesizer.SpeakSsml(ssml);
 
@@ -844,7 +844,7 @@ namespace A
                             catch (ArgumentException)
                             {
                             }
-                            using (MemoryStream converted = LP.G(1, waveStream))
+                            using (MemoryStream converted = VoiceTools.ConvertToPcm(1, waveStream))
                             {
                                 converted.Seek(0L, SeekOrigin.Begin);
                                 byte[] samples = converted.ToArray();
@@ -927,7 +927,7 @@ namespace A
                                 }
 
                                 // Gain is applied over the whole buffer, tail region included.
-                                LP.G(ref audioBuffer, (long)audioBuffer.Length, gain);
+                                VoiceTools.ApplyGain(ref audioBuffer, (long)audioBuffer.Length, gain);
 
                                 bool skipOutput = false;
                                 // A parenthetical start with this leading marker writes no audio.
@@ -962,7 +962,7 @@ namespace A
                                 clockRemaining = clockRemaining - duration;
                                 if ( clockRemaining <= 0 )
                                 {
-                                    LP.bko();
+                                    VoiceTools.CollectGarbage();
                                     clockRemaining = ClockInterval;
                                 }
                                 // Clearing keeps this sentence's samples out of the tail region of
@@ -1038,7 +1038,7 @@ namespace A
                         // shown.
                         if ( scriptText.Length > charPosition + 1.0f )
                         {
-                            subtitle = LP.G (scriptText, ref subtitleEnd);
+                            subtitle = VoiceTools.GetSubtitle (scriptText, ref subtitleEnd);
                         }
                         if (subtitle.Length > 0)
                         {
@@ -1165,7 +1165,7 @@ namespace A
                 // Appends after the pending bytes. pendingAudio holds twice the decode buffer,
                 // leaving room for one callback on top of less than a quarter second. After a
                 // cancel, data is ignored, but a zero-byte call still wakes the waiting thread.
-                LP.G(decodeBuffer, 0L, pendingAudio, pendingBytes, byteCount);
+                VoiceTools.CopyBytes(decodeBuffer, 0L, pendingAudio, pendingBytes, byteCount);
 
                 
                 pendingBytes += byteCount;
@@ -1189,7 +1189,7 @@ namespace A
                     }
 
                     // Clip audio gets volumeScale as gain; voice volumes do not apply.
-                    LP.G(ref pendingAudio, pendingBytes, volumeScale);
+                    VoiceTools.ApplyGain(ref pendingAudio, pendingBytes, volumeScale);
                     writer.G(pendingAudioHandle.AddrOfPinnedObject(), (int)pendingBytes);
 
                     samplesSent += pendingBytes;
@@ -1282,7 +1282,7 @@ namespace A
                             // Bytes still below the quarter-second batch are written here.
                             if (pendingBytes > 0 && cancelled == false)
                             {
-                                LP.G(ref pendingAudio, pendingBytes, volumeScale);
+                                VoiceTools.ApplyGain(ref pendingAudio, pendingBytes, volumeScale);
                                 writer.G(pendingAudioHandle.AddrOfPinnedObject(), (int)pendingBytes);
                                 samplesSent += pendingBytes;
                             }
@@ -1346,9 +1346,9 @@ namespace A
 
                 if (null != source)
                 {
-                    if (A.S.G(source))
+                    if (A.SoundClips.IsWave(source))
                     {
-                        decoded = A.S.Z(source, 1.0, UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, UserSettings.Default.SampleRate);
+                        decoded = A.SoundClips.DecodeToPcm(source, 1.0, UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, UserSettings.Default.SampleRate);
                         decoded.Seek(0, SeekOrigin.Begin);
 
                         long totalLength = decoded.Length;
@@ -1373,7 +1373,7 @@ namespace A
                                 this.RenderFrames( sentence,durationMs*10000L, textLength, startFraction, endFraction);
                             }
 
-                            LP.G(ref decodeBuffer, (long)readCount, volumeScale);
+                            VoiceTools.ApplyGain(ref decodeBuffer, (long)readCount, volumeScale);
 
                             writer.G(decodeBufferHandle.AddrOfPinnedObject(), readCount);
 

@@ -55,7 +55,7 @@ namespace A {
 			string licenseText = string.Empty;
 			int licenseCode = 0;
 
-			InstalledFeaturesList installedVox = TC.G.G;
+			InstalledFeaturesList installedVox = InstalledPresets.Library.Presets;
 			foreach (ZalriDor.ScreenplayViewer.PresetItem item in installedVox) {
 				ZalriDor.ScreenplayViewer.PresetItem item2 = item;
 				VoiceStoreForm.ProductHolder ProductHolder = FindProduct(item2.ProductID);
@@ -272,7 +272,7 @@ namespace A {
 									using (System.Diagnostics.Process process = System.Diagnostics.Process.Start(info))
 										process.WaitForExit(30000);
 									// reload voices onto list
-									TC.G.Reload();
+									InstalledPresets.Library.Reload();
 									this.LoadProducts();
 									ScriptController.Current.RaiseProductsChanged(this);
 									break;
@@ -287,7 +287,7 @@ namespace A {
 			}
 		}
 		private void OnHelpRequested(object sender, HelpEventArgs e) {
-			CC.Z(this, "Screenplay_Voices.xml");
+			LinkOpener.OpenHelp(this, "Screenplay_Voices.xml");
 		}
 		protected override void Dispose(bool disposing) {
 			if (disposing) {

@@ -30,8 +30,8 @@ namespace A
 			{
 				WebClient wc = new WebClient();
 				string page = wc.DownloadString(strUri);
-				string strPage = LP.G("<body","</body>",page,false,false)[0];
-				strPage = LP.W(strPage);
+				string strPage = VoiceTools.ExtractSpans("<body","</body>",page,false,false)[0];
+				strPage = VoiceTools.HtmlDecode(strPage);
 
 				if (strPage.Length == 0)
 				{
@@ -99,7 +99,7 @@ namespace A
 				progressDialog.MessageText = string.Empty;
 				if (DialogResult.OK == progressDialog.ShowDialog())
 				{
-                    _strResult = LP.W(_strResult);
+                    _strResult = VoiceTools.HtmlDecode(_strResult);
 					strResult = Regex.Replace(_strResult, @"</?([^>]+)>", string.Empty);
 				}
 				else

@@ -166,7 +166,7 @@ namespace ScriptVOX
 
         private void ActorDialog_HelpRequested(object sender, HelpEventArgs hlpevent)
         {
-            CC.Z(this, StringTable.G(909));
+            LinkOpener.OpenHelp(this, StringTable.G(909));
         }
 
         protected override void Dispose(bool disposing)

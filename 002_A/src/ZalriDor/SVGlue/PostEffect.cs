@@ -82,7 +82,7 @@ namespace ZalriDor.SVGlue
 		/// </summary>
 		public void SaveToXml(XmlDocument xmlDocument, XmlNode xmlNode)
 		{
-			IFormatProvider provider = A.PC.G();
+			IFormatProvider provider = A.FileCulture.FormatProvider();
 			AddNode(xmlDocument, xmlNode, "EffectsType", _effectsType.ToString());
 			AddNode(xmlDocument, xmlNode, "DecayTime", _decayTime.ToString(provider));
 			AddNode(xmlDocument, xmlNode, "DelayTime", _delayTime.ToString(provider));
@@ -125,7 +125,7 @@ namespace ZalriDor.SVGlue
 			XmlNode node = xmlNode.SelectSingleNode(name);
 			if (node != null)
 			{
-				value = float.Parse(node.InnerText, A.PC.G());
+				value = float.Parse(node.InnerText, A.FileCulture.FormatProvider());
 			}
 			return value;
 		}

@@ -94,9 +94,9 @@ namespace ZalriDor.ScreenplayViewer
 		public int CompareTo(object obj)
 		{
 			CharacterItem other = (CharacterItem)obj;
-			if ((_id == A.LP.yb) != (other._id == A.LP.yb))
+			if ((_id == A.VoiceTools.NarratorId) != (other._id == A.VoiceTools.NarratorId))
 			{
-				return _id == A.LP.yb ? -1 : 1;
+				return _id == A.VoiceTools.NarratorId ? -1 : 1;
 			}
 			return string.Compare(_name, other._name);
 		}

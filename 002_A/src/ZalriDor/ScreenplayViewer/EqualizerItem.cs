@@ -44,7 +44,7 @@ namespace ZalriDor.ScreenplayViewer
 		/// </summary>
 		public void SaveToXml(XmlDocument xmlDocument, XmlNode xmlNode)
 		{
-			IFormatProvider provider = A.PC.G();
+			IFormatProvider provider = A.FileCulture.FormatProvider();
 			XmlNode eqNode = xmlDocument.CreateElement(A.StringTable.G(4492));
 
 			XmlNode node = xmlDocument.CreateElement("Name");
@@ -72,7 +72,7 @@ namespace ZalriDor.ScreenplayViewer
 				return;
 			}
 
-			IFormatProvider provider = A.PC.G();
+			IFormatProvider provider = A.FileCulture.FormatProvider();
 			XmlNode node = xmlNode.SelectSingleNode("Name");
 			if (node != null)
 			{

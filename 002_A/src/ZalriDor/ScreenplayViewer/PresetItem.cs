@@ -254,7 +254,7 @@ namespace ZalriDor.ScreenplayViewer
         {
             // Load parses with the same provider, so the float text written here reads back the
             // same.
-            IFormatProvider provider = A.PC.G();
+            IFormatProvider provider = A.FileCulture.FormatProvider();
             XmlNode presetNode = xmlDocument.CreateElement(A.StringTable.G(5004));
 
             XmlNode node = xmlDocument.CreateElement(A.StringTable.G(5030));
@@ -372,7 +372,7 @@ namespace ZalriDor.ScreenplayViewer
         /// </summary>
         public void LoadFromXml(XmlNode xmlNode)
         {
-            IFormatProvider provider = A.PC.G();
+            IFormatProvider provider = A.FileCulture.FormatProvider();
 
             XmlNode node = xmlNode.SelectSingleNode(A.StringTable.G(5051));
             _presetName = node.InnerText;

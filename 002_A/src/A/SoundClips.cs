@@ -7,12 +7,12 @@ namespace A
     /// <summary>
     /// Conversion of stored sound clips (WAV) to the raw PCM the output plays.
     /// </summary>
-    public static class S
+    public static class SoundClips
     {
         /// <summary>
         /// Whether the stream holds a WAV file. The position is left where it was.
         /// </summary>
-        public static bool G(Stream stream)
+        public static bool IsWave(Stream stream)
         {
             long position = stream.Position;
             byte[] header = new byte[12];
@@ -28,7 +28,7 @@ namespace A
         /// The clip's samples as raw PCM of the given bits (16 or 24), channels and rate, rewound;
         /// null for another bit depth. A speed above 1 makes the clip play faster (and higher).
         /// </summary>
-        public static Stream Z(Stream wave, double speed, int bits, int channels, double rate)
+        public static Stream DecodeToPcm(Stream wave, double speed, int bits, int channels, double rate)
         {
             wave.Seek(0, SeekOrigin.Begin);
             using (WaveFileReader reader = new WaveFileReader(wave))

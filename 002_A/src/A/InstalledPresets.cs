@@ -9,9 +9,9 @@ namespace A
     /// <summary>
     /// The installed voice presets.
     /// </summary>
-    public static class TC
+    public static class InstalledPresets
     {
-        public static readonly PresetLibrary G = new PresetLibrary();
+        public static readonly PresetLibrary Library = new PresetLibrary();
     }
 
     public class InstalledFeaturesList : List<PresetItem>
@@ -28,7 +28,7 @@ namespace A
     {
         private InstalledFeaturesList presets;
 
-        public InstalledFeaturesList G
+        public InstalledFeaturesList Presets
         {
             get
             {
@@ -71,7 +71,7 @@ namespace A
         /// </summary>
         public PresetItem FindPreset(string id)
         {
-            foreach (PresetItem preset in G)
+            foreach (PresetItem preset in Presets)
             {
                 if (preset.PresetID.ToString() == id)
                 {

@@ -9,14 +9,14 @@ namespace A
     /// Opens links, mail addresses and help topics with the system's programs. A failure to open
     /// is shown to the user.
     /// </summary>
-    public static class CC
+    public static class LinkOpener
     {
         /// <summary>
         /// Opens a web address in the system's browser (a file or mail address in its program).
         /// Outside Windows the desktop's opener, xdg-open, does it; its exit code within two
         /// seconds tells a failure.
         /// </summary>
-        public static void G(Control owner, string url)
+        public static void Open(Control owner, string url)
         {
             string failure = null;
             try
@@ -50,19 +50,19 @@ namespace A
         /// Opens a help topic: a file of the Help folder beside the program. A web address or a
         /// mail address is opened as a link.
         /// </summary>
-        public static void Z(Control owner, string topic)
+        public static void OpenHelp(Control owner, string topic)
         {
             if (topic.Contains("://"))
             {
-                G(owner, topic);
+                Open(owner, topic);
             }
             else if (topic.Contains("@"))
             {
-                G(owner, "mailto:" + topic);
+                Open(owner, "mailto:" + topic);
             }
             else
             {
-                G(owner, Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help"), topic));
+                Open(owner, Path.Combine(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Help"), topic));
             }
         }
     }

@@ -6,9 +6,9 @@ namespace A
     /// <summary>
     /// The format provider for numbers and dates written to and read from files.
     /// </summary>
-    public static class PC
+    public static class FileCulture
     {
-        public static IFormatProvider G()
+        public static IFormatProvider FormatProvider()
         {
             return CultureInfo.InvariantCulture;
         }

@@ -14,17 +14,17 @@ namespace A
     /// <summary>
     /// Helpers for voices, audio buffers and script text.
     /// </summary>
-    public static class LP
+    public static class VoiceTools
     {
         /// <summary>
         /// The id of the narrator, who speaks every line no character speaks.
         /// </summary>
-        public static readonly Guid yb = new Guid("7f3c2a10-5b8e-4d21-9c6a-0e4f1d2b3a95");
+        public static readonly Guid NarratorId = new Guid("7f3c2a10-5b8e-4d21-9c6a-0e4f1d2b3a95");
 
         /// <summary>
         /// The installed voice with this id; null when none has it.
         /// </summary>
-        public static VoiceInfo G(SpeechSynthesizer synthesizer, string voiceId)
+        public static VoiceInfo FindInstalledVoice(SpeechSynthesizer synthesizer, string voiceId)
         {
             foreach (InstalledVoice voice in synthesizer.GetInstalledVoices())
             {
@@ -41,7 +41,7 @@ namespace A
         /// channels (a stereo source is cut to its first channel for mono, a mono one doubled for
         /// stereo); rewound.
         /// </summary>
-        public static MemoryStream G(int channels, MemoryStream wave)
+        public static MemoryStream ConvertToPcm(int channels, MemoryStream wave)
         {
             byte[] data = wave.ToArray();
             int sourceChannels = BitConverter.ToInt16(data, 22);
@@ -68,7 +68,7 @@ namespace A
         /// <summary>
         /// Scales the first length bytes of 16-bit samples by gain, clipping at the 16-bit limits.
         /// </summary>
-        public static void G(ref byte[] buffer, long length, float gain)
+        public static void ApplyGain(ref byte[] buffer, long length, float gain)
         {
             for (long i = 0; i + 1 < length; i += 2)
             {
@@ -84,7 +84,7 @@ namespace A
             return Math.Max(Math.Min(sample, 1f), -1f);
         }
 
-        public static void G(byte[] source, long sourceIndex, byte[] destination, long destinationIndex, int count)
+        public static void CopyBytes(byte[] source, long sourceIndex, byte[] destination, long destinationIndex, int count)
         {
             Array.Copy(source, sourceIndex, destination, destinationIndex, count);
         }
@@ -93,7 +93,7 @@ namespace A
         /// Releases the memory large buffers held, after a project is closed and during long
         /// exports.
         /// </summary>
-        public static void bko()
+        public static void CollectGarbage()
         {
             GC.Collect();
             GC.WaitForPendingFinalizers();
@@ -102,7 +102,7 @@ namespace A
         /// <summary>
         /// Redraws a window whose content or layout has changed.
         /// </summary>
-        public static void G(Control window)
+        public static void RefreshWindow(Control window)
         {
             window.Refresh();
         }
@@ -111,7 +111,7 @@ namespace A
         /// The subtitle at position + 1: the sentence or line holding it, up to and with the
         /// mark that ends it. position is set to just before the subtitle's first character.
         /// </summary>
-        public static string G(string text, ref int position)
+        public static string GetSubtitle(string text, ref int position)
         {
             int start = Math.Max(position + 1, 0);
             int end = start;
@@ -140,7 +140,7 @@ namespace A
         /// The text with every span from open up to the next close (both included) replaced. An
         /// open without a close after it is kept.
         /// </summary>
-        public static string G(string text, string open, string close, string replacement)
+        public static string ReplaceSpans(string text, string open, string close, string replacement)
         {
             int start = text.IndexOf(open);
             while (start >= 0)
@@ -160,7 +160,7 @@ namespace A
         /// The parts of text between each start and the next end marker, with the markers when
         /// markers is set, matched with or without case; one empty part when there is none.
         /// </summary>
-        public static string[] G(string start, string end, string text, bool markers, bool matchCase)
+        public static string[] ExtractSpans(string start, string end, string text, bool markers, bool matchCase)
         {
             StringComparison comparison = matchCase ? StringComparison.Ordinal : StringComparison.OrdinalIgnoreCase;
             List<string> parts = new List<string>();
@@ -192,7 +192,7 @@ namespace A
         /// <summary>
         /// HTML text with its character references decoded.
         /// </summary>
-        public static string W(string html)
+        public static string HtmlDecode(string html)
         {
             return WebUtility.HtmlDecode(html);
         }
@@ -202,7 +202,7 @@ namespace A
         /// and its text as child elements, and as attributes the layout the parsers read (indent,
         /// width, level, spacing, and whether it came from RTF).
         /// </summary>
-        public static void G(XmlDocument document, XmlNode parent, string text, int indent, int width, int level, int spacing, bool rtf)
+        public static void AppendScriptLine(XmlDocument document, XmlNode parent, string text, int indent, int width, int level, int spacing, bool rtf)
         {
             XmlElement line = document.CreateElement("line");
             line.SetAttribute("indent", indent.ToString(CultureInfo.InvariantCulture));
@@ -222,7 +222,7 @@ namespace A
         /// <summary>
         /// Whether a word is a scene number, such as 12 or 12A.
         /// </summary>
-        public static bool bkm(string word)
+        public static bool IsSceneNumber(string word)
         {
             if (word.Length == 0 || !char.IsDigit(word[0]))
             {
@@ -241,7 +241,7 @@ namespace A
         /// <summary>
         /// The text without the characters a file name cannot hold.
         /// </summary>
-        public static string N(string text)
+        public static string SanitizeFileName(string text)
         {
             StringBuilder name = new StringBuilder();
             foreach (char c in text)
@@ -257,7 +257,7 @@ namespace A
         /// <summary>
         /// The voice changer's program.
         /// </summary>
-        public static string Z()
+        public static string GetVoiceChangerPath()
         {
             return UserSettings.Default.VoiceChangerPath;
         }
@@ -266,7 +266,7 @@ namespace A
         /// The timbre that makes a voice of basePitch sound natural at targetPitch: half the
         /// octaves between them, within the timbre's range of -1 to 0.5.
         /// </summary>
-        public static float G(float basePitch, float targetPitch)
+        public static float ComputeTimbre(float basePitch, float targetPitch)
         {
             return (float)Math.Max(Math.Min(Math.Log(targetPitch / basePitch, 2) / 2, 0.5), -1);
         }
@@ -276,7 +276,7 @@ namespace A
         /// all), those of the character's gender if any; the character's id picks one of them, so
         /// that characters differ. Null when there is no voice.
         /// </summary>
-        public static NP G(IEnumerable<NP> voices, CharacterItem character)
+        public static NP FindBestVoice(IEnumerable<NP> voices, CharacterItem character)
         {
             List<NP> candidates = new List<NP>(voices);
             candidates = Narrow(candidates, delegate (NP voice) { return voice.Culture.Name.Length > 0 && voice.Culture.TwoLetterISOLanguageName == CultureInfo.CurrentUICulture.TwoLetterISOLanguageName; });
@@ -290,7 +290,7 @@ namespace A
         /// presets before those that need a licence; the character's id picks one of them. Null
         /// when there is no preset.
         /// </summary>
-        public static PresetItem G(IEnumerable<PresetItem> presets, CharacterItem character)
+        public static PresetItem FindBestPreset(IEnumerable<PresetItem> presets, CharacterItem character)
         {
             List<PresetItem> candidates = new List<PresetItem>(presets);
             candidates = Narrow(candidates, delegate (PresetItem preset) { return !preset.RequiresPurchase; });

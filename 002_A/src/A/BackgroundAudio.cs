@@ -6,11 +6,11 @@ namespace A
     /// The background audio the recorder can mix under a take, as 16-bit PCM in the output's
     /// format. Nothing in the program loads a background, so it is empty.
     /// </summary>
-    public static class RP
+    public static class BackgroundAudio
     {
         private static byte[] background = new byte[0];
 
-        public static byte[] bkl()
+        public static byte[] GetSamples()
         {
             return background;
         }
@@ -19,7 +19,7 @@ namespace A
         /// Adds the background from offset on into buffer, sample by sample, clipping at the
         /// 16-bit limits.
         /// </summary>
-        public static void G(ref byte[] buffer, byte[] source, int offset)
+        public static void Mix(ref byte[] buffer, byte[] source, int offset)
         {
             for (int i = 0; i + 1 < buffer.Length && offset + i + 1 < source.Length; i += 2)
             {
