@@ -23,18 +23,18 @@ public class CastPanelTests
         float moved = 0f;
         float undone = 0f;
         int redone = 0;
-        InCastRow(delegate(SP window, CharacterItem anna, NT row)
+        InCastRow(delegate(SP window, CharacterItem anna, ActorView row)
         {
-            DO pitch = (DO)row.Controls.Find(StringTable.G(35744), true)[0];
+            ValueSlider pitch = (ValueSlider)row.Controls.Find(StringTable.G(35744), true)[0];
             MouseEventArgs atThreeQuarters = new MouseEventArgs(MouseButtons.Left, 1, pitch.Width * 3 / 4, pitch.Height / 2, 0);
             Raise(pitch, "OnMouseDown", atThreeQuarters);
             Raise(pitch, "OnMouseUp", atThreeQuarters);
             movedTo = pitch.Value;
             moved = anna.Voice.PitchShift;
-            UM.s_.Undo();
+            UndoManager.Instance.Undo();
             undone = anna.Voice.PitchShift;
             // Redone, the slider comes back where it was moved to, not a step short of it.
-            UM.s_.Redo();
+            UndoManager.Instance.Redo();
             redone = pitch.Value;
         });
 
@@ -52,7 +52,7 @@ public class CastPanelTests
         PostEffect reverb = null;
         bool flagged = false;
         string afterUndo = null;
-        InCastRow(delegate(SP window, CharacterItem anna, NT row)
+        InCastRow(delegate(SP window, CharacterItem anna, ActorView row)
         {
             ComboBox presets = (ComboBox)row.Controls.Find(StringTable.G(54129), true)[0];
             presets.SelectedItem = InstalledPresets.Library.FindPreset(AnnouncerPreset);
@@ -62,9 +62,9 @@ public class CastPanelTests
             reverb = anna.Voice.Effects.Find(effect => effect.EffectsList.Count > 0).EffectsList[0];
             flagged = anna.Voice.RegVoice;
             // Undone, then another preset (the second in the list) undone: back to the first.
-            UM.s_.Undo();
+            UndoManager.Instance.Undo();
             presets.SelectedIndex = 1;
-            UM.s_.Undo();
+            UndoManager.Instance.Undo();
             afterUndo = anna.Voice.PresetID;
         });
 
@@ -88,7 +88,7 @@ public class CastPanelTests
         DragDropEffects accepted = DragDropEffects.None;
         string imageAfterUndo = null;
         List<MediaItem> afterUndo = null;
-        InCastRow(delegate(SP window, CharacterItem anna, NT row)
+        InCastRow(delegate(SP window, CharacterItem anna, ActorView row)
         {
             Control button = row.Controls.Find(StringTable.G(21586), true)[0];
             DataObject data = new DataObject(DataFormats.FileDrop, new string[] { picture });
@@ -98,7 +98,7 @@ public class CastPanelTests
             Raise(button, "OnDragDrop", new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy));
             pictures = ScriptController.Current.RemoveImageItems(this, anna.ID);
             ScriptController.Current.AddMediaItems(this, pictures, false);
-            UM.s_.Undo();
+            UndoManager.Instance.Undo();
             imageAfterUndo = anna.CharacterImage;
             afterUndo = ScriptController.Current.RemoveImageItems(this, anna.ID);
         });
@@ -116,7 +116,7 @@ public class CastPanelTests
     /// Runs job on the cast row of a character with two lines, in the main window on a
     /// single-threaded apartment thread as Main runs it; the window closes unmodified.
     /// </summary>
-    private static void InCastRow(Action<SP, CharacterItem, NT> job)
+    private static void InCastRow(Action<SP, CharacterItem, ActorView> job)
     {
         Sta.Run(delegate()
         {
@@ -130,21 +130,21 @@ public class CastPanelTests
                 window.ScriptItems.Add(Line(anna, 5, 16));
                 window.ScriptItems.Add(Line(tom, 18, 28));
                 window.ScriptItems.Add(Line(anna, 30, 44));
-                TT cast = Find<TT>(window);
+                VoiceManagement cast = Find<VoiceManagement>(window);
                 int index = 0;
                 cast.AddCharacter(anna, false, ref index);
                 cast.AddCharacter(tom, false, ref index);
                 Application.DoEvents();
-                NT row = null;
+                ActorView row = null;
                 foreach (Control control in cast.Controls)
                 {
-                    if (((NT)control).Character == anna)
+                    if (((ActorView)control).Character == anna)
                     {
-                        row = (NT)control;
+                        row = (ActorView)control;
                     }
                 }
                 job(window, anna, row);
-                UM.s_.U();
+                UndoManager.Instance.Clear();
                 window.ScriptItems.Clear();
                 window.SetModified(false);
                 window.Close();

@@ -13,14 +13,14 @@ public class EditMenuTests
 {
     // The main window on a single-threaded apartment thread, as Main shows it; left unchanged, so
     // closing it asks nothing.
-    private static void InWindow(Action<SP, XM, MenuStrip> job)
+    private static void InWindow(Action<SP, ScriptEditor, MenuStrip> job)
     {
         Sta.Run(delegate()
         {
             using (SP window = new SP())
             {
                 window.Show();
-                XM editor = (XM)window.Controls.Find("_editor", true)[0];
+                ScriptEditor editor = (ScriptEditor)window.Controls.Find("_editor", true)[0];
                 job(window, editor, window.MainMenuStrip);
                 window.SetModified(false);
                 window.Close();
@@ -51,17 +51,17 @@ public class EditMenuTests
     [Fact]
     public void DeletedWordComesBackWithUndoAndGoesAgainWithRedoAndTheMenuNamesIt()
     {
-        InWindow(delegate(SP window, XM editor, MenuStrip menu)
+        InWindow(delegate(SP window, ScriptEditor editor, MenuStrip menu)
         {
             // The line after the cue: 5 to 23.
             DialogueScriptItem line = new DialogueScriptItem(Guid.NewGuid());
             line.AbsoluteStart = 5;
             line.AbsoluteEnd = 23;
             window.ScriptItems.Add(line);
-            editor.G = true;
+            editor.Loading = true;
             editor.Text = "MARY\nWhere is the milk?";
-            editor.G = false;
-            editor.CD();
+            editor.Loading = false;
+            editor.FinishLoad();
 
             Item(menu, "_editScriptItemMenu").PerformClick();
             editor.Select(18, 5);
@@ -84,7 +84,7 @@ public class EditMenuTests
     [Fact]
     public void UndoBackToANewImportLeavesItChangedAndUndoBackToASaveLeavesItSaved()
     {
-        InWindow(delegate(SP window, XM editor, MenuStrip menu)
+        InWindow(delegate(SP window, ScriptEditor editor, MenuStrip menu)
         {
             ScriptImportTests.ImportThroughNew(window, "It was a dark and stormy night.", null);
             Assert.True(window.IsModified);
@@ -109,9 +109,9 @@ public class EditMenuTests
     {
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".project");
         ProjectWriter writer = new ProjectWriter();
-        writer.Setup(file, string.Empty, @"{\rtf1 Night falls.\par}", new ScriptVoxData(), new TT(), new MediaTrackView(), new ProjectOptions());
+        writer.Setup(file, string.Empty, @"{\rtf1 Night falls.\par}", new ScriptVoxData(), new VoiceManagement(), new MediaTrackView(), new ProjectOptions());
         writer.Start();
-        InWindow(delegate(SP window, XM editor, MenuStrip menu)
+        InWindow(delegate(SP window, ScriptEditor editor, MenuStrip menu)
         {
             // The project is dropped on the window, the narration switched off, and the project saved.
             DataObject drop = new DataObject(DataFormats.FileDrop, new string[] { file });

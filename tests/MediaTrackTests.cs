@@ -15,13 +15,13 @@ public class MediaTrackTests
     private const string Script = "HERO\nHello there.\nVILLAIN\nOnly me.";
 
     // The editor and the track, as the window holds them, on a single-threaded apartment thread.
-    private static void WithEditorAndTrack(Action<XM, MediaTrackView> body)
+    private static void WithEditorAndTrack(Action<ScriptEditor, MediaTrackView> body)
     {
         Sta.Run(delegate()
         {
             try
             {
-                using (XM editor = new XM())
+                using (ScriptEditor editor = new ScriptEditor())
                 using (MediaTrackView view = new MediaTrackView())
                 {
                     editor.Text = Script;
@@ -30,7 +30,7 @@ public class MediaTrackTests
             }
             finally
             {
-                UM.s_.U();
+                UndoManager.Instance.Clear();
             }
         });
     }
@@ -49,7 +49,7 @@ public class MediaTrackTests
         // The window answers picture loads; here the picture is read from the disk.
         LoadImageHandler load = delegate(object sender, string path, bool fromProject) { return Image.FromFile(path); };
         ScriptController.Current.ImageLoadRequested += load;
-        WithEditorAndTrack(delegate(XM editor, MediaTrackView view)
+        WithEditorAndTrack(delegate(ScriptEditor editor, MediaTrackView view)
         {
             MediaItem item = view.AddImageItem(Guid.NewGuid(), picture, false, 5, 17);
             view.SetCue(20);
@@ -59,7 +59,7 @@ public class MediaTrackTests
             Assert.Null(ScriptController.Current.RaiseThumbnailRequested(null, 25f, 32, 24));
 
             ProjectWriter writer = new ProjectWriter();
-            writer.Setup(file, string.Empty, editor.Rtf, new ScriptVoxData(), new TT(), view, new ProjectOptions());
+            writer.Setup(file, string.Empty, editor.Rtf, new ScriptVoxData(), new VoiceManagement(), view, new ProjectOptions());
             writer.Start();
             List<MediaTrack> tracks = new List<MediaTrack>();
             ScriptVoxData loaded = new ScriptVoxData();
@@ -84,7 +84,7 @@ public class MediaTrackTests
     [Fact]
     public void FileImportedOnTheCurrentLineIsDeletedAndUndoBringsItBack()
     {
-        WithEditorAndTrack(delegate(XM editor, MediaTrackView view)
+        WithEditorAndTrack(delegate(ScriptEditor editor, MediaTrackView view)
         {
             MediaItem item = view.ImportFile("hero.png", 7, 7);
             Assert.IsType<ImageMediaItem>(item);
@@ -93,7 +93,7 @@ public class MediaTrackTests
 
             view.DeleteSelected();
             Assert.Empty(ScriptController.Current.RaiseMediaItemsInRangeRequested(null, 0, 40, MediaTrackType.Video, false));
-            UM.s_.Undo();
+            UndoManager.Instance.Undo();
             Assert.Equal(item.ID, Assert.Single(ScriptController.Current.RaiseMediaItemsInRangeRequested(null, 0, 40, MediaTrackType.Video, false)).ID);
         });
     }
@@ -101,7 +101,7 @@ public class MediaTrackTests
     [Fact]
     public void SelectedItemMovesALineDownAndUp()
     {
-        WithEditorAndTrack(delegate(XM editor, MediaTrackView view)
+        WithEditorAndTrack(delegate(ScriptEditor editor, MediaTrackView view)
         {
             MediaItem item = view.ImportFile("line.wav", 7, 7);
             Assert.IsType<VoiceOverMediaItem>(item);
@@ -126,7 +126,7 @@ public class MediaTrackTests
             using (SP window = new SP())
             {
                 window.Show();
-                XM editor = (XM)window.Controls.Find("_editor", true)[0];
+                ScriptEditor editor = (ScriptEditor)window.Controls.Find("_editor", true)[0];
                 editor.Text = Script;
                 DialogueScriptItem line = new DialogueScriptItem(Guid.NewGuid());
                 line.AbsoluteStart = 5;
@@ -148,7 +148,7 @@ public class MediaTrackTests
     [Fact]
     public void CueSetOnALineIsGoneToAndRemoved()
     {
-        WithEditorAndTrack(delegate(XM editor, MediaTrackView view)
+        WithEditorAndTrack(delegate(ScriptEditor editor, MediaTrackView view)
         {
             view.SetCue(20);
             view.SetCue(2);

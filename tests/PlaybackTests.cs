@@ -52,20 +52,20 @@ public class PlaybackTests
         Sta.Run(delegate()
         {
             // Laid out as the window's meter, whose bars start two pixels in from the edges.
-            using (HP meter = new HP())
+            using (LEDSoundMeter meter = new LEDSoundMeter())
             {
-                meter.Orientation = VP.Vertical;
+                meter.Orientation = MeterOrientation.Vertical;
                 meter.Size = new Size(14, 157);
-                meter.p_ = 32000f;
+                meter.LeftEnergy = 32000f;
                 // A quieter level: the bar drops, the peak stays as a line a row inside the top.
-                meter.p_ = 600f;
+                meter.LeftEnergy = 600f;
                 Assert.Equal(3, FirstLitRow(meter));
             }
         });
     }
 
     // The first lit row of the left meter's middle column.
-    private static int FirstLitRow(HP meter)
+    private static int FirstLitRow(LEDSoundMeter meter)
     {
         using (Bitmap picture = new Bitmap(meter.Width, meter.Height))
         {
@@ -105,10 +105,10 @@ public class PlaybackTests
                     window.Show();
                     setUp(window, window.bkd()[0].Z);
                     // Loaded as a script is, so the project stays unchanged.
-                    XM editor = (XM)window.Controls.Find("_editor", true)[0];
-                    editor.G = true;
+                    ScriptEditor editor = (ScriptEditor)window.Controls.Find("_editor", true)[0];
+                    editor.Loading = true;
                     editor.Text = text;
-                    editor.G = false;
+                    editor.Loading = false;
                     editor.Select(0, 0);
                     ScriptController.Current.SelectRangeRequested += mark;
                     ScriptController.Current.PlaybackStopped += stopped;

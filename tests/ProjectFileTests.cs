@@ -36,8 +36,8 @@ public class ProjectFileTests
         hero.Voice.PitchShift = 1.5f;
         hero.Voice.Speed = 3;
         hero.CharacterImage = picture;
-        TT cast = new TT();
-        cast.G.Add(hero);
+        VoiceManagement cast = new VoiceManagement();
+        cast.Characters.Add(hero);
         ScriptVoxData script = new ScriptVoxData();
         DialogueScriptItem line = new DialogueScriptItem(hero.ID);
         line.AbsoluteStart = 5;
@@ -116,7 +116,7 @@ public class ProjectFileTests
         line.AbsoluteEnd = text.Length;
         script.Actions.Add(line);
         ProjectWriter writer = new ProjectWriter();
-        writer.Setup(file, string.Empty, @"{\rtf1\ansi INT. DINER\'0d\par HERO\'0d\par It\u8217?s me.}", script, new TT(), new MediaTrackView(), new ProjectOptions());
+        writer.Setup(file, string.Empty, @"{\rtf1\ansi INT. DINER\'0d\par HERO\'0d\par It\u8217?s me.}", script, new VoiceManagement(), new MediaTrackView(), new ProjectOptions());
         writer.Start();
         string spoken = null;
         Sta.Run(delegate()
@@ -196,7 +196,7 @@ public class ProjectFileTests
     {
         string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".project");
         ProjectWriter writer = new ProjectWriter();
-        writer.Setup(file, file, @"{\rtf1 HERO}", new ScriptVoxData(), new TT(), new MediaTrackView(), new ProjectOptions());
+        writer.Setup(file, file, @"{\rtf1 HERO}", new ScriptVoxData(), new VoiceManagement(), new MediaTrackView(), new ProjectOptions());
         writer.Start();
         ScriptVoxData loaded = new ScriptVoxData();
         List<MediaTrack> tracks = new List<MediaTrack>();
@@ -219,7 +219,7 @@ public class ProjectFileTests
         track.MediaItems.Add(new VoiceOverMediaItem(clip, false, 0, 1));
         view.Tracks.Add(track);
         ProjectWriter writer = new ProjectWriter();
-        writer.Setup(file, string.Empty, string.Empty, new ScriptVoxData(), new TT(), view, new ProjectOptions());
+        writer.Setup(file, string.Empty, string.Empty, new ScriptVoxData(), new VoiceManagement(), view, new ProjectOptions());
         Thread worker = new Thread(writer.Start);
         ManualResetEvent storing = new ManualResetEvent(false);
         // The progress dialog holds the writer until it has shown each step; the writer's thread

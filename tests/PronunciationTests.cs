@@ -32,14 +32,14 @@ public class PronunciationTests
         }
     }
 
-    private static void InWindow(Action<SP, XM> job)
+    private static void InWindow(Action<SP, ScriptEditor> job)
     {
         Sta.Run(delegate()
         {
             using (SP window = new SP())
             {
                 window.Show();
-                job(window, (XM)window.Controls.Find("_editor", true)[0]);
+                job(window, (ScriptEditor)window.Controls.Find("_editor", true)[0]);
                 window.SetModified(false);
                 window.Close();
             }
@@ -85,7 +85,7 @@ public class PronunciationTests
             try
             {
                 // The window loads the dictionary as it starts.
-                InWindow(delegate(SP window, XM editor)
+                InWindow(delegate(SP window, ScriptEditor editor)
                 {
                     string voice = window.bkd()[0].Z;
                     string text = string.Empty;
@@ -127,7 +127,7 @@ public class PronunciationTests
         WithDictionaryFolder(delegate
         {
             bool okAtFirst = true;
-            InWindow(delegate(SP window, XM editor)
+            InWindow(delegate(SP window, ScriptEditor editor)
             {
                 editor.Text = "TOM\nI work at NASA today.";
                 editor.Select(14, 4);

@@ -244,7 +244,7 @@ public class ScriptImportTests
             using (SP window = new SP())
             {
                 window.Show();
-                XM editor = (XM)window.Controls.Find("_editor", true)[0];
+                ScriptEditor editor = (ScriptEditor)window.Controls.Find("_editor", true)[0];
                 // Cues by indent; every item but the last ends where a line begins.
                 ImportThroughNew(window, Lines(
                     "EXT. HIGHWAY - DAY", "", "A car speeds past.", "",

@@ -1,6 +1,6 @@
 // Stand-in for the native audio engine's settings block, which JO, WO and CO take. The stand-ins
 // apply no effects, so nothing reads these values. A short name that the callers assign with
-// more than one type keeps one of them; the others have the names NT.Designer.cs gives them.
+// more than one type keeps one of them; the others have the names ActorView gives them.
 namespace A
 {
     public sealed class OO

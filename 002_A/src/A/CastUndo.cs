@@ -4,7 +4,7 @@ namespace A
     using ZalriDor.ScreenplayViewer;
 
     /// <summary>
-    /// The undo records a cast row (NT) keeps in an UndoAction's Data: the values before and
+    /// The undo records a cast row (ActorView) keeps in an UndoAction's Data: the values before and
     /// after one change of a character's voice, picture or colour.
     /// </summary>
     internal sealed class SliderState

@@ -21,7 +21,7 @@ namespace A
     public delegate void CharacterChangedHandler(object sender, CharacterItem actor);
     public delegate void ScriptClosedHandler(object sender);
     public delegate List<MediaTrack.MediaItem> MediaRangeMovedHandler(object sender, int oldStartLoc, int oldEndLoc, int curStartLoc, int curEndLoc, int movement);
-    public delegate void ActorAddedHandler(object sender, NT actor);
+    public delegate void ActorAddedHandler(object sender, ActorView actor);
     public delegate string GetTextRangeHandler(object sender, int charStart, int charEnd);
     public delegate void AddMediaItemsHandler(object sender, List<MediaTrack.MediaItem> items, bool fullWipe);
     public delegate int GetCountHandler(object sender);
@@ -58,12 +58,12 @@ namespace A
     /// </summary>
     public delegate List<MediaTrack.MediaItem> MediaItemsInRangeHandler(object sender, int startLoc, int endLoc, MediaTrackType type, bool clip);
     public delegate void RemoveMediaItemsHandler(object sender, List<MediaTrack.MediaItem> items);
-    public delegate void ActorViewChangedHandler(object sender, NT view);
+    public delegate void ActorViewChangedHandler(object sender, ActorView view);
     public delegate SerializedColor CharacterColorHandler(object sender, CharacterItem charItem, SerializedColor color);
     public delegate void ColorChangedHandler(object sender, SerializedColor oldColor, SerializedColor newColor);
     public delegate MediaTrack.EditMediaStackUndo GetMediaUndoHandler(object sender);
     public delegate void BufferUsedHandler(int bufUsed);
-    public delegate void ActorRemovedHandler(object sender, NT actor);
+    public delegate void ActorRemovedHandler(object sender, ActorView actor);
     public delegate void CharacterSelectedHandler(object sender, CharacterItem charItem);
     public delegate void RecordingStoppedHandler(object sender);
     public delegate CharacterItem AddCharacterHandler(object sender, bool addToEnd, RenameOptions options);
@@ -75,14 +75,14 @@ namespace A
     public delegate void UndoStackChangedHandler(object sender);
     public delegate int LineFromYHandler(object sender, int yLoc, bool startPosition);
     public delegate List<MediaTrack.MediaItem> GetAllMediaItemsHandler(object sender);
-    public delegate void ActorUpdatedHandler(object sender, NT actor, bool silent);
+    public delegate void ActorUpdatedHandler(object sender, ActorView actor, bool silent);
     public delegate int GetLineCountHandler(object sender);
     public delegate void ViewRefreshedHandler(object sender);
     public delegate void ResetHandler(object sender, bool resetSelection);
     public delegate void OffsetChangedHandler(object sender, int offset);
     public delegate void ProductIdHandler(object sender, string productID);
     public delegate void ItemOffsetHandler(object sender, BaseScriptItem item, int offset);
-    public delegate void ActorSelectedHandler(object sender, NT actor);
+    public delegate void ActorSelectedHandler(object sender, ActorView actor);
     /// <summary>
     /// Describes a range by start and end characters, unlike SelectRangeHandler, which takes a
     /// start and a length. Passing values of one form to the other shifts the selection.

@@ -1,12 +1,12 @@
 namespace A
 {
 	/// <summary>
-	/// Outer class of TO, the track view type that RO's event data carries. Nothing in the program
-	/// creates RO, so TO holds nothing.
+	/// Outer class of TrackView, the track view type that ProjectEventArgs carries. Nothing in the
+	/// program creates ProjectEventArgs, so TrackView holds nothing.
 	/// </summary>
 	public sealed class HO
 	{
-		public sealed class TO
+		public sealed class TrackView
 		{
 		}
 	}

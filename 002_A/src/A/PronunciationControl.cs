@@ -188,15 +188,15 @@ namespace A
             switch (itemSelected.Mode)
             {
                 case PronunciationMode.Phoneme:
-                    phonemeControl.G(pronunciationItem);
+                    phonemeControl.SetItem(pronunciationItem);
                     break;
 
                 case PronunciationMode.Substitution:
-                    substitutionControl.G(pronunciationItem);
+                    substitutionControl.SetItem(pronunciationItem);
                     break;
 
                 case PronunciationMode.SayAs:
-                    sayAsControl.G(pronunciationItem);
+                    sayAsControl.SetItem(pronunciationItem);
                     break;
 
                 default:
@@ -216,11 +216,11 @@ namespace A
             switch (itemSelected.Mode)
             {
                 case PronunciationMode.Phoneme:
-                    ok = phonemeControl.w_;
+                    ok = phonemeControl.HasPhonemes;
                     break;
 
                 case PronunciationMode.Substitution:
-                    ok = substitutionControl.x_;
+                    ok = substitutionControl.HasSubstitute;
                     break;
 
                 case PronunciationMode.SayAs:
@@ -665,9 +665,9 @@ namespace A
             this.previewButton = new System.Windows.Forms.Button();
             this.characterLabel = new System.Windows.Forms.Label();
             this.characterComboBox = new System.Windows.Forms.ComboBox();
-            this.phonemeControl = new BB();
-            this.substitutionControl = new HB();
-            this.sayAsControl = new RB();
+            this.phonemeControl = new PhonemeEditor();
+            this.substitutionControl = new SubstitutionEditor();
+            this.sayAsControl = new SayAsEditor();
             this.detailsGroupBox.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -869,11 +869,11 @@ namespace A
         private System.Windows.Forms.Label modeLabel;
         private System.Windows.Forms.GroupBox detailsGroupBox;
         private System.Windows.Forms.Button previewButton;
-        private BB phonemeControl;
+        private PhonemeEditor phonemeControl;
         private System.Windows.Forms.Label characterLabel;
         private System.Windows.Forms.ComboBox characterComboBox;
-        private HB substitutionControl;
-        private RB sayAsControl;
+        private SubstitutionEditor substitutionControl;
+        private SayAsEditor sayAsControl;
         #endregion
 
         #endregion

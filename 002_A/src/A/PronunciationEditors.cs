@@ -42,7 +42,7 @@ namespace A
 
         protected abstract void Store(PronunciationItem item, string text);
 
-        public void G(PronunciationItem item)
+        public void SetItem(PronunciationItem item)
         {
             this.item = null;
             textBox.Text = item == null ? string.Empty : Read(item);
@@ -53,15 +53,15 @@ namespace A
     /// <summary>
     /// PronunciationControl's phoneme editor: the phoneme string of the entry.
     /// </summary>
-    public sealed class BB : PronunciationTextEditor
+    public sealed class PhonemeEditor : PronunciationTextEditor
     {
-        public BB()
+        public PhonemeEditor()
             : base("Phonemes:")
         {
         }
 
         /// <summary>True when a phoneme string is entered.</summary>
-        public bool w_
+        public bool HasPhonemes
         {
             get { return HasText; }
         }
@@ -80,15 +80,15 @@ namespace A
     /// <summary>
     /// PronunciationControl's substitution editor: the text spoken in place of the word.
     /// </summary>
-    public sealed class HB : PronunciationTextEditor
+    public sealed class SubstitutionEditor : PronunciationTextEditor
     {
-        public HB()
+        public SubstitutionEditor()
             : base("Speak as:")
         {
         }
 
         /// <summary>True when a substitute text is entered.</summary>
-        public bool x_
+        public bool HasSubstitute
         {
             get { return HasText; }
         }
@@ -107,12 +107,12 @@ namespace A
     /// <summary>
     /// PronunciationControl's say-as editor: how the word is read (SayAsMode by name).
     /// </summary>
-    public sealed class RB : UserControl
+    public sealed class SayAsEditor : UserControl
     {
         private readonly ComboBox sayAsComboBox = new ComboBox();
         private PronunciationItem item;
 
-        public RB()
+        public SayAsEditor()
         {
             Label label = new Label();
             label.AutoSize = true;
@@ -134,7 +134,7 @@ namespace A
             Controls.Add(sayAsComboBox);
         }
 
-        public void G(PronunciationItem item)
+        public void SetItem(PronunciationItem item)
         {
             this.item = null;
             sayAsComboBox.SelectedItem = item == null ? SayAsMode.None.ToString() : item.TargetSayAs;

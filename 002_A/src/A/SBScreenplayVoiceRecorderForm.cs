@@ -81,7 +81,7 @@ namespace A
 		private System.Windows.Forms.Button saveButton;
 		private System.Windows.Forms.Button cancelButton;
 		private System.Windows.Forms.RichTextBox lineTextBox;
-		private NC miniStage;
+		private ImageButton miniStage;
 		private System.Windows.Forms.Button recordButton;
 		private System.Windows.Forms.Button playPauseButton;
 		private System.Windows.Forms.Button stopButton;
@@ -98,7 +98,7 @@ namespace A
 		private System.Windows.Forms.ToolTip toolTip;
 		private System.Windows.Forms.SaveFileDialog saveFileDialog;
 		private System.Windows.Forms.Timer recordTimer;
-		private HP vuMeter;
+		private LEDSoundMeter vuMeter;
 		private System.Windows.Forms.Timer playbackTimer;
 		private System.Windows.Forms.Label timeLabel;
 		private System.Windows.Forms.ComboBox voiceComboBox;
@@ -261,12 +261,12 @@ namespace A
 			this.viewCheckBox = new System.Windows.Forms.CheckBox();
 			this.viewImageList = new System.Windows.Forms.ImageList(this.components);
 			this.narrationGroupBox = new System.Windows.Forms.GroupBox();
-			this.vuMeter = new HP();
+			this.vuMeter = new LEDSoundMeter();
 			this.statusLabel = new System.Windows.Forms.Label();
 			this.timeLabel = new System.Windows.Forms.Label();
 			this.previousLineButton = new System.Windows.Forms.Button();
 			this.nextLineButton = new System.Windows.Forms.Button();
-			this.miniStage = new NC();
+			this.miniStage = new ImageButton();
 			this.voiceTypeLabel = new System.Windows.Forms.Label();
 			this.voiceComboBox = new System.Windows.Forms.ComboBox();
 			this.toolTip = new System.Windows.Forms.ToolTip(this.components);
@@ -448,11 +448,11 @@ namespace A
 			this.vuMeter.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
 				| System.Windows.Forms.AnchorStyles.Right)));
 			this.vuMeter.BackColor = System.Drawing.Color.Transparent;
-			this.vuMeter.p_ = 0F;
+			this.vuMeter.LeftEnergy = 0F;
 			this.vuMeter.Location = new System.Drawing.Point(161, 31);
 			this.vuMeter.Name = "vUMeter1";
-			this.vuMeter.Orientation = VP.Horizontal;
-			this.vuMeter.U = 0F;
+			this.vuMeter.Orientation = MeterOrientation.Horizontal;
+			this.vuMeter.RightEnergy = 0F;
 			this.vuMeter.Size = new System.Drawing.Size(278, 16);
 			this.vuMeter.TabIndex = 26;
 			this.vuMeter.Text = "vUMeter1";
@@ -1695,8 +1695,8 @@ namespace A
 			this.previousLineButton.Enabled = true;
 			this.characterComboBox.Enabled = true;
 
-			this.vuMeter.p_ = 0;
-			this.vuMeter.U = 0;
+			this.vuMeter.LeftEnergy = 0;
+			this.vuMeter.RightEnergy = 0;
 
 			this.stopPlayback = true;
 			if(null!=this.playbackThread)
@@ -2365,8 +2365,8 @@ namespace A
 
 			this.recordTimer.Stop();
 
-			this.vuMeter.p_ = 0;
-			this.vuMeter.U = 0;
+			this.vuMeter.LeftEnergy = 0;
+			this.vuMeter.RightEnergy = 0;
 
 			recorder.Z();
 
@@ -2467,8 +2467,8 @@ namespace A
 
 					// The 32,000 scale matches the 32000F assigned to the meter in
 					// InitializeComponent.
-					this.vuMeter.p_ = fVal * 32000f;
-					this.vuMeter.U = fVal * 32000f;
+					this.vuMeter.LeftEnergy = fVal * 32000f;
+					this.vuMeter.RightEnergy = fVal * 32000f;
 
 					long tix = System.DateTime.Now.Ticks - this.recordStartTicks + this.recordedTicksBeforePause;
 					if(tix>=0)
@@ -2486,8 +2486,8 @@ namespace A
 			{
 				int level = this.player.Level;
 
-				this.vuMeter.p_ = level;
-				this.vuMeter.U = level;
+				this.vuMeter.LeftEnergy = level;
+				this.vuMeter.RightEnergy = level;
 
 				long st = System.DateTime.Now.Ticks - this.playbackStartTicks;
 				// Outside 0 to playbackDuration the label keeps its last value.

@@ -36,13 +36,13 @@ namespace A
             }
             vl.Stop();
             vl.Enabled = false;
-            vj.p_ = 0f;
-            vj.U = 0f;
+            vj.LeftEnergy = 0f;
+            vj.RightEnergy = 0f;
             sl.SetToolTip( qe, StringTable.G(7807));
 
             if (resetEditor)
             {
-                rj.L();
+                rj.EndHighlight();
             }
         }
 		
@@ -156,7 +156,7 @@ namespace A
             {
                 // Looks up the script item one character past the sentence start to get its
                 // element type and character.
-                BaseScriptItem focusargablah = rj.blj(sentence.Start + 1);
+                BaseScriptItem focusargablah = rj.ItemAt(sentence.Start + 1);
                 Guid characterID = VoiceTools.NarratorId;
                 ScriptElementType elementType = ScriptElementType.Narration;
                 if (focusargablah != null)
@@ -788,7 +788,7 @@ namespace A
                     rj.Focus();
                 }
 
-                rj.U(start, length, flag);
+                rj.SelectText(start, length, flag);
             }
         }
 

@@ -209,8 +209,8 @@ namespace A
             si.Enabled = true;
             // tv and tu follow the same redo and undo conditions used for tl and tk in the edit
             // menu.
-            tv.Enabled = !UM.s_.bkx();
-            tu.Enabled = !UM.s_.bkv();
+            tv.Enabled = !UndoManager.Instance.IsRedoStackEmpty();
+            tu.Enabled = !UndoManager.Instance.IsUndoStackEmpty();
             rm.Enabled = true;
             rl.Enabled = true;
             rp.Enabled = true;
@@ -237,7 +237,7 @@ namespace A
             vr.Enabled = true;
             wj.Enabled = true;
 
-            BaseScriptItem current = rj.Z(rj.SelectionStart, false, false);
+            BaseScriptItem current = rj.FindItemAt(rj.SelectionStart, false, false);
             if (current != null)
             {
                 if (current.ElementType != ScriptElementType.Pronunciation)
@@ -259,12 +259,12 @@ namespace A
             // Any non-zero mode also passes the item to rj.U before its range is selected.
             if (mode != 0)
             {
-                rj.U(item);
+                rj.SetCurrentItem(item);
             }
 
             int start = item.AbsoluteStart;
             int end = item.AbsoluteEnd;
-            rj.Z(start, end, false);
+            rj.SelectRange(start, end, false);
         }
 
         private void ExitMenuItem_Click(object sender, EventArgs e)
@@ -322,7 +322,7 @@ namespace A
         {
             bool imported = false;
 
-            ScriptImportForm importDialog = new ScriptImportForm(mx, qg.G, mw, bkd());
+            ScriptImportForm importDialog = new ScriptImportForm(mx, qg.Characters, mw, bkd());
 
             // An empty path opens the import dialog with no file preselected.
             if (scriptPath.Length > 0)
@@ -333,8 +333,8 @@ namespace A
             if (DialogResult.OK == importDialog.ShowDialog())
             {
                 ProgressDialog progress = new ProgressDialog();
-                qg.S();
-                rj.LoadScript(importDialog.ScriptXml, qg.G);
+                qg.RebuildRows();
+                rj.LoadScript(importDialog.ScriptXml, qg.Characters);
                 progress.MessageText = string.Empty;
                 imported = true;
                 bool cancelled = false;
@@ -343,7 +343,7 @@ namespace A
                 // half-built project.
                 if (DialogResult.Cancel == progress.ShowDialog(this))
                 {
-                    rj.W();
+                    rj.CancelLoad();
                     cancelled = true;
                     imported = false;
                 }
@@ -382,7 +382,7 @@ namespace A
                     rj.SelectionStart = 0;
                     ScriptController.Current.RaiseLocationChanged(this, 0);
                     SetModified(true);
-                    UM.s_.ClearSavePoint();
+                    UndoManager.Instance.ClearSavePoint();
                     // Marks the project as never saved to its own file, so the next Save goes
                     // through Save As.
                     ok = true;
@@ -394,7 +394,7 @@ namespace A
                 // Cleared first so that CloseProject does not ask to save the abandoned import.
                 IsModified = false;
                 CloseProject();
-                if (qg.G.Count == 0)
+                if (qg.Characters.Count == 0)
                 {
                     I();
                 }
@@ -404,17 +404,17 @@ namespace A
 
         private void EditorCommandSD_Click(object sender, EventArgs e)
         {
-            rj.SD();
+            rj.CutSelection();
         }
 
         private void EditorCommandWD_Click(object sender, EventArgs e)
         {
-            rj.WD();
+            rj.CopySelection();
         }
 
         private void EditorCommandUD_Click(object sender, EventArgs e)
         {
-            rj.UD();
+            rj.PastePlainText();
         }
 
         private void SelectAllMenuItem_Click(object sender, EventArgs e)
@@ -590,7 +590,7 @@ namespace A
             progress.MessageText = string.Empty;
             ProjectReader reader = new ProjectReader();
             List<MediaTrack> tracks = new List<MediaTrack>();
-            reader.Init(path, ref mx, ref tracks, qg.G, mu);
+            reader.Init(path, ref mx, ref tracks, qg.Characters, mu);
             // The project loads on a worker thread while the modal progress dialog is shown. OK
             // from the dialog means the reader finished.
             Thread worker = new Thread(reader.Start);
@@ -600,9 +600,9 @@ namespace A
             {
                 rj.ProjectPath = path;
                 // rj.G is true only while Rtf is being replaced, around the bulk load.
-                rj.G = true;
+                rj.Loading = true;
                 rj.Rtf = reader.RTF;
-                rj.G = false;
+                rj.Loading = false;
             }
             else
             {
@@ -614,7 +614,7 @@ namespace A
                 // before the state is cleared.
                 reader.Abort();
                 worker.Join(2000);
-                qg.Z();
+                qg.ClearCharacters();
                 failed = true;
             }
             int trackWidth;
@@ -630,16 +630,16 @@ namespace A
                 S(oh);
                 UpdateTitle(oh);
                 SetModified(false);
-                qg.S();
+                qg.RebuildRows();
                 tj.LoadTracks(tracks);
-                rj.CD();
+                rj.FinishLoad();
             }
             else
             {
                 oh = string.Empty;
                 UpdateTitle(oh);
-                rj.K();
-                qg.Z();
+                rj.ClearProject();
+                qg.ClearCharacters();
                 tj.Clear();
                 int panelWidth = ScriptController.Current.RaiseTrackWidthRequested(this) + 10 + 2;
                 vw.Left = vw.Right - panelWidth;
@@ -676,10 +676,11 @@ namespace A
         public void SetModified(bool modified)
         {
             IsModified = modified;
-            // Only clearing the flag calls UM.s_.S(). Setting it leaves UM.s_ untouched.
+            // Only clearing the flag calls UndoManager.Instance.MarkSaved(). Setting it leaves the undo
+            // manager untouched.
             if (!modified)
             {
-                UM.s_.S();
+                UndoManager.Instance.MarkSaved();
             }
         }
 
@@ -759,14 +760,14 @@ namespace A
                 }
             }
 
-            UM.s_.U();
+            UndoManager.Instance.Clear();
             oh = string.Empty;
-            qg.Z();
+            qg.ClearCharacters();
             mx.Clear();
             sm.ClearImage();
             rr.Text = string.Empty;
-            qg.S();
-            rj.K();
+            qg.RebuildRows();
+            rj.ClearProject();
             if (sk.Checked)
             {
                 sk.PerformClick();
@@ -786,7 +787,7 @@ namespace A
         #region nameless
         private void R(object sender, EventArgs e)
         {
-            BaseScriptItem current = rj.blc();
+            BaseScriptItem current = rj.GetSelectedItem();
             if (current != null)
             {
                 Z(this, current);
@@ -1127,10 +1128,10 @@ namespace A
             {
                 ve.Enabled = true;
                 td.Enabled = true;
-                tl.Enabled = !UM.s_.bkx();
-                tl.Text = string.Format(Messages.REDO, UM.s_.bky());
-                tk.Enabled = !UM.s_.bkv();
-                tk.Text = string.Format(Messages.UNDO, UM.s_.bkw());
+                tl.Enabled = !UndoManager.Instance.IsRedoStackEmpty();
+                tl.Text = string.Format(Messages.REDO, UndoManager.Instance.RedoDescription());
+                tk.Enabled = !UndoManager.Instance.IsUndoStackEmpty();
+                tk.Text = string.Format(Messages.UNDO, UndoManager.Instance.UndoDescription());
                 // qr and qq are enabled only while the editor has focus.
                 if (rj.Focused)
                 {

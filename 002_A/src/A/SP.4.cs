@@ -177,15 +177,15 @@ namespace A
             this.sh = new System.Windows.Forms.Button();
             this.sg = new System.Windows.Forms.ImageList(this.pw);
             this.si = new System.Windows.Forms.Button();
-            this.rj = new A.XM();
+            this.rj = new A.ScriptEditor();
             this.qe = new System.Windows.Forms.Button();
             this.vk = new System.Windows.Forms.Panel();
-            this.sm = new A.NC();
-            this.vi = new A.DO();
-            this.vj = new A.HP();
+            this.sm = new A.ImageButton();
+            this.vi = new A.ValueSlider();
+            this.vj = new A.LEDSoundMeter();
             this.th = new System.Windows.Forms.TabControl();
             this.ti = new System.Windows.Forms.TabPage();
-            this.qg = new A.TT();
+            this.qg = new A.VoiceManagement();
             this.rg = new System.Windows.Forms.SaveFileDialog();
             this.rh = new System.Windows.Forms.SaveFileDialog();
             this.ri = new System.Windows.Forms.OpenFileDialog();
@@ -1726,7 +1726,7 @@ namespace A
             // tools (8) and the media track container (9).
             this.rj.TabIndex = 0;
             this.rj.Text = "";
-            this.rj.G = false;
+            this.rj.Loading = false;
             this.rj.TextChanged += new System.EventHandler(this.WS);
             // 
             // _scriptReloadButton
@@ -1794,11 +1794,11 @@ namespace A
             // 
             this.vj.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
             this.vj.BackColor = System.Drawing.Color.Transparent;
-            this.vj.p_ = 0F;
+            this.vj.LeftEnergy = 0F;
             this.vj.Location = new System.Drawing.Point(258, 7);
             this.vj.Name = "_mediaDuration";
-            this.vj.Orientation = VP.Vertical;
-            this.vj.U = 0F;
+            this.vj.Orientation = MeterOrientation.Vertical;
+            this.vj.RightEnergy = 0F;
             this.vj.Size = new System.Drawing.Size(14, 157);
             this.vj.TabIndex = 9;
             this.vj.Text = "_mediaDuration";

@@ -81,7 +81,7 @@ namespace A
             ScriptController.Current.ProductChanged += OnProductChanged;
             ScriptController.Current.ProductsChanged += OnProductsChanged;
             ScriptController.Current.SubtitleChanged += ShowSubtitle;
-            UM.s_.StackChanged += OnUndoStackChanged;
+            UndoManager.Instance.StackChanged += OnUndoStackChanged;
             ShowViewOptions();
             rj.Font = rj.NormalFont;
             startSplitterDistance = qa.SplitterDistance;
@@ -110,7 +110,7 @@ namespace A
                 ScriptController.Current.ProductChanged -= OnProductChanged;
                 ScriptController.Current.ProductsChanged -= OnProductsChanged;
                 ScriptController.Current.SubtitleChanged -= ShowSubtitle;
-                UM.s_.StackChanged -= OnUndoStackChanged;
+                UndoManager.Instance.StackChanged -= OnUndoStackChanged;
             }
         }
 
@@ -130,8 +130,8 @@ namespace A
         {
             if (!nm)
             {
-                tu.Enabled = !UM.s_.bkv();
-                tv.Enabled = !UM.s_.bkx();
+                tu.Enabled = !UndoManager.Instance.IsUndoStackEmpty();
+                tv.Enabled = !UndoManager.Instance.IsRedoStackEmpty();
                 tk.Enabled = tu.Enabled;
                 tl.Enabled = tv.Enabled;
             }
@@ -308,12 +308,12 @@ namespace A
 
         private void DU(object sender, EventArgs e)
         {
-            UM.s_.Undo();
+            UndoManager.Instance.Undo();
         }
 
         private void GU(object sender, EventArgs e)
         {
-            UM.s_.Redo();
+            UndoManager.Instance.Redo();
         }
 
         // Find: asks for the text (the selection, or the text last looked for) and selects its
@@ -590,7 +590,7 @@ namespace A
             }
             else
             {
-                rj.U(line.AbsoluteStart, 0, true);
+                rj.SelectText(line.AbsoluteStart, 0, true);
             }
         }
 
@@ -614,7 +614,7 @@ namespace A
         // The recorder opens on the line at the caret (or the next one), with the cast to filter by.
         private void WU(object sender, EventArgs e)
         {
-            BaseScriptItem item = rj.Z(rj.SelectionStart, true, false);
+            BaseScriptItem item = rj.FindItemAt(rj.SelectionStart, true, false);
             if (item == null)
             {
                 return;
@@ -646,8 +646,8 @@ namespace A
         // The play timer: the level meter shows what the output plays.
         private void ZS(object sender, EventArgs e)
         {
-            vj.p_ = nh.Level;
-            vj.U = nh.Level;
+            vj.LeftEnergy = nh.Level;
+            vj.RightEnergy = nh.Level;
         }
 
         // The subtitle is shown over the picture.

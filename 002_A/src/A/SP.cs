@@ -119,7 +119,7 @@ namespace A
 		private ToolStripMenuItem qd;
 		private Button qe;
 		private ToolStripStatusLabel qf;
-		private TT qg;
+		private VoiceManagement qg;
 		private ToolStripMenuItem qh;
 		private ToolStripMenuItem qi;
 		private ToolStripMenuItem qj;
@@ -148,7 +148,7 @@ namespace A
 		private SaveFileDialog rg;
 		private SaveFileDialog rh;
 		private OpenFileDialog ri;
-		private XM rj;
+		private ScriptEditor rj;
 		private ToolStripMenuItem rk;
 		private ToolStripButton rl;
 		private ToolStripButton rm;
@@ -177,7 +177,7 @@ namespace A
 		private ToolStripButton sj;
 		private ToolStripButton sk;
 		private ToolTip sl;
-		private NC sm;
+		private ImageButton sm;
 		private Button sn;
 		private Button so;
 		private Button sp;
@@ -251,8 +251,8 @@ namespace A
 		private ToolStripSeparator vf;
 		private ToolStripSeparator vg;
 		private ToolStripMenuItem vh;
-		private DO vi;
-		private HP vj;
+		private ValueSlider vi;
+		private LEDSoundMeter vj;
 		private Panel vk;
 		private System.Windows.Forms.Timer vl;
 		private ToolStripMenuItem vm;
@@ -449,7 +449,7 @@ namespace A
 		{
 			get
 			{
-				return qg.G;
+				return qg.Characters;
 			}
 		}
 
@@ -1007,7 +1007,7 @@ namespace A
 
 		public ZalriDor.ScreenplayViewer.CharacterItem GetCharacter(Guid id)
 		{
-			return ScriptParser.FindCharacterInGroup(id, qg.G);
+			return ScriptParser.FindCharacterInGroup(id, qg.Characters);
 		}
 
 		private void I()

@@ -365,7 +365,7 @@ namespace A
             return handler != null ? handler(sender, addToEnd, options) : null;
         }
 
-        public void MoveCharacterUp(object sender, NT actor)
+        public void MoveCharacterUp(object sender, ActorView actor)
         {
             ActorViewChangedHandler handler = MoveCharacterUpRequested;
             if (handler != null)
@@ -374,7 +374,7 @@ namespace A
             }
         }
 
-        public void ChangeCharacter(object sender, NT actor)
+        public void ChangeCharacter(object sender, ActorView actor)
         {
             ActorViewChangedHandler handler = ChangeCharacterRequested;
             if (handler != null)
@@ -383,7 +383,7 @@ namespace A
             }
         }
 
-        public void MergeCharacters(object sender, NT actor, bool silent)
+        public void MergeCharacters(object sender, ActorView actor, bool silent)
         {
             ActorUpdatedHandler handler = MergeCharactersRequested;
             if (handler != null)
@@ -392,7 +392,7 @@ namespace A
             }
         }
 
-        public void HighlightLines(object sender, NT actor)
+        public void HighlightLines(object sender, ActorView actor)
         {
             ActorSelectedHandler handler = HighlightLinesRequested;
             if (handler != null)

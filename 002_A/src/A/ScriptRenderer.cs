@@ -121,7 +121,7 @@ namespace A
         int subtitleStart = -1;
         int subtitleEnd = -1;
 
-        TT castPanel;
+        VoiceManagement castPanel;
 
         MediaTrackView mediaTrackView;
         /// <summary>
@@ -235,7 +235,7 @@ namespace A
         /// mode. Returns false after showing a message when the writer cannot start or the file
         /// cannot be opened. Metadata is written only on success.
         /// </summary>
-        public bool Open(string outputFile, string presetName, ScriptRenderer.OutputMode outputMode, ScriptVoxData document, TT castPanel, MediaTrackView mediaTrackView, string scriptText, int scriptOffset, string archivePath, ProjectOptions options)
+        public bool Open(string outputFile, string presetName, ScriptRenderer.OutputMode outputMode, ScriptVoxData document, VoiceManagement castPanel, MediaTrackView mediaTrackView, string scriptText, int scriptOffset, string archivePath, ProjectOptions options)
         {
             bool result = true;
             

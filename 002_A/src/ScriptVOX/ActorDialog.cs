@@ -25,7 +25,7 @@ namespace ScriptVOX
         private System.Windows.Forms.Button cancelButton;
         private System.Windows.Forms.Button okButton;
         private System.Windows.Forms.OpenFileDialog openImageDialog;
-        private NC imagePreview;
+        private ImageButton imagePreview;
         public ActorDialog(CharacterItem character)
         {
             InitializeComponent();
@@ -190,7 +190,7 @@ namespace ScriptVOX
             this.cancelButton = new Button();
             this.okButton = new Button();
             this.openImageDialog = new OpenFileDialog();
-            this.imagePreview = new NC();
+            this.imagePreview = new ImageButton();
             base.SuspendLayout();
             this.nameTextBox.Location = new Point(88, 26);
             this.nameTextBox.MaxLength = 40;

@@ -14,7 +14,7 @@ namespace ScriptVOX
     {
 		// Fields
 		private string name = string.Empty;
-		private NT entry = null;
+		private ActorView entry = null;
 		private VoiceGender gender;
 		private VoiceAge age;
 		private string voice = string.Empty;
@@ -31,7 +31,7 @@ namespace ScriptVOX
 		}
 
 		// Properties
-		public NT Entry
+		public ActorView Entry
 		{
 			get
 			{

@@ -412,7 +412,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 			action.Description = description;
 			action.Data = change;
 			action.Apply += UndoMedia;
-			UM.s_.Add(action);
+			UndoManager.Instance.Add(action);
 			ScriptController.Current.SetModified(this, true);
 		}
 
@@ -427,7 +427,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
 				change.Track.MediaItems.Add(state.Clone());
 				Refresh();
 			}
-			ScriptController.Current.SetModified(this, !UM.s_.IsAtSavePoint());
+			ScriptController.Current.SetModified(this, !UndoManager.Instance.IsAtSavePoint());
 		}
 
 		/// <summary>

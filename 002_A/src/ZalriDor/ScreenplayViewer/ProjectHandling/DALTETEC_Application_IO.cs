@@ -388,7 +388,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 		private string _oldProjectFile = string.Empty;
 		private string _rtf = string.Empty;
 
-		private A.TT _actorScrollControl1 = null;
+		private A.VoiceManagement _actorScrollControl1 = null;
 		private ScriptVoxData _scriptData = null;
 		private MediaTrack.MediaTrackView _mediaTrack = null;
 		private ProjectOptions _options = null;
@@ -396,7 +396,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 
 		public string ErrorMessage { get { return _errorMessage; } }
 
-		public void Setup(string file, string oldProjectFile, string rtf, ScriptVoxData scriptData, A.TT actorScrollControl1, MediaTrack.MediaTrackView mediaTrack, ProjectOptions options)
+		public void Setup(string file, string oldProjectFile, string rtf, ScriptVoxData scriptData, A.VoiceManagement actorScrollControl1, MediaTrack.MediaTrackView mediaTrack, ProjectOptions options)
 		{
 			_file = file;
 			_oldProjectFile = oldProjectFile;
@@ -437,7 +437,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 				int maxCount;
 				// Calculate the number of items in our save-list.
 				maxCount = _scriptData.Actions.Count;
-				maxCount += _actorScrollControl1.G.Count;
+				maxCount += _actorScrollControl1.Characters.Count;
 
 				_progressScale = (double)100 / (double)maxCount;
 				_progressCnt = 0;
@@ -456,7 +456,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 
 					// Save Cast
 					writer.WriteStartElement(ProjectFormat.szFileNode_CastList);
-					foreach (CharacterItem ci in _actorScrollControl1.G)
+					foreach (CharacterItem ci in _actorScrollControl1.Characters)
 					{
 						float progress = (float)(_progressScale * _progressCnt);
 						if (progress > 100.0)

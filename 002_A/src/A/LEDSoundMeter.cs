@@ -8,15 +8,15 @@ namespace A
 	/// <summary>
 	/// A controller that draws a pair of horizontal/vertical audio level meters
 	/// </summary>
-	public sealed class HP : Control
+	public sealed class LEDSoundMeter : Control
 	{
 		#region Private Data Members
-		VP _orientation;
+		MeterOrientation _orientation;
 		float _dbRange;
 		double _logRange;
 		System.Drawing.Image _effectImage;
-		IP _ledMeterL;
-		IP _ledMeterR;
+		LEDMeter _ledMeterL;
+		LEDMeter _ledMeterR;
 
 		/// <summary>
 		/// One-shot peak-hold timers of 500 ms each. SynchronizingObject is this control, so
@@ -36,7 +36,7 @@ namespace A
 		/// <summary>
 		/// Gets/sets the orientation of the meters
 		/// </summary>
-		public VP Orientation
+		public MeterOrientation Orientation
 		{
 			get { return _orientation; }
 			set
@@ -76,7 +76,7 @@ namespace A
 		/// <summary>
 		/// Gets/sets the left meter's energy level
 		/// </summary>
-		public float p_
+		public float LeftEnergy
 		{
 			get { return _ledMeterL.Energy; }
 			set
@@ -101,7 +101,7 @@ namespace A
 		/// <summary>
 		/// Gets/sets the right meter's energy level
 		/// </summary>
-		public float U
+		public float RightEnergy
 		{
 			get { return _ledMeterR.Energy; }
 			set
@@ -151,7 +151,7 @@ namespace A
 		/// <summary>
 		/// Default constructor
 		/// </summary>
-		public HP()
+		public LEDSoundMeter()
 		{
 			//
 			// Required for Windows.Forms Class Composition Designer support
@@ -169,13 +169,13 @@ namespace A
 			this.BackColor = Color.Transparent;
 
 			// Add any constructor code after InitializeComponent call
-			_orientation = VP.Horizontal;
+			_orientation = MeterOrientation.Horizontal;
 			// This must come before the meters are created, because they read _logRange. 32000
 			// gives log10 of about 4.505.
 			DBRange = 32000.0f;
 
-			_ledMeterL = new IP(_logRange,_orientation);
-			_ledMeterR = new IP(_logRange, _orientation);
+			_ledMeterL = new LEDMeter(_logRange,_orientation);
+			_ledMeterR = new LEDMeter(_logRange, _orientation);
 
 			_effectImage = null;
 		}
@@ -246,7 +246,7 @@ namespace A
 
 			// Splits the client area into two halves with a 2-pixel margin. For height 40
 			// horizontal, the left meter spans y 2 to 18 and the right 22 to 38, each 16 high.
-			if (_orientation == VP.Horizontal)
+			if (_orientation == MeterOrientation.Horizontal)
 			{
 				top = 2;
 				bottom = ClientRectangle.Height / 2 - 2;

@@ -13,19 +13,16 @@ namespace A
     using ZalriDor.SVGlue;
     using MediaTrack = ZalriDor.ScreenplayViewer.MediaTrack;
     using TtsVoice = NP;
-    using ValueSlider = DO;
-    using ImageButton = NC;
     using VoiceEngine = JO;
     using EngineSettings = OO;
-    using CharacterList = TT;
 
-    public sealed class NT : UserControl
+    public sealed class ActorView : UserControl
     {
         private CharacterItem character;
         private int position;
         private int imageIndex;
         private bool loadingVoices;
-        private CharacterList owner;
+        private VoiceManagement owner;
         private Color normalBackColor;
         private TtsVoice currentVoice;
         private bool suppressUndo;
@@ -97,7 +94,7 @@ namespace A
         private ImageList effectsImages;
         private Button resetButton;
 
-        public NT()
+        public ActorView()
         {
             InitializeComponent();
         }
@@ -105,7 +102,7 @@ namespace A
         /// <summary>
         /// A row of the cast panel owner for character, previewing through voiceEngine.
         /// </summary>
-        public NT(CharacterItem character, CharacterList owner, VoiceEngine voiceEngine)
+        public ActorView(CharacterItem character, VoiceManagement owner, VoiceEngine voiceEngine)
             : this()
         {
             this.character = character;
@@ -394,7 +391,7 @@ namespace A
                     action.Description = Messages.CHANGE_PITCH;
                     action.Data = state;
                     action.Apply += UndoPitch;
-                    UM.s_.Add(action);
+                    UndoManager.Instance.Add(action);
                 }
                 character.Voice.PitchShift = pitch;
             }
@@ -442,7 +439,7 @@ namespace A
                     action.Description = Messages.CHANGE_TIMBRE;
                     action.Data = state;
                     action.Apply += UndoTimbre;
-                    UM.s_.Add(action);
+                    UndoManager.Instance.Add(action);
                 }
                 character.Voice.Timbre = timbre;
             }
@@ -489,7 +486,7 @@ namespace A
                     action.Description = Messages.CHANGE_SPEED;
                     action.Data = state;
                     action.Apply += UndoSpeed;
-                    UM.s_.Add(action);
+                    UndoManager.Instance.Add(action);
                 }
                 character.Voice.Speed = speedSlider.Value;
             }
@@ -511,7 +508,7 @@ namespace A
                     action.Description = Messages.CHANGE_VOLUME;
                     action.Data = state;
                     action.Apply += UndoVolume;
-                    UM.s_.Add(action);
+                    UndoManager.Instance.Add(action);
                 }
                 character.Voice.Volume = volumeSlider.Value;
             }
@@ -547,7 +544,7 @@ namespace A
                     action.Description = Messages.CHANGE_TTS_SPEAKER;
                     action.Data = change;
                     action.Apply += UndoTtsVoice;
-                    UM.s_.Add(action);
+                    UndoManager.Instance.Add(action);
                 }
                 currentVoice = voice;
                 PresetItem preset = presetCombo.SelectedItem as PresetItem;
@@ -673,7 +670,7 @@ namespace A
             action.Description = description;
             action.Apply += UndoSliders;
             action.Data = state;
-            UM.s_.Add(action);
+            UndoManager.Instance.Add(action);
         }
 
         private void UndoSliders(UndoAction action, bool redo)
@@ -703,7 +700,7 @@ namespace A
                 OnVolumeChanged(this, state.OldVolume, true);
             }
             RefreshPresetState();
-            if (UM.s_.IsAtSavePoint())
+            if (UndoManager.Instance.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -729,7 +726,7 @@ namespace A
                 OnTimbreChanged(this, state.OldTimbre, true);
             }
             RefreshPresetState();
-            if (UM.s_.IsAtSavePoint())
+            if (UndoManager.Instance.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -755,7 +752,7 @@ namespace A
                 OnPitchChanged(this, state.OldPitch, true);
             }
             RefreshPresetState();
-            if (UM.s_.IsAtSavePoint())
+            if (UndoManager.Instance.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -780,7 +777,7 @@ namespace A
                 speedSlider.Value = state.OldSpeed;
                 OnSpeedChanged(this, state.OldSpeed, true);
             }
-            if (UM.s_.IsAtSavePoint())
+            if (UndoManager.Instance.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -805,7 +802,7 @@ namespace A
                 volumeSlider.Value = state.OldVolume;
                 OnVolumeChanged(this, state.OldVolume, true);
             }
-            if (UM.s_.IsAtSavePoint())
+            if (UndoManager.Instance.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -832,7 +829,7 @@ namespace A
             action.Description = description;
             action.Apply += UndoImage;
             action.Data = change;
-            UM.s_.Add(action);
+            UndoManager.Instance.Add(action);
         }
 
         private void UndoImage(UndoAction action, bool redo)
@@ -872,7 +869,7 @@ namespace A
                 ApplyImage(character, null);
             }
             ScriptController.Current.RefreshMediaTrack(this);
-            if (UM.s_.IsAtSavePoint())
+            if (UndoManager.Instance.IsAtSavePoint())
             {
                 MarkUnmodified();
                 return;
@@ -902,7 +899,7 @@ namespace A
                 OnTimbreChanged(this, change.OldTimbre, true);
                 OnPitchChanged(this, change.OldPitch, true);
             }
-            if (UM.s_.IsAtSavePoint())
+            if (UndoManager.Instance.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -963,7 +960,7 @@ namespace A
             presetCombo.Tag = preset;
             UpdateEffectsLabel();
             character.Voice.UpdateGlobalEQ();
-            if (UM.s_.IsAtSavePoint())
+            if (UndoManager.Instance.IsAtSavePoint())
             {
                 MarkUnmodified();
             }
@@ -989,7 +986,7 @@ namespace A
             }
             UpdateEffectsLabel();
             character.Voice.UpdateGlobalEQ();
-            if (UM.s_.IsAtSavePoint())
+            if (UndoManager.Instance.IsAtSavePoint())
             {
                 MarkUnmodified();
                 return;
@@ -1080,7 +1077,7 @@ namespace A
             character.Voice.SpectralEnvelope = newPreset.SpectralEnvelope;
             change.NewSpectralEnvelope = newPreset.SpectralEnvelope;
             change.NewEffects.AddRange(character.Voice.Effects);
-            UM.s_.Add(action);
+            UndoManager.Instance.Add(action);
             character.Voice.RegVoice = false;
             int productId = 0;
             int.TryParse(newPreset.ProductID, out productId);
@@ -1117,7 +1114,7 @@ namespace A
                     action.Description = Messages.CHANGE_EFFECTS;
                     action.Data = change;
                     action.Apply += UndoEffects;
-                    UM.s_.Add(action);
+                    UndoManager.Instance.Add(action);
                     MarkModified();
                 }
                 UpdateEffectsLabel();
@@ -1751,7 +1748,7 @@ namespace A
                     action.Data = change;
                     action.Apply += UndoColor;
                     action.Description = Messages.CHANGE_ACTOR_COLOR;
-                    UM.s_.Add(action);
+                    UndoManager.Instance.Add(action);
                     MarkModified();
                 }
             }
@@ -1771,7 +1768,7 @@ namespace A
                 ScriptController.Current.UpdateCharacterColor(this, change.NewColor, change.OldColor);
             }
             characterNumberLabel.BackColor = character.TextColor.ToColor();
-            if (UM.s_.IsAtSavePoint())
+            if (UndoManager.Instance.IsAtSavePoint())
             {
                 MarkUnmodified();
                 return;
@@ -1826,7 +1823,7 @@ namespace A
         private void InitializeComponent()
         {
             components = new Container();
-            ComponentResourceManager resources = new ComponentResourceManager(typeof(NT));
+            ComponentResourceManager resources = new ComponentResourceManager(typeof(ActorView));
             characterPanel = new Panel();
             contextMenu = new ContextMenuStrip(components);
             changeCharacterMenu = new ToolStripMenuItem();
@@ -2497,7 +2494,7 @@ namespace A
             colorDialog.AnyColor = true;
             colorDialog.FullOpen = true;
             // 
-            // NT
+            // ActorView
             // 
             AutoScaleDimensions = new SizeF(6F, 13F);
             AutoScaleMode = AutoScaleMode.Font;

@@ -5,29 +5,29 @@ namespace A
 	using System.Drawing;
 	using System.Windows.Forms;
 
-	public sealed class AB : UserControl
+	public sealed class TtsParametersPanel : UserControl
 	{
 		private IContainer components;
 		private Label languageLabel;
 		private ComboBox languageComboBox;
 		private Label voiceTypeLabel;
 		private ComboBox voiceComboBox;
-		private DO toneTrackBar;
-		private DO speedTrackBar;
+		private ValueSlider toneTrackBar;
+		private ValueSlider speedTrackBar;
 		private Label toneLabel;
 		private Label speedLabel;
-		private K resetPanel;
-		private K testPanel;
-		private DO pitchTrackBar;
+		private ImagePanel resetPanel;
+		private ImagePanel testPanel;
+		private ValueSlider pitchTrackBar;
 		private Label scaleLabel;
 		private NumericUpDown pitchScaleNumber;
 		private NumericUpDown pitchOffsetNumber;
 		private Label floorLabel;
-		private DO emphasisTrackBar;
+		private ValueSlider emphasisTrackBar;
 		private NumericUpDown pitchNumber;
 		private NumericUpDown emphasisNumber;
 
-		public AB()
+		public TtsParametersPanel()
 		{
 			this.InitializeComponent();
 		}
@@ -38,25 +38,25 @@ namespace A
 		/// </summary>
 		private void InitializeComponent()
 		{
-			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(AB));
+			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(TtsParametersPanel));
 			this.languageLabel = new Label();
 			this.languageComboBox = new ComboBox();
 			this.voiceTypeLabel = new Label();
 			this.voiceComboBox = new ComboBox();
 			this.toneLabel = new Label();
 			this.speedLabel = new Label();
-			this.resetPanel = new K();
-			this.testPanel = new K();
+			this.resetPanel = new ImagePanel();
+			this.testPanel = new ImagePanel();
 			this.scaleLabel = new Label();
 			this.pitchScaleNumber = new NumericUpDown();
 			this.pitchOffsetNumber = new NumericUpDown();
 			this.floorLabel = new Label();
 			this.pitchNumber = new NumericUpDown();
 			this.emphasisNumber = new NumericUpDown();
-			this.emphasisTrackBar = new DO();
-			this.pitchTrackBar = new DO();
-			this.speedTrackBar = new DO();
-			this.toneTrackBar = new DO();
+			this.emphasisTrackBar = new ValueSlider();
+			this.pitchTrackBar = new ValueSlider();
+			this.speedTrackBar = new ValueSlider();
+			this.toneTrackBar = new ValueSlider();
 			((ISupportInitialize)(this.resetPanel)).BeginInit();
 			((ISupportInitialize)(this.testPanel)).BeginInit();
 			((ISupportInitialize)(this.pitchScaleNumber)).BeginInit();
@@ -102,28 +102,28 @@ namespace A
 			this.speedLabel.Size = new Size(0x2a, 13);
 			this.speedLabel.TabIndex = 7;
 			this.speedLabel.Text = "Speed:";
-			this.resetPanel.N = false;
+			this.resetPanel.ToggleOnClick = false;
 			this.resetPanel.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.resetPanel.BackColor = Color.Brown;
 			this.resetPanel.Checked = false;
-			this.resetPanel.L = null;
+			this.resetPanel.Picture = null;
 			this.resetPanel.Location = new Point(0x16d, 6);
 			this.resetPanel.Name = "panel2";
 			this.resetPanel.Size = new Size(0x18, 0x18);
 			this.resetPanel.TabIndex = 8;
 			this.resetPanel.TabStop = false;
-			this.resetPanel.W = "Reset Parameters";
-			this.testPanel.N = false;
+			this.resetPanel.ToolTipText = "Reset Parameters";
+			this.testPanel.ToggleOnClick = false;
 			this.testPanel.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.testPanel.BackColor = Color.Brown;
 			this.testPanel.Checked = false;
-			this.testPanel.L = null;
+			this.testPanel.Picture = null;
 			this.testPanel.Location = new Point(0x13c, 6);
 			this.testPanel.Name = "panel1";
 			this.testPanel.Size = new Size(0x2b, 0x18);
 			this.testPanel.TabIndex = 9;
 			this.testPanel.TabStop = false;
-			this.testPanel.W = "Test Current Settings";
+			this.testPanel.ToolTipText = "Test Current Settings";
 			this.scaleLabel.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.scaleLabel.AutoSize = true;
 			this.scaleLabel.Location = new Point(0xde, 0x40);

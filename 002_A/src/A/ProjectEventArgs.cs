@@ -8,9 +8,9 @@ namespace A
     /// Event data carrying a key, project path, display name, summary and track view, all fixed at
     /// construction.
     /// </summary>
-    public sealed class RO : EventArgs
+    public sealed class ProjectEventArgs : EventArgs
     {
-        private HO.TO trackView;
+        private HO.TrackView trackView;
 
         private string key = "";
 
@@ -20,7 +20,7 @@ namespace A
 
         private string summary = "";
 
-        public RO(string key, string projectPath, string displayName, string summary, HO.TO trackView)
+        public ProjectEventArgs(string key, string projectPath, string displayName, string summary, HO.TrackView trackView)
         {
             this.key = key;
             this.projectPath = projectPath;
@@ -30,9 +30,9 @@ namespace A
         }
 
         /// <summary>
-        /// Returns the key; Z returns the summary, U the project path and S the display name.
+        /// Returns the key.
         /// </summary>
-        public string G
+        public string Key
         {
             get
             {
@@ -40,7 +40,7 @@ namespace A
             }
         }
 
-        public string Z
+        public string Summary
         {
             get
             {
@@ -48,7 +48,7 @@ namespace A
             }
         }
 
-        public string U
+        public string ProjectPath
         {
             get
             {
@@ -56,7 +56,7 @@ namespace A
             }
         }
 
-        public string S
+        public string DisplayName
         {
             get
             {
@@ -64,7 +64,7 @@ namespace A
             }
         }
 
-        public HO.TO TrackView
+        public HO.TrackView TrackView
         {
             get
             {

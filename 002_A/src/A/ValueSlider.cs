@@ -11,7 +11,7 @@ namespace A
 	/// raises nothing; a drag raises ValueChanged with finalPosition false while the mouse moves
 	/// and true on release.
 	/// </summary>
-	public class DO : Control
+	public class ValueSlider : Control
 	{
 		private const int ThumbSize = 8;
 
@@ -26,7 +26,7 @@ namespace A
 
 		public event PositionChangedHandler ValueChanged;
 
-		public DO()
+		public ValueSlider()
 		{
 			SetStyle(ControlStyles.DoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint
 				| ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor, true);

@@ -6,10 +6,10 @@ using System.Windows.Forms;
 namespace A
 {
 	/// <summary>
-	/// A small image panel used as a button: it shows the picture L centred, W as its tooltip, and
-	/// a pressed border while Checked. With N set a click flips Checked.
+	/// A small image panel used as a button: it shows Picture centred, ToolTipText as its tooltip,
+	/// and a pressed border while Checked. With ToggleOnClick set a click flips Checked.
 	/// </summary>
-	public class K : Control, ISupportInitialize
+	public class ImagePanel : Control, ISupportInitialize
 	{
 		private Image _image;
 		private string _toolTipText = string.Empty;
@@ -17,13 +17,13 @@ namespace A
 		private bool _toggle;
 		private bool _checked;
 
-		public K()
+		public ImagePanel()
 		{
 			SetStyle(ControlStyles.DoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint
 				| ControlStyles.ResizeRedraw | ControlStyles.SupportsTransparentBackColor, true);
 		}
 
-		public bool N
+		public bool ToggleOnClick
 		{
 			get { return _toggle; }
 			set { _toggle = value; }
@@ -35,13 +35,13 @@ namespace A
 			set { _checked = value; Invalidate(); }
 		}
 
-		public Image L
+		public Image Picture
 		{
 			get { return _image; }
 			set { _image = value; Invalidate(); }
 		}
 
-		public string W
+		public string ToolTipText
 		{
 			get { return _toolTipText; }
 			set

@@ -9,15 +9,16 @@ using ZalriDor.ScreenplayViewer;
 namespace A
 {
 	/// <summary>
-	/// The cast panel: the project's characters (G), one NT row each in list order, and the
-	/// installed text-to-speech voices the rows choose from (Voices). S rebuilds the rows from G.
+	/// The cast panel: the project's Characters, one ActorView row each in list order, and the
+	/// installed text-to-speech voices the rows choose from (Voices). RebuildRows rebuilds the rows
+	/// from Characters.
 	/// </summary>
-	public class TT : UserControl
+	public class VoiceManagement : UserControl
 	{
 		private List<CharacterItem> _characters = new List<CharacterItem>();
 		private List<NP> _voices = new List<NP>();
 
-		public TT()
+		public VoiceManagement()
 		{
 			ScriptController.Current.CancelPreviewsRequested += OnCancelPreviewsRequested;
 			ScriptController.Current.RenameCharacterRequested += OnRenameCharacterRequested;
@@ -27,7 +28,7 @@ namespace A
 			ScriptController.Current.CharacterColorRequested += OnCharacterColorRequested;
 		}
 
-		public List<CharacterItem> G
+		public List<CharacterItem> Characters
 		{
 			get { return _characters; }
 		}
@@ -73,13 +74,13 @@ namespace A
 				index = _characters.Count;
 			}
 			_characters.Insert(index, character);
-			S();
+			RebuildRows();
 		}
 
 		/// <summary>
-		/// Rebuilds the rows: one NT per character, stacked in list order.
+		/// Rebuilds the rows: one ActorView per character, stacked in list order.
 		/// </summary>
-		public void S()
+		public void RebuildRows()
 		{
 			SuspendLayout();
 			RemoveRows();
@@ -87,7 +88,7 @@ namespace A
 			JO engine = window != null ? window.Sout : null;
 			foreach (CharacterItem character in _characters)
 			{
-				NT row = new NT(character, this, engine);
+				ActorView row = new ActorView(character, this, engine);
 				row.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
 				row.SelectionRequested += OnRowSelected;
 				Controls.Add(row);
@@ -108,7 +109,7 @@ namespace A
 				top += row.Height;
 				if (row.Created)
 				{
-					((NT)row).UpdatePosition();
+					((ActorView)row).UpdatePosition();
 				}
 			}
 		}
@@ -116,7 +117,7 @@ namespace A
 		/// <summary>
 		/// Empties the cast and its rows.
 		/// </summary>
-		public void Z()
+		public void ClearCharacters()
 		{
 			RemoveRows();
 			_characters.Clear();
@@ -136,7 +137,7 @@ namespace A
 		{
 			foreach (Control row in Controls)
 			{
-				((NT)row).StopPreview();
+				((ActorView)row).StopPreview();
 			}
 		}
 
@@ -145,7 +146,7 @@ namespace A
 		/// </summary>
 		private CharacterItem OnRenameCharacterRequested(object sender, bool addToEnd, RenameOptions options)
 		{
-			NT actor = sender as NT;
+			ActorView actor = sender as ActorView;
 			ActorState before = new ActorState(actor.Character);
 			using (ActorDialog dialog = new ActorDialog(actor.Character))
 			{
@@ -161,7 +162,7 @@ namespace A
 			return actor.Character;
 		}
 
-		private void OnMoveCharacterUpRequested(object sender, NT actor)
+		private void OnMoveCharacterUpRequested(object sender, ActorView actor)
 		{
 			int index = _characters.IndexOf(actor.Character);
 			if (index > 0)
@@ -171,7 +172,7 @@ namespace A
 				action.Description = Messages.MOVE_CHARACTER_UP;
 				action.Data = actor.Character;
 				action.Apply += UndoMoveUp;
-				UM.s_.Add(action);
+				UndoManager.Instance.Add(action);
 				ScriptController.Current.SetModified(this, true);
 			}
 		}
@@ -192,13 +193,13 @@ namespace A
 		{
 			int index = _characters.IndexOf((CharacterItem)action.Data);
 			MoveUp(redo ? index : index + 1);
-			MarkModified();
+			UpdateModified();
 		}
 
 		/// <summary>
 		/// Edits the character's name, voice gender and age and picture in the actor dialog.
 		/// </summary>
-		private void OnChangeCharacterRequested(object sender, NT actor)
+		private void OnChangeCharacterRequested(object sender, ActorView actor)
 		{
 			CharacterItem character = actor.Character;
 			ActorState before = new ActorState(character);
@@ -228,7 +229,7 @@ namespace A
 		/// lines and the row's character leaves the cast. With silent the project is not marked
 		/// modified.
 		/// </summary>
-		private void OnMergeCharactersRequested(object sender, NT actor, bool silent)
+		private void OnMergeCharactersRequested(object sender, ActorView actor, bool silent)
 		{
 			ContextMenuStrip menu = new ContextMenuStrip();
 			foreach (CharacterItem other in _characters)
@@ -243,7 +244,7 @@ namespace A
 			menu.Show(Cursor.Position);
 		}
 
-		private void Merge(NT actor, CharacterItem target, bool silent)
+		private void Merge(ActorView actor, CharacterItem target, bool silent)
 		{
 			MergeChange change = new MergeChange();
 			change.Merged = actor.Character;
@@ -256,7 +257,7 @@ namespace A
 				action.Description = Messages.MERGE_CHARACTERS;
 				action.Data = change;
 				action.Apply += UndoMerge;
-				UM.s_.Add(action);
+				UndoManager.Instance.Add(action);
 				ScriptController.Current.SetModified(this, true);
 			}
 		}
@@ -269,7 +270,7 @@ namespace A
 		{
 			CharacterItem merged = change.Merged;
 			CharacterItem target = change.Target;
-			NT actor = FindRow(merged);
+			ActorView actor = FindRow(merged);
 			SP window = ScriptController.Current.GetDocument(this);
 			change.Lines.Clear();
 			change.Cues.Clear();
@@ -321,19 +322,19 @@ namespace A
 					cue.CharacterID = change.Merged.ID;
 				}
 				_characters.Insert(change.Index, change.Merged);
-				S();
+				RebuildRows();
 				ScriptController.Current.AddMediaItems(this, change.Pictures, false);
 				ScriptController.Current.RefreshMediaTrack(this);
 				ScriptController.Current.UpdateCharacterColor(this, change.Target.TextColor, change.Merged.TextColor);
 			}
-			MarkModified();
+			UpdateModified();
 		}
 
-		private NT FindRow(CharacterItem character)
+		private ActorView FindRow(CharacterItem character)
 		{
 			foreach (Control control in Controls)
 			{
-				NT row = control as NT;
+				ActorView row = control as ActorView;
 				if (row != null && row.Character == character)
 				{
 					return row;
@@ -348,7 +349,7 @@ namespace A
 			action.Description = description;
 			action.Data = new ActorState[] { before, new ActorState(before.Character) };
 			action.Apply += UndoActorChange;
-			UM.s_.Add(action);
+			UndoManager.Instance.Add(action);
 		}
 
 		/// <summary>
@@ -365,21 +366,21 @@ namespace A
 			character.ActorAge = state.Age;
 			character.CharacterImage = state.Image;
 			character.ImageFromProjectFile = state.FromProject;
-			NT row = FindRow(character);
+			ActorView row = FindRow(character);
 			if (imageChanged)
 			{
 				row.ReloadImage();
 			}
 			row.UpdatePosition();
-			MarkModified();
+			UpdateModified();
 		}
 
 		/// <summary>
 		/// After an undo or redo the project counts as changed unless it is back where it was saved.
 		/// </summary>
-		private void MarkModified()
+		private void UpdateModified()
 		{
-			ScriptController.Current.SetModified(this, !UM.s_.IsAtSavePoint());
+			ScriptController.Current.SetModified(this, !UndoManager.Instance.IsAtSavePoint());
 		}
 
 		/// <summary>
@@ -423,11 +424,11 @@ namespace A
 			base.Dispose(disposing);
 		}
 
-		private void OnRowSelected(object sender, NT actor)
+		private void OnRowSelected(object sender, ActorView actor)
 		{
 			foreach (Control control in Controls)
 			{
-				NT row = control as NT;
+				ActorView row = control as ActorView;
 				if (row != null)
 				{
 					row.SetSelected(row == actor);

@@ -3,13 +3,13 @@ namespace A
     using System.Collections.Generic;
 
     /// <summary>
-    /// The undo manager, UM.s_: keeps the undo records the editor, the cast panel and the media
+    /// The undo manager, UndoManager.Instance: keeps the undo records the editor, the cast panel and the media
     /// track add, takes them back and redoes them, and remembers which record was on top when the
     /// project was last saved.
     /// </summary>
-    public sealed class UM
+    public sealed class UndoManager
     {
-        public static readonly UM s_ = new UM();
+        public static readonly UndoManager Instance = new UndoManager();
 
         private readonly Stack<UndoAction> undoStack = new Stack<UndoAction>();
         private readonly Stack<UndoAction> redoStack = new Stack<UndoAction>();
@@ -19,7 +19,7 @@ namespace A
 
         public event UndoStackChangedHandler StackChanged;
 
-        private UM()
+        private UndoManager()
         {
         }
 
@@ -57,7 +57,7 @@ namespace A
         /// <summary>
         /// True when there is nothing to undo.
         /// </summary>
-        public bool bkv()
+        public bool IsUndoStackEmpty()
         {
             return undoStack.Count == 0;
         }
@@ -65,7 +65,7 @@ namespace A
         /// <summary>
         /// True when there is nothing to redo.
         /// </summary>
-        public bool bkx()
+        public bool IsRedoStackEmpty()
         {
             return redoStack.Count == 0;
         }
@@ -73,7 +73,7 @@ namespace A
         /// <summary>
         /// The name of the step Undo takes back.
         /// </summary>
-        public string bkw()
+        public string UndoDescription()
         {
             return undoStack.Count > 0 ? undoStack.Peek().Description : string.Empty;
         }
@@ -81,7 +81,7 @@ namespace A
         /// <summary>
         /// The name of the step Redo does again.
         /// </summary>
-        public string bky()
+        public string RedoDescription()
         {
             return redoStack.Count > 0 ? redoStack.Peek().Description : string.Empty;
         }
@@ -94,7 +94,7 @@ namespace A
         /// <summary>
         /// Marks the present state as saved.
         /// </summary>
-        public void S()
+        public void MarkSaved()
         {
             savePoint = Top();
         }
@@ -110,7 +110,7 @@ namespace A
         /// <summary>
         /// Forgets every record, as a project is closed.
         /// </summary>
-        public void U()
+        public void Clear()
         {
             undoStack.Clear();
             redoStack.Clear();

@@ -10,14 +10,14 @@ namespace A
 	/// them, SetImage (a picture from no file) and ClearImage empty them. Its Text is drawn over
 	/// the picture's bottom.
 	/// </summary>
-	public class NC : Control
+	public class ImageButton : Control
 	{
 		private Image _image;
 		private Color _frameColor = Color.Black;
 		private string _imagePath = string.Empty;
 		private bool _fromProjectFile;
 
-		public NC()
+		public ImageButton()
 		{
 			SetStyle(ControlStyles.DoubleBuffer | ControlStyles.AllPaintingInWmPaint | ControlStyles.UserPaint
 				| ControlStyles.ResizeRedraw, true);

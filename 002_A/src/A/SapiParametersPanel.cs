@@ -7,28 +7,28 @@ namespace A
 	/// <summary>
 	/// The voice text box is read-only, so the voice cannot be typed in this panel.
 	/// </summary>
-	public sealed class XB : UserControl
+	public sealed class SapiParametersPanel : UserControl
 	{
 		private IContainer components;
 		private NumericUpDown emphasisNumber;
 		private NumericUpDown pitchNumber;
-		private DO emphasisTrackBar;
-		private DO pitchTrackBar;
+		private ValueSlider emphasisTrackBar;
+		private ValueSlider pitchTrackBar;
 		private Label floorLabel;
 		private NumericUpDown pitchOffsetNumber;
 		private NumericUpDown pitchScaleNumber;
 		private Label scaleLabel;
-		private K testPanel;
-		private K resetPanel;
+		private ImagePanel testPanel;
+		private ImagePanel resetPanel;
 		private Label speedLabel;
 		private Label toneLabel;
-		private DO speedTrackBar;
-		private DO toneTrackBar;
+		private ValueSlider speedTrackBar;
+		private ValueSlider toneTrackBar;
 		private TextBox voiceTextBox;
 		private Button testButton;
-		private HP levelDisplay;
+		private LEDSoundMeter levelDisplay;
 
-		public XB()
+		public SapiParametersPanel()
 		{
 			this.InitializeComponent();
 		}
@@ -39,24 +39,24 @@ namespace A
 		/// </summary>
 		private void InitializeComponent()
 		{
-			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(XB));
+			ComponentResourceManager componentResourceManager = new ComponentResourceManager(typeof(SapiParametersPanel));
 			this.emphasisNumber = new NumericUpDown();
 			this.pitchNumber = new NumericUpDown();
 			this.floorLabel = new Label();
 			this.pitchOffsetNumber = new NumericUpDown();
 			this.pitchScaleNumber = new NumericUpDown();
 			this.scaleLabel = new Label();
-			this.testPanel = new K();
-			this.resetPanel = new K();
+			this.testPanel = new ImagePanel();
+			this.resetPanel = new ImagePanel();
 			this.speedLabel = new Label();
 			this.toneLabel = new Label();
 			this.voiceTextBox = new TextBox();
 			this.testButton = new Button();
-			this.emphasisTrackBar = new DO();
-			this.pitchTrackBar = new DO();
-			this.speedTrackBar = new DO();
-			this.toneTrackBar = new DO();
-			this.levelDisplay = new HP();
+			this.emphasisTrackBar = new ValueSlider();
+			this.pitchTrackBar = new ValueSlider();
+			this.speedTrackBar = new ValueSlider();
+			this.toneTrackBar = new ValueSlider();
+			this.levelDisplay = new LEDSoundMeter();
 			((ISupportInitialize)(this.emphasisNumber)).BeginInit();
 			((ISupportInitialize)(this.pitchNumber)).BeginInit();
 			((ISupportInitialize)(this.pitchOffsetNumber)).BeginInit();
@@ -109,28 +109,28 @@ namespace A
 			this.scaleLabel.Size = new Size(0x2d, 13);
 			this.scaleLabel.TabIndex = 0x1d;
 			this.scaleLabel.Text = "Scale:";
-			this.testPanel.N = false;
+			this.testPanel.ToggleOnClick = false;
 			this.testPanel.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.testPanel.BackColor = Color.Brown;
 			this.testPanel.Checked = false;
-			this.testPanel.L = null;
+			this.testPanel.Picture = null;
 			this.testPanel.Location = new Point(0x13c, 7);
 			this.testPanel.Name = "panel1";
 			this.testPanel.Size = new Size(0x2b, 0x18);
 			this.testPanel.TabIndex = 0x1b;
 			this.testPanel.TabStop = false;
-			this.testPanel.W = "Test Current Settings";
-			this.resetPanel.N = false;
+			this.testPanel.ToolTipText = "Test Current Settings";
+			this.resetPanel.ToggleOnClick = false;
 			this.resetPanel.Anchor = (AnchorStyles.Top | AnchorStyles.Right);
 			this.resetPanel.BackColor = Color.Brown;
 			this.resetPanel.Checked = false;
-			this.resetPanel.L = null;
+			this.resetPanel.Picture = null;
 			this.resetPanel.Location = new Point(0x16d, 7);
 			this.resetPanel.Name = "panel2";
 			this.resetPanel.Size = new Size(0x18, 0x18);
 			this.resetPanel.TabIndex = 0x1a;
 			this.resetPanel.TabStop = false;
-			this.resetPanel.W = "Reset Parameters";
+			this.resetPanel.ToolTipText = "Reset Parameters";
 			this.speedLabel.AutoSize = true;
 			this.speedLabel.Location = new Point(3, 0x59);
 			this.speedLabel.Name = "label3";
@@ -218,11 +218,11 @@ namespace A
 			this.toneTrackBar.FillImage = (Image)componentResourceManager.GetObject("aozTrackBar1.ImageThumb");
 			this.levelDisplay.Anchor = (AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right);
 			this.levelDisplay.BackColor = Color.Transparent;
-			this.levelDisplay.p_ = 0f;
+			this.levelDisplay.LeftEnergy = 0f;
 			this.levelDisplay.Location = new Point(6, 0x25);
 			this.levelDisplay.Name = "N";
-			this.levelDisplay.Orientation = VP.Horizontal;
-			this.levelDisplay.U = 0f;
+			this.levelDisplay.Orientation = MeterOrientation.Horizontal;
+			this.levelDisplay.RightEnergy = 0f;
 			this.levelDisplay.Size = new Size(290, 0x10);
 			this.levelDisplay.TabIndex = 0x26;
 			this.levelDisplay.Text = "N";

@@ -11,9 +11,10 @@ namespace A
 	/// <summary>
 	/// The script editor. It shows the script text, whose character offsets are those of the
 	/// project's script items (the main window's ScriptItems), and answers the hub's requests about
-	/// the text and its items. G is set while the text is replaced in bulk: no TextChanged then.
+	/// the text and its items. Loading is set while the text is replaced in bulk: no TextChanged
+	/// then.
 	/// </summary>
-	public class XM : RichTextBox
+	public class ScriptEditor : RichTextBox
 	{
 		private bool _loading;
 		private Font _normalFont;
@@ -32,7 +33,7 @@ namespace A
 		// The character whose lines are highlighted (Guid.Empty for none).
 		private Guid _highlightedCharacter;
 
-		public XM()
+		public ScriptEditor()
 		{
 			ScriptController.Current.ItemAtRequested += OnItemAtRequested;
 			ScriptController.Current.TextRequested += OnTextRequested;
@@ -45,10 +46,10 @@ namespace A
 			ScriptController.Current.CharacterColorChanged += OnCharacterColorChanged;
 			ScriptController.Current.CharToLineRequested += OnCharToLineRequested;
 			ScriptController.Current.LineToCharRequested += OnLineToCharRequested;
-			UM.s_.StackChanged += OnUndoStackChanged;
+			UndoManager.Instance.StackChanged += OnUndoStackChanged;
 		}
 
-		public bool G
+		public bool Loading
 		{
 			get { return _loading; }
 			set { _loading = value; }
@@ -111,7 +112,7 @@ namespace A
 		/// <summary>
 		/// The script's lines: its items but the pronunciation items (words inside lines).
 		/// </summary>
-		private List<BaseScriptItem> Lines
+		private List<BaseScriptItem> ScriptLines
 		{
 			get { return Items.FindAll(delegate(BaseScriptItem item) { return item.ElementType != ScriptElementType.Pronunciation; }); }
 		}
@@ -278,7 +279,7 @@ namespace A
 		/// <summary>
 		/// Takes back a load: the text goes, a load not yet shown is dropped.
 		/// </summary>
-		public void W()
+		public void CancelLoad()
 		{
 			_loadPending = false;
 			_loading = true;
@@ -290,9 +291,9 @@ namespace A
 		/// <summary>
 		/// Empties the editor for a closed project.
 		/// </summary>
-		public void K()
+		public void ClearProject()
 		{
-			W();
+			CancelLoad();
 			ClearUndo();
 			_currentItem = null;
 			_projectPath = string.Empty;
@@ -302,7 +303,7 @@ namespace A
 		/// After a project's text is loaded: the caret goes to the start, the editor's own undo is
 		/// emptied.
 		/// </summary>
-		public void CD()
+		public void FinishLoad()
 		{
 			Select(0, 0);
 			ScrollToCaret();
@@ -313,19 +314,19 @@ namespace A
 		/// <summary>
 		/// Ends the playback highlight: the selection shrinks to its start.
 		/// </summary>
-		public void L()
+		public void EndHighlight()
 		{
 			Select(SelectionStart, 0);
 		}
 
-		public void SD()
+		public void CutSelection()
 		{
 			_editName = Messages.CUT;
 			Cut();
 			_editName = null;
 		}
 
-		public void WD()
+		public void CopySelection()
 		{
 			Copy();
 		}
@@ -333,7 +334,7 @@ namespace A
 		/// <summary>
 		/// Pastes the clipboard's plain text, without its formatting.
 		/// </summary>
-		public void UD()
+		public void PastePlainText()
 		{
 			_editName = Messages.PASTE;
 			Paste(DataFormats.GetFormat(DataFormats.Text));
@@ -370,7 +371,7 @@ namespace A
 			}
 
 			string name = _editName != null ? _editName : inserted.Length > 0 ? Messages.TYPING : Messages.DELETE;
-			TextEdit last = _lastEdit != null && _lastEdit.Description == name && !UM.s_.IsAtSavePoint() ? (TextEdit)_lastEdit.Data : null;
+			TextEdit last = _lastEdit != null && _lastEdit.Description == name && !UndoManager.Instance.IsAtSavePoint() ? (TextEdit)_lastEdit.Data : null;
 			if (last != null && name == Messages.TYPING && removed.Length == 0 && start == last.Start + last.Inserted.Length)
 			{
 				last.Inserted += inserted;
@@ -408,7 +409,7 @@ namespace A
 				action.Description = name;
 				action.Data = edit;
 				action.Apply += ApplyEdit;
-				UM.s_.Add(action);
+				UndoManager.Instance.Add(action);
 				_lastEdit = action;
 			}
 			// Mono's box does not redraw the lines below a joined line break by itself.
@@ -456,7 +457,7 @@ namespace A
 			Invalidate();
 			_shadow = Text;
 			_applying = false;
-			ScriptController.Current.SetModified(this, !UM.s_.IsAtSavePoint());
+			ScriptController.Current.SetModified(this, !UndoManager.Instance.IsAtSavePoint());
 		}
 
 		/// <summary>
@@ -540,7 +541,7 @@ namespace A
 		/// <summary>
 		/// Selects length characters from start, scrolled into view when ensureVisible is set.
 		/// </summary>
-		public void U(int start, int length, bool ensureVisible)
+		public void SelectText(int start, int length, bool ensureVisible)
 		{
 			Select(start, length);
 			if (ensureVisible)
@@ -552,15 +553,15 @@ namespace A
 		/// <summary>
 		/// Selects the text from start to end.
 		/// </summary>
-		public void Z(int start, int end, bool ensureVisible)
+		public void SelectRange(int start, int end, bool ensureVisible)
 		{
-			U(start, end - start, ensureVisible);
+			SelectText(start, end - start, ensureVisible);
 		}
 
 		/// <summary>
-		/// Makes item the current item, which blc returns.
+		/// Makes item the current item, which GetSelectedItem returns.
 		/// </summary>
-		public void U(BaseScriptItem item)
+		public void SetCurrentItem(BaseScriptItem item)
 		{
 			_currentItem = item;
 		}
@@ -570,7 +571,7 @@ namespace A
 		/// that has none a new one over the word (IsTempItem: not yet in the script); else the
 		/// current item.
 		/// </summary>
-		public BaseScriptItem blc()
+		public BaseScriptItem GetSelectedItem()
 		{
 			int start = SelectionStart;
 			int end = start + SelectionLength;
@@ -596,10 +597,10 @@ namespace A
 		/// <summary>
 		/// The item at location: of the items covering it, the one that starts last.
 		/// </summary>
-		public BaseScriptItem blj(int location)
+		public BaseScriptItem ItemAt(int location)
 		{
 			BaseScriptItem found = null;
-			foreach (BaseScriptItem item in Lines)
+			foreach (BaseScriptItem item in ScriptLines)
 			{
 				if (item.AbsoluteStart <= location && location <= item.AbsoluteEnd
 					&& (found == null || item.AbsoluteStart > found.AbsoluteStart))
@@ -614,12 +615,12 @@ namespace A
 		/// The item at location or, with findNext, the first one after it when none covers it;
 		/// with highlightItem its text is selected.
 		/// </summary>
-		public BaseScriptItem Z(int location, bool findNext, bool highlightItem)
+		public BaseScriptItem FindItemAt(int location, bool findNext, bool highlightItem)
 		{
-			BaseScriptItem found = blj(location);
+			BaseScriptItem found = ItemAt(location);
 			if (found == null && findNext)
 			{
-				foreach (BaseScriptItem item in Lines)
+				foreach (BaseScriptItem item in ScriptLines)
 				{
 					if (item.AbsoluteStart > location && (found == null || item.AbsoluteStart < found.AbsoluteStart))
 					{
@@ -629,14 +630,14 @@ namespace A
 			}
 			if (found != null && highlightItem)
 			{
-				Z(found.AbsoluteStart, found.AbsoluteEnd, true);
+				SelectRange(found.AbsoluteStart, found.AbsoluteEnd, true);
 			}
 			return found;
 		}
 
 		private BaseScriptItem OnItemAtRequested(object sender, int location, bool findNext, bool highlightItem)
 		{
-			return Z(location, findNext, highlightItem);
+			return FindItemAt(location, findNext, highlightItem);
 		}
 
 		/// <summary>
@@ -656,7 +657,7 @@ namespace A
 		private BaseScriptItem OnNextItemRequested(object sender, BaseScriptItem currItem)
 		{
 			BaseScriptItem found = null;
-			foreach (BaseScriptItem item in Lines)
+			foreach (BaseScriptItem item in ScriptLines)
 			{
 				if ((currItem == null || item.AbsoluteStart > currItem.AbsoluteStart)
 					&& (found == null || item.AbsoluteStart < found.AbsoluteStart))
@@ -673,7 +674,7 @@ namespace A
 		private BaseScriptItem OnPreviousItemRequested(object sender, BaseScriptItem currItem)
 		{
 			BaseScriptItem found = null;
-			foreach (BaseScriptItem item in Lines)
+			foreach (BaseScriptItem item in ScriptLines)
 			{
 				if ((currItem == null || item.AbsoluteStart < currItem.AbsoluteStart)
 					&& (found == null || item.AbsoluteStart > found.AbsoluteStart))
@@ -724,7 +725,7 @@ namespace A
 		/// <summary>
 		/// Marks the actor's dialogue with the highlight colour; every other line loses its mark.
 		/// </summary>
-		private void OnHighlightLinesRequested(object sender, NT actor)
+		private void OnHighlightLinesRequested(object sender, ActorView actor)
 		{
 			_highlightedCharacter = actor.CharacterId;
 			Invalidate();
@@ -799,7 +800,7 @@ namespace A
 				ScriptController.Current.CharacterColorChanged -= OnCharacterColorChanged;
 				ScriptController.Current.CharToLineRequested -= OnCharToLineRequested;
 				ScriptController.Current.LineToCharRequested -= OnLineToCharRequested;
-				UM.s_.StackChanged -= OnUndoStackChanged;
+				UndoManager.Instance.StackChanged -= OnUndoStackChanged;
 			}
 			base.Dispose(disposing);
 		}

@@ -7,7 +7,7 @@ namespace A
 	/// <summary>
 	/// An LED meter
 	/// </summary>
-	public sealed class IP
+	public sealed class LEDMeter
 	{
 		#region Private Data Members
 		// Fudge-factor
@@ -31,7 +31,7 @@ namespace A
 		System.Drawing.Image _image;
 
 		// Orientation
-		VP _orientation;
+		MeterOrientation _orientation;
 
 		// Base color
 		System.Drawing.Color _baseColor;
@@ -88,7 +88,7 @@ namespace A
 		/// <summary>
 		/// Gets/sets the meter orientation
 		/// </summary>
-		public VP Orientation
+		public MeterOrientation Orientation
 		{
 			get { return _orientation; }
 			set{_orientation = value;}
@@ -101,7 +101,7 @@ namespace A
 		/// </summary>
 		/// <param name="logMax"></param>
 		/// <param name="orientation"></param>
-		public IP(double logMax, VP orientation)
+		public LEDMeter(double logMax, MeterOrientation orientation)
 		{
 			_orientation = orientation;
 			_logMax = logMax - ledOff;
@@ -152,7 +152,7 @@ namespace A
 			else
 			{
 				float fAngle = 0.0f;
-				if (_orientation == VP.Vertical)
+				if (_orientation == MeterOrientation.Vertical)
 					fAngle = 270.0f;
 				br = new System.Drawing.Drawing2D.LinearGradientBrush(rect,Color.Black,Color.Black,fAngle);
 				// The gradient spans the whole meter, not just the bar: green at the low end,
@@ -180,7 +180,7 @@ namespace A
 			}
 			double ratio = level / _logMax;
 			RectangleF rectfLevel;
-			if (_orientation == VP.Vertical)
+			if (_orientation == MeterOrientation.Vertical)
 			{
 				double height = ratio * _rect.Height;
 				double top = _rect.Bottom - height;
@@ -204,7 +204,7 @@ namespace A
 					RectangleF r = rectfLevel;
 					RectangleF r2;
 					ratio = d1 / _logMax;
-					if (_orientation == VP.Vertical)
+					if (_orientation == MeterOrientation.Vertical)
 					{
 						double bottom = _rect.Top + (1.0f - ratio) * _rect.Height + 1.0f;
 						r2 = new RectangleF(rectfLevel.Left,(float)bottom,rectfLevel.Width,1.0f);
