@@ -34,15 +34,15 @@ namespace A
                 bool joined = playThread.Join(250);
                 playThread = null;
             }
-            vl.Stop();
-            vl.Enabled = false;
-            vj.LeftEnergy = 0f;
-            vj.RightEnergy = 0f;
-            sl.SetToolTip( qe, StringTable.G(7807));
+            playTimer.Stop();
+            playTimer.Enabled = false;
+            levelMeter.LeftEnergy = 0f;
+            levelMeter.RightEnergy = 0f;
+            toolTip.SetToolTip( playButton, StringTable.G(7807));
 
             if (resetEditor)
             {
-                rj.EndHighlight();
+                scriptEditor.EndHighlight();
             }
         }
 		
@@ -57,7 +57,7 @@ namespace A
             try
             {
                 my.Clear();
-                R();
+                ResetSpeechTokenIndexes();
                 YC workingSentence = BaseScriptItem.NextSentence(new YC(StringTable.G(1684), playLineStart, playLineStart), np);
                 bool hitEndPoint = false;
                 while (workingSentence != null && !ns && !hitEndPoint)
@@ -128,7 +128,7 @@ namespace A
             }
             finally
             {
-                L();
+                FreeBufferHandle();
             }
             no = null;
             ScriptController.Current.RaisePlaybackStopped(this);
@@ -146,7 +146,7 @@ namespace A
             else
             {
                 no = item;
-                E();
+                ShowPlayScriptItem();
             }
         }
 
@@ -156,7 +156,7 @@ namespace A
             {
                 // Looks up the script item one character past the sentence start to get its
                 // element type and character.
-                BaseScriptItem focusargablah = rj.ItemAt(sentence.Start + 1);
+                BaseScriptItem focusargablah = scriptEditor.ItemAt(sentence.Start + 1);
                 Guid characterID = VoiceTools.NarratorId;
                 ScriptElementType elementType = ScriptElementType.Narration;
                 if (focusargablah != null)
@@ -770,7 +770,7 @@ namespace A
             else
             {
                 RichTextBoxFinds options = RichTextBoxFinds.None;
-                int index = this.rj.Find(text, start, end, options);
+                int index = this.scriptEditor.Find(text, start, end, options);
             }
         }
 
@@ -783,12 +783,12 @@ namespace A
             }
             else
             {
-                if (!rj.Focused)
+                if (!scriptEditor.Focused)
                 {
-                    rj.Focus();
+                    scriptEditor.Focus();
                 }
 
-                rj.SelectText(start, length, flag);
+                scriptEditor.SelectText(start, length, flag);
             }
         }
 
@@ -803,7 +803,7 @@ namespace A
                     DialogueScriptItem dlg = (DialogueScriptItem)bsi;
                     CharacterItem ch = ScriptController.Current.RaiseCharacterRequested(this, dlg.CharacterID);
                     // Offsets in mx.j_ must match rj.Text, or Substring throws.
-                    string txt = rj.Text.Substring(bsi.AbsoluteStart, bsi.AbsoluteEnd - bsi.AbsoluteStart);
+                    string txt = scriptEditor.Text.Substring(bsi.AbsoluteStart, bsi.AbsoluteEnd - bsi.AbsoluteStart);
                     int speechTime = G(txt, ch.Voice);
                     totalTime += speechTime;
                 }
@@ -825,7 +825,7 @@ namespace A
                 // range.
                 int volume = (int)(voice.Volume * this.nl);
                 spSynth.Volume = Math.Min(volume, 100);
-                NP npVoice = qg.FindVoice(voice.TTSVoiceID);
+                NP npVoice = voiceManagement.FindVoice(voice.TTSVoiceID);
                 // An unknown voice ID falls back to ng, as in synthesis.
                 if (npVoice == null)
                 {
@@ -893,7 +893,7 @@ namespace A
                 string[] words = sentence.G.Split(separators, StringSplitOptions.RemoveEmptyEntries);
                 // nt counts every synthesized word, split on space, hyphen and tab.
                 _rateAdjustCharCount += words.Length;
-                NP npVoice = qg.FindVoice(voice.TTSVoiceID);
+                NP npVoice = voiceManagement.FindVoice(voice.TTSVoiceID);
                 // An unknown voice ID falls back to ng.
                 if (npVoice == null)
                 {

@@ -167,82 +167,82 @@ namespace A
                 return;
             }
 
-            qf.Text = text;
+            statusLabel.Text = text;
         }
 
         private void EnterPlaybackMode()
         {
             // sk is switched off through PerformClick while it is still enabled, so its click
             // handling runs before it is disabled below.
-            if (sk.Checked)
+            if (editScriptButton.Checked)
             {
-                sk.PerformClick();
+                editScriptButton.PerformClick();
             }
-            sh.Enabled = true;
-            qe.ImageIndex = 2;
-            si.Enabled = false;
-            rw.Enabled = false;
-            rx.Enabled = true;
-            rm.Enabled = false;
-            rl.Enabled = false;
-            rp.Enabled = false;
-            qm.Enabled = false;
-            ro.Enabled = false;
-            tu.Enabled = false;
-            tv.Enabled = false;
-            sk.Enabled = false;
-            vs.Enabled = false;
-            vq.Enabled = false;
-            vr.Enabled = false;
-            wj.Enabled = false;
+            stopButton.Enabled = true;
+            playButton.ImageIndex = 2;
+            playToolButton.Enabled = false;
+            visitWebsiteMenu.Enabled = false;
+            checkForUpdatesMenu.Enabled = true;
+            newButton.Enabled = false;
+            openButton.Enabled = false;
+            exportButton.Enabled = false;
+            exportBookMenu.Enabled = false;
+            saveToolStripButton.Enabled = false;
+            undoButton.Enabled = false;
+            redoButton.Enabled = false;
+            editScriptButton.Enabled = false;
+            setCueButton.Enabled = false;
+            playMediaButton.Enabled = false;
+            removeCueButton.Enabled = false;
+            gotoCueButton.Enabled = false;
 
-            rj.TabStop = false;
-            rj.AcceptsTab = false;
+            scriptEditor.TabStop = false;
+            scriptEditor.AcceptsTab = false;
         }
 
         private void ExitPlaybackMode()
         {
-            qe.ImageIndex = 1;
-            rv.Enabled = true;
-            rw.Enabled = true;
-            rx.Enabled = false;
-            si.Enabled = true;
+            playButton.ImageIndex = 1;
+            viewHelpFileMenu.Enabled = true;
+            visitWebsiteMenu.Enabled = true;
+            checkForUpdatesMenu.Enabled = false;
+            playToolButton.Enabled = true;
             // tv and tu follow the same redo and undo conditions used for tl and tk in the edit
             // menu.
-            tv.Enabled = !UndoManager.Instance.IsRedoStackEmpty();
-            tu.Enabled = !UndoManager.Instance.IsUndoStackEmpty();
-            rm.Enabled = true;
-            rl.Enabled = true;
-            rp.Enabled = true;
-            qm.Enabled = true;
+            redoButton.Enabled = !UndoManager.Instance.IsRedoStackEmpty();
+            undoButton.Enabled = !UndoManager.Instance.IsUndoStackEmpty();
+            newButton.Enabled = true;
+            openButton.Enabled = true;
+            exportButton.Enabled = true;
+            exportBookMenu.Enabled = true;
 
             if (IsModified)
             {
-                ro.Enabled = true;
+                saveToolStripButton.Enabled = true;
             }
             else
             {
-                ro.Enabled = false;
+                saveToolStripButton.Enabled = false;
             }
 
-            sk.Enabled = true;
+            editScriptButton.Enabled = true;
 
-            rj.TabStop = true;
-            rj.AcceptsTab = true;
+            scriptEditor.TabStop = true;
+            scriptEditor.AcceptsTab = true;
 
             // vs stays disabled unless the item at the caret exists and is not a Pronunciation
             // element.
-            vs.Enabled = false;
-            vq.Enabled = true;
-            vr.Enabled = true;
-            wj.Enabled = true;
+            setCueButton.Enabled = false;
+            playMediaButton.Enabled = true;
+            removeCueButton.Enabled = true;
+            gotoCueButton.Enabled = true;
 
-            BaseScriptItem current = rj.FindItemAt(rj.SelectionStart, false, false);
+            BaseScriptItem current = scriptEditor.FindItemAt(scriptEditor.SelectionStart, false, false);
             if (current != null)
             {
                 if (current.ElementType != ScriptElementType.Pronunciation)
                 {
-                    vs.Enabled = true;
+                    setCueButton.Enabled = true;
                 }
             }
         }
@@ -259,12 +259,12 @@ namespace A
             // Any non-zero mode also passes the item to rj.U before its range is selected.
             if (mode != 0)
             {
-                rj.SetCurrentItem(item);
+                scriptEditor.SetCurrentItem(item);
             }
 
             int start = item.AbsoluteStart;
             int end = item.AbsoluteEnd;
-            rj.SelectRange(start, end, false);
+            scriptEditor.SelectRange(start, end, false);
         }
 
         private void ExitMenuItem_Click(object sender, EventArgs e)
@@ -272,7 +272,7 @@ namespace A
             Close();
         }
 
-        private void GD(object sender, EventArgs e)
+        private void About_Click(object sender, EventArgs e)
         {
             AboutDialog dialog = new AboutDialog();
             dialog.ShowDialog();
@@ -280,7 +280,7 @@ namespace A
 
         private void CreateNewProject()
         {
-            rj.Clear();
+            scriptEditor.Clear();
             // The non-short-circuit & evaluates both sides, so mx.j_.Count is read even when the
             // import fails.
             if (ImportScript(string.Empty) & mx.Actions.Count > 0)
@@ -289,11 +289,11 @@ namespace A
                 // The length is capped at the editor text length, so a stale item end cannot run
                 // Substring past a short text.
                 int length = firstItem.AbsoluteEnd - firstItem.AbsoluteStart;
-                if (length > rj.Text.Length)
+                if (length > scriptEditor.Text.Length)
                 {
-                    length = rj.Text.Length;
+                    length = scriptEditor.Text.Length;
                 }
-                string name = rj.Text.Substring(firstItem.AbsoluteStart, length).Trim();
+                string name = scriptEditor.Text.Substring(firstItem.AbsoluteStart, length).Trim();
                 // Names longer than 40 characters are cut at the first StringTable.G(2178) found from index
                 // 39 on. The cut is capped at 50 characters, and with no match the name is kept
                 // whole. A match at 45 gives 45 characters, and one at 60 gives 50.
@@ -322,7 +322,7 @@ namespace A
         {
             bool imported = false;
 
-            ScriptImportForm importDialog = new ScriptImportForm(mx, qg.Characters, mw, bkd());
+            ScriptImportForm importDialog = new ScriptImportForm(mx, voiceManagement.Characters, mw, bkd());
 
             // An empty path opens the import dialog with no file preselected.
             if (scriptPath.Length > 0)
@@ -333,8 +333,8 @@ namespace A
             if (DialogResult.OK == importDialog.ShowDialog())
             {
                 ProgressDialog progress = new ProgressDialog();
-                qg.RebuildRows();
-                rj.LoadScript(importDialog.ScriptXml, qg.Characters);
+                voiceManagement.RebuildRows();
+                scriptEditor.LoadScript(importDialog.ScriptXml, voiceManagement.Characters);
                 progress.MessageText = string.Empty;
                 imported = true;
                 bool cancelled = false;
@@ -343,7 +343,7 @@ namespace A
                 // half-built project.
                 if (DialogResult.Cancel == progress.ShowDialog(this))
                 {
-                    rj.CancelLoad();
+                    scriptEditor.CancelLoad();
                     cancelled = true;
                     imported = false;
                 }
@@ -359,10 +359,10 @@ namespace A
                     {
                         foreach (MediaItem mediaItem in importDialog.MediaItems)
                         {
-                            tj.AddImageItem(VoiceTools.NarratorId, mediaItem.MediaFile, false, mediaItem.CharStart, mediaItem.CharEnd);
+                            mediaTrackView.AddImageItem(VoiceTools.NarratorId, mediaItem.MediaFile, false, mediaItem.CharStart, mediaItem.CharEnd);
                         }
 
-                        tj.Refresh();
+                        mediaTrackView.Refresh();
                     }
 
                     if (importDialog.ScriptTitle.Length > 0)
@@ -379,7 +379,7 @@ namespace A
                         UpdateTitle(oh);
                     }
 
-                    rj.SelectionStart = 0;
+                    scriptEditor.SelectionStart = 0;
                     ScriptController.Current.RaiseLocationChanged(this, 0);
                     SetModified(true);
                     UndoManager.Instance.ClearSavePoint();
@@ -394,7 +394,7 @@ namespace A
                 // Cleared first so that CloseProject does not ask to save the abandoned import.
                 IsModified = false;
                 CloseProject();
-                if (qg.Characters.Count == 0)
+                if (voiceManagement.Characters.Count == 0)
                 {
                     I();
                 }
@@ -402,24 +402,24 @@ namespace A
             return imported;
         }
 
-        private void EditorCommandSD_Click(object sender, EventArgs e)
+        private void cutMenuItem_Click(object sender, EventArgs e)
         {
-            rj.CutSelection();
+            scriptEditor.CutSelection();
         }
 
-        private void EditorCommandWD_Click(object sender, EventArgs e)
+        private void copyMenuItem_Click(object sender, EventArgs e)
         {
-            rj.CopySelection();
+            scriptEditor.CopySelection();
         }
 
-        private void EditorCommandUD_Click(object sender, EventArgs e)
+        private void pasteMenuItem_Click(object sender, EventArgs e)
         {
-            rj.PastePlainText();
+            scriptEditor.PastePlainText();
         }
 
         private void SelectAllMenuItem_Click(object sender, EventArgs e)
         {
-            rj.SelectAll();
+            scriptEditor.SelectAll();
         }
 
         private void ShowVideoFrame(object sender, Image frame)
@@ -437,10 +437,10 @@ namespace A
             {
                 if (frame != null)
                 {
-                    sm.SetImage(frame);
+                    mediaPreview.SetImage(frame);
                     return;
                 }
-                sm.ClearImage();
+                mediaPreview.ClearImage();
             }
         }
 
@@ -565,19 +565,19 @@ namespace A
         {
             if (UserSettings.Default.LastOpenFolder.Length > 0)
             {
-                ri.InitialDirectory = UserSettings.Default.LastOpenFolder;
+                openDialog.InitialDirectory = UserSettings.Default.LastOpenFolder;
             }
             else
             {
-                ri.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                openDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             }
-            ri.FileName = string.Empty;
-            ri.Filter = StringTable.G(8362);
+            openDialog.FileName = string.Empty;
+            openDialog.Filter = StringTable.G(8362);
 
-            if (DialogResult.OK == ri.ShowDialog(this))
+            if (DialogResult.OK == openDialog.ShowDialog(this))
             {
-                UserSettings.Default.LastOpenFolder = Path.GetDirectoryName(ri.FileName);
-                OpenProject(ri.FileName);
+                UserSettings.Default.LastOpenFolder = Path.GetDirectoryName(openDialog.FileName);
+                OpenProject(openDialog.FileName);
             }
         }
 
@@ -590,7 +590,7 @@ namespace A
             progress.MessageText = string.Empty;
             ProjectReader reader = new ProjectReader();
             List<MediaTrack> tracks = new List<MediaTrack>();
-            reader.Init(path, ref mx, ref tracks, qg.Characters, mu);
+            reader.Init(path, ref mx, ref tracks, voiceManagement.Characters, mu);
             // The project loads on a worker thread while the modal progress dialog is shown. OK
             // from the dialog means the reader finished.
             Thread worker = new Thread(reader.Start);
@@ -598,11 +598,11 @@ namespace A
 
             if (DialogResult.OK == progress.ShowDialog(this))
             {
-                rj.ProjectPath = path;
+                scriptEditor.ProjectPath = path;
                 // rj.G is true only while Rtf is being replaced, around the bulk load.
-                rj.Loading = true;
-                rj.Rtf = reader.RTF;
-                rj.Loading = false;
+                scriptEditor.Loading = true;
+                scriptEditor.Rtf = reader.RTF;
+                scriptEditor.Loading = false;
             }
             else
             {
@@ -614,7 +614,7 @@ namespace A
                 // before the state is cleared.
                 reader.Abort();
                 worker.Join(2000);
-                qg.ClearCharacters();
+                voiceManagement.ClearCharacters();
                 failed = true;
             }
             int trackWidth;
@@ -622,28 +622,28 @@ namespace A
             {
                 oh = path;
                 UpdateTitle(Path.GetFileName(oh));
-                wd.Checked = mu.SpeakNarration;
-                we.Checked = mu.ShowSubtitles;
-                tf.Checked = mu.SpeakNarration;
-                wi.Checked = mu.ShowSubtitles;
-                sm.FrameColor = mu.VideoBackgroundColor.ToColor();
+                showMediaTrackMenu.Checked = mu.SpeakNarration;
+                resetMediaMenu.Checked = mu.ShowSubtitles;
+                toggleTrackButton.Checked = mu.SpeakNarration;
+                toggleSpeaktasticButton.Checked = mu.ShowSubtitles;
+                mediaPreview.FrameColor = mu.VideoBackgroundColor.ToColor();
                 S(oh);
                 UpdateTitle(oh);
                 SetModified(false);
-                qg.RebuildRows();
-                tj.LoadTracks(tracks);
-                rj.FinishLoad();
+                voiceManagement.RebuildRows();
+                mediaTrackView.LoadTracks(tracks);
+                scriptEditor.FinishLoad();
             }
             else
             {
                 oh = string.Empty;
                 UpdateTitle(oh);
-                rj.ClearProject();
-                qg.ClearCharacters();
-                tj.Clear();
+                scriptEditor.ClearProject();
+                voiceManagement.ClearCharacters();
+                mediaTrackView.Clear();
                 int panelWidth = ScriptController.Current.RaiseTrackWidthRequested(this) + 10 + 2;
-                vw.Left = vw.Right - panelWidth;
-                vw.Width = panelWidth;
+                mediaTrackContainer.Left = mediaTrackContainer.Right - panelWidth;
+                mediaTrackContainer.Width = panelWidth;
             }
 
             ScriptController.Current.RefreshMediaTrack(this);
@@ -651,13 +651,13 @@ namespace A
             // The panel is shrunk to the track width plus a 12-pixel margin, with its right edge
             // kept in place. With a width of 300 and a track of 200, the width becomes 212 and
             // Left moves by 88.
-            if (vw.Width > trackWidth + 10 + 2)
+            if (mediaTrackContainer.Width > trackWidth + 10 + 2)
             {
-                int shift = vw.Width - (trackWidth + 10 + 2);
-                vw.Width = trackWidth + 10 + 2;
-                vw.Left += shift;
+                int shift = mediaTrackContainer.Width - (trackWidth + 10 + 2);
+                mediaTrackContainer.Width = trackWidth + 10 + 2;
+                mediaTrackContainer.Left += shift;
             }
-            ScriptController.Current.RaisePanelWidthChanged(this, vw.Width);
+            ScriptController.Current.RaisePanelWidthChanged(this, mediaTrackContainer.Width);
             VoiceTools.RefreshWindow(this);
         }
 
@@ -704,26 +704,26 @@ namespace A
         {
             if (UserSettings.Default.LastSaveFolder.Length > 0)
             {
-                rh.InitialDirectory = UserSettings.Default.LastSaveFolder;
+                saveProjectDialog.InitialDirectory = UserSettings.Default.LastSaveFolder;
             }
             else
             {
-                rh.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                saveProjectDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             }
-            rh.FileName = oh;
-            rh.Filter = StringTable.G(8362);
-            if (DialogResult.OK == rh.ShowDialog(this))
+            saveProjectDialog.FileName = oh;
+            saveProjectDialog.Filter = StringTable.G(8362);
+            if (DialogResult.OK == saveProjectDialog.ShowDialog(this))
             {
-                UserSettings.Default.LastSaveFolder = Path.GetDirectoryName(rh.FileName);
+                UserSettings.Default.LastSaveFolder = Path.GetDirectoryName(saveProjectDialog.FileName);
                 // The old path oh is passed as the source, and oh changes only after the write, so
                 // the new file is built from the current project.
-                if (!WriteProject(rh.FileName, oh))
+                if (!WriteProject(saveProjectDialog.FileName, oh))
                 {
                     return;
                 }
                 SetModified(false);
-                oh = rh.FileName;
-                UpdateTitle(Path.GetFileName(rh.FileName));
+                oh = saveProjectDialog.FileName;
+                UpdateTitle(Path.GetFileName(saveProjectDialog.FileName));
                 S(oh);
             }
         }
@@ -737,9 +737,9 @@ namespace A
         {
             // The editor is made read-only first, so it cannot be edited while the project is
             // being torn down.
-            if (!rj.ReadOnly)
+            if (!scriptEditor.ReadOnly)
             {
-                rj.ReadOnly = true;
+                scriptEditor.ReadOnly = true;
             }
 
             if (IsModified)
@@ -762,20 +762,20 @@ namespace A
 
             UndoManager.Instance.Clear();
             oh = string.Empty;
-            qg.ClearCharacters();
+            voiceManagement.ClearCharacters();
             mx.Clear();
-            sm.ClearImage();
-            rr.Text = string.Empty;
-            qg.RebuildRows();
-            rj.ClearProject();
-            if (sk.Checked)
+            mediaPreview.ClearImage();
+            locationLabel.Text = string.Empty;
+            voiceManagement.RebuildRows();
+            scriptEditor.ClearProject();
+            if (editScriptButton.Checked)
             {
-                sk.PerformClick();
+                editScriptButton.PerformClick();
             }
-            tj.Clear();
+            mediaTrackView.Clear();
             int panelWidth = ScriptController.Current.RaiseTrackWidthRequested(this) + 10 + 2;
-            vw.Left = vw.Right - panelWidth;
-            vw.Width = panelWidth;
+            mediaTrackContainer.Left = mediaTrackContainer.Right - panelWidth;
+            mediaTrackContainer.Width = panelWidth;
             mu = new ProjectOptions();
             ShowViewOptions();
 
@@ -785,9 +785,9 @@ namespace A
         }
         #endregion nameless
         #region nameless
-        private void R(object sender, EventArgs e)
+        private void itemPropertiesMenu_Click(object sender, EventArgs e)
         {
-            BaseScriptItem current = rj.GetSelectedItem();
+            BaseScriptItem current = scriptEditor.GetSelectedItem();
             if (current != null)
             {
                 Z(this, current);
@@ -797,7 +797,7 @@ namespace A
         private bool WriteProject(string path, string sourcePath)
         {
             ProjectWriter writer = new ProjectWriter();
-            writer.Setup(path, sourcePath, rj.Rtf, mx, qg, tj, mu);
+            writer.Setup(path, sourcePath, scriptEditor.Rtf, mx, voiceManagement, mediaTrackView, mu);
             ProgressDialog progress = new ProgressDialog();
             progress.Title = Messages.WRITING_PROJECT;
             progress.MessageText = string.Empty;
@@ -926,8 +926,8 @@ namespace A
 
         private void StartPositionTimer()
         {
-            rt.Enabled = true;
-            rt.Start();
+            positionTimer.Enabled = true;
+            positionTimer.Start();
         }
 
         public void ShowNoticeDialog()
@@ -1054,11 +1054,11 @@ namespace A
             if (nm && sender == this || !nm)
             {
                 // An empty text is skipped, which also avoids dividing by zero.
-                if (rj.Text.Length > 0)
+                if (scriptEditor.Text.Length > 0)
                 {
                     // Capped at 100. Position 250 of 1000 characters shows 25.
-                    int percent = Math.Min(100, position * 100 / rj.Text.Length);
-                    rr.Text = Messages.LOCATION + StringTable.G(2178) + position + StringTable.G(3995) + rj.Text.Length + StringTable.G(3113) + percent + StringTable.G(9344);
+                    int percent = Math.Min(100, position * 100 / scriptEditor.Text.Length);
+                    locationLabel.Text = Messages.LOCATION + StringTable.G(2178) + position + StringTable.G(3995) + scriptEditor.Text.Length + StringTable.G(3113) + percent + StringTable.G(9344);
                 }
             }
         }
@@ -1067,30 +1067,30 @@ namespace A
         {
             if (UserSettings.Default.LastExportFolder.Length > 0)
             {
-                rs.InitialDirectory = UserSettings.Default.LastExportFolder;
+                exportDialog.InitialDirectory = UserSettings.Default.LastExportFolder;
             }
             else
             {
-                rs.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
+                exportDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             }
-            rs.FileName = string.Empty;
-            rs.Filter = StringTable.G(9349) + ExportFormats();
-            rs.FilterIndex = UserSettings.Default.ExportFilterIndex;
-            if (DialogResult.OK == rs.ShowDialog(this))
+            exportDialog.FileName = string.Empty;
+            exportDialog.Filter = StringTable.G(9349) + ExportFormats();
+            exportDialog.FilterIndex = UserSettings.Default.ExportFilterIndex;
+            if (DialogResult.OK == exportDialog.ShowDialog(this))
             {
-                UserSettings.Default.LastExportFolder = Path.GetDirectoryName(rs.FileName);
-                UserSettings.Default.ExportFilterIndex = rs.FilterIndex;
+                UserSettings.Default.LastExportFolder = Path.GetDirectoryName(exportDialog.FileName);
+                UserSettings.Default.ExportFilterIndex = exportDialog.FilterIndex;
                 // The entries after the script text's four render the script.
-                if (rs.FilterIndex > 4)
+                if (exportDialog.FilterIndex > 4)
                 {
-                    KeyValuePair<ScriptRenderer.OutputMode, string> format = exportFormats[rs.FilterIndex - 5];
-                    ExportBook(rs.FileName, format.Key, format.Value);
+                    KeyValuePair<ScriptRenderer.OutputMode, string> format = exportFormats[exportDialog.FilterIndex - 5];
+                    ExportBook(exportDialog.FileName, format.Key, format.Value);
                     return;
                 }
                 RichTextBoxStreamType streamType = RichTextBoxStreamType.RichText;
                 // FilterIndex is 1-based: 3 is plain text, 4 is Unicode plain text, and every
                 // other index, including 2, is rich text.
-                switch (rs.FilterIndex)
+                switch (exportDialog.FilterIndex)
                 {
                     case 3:
                         streamType = RichTextBoxStreamType.PlainText;
@@ -1103,7 +1103,7 @@ namespace A
                         streamType = RichTextBoxStreamType.RichText;
                         break;
                 }
-                rj.SaveFile(rs.FileName, streamType);
+                scriptEditor.SaveFile(exportDialog.FileName, streamType);
             }
         }
 
@@ -1117,37 +1117,37 @@ namespace A
             // While nm is set, every editing command is disabled.
             if (nm)
             {
-                ve.Enabled = false;
-                qr.Enabled = false;
-                qq.Enabled = false;
-                tl.Enabled = false;
-                tk.Enabled = false;
-                td.Enabled = false;
+                editScriptItemMenu.Enabled = false;
+                selectAllMenuItem.Enabled = false;
+                copyMenuItem.Enabled = false;
+                redoMenuItem.Enabled = false;
+                undoMenuItem.Enabled = false;
+                findMenuItem.Enabled = false;
             }
             else
             {
-                ve.Enabled = true;
-                td.Enabled = true;
-                tl.Enabled = !UndoManager.Instance.IsRedoStackEmpty();
-                tl.Text = string.Format(Messages.REDO, UndoManager.Instance.RedoDescription());
-                tk.Enabled = !UndoManager.Instance.IsUndoStackEmpty();
-                tk.Text = string.Format(Messages.UNDO, UndoManager.Instance.UndoDescription());
+                editScriptItemMenu.Enabled = true;
+                findMenuItem.Enabled = true;
+                redoMenuItem.Enabled = !UndoManager.Instance.IsRedoStackEmpty();
+                redoMenuItem.Text = string.Format(Messages.REDO, UndoManager.Instance.RedoDescription());
+                undoMenuItem.Enabled = !UndoManager.Instance.IsUndoStackEmpty();
+                undoMenuItem.Text = string.Format(Messages.UNDO, UndoManager.Instance.UndoDescription());
                 // qr and qq are enabled only while the editor has focus.
-                if (rj.Focused)
+                if (scriptEditor.Focused)
                 {
-                    qr.Enabled = true;
-                    qq.Enabled = true;
+                    selectAllMenuItem.Enabled = true;
+                    copyMenuItem.Enabled = true;
                 }
                 else
                 {
-                    qr.Enabled = false;
-                    qq.Enabled = false;
+                    selectAllMenuItem.Enabled = false;
+                    copyMenuItem.Enabled = false;
                 }
             }
             // Cut and paste go with copy, while the editor takes edits.
-            va.Enabled = qq.Enabled && !rj.ReadOnly;
-            vb.Enabled = va.Enabled;
-            ve.Checked = sk.Checked;
+            cutMenuItem.Enabled = copyMenuItem.Enabled && !scriptEditor.ReadOnly;
+            pasteMenuItem.Enabled = cutMenuItem.Enabled;
+            editScriptItemMenu.Checked = editScriptButton.Checked;
         }
         #endregion nameless
     }

@@ -45,7 +45,7 @@ namespace A
 
         // Load: voices, fonts, the audio output, the word lists, the stored names, the narrator, and
         // the hub's requests this window answers.
-        private void G(object sender, EventArgs e)
+        private void SP_Load(object sender, EventArgs e)
         {
             LoadVoices();
             FillFontCombos();
@@ -83,13 +83,13 @@ namespace A
             ScriptController.Current.SubtitleChanged += ShowSubtitle;
             UndoManager.Instance.StackChanged += OnUndoStackChanged;
             ShowViewOptions();
-            rj.Font = rj.NormalFont;
-            startSplitterDistance = qa.SplitterDistance;
+            scriptEditor.Font = scriptEditor.NormalFont;
+            startSplitterDistance = splitContainer.SplitterDistance;
         }
 
         // FormClosing: playback stops, the project closes (asking to save a changed one), the
         // output closes.
-        private void G(object sender, FormClosingEventArgs e)
+        private void SP_FormClosing(object sender, FormClosingEventArgs e)
         {
             StopPlayback(false);
             CloseProject();
@@ -130,22 +130,22 @@ namespace A
         {
             if (!nm)
             {
-                tu.Enabled = !UndoManager.Instance.IsUndoStackEmpty();
-                tv.Enabled = !UndoManager.Instance.IsRedoStackEmpty();
-                tk.Enabled = tu.Enabled;
-                tl.Enabled = tv.Enabled;
+                undoButton.Enabled = !UndoManager.Instance.IsUndoStackEmpty();
+                redoButton.Enabled = !UndoManager.Instance.IsRedoStackEmpty();
+                undoMenuItem.Enabled = undoButton.Enabled;
+                redoMenuItem.Enabled = redoButton.Enabled;
             }
         }
 
         // The worker's run starts with no subtitle shown.
-        void R()
+        void ResetSpeechTokenIndexes()
         {
             nw = -1;
             nx = -1;
         }
 
         // The worker's run has ended: the last queued buffer is no longer pinned.
-        void L()
+        void FreeBufferHandle()
         {
             if (nj.IsAllocated)
             {
@@ -153,33 +153,33 @@ namespace A
             }
         }
 
-        void E()
+        void ShowPlayScriptItem()
         {
             ShowScriptItem(no);
         }
 
         private void ShowWelcome()
         {
-            sm.SetImage(_homePageImage);
+            mediaPreview.SetImage(_homePageImage);
         }
 
         #region File menu
 
-        private void KU(object sender, EventArgs e)
+        private void fileMenu_DropDownOpening(object sender, EventArgs e)
         {
-            qj.Enabled = !nm && IsModified;
-            qk.Enabled = !nm && rj.Text.Length > 0;
-            qm.Enabled = !nm && rj.Text.Length > 0;
-            rf.Enabled = !nm;
+            saveMenuItem.Enabled = !nm && IsModified;
+            saveAsMenuItem.Enabled = !nm && scriptEditor.Text.Length > 0;
+            exportBookMenu.Enabled = !nm && scriptEditor.Text.Length > 0;
+            settingsMenuItem.Enabled = !nm;
         }
 
         // File > Export and the toolbar's export: the script's text or, through ScriptRenderer, its rendering.
-        private void KD(object sender, EventArgs e)
+        private void exportBookMenu_Click(object sender, EventArgs e)
         {
             ExportScriptMenuItem_Click(sender, e);
         }
 
-        private void JD(object sender, EventArgs e)
+        private void exportButton_Click(object sender, EventArgs e)
         {
             ExportScriptMenuItem_Click(sender, e);
         }
@@ -214,7 +214,7 @@ namespace A
         {
             ScriptRenderer renderer = new ScriptRenderer();
             renderer.VolumeScale = nl;
-            if (!renderer.Open(file, preset, mode, mx, qg, tj, rj.Text, 0, oh, mu))
+            if (!renderer.Open(file, preset, mode, mx, voiceManagement, mediaTrackView, scriptEditor.Text, 0, oh, mu))
             {
                 return;
             }
@@ -231,9 +231,9 @@ namespace A
         }
 
         // Print preview: the editor's text in its font, over as many pages as it takes.
-        private void N(object sender, EventArgs e)
+        private void printPreviewMenuItem_Click(object sender, EventArgs e)
         {
-            string text = rj.Text;
+            string text = scriptEditor.Text;
             int printed = 0;
             PrintDocument document = new PrintDocument();
             document.DocumentName = Text;
@@ -245,8 +245,8 @@ namespace A
             {
                 int characters, lines;
                 string rest = text.Substring(printed);
-                page.Graphics.MeasureString(rest, rj.Font, page.MarginBounds.Size, StringFormat.GenericTypographic, out characters, out lines);
-                page.Graphics.DrawString(rest.Substring(0, characters), rj.Font, Brushes.Black, page.MarginBounds, StringFormat.GenericTypographic);
+                page.Graphics.MeasureString(rest, scriptEditor.Font, page.MarginBounds.Size, StringFormat.GenericTypographic, out characters, out lines);
+                page.Graphics.DrawString(rest.Substring(0, characters), scriptEditor.Font, Brushes.Black, page.MarginBounds, StringFormat.GenericTypographic);
                 printed += characters;
                 page.HasMorePages = printed < text.Length;
             };
@@ -257,32 +257,32 @@ namespace A
             }
         }
 
-        private void DZ(object sender, EventArgs e)
+        private void recentFile1MenuItem_Click(object sender, EventArgs e)
         {
             OpenProject(lastLoadFiles[0]);
         }
 
-        private void ZZ(object sender, EventArgs e)
+        private void recentFile2MenuItem_Click(object sender, EventArgs e)
         {
             OpenProject(lastLoadFiles[1]);
         }
 
-        private void UZ(object sender, EventArgs e)
+        private void recentFile3MenuItem_Click(object sender, EventArgs e)
         {
             OpenProject(lastLoadFiles[2]);
         }
 
-        private void SZ(object sender, EventArgs e)
+        private void recentFile4MenuItem_Click(object sender, EventArgs e)
         {
             OpenProject(lastLoadFiles[3]);
         }
 
-        private void WZ(object sender, EventArgs e)
+        private void recentFile5MenuItem_Click(object sender, EventArgs e)
         {
             OpenProject(lastLoadFiles[4]);
         }
 
-        private void OZ(object sender, EventArgs e)
+        private void recentFile6MenuItem_Click(object sender, EventArgs e)
         {
             OpenProject(lastLoadFiles[5]);
         }
@@ -294,66 +294,66 @@ namespace A
         private string findText = string.Empty;
 
         // The edit-script-item menu entry mirrors the toolbar toggle sk.
-        private void HZ(object sender, EventArgs e)
+        private void editScriptItemMenu_Click(object sender, EventArgs e)
         {
-            sk.PerformClick();
+            editScriptButton.PerformClick();
         }
 
         // sk switches the editor between reading and editing.
-        private void IZ(object sender, EventArgs e)
+        private void editScriptButton_Click(object sender, EventArgs e)
         {
-            sk.Checked = !sk.Checked;
-            rj.ReadOnly = !sk.Checked;
+            editScriptButton.Checked = !editScriptButton.Checked;
+            scriptEditor.ReadOnly = !editScriptButton.Checked;
         }
 
-        private void DU(object sender, EventArgs e)
+        private void Undo_Click(object sender, EventArgs e)
         {
             UndoManager.Instance.Undo();
         }
 
-        private void GU(object sender, EventArgs e)
+        private void Redo_Click(object sender, EventArgs e)
         {
             UndoManager.Instance.Redo();
         }
 
         // Find: asks for the text (the selection, or the text last looked for) and selects its
         // next place after the selection.
-        private void QZ(object sender, EventArgs e)
+        private void findMenuItem_Click(object sender, EventArgs e)
         {
-            using (FindDialog dialog = new FindDialog(rj.SelectionLength > 0 ? rj.SelectedText : findText))
+            using (FindDialog dialog = new FindDialog(scriptEditor.SelectionLength > 0 ? scriptEditor.SelectedText : findText))
             {
                 if (DialogResult.OK == dialog.ShowDialog(this) && dialog.SearchText.Length > 0)
                 {
                     findText = dialog.SearchText;
-                    Z(this, findText, rj.SelectionStart + rj.SelectionLength, rj.TextLength);
-                    rj.Focus();
-                    rj.ScrollToCaret();
+                    Z(this, findText, scriptEditor.SelectionStart + scriptEditor.SelectionLength, scriptEditor.TextLength);
+                    scriptEditor.Focus();
+                    scriptEditor.ScrollToCaret();
                 }
             }
         }
 
         // wd and the toolbar's tf speak the narration; we and wi show the subtitles (SP.3.cs
         // OpenProject). The project's options are changed, and the four items show them.
-        private void ED(object sender, EventArgs e)
+        private void showMediaTrackMenu_Click(object sender, EventArgs e)
         {
             mu.SpeakNarration = !mu.SpeakNarration;
             OnViewOptionChanged();
         }
 
         // tf checks itself on a click.
-        private void XZ(object sender, EventArgs e)
+        private void toggleTrackButton_Click(object sender, EventArgs e)
         {
-            mu.SpeakNarration = tf.Checked;
+            mu.SpeakNarration = toggleTrackButton.Checked;
             OnViewOptionChanged();
         }
 
-        private void YD(object sender, EventArgs e)
+        private void resetMediaMenu_Click(object sender, EventArgs e)
         {
             mu.ShowSubtitles = !mu.ShowSubtitles;
             OnViewOptionChanged();
         }
 
-        private void AZ(object sender, EventArgs e)
+        private void toggleSpeaktasticButton_Click(object sender, EventArgs e)
         {
             mu.ShowSubtitles = !mu.ShowSubtitles;
             OnViewOptionChanged();
@@ -362,7 +362,7 @@ namespace A
         private void OnViewOptionChanged()
         {
             ShowViewOptions();
-            if (rj.TextLength > 0)
+            if (scriptEditor.TextLength > 0)
             {
                 SetModified(true);
             }
@@ -370,44 +370,44 @@ namespace A
 
         private void ShowViewOptions()
         {
-            wd.Checked = mu.SpeakNarration;
-            tf.Checked = mu.SpeakNarration;
-            we.Checked = mu.ShowSubtitles;
-            wi.Checked = mu.ShowSubtitles;
+            showMediaTrackMenu.Checked = mu.SpeakNarration;
+            toggleTrackButton.Checked = mu.SpeakNarration;
+            resetMediaMenu.Checked = mu.ShowSubtitles;
+            toggleSpeaktasticButton.Checked = mu.ShowSubtitles;
         }
 
         // The font menu: the editor's font grows and shrinks from its normal size and goes back
         // to it.
         private void FontMenu_Opening(object sender, EventArgs e)
         {
-            sv.Enabled = rj.Font.Size > rj.NormalFont.Size;
-            sx.Enabled = rj.Font.Size != rj.NormalFont.Size;
+            decrFontMenu.Enabled = scriptEditor.Font.Size > scriptEditor.NormalFont.Size;
+            resetFontMenu.Enabled = scriptEditor.Font.Size != scriptEditor.NormalFont.Size;
         }
 
-        private void NZ(object sender, EventArgs e)
+        private void incrFontMenu_Click(object sender, EventArgs e)
         {
-            rj.Font = new Font(rj.Font.FontFamily, rj.Font.Size + 1f);
+            scriptEditor.Font = new Font(scriptEditor.Font.FontFamily, scriptEditor.Font.Size + 1f);
         }
 
-        private void CZ(object sender, EventArgs e)
+        private void decrFontMenu_Click(object sender, EventArgs e)
         {
-            rj.Font = new Font(rj.Font.FontFamily, rj.Font.Size - 1f);
+            scriptEditor.Font = new Font(scriptEditor.Font.FontFamily, scriptEditor.Font.Size - 1f);
         }
 
-        private void MZ(object sender, EventArgs e)
+        private void resetFontMenu_Click(object sender, EventArgs e)
         {
-            rj.Font = rj.NormalFont;
+            scriptEditor.Font = scriptEditor.NormalFont;
         }
 
         // Zoom in and out on the media track.
-        private void PU(object sender, EventArgs e)
+        private void incrMediaZoomInMenu_Click(object sender, EventArgs e)
         {
-            tj.Zoom *= 2;
+            mediaTrackView.Zoom *= 2;
         }
 
-        private void MU(object sender, EventArgs e)
+        private void incrMediaZoomOutMenu_Click(object sender, EventArgs e)
         {
-            tj.Zoom /= 2;
+            mediaTrackView.Zoom /= 2;
         }
 
         #endregion
@@ -416,79 +416,79 @@ namespace A
 
         // The item menu opens: its entries are enabled by the script, the track's selected item
         // and the cues.
-        private void CD(object sender, EventArgs e)
+        private void editItemMenu_DropDownOpening(object sender, EventArgs e)
         {
-            bool script = rj.TextLength > 0;
-            bool selected = !nm && tj.SelectedItem != null;
-            ua.Enabled = selected;
-            ub.Enabled = selected;
-            vp.Enabled = selected;
-            vc.Enabled = script;
-            vo.Enabled = script && !nm;
-            vd.Enabled = script && !tj.HasCue(rj.SelectionStart);
-            vh.Enabled = tj.HasCue(rj.SelectionStart);
-            wb.Enabled = tj.NextCue(rj.SelectionStart) >= 0;
+            bool script = scriptEditor.TextLength > 0;
+            bool selected = !nm && mediaTrackView.SelectedItem != null;
+            moveItemUpMenu.Enabled = selected;
+            moveItemDownMenu.Enabled = selected;
+            deleteMediaMenu.Enabled = selected;
+            playFromMenu.Enabled = script;
+            importMediaMenu.Enabled = script && !nm;
+            setCueItemMenu.Enabled = script && !mediaTrackView.HasCue(scriptEditor.SelectionStart);
+            removeCueItemMenu.Enabled = mediaTrackView.HasCue(scriptEditor.SelectionStart);
+            gotoCueItemMenu.Enabled = mediaTrackView.NextCue(scriptEditor.SelectionStart) >= 0;
         }
 
         // Move the selected media item up and down a line.
-        private void KZ(object sender, EventArgs e)
+        private void moveItemUpMenu_Click(object sender, EventArgs e)
         {
-            tj.MoveSelected(false);
+            mediaTrackView.MoveSelected(false);
         }
 
-        private void JZ(object sender, EventArgs e)
+        private void moveItemDownMenu_Click(object sender, EventArgs e)
         {
-            tj.MoveSelected(true);
+            mediaTrackView.MoveSelected(true);
         }
 
         // Play from (menu) and the play button.
-        private void PD(object sender, EventArgs e)
+        private void PlayFrom_Click(object sender, EventArgs e)
         {
             PlayFromCursor();
         }
 
         // Set cue (menu and button): a cue on the caret's line.
-        private void BD(object sender, EventArgs e)
+        private void SetCue_Click(object sender, EventArgs e)
         {
-            tj.SetCue(rj.SelectionStart);
+            mediaTrackView.SetCue(scriptEditor.SelectionStart);
         }
 
         // Go to cue (menu and button): the caret goes to the next cue's line.
-        private void MD(object sender, EventArgs e)
+        private void gotoCueItemMenu_Click(object sender, EventArgs e)
         {
-            int cue = tj.NextCue(rj.SelectionStart);
+            int cue = mediaTrackView.NextCue(scriptEditor.SelectionStart);
             if (cue >= 0)
             {
                 Z(this, cue, 0, true);
             }
         }
 
-        private void RD(object sender, EventArgs e)
+        private void gotoCueButton_Click(object sender, EventArgs e)
         {
-            MD(sender, e);
+            gotoCueItemMenu_Click(sender, e);
         }
 
         // Remove cue (menu and button): the cue of the caret's line.
-        private void FU(object sender, EventArgs e)
+        private void RemoveCue_Click(object sender, EventArgs e)
         {
-            tj.RemoveCue(rj.SelectionStart);
+            mediaTrackView.RemoveCue(scriptEditor.SelectionStart);
         }
 
         // Import media: a picture or sound file onto the lines of the caret or the selection.
-        private void GS(object sender, EventArgs e)
+        private void importMediaMenu_Click(object sender, EventArgs e)
         {
-            uf.Filter = Messages.MEDIA_FILTER;
-            uf.InitialDirectory = UserSettings.Default.LastImageFolder;
-            if (DialogResult.OK == uf.ShowDialog(this))
+            openMediaDialog.Filter = Messages.MEDIA_FILTER;
+            openMediaDialog.InitialDirectory = UserSettings.Default.LastImageFolder;
+            if (DialogResult.OK == openMediaDialog.ShowDialog(this))
             {
-                UserSettings.Default.LastImageFolder = System.IO.Path.GetDirectoryName(uf.FileName);
-                tj.ImportFile(uf.FileName, rj.SelectionStart, rj.SelectionStart + rj.SelectionLength);
+                UserSettings.Default.LastImageFolder = System.IO.Path.GetDirectoryName(openMediaDialog.FileName);
+                mediaTrackView.ImportFile(openMediaDialog.FileName, scriptEditor.SelectionStart, scriptEditor.SelectionStart + scriptEditor.SelectionLength);
             }
         }
 
-        private void DS(object sender, EventArgs e)
+        private void deleteMediaMenu_Click(object sender, EventArgs e)
         {
-            tj.DeleteSelected();
+            mediaTrackView.DeleteSelected();
         }
 
         #endregion
@@ -500,61 +500,61 @@ namespace A
         private bool _useSpokenAudio = true;
         private int _rateStep;
 
-        private void LD(object sender, EventArgs e)
+        private void playbackMenu_DropDownOpening(object sender, EventArgs e)
         {
-            to.Enabled = nm;
-            ts.Enabled = !nm;
-            tt.Enabled = nm;
+            stopMenu.Enabled = nm;
+            ttsMenu.Enabled = !nm;
+            suspendMenu.Enabled = nm;
         }
 
         // Resume/pause (menu) and the play tool button.
-        private void ZU(object sender, EventArgs e)
+        private void resumePauseMenu_Click(object sender, EventArgs e)
         {
             PlayFromCursor();
         }
 
-        private void GZ(object sender, EventArgs e)
+        private void playToolButton_Click(object sender, EventArgs e)
         {
             PlayFromCursor();
         }
 
         // Stop (menu) and the stop button. Unlike a pause, which leaves the caret on the line it
         // stopped at, a stop gives back the caret or selection playback started from.
-        private void UU(object sender, EventArgs e)
+        private void stopMenu_Click(object sender, EventArgs e)
         {
             if (playThread != null)
             {
                 StopPlayback(true);
                 // Queued behind the worker's last highlight.
-                BeginInvoke(new MethodInvoker(delegate { rj.Select(iLineStart, iLineLen); }));
+                BeginInvoke(new MethodInvoker(delegate { scriptEditor.Select(iLineStart, iLineLen); }));
             }
         }
 
-        private void FD(object sender, EventArgs e)
+        private void stopButton_Click(object sender, EventArgs e)
         {
-            UU(sender, e);
+            stopMenu_Click(sender, e);
         }
 
         // Next, fast, slow, previous (menu) and the four navigation buttons.
-        private void BZ(object sender, EventArgs e)
+        private void NextLine_Click(object sender, EventArgs e)
         {
-            GoToLine(GetLine(rj.SelectionStart, true));
+            GoToLine(GetLine(scriptEditor.SelectionStart, true));
         }
 
-        private void TZ(object sender, EventArgs e)
+        private void Faster_Click(object sender, EventArgs e)
         {
             _rateStep = Math.Min(_rateStep + 1, 10);
         }
 
-        private void LZ(object sender, EventArgs e)
+        private void Slower_Click(object sender, EventArgs e)
         {
             _rateStep = Math.Max(_rateStep - 1, -10);
         }
 
-        private void RZ(object sender, EventArgs e)
+        private void PreviousLine_Click(object sender, EventArgs e)
         {
-            BaseScriptItem current = GetLine(rj.SelectionStart + 1, false);
-            GoToLine(GetLine(current != null ? current.AbsoluteStart : rj.SelectionStart, false));
+            BaseScriptItem current = GetLine(scriptEditor.SelectionStart + 1, false);
+            GoToLine(GetLine(current != null ? current.AbsoluteStart : scriptEditor.SelectionStart, false));
         }
 
         // The first line (script item) starting after location, or with forward false the last one
@@ -584,37 +584,37 @@ namespace A
                 // Queued behind the stopped worker's last highlight and its end.
                 BeginInvoke(new MethodInvoker(delegate
                 {
-                    rj.Select(line.AbsoluteStart, 0);
+                    scriptEditor.Select(line.AbsoluteStart, 0);
                     PlayFromCursor();
                 }));
             }
             else
             {
-                rj.SelectText(line.AbsoluteStart, 0, true);
+                scriptEditor.SelectText(line.AbsoluteStart, 0, true);
             }
         }
 
-        private void OS(object sender, EventArgs e)
+        private void speaktasticMenu_DropDownOpening(object sender, EventArgs e)
         {
-            vy.Checked = _useSpokenAudio;
-            vz.Checked = !_useSpokenAudio;
+            useSpokenAudioMenu.Checked = _useSpokenAudio;
+            useSampleAudioMenu.Checked = !_useSpokenAudio;
         }
 
-        private void KS(object sender, EventArgs e)
+        private void useSpokenAudioMenu_Click(object sender, EventArgs e)
         {
             _useSpokenAudio = true;
         }
 
-        private void NS(object sender, EventArgs e)
+        private void useSampleAudioMenu_Click(object sender, EventArgs e)
         {
             _useSpokenAudio = false;
         }
 
         // Voice recording, TTS, suspend.
         // The recorder opens on the line at the caret (or the next one), with the cast to filter by.
-        private void WU(object sender, EventArgs e)
+        private void voiceRecMenu_Click(object sender, EventArgs e)
         {
-            BaseScriptItem item = rj.FindItemAt(rj.SelectionStart, true, false);
+            BaseScriptItem item = scriptEditor.FindItemAt(scriptEditor.SelectionStart, true, false);
             if (item == null)
             {
                 return;
@@ -627,7 +627,7 @@ namespace A
         }
 
         // Reading aloud starts from the caret; suspend pauses it.
-        private void OU(object sender, EventArgs e)
+        private void ttsMenu_Click(object sender, EventArgs e)
         {
             if (playThread == null)
             {
@@ -635,7 +635,7 @@ namespace A
             }
         }
 
-        private void JU(object sender, EventArgs e)
+        private void suspendMenu_Click(object sender, EventArgs e)
         {
             if (playThread != null)
             {
@@ -644,10 +644,10 @@ namespace A
         }
 
         // The play timer: the level meter shows what the output plays.
-        private void ZS(object sender, EventArgs e)
+        private void playTimer_Tick(object sender, EventArgs e)
         {
-            vj.LeftEnergy = nh.Level;
-            vj.RightEnergy = nh.Level;
+            levelMeter.LeftEnergy = nh.Level;
+            levelMeter.RightEnergy = nh.Level;
         }
 
         // The subtitle is shown over the picture.
@@ -658,11 +658,11 @@ namespace A
                 BeginInvoke(new TitleChangedHandler(ShowSubtitle), new object[] { sender, text });
                 return;
             }
-            sm.Text = text;
+            mediaPreview.Text = text;
         }
 
         // The volume slider: 100 is the voices' own volume.
-        private void G(object sender, int value, bool finalPosition)
+        private void mediaVolumeSlider_ValueChanged(object sender, int value, bool finalPosition)
         {
             nl = value / 100f;
         }
@@ -672,21 +672,21 @@ namespace A
         #region Help, "?" and debug menus
 
         // The update check can be made at any time; help and website out of playback.
-        private void VD(object sender, EventArgs e)
+        private void helpMenu_DropDownOpening(object sender, EventArgs e)
         {
-            rv.Enabled = !nm;
-            rw.Enabled = !nm;
-            rx.Enabled = true;
+            viewHelpFileMenu.Enabled = !nm;
+            visitWebsiteMenu.Enabled = !nm;
+            checkForUpdatesMenu.Enabled = true;
         }
 
         // The help file: the topic the dialogs' F1 opens.
-        private void QD(object sender, EventArgs e)
+        private void viewHelpFileMenu_Click(object sender, EventArgs e)
         {
             LinkOpener.OpenHelp(this, StringTable.G(909));
         }
 
         // Group information: the voice add-on dialog, each add-on with its licence state.
-        private void ZD(object sender, EventArgs e)
+        private void groupInformationMenu_Click(object sender, EventArgs e)
         {
             VoiceStoreForm dialog = new VoiceStoreForm();
             dialog.ShowDialog(this);
@@ -696,14 +696,14 @@ namespace A
         private int startSplitterDistance;
 
         // Reset layout: the splitter goes back where the window started with it.
-        private void S(object sender, EventArgs e)
+        private void resetLayoutMenu_Click(object sender, EventArgs e)
         {
-            qa.SplitterDistance = startSplitterDistance;
+            splitContainer.SplitterDistance = startSplitterDistance;
         }
 
         // Reset mouse buttons: out of playback, the buttons and tool buttons go back to the
         // state playback leaves them in.
-        private void UD(object sender, EventArgs e)
+        private void resetMouseButtonsMenu_Click(object sender, EventArgs e)
         {
             if (!nm)
             {
@@ -712,7 +712,7 @@ namespace A
         }
 
         // Debug dump: the script's items, each with its kind, line and character range.
-        private void US(object sender, EventArgs e)
+        private void debugDumpMenu_Click(object sender, EventArgs e)
         {
             System.Text.StringBuilder dump = new System.Text.StringBuilder();
             DumpItems(dump, "Spoken items", mx.Actions);
@@ -732,15 +732,15 @@ namespace A
         }
 
         // The hidden test items.
-        private void NU(object sender, EventArgs e)
+        private void speakSpeakSpeakMenu_Click(object sender, EventArgs e)
         {
         }
 
-        private void CU(object sender, EventArgs e)
+        private void toottootootMenu_Click(object sender, EventArgs e)
         {
         }
 
-        private void BU(object sender, EventArgs e)
+        private void justTestMenu_Click(object sender, EventArgs e)
         {
         }
 
@@ -749,90 +749,90 @@ namespace A
         #region Toolbar, editor tools, panels and the window
 
         // The next-item toolbar button.
-        private void VZ(object sender, EventArgs e)
+        private void nextButton_Click(object sender, EventArgs e)
         {
         }
 
         // The hidden editor-tools strip: its selectors, buttons and text boxes.
-        private void RU(object sender, EventArgs e)
+        private void fontComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
         }
 
-        private void TU(object sender, EventArgs e)
+        private void fontSizeComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
         }
 
-        private void G(object sender, KeyEventArgs e)
+        private void fontSizeComboBox_KeyUp(object sender, KeyEventArgs e)
         {
         }
 
-        private void G(object sender, CancelEventArgs e)
+        private void fontSizeComboBox_Validating(object sender, CancelEventArgs e)
         {
         }
 
-        private void Z(object sender, KeyEventArgs e)
+        private void gotoLayerText_KeyUp(object sender, KeyEventArgs e)
         {
         }
 
-        private void Z(object sender, CancelEventArgs e)
+        private void gotoLayerText_Validating(object sender, CancelEventArgs e)
         {
         }
 
-        private void U(object sender, KeyEventArgs e)
+        private void layerDataText_KeyUp(object sender, KeyEventArgs e)
         {
         }
 
-        private void U(object sender, CancelEventArgs e)
+        private void layerDataText_Validating(object sender, CancelEventArgs e)
         {
         }
 
-        private void LU(object sender, EventArgs e)
+        private void createButton_Click(object sender, EventArgs e)
         {
         }
 
-        private void HU(object sender, EventArgs e)
+        private void deleteButton_Click(object sender, EventArgs e)
         {
         }
 
-        private void VU(object sender, EventArgs e)
+        private void mergeButton_Click(object sender, EventArgs e)
         {
         }
 
-        private void IU(object sender, EventArgs e)
+        private void splitButton_Click(object sender, EventArgs e)
         {
         }
 
-        private void QU(object sender, EventArgs e)
+        private void toggleUnionButton_Click(object sender, EventArgs e)
         {
         }
 
-        private void XU(object sender, EventArgs e)
+        private void separateButton_Click(object sender, EventArgs e)
         {
         }
 
-        private void AU(object sender, EventArgs e)
+        private void keepButton_Click(object sender, EventArgs e)
         {
         }
 
-        private void EU(object sender, EventArgs e)
+        private void moveLeftButton_Click(object sender, EventArgs e)
         {
         }
 
-        private void YU(object sender, EventArgs e)
+        private void moveRightButton_Click(object sender, EventArgs e)
         {
         }
 
         // The editor panel's and the media-track panel's painting and the panel's mouse.
-        private void G(object sender, PaintEventArgs e)
+        private void editorView_Paint(object sender, PaintEventArgs e)
         {
         }
 
         // The strip left of the media track is the panel's grip: a row of dots down its middle.
-        private void Z(object sender, PaintEventArgs e)
+        private void mediaTrackContainer_Paint(object sender, PaintEventArgs e)
         {
-            for (int y = vw.Height / 2 - 12; y <= vw.Height / 2 + 12; y += 4)
+            for (int y = mediaTrackContainer.Height / 2 - 12; y <= mediaTrackContainer.Height / 2 + 12; y += 4)
             {
-                e.Graphics.FillRectangle(SystemBrushes.ControlDarkDark, tj.Left / 2 - 1, y, 2, 2);
+                e.Graphics.FillRectangle(SystemBrushes.ControlDarkDark, mediaTrackView.Left / 2 - 1, y, 2, 2);
             }
         }
 
@@ -841,80 +841,80 @@ namespace A
         private int panelDragWidth;
 
         // A double click on the grip gives the panel the width of all the tracks again.
-        private void S(object sender, MouseEventArgs e)
+        private void mediaTrackContainer_MouseDoubleClick(object sender, MouseEventArgs e)
         {
             SetMediaPanelWidth(ScriptController.Current.RaiseTrackWidthRequested(this) + 10 + 2);
         }
 
-        private void G(object sender, MouseEventArgs e)
+        private void mediaTrackContainer_MouseDown(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Left)
             {
                 panelDragX = Control.MousePosition.X;
-                panelDragWidth = vw.Width;
+                panelDragWidth = mediaTrackContainer.Width;
             }
         }
 
         // Dragging the grip moves the panel's left edge, its right edge staying, between the grip
         // alone and the width of all the tracks.
-        private void Z(object sender, MouseEventArgs e)
+        private void mediaTrackContainer_MouseMove(object sender, MouseEventArgs e)
         {
-            vw.Cursor = Cursors.SizeWE;
+            mediaTrackContainer.Cursor = Cursors.SizeWE;
             if (panelDragX >= 0)
             {
-                int width = Math.Max(tj.Left + 2, Math.Min(ScriptController.Current.RaiseTrackWidthRequested(this) + 10 + 2, panelDragWidth + panelDragX - Control.MousePosition.X));
-                vw.SetBounds(vw.Right - width, vw.Top, width, vw.Height);
+                int width = Math.Max(mediaTrackView.Left + 2, Math.Min(ScriptController.Current.RaiseTrackWidthRequested(this) + 10 + 2, panelDragWidth + panelDragX - Control.MousePosition.X));
+                mediaTrackContainer.SetBounds(mediaTrackContainer.Right - width, mediaTrackContainer.Top, width, mediaTrackContainer.Height);
             }
         }
 
-        private void U(object sender, MouseEventArgs e)
+        private void mediaTrackContainer_MouseUp(object sender, MouseEventArgs e)
         {
             if (panelDragX >= 0)
             {
                 panelDragX = -1;
-                ScriptController.Current.RaisePanelWidthChanged(this, vw.Width);
+                ScriptController.Current.RaisePanelWidthChanged(this, mediaTrackContainer.Width);
             }
         }
 
         private void MediaPanel_MouseLeave(object sender, EventArgs e)
         {
-            vw.Cursor = Cursors.Default;
+            mediaTrackContainer.Cursor = Cursors.Default;
         }
 
         private void SetMediaPanelWidth(int width)
         {
-            vw.SetBounds(vw.Right - width, vw.Top, width, vw.Height);
-            ScriptController.Current.RaisePanelWidthChanged(this, vw.Width);
+            mediaTrackContainer.SetBounds(mediaTrackContainer.Right - width, mediaTrackContainer.Top, width, mediaTrackContainer.Height);
+            ScriptController.Current.RaisePanelWidthChanged(this, mediaTrackContainer.Width);
         }
 
         // The editor's text changed.
-        private void WS(object sender, EventArgs e)
+        private void scriptEditor_TextChanged(object sender, EventArgs e)
         {
         }
 
         // The tab control is drawn by its owner: each tab shows its caption.
-        private void G(object sender, DrawItemEventArgs e)
+        private void tabControl_DrawItem(object sender, DrawItemEventArgs e)
         {
-            TabPage page = th.TabPages[e.Index];
+            TabPage page = tabControl.TabPages[e.Index];
             TextRenderer.DrawText(e.Graphics, page.Text, e.Font, e.Bounds, page.ForeColor);
         }
 
         // The 250 ms timer.
-        private void EZ(object sender, EventArgs e)
+        private void timer2_Tick(object sender, EventArgs e)
         {
         }
 
         // Activated, Deactivate.
-        private void YZ(object sender, EventArgs e)
+        private void SP_Activated(object sender, EventArgs e)
         {
         }
 
-        private void FZ(object sender, EventArgs e)
+        private void SP_Deactivate(object sender, EventArgs e)
         {
         }
 
         // A file dragged over the window can be dropped; a dropped project opens.
-        private void G(object sender, DragEventArgs e)
+        private void SP_DragOver(object sender, DragEventArgs e)
         {
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
@@ -922,7 +922,7 @@ namespace A
             }
         }
 
-        private void Z(object sender, DragEventArgs e)
+        private void SP_DragDrop(object sender, DragEventArgs e)
         {
             string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
             OpenProject(files[0]);

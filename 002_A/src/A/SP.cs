@@ -109,179 +109,179 @@ namespace A
 		private DateTime pu = DateTime.MinValue;
 		private bool _cleaningProject = false;
 
-		private IContainer pw;
-		private MenuStrip px;
-		private ToolStrip py;
-		private StatusStrip pz;
-		private SplitContainer qa;
-		private Panel qb;
-		private ToolStripMenuItem qc;
-		private ToolStripMenuItem qd;
-		private Button qe;
-		private ToolStripStatusLabel qf;
-		private VoiceManagement qg;
-		private ToolStripMenuItem qh;
-		private ToolStripMenuItem qi;
-		private ToolStripMenuItem qj;
-		private ToolStripMenuItem qk;
-		private ToolStripSeparator ql;
-		private ToolStripMenuItem qm;
-		private ToolStripSeparator qn;
-		private ToolStripMenuItem qo;
-		private ToolStripMenuItem qp;
-		private ToolStripMenuItem qq;
-		private ToolStripMenuItem qr;
-		private ToolStripMenuItem qs;
-		private ToolStripSeparator qt;
-		private ToolStripMenuItem qu;
-		private ToolStripSeparator qv;
-		private ToolStripMenuItem qw;
-		private ToolStripMenuItem qx;
-		private ToolStripSeparator qy;
-		private ToolStripMenuItem qz;
-		private ToolStripMenuItem ra;
-		private ToolStripMenuItem rb;
-		private ToolStripMenuItem rc;
-		private ToolStripMenuItem rd;
-		private ToolStripSeparator re;
-		private ToolStripMenuItem rf;
-		private SaveFileDialog rg;
-		private SaveFileDialog rh;
-		private OpenFileDialog ri;
-		private ScriptEditor rj;
-		private ToolStripMenuItem rk;
-		private ToolStripButton rl;
-		private ToolStripButton rm;
-		private ToolStripSeparator rn;
-		private ToolStripButton ro;
-		private ToolStripButton rp;
-		private ToolStripSeparator rq;
-		private ToolStripStatusLabel rr;
-		private SaveFileDialog rs;
-		private System.Timers.Timer rt;
-		private ToolStripMenuItem ru;
-		private ToolStripMenuItem rv;
-		private ToolStripMenuItem rw;
-		private ToolStripMenuItem rx;
-		private ToolStripMenuItem ry;
-		private ToolStripSeparator rz;
-		private ToolStripMenuItem sa;
-		private ToolStripMenuItem sb;
-		private ToolStripMenuItem sc;
-		private ToolStripMenuItem sd;
-		private ToolStripMenuItem se;
-		private ToolStripMenuItem sf;
-		private ImageList sg;
-		private Button sh;
-		private Button si;
-		private ToolStripButton sj;
-		private ToolStripButton sk;
-		private ToolTip sl;
-		private ImageButton sm;
-		private Button sn;
-		private Button so;
-		private Button sp;
-		private Button sq;
-		private ToolStripMenuItem sr;
-		private ToolStripMenuItem ss;
-		private ToolStripMenuItem st;
-		private ToolStripMenuItem su;
-		private ToolStripMenuItem sv;
-		private ToolStripSeparator sw;
-		private ToolStripMenuItem sx;
-		private ToolStripMenuItem sy;
-		private ToolStripMenuItem sz;
-		private ToolStripMenuItem ta;
-		private ToolStripMenuItem tb;
-		private ToolStripSeparator tc;
-		private ToolStripMenuItem td;
-		private ToolStripSeparator te;
-		private ToolStripButton tf;
-		private System.Windows.Forms.Timer tg;
-		private TabControl th;
-		private TabPage ti;
-		private ZalriDor.ScreenplayViewer.MediaTrack.MediaTrackView tj;
-		private ToolStripMenuItem tk;
-		private ToolStripMenuItem tl;
-		private ToolStripSeparator tm;
-		private ToolStripMenuItem tn;
-		private ToolStripMenuItem to;
-		private ToolStripSeparator tp;
-		private ToolStripSeparator tq;
-		private ToolStripMenuItem tr;
-		private ToolStripMenuItem ts;
-		private ToolStripMenuItem tt;
-		private ToolStripButton tu;
-		private ToolStripButton tv;
-		private ToolStripSeparator tw;
-		private ToolStripMenuItem tx;
-		private ToolStripMenuItem ty;
-		private ToolStripSeparator tz;
-		private ToolStripMenuItem ua;
-		private ToolStripMenuItem ub;
-		private ToolStripSeparator uc;
-		private ToolStripMenuItem ud;
-		private ToolStripMenuItem ue;
-		private OpenFileDialog uf;
-		private ToolStripSeparator ug;
-		private ToolStrip uh;
-		private ToolStripComboBox ui;
+		private IContainer components;
+		private MenuStrip mainMenuStrip;
+		private ToolStrip mainToolStrip;
+		private StatusStrip statusStrip;
+		private SplitContainer splitContainer;
+		private Panel editorView;
+		private ToolStripMenuItem fileMenu;
+		private ToolStripMenuItem quickHelpMenu;
+		private Button playButton;
+		private ToolStripStatusLabel statusLabel;
+		private VoiceManagement voiceManagement;
+		private ToolStripMenuItem newMenuItem;
+		private ToolStripMenuItem openMenuItem;
+		private ToolStripMenuItem saveMenuItem;
+		private ToolStripMenuItem saveAsMenuItem;
+		private ToolStripSeparator fileSeparator1;
+		private ToolStripMenuItem exportBookMenu;
+		private ToolStripSeparator fileSeparator2;
+		private ToolStripMenuItem quitMenuItem;
+		private ToolStripMenuItem editMenu;
+		private ToolStripMenuItem copyMenuItem;
+		private ToolStripMenuItem selectAllMenuItem;
+		private ToolStripMenuItem resetLayoutMenu;
+		private ToolStripSeparator quickHelpSeparator1;
+		private ToolStripMenuItem whatsNewMenu;
+		private ToolStripSeparator quickHelpSeparator2;
+		private ToolStripMenuItem playbackHelpMenu;
+		private ToolStripMenuItem groupInformationMenu;
+		private ToolStripSeparator quickHelpSeparator3;
+		private ToolStripMenuItem quickTourMenu;
+		private ToolStripMenuItem quickTourAuthorItem;
+		private ToolStripMenuItem quickTourConsumerItem;
+		private ToolStripMenuItem aboutMenu;
+		private ToolStripMenuItem printPreviewMenuItem;
+		private ToolStripSeparator fileSeparator3;
+		private ToolStripMenuItem settingsMenuItem;
+		private SaveFileDialog saveAsDialog;
+		private SaveFileDialog saveProjectDialog;
+		private OpenFileDialog openDialog;
+		private ScriptEditor scriptEditor;
+		private ToolStripMenuItem resetMouseButtonsMenu;
+		private ToolStripButton openButton;
+		private ToolStripButton newButton;
+		private ToolStripSeparator toolbarSeparator1;
+		private ToolStripButton saveToolStripButton;
+		private ToolStripButton exportButton;
+		private ToolStripSeparator toolbarSeparator2;
+		private ToolStripStatusLabel locationLabel;
+		private SaveFileDialog exportDialog;
+		private System.Timers.Timer positionTimer;
+		private ToolStripMenuItem helpMenu;
+		private ToolStripMenuItem viewHelpFileMenu;
+		private ToolStripMenuItem visitWebsiteMenu;
+		private ToolStripMenuItem checkForUpdatesMenu;
+		private ToolStripMenuItem recentFilesMenu;
+		private ToolStripSeparator fileSeparator4;
+		private ToolStripMenuItem recentFile1MenuItem;
+		private ToolStripMenuItem recentFile2MenuItem;
+		private ToolStripMenuItem recentFile3MenuItem;
+		private ToolStripMenuItem recentFile4MenuItem;
+		private ToolStripMenuItem recentFile5MenuItem;
+		private ToolStripMenuItem recentFile6MenuItem;
+		private ImageList imageList;
+		private Button stopButton;
+		private Button playToolButton;
+		private ToolStripButton nextButton;
+		private ToolStripButton editScriptButton;
+		private ToolTip toolTip;
+		private ImageButton mediaPreview;
+		private Button goLeftButton;
+		private Button goHomeButton;
+		private Button goEndButton;
+		private Button goRightButton;
+		private ToolStripMenuItem editItemMenu;
+		private ToolStripMenuItem fontMenu;
+		private ToolStripMenuItem playbackMenu;
+		private ToolStripMenuItem incrFontMenu;
+		private ToolStripMenuItem decrFontMenu;
+		private ToolStripSeparator fontSeparator1;
+		private ToolStripMenuItem resetFontMenu;
+		private ToolStripMenuItem nextMenu;
+		private ToolStripMenuItem fastMenu;
+		private ToolStripMenuItem slowMenu;
+		private ToolStripMenuItem previousMenu;
+		private ToolStripSeparator editSeparator3;
+		private ToolStripMenuItem findMenuItem;
+		private ToolStripSeparator toolbarSeparator3;
+		private ToolStripButton toggleTrackButton;
+		private System.Windows.Forms.Timer timer2;
+		private TabControl tabControl;
+		private TabPage tabPage;
+		private ZalriDor.ScreenplayViewer.MediaTrack.MediaTrackView mediaTrackView;
+		private ToolStripMenuItem undoMenuItem;
+		private ToolStripMenuItem redoMenuItem;
+		private ToolStripSeparator editSeparator2;
+		private ToolStripMenuItem resumePauseMenu;
+		private ToolStripMenuItem stopMenu;
+		private ToolStripSeparator playbackSeparator1;
+		private ToolStripSeparator playbackSeparator2;
+		private ToolStripMenuItem voiceRecMenu;
+		private ToolStripMenuItem ttsMenu;
+		private ToolStripMenuItem suspendMenu;
+		private ToolStripButton undoButton;
+		private ToolStripButton redoButton;
+		private ToolStripSeparator helpSeparator1;
+		private ToolStripMenuItem speakSpeakSpeakMenu;
+		private ToolStripMenuItem toottootootMenu;
+		private ToolStripSeparator helpSeparator2;
+		private ToolStripMenuItem moveItemUpMenu;
+		private ToolStripMenuItem moveItemDownMenu;
+		private ToolStripSeparator itemSeparator2;
+		private ToolStripMenuItem setPlayTimeMenu;
+		private ToolStripMenuItem justTestMenu;
+		private OpenFileDialog openMediaDialog;
+		private ToolStripSeparator toolbarSeparator4;
+		private ToolStrip formatToolStrip;
+		private ToolStripComboBox fontComboBox;
 		private ToolStripComboBox fontSizeComboBox;
-		private ToolStripSeparator uk;
-		private ToolStripButton ul;
-		private ToolStripButton um;
-		private ToolStripButton un;
-		private ToolStripButton uo;
-		private ToolStripSeparator up;
-		private ToolStripButton uq;
-		private ToolStripButton ur;
-		private ToolStripButton us;
-		private ToolStripSeparator ut;
-		private ToolStripButton uu;
-		private ToolStripButton uv;
-		private ToolStripLabel uw;
-		private ToolStripTextBox ux;
-		private ToolStripLabel uy;
-		private ToolStripTextBox uz;
-		private ToolStripMenuItem va;
-		private ToolStripMenuItem vb;
-		private ToolStripMenuItem vc;
-		private ToolStripMenuItem vd;
-		private ToolStripMenuItem ve;
-		private ToolStripSeparator vf;
-		private ToolStripSeparator vg;
-		private ToolStripMenuItem vh;
-		private ValueSlider vi;
-		private LEDSoundMeter vj;
-		private Panel vk;
-		private System.Windows.Forms.Timer vl;
-		private ToolStripMenuItem vm;
-		private ToolStripSeparator vn;
-		private ToolStripMenuItem vo;
-		private ToolStripMenuItem vp;
-		private ToolStripButton vq;
-		private ToolStripButton vr;
-		private ToolStripButton vs;
-		private ToolStripMenuItem vt;
-		private ToolStripMenuItem vu;
-		private ToolStripSeparator vv;
-		private Panel vw;
-		private ToolStripMenuItem vx;
-		private ToolStripMenuItem vy;
-		private ToolStripMenuItem vz;
-		private ToolStripSeparator wa;
-		private ToolStripMenuItem wb;
-		private ToolStripMenuItem wc;
-		private ToolStripMenuItem wd;
-		private ToolStripMenuItem we;
-		private ToolStripSeparator wf;
-		private ToolStripMenuItem wg;
-		private ToolStripMenuItem wh;
-		private ToolStripButton wi;
-		private ToolStripButton wj;
-		private ToolStripSeparator wk;
-		private ToolStripButton wl;
-		private ToolStripMenuItem wm;
+		private ToolStripSeparator formatSeparator1;
+		private ToolStripButton createButton;
+		private ToolStripButton deleteButton;
+		private ToolStripButton mergeButton;
+		private ToolStripButton splitButton;
+		private ToolStripSeparator formatSeparator2;
+		private ToolStripButton toggleUnionButton;
+		private ToolStripButton separateButton;
+		private ToolStripButton keepButton;
+		private ToolStripSeparator formatSeparator3;
+		private ToolStripButton moveLeftButton;
+		private ToolStripButton moveRightButton;
+		private ToolStripLabel gotoLayerLabel;
+		private ToolStripTextBox gotoLayerText;
+		private ToolStripLabel dataLabel;
+		private ToolStripTextBox layerDataText;
+		private ToolStripMenuItem cutMenuItem;
+		private ToolStripMenuItem pasteMenuItem;
+		private ToolStripMenuItem playFromMenu;
+		private ToolStripMenuItem setCueItemMenu;
+		private ToolStripMenuItem editScriptItemMenu;
+		private ToolStripSeparator editSeparator1;
+		private ToolStripSeparator itemSeparator3;
+		private ToolStripMenuItem removeCueItemMenu;
+		private ValueSlider mediaVolumeSlider;
+		private LEDSoundMeter levelMeter;
+		private Panel mediaControlView;
+		private System.Windows.Forms.Timer playTimer;
+		private ToolStripMenuItem debugDumpMenu;
+		private ToolStripSeparator itemSeparator4;
+		private ToolStripMenuItem importMediaMenu;
+		private ToolStripMenuItem deleteMediaMenu;
+		private ToolStripButton playMediaButton;
+		private ToolStripButton removeCueButton;
+		private ToolStripButton setCueButton;
+		private ToolStripMenuItem mediaHelpMenu;
+		private ToolStripMenuItem itemPropertiesMenu;
+		private ToolStripSeparator itemSeparator1;
+		private Panel mediaTrackContainer;
+		private ToolStripMenuItem speaktasticMenu;
+		private ToolStripMenuItem useSpokenAudioMenu;
+		private ToolStripMenuItem useSampleAudioMenu;
+		private ToolStripSeparator playbackSeparator3;
+		private ToolStripMenuItem gotoCueItemMenu;
+		private ToolStripMenuItem viewMenu;
+		private ToolStripMenuItem showMediaTrackMenu;
+		private ToolStripMenuItem resetMediaMenu;
+		private ToolStripSeparator viewSeparator1;
+		private ToolStripMenuItem incrMediaZoomInMenu;
+		private ToolStripMenuItem incrMediaZoomOutMenu;
+		private ToolStripButton toggleSpeaktasticButton;
+		private ToolStripButton gotoCueButton;
+		private ToolStripSeparator toolbarSeparator5;
+		private ToolStripButton helpTourButton;
+		private ToolStripMenuItem debugMenu;
 
 		/// <summary>
 		/// The culture must be set before InitializeComponent so the form's controls load their
@@ -393,9 +393,9 @@ namespace A
 				m_IsModified = value;
 				if (!nm)
 				{
-					ro.Enabled = m_IsModified;
+					saveToolStripButton.Enabled = m_IsModified;
 					// Export (and its Ctrl+E) is there once a script is.
-					qm.Enabled = rj.Text.Length > 0;
+					exportBookMenu.Enabled = scriptEditor.Text.Length > 0;
 				}
 				UpdateTitle(Path.GetFileName(oh));
 			}
@@ -449,7 +449,7 @@ namespace A
 		{
 			get
 			{
-				return qg.Characters;
+				return voiceManagement.Characters;
 			}
 		}
 
@@ -460,23 +460,23 @@ namespace A
 		/// </summary>
 		private void UpdateRecentFilesMenu()
 		{
-			sa.Text = Path.GetFileName(UserSettings.Default.RecentFile1);
-			sa.Visible = sa.Text.Length > 0;
+			recentFile1MenuItem.Text = Path.GetFileName(UserSettings.Default.RecentFile1);
+			recentFile1MenuItem.Visible = recentFile1MenuItem.Text.Length > 0;
 			lastLoadFiles[0] = UserSettings.Default.RecentFile1;
-			sb.Text = Path.GetFileName(UserSettings.Default.RecentFile2);
-			sb.Visible = sb.Text.Length > 0;
+			recentFile2MenuItem.Text = Path.GetFileName(UserSettings.Default.RecentFile2);
+			recentFile2MenuItem.Visible = recentFile2MenuItem.Text.Length > 0;
 			lastLoadFiles[1] = UserSettings.Default.RecentFile2;
-			sc.Text = Path.GetFileName(UserSettings.Default.RecentFile3);
-			sc.Visible = sc.Text.Length > 0;
+			recentFile3MenuItem.Text = Path.GetFileName(UserSettings.Default.RecentFile3);
+			recentFile3MenuItem.Visible = recentFile3MenuItem.Text.Length > 0;
 			lastLoadFiles[2] = UserSettings.Default.RecentFile3;
-			sd.Text = Path.GetFileName(UserSettings.Default.RecentFile4);
-			sd.Visible = sd.Text.Length > 0;
+			recentFile4MenuItem.Text = Path.GetFileName(UserSettings.Default.RecentFile4);
+			recentFile4MenuItem.Visible = recentFile4MenuItem.Text.Length > 0;
 			lastLoadFiles[3] = UserSettings.Default.RecentFile4;
-			se.Text = Path.GetFileName(UserSettings.Default.RecentFile5);
-			se.Visible = se.Text.Length > 0;
+			recentFile5MenuItem.Text = Path.GetFileName(UserSettings.Default.RecentFile5);
+			recentFile5MenuItem.Visible = recentFile5MenuItem.Text.Length > 0;
 			lastLoadFiles[4] = UserSettings.Default.RecentFile5;
-			sf.Text = Path.GetFileName(UserSettings.Default.RecentFile6);
-			sf.Visible = sf.Text.Length > 0;
+			recentFile6MenuItem.Text = Path.GetFileName(UserSettings.Default.RecentFile6);
+			recentFile6MenuItem.Visible = recentFile6MenuItem.Text.Length > 0;
 			lastLoadFiles[5] = UserSettings.Default.RecentFile6;
 		}
 
@@ -807,7 +807,7 @@ namespace A
 		private bool LoadVoices()
 		{
 			bool result = false;
-			qg.ClearVoices();
+			voiceManagement.ClearVoices();
 			try
 			{
 				string errors = string.Empty;
@@ -818,7 +818,7 @@ namespace A
 						SpeechSynthesizerWrapper voice = new SpeechSynthesizerWrapper(installedVoice);
 						try
 						{
-							qg.AddVoice(voice);
+							voiceManagement.AddVoice(voice);
 							if (m_WorkingSpeechSynthRef == null)
 							{
 								m_WorkingSpeechSynthRef = voice;
@@ -831,7 +831,7 @@ namespace A
 						}
 					}
 				}
-				if (qg.Voices.Count == 0)
+				if (voiceManagement.Voices.Count == 0)
 				{
 					ErrorDialog dialog = new ErrorDialog(StringTable.Get(1699) + StringTable.Get(1949) + StringTable.Get(2079) + StringTable.Get(2079) + Messages.NO_TTS_VOICES + StringTable.Get(2084) + errors);
 					dialog.ShowDialog();
@@ -861,12 +861,12 @@ namespace A
 
 		public List<SpeechSynthesizerWrapper> bkd()
 		{
-			return qg.Voices;
+			return voiceManagement.Voices;
 		}
 
 		private void ResetTimeline()
 		{
-			tj.Clear();
+			mediaTrackView.Clear();
 		}
 
 		/// <summary>
@@ -888,15 +888,15 @@ namespace A
 			// selected.
 			foreach (FontFamily family in installedFonts.Families)
 			{
-				ui.Items.Add(family.Name);
+				fontComboBox.Items.Add(family.Name);
 				if (family.Name == StringTable.Get(7652))
 				{
-					ui.SelectedIndex = ui.Items.Count - 1;
+					fontComboBox.SelectedIndex = fontComboBox.Items.Count - 1;
 				}
 			}
-			if (ui.SelectedIndex < 0)
+			if (fontComboBox.SelectedIndex < 0)
 			{
-				ui.SelectedIndex = 0;
+				fontComboBox.SelectedIndex = 0;
 			}
 			fontSizeComboBox.Items.Clear();
 			fontSizeComboBox.Items.Add(StringTable.Get(7675));
@@ -976,7 +976,7 @@ namespace A
 
 		public void FocusButton()
 		{
-			si.Focus();
+			playToolButton.Focus();
 		}
 
 		/// <summary>
@@ -1007,7 +1007,7 @@ namespace A
 
 		public ZalriDor.ScreenplayViewer.CharacterItem GetCharacter(Guid id)
 		{
-			return ScriptParser.FindCharacterInGroup(id, qg.Characters);
+			return ScriptParser.FindCharacterInGroup(id, voiceManagement.Characters);
 		}
 
 		private void I()
@@ -1019,7 +1019,7 @@ namespace A
 				narrator.ActorAge = VoiceAge.Adult;
 				narrator.ActorGender = VoiceGender.Male;
 				int index = -1;
-				qg.AddCharacter(narrator, false, ref index);
+				voiceManagement.AddCharacter(narrator, false, ref index);
 				return;
 			}
 			MessageBox.Show(StringTable.Get(7751));
@@ -1032,7 +1032,7 @@ namespace A
 				this.BeginInvoke(new SenderCallback(ClearStatus), new object[] { sender });
 				return;
 			}
-			qf.Text = string.Empty;
+			statusLabel.Text = string.Empty;
 		}
 
 		private void OnScriptItem(object sender, ZalriDor.ScreenplayViewer.BaseScriptItem item)
@@ -1095,7 +1095,7 @@ namespace A
 			this.StopPlayback(value);
 		}
 
-		private void Z(object sender, EventArgs e)
+		private void playButton_Click(object sender, EventArgs e)
 		{
 			this.PlayFromCursor();
 		}
@@ -1112,8 +1112,8 @@ namespace A
 				this.StopPlayback(true);
 				return;
 			}
-			iLineStart = rj.SelectionStart;
-			iLineLen = rj.SelectionLength;
+			iLineStart = scriptEditor.SelectionStart;
+			iLineLen = scriptEditor.SelectionLength;
 			playLineStart = iLineStart - 1;
 			if (iLineLen > 0)
 			{
@@ -1121,7 +1121,7 @@ namespace A
 			}
 			else
 			{
-				playLineStop = rj.Text.Length;
+				playLineStop = scriptEditor.Text.Length;
 			}
 			this.StartPlayback();
 		}
@@ -1138,9 +1138,9 @@ namespace A
 			}
 			EnterPlaybackMode();
 			ScriptController.Current.CancelPreviews(this);
-			vl.Enabled = true;
-			vl.Start();
-			iDocLen = rj.Text.Length;
+			playTimer.Enabled = true;
+			playTimer.Start();
+			iDocLen = scriptEditor.Text.Length;
 			// All per-run counters are reset before the thread starts so no values carry over from
 			// the previous run.
 			ns = false;
@@ -1157,10 +1157,10 @@ namespace A
 			pt = DateTime.Now;
 			// The worker gets this snapshot of the editor text, which is taken on the UI thread
 			// before the thread starts.
-			np = rj.Text;
+			np = scriptEditor.Text;
 			playThread = new Thread(new ThreadStart(PlayThreadProc));
 			playThread.Start();
-			sl.SetToolTip(qe, StringTable.Get(7796));
+			toolTip.SetToolTip(playButton, StringTable.Get(7796));
 		}
 
 	}
