@@ -56,7 +56,7 @@ public class CastPanelTests
         {
             ComboBox presets = (ComboBox)row.Controls.Find(StringTable.G(54129), true)[0];
             presets.SelectedItem = InstalledPresets.Library.FindPreset(AnnouncerPreset);
-            basePitch = MC.h_.bjr(anna.Voice.TTSVoiceID).G;
+            basePitch = VoiceProfiles.Instance.GetProfile(anna.Voice.TTSVoiceID).BasePitch;
             pitch = anna.Voice.PitchShift;
             timbre = anna.Voice.Timbre;
             reverb = anna.Voice.Effects.Find(effect => effect.EffectsList.Count > 0).EffectsList[0];
@@ -124,7 +124,7 @@ public class CastPanelTests
             {
                 window.Show();
                 CharacterItem anna = new CharacterItem("anna", Guid.NewGuid());
-                anna.Voice.TTSVoiceID = window.bkd()[0].Z;
+                anna.Voice.TTSVoiceID = window.GetVoices()[0].Id;
                 anna.Voice.PresetID = ManPreset;
                 CharacterItem tom = new CharacterItem("tom", Guid.NewGuid());
                 window.ScriptItems.Add(Line(anna, 5, 16));

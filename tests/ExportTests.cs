@@ -111,7 +111,7 @@ public class ExportTests
                 using (SP window = new SP())
                 {
                     window.Show();
-                    string voice = window.bkd()[0].Z;
+                    string voice = window.GetVoices()[0].Id;
                     PlaybackTests.AddLine(window, "TOM", voice, 100, 0, 14, 17, 41);
                     PlaybackTests.AddLine(window, "ANNA", voice, 30, 0, 43, 47, 61);
                     ((RichTextBox)window.Controls.Find("_editor", true)[0]).Text = Script;

@@ -15,7 +15,7 @@ public class MainWindowTests
             using (SP window = new SP())
             {
                 window.Show();
-                voices = window.bkd().Count;
+                voices = window.GetVoices().Count;
                 firstCharacter = window.Characters[0].Name;
                 window.Close();
             }

@@ -103,7 +103,7 @@ public class PlaybackTests
                 using (SP window = new SP())
                 {
                     window.Show();
-                    setUp(window, window.bkd()[0].Z);
+                    setUp(window, window.GetVoices()[0].Id);
                     // Loaded as a script is, so the project stays unchanged.
                     ScriptEditor editor = (ScriptEditor)window.Controls.Find("_editor", true)[0];
                     editor.Loading = true;

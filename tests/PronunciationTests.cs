@@ -87,7 +87,7 @@ public class PronunciationTests
                 // The window loads the dictionary as it starts.
                 InWindow(delegate(SP window, ScriptEditor editor)
                 {
-                    string voice = window.bkd()[0].Z;
+                    string voice = window.GetVoices()[0].Id;
                     string text = string.Empty;
                     for (int i = 0; i < lines.Length; i++)
                     {

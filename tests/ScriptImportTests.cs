@@ -98,7 +98,7 @@ public class ScriptImportTests
             using (SP window = new SP())
             {
                 window.Show();
-                import.Form = new ScriptImportForm(import.Script, import.Cast, new List<VoiceItem>(), window.bkd());
+                import.Form = new ScriptImportForm(import.Script, import.Cast, new List<VoiceItem>(), window.GetVoices());
                 import.Form.Show();
                 Drive(import.Form, file, onActors);
                 import.Result = import.Form.DialogResult;
@@ -285,7 +285,7 @@ public class ScriptImportTests
                 using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer())
                 {
                     window.Show();
-                    ScriptImportForm form = new ScriptImportForm(new ScriptVoxData(), new List<CharacterItem>(), new List<VoiceItem>(), window.bkd());
+                    ScriptImportForm form = new ScriptImportForm(new ScriptVoxData(), new List<CharacterItem>(), new List<VoiceItem>(), window.GetVoices());
                     form.Show();
                     // The user's OK on the load's message (a form under Mono), or Cancel on a load that has
                     // not ended in 10 seconds.

@@ -111,13 +111,13 @@ public class VoiceRecorderTests
             ScriptController.Current.RaiseMediaFileAddRequested(null, "hello.wav", false, 5, 17);
 
             // As the play thread walks: from just before the line, each sentence or the clip over it.
-            YC clip = BaseScriptItem.ResolveVoiceOver(BaseScriptItem.NextSentence(new YC(string.Empty, 4, 4), text));
-            YC after = BaseScriptItem.ResolveVoiceOver(BaseScriptItem.NextSentence(clip, text));
+            SentenceItem clip = BaseScriptItem.ResolveVoiceOver(BaseScriptItem.NextSentence(new SentenceItem(string.Empty, 4, 4), text));
+            SentenceItem after = BaseScriptItem.ResolveVoiceOver(BaseScriptItem.NextSentence(clip, text));
 
             Assert.Equal(SentenceItemType.VoiceOver, clip.Kind);
             Assert.Equal("hello.wav", clip.ClipFile);
             Assert.NotEqual(SentenceItemType.VoiceOver, after.Kind);
-            Assert.Equal("Bye now.", after.G);
+            Assert.Equal("Bye now.", after.Text);
         }
     }
 }

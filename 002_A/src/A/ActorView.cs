@@ -12,7 +12,6 @@ namespace A
     using ZalriDor.ScreenplayViewer;
     using ZalriDor.SVGlue;
     using MediaTrack = ZalriDor.ScreenplayViewer.MediaTrack;
-    using TtsVoice = NP;
     using VoiceEngine = JO;
     using EngineSettings = OO;
 
@@ -169,7 +168,7 @@ namespace A
             imageIndex = 0;
             PresetItem preset = presetCombo.SelectedItem as PresetItem;
             TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
-            BC profile = MC.h_.bjr(voice.Z);
+            VoiceProfile profile = VoiceProfiles.Instance.GetProfile(voice.Id);
             ApplyPreset(profile, preset, character.Voice.FirstRun);
             if (!character.Voice.FirstRun)
             {
@@ -281,7 +280,7 @@ namespace A
             foreach (TtsVoice voice in owner.Voices)
             {
                 ttsVoiceCombo.Items.Add(voice);
-                if (voice.Z == character.Voice.TTSVoiceID)
+                if (voice.Id == character.Voice.TTSVoiceID)
                 {
                     ttsVoiceCombo.SelectedIndex = ttsVoiceCombo.Items.Count - 1;
                 }
@@ -294,10 +293,10 @@ namespace A
                 {
                     foreach (TtsVoice voice in ttsVoiceCombo.Items)
                     {
-                        if (voice.Z == best.Z)
+                        if (voice.Id == best.Id)
                         {
                             ttsVoiceCombo.SelectedItem = voice;
-                            character.Voice.TTSVoiceID = best.Z;
+                            character.Voice.TTSVoiceID = best.Id;
                             if (best.Gender != gender)
                             {
                                 character.Voice.FirstRun = true;
@@ -310,7 +309,7 @@ namespace A
                 {
                     ttsVoiceCombo.SelectedIndex = 0;
                     TtsVoice first = ttsVoiceCombo.SelectedItem as TtsVoice;
-                    character.Voice.TTSVoiceID = first.Z;
+                    character.Voice.TTSVoiceID = first.Id;
                     character.Voice.FirstRun = true;
                 }
             }
@@ -322,7 +321,7 @@ namespace A
         {
             foreach (TtsVoice voice in ttsVoiceCombo.Items)
             {
-                if (voice.Z == voiceId)
+                if (voice.Id == voiceId)
                 {
                     ttsVoiceCombo.SelectedItem = voice;
                     return;
@@ -532,12 +531,12 @@ namespace A
             if (!loadingVoices)
             {
                 TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
-                character.Voice.TTSVoiceID = voice.Z;
+                character.Voice.TTSVoiceID = voice.Id;
                 TtsVoiceChange change = new TtsVoiceChange();
                 if (!suppressUndo)
                 {
-                    change.OldVoiceId = currentVoice.Z;
-                    change.NewVoiceId = voice.Z;
+                    change.OldVoiceId = currentVoice.Id;
+                    change.NewVoiceId = voice.Id;
                     change.OldPitch = pitchSlider.Value;
                     change.OldTimbre = timbreSlider.Value;
                     UndoAction action = new UndoAction();
@@ -548,7 +547,7 @@ namespace A
                 }
                 currentVoice = voice;
                 PresetItem preset = presetCombo.SelectedItem as PresetItem;
-                BC profile = MC.h_.bjr(voice.Z);
+                VoiceProfile profile = VoiceProfiles.Instance.GetProfile(voice.Id);
                 ApplyPreset(profile, preset, true);
                 if (!suppressUndo)
                 {
@@ -567,7 +566,7 @@ namespace A
             {
                 TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
                 PresetItem preset = presetCombo.SelectedItem as PresetItem;
-                float basePitch = MC.h_.bjr(voice.Z).G;
+                float basePitch = VoiceProfiles.Instance.GetProfile(voice.Id).BasePitch;
                 float targetPitch = preset.TruePitch;
                 float presetPitch = Math.Max(Math.Min(targetPitch / basePitch, 2f), 0.5f);
                 float presetTimbre = 0f;
@@ -596,9 +595,9 @@ namespace A
             return modified;
         }
 
-        private void ApplyPreset(BC profile, PresetItem preset, bool store)
+        private void ApplyPreset(VoiceProfile profile, PresetItem preset, bool store)
         {
-            float basePitch = profile.G;
+            float basePitch = profile.BasePitch;
             float targetPitch = basePitch;
             if (preset != null)
             {
@@ -1040,7 +1039,7 @@ namespace A
             character.ActorAge = newPreset.PresetAge;
             character.ActorGender = newPreset.PresetGender;
             TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
-            BC profile = MC.h_.bjr(voice.Z);
+            VoiceProfile profile = VoiceProfiles.Instance.GetProfile(voice.Id);
             ApplyPreset(profile, newPreset, true);
             change.NewPitch = pitchSlider.Value;
             change.NewTimbre = timbreSlider.Value;
@@ -1547,7 +1546,7 @@ namespace A
                 synthesizer = new SpeechSynthesizer();
                 while (!stopPreview)
                 {
-                    VoiceInfo voiceInfo = VoiceTools.FindInstalledVoice(synthesizer, previewVoice.Z);
+                    VoiceInfo voiceInfo = VoiceTools.FindInstalledVoice(synthesizer, previewVoice.Id);
                     synthesizer.SelectVoice(voiceInfo.Name);
                     int volume = (int)(character.Voice.Volume * document.Volume);
                     synthesizer.Volume = Math.Min(volume, 100);
@@ -1810,7 +1809,7 @@ namespace A
             int itemWidth;
             foreach (TtsVoice voice in combo.Items)
             {
-                itemWidth = (int)graphics.MeasureString(voice.G, font).Width + scrollBarWidth;
+                itemWidth = (int)graphics.MeasureString(voice.Name, font).Width + scrollBarWidth;
                 if (width < itemWidth)
                 {
                     width = itemWidth;

@@ -31,7 +31,7 @@ namespace A
         private Button okButton;
         private Button cancelButton;
 
-        public EffectsDialog(List<EffectItem> effects, NP voice, PresetItem preset, CharacterItem character)
+        public EffectsDialog(List<EffectItem> effects, TtsVoice voice, PresetItem preset, CharacterItem character)
         {
             this.effects = effects;
             InitializeComponent();

@@ -3,16 +3,16 @@ namespace A
     /// <summary>
     /// An item of a voice list: the name shown and the voice id.
     /// </summary>
-    public class GM
+    public class VoiceComboItem
     {
         private string name;
 
-        public string Z;
+        public string VoiceId;
 
-        public GM(string name, string voiceId)
+        public VoiceComboItem(string name, string voiceId)
         {
             this.name = name;
-            Z = voiceId;
+            VoiceId = voiceId;
         }
 
         public override string ToString()

@@ -3,16 +3,16 @@ namespace A
     /// <summary>
     /// A character range of the script.
     /// </summary>
-    public class IC
+    public class ScriptRange
     {
-        public int G;
+        public int Start;
 
-        public int Z;
+        public int End;
 
-        public IC(int start, int end)
+        public ScriptRange(int start, int end)
         {
-            G = start;
-            Z = end;
+            Start = start;
+            End = end;
         }
     }
 }

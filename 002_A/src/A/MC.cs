@@ -6,31 +6,31 @@ namespace A
     /// <summary>
     /// The profiles of the installed text-to-speech voices, by voice id.
     /// </summary>
-    public class MC
+    public class VoiceProfiles
     {
-        public static readonly MC h_ = new MC();
+        public static readonly VoiceProfiles Instance = new VoiceProfiles();
 
-        private Dictionary<string, BC> profiles = new Dictionary<string, BC>();
+        private Dictionary<string, VoiceProfile> profiles = new Dictionary<string, VoiceProfile>();
 
         /// <summary>
         /// The voice's profile. The base pitch is the usual speaking pitch of the voice's gender:
         /// 120 Hz for a male voice, 210 Hz for a female one, 165 Hz otherwise.
         /// </summary>
-        public BC bjr(string voiceId)
+        public VoiceProfile GetProfile(string voiceId)
         {
-            BC profile;
+            VoiceProfile profile;
             if (!profiles.TryGetValue(voiceId, out profile))
             {
                 VoiceInfo voice = VoiceTools.FindInstalledVoice(new SpeechSynthesizer(), voiceId);
-                profile = new BC();
-                profile.G = 165f;
+                profile = new VoiceProfile();
+                profile.BasePitch = 165f;
                 if (voice != null && voice.Gender == VoiceGender.Male)
                 {
-                    profile.G = 120f;
+                    profile.BasePitch = 120f;
                 }
                 else if (voice != null && voice.Gender == VoiceGender.Female)
                 {
-                    profile.G = 210f;
+                    profile.BasePitch = 210f;
                 }
                 profiles[voiceId] = profile;
             }
@@ -41,11 +41,11 @@ namespace A
     /// <summary>
     /// A voice profile.
     /// </summary>
-    public class BC
+    public class VoiceProfile
     {
         /// <summary>
         /// The voice's base pitch in Hz, which a preset's pitch is compared with.
         /// </summary>
-        public float G;
+        public float BasePitch;
     }
 }

@@ -6,33 +6,33 @@ namespace A
     /// <summary>
     /// An installed text-to-speech voice.
     /// </summary>
-    public class NP
+    public class TtsVoice
     {
         /// <summary>
         /// The voice id, which characters store and the synthesizer looks up.
         /// </summary>
-        public string Z;
+        public string Id;
 
         /// <summary>
         /// The voice name.
         /// </summary>
-        public string G;
+        public string Name;
 
         public CultureInfo Culture;
 
         public VoiceGender Gender;
 
-        public NP(InstalledVoice voice)
+        public TtsVoice(InstalledVoice voice)
         {
-            Z = voice.VoiceInfo.Id;
-            G = voice.VoiceInfo.Name;
+            Id = voice.VoiceInfo.Id;
+            Name = voice.VoiceInfo.Name;
             Culture = voice.VoiceInfo.Culture;
             Gender = voice.VoiceInfo.Gender;
         }
 
         public override string ToString()
         {
-            return G;
+            return Name;
         }
     }
 }

@@ -26,7 +26,7 @@ namespace A
 
 		private DataGridViewCell selectedCell;
 
-		private NP actor;
+		private TtsVoice actor;
 
 		private VoiceItem previewVoice;
 
@@ -116,7 +116,7 @@ namespace A
 			}
 		}
 
-		public PresetSelectionForm(PresetItem preset, NP actor)
+		public PresetSelectionForm(PresetItem preset, TtsVoice actor)
 		{
 			this.InitializeComponent();
 			this.selectedPreset = preset;
@@ -301,9 +301,9 @@ namespace A
 						this.previewName = this.previewName + StringTable.G(2178) + Messages.VOICE_LICENSE_NAG;
 					}
 				}
-				BC voiceProfile = MC.h_.bjr(this.actor.Z);
-				this.previewVoice.PitchShift = item.TruePitch / voiceProfile.G;
-				this.previewVoice.Timbre = VoiceTools.ComputeTimbre(voiceProfile.G, item.TruePitch);
+				VoiceProfile voiceProfile = VoiceProfiles.Instance.GetProfile(this.actor.Id);
+				this.previewVoice.PitchShift = item.TruePitch / voiceProfile.BasePitch;
+				this.previewVoice.Timbre = VoiceTools.ComputeTimbre(voiceProfile.BasePitch, item.TruePitch);
 				this.previewVoice.TimbreStrength = item.TimbreStength;
 				if (item.Effects != null && item.Effects.Count > 0)
 				{
@@ -486,7 +486,7 @@ namespace A
 				speechSynthesizer = new SpeechSynthesizer();
 				while (!this.stopRequested)
 				{
-					VoiceInfo voiceInfo = VoiceTools.FindInstalledVoice(speechSynthesizer, this.actor.Z);
+					VoiceInfo voiceInfo = VoiceTools.FindInstalledVoice(speechSynthesizer, this.actor.Id);
 					speechSynthesizer.SelectVoice(voiceInfo.Name);
 					speechSynthesizer.Volume = 50;
 					speechSynthesizer.Rate = 0;

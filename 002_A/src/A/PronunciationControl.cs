@@ -24,7 +24,7 @@ namespace A
 				if (mainForm != null)
 				{
 					patch = mainForm.Sout;
-					ttsVoices = mainForm.bkd();
+					ttsVoices = mainForm.GetVoices();
                     PlaybackCompleted += OnPlaybackCompleted;
 				}
             }
@@ -427,7 +427,7 @@ namespace A
                         while (!stopRequested)
                         {
                             // Retrieve the selected voice.
-                            VoiceInfo voice = VoiceTools.FindInstalledVoice(engine, ttsVoice.Z);
+                            VoiceInfo voice = VoiceTools.FindInstalledVoice(engine, ttsVoice.Id);
                             // If no installed voice has the character's ID, the lookup returns
                             // null. The NullReferenceException here is swallowed by the catch
                             // below, which ends the preview silently.
@@ -638,9 +638,9 @@ namespace A
                 // raises completion.
                 ttsVoice = null;
                 voiceItem = null;
-                foreach (NP voice in ttsVoices)
+                foreach (TtsVoice voice in ttsVoices)
                 {
-                    if (voice.Z == character.Voice.TTSVoiceID)
+                    if (voice.Id == character.Voice.TTSVoiceID)
                     {
                         ttsVoice = voice;
                         break;
@@ -851,8 +851,8 @@ namespace A
         internal delegate void PlaybackCompletedHandler(object sender);
 
         private PronunciationItem pronunciationItem;
-        private List<NP> ttsVoices;
-        private NP ttsVoice;
+        private List<TtsVoice> ttsVoices;
+        private TtsVoice ttsVoice;
         private VoiceItem voiceItem;
         private string ssml;
         private JO patch;

@@ -5,8 +5,8 @@ namespace A
     /// <summary>
     /// A list of names, such as the export presets of one output format.
     /// </summary>
-    public class RZ
+    public class NameList
     {
-        public List<string> G = new List<string>();
+        public List<string> Names = new List<string>();
     }
 }

@@ -1047,7 +1047,7 @@ namespace A
 						{
 							foreach(string voice in voices)
 							{
-								GM v = new GM(this.voiceRemote.GetVoiceName(voice),voice);
+								VoiceComboItem v = new VoiceComboItem(this.voiceRemote.GetVoiceName(voice),voice);
 								this.voiceComboBox.Items.Add( v );
 								if(voice==vid)
 									this.voiceComboBox.SelectedIndex = viter;
@@ -1206,9 +1206,9 @@ namespace A
 			int viter = 0;
 			foreach(object obj in voiceComboBox.Items)
 			{
-				if(obj is GM)
+				if(obj is VoiceComboItem)
 				{
-					if((obj as GM).Z == sVOXID)
+					if((obj as VoiceComboItem).VoiceId == sVOXID)
 					{
 						this.voiceComboBox.SelectedIndex = viter;
 						break;
@@ -1287,7 +1287,7 @@ namespace A
 			// Changes are applied before moving, since ShowRange replaces the file box for the new
 			// line.
 			this.ApplyChanges();
-			IC current = new IC(rangeStart, rangeEnd);
+			ScriptRange current = new ScriptRange(rangeStart, rangeEnd);
 
 			bool bNonNarrator = false;
 			CharacterItem ci = null;
@@ -1304,7 +1304,7 @@ namespace A
 			}
 
 			bool bSatis = false;
-			IC range = this.FindNextRange(current);
+			ScriptRange range = this.FindNextRange(current);
 			if(bNonNarrator==false && null==ci)
 			{
 				bSatis = true;
@@ -1313,7 +1313,7 @@ namespace A
 			{
 				while(null!=range && bSatis==false)
 				{
-					BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, range.G, false, false );
+					BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, range.Start, false, false );
 					if(null!=bsi)
 					{
 						DialogueScriptItem di = bsi as DialogueScriptItem;
@@ -1340,7 +1340,7 @@ namespace A
 			// When nothing matches, the current line stays shown.
 			if(null!=range && bSatis==true)
 			{
-				this.ShowRange(range.G, range.Z);
+				this.ShowRange(range.Start, range.End);
 			}
 		}
 
@@ -1350,7 +1350,7 @@ namespace A
 		void previousLineButton_Click( object sender, System.EventArgs e )
 		{
 			this.ApplyChanges();
-			IC current = new IC(rangeStart, rangeEnd);
+			ScriptRange current = new ScriptRange(rangeStart, rangeEnd);
 
 			bool bNonNarrator = false;
 			CharacterItem ci = null;
@@ -1365,7 +1365,7 @@ namespace A
 			}
 
 			bool bSatis = false;
-			IC range = this.FindPreviousRange(current);
+			ScriptRange range = this.FindPreviousRange(current);
 			if(bNonNarrator==false && null==ci)
 			{
 				bSatis = true;
@@ -1374,7 +1374,7 @@ namespace A
 			{
 				while(null!=range && bSatis==false)
 				{
-					BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, range.G, false, false );
+					BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, range.Start, false, false );
 					if(null!=bsi)
 					{
 						DialogueScriptItem di = bsi as DialogueScriptItem;
@@ -1400,30 +1400,30 @@ namespace A
 
 			if(null!=range && bSatis==true)
 			{
-				this.ShowRange(range.G, range.Z);
+				this.ShowRange(range.Start, range.End);
 			}
 		}
 
 		/// <summary>
 		/// Find the range that follows the given one, split at voice over clips
 		/// </summary>
-		IC FindNextRange(IC range)
+		ScriptRange FindNextRange(ScriptRange range)
 		{
 			// Ranges split a dialogue item at voice-over clip boundaries, so each clip and each
 			// gap is its own step. Example: in item 100-199 with a clip at 150-199, the step after
 			// 100-149 is the clip; 150-199 reaches the item end, so the next step moves to the
 			// next item.
-			IC result = null;
+			ScriptRange result = null;
 			bool bFound = false;
 
-			List<MediaItem> oMis = ScriptController.Current.RaiseMediaItemsInRangeRequested( this, range.G, range.Z, MediaTrackType.VoiceOver, false );
+			List<MediaItem> oMis = ScriptController.Current.RaiseMediaItemsInRangeRequested( this, range.Start, range.End, MediaTrackType.VoiceOver, false );
 			if(oMis.Count>0)
 			{
 				foreach(MediaItem mi in oMis)
 				{
-					if(mi.CharStart > range.G)
+					if(mi.CharStart > range.Start)
 					{
-						result = new IC(mi.CharStart, mi.CharEnd);
+						result = new ScriptRange(mi.CharStart, mi.CharEnd);
 						bFound = true;
 						break;
 					}
@@ -1432,10 +1432,10 @@ namespace A
 
 			if(bFound==false)
 			{
-				BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, range.G, false, false );
+				BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, range.Start, false, false );
 				if(null!=bsi)
 				{
-					if(bsi.AbsoluteEnd <= range.Z)
+					if(bsi.AbsoluteEnd <= range.End)
 					{
 						// the range reaches the end of this item, so move on to the next one
 						BaseScriptItem next = ScriptController.Current.RaiseNextItemRequested( this, bsi );
@@ -1448,7 +1448,7 @@ namespace A
 								{
 									if(mi.CharStart == next.AbsoluteStart)
 									{
-										result = new IC(next.AbsoluteStart, mi.CharEnd);
+										result = new ScriptRange(next.AbsoluteStart, mi.CharEnd);
 										bFound = true;
 										break;
 									}
@@ -1456,7 +1456,7 @@ namespace A
 									{
 										// Text before the first clip of the next item is its own
 										// range, ending one character before the clip.
-										result = new IC(next.AbsoluteStart, mi.CharStart - 1);
+										result = new ScriptRange(next.AbsoluteStart, mi.CharStart - 1);
 										bFound = true;
 										break;
 									}
@@ -1465,7 +1465,7 @@ namespace A
 							else
 							{
 								// Without clips the whole next item is one range.
-								result = new IC(next.AbsoluteStart, next.AbsoluteEnd);
+								result = new ScriptRange(next.AbsoluteStart, next.AbsoluteEnd);
 							}
 						}
 					}
@@ -1477,9 +1477,9 @@ namespace A
 						{
 							foreach(MediaItem mi in oMis)
 							{
-								if(mi.CharStart > range.G)
+								if(mi.CharStart > range.Start)
 								{
-									result = new IC(mi.CharStart, mi.CharEnd);
+									result = new ScriptRange(mi.CharStart, mi.CharEnd);
 									bFound = true;
 									break;
 								}
@@ -1489,7 +1489,7 @@ namespace A
 						{
 							// With no later clip in this item, the range is the rest of the item
 							// after the current one.
-							result = new IC(range.Z + 1, bsi.AbsoluteEnd);
+							result = new ScriptRange(range.End + 1, bsi.AbsoluteEnd);
 						}
 					}
 				}
@@ -1503,20 +1503,20 @@ namespace A
 		/// <summary>
 		/// Find the range that precedes the given one, split at voice over clips
 		/// </summary>
-		IC FindPreviousRange(IC range)
+		ScriptRange FindPreviousRange(ScriptRange range)
 		{
-			IC result = null;
+			ScriptRange result = null;
 			bool bFound = false;
 
-			List<MediaItem> oMis = ScriptController.Current.RaiseMediaItemsInRangeRequested( this, range.G, range.Z, MediaTrackType.VoiceOver, false );
+			List<MediaItem> oMis = ScriptController.Current.RaiseMediaItemsInRangeRequested( this, range.Start, range.End, MediaTrackType.VoiceOver, false );
 			if(oMis.Count>0)
 			{
 				for(int i = oMis.Count - 1; i >= 0; i--)
 				{
 					MediaItem mi = oMis[i];
-					if(mi.CharEnd < range.Z)
+					if(mi.CharEnd < range.End)
 					{
-						result = new IC(mi.CharStart, mi.CharEnd);
+						result = new ScriptRange(mi.CharStart, mi.CharEnd);
 						bFound = true;
 						break;
 					}
@@ -1525,10 +1525,10 @@ namespace A
 
 			if(bFound==false)
 			{
-				BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, range.G, false, false );
+				BaseScriptItem bsi = ScriptController.Current.RaiseItemAtRequested( this, range.Start, false, false );
 				if(null!=bsi)
 				{
-					if(bsi.AbsoluteStart >= range.G)
+					if(bsi.AbsoluteStart >= range.Start)
 					{
 						// the range starts at the beginning of this item, so move back to the previous one
 						BaseScriptItem prev = ScriptController.Current.RaisePreviousItemRequested( this, bsi );
@@ -1544,7 +1544,7 @@ namespace A
 									// taken as that item's last clip.
 									if(mi.CharEnd - prev.AbsoluteEnd < 2 && mi.CharEnd - prev.AbsoluteEnd >= 0)
 									{
-										result = new IC(mi.CharStart, mi.CharEnd);
+										result = new ScriptRange(mi.CharStart, mi.CharEnd);
 										bFound = true;
 										break;
 									}
@@ -1552,7 +1552,7 @@ namespace A
 									{
 										// Otherwise the text after that clip, up to the item's
 										// end, is the previous range.
-										result = new IC(mi.CharEnd + 1, prev.AbsoluteEnd);
+										result = new ScriptRange(mi.CharEnd + 1, prev.AbsoluteEnd);
 										bFound = true;
 										break;
 									}
@@ -1562,7 +1562,7 @@ namespace A
 							{
 								// Without clips the range runs from prev's start to one character
 								// before the current start.
-								result = new IC(prev.AbsoluteStart, range.G - 1);
+								result = new ScriptRange(prev.AbsoluteStart, range.Start - 1);
 							}
 						}
 					}
@@ -1575,9 +1575,9 @@ namespace A
 							for(int i = oMis.Count - 1; i >= 0; i--)
 							{
 								MediaItem mi = oMis[i];
-								if(mi.CharEnd < range.Z)
+								if(mi.CharEnd < range.End)
 								{
-									result = new IC(mi.CharStart, mi.CharEnd);
+									result = new ScriptRange(mi.CharStart, mi.CharEnd);
 									bFound = true;
 									break;
 								}
@@ -1585,7 +1585,7 @@ namespace A
 						}
 						if(bFound==false)
 						{
-							result = new IC(bsi.AbsoluteStart, range.G - 1);
+							result = new ScriptRange(bsi.AbsoluteStart, range.Start - 1);
 						}
 					}
 				}
@@ -1883,7 +1883,7 @@ namespace A
 		/// </summary>
 		void PlayStoredClip(string s)
 		{
-			ZipPathList nw = new ZipPathList(ScriptController.Current.GetDocument(null).m_);
+			ZipPathList nw = new ZipPathList(ScriptController.Current.GetDocument(null).ProjectFileName);
 			if(nw.Contains(s)==true)
 			{
 				int iChunk = 22050;
@@ -2190,7 +2190,7 @@ namespace A
 				}
 				else
 				{
-					ZipPathList nw = new ZipPathList(ScriptController.Current.GetDocument(null).m_);
+					ZipPathList nw = new ZipPathList(ScriptController.Current.GetDocument(null).ProjectFileName);
 					if(nw.Contains(sFile)==true)
 					{
 						MemoryStream ms = nw.Read(sFile);
@@ -2238,9 +2238,9 @@ namespace A
 
 					string vocId=string.Empty;
 					object obj = voiceComboBox.SelectedItem;
-					if(obj is GM)
+					if(obj is VoiceComboItem)
 					{
-						vocId = (obj as GM).Z;
+						vocId = (obj as VoiceComboItem).VoiceId;
 					}
 
 					VoiceOverMediaItem mi = ScriptController.Current.RaiseMediaFileAddRequested( this, fileTextBox.Text,projectFile, rangeStart, rangeEnd) as VoiceOverMediaItem;
@@ -2603,11 +2603,11 @@ namespace A
 				object obj = this.voiceComboBox.SelectedItem;
 				try
 				{
-					if(obj is GM)
+					if(obj is VoiceComboItem)
 					{
-						GM gm = obj as GM;
+						VoiceComboItem gm = obj as VoiceComboItem;
 						// apply it to the remote object
-						this.voiceRemote.SetVoice(gm.Z);
+						this.voiceRemote.SetVoice(gm.VoiceId);
 					}
 					else
 					{

@@ -29,7 +29,7 @@ namespace A
         {
             if (playThread != null)
             {
-                ns = true;
+                _stopRequested = true;
                 playThread.Interrupt();
                 bool joined = playThread.Join(250);
                 playThread = null;
@@ -53,63 +53,63 @@ namespace A
 		/// </summary>
 		void PlayThreadProc()
         {
-            nm = true;
+            m_playThreadWasActive = true;
             try
             {
-                my.Clear();
+                speechSegments.Clear();
                 ResetSpeechTokenIndexes();
-                YC workingSentence = BaseScriptItem.NextSentence(new YC(StringTable.G(1684), playLineStart, playLineStart), np);
+                SentenceItem workingSentence = BaseScriptItem.NextSentence(new SentenceItem(StringTable.G(1684), playLineStart, playLineStart), playLine);
                 bool hitEndPoint = false;
-                while (workingSentence != null && !ns && !hitEndPoint)
+                while (workingSentence != null && !_stopRequested && !hitEndPoint)
                 {
                     workingSentence = _useSpokenAudio ? BaseScriptItem.ResolveVoiceOver(workingSentence) : workingSentence;
                     if (workingSentence.Kind == SentenceItemType.VoiceOver)
                     {
-                        workingSentence.G = np.Substring(workingSentence.Start, workingSentence.Z - workingSentence.Start);
+                        workingSentence.Text = playLine.Substring(workingSentence.Start, workingSentence.End - workingSentence.Start);
                     }
-                    if (workingSentence.Z > playLineStop)
+                    if (workingSentence.End > playLineStop)
                     {
                         if (workingSentence.Kind != SentenceItemType.VoiceOver)
                         {
                             // A sentence crossing the end point playLineStop is cut at it. 40 characters
                             // ending at 120 with an end point of 110 keep 30 and end at 110, and the loop stops
                             // after that sentence.
-                            int length = workingSentence.G.Length + (playLineStop - workingSentence.Z);
+                            int length = workingSentence.Text.Length + (playLineStop - workingSentence.End);
                             if (length <= 0)
                             {
-                                workingSentence.G = String.Empty;
+                                workingSentence.Text = String.Empty;
                             }
                             else
                             {
-                                workingSentence.G = workingSentence.G.Substring(0, length);
-                                workingSentence.Z = playLineStop;
+                                workingSentence.Text = workingSentence.Text.Substring(0, length);
+                                workingSentence.End = playLineStop;
                             }
                             hitEndPoint = true;
                         }
                     }
                     // Blank sentences are skipped.
-                    if (workingSentence.G.Trim().Length > 0)
+                    if (workingSentence.Text.Trim().Length > 0)
                     {
-                        G(workingSentence);
+                        SpeakSentence(workingSentence);
                     }
-                    workingSentence = BaseScriptItem.NextSentence(workingSentence, np);
+                    workingSentence = BaseScriptItem.NextSentence(workingSentence, playLine);
                 }
-                if (pq > 0)
+                if (batchDuration > 0)
                 {
-                    TimeSpan time = DateTime.Now - pt;
+                    TimeSpan time = DateTime.Now - batchStartTime;
                     // The remaining time is pq minus the time since pt. With none left the loop is
                     // skipped, so millisecondsLong is never zero inside it.
-                    long milliseconds = (long)(pq - time.TotalMilliseconds);
+                    long milliseconds = (long)(batchDuration - time.TotalMilliseconds);
                     int millisecondsLong = (int)milliseconds;
                     int processed = 0;
                     int increment = 30;
-                    int percentRange = ps - pr;
+                    int percentRange = batchEnd - batchStart;
                     while (milliseconds > 0)
                     {
                         // Percent runs from pr toward ps in 30 ms steps. With pr 20, ps 60 and
                         // 2000 ms left, 1000 ms processed gives 40.
-                        int percent = (int)((float)processed / (float)millisecondsLong * percentRange + pr);
-                        Z(percent);
+                        int percent = (int)((float)processed / (float)millisecondsLong * percentRange + batchStart);
+                        UpdateSubtitle(percent);
                         Image img = ScriptController.Current.RaiseThumbnailRequested(this, (float)percent, 320, 240);
                         ScriptController.Current.RaiseFrameChanged(this, img);
                         ScriptController.Current.RaiseLocationChanged(this, percent);
@@ -130,48 +130,48 @@ namespace A
             {
                 FreeBufferHandle();
             }
-            no = null;
+            shownScriptItem = null;
             ScriptController.Current.RaisePlaybackStopped(this);
-            nm = false;
+            m_playThreadWasActive = false;
         }
 
-        void Z(object sender, BaseScriptItem item)
+        void OnShowScriptItem(object sender, BaseScriptItem item)
         {
             // Marshals to the UI thread without waiting; the call returns before no is set.
             if (this.InvokeRequired)
             {
-                ItemChangedHandler callback = new ItemChangedHandler(this.Z);
+                ItemChangedHandler callback = new ItemChangedHandler(this.OnShowScriptItem);
                 IAsyncResult result = this.BeginInvoke(callback, new object[] { sender, item });
             }
             else
             {
-                no = item;
+                shownScriptItem = item;
                 ShowPlayScriptItem();
             }
         }
 
-        void G(YC sentence)
+        void SpeakSentence(SentenceItem sentence)
         {
             if (sentence.Kind != SentenceItemType.VoiceOver)
             {
                 // Looks up the script item one character past the sentence start to get its
                 // element type and character.
-                BaseScriptItem focusargablah = scriptEditor.ItemAt(sentence.Start + 1);
+                BaseScriptItem scriptItem = scriptEditor.ItemAt(sentence.Start + 1);
                 Guid characterID = VoiceTools.NarratorId;
                 ScriptElementType elementType = ScriptElementType.Narration;
-                if (focusargablah != null)
+                if (scriptItem != null)
                 {
-                    elementType = focusargablah.ElementType;
+                    elementType = scriptItem.ElementType;
                     if (ScriptElementType.Dialogue == elementType)
                     {
-                        characterID = (focusargablah as DialogueScriptItem).CharacterID;
+                        characterID = (scriptItem as DialogueScriptItem).CharacterID;
                     }
                 }
                 // Only dialogue with an assigned character is spoken, unless narration is switched
                 // on.
-                if ((ScriptElementType.Dialogue == elementType && characterID != VoiceTools.NarratorId) || mu.SpeakNarration)
+                if ((ScriptElementType.Dialogue == elementType && characterID != VoiceTools.NarratorId) || works.SpeakNarration)
                 {
-                    foreach (BaseScriptItem bsi in ScriptController.Current.RaiseSilentItemsRequested(this, sentence.Start, sentence.Z))
+                    foreach (BaseScriptItem bsi in ScriptController.Current.RaiseSilentItemsRequested(this, sentence.Start, sentence.End))
                     {
                         // Each item returned by bja over the sentence is overwritten with spaces.
                         // This keeps the text length, so offsets stay valid. An item starting
@@ -183,23 +183,23 @@ namespace A
                             count += srcStart;
                             srcStart = 0;
                         }
-                        count = Math.Min(sentence.G.Length - srcStart, count);
+                        count = Math.Min(sentence.Text.Length - srcStart, count);
                         string s = new string(' ', count);
 
                         char previous = '\0';
-                        if (srcStart + count < sentence.G.Length)
+                        if (srcStart + count < sentence.Text.Length)
                         {
-                            previous = sentence.G[srcStart + count];
+                            previous = sentence.Text[srcStart + count];
                         }
                         
-                        sentence.G = sentence.G.Remove(srcStart, count);
-                        sentence.G = sentence.G.Insert(srcStart, s);
+                        sentence.Text = sentence.Text.Remove(srcStart, count);
+                        sentence.Text = sentence.Text.Insert(srcStart, s);
 
                         // An item at the very start of the sentence moves the start past it, plus
                         // one when a newline follows it.
                         if (bsi.AbsoluteStart == sentence.Start)
                         {
-                            if (bsi.AbsoluteEnd < sentence.Z)
+                            if (bsi.AbsoluteEnd < sentence.End)
                             {
                                 sentence.Start = bsi.AbsoluteEnd;
                                 if ('\n' == previous)
@@ -208,23 +208,23 @@ namespace A
                                 }
                                 // The text loses the same characters, so its offsets stay those of
                                 // the script counted from the start.
-                                sentence.G = sentence.G.Substring(sentence.Start - bsi.AbsoluteStart);
+                                sentence.Text = sentence.Text.Substring(sentence.Start - bsi.AbsoluteStart);
                             }
                         }
                     }
                     // Nothing is left to say when the blanked items were all of it (a cue before a
                     // parenthetical).
-                    if (sentence.G.Trim().Length == 0)
+                    if (sentence.Text.Trim().Length == 0)
                     {
                         return;
                     }
 
-                    List<BaseScriptItem> items = ScriptController.Current.RaisePronunciationItemsRequested(this, sentence.Start, sentence.Z);
-                    foreach (PronunciationItem item in Pronunciations.Dictionary.FindItems(sentence.G))
+                    List<BaseScriptItem> items = ScriptController.Current.RaisePronunciationItemsRequested(this, sentence.Start, sentence.End);
+                    foreach (PronunciationItem item in Pronunciations.Dictionary.FindItems(sentence.Text))
                     {
                         // Dictionary words are matched case-insensitively, and the search resumes
                         // after each match.
-                        int index = sentence.G.ToLower().IndexOf(item.Word.ToLower());
+                        int index = sentence.Text.ToLower().IndexOf(item.Word.ToLower());
                         while (index != -1)
                         {
                             int start = index + sentence.Start;
@@ -249,18 +249,18 @@ namespace A
                                 int endCompare = end - sentence.Start;
                                 int startCompare = start - sentence.Start - 1;
                                 bool goodToGo2 = true;
-                                bool outOfBounds = endCompare >= sentence.G.Length;
+                                bool outOfBounds = endCompare >= sentence.Text.Length;
                                 bool outOfBounds2 = startCompare < 0;
                                 if (!outOfBounds)
                                 {
-                                    if (Char.IsLetter(sentence.G[endCompare]))
+                                    if (Char.IsLetter(sentence.Text[endCompare]))
                                     {
                                         goodToGo2 = false;
                                     }
                                 }
                                 if (goodToGo2 && !outOfBounds2)
                                 {
-                                    if (Char.IsLetter(sentence.G[startCompare]))
+                                    if (Char.IsLetter(sentence.Text[startCompare]))
                                     {
                                         goodToGo2 = false;
                                     }
@@ -273,11 +273,11 @@ namespace A
                                     items.Add(item2);
                                 }
                             }
-                            index = sentence.G.ToLower().IndexOf(item.Word.ToLower(), index + item.Word.Length);
+                            index = sentence.Text.ToLower().IndexOf(item.Word.ToLower(), index + item.Word.Length);
                         }
                     }
                     items.Sort();
-                    int textLength = sentence.G.Length;
+                    int textLength = sentence.Text.Length;
                     // Replacements run from the last item back, so earlier offsets stay valid when
                     // spoken forms differ in length.
                     for (int i = items.Count - 1; i >= 0; --i)
@@ -288,8 +288,8 @@ namespace A
                         int length = item.AbsoluteEnd - item.AbsoluteStart;
                         if (location >= 0 && (location + length) <= textLength)
                         {
-                            sentence.G = sentence.G.Remove(location, length);
-                            sentence.G = sentence.G.Insert(location, p);
+                            sentence.Text = sentence.Text.Remove(location, length);
+                            sentence.Text = sentence.Text.Insert(location, p);
                         }
                     }
 
@@ -301,18 +301,18 @@ namespace A
                     // rebuilt.
                     int maxWritten = 5000;
                     // The effect chain is rebuilt only when the character differs from nv.
-                    if (nv == null
-                        || character.ID != nv.ID)
+                    if (_playingCharacterItem == null
+                        || character.ID != _playingCharacterItem.ID)
                     {
-                        nh.U(true);
-                        nh.G(voice.PitchShift);
-                        nh.O(voice.Timbre, voice.TimbreStrength);
-                        nh.J();
+                        mySin.U(true);
+                        mySin.G(voice.PitchShift);
+                        mySin.O(voice.Timbre, voice.TimbreStrength);
+                        mySin.J();
                         foreach (EffectItem item in voice.Effects)
                         {
                             foreach (PostEffect postEffect in item.EffectsList)
                             {
-                                nh.G(postEffect);
+                                mySin.G(postEffect);
                                 if (postEffect.EffectsType == EffectType.Echo)
                                 {
                                     maxWritten += 10050;
@@ -325,10 +325,10 @@ namespace A
                                 }
                             }
                         }
-                        nh.G(voice.GlobalEQ);
-                        nh.S(voice.TDMode);
-                        nh.Z(voice.SpectralEnvelope);
-                        nv = character;
+                        mySin.G(voice.GlobalEQ);
+                        mySin.S(voice.TDMode);
+                        mySin.Z(voice.SpectralEnvelope);
+                        _playingCharacterItem = character;
                     }
                     // Dialogue is synthesized for standard and parenthetical-end sentences, and
                     // narration for anything but an act break.
@@ -336,9 +336,9 @@ namespace A
                         && (SentenceItemType.Standard == sentence.Kind || SentenceItemType.ParentheticalEnd == sentence.Kind))
                         || (characterID == VoiceTools.NarratorId && sentence.Kind != SentenceItemType.ActBreak))
                     {
-                            string remainingText = sentence.G;
+                            string remainingText = sentence.Text;
                             int written = 0;
-                            byte[] xq = this.G(sentence, voice, maxWritten, ref written);
+                            byte[] pcm = this.SynthesizeSentence(sentence, voice, maxWritten, ref written);
                             bool filter = false;
                             // A parenthetical start beginning with StringTable.G(2211) is synthesized but
                             // not queued.
@@ -349,16 +349,16 @@ namespace A
                                     filter = true;
                                 }
                             }
-                            if (xq != null && xq.Length > 0 && !filter)
+                            if (pcm != null && pcm.Length > 0 && !filter)
                             {
-                                my.Add(new WP(focusargablah, xq, written,
-                                    sentence.Start, sentence.Z));
+                                speechSegments.Add(new SpeechSegment(scriptItem, pcm, written,
+                                    sentence.Start, sentence.End));
                             }
                             // The queue is played and emptied per sentence.
-                            if (my.Count > 0)
+                            if (speechSegments.Count > 0)
                             {
-                                this.QueueAudio(my, voice);
-                                my.Clear();
+                                this.QueueAudio(speechSegments, voice);
+                                speechSegments.Clear();
                             }
                     }
                 }
@@ -366,68 +366,68 @@ namespace A
             else
             {
                 new VoiceItem(StringTable.G(1684));
-                nh.U(false);
+                mySin.U(false);
                 // nv is cleared so the next spoken sentence rebuilds the chain. pf is set before
                 // playback so clip data arrives in bjx.
-                nv = null;
-                pf = bjx;
-                Z(sentence);
+                _playingCharacterItem = null;
+                clipReadCallback = OnClipDataRead;
+                PlayVoiceOver(sentence);
             }
         }
 
-        void bjx(int bytesRead)
+        void OnClipDataRead(int bytesRead)
         {
             // Zero bytes marks the end of the clip and releases the WaitOne in S.
             if (bytesRead == 0)
             {
-                bool result = pg.Set();
+                bool result = clipDoneEvent.Set();
             }
             else
             {
-                if (!ns)
+                if (!_stopRequested)
                 {
                     // Chunks are appended to pj at pk until the quarter-second threshold sends
                     // them.
-                    ph.CopyTo(pj, pk);
-                    pk += bytesRead;
+                    buffer.CopyTo(m_RiffBuffPtr, m_RIFFBuffPtrPos);
+                    m_RIFFBuffPtrPos += bytesRead;
                     // totalLength is one second of output in bytes: at 44100 Hz, 2 channels and 16
                     // bits it is 176400. A block is sent once a quarter second, 44100 bytes, has
                     // built up.
                     int totalLength = (int)(UserSettings.Default.SampleRate * UserSettings.Default.Channels * (UserSettings.Default.BitsPerSample / 8));
-                    if (pk >= (totalLength / 4))
+                    if (m_RIFFBuffPtrPos >= (totalLength / 4))
                     {
-                        VoiceTools.ApplyGain(ref pj, pk, nl);
+                        VoiceTools.ApplyGain(ref m_RiffBuffPtr, m_RIFFBuffPtrPos, m_setVolumeTo);
                         // The wait is the block's play time less 60 ms; 44100 of 176400 bytes
                         // gives 250 - 60 = 190 ms.
-                        long waitTime = (int)(((double)pk / totalLength) * 1000) - 60;
+                        long waitTime = (int)(((double)m_RIFFBuffPtrPos / totalLength) * 1000) - 60;
                         DateTime processingStart = DateTime.Now;
-                        nh.G(pl.AddrOfPinnedObject(), (int)pk);
+                        mySin.G(m_RiffHandle.AddrOfPinnedObject(), (int)m_RIFFBuffPtrPos);
                         
                         // When nk is set and nh.a_ is false, the output is started and the method
                         // returns at once. The bytes were sent, so pk is cleared.
-                        if (nk)
+                        if (outputStartPending)
                         {
-                            if (!nh.a_)
+                            if (!mySin.a_)
                             {
-                                nh.Z();
-                                nk = false;
-                                pk = 0;
+                                mySin.Z();
+                                outputStartPending = false;
+                                m_RIFFBuffPtrPos = 0;
                                 return;
                             }
                         }
 
-                        int oldPos = pn;
-                        int increment = pm;
+                        int endPos = clipEnd;
+                        int startPos = clipStart;
                         TimeSpan psetspan = DateTime.Now - processingStart;
                         long psetTime = waitTime - (long)psetspan.TotalMilliseconds;
                         while (psetTime > 0)
                         {
-                            TimeSpan processingTime = DateTime.Now - pu;
-                            double percentage = processingTime.TotalMilliseconds / pp;
+                            TimeSpan processingTime = DateTime.Now - clipStartTime;
+                            double percentage = processingTime.TotalMilliseconds / clipDuration;
                             // Position moves linearly from pm to pn as the time since pu
                             // approaches pp.
-                            int newPos = (int)(((oldPos - increment) * percentage) + increment);
-                            Z(newPos);
+                            int newPos = (int)(((endPos - startPos) * percentage) + startPos);
+                            UpdateSubtitle(newPos);
                             Image img = ScriptController.Current.RaiseThumbnailRequested(this, (float)newPos, 320, 240);
                             ScriptController.Current.RaiseFrameChanged(this, img);
                             ScriptController.Current.RaiseLocationChanged(this, newPos);
@@ -440,57 +440,57 @@ namespace A
                             psetspan = DateTime.Now - processingStart;
                             psetTime = waitTime - (long)psetspan.TotalMilliseconds;
                         }
-                        pk = 0;
+                        m_RIFFBuffPtrPos = 0;
                     }
                 }
             }
         }
 
-        void Z(YC sentence)
+        void PlayVoiceOver(SentenceItem sentence)
         {
             if (sentence.FromArchive)
             {
-                U(sentence);
+                PlayArchiveClip(sentence);
             }
             else
             {
-                S(sentence);
+                PlayClipFile(sentence);
             }
         }
         
-        void U(YC sentence)
+        void PlayArchiveClip(SentenceItem sentence)
         {
             // wordCount is the text range the clip covers. nx and nw are reset so subtitles start
             // again from this sentence.
-            int wordCount = sentence.Z - sentence.Start;
-            nx = -1;
-            nw = -1;
-            ScriptController.Current.RaiseSelectRangeRequested(this, sentence.Start, wordCount + 1, true);
-            Z(sentence.Start);
+            int rangeLength = sentence.End - sentence.Start;
+            _idxOfCurSpeechTokenEnd = -1;
+            _idxOfCurSpeechToken = -1;
+            ScriptController.Current.RaiseSelectRangeRequested(this, sentence.Start, rangeLength + 1, true);
+            UpdateSubtitle(sentence.Start);
 
             Image img = ScriptController.Current.RaiseThumbnailRequested(this, (float)sentence.Start, 320, 240);
             ScriptController.Current.RaiseFrameChanged(this, img);
             ScriptController.Current.RaiseLocationChanged(this, sentence.Start);
             
             
-            ZipPathList na = new ZipPathList(m_);
-            if (na.Contains(sentence.ClipFile))
+            ZipPathList archive = new ZipPathList(ProjectFileName);
+            if (archive.Contains(sentence.ClipFile))
             {
                 int windowSize = 22050;
                 int bufferSize = 44100 * 2;
-                ph = new byte[bufferSize];
-                byte[] assumingStereo = new byte[bufferSize];
-                if (pi.IsAllocated)
+                buffer = new byte[bufferSize];
+                byte[] silence = new byte[bufferSize];
+                if (bufferHandle.IsAllocated)
                 {
-                    pi.Free();
+                    bufferHandle.Free();
                 }
 
-                pi = GCHandle.Alloc(ph, GCHandleType.Pinned);
+                bufferHandle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
                 Stream stream = null;
                 try
                 {
                 
-                    MemoryStream ms = na.Read(sentence.ClipFile);
+                    MemoryStream ms = archive.Read(sentence.ClipFile);
                     if (ms != null)
                     {
                         if (A.SoundClips.IsWave(ms))
@@ -507,20 +507,20 @@ namespace A
 
                             // The clip is fed in chunks of 22050 bytes, an eighth of a second at that
                             // rate, with a 60 ms pause after each.
-                            int read = stream.Read(ph, 0, windowSize);
+                            int read = stream.Read(buffer, 0, windowSize);
                             TimeSpan elapsed;
                             while (read > 0)
                             {
-                                VoiceTools.ApplyGain(ref ph, read, nl);
-                                nh.G(pi.AddrOfPinnedObject(), read);
+                                VoiceTools.ApplyGain(ref buffer, read, m_setVolumeTo);
+                                mySin.G(bufferHandle.AddrOfPinnedObject(), read);
                             
                                 bool stopped = false;
-                                if (nk)
+                                if (outputStartPending)
                                 {
-                                    if (!nh.a_)
+                                    if (!mySin.a_)
                                     {
-                                        nh.Z();
-                                        nk = false;
+                                        mySin.Z();
+                                        outputStartPending = false;
                                         stopped = true;
                                     }
                                 }
@@ -528,10 +528,10 @@ namespace A
                                 {
                                     Thread.Sleep(60);
                                 }
-                                read = stream.Read(ph, 0, windowSize);
+                                read = stream.Read(buffer, 0, windowSize);
                                 total += read;
-                                int position = (int)(percentage * wordCount) + sentence.Start;
-                                Z(position);
+                                int position = (int)(percentage * rangeLength) + sentence.Start;
+                                UpdateSubtitle(position);
                                 img = ScriptController.Current.RaiseThumbnailRequested(this, (float)position, 320, 240);
                                 ScriptController.Current.RaiseFrameChanged(this, img);
                                 ScriptController.Current.RaiseLocationChanged(this, position);
@@ -540,16 +540,16 @@ namespace A
 
                             // assumingStereo is all zeros, so this sends 4800 bytes of silence after
                             // the clip.
-                            assumingStereo.CopyTo(ph, 0);
-                            nh.G(pi.AddrOfPinnedObject(), 4800);
+                            silence.CopyTo(buffer, 0);
+                            mySin.G(bufferHandle.AddrOfPinnedObject(), 4800);
 
                             elapsed = DateTime.Now - startTime;
                             // Keeps the highlight moving until the clip's computed duration has
                             // passed.
                             while (elapsed.TotalMilliseconds < duration)
                             {
-                                int position = (int)(percentage * wordCount) + sentence.Start;
-                                Z(position);
+                                int position = (int)(percentage * rangeLength) + sentence.Start;
+                                UpdateSubtitle(position);
                                 percentage = (float)(elapsed.TotalMilliseconds / duration);
                             
                                 img = ScriptController.Current.RaiseThumbnailRequested(this, (float)position, 320, 240);
@@ -559,9 +559,9 @@ namespace A
                                 Thread.Sleep(60);
                                 elapsed = DateTime.Now - startTime;
                             }
-                            img = ScriptController.Current.RaiseThumbnailRequested(this, (float)sentence.Z, 320, 240);
+                            img = ScriptController.Current.RaiseThumbnailRequested(this, (float)sentence.End, 320, 240);
                             ScriptController.Current.RaiseFrameChanged(this, img);
-                            ScriptController.Current.RaiseLocationChanged(this, sentence.Z);
+                            ScriptController.Current.RaiseLocationChanged(this, sentence.End);
                         }
                     }
                 }
@@ -572,26 +572,26 @@ namespace A
                     {
                         stream.Close();
                     }
-                    pi.Free();
+                    bufferHandle.Free();
                 }
             }
         }
 
-        void S(YC sentence)
+        void PlayClipFile(SentenceItem sentence)
         {
             Image img = null;
-            SO so = new SO();
-            if (so.G(sentence.ClipFile))
+            SO soundFile = new SO();
+            if (soundFile.G(sentence.ClipFile))
             {
                 try
                 {
-                    pm = sentence.Start;
-                    pn = sentence.Z;
-                    po = (float)pm;
-                    pp = so.bio();
-                    pu = DateTime.Now;
+                    clipStart = sentence.Start;
+                    clipEnd = sentence.End;
+                    clipPosition = (float)clipStart;
+                    clipDuration = soundFile.bio();
+                    clipStartTime = DateTime.Now;
                     int bits, channels, sampleRate;
-                    so.G(out bits, out channels, out sampleRate);
+                    soundFile.G(out bits, out channels, out sampleRate);
                     // A clip whose format differs from the output is converted, then its format is
                     // read again. Only 16-bit, 44100 Hz clips with the output's channel count are
                     // played.
@@ -599,10 +599,10 @@ namespace A
                         || UserSettings.Default.Channels != channels
                         || (int)UserSettings.Default.SampleRate != sampleRate)
                     {
-                        bool result = so.G(UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate);
+                        bool result = soundFile.G(UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate);
                     }
                 
-                    so.G(out bits, out channels, out sampleRate);
+                    soundFile.G(out bits, out channels, out sampleRate);
 
                     if (16 == bits)
                     {
@@ -613,73 +613,73 @@ namespace A
                                 // The buffer holds two seconds of audio: 44100 * 2 * 2 * 2 = 352800
                                 // bytes with two channels. pj is twice that size.
                                 int size = sampleRate * channels * (bits / 8) * 2;
-                                ph = new byte[size];
-                                pj = new byte[size * 2];
-                                byte[] assumingStereo = new byte[size];
+                                buffer = new byte[size];
+                                m_RiffBuffPtr = new byte[size * 2];
+                                byte[] silence = new byte[size];
                             
-                                if (pi.IsAllocated)
+                                if (bufferHandle.IsAllocated)
                                 {
-                                    pi.Free();
+                                    bufferHandle.Free();
                                 }
 
-                                pi = GCHandle.Alloc(ph, GCHandleType.Pinned);
-                                if (pl.IsAllocated)
+                                bufferHandle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
+                                if (m_RiffHandle.IsAllocated)
                                 {
-                                    pl.Free();
+                                    m_RiffHandle.Free();
                                 }
-                                pl = GCHandle.Alloc(pj, GCHandleType.Pinned);
+                                m_RiffHandle = GCHandle.Alloc(m_RiffBuffPtr, GCHandleType.Pinned);
 
-                                ScriptController.Current.RaiseSelectRangeRequested(this, sentence.Start, sentence.Z - sentence.Start + 1, true);
-                                img = ScriptController.Current.RaiseThumbnailRequested(this, (float)pm, 320, 240);
+                                ScriptController.Current.RaiseSelectRangeRequested(this, sentence.Start, sentence.End - sentence.Start + 1, true);
+                                img = ScriptController.Current.RaiseThumbnailRequested(this, (float)clipStart, 320, 240);
                                 ScriptController.Current.RaiseFrameChanged(this, img);
-                                ScriptController.Current.RaiseLocationChanged(this, pm);
-                                if (so.G(pi.AddrOfPinnedObject(), size, pf))
+                                ScriptController.Current.RaiseLocationChanged(this, clipStart);
+                                if (soundFile.G(bufferHandle.AddrOfPinnedObject(), size, clipReadCallback))
                                 {
                                     // bjx sets pg on the final zero-byte read, and WaitOne blocks
                                     // until then.
-                                    pg = new AutoResetEvent(false);
-                                    if (so.bin())
+                                    clipDoneEvent = new AutoResetEvent(false);
+                                    if (soundFile.bin())
                                     {
-                                        bool result = pg.WaitOne();
-                                        so.Z();
-                                        pi.Free();
+                                        bool result = clipDoneEvent.WaitOne();
+                                        soundFile.Z();
+                                        bufferHandle.Free();
                                     }
                                     // Bytes still below the quarter-second threshold remain in pj and
                                     // are sent here.
-                                    if (pk > 0)
+                                    if (m_RIFFBuffPtrPos > 0)
                                     {
-                                        nh.G(pl.AddrOfPinnedObject(), (int)pk);
-                                        pk = 0;
+                                        mySin.G(m_RiffHandle.AddrOfPinnedObject(), (int)m_RIFFBuffPtrPos);
+                                        m_RIFFBuffPtrPos = 0;
                                     }
 
-                                    TimeSpan t1 = DateTime.Now - pu;
-                                    int howLong = (int)(pp - t1.TotalMilliseconds);
+                                    TimeSpan t1 = DateTime.Now - clipStartTime;
+                                    int howLong = (int)(clipDuration - t1.TotalMilliseconds);
                                     while (howLong > 0)
                                     {
-                                        double percentage = t1.TotalMilliseconds / pp;
-                                        int position = (int)(((pn - pm) * percentage) + pm);
-                                        Z(position);
+                                        double percentage = t1.TotalMilliseconds / clipDuration;
+                                        int position = (int)(((clipEnd - clipStart) * percentage) + clipStart);
+                                        UpdateSubtitle(position);
                                         img = ScriptController.Current.RaiseThumbnailRequested(this, (float)position, 320, 240);
                                         ScriptController.Current.RaiseFrameChanged(this, img);
                                         ScriptController.Current.RaiseLocationChanged(this, position);
-                                        t1 = DateTime.Now - pu;
-                                        howLong = (int)(pp - t1.TotalMilliseconds);
-                                        int sleptAlready = 60;
-                                        sleptAlready = Math.Min(howLong, 60);
-                                        if (sleptAlready > 0)
+                                        t1 = DateTime.Now - clipStartTime;
+                                        howLong = (int)(clipDuration - t1.TotalMilliseconds);
+                                        int sleepTime = 60;
+                                        sleepTime = Math.Min(howLong, 60);
+                                        if (sleepTime > 0)
                                         {
-                                            Thread.Sleep(sleptAlready);
+                                            Thread.Sleep(sleepTime);
                                         }
                                     }
                                 
-                                    assumingStereo.CopyTo(pj, 0);
-                                    nh.G(pl.AddrOfPinnedObject(), 4800);
+                                    silence.CopyTo(m_RiffBuffPtr, 0);
+                                    mySin.G(m_RiffHandle.AddrOfPinnedObject(), 4800);
                                     Thread.Sleep(60);
 
-                                    img = ScriptController.Current.RaiseThumbnailRequested(this, (float)pn, 320, 240);
+                                    img = ScriptController.Current.RaiseThumbnailRequested(this, (float)clipEnd, 320, 240);
                                     ScriptController.Current.RaiseFrameChanged(this, img);
-                                    ScriptController.Current.RaiseLocationChanged(this, pn);
-                                    pl.Free();
+                                    ScriptController.Current.RaiseLocationChanged(this, clipEnd);
+                                    m_RiffHandle.Free();
                                 }
                             }
 
@@ -690,36 +690,36 @@ namespace A
                 {
                     // so.G() runs whenever the clip opened, even when the format check failed or
                     // playback was stopped during the clip.
-                    so.G();
-                    if (pg != null)
+                    soundFile.G();
+                    if (clipDoneEvent != null)
                     {
-                        pg.Close();
-                        pg = null;
+                        clipDoneEvent.Close();
+                        clipDoneEvent = null;
                     }
                 }
             }
         }
 
-        void Z(int position)
+        void UpdateSubtitle(int position)
         {
-            if (mu.ShowSubtitles)
+            if (works.ShowSubtitles)
             {
                 // A new subtitle is fetched only once position reaches nx, the end of the subtitle
                 // shown.
-                if (position >= nx)
+                if (position >= _idxOfCurSpeechTokenEnd)
                 {
-                    nx = position - 1;
+                    _idxOfCurSpeechTokenEnd = position - 1;
                     string text = String.Empty;
-                    if (np.Length > position + 1)
+                    if (playLine.Length > position + 1)
                     {
                         // GetSubtitle reads from nx and moves it. nw becomes the subtitle start and nx
                         // its end.
-                        text = VoiceTools.GetSubtitle(np, ref nx);
+                        text = VoiceTools.GetSubtitle(playLine, ref _idxOfCurSpeechTokenEnd);
                     }
                     if (text.Length > 0)
                     {
-                        nw = nx + 1;
-                        nx = nw + text.Length;
+                        _idxOfCurSpeechToken = _idxOfCurSpeechTokenEnd + 1;
+                        _idxOfCurSpeechTokenEnd = _idxOfCurSpeechToken + text.Length;
                         text = text.Trim();
                         // Text starting with either marker is replaced by StringTable.G(2268), the same
                         // text shown when nothing is found.
@@ -745,12 +745,12 @@ namespace A
             }
         }
 
-        void G(BaseScriptItem item, bool force)
+        void LookUpItemVoice(BaseScriptItem item, bool force)
         {
             Guid characterID = VoiceTools.NarratorId;
             if (ScriptElementType.Dialogue == item.ElementType
                 || force
-                || mu.SpeakNarration)
+                || works.SpeakNarration)
             {
                 if (ScriptElementType.Dialogue == item.ElementType)
                 {
@@ -760,11 +760,11 @@ namespace A
             }
         }
 
-        void Z(object sender, string text, int start, int end)
+        void FindInEditor(object sender, string text, int start, int end)
         {
             if (this.InvokeRequired)
             {
-                TextRangeChangedHandler callback = new TextRangeChangedHandler(this.Z);
+                TextRangeChangedHandler callback = new TextRangeChangedHandler(this.FindInEditor);
                 this.BeginInvoke(callback, new object[] { sender, text, start, end });
             }
             else
@@ -774,11 +774,11 @@ namespace A
             }
         }
 
-        void Z(object sender, int start, int length, bool flag)
+        void SelectRange(object sender, int start, int length, bool flag)
         {
             if (this.InvokeRequired)
             {
-                SelectRangeHandler callback = new SelectRangeHandler(this.Z);
+                SelectRangeHandler callback = new SelectRangeHandler(this.SelectRange);
                 this.BeginInvoke(callback, new object[] { sender, start, length, flag });
             }
             else
@@ -792,10 +792,10 @@ namespace A
             }
         }
 
-        public void GD()
+        public void EstimateTotalSpeechTime()
         {
             int totalTime = 0;
-            foreach (BaseScriptItem bsi in mx.Actions)
+            foreach (BaseScriptItem bsi in scriptData.Actions)
             {
                 if (bsi.ElementType == ScriptElementType.Dialogue)
                 {
@@ -804,7 +804,7 @@ namespace A
                     CharacterItem ch = ScriptController.Current.RaiseCharacterRequested(this, dlg.CharacterID);
                     // Offsets in mx.j_ must match rj.Text, or Substring throws.
                     string txt = scriptEditor.Text.Substring(bsi.AbsoluteStart, bsi.AbsoluteEnd - bsi.AbsoluteStart);
-                    int speechTime = G(txt, ch.Voice);
+                    int speechTime = EstimateSpeechTime(txt, ch.Voice);
                     totalTime += speechTime;
                 }
             }
@@ -814,7 +814,7 @@ namespace A
         /// Estimates speaking time in ms by synthesizing into memory with the voice's rate and
         /// volume.
         /// </summary>
-        public int G(string text, VoiceItem voice)
+        public int EstimateSpeechTime(string text, VoiceItem voice)
         {
             int estimatedTime = 0;
             SpeechSynthesizer spSynth = new SpeechSynthesizer();
@@ -823,15 +823,15 @@ namespace A
                 spSynth.Rate = voice.Speed;
                 // The voice volume is scaled by nl and capped at 100, the top of the synthesizer's
                 // range.
-                int volume = (int)(voice.Volume * this.nl);
+                int volume = (int)(voice.Volume * this.m_setVolumeTo);
                 spSynth.Volume = Math.Min(volume, 100);
-                NP npVoice = voiceManagement.FindVoice(voice.TTSVoiceID);
+                TtsVoice npVoice = voiceManagement.FindVoice(voice.TTSVoiceID);
                 // An unknown voice ID falls back to ng, as in synthesis.
                 if (npVoice == null)
                 {
                     npVoice = m_WorkingSpeechSynthRef;
                 }
-                VoiceInfo vInfo = VoiceTools.FindInstalledVoice(spSynth, npVoice.Z);
+                VoiceInfo vInfo = VoiceTools.FindInstalledVoice(spSynth, npVoice.Id);
                 spSynth.SelectVoice(vInfo.Name);
                 using (MemoryStream memStream = new MemoryStream())
                 {
@@ -841,23 +841,23 @@ namespace A
                     using (MemoryStream ms = VoiceTools.ConvertToPcm(1, memStream))
                     {
                         ms.Seek(0, SeekOrigin.Begin);
-                        byte[] tackleMe = ms.ToArray();
+                        byte[] samples = ms.ToArray();
 
-                        int size = tackleMe.Length;
+                        int size = samples.Length;
                         // Trailing zero bytes are trimmed. A tail of 11025 bytes is kept after the
                         // last nonzero byte, or 22050 for output under 88100 bytes, never past the
                         // end. All-zero output keeps its full length.
-                        for (int i = tackleMe.Length - 1; i >= 0; --i)
+                        for (int i = samples.Length - 1; i >= 0; --i)
                         {
-                            if (0 != tackleMe[i])
+                            if (0 != samples[i])
                             {
                                 int xtra = 11025;
-                                if (tackleMe.Length < 88100)
+                                if (samples.Length < 88100)
                                 {
                                     xtra = 22050;
                                 }
                                 size = i + xtra;
-                                size = Math.Min(size, tackleMe.Length);
+                                size = Math.Min(size, samples.Length);
                                 break;
                             }
                         }
@@ -879,21 +879,21 @@ namespace A
             return estimatedTime;
         }
 
-        byte[] G(YC sentence, VoiceItem voice, int padding, ref int milliseconds)
+        byte[] SynthesizeSentence(SentenceItem sentence, VoiceItem voice, int padding, ref int milliseconds)
         {
             milliseconds = 0;
-            byte[] xq = null;
+            byte[] pcm = null;
             SpeechSynthesizer spSynth = new SpeechSynthesizer();
             try
             {
                 spSynth.Rate = Math.Max(-10, Math.Min(10, voice.Speed + _rateStep));
-                int volume = (int)(voice.Volume * this.nl);
+                int volume = (int)(voice.Volume * this.m_setVolumeTo);
                 spSynth.Volume = Math.Min(volume, 100);
                 char[] separators = new char[] { ' ', '-', '\t' };
-                string[] words = sentence.G.Split(separators, StringSplitOptions.RemoveEmptyEntries);
+                string[] words = sentence.Text.Split(separators, StringSplitOptions.RemoveEmptyEntries);
                 // nt counts every synthesized word, split on space, hyphen and tab.
                 _rateAdjustCharCount += words.Length;
-                NP npVoice = voiceManagement.FindVoice(voice.TTSVoiceID);
+                TtsVoice npVoice = voiceManagement.FindVoice(voice.TTSVoiceID);
                 // An unknown voice ID falls back to ng.
                 if (npVoice == null)
                 {
@@ -907,12 +907,12 @@ namespace A
                 }
                 else if (SP.FindStartupOption(16) < 0 && SP.FindStartupOption(17) < 0)
                 {
-                    ErrorDialog dialog = new ErrorDialog(String.Concat(StringTable.G(7972), npVoice.Z, StringTable.G(7949), npVoice.G));
+                    ErrorDialog dialog = new ErrorDialog(String.Concat(StringTable.G(7972), npVoice.Id, StringTable.G(7949), npVoice.Name));
                     DialogResult answer = dialog.ShowDialog();
                 }
-                VoiceInfo vInfo = VoiceTools.FindInstalledVoice(spSynth, npVoice.Z);
+                VoiceInfo vInfo = VoiceTools.FindInstalledVoice(spSynth, npVoice.Id);
                 spSynth.SelectVoice(vInfo.Name);
-                string spokenText = sentence.G;
+                string spokenText = sentence.Text;
                 bool insideTag = false;
                 if (voice.RegVoice)
                 {
@@ -1015,7 +1015,7 @@ namespace A
                         // bytes give a sourceLength of 176400. Adding padding 5000 gives 181400,
                         // and 181400 / 44100 * 1000 / 2 is about 2056 ms.
                         milliseconds = (int)(outputLength / 44100d * 1000d / UserSettings.Default.Channels);
-                        xq = new byte[outputLength * 2];
+                        pcm = new byte[outputLength * 2];
                         int position = 0;
                         float gain = 1f;
                         // The synthesizer volume is capped at 100, so any excess is applied
@@ -1031,23 +1031,23 @@ namespace A
                         // exactly twice sourceLength, so the padding part of xq stays zero.
                         for (int i = 0; i < sourceLength / frameSize; i++)
                         {
-                            xq[position] = samples[i * 2];
-                            xq[position + 2] = xq[position];
+                            pcm[position] = samples[i * 2];
+                            pcm[position + 2] = pcm[position];
                             position++;
-                            xq[position] = samples[i * 2 + 1];
-                            xq[position + 2] = xq[position];
+                            pcm[position] = samples[i * 2 + 1];
+                            pcm[position + 2] = pcm[position];
                             position += 3;
                             if (UserSettings.Default.Channels == 2)
                             {
-                                xq[position] = samples[i * 2];
-                                xq[position + 2] = xq[position];
+                                pcm[position] = samples[i * 2];
+                                pcm[position + 2] = pcm[position];
                                 position++;
-                                xq[position] = samples[i * 2 + 1];
-                                xq[position + 2] = xq[position];
+                                pcm[position] = samples[i * 2 + 1];
+                                pcm[position + 2] = pcm[position];
                                 position += 3;
                             }
                         }
-                        VoiceTools.ApplyGain(ref xq, xq.Length, gain);
+                        VoiceTools.ApplyGain(ref pcm, pcm.Length, gain);
                     }
                 }
             }
@@ -1059,7 +1059,7 @@ namespace A
                 spSynth.Dispose();
             }
 
-            return xq;
+            return pcm;
         }
     }
 }

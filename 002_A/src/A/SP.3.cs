@@ -20,60 +20,60 @@ namespace A
         public string StartupArgument { get; set; }
 
         #region nameless
-        private void QueueAudio(List<WP> segments, VoiceItem voice)
+        private void QueueAudio(List<SpeechSegment> segments, VoiceItem voice)
         {
             int totalLength = 0;
             // segments must hold at least one item: the first and last are read here before any
             // count check below.
             int firstPosition = segments[0].Start;
-            int lastPosition = segments[(segments.Count - 1)].Z;
+            int lastPosition = segments[(segments.Count - 1)].End;
 
-            foreach (WP segment in segments)
+            foreach (SpeechSegment segment in segments)
             {
-                totalLength += segment.G.Length;
+                totalLength += segment.Data.Length;
             }
 
             // -1 means nothing has been queued yet, so the first batch sets nw and nx to one
             // before its first position.
-            if (nw == -1)
+            if (_idxOfCurSpeechToken == -1)
             {
-                nw = firstPosition - 1;
-                nx = nw;
+                _idxOfCurSpeechToken = firstPosition - 1;
+                _idxOfCurSpeechTokenEnd = _idxOfCurSpeechToken;
             }
 
             // All segment bytes are joined into one new buffer, in segment order, so they can be
             // handed over as a single block. For example, segments of 300 and 500 bytes give 800
             // bytes, with the second one starting at offset 300.
-            ni = new byte[totalLength];
+            m_inBuffer = new byte[totalLength];
             int offset = 0;
-            foreach (WP segment in segments)
+            foreach (SpeechSegment segment in segments)
             {
-                for (int index = 0; index < segment.G.Length; index++)
+                for (int index = 0; index < segment.Data.Length; index++)
                 {
                     int target = index + offset;
-                    ni[target] = segment.G[index];
+                    m_inBuffer[target] = segment.Data[index];
                 }
-                offset += segment.G.Length;
+                offset += segment.Data.Length;
             }
 
             // Frees the pin on the previous buffer before nj is pinned again below. Otherwise the
             // old array would stay pinned with no handle left to release it.
-            if (nj.IsAllocated)
+            if (m_inHandle.IsAllocated)
             {
-                nj.Free();
+                m_inHandle.Free();
             }
 
             // pq holds the duration of the previous batch. Before the new batch is shown, the rest
             // of that time is waited out while the position is animated from pr toward ps.
-            if (pq > 0L)
+            if (batchDuration > 0L)
             {
-                TimeSpan elapsed = DateTime.Now - pt;
+                TimeSpan elapsed = DateTime.Now - batchStartTime;
                 // Milliseconds of the previous batch still left, measured from pt, when it
                 // started.
-                long remaining = (long)(pq - elapsed.TotalMilliseconds);
+                long remaining = (long)(batchDuration - elapsed.TotalMilliseconds);
                 int total = (int)remaining;
                 int interval = 30;
-                int distance = ps - pr;
+                int distance = batchEnd - batchStart;
 
                 if (remaining > 0L)
                 {
@@ -82,22 +82,22 @@ namespace A
                         // Linear progress over the wait, which begins at pr when the wait starts.
                         // For example, pr=100, ps=300, total=1000 and remaining=250 give
                         // (1-0.25)*200+100 = 250.
-                        int position = (int)((1f - (float)remaining / (float)total) * distance + pr);
-                        Z(position);
+                        int position = (int)((1f - (float)remaining / (float)total) * distance + batchStart);
+                        UpdateSubtitle(position);
                         Image frame = ScriptController.Current.RaiseThumbnailRequested(this, position, 320, 240);
                         ScriptController.Current.RaiseFrameChanged(this, frame);
                         ScriptController.Current.RaiseLocationChanged(this, position);
                         // Sleeps at most 30 ms, and never past the end of the wait on the last
                         // slice.
                         Thread.Sleep(Math.Min(interval, (int)remaining));
-                        elapsed = DateTime.Now - pt;
-                        remaining = (long)(pq - elapsed.TotalMilliseconds);
+                        elapsed = DateTime.Now - batchStartTime;
+                        remaining = (long)(batchDuration - elapsed.TotalMilliseconds);
                     }
 
                     // The loop can stop short of ps, so the end position is set exactly once the
                     // wait is over.
-                    int endPosition = distance + pr;
-                    Z(endPosition);
+                    int endPosition = distance + batchStart;
+                    UpdateSubtitle(endPosition);
                     Image endFrame = ScriptController.Current.RaiseThumbnailRequested(this, endPosition, 320, 240);
                     ScriptController.Current.RaiseFrameChanged(this, endFrame);
                     ScriptController.Current.RaiseLocationChanged(this, endPosition);
@@ -105,9 +105,9 @@ namespace A
             }
 
             // Start time of this batch, read by the next call to work out its remaining time.
-            pt = DateTime.Now;
+            batchStartTime = DateTime.Now;
 
-            Z(firstPosition);
+            UpdateSubtitle(firstPosition);
             Image firstFrame = ScriptController.Current.RaiseThumbnailRequested(this, firstPosition, 320, 240);
             ScriptController.Current.RaiseFrameChanged(this, firstFrame);
             // The range is inclusive: positions 10 to 19 give a length of 10.
@@ -115,31 +115,31 @@ namespace A
 
             // The buffer stays pinned until the next call frees it, because nh receives only its
             // raw address.
-            nj = GCHandle.Alloc(ni, GCHandleType.Pinned);
-            nh.G(nj.AddrOfPinnedObject(), totalLength);
+            m_inHandle = GCHandle.Alloc(m_inBuffer, GCHandleType.Pinned);
+            mySin.G(m_inHandle.AddrOfPinnedObject(), totalLength);
 
             // One-shot flag: nh.Z() runs only after the first buffer following nk being set.
-            if (nk)
+            if (outputStartPending)
             {
-                nh.Z();
-                nk = false;
+                mySin.Z();
+                outputStartPending = false;
             }
 
             // Start, end and total duration of this batch are kept for the wait at the start of
             // the next call.
-            pr = 0;
-            ps = 0;
-            pq = 0L;
+            batchStart = 0;
+            batchEnd = 0;
+            batchDuration = 0L;
             if (segments.Count > 0)
             {
-                pr = segments[0].Start;
-                foreach (WP segment in segments)
+                batchStart = segments[0].Start;
+                foreach (SpeechSegment segment in segments)
                 {
                     // Summed durations are compared with TotalMilliseconds above, so segment.U
                     // counts in milliseconds.
-                    pq += segment.U;
+                    batchDuration += segment.Duration;
                 }
-                ps = segments[(segments.Count - 1)].Z;
+                batchEnd = segments[(segments.Count - 1)].End;
             }
         }
 
@@ -272,7 +272,7 @@ namespace A
             Close();
         }
 
-        private void About_Click(object sender, EventArgs e)
+        private void ShowInfoDialog_Click(object sender, EventArgs e)
         {
             AboutDialog dialog = new AboutDialog();
             dialog.ShowDialog();
@@ -283,9 +283,9 @@ namespace A
             scriptEditor.Clear();
             // The non-short-circuit & evaluates both sides, so mx.j_.Count is read even when the
             // import fails.
-            if (ImportScript(string.Empty) & mx.Actions.Count > 0)
+            if (ImportScript(string.Empty) & scriptData.Actions.Count > 0)
             {
-                BaseScriptItem firstItem = mx.Actions[0];
+                BaseScriptItem firstItem = scriptData.Actions[0];
                 // The length is capped at the editor text length, so a stale item end cannot run
                 // Substring past a short text.
                 int length = firstItem.AbsoluteEnd - firstItem.AbsoluteStart;
@@ -313,8 +313,8 @@ namespace A
                     }
                 }
                 name = VoiceTools.SanitizeFileName(name);
-                oh = name + StringTable.G(6779);
-                UpdateTitle(oh);
+                m_projectFileName = name + StringTable.G(6779);
+                UpdateTitle(m_projectFileName);
             }
         }
 
@@ -322,7 +322,7 @@ namespace A
         {
             bool imported = false;
 
-            ScriptImportForm importDialog = new ScriptImportForm(mx, voiceManagement.Characters, mw, bkd());
+            ScriptImportForm importDialog = new ScriptImportForm(scriptData, voiceManagement.Characters, voices, GetVoices());
 
             // An empty path opens the import dialog with no file preselected.
             if (scriptPath.Length > 0)
@@ -367,16 +367,16 @@ namespace A
 
                     if (importDialog.ScriptTitle.Length > 0)
                     {
-                        mu.Metadata.Title = importDialog.ScriptTitle;
-                        mu.Metadata.Writer = importDialog.ScriptAuthor;
-                        mu.Metadata.Notes = importDialog.ScriptContact;
+                        works.Metadata.Title = importDialog.ScriptTitle;
+                        works.Metadata.Writer = importDialog.ScriptAuthor;
+                        works.Metadata.Notes = importDialog.ScriptContact;
                         if (importDialog.ScriptDate != DateTime.MinValue)
                         {
-                            mu.Metadata.TimeStamp = importDialog.ScriptDate;
+                            works.Metadata.TimeStamp = importDialog.ScriptDate;
                         }
                         string title = VoiceTools.SanitizeFileName(importDialog.ScriptTitle);
-                        oh = title + StringTable.G(6779);
-                        UpdateTitle(oh);
+                        m_projectFileName = title + StringTable.G(6779);
+                        UpdateTitle(m_projectFileName);
                     }
 
                     scriptEditor.SelectionStart = 0;
@@ -385,7 +385,7 @@ namespace A
                     UndoManager.Instance.ClearSavePoint();
                     // Marks the project as never saved to its own file, so the next Save goes
                     // through Save As.
-                    ok = true;
+                    _forceSaveAs = true;
                     VoiceTools.RefreshWindow(this);
                 }
             }
@@ -396,7 +396,7 @@ namespace A
                 CloseProject();
                 if (voiceManagement.Characters.Count == 0)
                 {
-                    I();
+                    AddNarrator();
                 }
             }
             return imported;
@@ -433,7 +433,7 @@ namespace A
 
             // While nm is set, only frames sent by this form itself are shown. A null frame clears
             // the view.
-            if (!nm || sender == this)
+            if (!m_playThreadWasActive || sender == this)
             {
                 if (frame != null)
                 {
@@ -461,7 +461,7 @@ namespace A
                 {
                     // Project images are read as entries of the archive at oh, the current project
                     // path.
-                    ZipPathList archive = new ZipPathList(oh);
+                    ZipPathList archive = new ZipPathList(m_projectFileName);
                     if (archive.Contains(path))
                     {
                         stream = archive.Read(path);
@@ -491,12 +491,12 @@ namespace A
         {
             AudioSettingsDialog settings = new AudioSettingsDialog();
             settings.Owner = this;
-            settings.Engine = nh;
+            settings.Engine = mySin;
 
             settings.ShowDialog(this);
         }
 
-        private void PopulateNames(RZ target, int category)
+        private void PopulateNames(NameList target, int category)
         {
             List<NO> entries = null;
             // Categories 1 to 5 map to WO.bip(3), 4, 5, 2 and 1. Any other category leaves target
@@ -531,22 +531,22 @@ namespace A
                     }
                 }
             }
-            target.G = names;
+            target.Names = names;
         }
 
         private void SaveMenuItem_Click(object sender, EventArgs e)
         {
             // A newly imported project (ok) or one whose file no longer exists always goes through
             // Save As.
-            if (ok || !File.Exists(oh))
+            if (_forceSaveAs || !File.Exists(m_projectFileName))
             {
                 SaveProjectAs();
-                ok = false;
+                _forceSaveAs = false;
                 return;
             }
             if (IsModified)
             {
-                if (!WriteProject(oh, oh))
+                if (!WriteProject(m_projectFileName, m_projectFileName))
                 {
                     return;
                 }
@@ -557,7 +557,7 @@ namespace A
         private void NewMenuItem_Click(object sender, EventArgs e)
         {
             CloseProject();
-            I();
+            AddNarrator();
             CreateNewProject();
         }
 
@@ -590,7 +590,7 @@ namespace A
             progress.MessageText = string.Empty;
             ProjectReader reader = new ProjectReader();
             List<MediaTrack> tracks = new List<MediaTrack>();
-            reader.Init(path, ref mx, ref tracks, voiceManagement.Characters, mu);
+            reader.Init(path, ref scriptData, ref tracks, voiceManagement.Characters, works);
             // The project loads on a worker thread while the modal progress dialog is shown. OK
             // from the dialog means the reader finished.
             Thread worker = new Thread(reader.Start);
@@ -620,15 +620,15 @@ namespace A
             int trackWidth;
             if (!failed)
             {
-                oh = path;
-                UpdateTitle(Path.GetFileName(oh));
-                showMediaTrackMenu.Checked = mu.SpeakNarration;
-                resetMediaMenu.Checked = mu.ShowSubtitles;
-                toggleTrackButton.Checked = mu.SpeakNarration;
-                toggleSpeaktasticButton.Checked = mu.ShowSubtitles;
-                mediaPreview.FrameColor = mu.VideoBackgroundColor.ToColor();
-                S(oh);
-                UpdateTitle(oh);
+                m_projectFileName = path;
+                UpdateTitle(Path.GetFileName(m_projectFileName));
+                showMediaTrackMenu.Checked = works.SpeakNarration;
+                resetMediaMenu.Checked = works.ShowSubtitles;
+                toggleTrackButton.Checked = works.SpeakNarration;
+                toggleSpeaktasticButton.Checked = works.ShowSubtitles;
+                mediaPreview.FrameColor = works.VideoBackgroundColor.ToColor();
+                AddRecentFile(m_projectFileName);
+                UpdateTitle(m_projectFileName);
                 SetModified(false);
                 voiceManagement.RebuildRows();
                 mediaTrackView.LoadTracks(tracks);
@@ -636,8 +636,8 @@ namespace A
             }
             else
             {
-                oh = string.Empty;
-                UpdateTitle(oh);
+                m_projectFileName = string.Empty;
+                UpdateTitle(m_projectFileName);
                 scriptEditor.ClearProject();
                 voiceManagement.ClearCharacters();
                 mediaTrackView.Clear();
@@ -710,21 +710,21 @@ namespace A
             {
                 saveProjectDialog.InitialDirectory = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
             }
-            saveProjectDialog.FileName = oh;
+            saveProjectDialog.FileName = m_projectFileName;
             saveProjectDialog.Filter = StringTable.G(8362);
             if (DialogResult.OK == saveProjectDialog.ShowDialog(this))
             {
                 UserSettings.Default.LastSaveFolder = Path.GetDirectoryName(saveProjectDialog.FileName);
                 // The old path oh is passed as the source, and oh changes only after the write, so
                 // the new file is built from the current project.
-                if (!WriteProject(saveProjectDialog.FileName, oh))
+                if (!WriteProject(saveProjectDialog.FileName, m_projectFileName))
                 {
                     return;
                 }
                 SetModified(false);
-                oh = saveProjectDialog.FileName;
+                m_projectFileName = saveProjectDialog.FileName;
                 UpdateTitle(Path.GetFileName(saveProjectDialog.FileName));
-                S(oh);
+                AddRecentFile(m_projectFileName);
             }
         }
 
@@ -747,23 +747,23 @@ namespace A
                 if (DialogResult.Yes == MessageBox.Show(this, Messages.SAVE_PROJECT_MESSAGE, Messages.SAVE_PROJECT_CAPTION, MessageBoxButtons.YesNo, MessageBoxIcon.Question))
                 {
                     // Same rule as Save: a new import or a missing file always needs Save As.
-                    if (ok || !File.Exists(oh))
+                    if (_forceSaveAs || !File.Exists(m_projectFileName))
                     {
                         SaveProjectAs();
-                        ok = false;
+                        _forceSaveAs = false;
                     }
                     else if (IsModified)
                     {
-                        WriteProject(oh, oh);
+                        WriteProject(m_projectFileName, m_projectFileName);
                         SetModified(false);
                     }
                 }
             }
 
             UndoManager.Instance.Clear();
-            oh = string.Empty;
+            m_projectFileName = string.Empty;
             voiceManagement.ClearCharacters();
-            mx.Clear();
+            scriptData.Clear();
             mediaPreview.ClearImage();
             locationLabel.Text = string.Empty;
             voiceManagement.RebuildRows();
@@ -776,7 +776,7 @@ namespace A
             int panelWidth = ScriptController.Current.RaiseTrackWidthRequested(this) + 10 + 2;
             mediaTrackContainer.Left = mediaTrackContainer.Right - panelWidth;
             mediaTrackContainer.Width = panelWidth;
-            mu = new ProjectOptions();
+            works = new ProjectOptions();
             ShowViewOptions();
 
             // Cleared last, so later callers never prompt again for the project just discarded.
@@ -790,14 +790,14 @@ namespace A
             BaseScriptItem current = scriptEditor.GetSelectedItem();
             if (current != null)
             {
-                Z(this, current);
+                OnShowScriptItem(this, current);
             }
         }
 
         private bool WriteProject(string path, string sourcePath)
         {
             ProjectWriter writer = new ProjectWriter();
-            writer.Setup(path, sourcePath, scriptEditor.Rtf, mx, voiceManagement, mediaTrackView, mu);
+            writer.Setup(path, sourcePath, scriptEditor.Rtf, scriptData, voiceManagement, mediaTrackView, works);
             ProgressDialog progress = new ProgressDialog();
             progress.Title = Messages.WRITING_PROJECT;
             progress.MessageText = string.Empty;
@@ -1051,7 +1051,7 @@ namespace A
             }
 
             // While nm is set, only positions sent by this form update the label.
-            if (nm && sender == this || !nm)
+            if (m_playThreadWasActive && sender == this || !m_playThreadWasActive)
             {
                 // An empty text is skipped, which also avoids dividing by zero.
                 if (scriptEditor.Text.Length > 0)
@@ -1115,7 +1115,7 @@ namespace A
         private void EditMenu_Opening(object sender, EventArgs e)
         {
             // While nm is set, every editing command is disabled.
-            if (nm)
+            if (m_playThreadWasActive)
             {
                 editScriptItemMenu.Enabled = false;
                 selectAllMenuItem.Enabled = false;

@@ -1050,7 +1050,7 @@ namespace A
             this.aboutMenu.ShortcutKeys = System.Windows.Forms.Keys.F1;
             this.aboutMenu.Size = new System.Drawing.Size(256, 22);
             this.aboutMenu.Text = "_about";
-            this.aboutMenu.Click += new System.EventHandler(this.About_Click);
+            this.aboutMenu.Click += new System.EventHandler(this.ShowInfoDialog_Click);
             // 
             // _toolbar
             // 
@@ -1287,7 +1287,7 @@ namespace A
             this.helpTourButton.Size = new System.Drawing.Size(23, 22);
             this.helpTourButton.ToolTipText = "_helpTourToolTip";
             // Same handler as the about menu item, so the toolbar button and F1 both reach GD.
-            this.helpTourButton.Click += new System.EventHandler(this.About_Click);
+            this.helpTourButton.Click += new System.EventHandler(this.ShowInfoDialog_Click);
             // 
             // _statusbar
             // 
@@ -1740,7 +1740,7 @@ namespace A
             this.playButton.TabIndex = 2;
             this.toolTip.SetToolTip(this.playButton, "_scriptReloadToolTip");
             this.playButton.UseVisualStyleBackColor = true;
-            this.playButton.Click += new System.EventHandler(this.playButton_Click);
+            this.playButton.Click += new System.EventHandler(this.playFromCursor_Click);
             // 
             // _mediaControlView
             // 

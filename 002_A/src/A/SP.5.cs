@@ -39,7 +39,7 @@ namespace A
         {
             get
             {
-                return mx.Action;
+                return scriptData.Action;
             }
         }
 
@@ -68,13 +68,13 @@ namespace A
             UpdateRecentFilesMenu();
             ResetEqualizer();
             ResetTimeline();
-            I();
+            AddNarrator();
             ScriptController.Current.StatusChanged += SetStatusText;
             ScriptController.Current.FrameChanged += ShowVideoFrame;
             ScriptController.Current.LocationChanged += UpdateLocation;
             ScriptController.Current.PlaybackStopped += OnPlaybackStopped;
             ScriptController.Current.CharacterRequested += GetCharacter;
-            ScriptController.Current.SelectRangeRequested += Z;
+            ScriptController.Current.SelectRangeRequested += SelectRange;
             ScriptController.Current.StopRequested += OnStopRequest;
             ScriptController.Current.ImageLoadRequested += LoadImage;
             ScriptController.Current.ModifiedChanged += OnModifiedChanged;
@@ -103,7 +103,7 @@ namespace A
                 ScriptController.Current.LocationChanged -= UpdateLocation;
                 ScriptController.Current.PlaybackStopped -= OnPlaybackStopped;
                 ScriptController.Current.CharacterRequested -= GetCharacter;
-                ScriptController.Current.SelectRangeRequested -= Z;
+                ScriptController.Current.SelectRangeRequested -= SelectRange;
                 ScriptController.Current.StopRequested -= OnStopRequest;
                 ScriptController.Current.ImageLoadRequested -= LoadImage;
                 ScriptController.Current.ModifiedChanged -= OnModifiedChanged;
@@ -128,7 +128,7 @@ namespace A
         // except in playback.
         private void OnUndoStackChanged(object sender)
         {
-            if (!nm)
+            if (!m_playThreadWasActive)
             {
                 undoButton.Enabled = !UndoManager.Instance.IsUndoStackEmpty();
                 redoButton.Enabled = !UndoManager.Instance.IsRedoStackEmpty();
@@ -140,22 +140,22 @@ namespace A
         // The worker's run starts with no subtitle shown.
         void ResetSpeechTokenIndexes()
         {
-            nw = -1;
-            nx = -1;
+            _idxOfCurSpeechToken = -1;
+            _idxOfCurSpeechTokenEnd = -1;
         }
 
         // The worker's run has ended: the last queued buffer is no longer pinned.
         void FreeBufferHandle()
         {
-            if (nj.IsAllocated)
+            if (m_inHandle.IsAllocated)
             {
-                nj.Free();
+                m_inHandle.Free();
             }
         }
 
         void ShowPlayScriptItem()
         {
-            ShowScriptItem(no);
+            ShowScriptItem(shownScriptItem);
         }
 
         private void ShowWelcome()
@@ -167,10 +167,10 @@ namespace A
 
         private void fileMenu_DropDownOpening(object sender, EventArgs e)
         {
-            saveMenuItem.Enabled = !nm && IsModified;
-            saveAsMenuItem.Enabled = !nm && scriptEditor.Text.Length > 0;
-            exportBookMenu.Enabled = !nm && scriptEditor.Text.Length > 0;
-            settingsMenuItem.Enabled = !nm;
+            saveMenuItem.Enabled = !m_playThreadWasActive && IsModified;
+            saveAsMenuItem.Enabled = !m_playThreadWasActive && scriptEditor.Text.Length > 0;
+            exportBookMenu.Enabled = !m_playThreadWasActive && scriptEditor.Text.Length > 0;
+            settingsMenuItem.Enabled = !m_playThreadWasActive;
         }
 
         // File > Export and the toolbar's export: the script's text or, through ScriptRenderer, its rendering.
@@ -197,9 +197,9 @@ namespace A
             exportFormats.Clear();
             for (int category = 1; category <= 5; category++)
             {
-                RZ names = new RZ();
+                NameList names = new NameList();
                 PopulateNames(names, category);
-                foreach (string name in names.G)
+                foreach (string name in names.Names)
                 {
                     exportFormats.Add(new KeyValuePair<ScriptRenderer.OutputMode, string>(modes[category - 1], name));
                     filter += "|" + name + "|*.*";
@@ -213,8 +213,8 @@ namespace A
         internal void ExportBook(string file, ScriptRenderer.OutputMode mode, string preset)
         {
             ScriptRenderer renderer = new ScriptRenderer();
-            renderer.VolumeScale = nl;
-            if (!renderer.Open(file, preset, mode, mx, voiceManagement, mediaTrackView, scriptEditor.Text, 0, oh, mu))
+            renderer.VolumeScale = m_setVolumeTo;
+            if (!renderer.Open(file, preset, mode, scriptData, voiceManagement, mediaTrackView, scriptEditor.Text, 0, m_projectFileName, works))
             {
                 return;
             }
@@ -325,7 +325,7 @@ namespace A
                 if (DialogResult.OK == dialog.ShowDialog(this) && dialog.SearchText.Length > 0)
                 {
                     findText = dialog.SearchText;
-                    Z(this, findText, scriptEditor.SelectionStart + scriptEditor.SelectionLength, scriptEditor.TextLength);
+                    FindInEditor(this, findText, scriptEditor.SelectionStart + scriptEditor.SelectionLength, scriptEditor.TextLength);
                     scriptEditor.Focus();
                     scriptEditor.ScrollToCaret();
                 }
@@ -336,26 +336,26 @@ namespace A
         // OpenProject). The project's options are changed, and the four items show them.
         private void showMediaTrackMenu_Click(object sender, EventArgs e)
         {
-            mu.SpeakNarration = !mu.SpeakNarration;
+            works.SpeakNarration = !works.SpeakNarration;
             OnViewOptionChanged();
         }
 
         // tf checks itself on a click.
         private void toggleTrackButton_Click(object sender, EventArgs e)
         {
-            mu.SpeakNarration = toggleTrackButton.Checked;
+            works.SpeakNarration = toggleTrackButton.Checked;
             OnViewOptionChanged();
         }
 
         private void resetMediaMenu_Click(object sender, EventArgs e)
         {
-            mu.ShowSubtitles = !mu.ShowSubtitles;
+            works.ShowSubtitles = !works.ShowSubtitles;
             OnViewOptionChanged();
         }
 
         private void toggleSpeaktasticButton_Click(object sender, EventArgs e)
         {
-            mu.ShowSubtitles = !mu.ShowSubtitles;
+            works.ShowSubtitles = !works.ShowSubtitles;
             OnViewOptionChanged();
         }
 
@@ -370,10 +370,10 @@ namespace A
 
         private void ShowViewOptions()
         {
-            showMediaTrackMenu.Checked = mu.SpeakNarration;
-            toggleTrackButton.Checked = mu.SpeakNarration;
-            resetMediaMenu.Checked = mu.ShowSubtitles;
-            toggleSpeaktasticButton.Checked = mu.ShowSubtitles;
+            showMediaTrackMenu.Checked = works.SpeakNarration;
+            toggleTrackButton.Checked = works.SpeakNarration;
+            resetMediaMenu.Checked = works.ShowSubtitles;
+            toggleSpeaktasticButton.Checked = works.ShowSubtitles;
         }
 
         // The font menu: the editor's font grows and shrinks from its normal size and goes back
@@ -419,12 +419,12 @@ namespace A
         private void editItemMenu_DropDownOpening(object sender, EventArgs e)
         {
             bool script = scriptEditor.TextLength > 0;
-            bool selected = !nm && mediaTrackView.SelectedItem != null;
+            bool selected = !m_playThreadWasActive && mediaTrackView.SelectedItem != null;
             moveItemUpMenu.Enabled = selected;
             moveItemDownMenu.Enabled = selected;
             deleteMediaMenu.Enabled = selected;
             playFromMenu.Enabled = script;
-            importMediaMenu.Enabled = script && !nm;
+            importMediaMenu.Enabled = script && !m_playThreadWasActive;
             setCueItemMenu.Enabled = script && !mediaTrackView.HasCue(scriptEditor.SelectionStart);
             removeCueItemMenu.Enabled = mediaTrackView.HasCue(scriptEditor.SelectionStart);
             gotoCueItemMenu.Enabled = mediaTrackView.NextCue(scriptEditor.SelectionStart) >= 0;
@@ -459,7 +459,7 @@ namespace A
             int cue = mediaTrackView.NextCue(scriptEditor.SelectionStart);
             if (cue >= 0)
             {
-                Z(this, cue, 0, true);
+                SelectRange(this, cue, 0, true);
             }
         }
 
@@ -502,9 +502,9 @@ namespace A
 
         private void playbackMenu_DropDownOpening(object sender, EventArgs e)
         {
-            stopMenu.Enabled = nm;
-            ttsMenu.Enabled = !nm;
-            suspendMenu.Enabled = nm;
+            stopMenu.Enabled = m_playThreadWasActive;
+            ttsMenu.Enabled = !m_playThreadWasActive;
+            suspendMenu.Enabled = m_playThreadWasActive;
         }
 
         // Resume/pause (menu) and the play tool button.
@@ -646,8 +646,8 @@ namespace A
         // The play timer: the level meter shows what the output plays.
         private void playTimer_Tick(object sender, EventArgs e)
         {
-            levelMeter.LeftEnergy = nh.Level;
-            levelMeter.RightEnergy = nh.Level;
+            levelMeter.LeftEnergy = mySin.Level;
+            levelMeter.RightEnergy = mySin.Level;
         }
 
         // The subtitle is shown over the picture.
@@ -664,7 +664,7 @@ namespace A
         // The volume slider: 100 is the voices' own volume.
         private void mediaVolumeSlider_ValueChanged(object sender, int value, bool finalPosition)
         {
-            nl = value / 100f;
+            m_setVolumeTo = value / 100f;
         }
 
         #endregion
@@ -674,8 +674,8 @@ namespace A
         // The update check can be made at any time; help and website out of playback.
         private void helpMenu_DropDownOpening(object sender, EventArgs e)
         {
-            viewHelpFileMenu.Enabled = !nm;
-            visitWebsiteMenu.Enabled = !nm;
+            viewHelpFileMenu.Enabled = !m_playThreadWasActive;
+            visitWebsiteMenu.Enabled = !m_playThreadWasActive;
             checkForUpdatesMenu.Enabled = true;
         }
 
@@ -705,7 +705,7 @@ namespace A
         // state playback leaves them in.
         private void resetMouseButtonsMenu_Click(object sender, EventArgs e)
         {
-            if (!nm)
+            if (!m_playThreadWasActive)
             {
                 ExitPlaybackMode();
             }
@@ -715,9 +715,9 @@ namespace A
         private void debugDumpMenu_Click(object sender, EventArgs e)
         {
             System.Text.StringBuilder dump = new System.Text.StringBuilder();
-            DumpItems(dump, "Spoken items", mx.Actions);
-            DumpItems(dump, "Scene headers", mx.SceneHeaders);
-            DumpItems(dump, "Silent items", mx.Action);
+            DumpItems(dump, "Spoken items", scriptData.Actions);
+            DumpItems(dump, "Scene headers", scriptData.SceneHeaders);
+            DumpItems(dump, "Silent items", scriptData.Action);
             ErrorDialog dialog = new ErrorDialog(dump.ToString());
             dialog.ShowDialog(this);
         }

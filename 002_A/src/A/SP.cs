@@ -16,7 +16,7 @@ using Microsoft.Win32;
 using System.Configuration;
 using System.Globalization;
 using JScriptSout = A.JO;
-using SpeechSynthesizerWrapper = A.NP;
+using SpeechSynthesizerWrapper = A.TtsVoice;
 using SpeechOut = A.JO;
 using AudioSettings = A.OO;
 using ProjectRequestCallback = A.NewVersionHandler;
@@ -28,13 +28,13 @@ namespace A
 {
 	public sealed partial class SP: Form
 	{
-		private ZalriDor.ScreenplayViewer.ProjectHandling.ProjectOptions mu = new ZalriDor.ScreenplayViewer.ProjectHandling.ProjectOptions();
+		private ZalriDor.ScreenplayViewer.ProjectHandling.ProjectOptions works = new ZalriDor.ScreenplayViewer.ProjectHandling.ProjectOptions();
 
 		private const long SN_RATE = 60000L;
 
-		private List<ZalriDor.ScreenplayViewer.VoiceItem> mw = new List<ZalriDor.ScreenplayViewer.VoiceItem>();
-		private ZalriDor.ScreenplayViewer.ScriptVoxData mx = new ZalriDor.ScreenplayViewer.ScriptVoxData();
-		private List<WP> my = new List<WP>();
+		private List<ZalriDor.ScreenplayViewer.VoiceItem> voices = new List<ZalriDor.ScreenplayViewer.VoiceItem>();
+		private ZalriDor.ScreenplayViewer.ScriptVoxData scriptData = new ZalriDor.ScreenplayViewer.ScriptVoxData();
+		private List<SpeechSegment> speechSegments = new List<SpeechSegment>();
 		private List<string> lastLoadFiles = new List<string>(new string[6]);		
 		private List<string> _skipLineWords = new List<string>();
 		protected List<string> _allWords = new List<string>();
@@ -44,22 +44,22 @@ namespace A
 		protected List<string> _ignoreWordsList = new List<string>();
 		private SpeechSynthesizerWrapper m_WorkingSpeechSynthRef = null;						
 
-		private JScriptSout nh;
-		private Byte [] ni;
-		private GCHandle nj;
-		private bool nk = false;
-		private float nl = 1.0f;
-		private bool nm = false;
+		private JScriptSout mySin;
+		private Byte [] m_inBuffer;
+		private GCHandle m_inHandle;
+		private bool outputStartPending = false;
+		private float m_setVolumeTo = 1.0f;
+		private bool m_playThreadWasActive = false;
 		private Thread playThread;
-		private ZalriDor.ScreenplayViewer.BaseScriptItem no = null;
-		private string np = string.Empty;
+		private ZalriDor.ScreenplayViewer.BaseScriptItem shownScriptItem = null;
+		private string playLine = string.Empty;
 		private int playLineStart, playLineStop;
-		private bool ns = false;
+		private bool _stopRequested = false;
 		private int _rateAdjustCharCount = 0;
 		private int nu;
-		private ZalriDor.ScreenplayViewer.CharacterItem nv = null;
-		private int nw = -1;
-		private int nx = -1;
+		private ZalriDor.ScreenplayViewer.CharacterItem _playingCharacterItem = null;
+		private int _idxOfCurSpeechToken = -1;
+		private int _idxOfCurSpeechTokenEnd = -1;
 		private const int _RATE_ADJUST_CHAR_INTERVAL = 15;
 		private Random nz = new Random(DateTime.Now.Millisecond);		
 		private float[] eqC = new float[2048];
@@ -68,10 +68,10 @@ namespace A
 		private int iDocLen;
 		private int iLineStart, iLineLen;
 		private bool m_IsModified = false;
-		private string oh = string.Empty;
+		private string m_projectFileName = string.Empty;
 		private bool _ctrlVExecutedOnWPF = false;
 		private bool _ctrlVWPFisEnabled = false;
-		private bool ok = false;
+		private bool _forceSaveAs = false;
 		private Font useFont = null;
 		private Image _homePageImage = null;
 		private bool _addCurLineToBook = false;
@@ -90,23 +90,23 @@ namespace A
 		private int m_maxConverterLeftMilliseconds, m_playoutDoneMilliSeconds;
 
 
-		private LW pf;
-		private AutoResetEvent pg;
+		private LW clipReadCallback;
+		private AutoResetEvent clipDoneEvent;
 
-		private Byte[] ph;
-		private GCHandle pi;
-		private Byte[] pj;
-		private long pk;
-		private GCHandle pl;
-		private int pm;
-		private int pn;
-		private float po;
-		private long pp;
-		private long pq;
-		private int pr;
-		private int ps;
-		private DateTime pt = DateTime.MinValue;
-		private DateTime pu = DateTime.MinValue;
+		private Byte[] buffer;
+		private GCHandle bufferHandle;
+		private Byte[] m_RiffBuffPtr;
+		private long m_RIFFBuffPtrPos;
+		private GCHandle m_RiffHandle;
+		private int clipStart;
+		private int clipEnd;
+		private float clipPosition;
+		private long clipDuration;
+		private long batchDuration;
+		private int batchStart;
+		private int batchEnd;
+		private DateTime batchStartTime = DateTime.MinValue;
+		private DateTime clipStartTime = DateTime.MinValue;
 		private bool _cleaningProject = false;
 
 		private IContainer components;
@@ -313,7 +313,7 @@ namespace A
 			this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
 			// The output is created, and the window answers the hub's requests for itself, before
 			// anything else can reach the output through Sout.
-			nh = new JScriptSout();
+			mySin = new JScriptSout();
 			ScriptController.Current.FormRequested += GetForm;
 			// The temp audio file survives startup only when startup option 16 or 17 is found. A
 			// failed delete is ignored so startup continues.
@@ -351,11 +351,11 @@ namespace A
 			}
 		}
 
-		public string m_
+		public string ProjectFileName
 		{
 			get
 			{
-				return oh;
+				return m_projectFileName;
 			}
 		}
 
@@ -366,7 +366,7 @@ namespace A
 		{
 			get
 			{
-				return mu;
+				return works;
 			}
 		}
 
@@ -374,7 +374,7 @@ namespace A
 		{
 			get
 			{
-				return nh;
+				return mySin;
 			}
 		}
 
@@ -391,13 +391,13 @@ namespace A
 			set
 			{
 				m_IsModified = value;
-				if (!nm)
+				if (!m_playThreadWasActive)
 				{
 					saveToolStripButton.Enabled = m_IsModified;
 					// Export (and its Ctrl+E) is there once a script is.
 					exportBookMenu.Enabled = scriptEditor.Text.Length > 0;
 				}
-				UpdateTitle(Path.GetFileName(oh));
+				UpdateTitle(Path.GetFileName(m_projectFileName));
 			}
 		}
 
@@ -405,7 +405,7 @@ namespace A
 		{
 			get
 			{
-				return nl;
+				return m_setVolumeTo;
 			}
 		}
 
@@ -413,7 +413,7 @@ namespace A
 		{
 			get
 			{
-				return mu;
+				return works;
 			}
 		}
 
@@ -441,7 +441,7 @@ namespace A
 		{
 			get
 			{
-				return mx.Actions;
+				return scriptData.Actions;
 			}
 		}
 
@@ -499,7 +499,7 @@ namespace A
 		/// example, adding g to [a,b,c,d,e,f] gives [g,a,b,c,d,e] and drops f. Adding c instead
 		/// gives [c,a,b,d,e,f], so the count stays the same.
 		/// </summary>
-		private void S(string fileName)
+		private void AddRecentFile(string fileName)
 		{
 			if (lastLoadFiles.Contains(fileName))
 			{
@@ -827,7 +827,7 @@ namespace A
 						}
 						catch (Exception ex)
 						{
-							errors = string.Concat(new string[] { errors, StringTable.Get(7579), voice.G, StringTable.Get(7592), voice.Culture.Name, StringTable.Get(7603), ex.Message, StringTable.Get(7614) });
+							errors = string.Concat(new string[] { errors, StringTable.Get(7579), voice.Name, StringTable.Get(7592), voice.Culture.Name, StringTable.Get(7603), ex.Message, StringTable.Get(7614) });
 						}
 					}
 				}
@@ -856,10 +856,10 @@ namespace A
 
 		private List<SpeechSynthesizerWrapper> GetVoices(object sender)
 		{
-			return bkd();
+			return GetVoices();
 		}
 
-		public List<SpeechSynthesizerWrapper> bkd()
+		public List<SpeechSynthesizerWrapper> GetVoices()
 		{
 			return voiceManagement.Voices;
 		}
@@ -924,7 +924,7 @@ namespace A
 
 		private void OpenAudioOutput()
 		{
-			if (nh != null)
+			if (mySin != null)
 			{
 				try
 				{
@@ -953,10 +953,10 @@ namespace A
 					settings.UseWindow = true;
 					// Settings are applied, and the direct output flag is set, only after Open
 					// succeeds. A thrown error is shown to the user and leaves the flag unchanged.
-					if (nh.G(device, UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate))
+					if (mySin.G(device, UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate))
 					{
-						nh.G(settings);
-						nk = true;
+						mySin.G(settings);
+						outputStartPending = true;
 					}
 				}
 				catch (Exception ex)
@@ -968,9 +968,9 @@ namespace A
 
 		private void CloseAudioOutput()
 		{
-			if (nh != null)
+			if (mySin != null)
 			{
-				nh.S();
+				mySin.S();
 			}
 		}
 
@@ -1010,7 +1010,7 @@ namespace A
 			return ScriptParser.FindCharacterInGroup(id, voiceManagement.Characters);
 		}
 
-		private void I()
+		private void AddNarrator()
 		{
 			// The narrator is always added with the fixed narrator id and adult male defaults.
 			ZalriDor.ScreenplayViewer.CharacterItem narrator = new ZalriDor.ScreenplayViewer.CharacterItem(Messages.NARRATOR, VoiceTools.NarratorId);
@@ -1095,7 +1095,7 @@ namespace A
 			this.StopPlayback(value);
 		}
 
-		private void playButton_Click(object sender, EventArgs e)
+		private void playFromCursor_Click(object sender, EventArgs e)
 		{
 			this.PlayFromCursor();
 		}
@@ -1143,21 +1143,21 @@ namespace A
 			iDocLen = scriptEditor.Text.Length;
 			// All per-run counters are reset before the thread starts so no values carry over from
 			// the previous run.
-			ns = false;
+			_stopRequested = false;
 			_rateAdjustCharCount = 0;
 			// Random.Next(15) returns a value from 0 to 14. The random generator is seeded from
 			// the current millisecond, from 0 to 999.
 			nu = nz.Next(_RATE_ADJUST_CHAR_INTERVAL);
-			nv = null;
-			nw = -1;
-			nx = -1;
-			pr = 0;
-			ps = 0;
-			pq = 0L;
-			pt = DateTime.Now;
+			_playingCharacterItem = null;
+			_idxOfCurSpeechToken = -1;
+			_idxOfCurSpeechTokenEnd = -1;
+			batchStart = 0;
+			batchEnd = 0;
+			batchDuration = 0L;
+			batchStartTime = DateTime.Now;
 			// The worker gets this snapshot of the editor text, which is taken on the UI thread
 			// before the thread starts.
-			np = scriptEditor.Text;
+			playLine = scriptEditor.Text;
 			playThread = new Thread(new ThreadStart(PlayThreadProc));
 			playThread.Start();
 			toolTip.SetToolTip(playButton, StringTable.Get(7796));

@@ -21,7 +21,7 @@ public sealed partial class ScriptImportForm:Form{
  private System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem> characters;
  private System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem> parsedCharacters=new System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem>();
  private System.Collections.Generic.List<ZalriDor.ScreenplayViewer.VoiceItem> voices;
- private System.Collections.Generic.List<NP> ttsVoices;
+ private System.Collections.Generic.List<TtsVoice> ttsVoices;
  private System.Collections.Generic.List<int> markedLines=new System.Collections.Generic.List<int>();
  private ScriptParser parser;
  private Thread parseThread;
@@ -98,7 +98,7 @@ public sealed partial class ScriptImportForm:Form{
  private ToolStripMenuItem reassignMenuItem;
  private ToolStripMenuItem genderMenuItem;
  private ToolStripMenuItem ageMenuItem;
- public ScriptImportForm(ZalriDor.ScreenplayViewer.ScriptVoxData document,System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem> characters,System.Collections.Generic.List<ZalriDor.ScreenplayViewer.VoiceItem> voices,System.Collections.Generic.List<NP> ttsVoices){
+ public ScriptImportForm(ZalriDor.ScreenplayViewer.ScriptVoxData document,System.Collections.Generic.List<ZalriDor.ScreenplayViewer.CharacterItem> characters,System.Collections.Generic.List<ZalriDor.ScreenplayViewer.VoiceItem> voices,System.Collections.Generic.List<TtsVoice> ttsVoices){
  this.InitializeComponent();
  this.document=document;this.characters=characters;this.voices=voices;this.ttsVoices=ttsVoices;
  this.LoadRtfReplacements();
@@ -876,8 +876,8 @@ public sealed partial class ScriptImportForm:Form{
  }
  foreach(ZalriDor.ScreenplayViewer.CharacterItem character in characters){
  // Voices are assigned only to characters that remain after reassignment and removal.
- NP ttsVoice=VoiceTools.FindBestVoice(ttsVoices,character);
- character.Voice.TTSVoiceID=ttsVoice.Z;
+ TtsVoice ttsVoice=VoiceTools.FindBestVoice(ttsVoices,character);
+ character.Voice.TTSVoiceID=ttsVoice.Id;
  ZalriDor.ScreenplayViewer.PresetItem preset=VoiceTools.FindBestPreset(InstalledPresets.Library.Presets,character);
  if(null!=preset){
  character.Voice.PresetID=preset.PresetID.ToString();

@@ -150,12 +150,12 @@ namespace A
         /// <summary>
         /// Installed TTS voices, by id
         /// </summary>
-        Dictionary<string, NP> voices;
+        Dictionary<string, TtsVoice> voices;
 
          /// <summary>
         /// A default TTS voice.
         /// </summary>
-        NP defaultVoice;
+        TtsVoice defaultVoice;
         
         /// <summary>
         /// The script text being rendered
@@ -201,7 +201,7 @@ namespace A
         long pendingBytes = 0L;
         private int songStart = 0;
         private int songEnd = 0;
-        YC currentSong = null;
+        SentenceItem currentSong = null;
         /// <summary>
         /// the length of the current song item we're rendering, in milliseconds
         /// </summary>
@@ -254,11 +254,11 @@ namespace A
                         
             // Dictionary.Add throws on a duplicate voice id. The first installed voice becomes the
             // fallback for unknown ids.
-            voices = new Dictionary<string,NP>();
+            voices = new Dictionary<string,TtsVoice>();
             defaultVoice = null;
-            foreach (NP voice in castPanel.Voices)
+            foreach (TtsVoice voice in castPanel.Voices)
                 {
-                voices.Add(voice.Z, voice);
+                voices.Add(voice.Id, voice);
                 if (null == defaultVoice)
                 {
                     defaultVoice = voice;
@@ -444,7 +444,7 @@ namespace A
                     position = 0;
                     elapsedTime = 0L;
 
-                    YC sentence = BaseScriptItem.NextSentence(new YC(StringTable.G(1684), -1, -1), scriptText);
+                    SentenceItem sentence = BaseScriptItem.NextSentence(new SentenceItem(StringTable.G(1684), -1, -1), scriptText);
                     while (sentence != null && !cancelled)
                     {
                         sentence = BaseScriptItem.ResolveVoiceOver(sentence);
@@ -452,10 +452,10 @@ namespace A
                         {
                             // Voice-over sentences take their text straight from scriptText
                             // between their start and end offsets.
-                            sentence.G = scriptText.Substring(sentence.Start, sentence.Z - sentence.Start);
+                            sentence.Text = scriptText.Substring(sentence.Start, sentence.End - sentence.Start);
                         }
                         // Whitespace-only sentences are not rendered and do not advance position.
-                        if (sentence.G.Trim().Length > 0)
+                        if (sentence.Text.Trim().Length > 0)
                         {
                             RenderSentence(sentence);
                         }
@@ -536,11 +536,11 @@ namespace A
         /// voice-overs. Frames for the span are rendered when exporting video. position always
         /// moves to the sentence end.
         /// </summary>
-        private void RenderSentence(YC sentence)
+        private void RenderSentence(SentenceItem sentence)
         {
             float progress = (float)(percentPerChar * position);
             if (progress > 100.0) progress = 100.0f;
-            ScriptController.Current.RaiseProgressChanged(this, string.Empty, sentence.G, progress);
+            ScriptController.Current.RaiseProgressChanged(this, string.Empty, sentence.Text, progress);
 
             SpeechSynthesizer synthesizer = new SpeechSynthesizer();
             
@@ -570,7 +570,7 @@ namespace A
                     // stays valid. An item starting before the sentence is clipped to its start,
                     // and the length is capped at the sentence end. For example, an item over
                     // 95–110 in a sentence at 100 of length 8 blanks offsets 0–7.
-                    foreach (BaseScriptItem blankedItem in ScriptController.Current.RaiseSilentItemsRequested(this, sentence.Start, sentence.Z))
+                    foreach (BaseScriptItem blankedItem in ScriptController.Current.RaiseSilentItemsRequested(this, sentence.Start, sentence.End))
                     {
                         int blankLength = blankedItem.AbsoluteEnd - blankedItem.AbsoluteStart;
                         int blankOffset = blankedItem.AbsoluteStart - sentence.Start;
@@ -579,21 +579,21 @@ namespace A
                             blankLength = blankLength + blankOffset;
                             blankOffset = 0;
                         }
-                        blankLength = Math.Min(sentence.G.Length - blankOffset, blankLength);
+                        blankLength = Math.Min(sentence.Text.Length - blankOffset, blankLength);
                         string spaces = new string(' ', blankLength);
-                        sentence.G = sentence.G.Remove(blankOffset, blankLength);
-                        sentence.G = sentence.G.Insert(blankOffset, spaces);
+                        sentence.Text = sentence.Text.Remove(blankOffset, blankLength);
+                        sentence.Text = sentence.Text.Insert(blankOffset, spaces);
                     }
 
                                          
-                    List<BaseScriptItem> items = ScriptController.Current.RaisePronunciationItemsRequested(this, sentence.Start, sentence.Z);
-                    List<BaseScriptItem> pronunciations = Pronunciations.Dictionary.FindItems(sentence.G);
+                    List<BaseScriptItem> items = ScriptController.Current.RaisePronunciationItemsRequested(this, sentence.Start, sentence.End);
+                    List<BaseScriptItem> pronunciations = Pronunciations.Dictionary.FindItems(sentence.Text);
                     // Every entry in items and pronunciations must be a PronunciationItem, or the
                     // casts in these loops throw.
                     foreach (PronunciationItem pronunciation in pronunciations)
                     {
                         // Matching ignores case.
-                        string lowerText = sentence.G.ToLower();
+                        string lowerText = sentence.Text.ToLower();
                         string lowerWord = pronunciation.Word.ToLower();
                         int index = lowerText.IndexOf(lowerWord);
                         while (index != -1)
@@ -620,12 +620,12 @@ namespace A
                                 // A whole word has no letter directly before or after it. "cat"
                                 // matches in "cat's" or "cat1" but not in "cats".
                                 bool isWholeWord = true;
-                                bool atEnd = afterIndex >= sentence.G.Length;
+                                bool atEnd = afterIndex >= sentence.Text.Length;
                                 bool atStart = beforeIndex < 0;
 
                                 if (!atEnd)
                                 {
-                                    if (char.IsLetter(sentence.G[afterIndex]))
+                                    if (char.IsLetter(sentence.Text[afterIndex]))
                                     {
                                         isWholeWord = false;
                                     }
@@ -633,7 +633,7 @@ namespace A
 
                                 if ((isWholeWord) && (!atStart))
                                 {
-                                    if (char.IsLetter(sentence.G[beforeIndex]))
+                                    if (char.IsLetter(sentence.Text[beforeIndex]))
                                     {
                                         isWholeWord = false;
                                     }
@@ -660,7 +660,7 @@ namespace A
 
                     // This is the length before replacements. The bounds check and the frame
                     // mapping use the original script span.
-                    int textLength = sentence.G.Length;
+                    int textLength = sentence.Text.Length;
 
                     // With items sorted by position, replacing from the last entry back keeps
                     // earlier offsets valid when a replacement changes length.
@@ -674,8 +674,8 @@ namespace A
                         // Items outside this sentence are left out.
                         if ((itemOffset >= 0) && (itemOffset + itemLength <= textLength))
                         {
-                            sentence.G = sentence.G.Remove(itemOffset, itemLength);
-                            sentence.G = sentence.G.Insert(itemOffset, replacement);
+                            sentence.Text = sentence.Text.Remove(itemOffset, itemLength);
+                            sentence.Text = sentence.Text.Insert(itemOffset, replacement);
                         }
                     }
 
@@ -685,7 +685,7 @@ namespace A
                     if ((ScriptElementType.Dialogue == elementType && (SentenceItemType.Standard == sentence.Kind || sentence.Kind == SentenceItemType.ParentheticalEnd))
                         || ((characterId == VoiceTools.NarratorId) && (sentence.Kind != SentenceItemType.ActBreak)))
                     {
-                        string text = sentence.G;
+                        string text = sentence.Text;
                         int effectsLength = 0;
                         // The writer is reconfigured only when the character changes. As a result,
                         // effectsLength is nonzero only for the first sentence after a switch.
@@ -725,11 +725,11 @@ namespace A
                         synthesizer.Volume = Math.Min(volume, 100);
 
                         // An unknown TTS voice id falls back to the first installed voice.
-                        NP ttsVoice = defaultVoice;
+                        TtsVoice ttsVoice = defaultVoice;
                         if (voices.ContainsKey(voice.TTSVoiceID))
                             ttsVoice = voices[voice.TTSVoiceID];
 
-                        System.Speech.Synthesis.VoiceInfo voiceInfo = VoiceTools.FindInstalledVoice(synthesizer, ttsVoice.Z);
+                        System.Speech.Synthesis.VoiceInfo voiceInfo = VoiceTools.FindInstalledVoice(synthesizer, ttsVoice.Id);
                         synthesizer.SelectVoice(voiceInfo.Name);
 
                         char[] separators = new char[3];
@@ -737,10 +737,10 @@ namespace A
                         separators[1] = '-';
                         separators[2] = '\t';
                         // Words are split on space, hyphen and tab, so "well-known" counts as two.
-                        string[] words = sentence.G.Split(separators, StringSplitOptions.RemoveEmptyEntries);
+                        string[] words = sentence.Text.Split(separators, StringSplitOptions.RemoveEmptyEntries);
 
                         wordCount = wordCount + words.Length;
-                        string spokenText = sentence.G;
+                        string spokenText = sentence.Text;
                         bool inSayAs = false;
                         if (voice.RegVoice == true)
                         {
@@ -989,7 +989,7 @@ namespace A
 
                 PlaySound(sentence);
             }
-            position = sentence.Z;   // whether there's narration or not, 
+            position = sentence.End;   // whether there's narration or not, 
                           // we'll always clock up to the end of the speech/script.
             synthesizer.Dispose();
         }
@@ -999,7 +999,7 @@ namespace A
 		/// time linearly onto script characters. A frame is written only when the image or subtitle
 		/// changes.
 		/// </summary>
-		private void RenderFrames(YC sentence, long duration, int textLength, float startFraction, float endFraction)
+		private void RenderFrames(SentenceItem sentence, long duration, int textLength, float startFraction, float endFraction)
         {
             float charSpan = textLength * (endFraction - startFraction);
             float charStart = sentence.Start + textLength * startFraction; // start of specified range
@@ -1178,9 +1178,9 @@ namespace A
                     float startFraction = (float)samplesSent / (float)totalSamples;
                     float endFraction = (float)(samplesSent + pendingBytes) / (float)totalSamples;
 
-                    float progress = (float)(percentPerChar*(position+startFraction*currentSong.G.Length));
+                    float progress = (float)(percentPerChar*(position+startFraction*currentSong.Text.Length));
                     if (progress > 100.0) progress = 100.0f;
-                    ScriptController.Current.RaiseProgressChanged(this, string.Empty, currentSong.G, progress);
+                    ScriptController.Current.RaiseProgressChanged(this, string.Empty, currentSong.Text, progress);
                     
                     if ( exportVideo)
                     {
@@ -1205,7 +1205,7 @@ namespace A
 
         }
 
-        private void PlaySound(YC sentence)
+        private void PlaySound(SentenceItem sentence)
         {
             // The flag selects the project archive or a file on disk.
             if (sentence.FromArchive)
@@ -1222,7 +1222,7 @@ namespace A
         /// Decodes a sound file through a callback into the output, blocking this thread until the
         /// decoder reports the end.
         /// </summary>
-        private void PlaySoundFile(YC sentence)
+        private void PlaySoundFile(SentenceItem sentence)
         {
 
             SO decoder = new SO();
@@ -1230,7 +1230,7 @@ namespace A
             {
 
                 songStart = sentence.Start;
-                songEnd = sentence.Z;
+                songEnd = sentence.End;
                 currentSong = sentence;
                 songLength = decoder.bio();
                 samplesSent =0L;
@@ -1322,11 +1322,11 @@ namespace A
         /// Streams a clip from the project archive in chunks, converted to the output format. A
         /// missing or unaccepted entry writes nothing and adds no time.
         /// </summary>
-        private void PlayArchivedSound(YC sentence)
+        private void PlayArchivedSound(SentenceItem sentence)
         {
-            int textLength = sentence.Z - sentence.Start;
+            int textLength = sentence.End - sentence.Start;
 
-            ZipPathList archive = new ZipPathList(ScriptController.Current.GetDocument(this).m_);
+            ZipPathList archive = new ZipPathList(ScriptController.Current.GetDocument(this).ProjectFileName);
             
             if (archive.Contains(sentence.ClipFile))
             {
@@ -1364,9 +1364,9 @@ namespace A
                             float startFraction = bytesRead / (float)totalLength;
                             float endFraction = (bytesRead + readCount) / (float)totalLength;
 
-                            float progress = (float)(percentPerChar * (position + startFraction * sentence.G.Length));
+                            float progress = (float)(percentPerChar * (position + startFraction * sentence.Text.Length));
                             if (progress > 100.0) progress = 100.0f;
-                            ScriptController.Current.RaiseProgressChanged(this, string.Empty, sentence.G, progress);
+                            ScriptController.Current.RaiseProgressChanged(this, string.Empty, sentence.Text, progress);
 
                             if (exportVideo)
                             {

@@ -16,7 +16,7 @@ namespace A
 	public class VoiceManagement : UserControl
 	{
 		private List<CharacterItem> _characters = new List<CharacterItem>();
-		private List<NP> _voices = new List<NP>();
+		private List<TtsVoice> _voices = new List<TtsVoice>();
 
 		public VoiceManagement()
 		{
@@ -33,7 +33,7 @@ namespace A
 			get { return _characters; }
 		}
 
-		public List<NP> Voices
+		public List<TtsVoice> Voices
 		{
 			get { return _voices; }
 		}
@@ -43,7 +43,7 @@ namespace A
 			_voices.Clear();
 		}
 
-		public void AddVoice(NP voice)
+		public void AddVoice(TtsVoice voice)
 		{
 			_voices.Add(voice);
 		}
@@ -51,11 +51,11 @@ namespace A
 		/// <summary>
 		/// The installed voice with the given id, or null.
 		/// </summary>
-		public NP FindVoice(string ttsVoiceId)
+		public TtsVoice FindVoice(string ttsVoiceId)
 		{
-			foreach (NP voice in _voices)
+			foreach (TtsVoice voice in _voices)
 			{
-				if (voice.Z == ttsVoiceId)
+				if (voice.Id == ttsVoiceId)
 				{
 					return voice;
 				}

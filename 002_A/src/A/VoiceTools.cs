@@ -276,12 +276,12 @@ namespace A
         /// all), those of the character's gender if any; the character's id picks one of them, so
         /// that characters differ. Null when there is no voice.
         /// </summary>
-        public static NP FindBestVoice(IEnumerable<NP> voices, CharacterItem character)
+        public static TtsVoice FindBestVoice(IEnumerable<TtsVoice> voices, CharacterItem character)
         {
-            List<NP> candidates = new List<NP>(voices);
-            candidates = Narrow(candidates, delegate (NP voice) { return voice.Culture.Name.Length > 0 && voice.Culture.TwoLetterISOLanguageName == CultureInfo.CurrentUICulture.TwoLetterISOLanguageName; });
-            candidates = Narrow(candidates, delegate (NP voice) { return voice.Culture.TwoLetterISOLanguageName == "en"; });
-            candidates = Narrow(candidates, delegate (NP voice) { return character.ActorGender == VoiceGender.NotSet || voice.Gender == character.ActorGender; });
+            List<TtsVoice> candidates = new List<TtsVoice>(voices);
+            candidates = Narrow(candidates, delegate (TtsVoice voice) { return voice.Culture.Name.Length > 0 && voice.Culture.TwoLetterISOLanguageName == CultureInfo.CurrentUICulture.TwoLetterISOLanguageName; });
+            candidates = Narrow(candidates, delegate (TtsVoice voice) { return voice.Culture.TwoLetterISOLanguageName == "en"; });
+            candidates = Narrow(candidates, delegate (TtsVoice voice) { return character.ActorGender == VoiceGender.NotSet || voice.Gender == character.ActorGender; });
             return Pick(candidates, character);
         }
 

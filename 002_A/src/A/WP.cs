@@ -6,31 +6,31 @@ namespace A
     /// A synthesised segment waiting to be played: the output PCM of one sentence, its duration
     /// and the character range it speaks.
     /// </summary>
-    public class WP
+    public class SpeechSegment
     {
         public BaseScriptItem Item;
 
         /// <summary>
         /// The PCM bytes in the output's format.
         /// </summary>
-        public byte[] G;
+        public byte[] Data;
 
         /// <summary>
         /// Duration in milliseconds.
         /// </summary>
-        public int U;
+        public int Duration;
 
         public int Start;
 
-        public int Z;
+        public int End;
 
-        public WP(BaseScriptItem item, byte[] data, int milliseconds, int start, int end)
+        public SpeechSegment(BaseScriptItem item, byte[] data, int milliseconds, int start, int end)
         {
             Item = item;
-            G = data;
-            U = milliseconds;
+            Data = data;
+            Duration = milliseconds;
             Start = start;
-            Z = end;
+            End = end;
         }
     }
 }

@@ -6,12 +6,12 @@ namespace A
     /// One sentence of the script as playback and export walk it: its text, its character range
     /// and kind, and for a voice-over the clip that replaces it.
     /// </summary>
-    public class YC
+    public class SentenceItem
     {
         /// <summary>
         /// The sentence text.
         /// </summary>
-        public string G;
+        public string Text;
 
         /// <summary>
         /// Position of the first character in the script.
@@ -21,7 +21,7 @@ namespace A
         /// <summary>
         /// Position of the last character in the script.
         /// </summary>
-        public int Z;
+        public int End;
 
         public SentenceItemType Kind;
 
@@ -33,11 +33,11 @@ namespace A
 
         public bool FromArchive;
 
-        public YC(string text, int start, int end)
+        public SentenceItem(string text, int start, int end)
         {
-            G = text;
+            Text = text;
             Start = start;
-            Z = end;
+            End = end;
         }
     }
 }

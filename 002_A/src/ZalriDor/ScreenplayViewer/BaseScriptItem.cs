@@ -92,9 +92,9 @@ namespace ZalriDor.ScreenplayViewer
 		/// ParentheticalStart, and the sentence after it is ParentheticalEnd. Null when only white space
 		/// is left.
 		/// </summary>
-		public static A.YC NextSentence(A.YC previous, string text)
+		public static A.SentenceItem NextSentence(A.SentenceItem previous, string text)
 		{
-			int start = previous.Z + 1;
+			int start = previous.End + 1;
 			while (start < text.Length && char.IsWhiteSpace(text[start]))
 			{
 				start++;
@@ -125,7 +125,7 @@ namespace ZalriDor.ScreenplayViewer
 				}
 				end++;
 			}
-			A.YC sentence = new A.YC(text.Substring(start, end - start + 1), start, end);
+			A.SentenceItem sentence = new A.SentenceItem(text.Substring(start, end - start + 1), start, end);
 			sentence.Kind = kind;
 			return sentence;
 		}
@@ -149,17 +149,17 @@ namespace ZalriDor.ScreenplayViewer
 		/// The voice-over clip that covers the sentence, as a VoiceOver sentence over the clip's range, or
 		/// the sentence itself when none does.
 		/// </summary>
-		public static A.YC ResolveVoiceOver(A.YC sentence)
+		public static A.SentenceItem ResolveVoiceOver(A.SentenceItem sentence)
 		{
-			List<MediaItem> clips = A.ScriptController.Current.RaiseMediaItemsInRangeRequested(null, sentence.Start, sentence.Z, MediaTrackType.VoiceOver, false);
+			List<MediaItem> clips = A.ScriptController.Current.RaiseMediaItemsInRangeRequested(null, sentence.Start, sentence.End, MediaTrackType.VoiceOver, false);
 			// The sentence runs from Start to Z (its last character): a clip that ends at its start (the
 			// clip just played) or starts at its end does not cover it.
-			MediaItem clip = clips == null ? null : clips.Find(delegate(MediaItem c) { return c.CharEnd > sentence.Start && c.CharStart < sentence.Z; });
+			MediaItem clip = clips == null ? null : clips.Find(delegate(MediaItem c) { return c.CharEnd > sentence.Start && c.CharStart < sentence.End; });
 			if (clip == null)
 			{
 				return sentence;
 			}
-			A.YC voiceOver = new A.YC(string.Empty, clip.CharStart, clip.CharEnd);
+			A.SentenceItem voiceOver = new A.SentenceItem(string.Empty, clip.CharStart, clip.CharEnd);
 			voiceOver.Kind = SentenceItemType.VoiceOver;
 			voiceOver.ClipFile = clip.MediaFile;
 			voiceOver.FromArchive = clip.ProjectFile;
