@@ -23,7 +23,7 @@ public class CastPanelTests
         float moved = 0f;
         float undone = 0f;
         int redone = 0;
-        InCastRow(delegate(SP window, CharacterItem anna, ActorView row)
+        InCastRow(delegate(MainForm window, CharacterItem anna, ActorView row)
         {
             ValueSlider pitch = (ValueSlider)row.Controls.Find(StringTable.G(35744), true)[0];
             MouseEventArgs atThreeQuarters = new MouseEventArgs(MouseButtons.Left, 1, pitch.Width * 3 / 4, pitch.Height / 2, 0);
@@ -52,7 +52,7 @@ public class CastPanelTests
         PostEffect reverb = null;
         bool flagged = false;
         string afterUndo = null;
-        InCastRow(delegate(SP window, CharacterItem anna, ActorView row)
+        InCastRow(delegate(MainForm window, CharacterItem anna, ActorView row)
         {
             ComboBox presets = (ComboBox)row.Controls.Find(StringTable.G(54129), true)[0];
             presets.SelectedItem = InstalledPresets.Library.FindPreset(AnnouncerPreset);
@@ -88,7 +88,7 @@ public class CastPanelTests
         DragDropEffects accepted = DragDropEffects.None;
         string imageAfterUndo = null;
         List<MediaItem> afterUndo = null;
-        InCastRow(delegate(SP window, CharacterItem anna, ActorView row)
+        InCastRow(delegate(MainForm window, CharacterItem anna, ActorView row)
         {
             Control button = row.Controls.Find(StringTable.G(21586), true)[0];
             DataObject data = new DataObject(DataFormats.FileDrop, new string[] { picture });
@@ -116,11 +116,11 @@ public class CastPanelTests
     /// Runs job on the cast row of a character with two lines, in the main window on a
     /// single-threaded apartment thread as Main runs it; the window closes unmodified.
     /// </summary>
-    private static void InCastRow(Action<SP, CharacterItem, ActorView> job)
+    private static void InCastRow(Action<MainForm, CharacterItem, ActorView> job)
     {
         Sta.Run(delegate()
         {
-            using (SP window = new SP())
+            using (MainForm window = new MainForm())
             {
                 window.Show();
                 CharacterItem anna = new CharacterItem("anna", Guid.NewGuid());

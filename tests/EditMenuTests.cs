@@ -13,11 +13,11 @@ public class EditMenuTests
 {
     // The main window on a single-threaded apartment thread, as Main shows it; left unchanged, so
     // closing it asks nothing.
-    private static void InWindow(Action<SP, ScriptEditor, MenuStrip> job)
+    private static void InWindow(Action<MainForm, ScriptEditor, MenuStrip> job)
     {
         Sta.Run(delegate()
         {
-            using (SP window = new SP())
+            using (MainForm window = new MainForm())
             {
                 window.Show();
                 ScriptEditor editor = (ScriptEditor)window.Controls.Find("_editor", true)[0];
@@ -51,7 +51,7 @@ public class EditMenuTests
     [Fact]
     public void DeletedWordComesBackWithUndoAndGoesAgainWithRedoAndTheMenuNamesIt()
     {
-        InWindow(delegate(SP window, ScriptEditor editor, MenuStrip menu)
+        InWindow(delegate(MainForm window, ScriptEditor editor, MenuStrip menu)
         {
             // The line after the cue: 5 to 23.
             DialogueScriptItem line = new DialogueScriptItem(Guid.NewGuid());
@@ -84,7 +84,7 @@ public class EditMenuTests
     [Fact]
     public void UndoBackToANewImportLeavesItChangedAndUndoBackToASaveLeavesItSaved()
     {
-        InWindow(delegate(SP window, ScriptEditor editor, MenuStrip menu)
+        InWindow(delegate(MainForm window, ScriptEditor editor, MenuStrip menu)
         {
             ScriptImportTests.ImportThroughNew(window, "It was a dark and stormy night.", null);
             Assert.True(window.IsModified);
@@ -111,7 +111,7 @@ public class EditMenuTests
         ProjectWriter writer = new ProjectWriter();
         writer.Setup(file, string.Empty, @"{\rtf1 Night falls.\par}", new ScriptVoxData(), new VoiceManagement(), new MediaTrackView(), new ProjectOptions());
         writer.Start();
-        InWindow(delegate(SP window, ScriptEditor editor, MenuStrip menu)
+        InWindow(delegate(MainForm window, ScriptEditor editor, MenuStrip menu)
         {
             // The project is dropped on the window, the narration switched off, and the project saved.
             DataObject drop = new DataObject(DataFormats.FileDrop, new string[] { file });

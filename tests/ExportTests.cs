@@ -108,7 +108,7 @@ public class ExportTests
         {
             try
             {
-                using (SP window = new SP())
+                using (MainForm window = new MainForm())
                 {
                     window.Show();
                     string voice = window.GetVoices()[0].Id;

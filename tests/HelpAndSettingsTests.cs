@@ -43,7 +43,7 @@ public class HelpAndSettingsTests
         bool dialogShown = false;
         Sta.Run(delegate
         {
-            using (SP window = new SP())
+            using (MainForm window = new MainForm())
             {
                 window.Show();
                 // An update dialog, were one shown, is noted and closed so the check returns.
@@ -80,7 +80,7 @@ public class HelpAndSettingsTests
         {
             Sta.Run(delegate
             {
-                using (SP window = new SP())
+                using (MainForm window = new MainForm())
                 {
                     window.Show();
                     using (AudioSettingsDialog settings = new AudioSettingsDialog())
@@ -96,7 +96,7 @@ public class HelpAndSettingsTests
                     window.Close();
                 }
                 // The next start opens the output with the stored choices.
-                using (SP window = new SP())
+                using (MainForm window = new MainForm())
                 {
                     window.Show();
                     opened = window.Sout.Format;

@@ -12,7 +12,7 @@ public class MainWindowTests
         string firstCharacter = null;
         Sta.Run(delegate()
         {
-            using (SP window = new SP())
+            using (MainForm window = new MainForm())
             {
                 window.Show();
                 voices = window.GetVoices().Count;

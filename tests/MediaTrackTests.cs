@@ -123,7 +123,7 @@ public class MediaTrackTests
         bool cue = false;
         Sta.Run(delegate()
         {
-            using (SP window = new SP())
+            using (MainForm window = new MainForm())
             {
                 window.Show();
                 ScriptEditor editor = (ScriptEditor)window.Controls.Find("_editor", true)[0];

@@ -27,7 +27,7 @@ public class PlaybackTests
     public void PlayButtonSpeaksEachLineInItsCharactersVoiceIntoTheOutputAndMarksIt()
     {
         // Positions: TOM 0-2, his line 4-15; ANNA 18-21, her line 23-34.
-        Playback playback = Play("TOM\nHello there.\n\nANNA\nHello there.", delegate(SP window, string voice)
+        Playback playback = Play("TOM\nHello there.\n\nANNA\nHello there.", delegate(MainForm window, string voice)
         {
             AddLine(window, "TOM", voice, 100, 3, 0, 3, 16);
             AddLine(window, "ANNA", voice, 30, 8, 18, 22, 35);
@@ -81,7 +81,7 @@ public class PlaybackTests
         return -1;
     }
 
-    private static Playback Play(string text, Action<SP, string> setUp)
+    private static Playback Play(string text, Action<MainForm, string> setUp)
     {
         // The output stand-in appends to this file (the first one named in the run).
         string output = Environment.GetEnvironmentVariable("SCREENPLAY_AUDIO_OUT");
@@ -100,7 +100,7 @@ public class PlaybackTests
         {
             try
             {
-                using (SP window = new SP())
+                using (MainForm window = new MainForm())
                 {
                     window.Show();
                     setUp(window, window.GetVoices()[0].Id);
@@ -140,7 +140,7 @@ public class PlaybackTests
     }
 
     // Shared with the other tests that play or render a script.
-    internal static void AddLine(SP window, string name, string voice, int volume, int speed, int start, int cueEnd, int end)
+    internal static void AddLine(MainForm window, string name, string voice, int volume, int speed, int start, int cueEnd, int end)
     {
         CharacterItem character = new CharacterItem(name, Guid.NewGuid());
         character.Voice.TTSVoiceID = voice;

@@ -121,7 +121,7 @@ public class ProjectFileTests
         string spoken = null;
         Sta.Run(delegate()
         {
-            using (SP window = new SP())
+            using (MainForm window = new MainForm())
             {
                 window.Show();
                 // Opened by a drop, saved with the toolbar's Save, and opened again.

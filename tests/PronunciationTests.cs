@@ -32,11 +32,11 @@ public class PronunciationTests
         }
     }
 
-    private static void InWindow(Action<SP, ScriptEditor> job)
+    private static void InWindow(Action<MainForm, ScriptEditor> job)
     {
         Sta.Run(delegate()
         {
-            using (SP window = new SP())
+            using (MainForm window = new MainForm())
             {
                 window.Show();
                 job(window, (ScriptEditor)window.Controls.Find("_editor", true)[0]);
@@ -85,7 +85,7 @@ public class PronunciationTests
             try
             {
                 // The window loads the dictionary as it starts.
-                InWindow(delegate(SP window, ScriptEditor editor)
+                InWindow(delegate(MainForm window, ScriptEditor editor)
                 {
                     string voice = window.GetVoices()[0].Id;
                     string text = string.Empty;
@@ -127,7 +127,7 @@ public class PronunciationTests
         WithDictionaryFolder(delegate
         {
             bool okAtFirst = true;
-            InWindow(delegate(SP window, ScriptEditor editor)
+            InWindow(delegate(MainForm window, ScriptEditor editor)
             {
                 editor.Text = "TOM\nI work at NASA today.";
                 editor.Select(14, 4);

@@ -95,7 +95,7 @@ public class ScriptImportTests
         string file = TempFile(text);
         Sta.Run(delegate()
         {
-            using (SP window = new SP())
+            using (MainForm window = new MainForm())
             {
                 window.Show();
                 import.Form = new ScriptImportForm(import.Script, import.Cast, new List<VoiceItem>(), window.GetVoices());
@@ -126,7 +126,7 @@ public class ScriptImportTests
     /// returns once the script is in the editor, or after Cancel on a load that has not finished in
     /// 30 seconds.
     /// </summary>
-    internal static void ImportThroughNew(SP window, string text, Action<List<ActorSetupHolder>> onActors)
+    internal static void ImportThroughNew(MainForm window, string text, Action<List<ActorSetupHolder>> onActors)
     {
         string file = TempFile(text);
         bool driven = false;
@@ -241,7 +241,7 @@ public class ScriptImportTests
         List<Color> shown = new List<Color>();
         Sta.Run(delegate()
         {
-            using (SP window = new SP())
+            using (MainForm window = new MainForm())
             {
                 window.Show();
                 ScriptEditor editor = (ScriptEditor)window.Controls.Find("_editor", true)[0];
@@ -281,7 +281,7 @@ public class ScriptImportTests
         {
             Sta.Run(delegate()
             {
-                using (SP window = new SP())
+                using (MainForm window = new MainForm())
                 using (System.Windows.Forms.Timer user = new System.Windows.Forms.Timer())
                 {
                     window.Show();

@@ -18,7 +18,7 @@ public class VoiceRecorderTests
         bool projectChanged = false;
         Sta.Run(delegate()
         {
-            using (SP window = new SP())
+            using (MainForm window = new MainForm())
             {
                 window.Show();
                 CharacterItem hero = new CharacterItem("HERO", Guid.NewGuid());
@@ -70,7 +70,7 @@ public class VoiceRecorderTests
         new WaveFileWriter(wave, new WaveFormat(44100, 16, 2)).Dispose();
         Sta.Run(delegate()
         {
-            using (SP window = new SP())
+            using (MainForm window = new MainForm())
             {
                 window.Show();
                 // JOHN 0-19, MARY 20-49 (her speech line 25-48), JOHN 50-63.

@@ -1368,7 +1368,7 @@ namespace A
             List<MediaTrack.MediaItem> items = new List<MediaTrack.MediaItem>();
             try
             {
-                SP document = ScriptController.Current.GetDocument(this);
+                MainForm document = ScriptController.Current.GetDocument(this);
                 int i = 0;
                 while (i < document.ScriptItems.Count && !cancelImageScan)
                 {
@@ -1542,7 +1542,7 @@ namespace A
             try
             {
                 InitEngine();
-                SP document = ScriptController.Current.GetDocument(this);
+                MainForm document = ScriptController.Current.GetDocument(this);
                 synthesizer = new SpeechSynthesizer();
                 while (!stopPreview)
                 {

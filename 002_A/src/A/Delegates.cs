@@ -133,5 +133,5 @@ namespace A
     public delegate void CaretMovedHandler(object sender, int charLoc);
     public delegate void InvalidateRangeHandler(object sender, int charStart, int charEnd, bool invalidate);
     public delegate void TracksChangedHandler(object sender);
-    public delegate SP GetFormHandler(object sender);
+    public delegate MainForm GetFormHandler(object sender);
 }

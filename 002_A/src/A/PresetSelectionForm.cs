@@ -120,7 +120,7 @@ namespace A
 		{
 			this.InitializeComponent();
 			this.selectedPreset = preset;
-			SP engineHost = ScriptController.Current.GetDocument(this);
+			MainForm engineHost = ScriptController.Current.GetDocument(this);
 			this.actor = actor;
 			this.voiceEngine = engineHost.Sout;
 			this.PreviewFinished += new PresetSelectionForm.PreviewFinishedHandler(this.Form_PreviewFinished);

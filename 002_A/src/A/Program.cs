@@ -12,7 +12,7 @@ namespace A
         static void Main()
         {
             Application.EnableVisualStyles();
-            Application.Run(new SP());
+            Application.Run(new MainForm());
         }
     }
 }

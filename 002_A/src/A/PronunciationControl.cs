@@ -20,7 +20,7 @@ namespace A
 			{
                 // If no context is returned, patch and the voice list stay null and no completion
                 // handler is attached.
-                SP mainForm = ScriptController.Current.GetDocument(this);
+                MainForm mainForm = ScriptController.Current.GetDocument(this);
 				if (mainForm != null)
 				{
 					patch = mainForm.Sout;
@@ -71,7 +71,7 @@ namespace A
 
         private void PopulateCharacters()
         {
-            SP mainForm = ScriptController.Current.GetDocument(this);
+            MainForm mainForm = ScriptController.Current.GetDocument(this);
             characterComboBox.Items.Clear();
             foreach (CharacterItem character in mainForm.Characters)
             {

@@ -723,7 +723,7 @@ namespace A
 			// Build the list of characters in the drop-down list control
 			FillCharacterList();
 			//
-			SP sp = ScriptController.Current.GetDocument(this);
+			MainForm sp = ScriptController.Current.GetDocument(this);
 			this.player = sp.Sout;
 			//
 			EnableMorphTimer(this.IsRemoteAvailable());

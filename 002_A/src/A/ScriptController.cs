@@ -119,7 +119,7 @@ namespace A
             }
         }
 
-        public SP GetDocument(object sender)
+        public MainForm GetDocument(object sender)
         {
             GetFormHandler handler = FormRequested;
             return handler != null ? handler(sender) : null;

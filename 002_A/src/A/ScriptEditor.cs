@@ -104,7 +104,7 @@ namespace A
 		{
 			get
 			{
-				SP window = ScriptController.Current.GetDocument(this);
+				MainForm window = ScriptController.Current.GetDocument(this);
 				return window != null ? window.ScriptItems : new List<BaseScriptItem>();
 			}
 		}
@@ -466,7 +466,7 @@ namespace A
 		private BaseScriptItem[] AllItems()
 		{
 			HashSet<BaseScriptItem> all = new HashSet<BaseScriptItem>(Items);
-			SP window = ScriptController.Current.GetDocument(this);
+			MainForm window = ScriptController.Current.GetDocument(this);
 			if (window != null)
 			{
 				all.UnionWith(window.SilentItems);
@@ -713,7 +713,7 @@ namespace A
 		/// </summary>
 		private List<BaseScriptItem> OnSilentItemsRequested(object sender, int startLoc, int endLoc)
 		{
-			SP window = ScriptController.Current.GetDocument(this);
+			MainForm window = ScriptController.Current.GetDocument(this);
 			return ItemsInRange(window != null ? window.SilentItems : new List<BaseScriptItem>(), startLoc, endLoc, ScriptElementType.None);
 		}
 

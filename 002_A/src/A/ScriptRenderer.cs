@@ -1123,7 +1123,7 @@ namespace A
 							}
                             int left = (frameWidth - width) / 2;
                             int top = (frameHeight - height) / 2;
-                            SP project = ScriptController.Current.GetDocument(null);
+                            MainForm project = ScriptController.Current.GetDocument(null);
                             
                             frameGraphics.Clear(project.ProjectOptions.VideoBackgroundColor.ToColor());
                             frameGraphics.DrawImage(currentImage, left, top, width, height);

@@ -84,7 +84,7 @@ namespace A
 		{
 			SuspendLayout();
 			RemoveRows();
-			SP window = ScriptController.Current.GetDocument(this);
+			MainForm window = ScriptController.Current.GetDocument(this);
 			JO engine = window != null ? window.Sout : null;
 			foreach (CharacterItem character in _characters)
 			{
@@ -271,7 +271,7 @@ namespace A
 			CharacterItem merged = change.Merged;
 			CharacterItem target = change.Target;
 			ActorView actor = FindRow(merged);
-			SP window = ScriptController.Current.GetDocument(this);
+			MainForm window = ScriptController.Current.GetDocument(this);
 			change.Lines.Clear();
 			change.Cues.Clear();
 			foreach (BaseScriptItem item in window.ScriptItems)

@@ -148,7 +148,7 @@ namespace A
         /// </summary>
         private void setupContents(XmlNode scriptNode)
         {
-            SP checker = ScriptController.Current.GetDocument(null);
+            MainForm checker = ScriptController.Current.GetDocument(null);
             bool foundStart = false;
             bool foundFadeIn = false;
             string previousLine = string.Empty;
@@ -313,7 +313,7 @@ namespace A
         {
             _sceneHeaders.Clear();
             ScriptController.Current.RaiseStatusChanged(this, Messages.FIND_CHARACTER_NAMES);
-            SP checker = ScriptController.Current.GetDocument(null);
+            MainForm checker = ScriptController.Current.GetDocument(null);
 
             string lineLower = string.Empty;
 
@@ -436,7 +436,7 @@ namespace A
         /// </summary>
         public virtual void CreateSceneAndHeaderList()
         {
-            SP checker = ScriptController.Current.GetDocument(this);
+            MainForm checker = ScriptController.Current.GetDocument(this);
             int count = 0;
             while (count < this._contents.Count)
             {
@@ -534,7 +534,7 @@ namespace A
             {
                 found = false;
             }
-            SP checker = ScriptController.Current.GetDocument(null);
+            MainForm checker = ScriptController.Current.GetDocument(null);
             if (found)
             {
                 bool result = false;

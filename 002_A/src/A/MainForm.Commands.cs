@@ -15,7 +15,7 @@ namespace A
     using System.Windows.Forms;
     using SBZipUtil;
 
-    public sealed partial class SP : Form
+    public sealed partial class MainForm : Form
     {
         public string StartupArgument { get; set; }
 

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 namespace A
 {
-    public sealed partial class SP : Form
+    public sealed partial class MainForm : Form
     {
         #region PHM
 
@@ -22,7 +22,7 @@ namespace A
             // Reads the resources compiled for SP. Every GetObject key below must exist there. A
             // missing image key returns null, which casts to a null image and leaves that item
             // blank rather than throwing.
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(SP));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.mainMenuStrip = new System.Windows.Forms.MenuStrip();
             this.fileMenu = new System.Windows.Forms.ToolStripMenuItem();
             this.newMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -1922,15 +1922,15 @@ namespace A
             this.MinimumSize = new System.Drawing.Size(600, 480);
             this.Name = "Form1";
             this.Text = "_mainFormTitle";
-            this.Activated += new System.EventHandler(this.SP_Activated);
-            this.Deactivate += new System.EventHandler(this.SP_Deactivate);
+            this.Activated += new System.EventHandler(this.MainForm_Activated);
+            this.Deactivate += new System.EventHandler(this.MainForm_Deactivate);
             // Setting Cancel in this handler keeps the window open.
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.SP_FormClosing);
-            this.Load += new System.EventHandler(this.SP_Load);
-            this.DragDrop += new System.Windows.Forms.DragEventHandler(this.SP_DragDrop);
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.MainForm_FormClosing);
+            this.Load += new System.EventHandler(this.MainForm_Load);
+            this.DragDrop += new System.Windows.Forms.DragEventHandler(this.MainForm_DragDrop);
             // DragOver has to set an effect other than None, or DragDrop is never raised.
             // AllowDrop above is required for either event to fire at all.
-            this.DragOver += new System.Windows.Forms.DragEventHandler(this.SP_DragOver);
+            this.DragOver += new System.Windows.Forms.DragEventHandler(this.MainForm_DragOver);
             // Each strip resumes without an immediate layout and then performs one, children
             // before the form. Panels that hold only anchored children resume without
             // PerformLayout. The form's own PerformLayout at the end then runs once, with every

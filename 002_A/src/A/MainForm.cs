@@ -26,7 +26,7 @@ using FlagCallback = A.ResetHandler;
 
 namespace A
 {
-	public sealed partial class SP: Form
+	public sealed partial class MainForm: Form
 	{
 		private ZalriDor.ScreenplayViewer.ProjectHandling.ProjectOptions works = new ZalriDor.ScreenplayViewer.ProjectHandling.ProjectOptions();
 
@@ -288,7 +288,7 @@ namespace A
 		/// resources for it. A missing, empty or unknown culture name leaves the thread's default
 		/// culture in place, and the error is swallowed.
 		/// </summary>
-		public SP()
+		public MainForm()
 		{
 			try
 			{
@@ -432,7 +432,7 @@ namespace A
 		/// <summary>
 		/// The sender is ignored; this form is always returned.
 		/// </summary>
-		private SP GetForm(object sender)
+		private MainForm GetForm(object sender)
 		{
 			return this;
 		}

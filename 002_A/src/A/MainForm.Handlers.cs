@@ -13,7 +13,7 @@ namespace A
     /// The window's start and end, the worker's helpers, and the handlers HD() binds that have no
     /// readable counterpart in SP.cs or SP.3.cs.
     /// </summary>
-    public sealed partial class SP : Form
+    public sealed partial class MainForm : Form
     {
         /// <summary>
         /// Looks for a start-up option on the command line, written as its number with an optional
@@ -45,7 +45,7 @@ namespace A
 
         // Load: voices, fonts, the audio output, the word lists, the stored names, the narrator, and
         // the hub's requests this window answers.
-        private void SP_Load(object sender, EventArgs e)
+        private void MainForm_Load(object sender, EventArgs e)
         {
             LoadVoices();
             FillFontCombos();
@@ -89,7 +89,7 @@ namespace A
 
         // FormClosing: playback stops, the project closes (asking to save a changed one), the
         // output closes.
-        private void SP_FormClosing(object sender, FormClosingEventArgs e)
+        private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             StopPlayback(false);
             CloseProject();
@@ -905,16 +905,16 @@ namespace A
         }
 
         // Activated, Deactivate.
-        private void SP_Activated(object sender, EventArgs e)
+        private void MainForm_Activated(object sender, EventArgs e)
         {
         }
 
-        private void SP_Deactivate(object sender, EventArgs e)
+        private void MainForm_Deactivate(object sender, EventArgs e)
         {
         }
 
         // A file dragged over the window can be dropped; a dropped project opens.
-        private void SP_DragOver(object sender, DragEventArgs e)
+        private void MainForm_DragOver(object sender, DragEventArgs e)
         {
             if (e.Data.GetDataPresent(DataFormats.FileDrop))
             {
@@ -922,7 +922,7 @@ namespace A
             }
         }
 
-        private void SP_DragDrop(object sender, DragEventArgs e)
+        private void MainForm_DragDrop(object sender, DragEventArgs e)
         {
             string[] files = (string[])e.Data.GetData(DataFormats.FileDrop);
             OpenProject(files[0]);

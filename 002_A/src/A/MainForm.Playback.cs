@@ -15,15 +15,16 @@ using SBZipUtil;
 
 namespace A
 {
-    public sealed partial class SP : Form
+    public sealed partial class MainForm : Form
     {
         public string PrimaryText { get; set; }
 
         public string SecondaryText { get; set; }
 
         /// <summary>
-        /// Stops playback. ns is set so the loops exit, and playThread is interrupted to wake it from
-        /// sleeps and waits. The wait for it is at most 250 ms before it is dropped.
+        /// Stops playback. _stopRequested is set so the loops exit, and playThread is interrupted
+        /// to wake it from sleeps and waits. The wait for it is at most 250 ms before it is
+        /// dropped.
         /// </summary>
         void StopPlayback(bool resetEditor)
         {
@@ -47,9 +48,10 @@ namespace A
         }
 		
 		/// <summary>
-		/// Worker loop. It speaks sentences from playLineStart up to playLineStop, then uses up the rest of pq counted
-		/// from pt. nm is true while it runs. Every exception, including the interrupt from StopPlayback, ends
-		/// the loop quietly, and L() always runs.
+		/// Worker loop. It speaks sentences from playLineStart up to playLineStop, then uses up the
+		/// rest of batchDuration counted from batchStartTime. m_playThreadWasActive is true while
+		/// it runs. Every exception, including the interrupt from StopPlayback, ends the loop
+		/// quietly, and L() always runs.
 		/// </summary>
 		void PlayThreadProc()
         {
@@ -97,8 +99,8 @@ namespace A
                 if (batchDuration > 0)
                 {
                     TimeSpan time = DateTime.Now - batchStartTime;
-                    // The remaining time is pq minus the time since pt. With none left the loop is
-                    // skipped, so millisecondsLong is never zero inside it.
+                    // The remaining time is batchDuration minus the time since batchStartTime. With
+                    // none left the loop is skipped, so millisecondsLong is never zero inside it.
                     long milliseconds = (long)(batchDuration - time.TotalMilliseconds);
                     int millisecondsLong = (int)milliseconds;
                     int processed = 0;
@@ -106,8 +108,8 @@ namespace A
                     int percentRange = batchEnd - batchStart;
                     while (milliseconds > 0)
                     {
-                        // Percent runs from pr toward ps in 30 ms steps. With pr 20, ps 60 and
-                        // 2000 ms left, 1000 ms processed gives 40.
+                        // Percent runs from batchStart toward batchEnd in 30 ms steps. With
+                        // batchStart 20, batchEnd 60 and 2000 ms left, 1000 ms processed gives 40.
                         int percent = (int)((float)processed / (float)millisecondsLong * percentRange + batchStart);
                         UpdateSubtitle(percent);
                         Image img = ScriptController.Current.RaiseThumbnailRequested(this, (float)percent, 320, 240);
@@ -173,9 +175,9 @@ namespace A
                 {
                     foreach (BaseScriptItem bsi in ScriptController.Current.RaiseSilentItemsRequested(this, sentence.Start, sentence.End))
                     {
-                        // Each item returned by bja over the sentence is overwritten with spaces.
-                        // This keeps the text length, so offsets stay valid. An item starting
-                        // before the sentence is clipped to it.
+                        // Each item returned by RaiseSilentItemsRequested over the sentence is
+                        // overwritten with spaces. This keeps the text length, so offsets stay
+                        // valid. An item starting before the sentence is clipped to it.
                         int count = bsi.AbsoluteEnd - bsi.AbsoluteStart;
                         int srcStart = bsi.AbsoluteStart - sentence.Start;
                         if (srcStart < 0)
@@ -300,7 +302,8 @@ namespace A
                     // echo with decay 0.5 gives 30050. Padding grows only when the chain is
                     // rebuilt.
                     int maxWritten = 5000;
-                    // The effect chain is rebuilt only when the character differs from nv.
+                    // The effect chain is rebuilt only when the character differs from
+                    // _playingCharacterItem.
                     if (_playingCharacterItem == null
                         || character.ID != _playingCharacterItem.ID)
                     {
@@ -367,8 +370,8 @@ namespace A
             {
                 new VoiceItem(StringTable.G(1684));
                 mySin.U(false);
-                // nv is cleared so the next spoken sentence rebuilds the chain. pf is set before
-                // playback so clip data arrives in bjx.
+                // _playingCharacterItem is cleared so the next spoken sentence rebuilds the chain.
+                // clipReadCallback is set before playback so clip data arrives in OnClipDataRead.
                 _playingCharacterItem = null;
                 clipReadCallback = OnClipDataRead;
                 PlayVoiceOver(sentence);
@@ -386,8 +389,8 @@ namespace A
             {
                 if (!_stopRequested)
                 {
-                    // Chunks are appended to pj at pk until the quarter-second threshold sends
-                    // them.
+                    // Chunks are appended to m_RiffBuffPtr at m_RIFFBuffPtrPos until the
+                    // quarter-second threshold sends them.
                     buffer.CopyTo(m_RiffBuffPtr, m_RIFFBuffPtrPos);
                     m_RIFFBuffPtrPos += bytesRead;
                     // totalLength is one second of output in bytes: at 44100 Hz, 2 channels and 16
@@ -403,8 +406,9 @@ namespace A
                         DateTime processingStart = DateTime.Now;
                         mySin.G(m_RiffHandle.AddrOfPinnedObject(), (int)m_RIFFBuffPtrPos);
                         
-                        // When nk is set and nh.a_ is false, the output is started and the method
-                        // returns at once. The bytes were sent, so pk is cleared.
+                        // When outputStartPending is set and mySin.a_ is false, the output is
+                        // started and the method returns at once. The bytes were sent, so
+                        // m_RIFFBuffPtrPos is cleared.
                         if (outputStartPending)
                         {
                             if (!mySin.a_)
@@ -424,8 +428,8 @@ namespace A
                         {
                             TimeSpan processingTime = DateTime.Now - clipStartTime;
                             double percentage = processingTime.TotalMilliseconds / clipDuration;
-                            // Position moves linearly from pm to pn as the time since pu
-                            // approaches pp.
+                            // Position moves linearly from clipStart to clipEnd as the time since
+                            // clipStartTime approaches clipDuration.
                             int newPos = (int)(((endPos - startPos) * percentage) + startPos);
                             UpdateSubtitle(newPos);
                             Image img = ScriptController.Current.RaiseThumbnailRequested(this, (float)newPos, 320, 240);
@@ -460,8 +464,8 @@ namespace A
         
         void PlayArchiveClip(SentenceItem sentence)
         {
-            // wordCount is the text range the clip covers. nx and nw are reset so subtitles start
-            // again from this sentence.
+            // rangeLength is the text range the clip covers. _idxOfCurSpeechTokenEnd and
+            // _idxOfCurSpeechToken are reset so subtitles start again from this sentence.
             int rangeLength = sentence.End - sentence.Start;
             _idxOfCurSpeechTokenEnd = -1;
             _idxOfCurSpeechToken = -1;
@@ -611,7 +615,7 @@ namespace A
                             if (44100 == sampleRate)
                             {
                                 // The buffer holds two seconds of audio: 44100 * 2 * 2 * 2 = 352800
-                                // bytes with two channels. pj is twice that size.
+                                // bytes with two channels. m_RiffBuffPtr is twice that size.
                                 int size = sampleRate * channels * (bits / 8) * 2;
                                 buffer = new byte[size];
                                 m_RiffBuffPtr = new byte[size * 2];
@@ -635,8 +639,8 @@ namespace A
                                 ScriptController.Current.RaiseLocationChanged(this, clipStart);
                                 if (soundFile.G(bufferHandle.AddrOfPinnedObject(), size, clipReadCallback))
                                 {
-                                    // bjx sets pg on the final zero-byte read, and WaitOne blocks
-                                    // until then.
+                                    // OnClipDataRead sets clipDoneEvent on the final zero-byte
+                                    // read, and WaitOne blocks until then.
                                     clipDoneEvent = new AutoResetEvent(false);
                                     if (soundFile.bin())
                                     {
@@ -644,8 +648,8 @@ namespace A
                                         soundFile.Z();
                                         bufferHandle.Free();
                                     }
-                                    // Bytes still below the quarter-second threshold remain in pj and
-                                    // are sent here.
+                                    // Bytes still below the quarter-second threshold remain in
+                                    // m_RiffBuffPtr and are sent here.
                                     if (m_RIFFBuffPtrPos > 0)
                                     {
                                         mySin.G(m_RiffHandle.AddrOfPinnedObject(), (int)m_RIFFBuffPtrPos);
@@ -704,16 +708,17 @@ namespace A
         {
             if (works.ShowSubtitles)
             {
-                // A new subtitle is fetched only once position reaches nx, the end of the subtitle
-                // shown.
+                // A new subtitle is fetched only once position reaches _idxOfCurSpeechTokenEnd, the
+                // end of the subtitle shown.
                 if (position >= _idxOfCurSpeechTokenEnd)
                 {
                     _idxOfCurSpeechTokenEnd = position - 1;
                     string text = String.Empty;
                     if (playLine.Length > position + 1)
                     {
-                        // GetSubtitle reads from nx and moves it. nw becomes the subtitle start and nx
-                        // its end.
+                        // GetSubtitle reads from _idxOfCurSpeechTokenEnd and moves it.
+                        // _idxOfCurSpeechToken becomes the subtitle start and
+                        // _idxOfCurSpeechTokenEnd its end.
                         text = VoiceTools.GetSubtitle(playLine, ref _idxOfCurSpeechTokenEnd);
                     }
                     if (text.Length > 0)
@@ -802,7 +807,7 @@ namespace A
                     
                     DialogueScriptItem dlg = (DialogueScriptItem)bsi;
                     CharacterItem ch = ScriptController.Current.RaiseCharacterRequested(this, dlg.CharacterID);
-                    // Offsets in mx.j_ must match rj.Text, or Substring throws.
+                    // Offsets in scriptData.j_ must match scriptEditor.Text, or Substring throws.
                     string txt = scriptEditor.Text.Substring(bsi.AbsoluteStart, bsi.AbsoluteEnd - bsi.AbsoluteStart);
                     int speechTime = EstimateSpeechTime(txt, ch.Voice);
                     totalTime += speechTime;
@@ -821,8 +826,8 @@ namespace A
             try
             {
                 spSynth.Rate = voice.Speed;
-                // The voice volume is scaled by nl and capped at 100, the top of the synthesizer's
-                // range.
+                // The voice volume is scaled by m_setVolumeTo and capped at 100, the top of the
+                // synthesizer's range.
                 int volume = (int)(voice.Volume * this.m_setVolumeTo);
                 spSynth.Volume = Math.Min(volume, 100);
                 TtsVoice npVoice = voiceManagement.FindVoice(voice.TTSVoiceID);
@@ -899,13 +904,13 @@ namespace A
                 {
                     npVoice = m_WorkingSpeechSynthRef;
                     // The prompt is shown only when both SP.G(16) and SP.G(17) are negative.
-                    if (SP.FindStartupOption(16) < 0 && SP.FindStartupOption(17) < 0)
+                    if (MainForm.FindStartupOption(16) < 0 && MainForm.FindStartupOption(17) < 0)
                     {
                         ErrorDialog dialog = new ErrorDialog(String.Concat(StringTable.G(7846), voice.TTSVoiceID, StringTable.G(7949), voice.Name));
                         dialog.ShowDialog();
                     }
                 }
-                else if (SP.FindStartupOption(16) < 0 && SP.FindStartupOption(17) < 0)
+                else if (MainForm.FindStartupOption(16) < 0 && MainForm.FindStartupOption(17) < 0)
                 {
                     ErrorDialog dialog = new ErrorDialog(String.Concat(StringTable.G(7972), npVoice.Id, StringTable.G(7949), npVoice.Name));
                     DialogResult answer = dialog.ShowDialog();
