@@ -101,7 +101,7 @@ namespace A
     }
 
     /// <summary>
-    /// Tells of an update: the new version n_, its title Z and details U. Yes asks to open the download
+    /// Tells of an update: the new Version, its Title and Details. Yes asks to open the download
     /// page, No declines.
     /// </summary>
     public sealed class UpdateDialog : Form
@@ -182,8 +182,8 @@ namespace A
     }
 
     /// <summary>
-    /// A problem report by mail: G names the recipient (its address; the name is not needed in
-    /// the link), Z opens the user's mail program with the message.
+    /// A problem report by mail: SetRecipient names the recipient (its address; the name is not
+    /// needed in the link), Send opens the user's mail program with the message.
     /// </summary>
     public sealed class ProblemReport
     {

@@ -33,8 +33,8 @@ namespace A
                 totalLength += segment.Data.Length;
             }
 
-            // -1 means nothing has been queued yet, so the first batch sets nw and nx to one
-            // before its first position.
+            // -1 means nothing has been queued yet, so the first batch sets
+            // _idxOfCurSpeechToken and _idxOfCurSpeechTokenEnd to one before its first position.
             if (_idxOfCurSpeechToken == -1)
             {
                 _idxOfCurSpeechToken = firstPosition - 1;
@@ -56,20 +56,21 @@ namespace A
                 offset += segment.Data.Length;
             }
 
-            // Frees the pin on the previous buffer before nj is pinned again below. Otherwise the
-            // old array would stay pinned with no handle left to release it.
+            // Frees the pin on the previous buffer before m_inHandle is pinned again below.
+            // Otherwise the old array would stay pinned with no handle left to release it.
             if (m_inHandle.IsAllocated)
             {
                 m_inHandle.Free();
             }
 
-            // pq holds the duration of the previous batch. Before the new batch is shown, the rest
-            // of that time is waited out while the position is animated from pr toward ps.
+            // batchDuration holds the duration of the previous batch. Before the new batch is
+            // shown, the rest of that time is waited out while the position is animated from
+            // batchStart toward batchEnd.
             if (batchDuration > 0L)
             {
                 TimeSpan elapsed = DateTime.Now - batchStartTime;
-                // Milliseconds of the previous batch still left, measured from pt, when it
-                // started.
+                // Milliseconds of the previous batch still left, measured from batchStartTime, when
+                // it started.
                 long remaining = (long)(batchDuration - elapsed.TotalMilliseconds);
                 int total = (int)remaining;
                 int interval = 30;
@@ -79,9 +80,9 @@ namespace A
                 {
                     while (remaining > 0L)
                     {
-                        // Linear progress over the wait, which begins at pr when the wait starts.
-                        // For example, pr=100, ps=300, total=1000 and remaining=250 give
-                        // (1-0.25)*200+100 = 250.
+                        // Linear progress over the wait, which begins at batchStart when the wait
+                        // starts. For example, batchStart=100, batchEnd=300, total=1000 and
+                        // remaining=250 give (1-0.25)*200+100 = 250.
                         int position = (int)((1f - (float)remaining / (float)total) * distance + batchStart);
                         UpdateSubtitle(position);
                         Image frame = ScriptController.Current.RaiseThumbnailRequested(this, position, 320, 240);
@@ -94,8 +95,8 @@ namespace A
                         remaining = (long)(batchDuration - elapsed.TotalMilliseconds);
                     }
 
-                    // The loop can stop short of ps, so the end position is set exactly once the
-                    // wait is over.
+                    // The loop can stop short of batchEnd, so the end position is set exactly once
+                    // the wait is over.
                     int endPosition = distance + batchStart;
                     UpdateSubtitle(endPosition);
                     Image endFrame = ScriptController.Current.RaiseThumbnailRequested(this, endPosition, 320, 240);
@@ -113,12 +114,13 @@ namespace A
             // The range is inclusive: positions 10 to 19 give a length of 10.
             ScriptController.Current.RaiseSelectRangeRequested(this, firstPosition, lastPosition - firstPosition + 1, true);
 
-            // The buffer stays pinned until the next call frees it, because nh receives only its
+            // The buffer stays pinned until the next call frees it, because mySin receives only its
             // raw address.
             m_inHandle = GCHandle.Alloc(m_inBuffer, GCHandleType.Pinned);
             mySin.G(m_inHandle.AddrOfPinnedObject(), totalLength);
 
-            // One-shot flag: nh.Z() runs only after the first buffer following nk being set.
+            // One-shot flag: mySin.Z() runs only after the first buffer following
+            // outputStartPending being set.
             if (outputStartPending)
             {
                 mySin.Z();
@@ -135,8 +137,8 @@ namespace A
                 batchStart = segments[0].Start;
                 foreach (SpeechSegment segment in segments)
                 {
-                    // Summed durations are compared with TotalMilliseconds above, so segment.U
-                    // counts in milliseconds.
+                    // Summed durations are compared with TotalMilliseconds above, so
+                    // segment.Duration counts in milliseconds.
                     batchDuration += segment.Duration;
                 }
                 batchEnd = segments[(segments.Count - 1)].End;
@@ -172,8 +174,8 @@ namespace A
 
         private void EnterPlaybackMode()
         {
-            // sk is switched off through PerformClick while it is still enabled, so its click
-            // handling runs before it is disabled below.
+            // editScriptButton is switched off through PerformClick while it is still enabled, so
+            // its click handling runs before it is disabled below.
             if (editScriptButton.Checked)
             {
                 editScriptButton.PerformClick();
@@ -207,8 +209,8 @@ namespace A
             visitWebsiteMenu.Enabled = true;
             checkForUpdatesMenu.Enabled = false;
             playToolButton.Enabled = true;
-            // tv and tu follow the same redo and undo conditions used for tl and tk in the edit
-            // menu.
+            // redoButton and undoButton follow the same redo and undo conditions used for
+            // redoMenuItem and undoMenuItem in the edit menu.
             redoButton.Enabled = !UndoManager.Instance.IsRedoStackEmpty();
             undoButton.Enabled = !UndoManager.Instance.IsUndoStackEmpty();
             newButton.Enabled = true;
@@ -230,8 +232,8 @@ namespace A
             scriptEditor.TabStop = true;
             scriptEditor.AcceptsTab = true;
 
-            // vs stays disabled unless the item at the caret exists and is not a Pronunciation
-            // element.
+            // setCueButton stays disabled unless the item at the caret exists and is not a
+            // Pronunciation element.
             setCueButton.Enabled = false;
             playMediaButton.Enabled = true;
             removeCueButton.Enabled = true;
@@ -256,7 +258,8 @@ namespace A
                 return;
             }
 
-            // Any non-zero mode also passes the item to rj.U before its range is selected.
+            // Any non-zero mode also passes the item to scriptEditor.SetCurrentItem before its
+            // range is selected.
             if (mode != 0)
             {
                 scriptEditor.SetCurrentItem(item);
@@ -281,8 +284,8 @@ namespace A
         private void CreateNewProject()
         {
             scriptEditor.Clear();
-            // The non-short-circuit & evaluates both sides, so mx.j_.Count is read even when the
-            // import fails.
+            // The non-short-circuit & evaluates both sides, so scriptData.Actions.Count is read
+            // even when the import fails.
             if (ImportScript(string.Empty) & scriptData.Actions.Count > 0)
             {
                 BaseScriptItem firstItem = scriptData.Actions[0];
@@ -339,8 +342,8 @@ namespace A
                 imported = true;
                 bool cancelled = false;
 
-                // Cancelling the progress dialog undoes the load through rj.W and then closes the
-                // half-built project.
+                // Cancelling the progress dialog undoes the load through scriptEditor.CancelLoad
+                // and then closes the half-built project.
                 if (DialogResult.Cancel == progress.ShowDialog(this))
                 {
                     scriptEditor.CancelLoad();
@@ -431,8 +434,8 @@ namespace A
                 return;
             }
 
-            // While nm is set, only frames sent by this form itself are shown. A null frame clears
-            // the view.
+            // While m_playThreadWasActive is set, only frames sent by this form itself are shown.
+            // A null frame clears the view.
             if (!m_playThreadWasActive || sender == this)
             {
                 if (frame != null)
@@ -459,8 +462,8 @@ namespace A
                 Stream stream = null;
                 if (fromProject)
                 {
-                    // Project images are read as entries of the archive at oh, the current project
-                    // path.
+                    // Project images are read as entries of the archive at m_projectFileName,
+                    // the current project path.
                     ZipPathList archive = new ZipPathList(m_projectFileName);
                     if (archive.Contains(path))
                     {
@@ -536,8 +539,8 @@ namespace A
 
         private void SaveMenuItem_Click(object sender, EventArgs e)
         {
-            // A newly imported project (ok) or one whose file no longer exists always goes through
-            // Save As.
+            // A newly imported project (_forceSaveAs) or one whose file no longer exists always
+            // goes through Save As.
             if (_forceSaveAs || !File.Exists(m_projectFileName))
             {
                 SaveProjectAs();
@@ -599,7 +602,8 @@ namespace A
             if (DialogResult.OK == progress.ShowDialog(this))
             {
                 scriptEditor.ProjectPath = path;
-                // rj.G is true only while Rtf is being replaced, around the bulk load.
+                // scriptEditor.Loading is true only while Rtf is being replaced, around the bulk
+                // load.
                 scriptEditor.Loading = true;
                 scriptEditor.Rtf = reader.RTF;
                 scriptEditor.Loading = false;
@@ -715,8 +719,8 @@ namespace A
             if (DialogResult.OK == saveProjectDialog.ShowDialog(this))
             {
                 UserSettings.Default.LastSaveFolder = Path.GetDirectoryName(saveProjectDialog.FileName);
-                // The old path oh is passed as the source, and oh changes only after the write, so
-                // the new file is built from the current project.
+                // The old path m_projectFileName is passed as the source, and it changes only after
+                // the write, so the new file is built from the current project.
                 if (!WriteProject(saveProjectDialog.FileName, m_projectFileName))
                 {
                     return;
@@ -1050,7 +1054,7 @@ namespace A
                 return;
             }
 
-            // While nm is set, only positions sent by this form update the label.
+            // While m_playThreadWasActive is set, only positions sent by this form update the label.
             if (m_playThreadWasActive && sender == this || !m_playThreadWasActive)
             {
                 // An empty text is skipped, which also avoids dividing by zero.
@@ -1114,7 +1118,7 @@ namespace A
 
         private void EditMenu_Opening(object sender, EventArgs e)
         {
-            // While nm is set, every editing command is disabled.
+            // While m_playThreadWasActive is set, every editing command is disabled.
             if (m_playThreadWasActive)
             {
                 editScriptItemMenu.Enabled = false;
@@ -1132,7 +1136,7 @@ namespace A
                 redoMenuItem.Text = string.Format(Messages.REDO, UndoManager.Instance.RedoDescription());
                 undoMenuItem.Enabled = !UndoManager.Instance.IsUndoStackEmpty();
                 undoMenuItem.Text = string.Format(Messages.UNDO, UndoManager.Instance.UndoDescription());
-                // qr and qq are enabled only while the editor has focus.
+                // selectAllMenuItem and copyMenuItem are enabled only while the editor has focus.
                 if (scriptEditor.Focused)
                 {
                     selectAllMenuItem.Enabled = true;

@@ -10,17 +10,15 @@ namespace A
         /// <summary>
         /// Builds every control, component and event binding of the window in one pass. Each field
         /// assigned here is null until this method runs, so any code that reads these fields,
-        /// including the handlers wired below, must run after it. Many handler names are bound to
-        /// events of different delegate types; for each binding C# picks the overload whose
-        /// parameters fit that delegate.
+        /// including the handlers wired below, must run after it.
         /// </summary>
         private void InitializeComponent()
         {
             // Components created with this container are disposed when the container is disposed:
             // the image list, the tooltip provider and the two Windows Forms timers.
             this.components = new System.ComponentModel.Container();
-            // Reads the resources compiled for SP. Every GetObject key below must exist there. A
-            // missing image key returns null, which casts to a null image and leaves that item
+            // Reads the resources compiled for MainForm. Every GetObject key below must exist there.
+            // A missing image key returns null, which casts to a null image and leaves that item
             // blank rather than throwing.
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.mainMenuStrip = new System.Windows.Forms.MenuStrip();
@@ -255,8 +253,8 @@ namespace A
             this.fileMenu.Size = new System.Drawing.Size(37, 20);
             this.fileMenu.Text = "_file";
             // DropDownOpening is raised before the items are shown, so enable and check states set
-            // in KU are what the user sees. The edit, item, view, playback, speech and help menus
-            // follow the same pattern with their own handlers.
+            // in its handler are what the user sees. The edit, item, view, playback, speech and
+            // help menus follow the same pattern with their own handlers.
             this.fileMenu.DropDownOpening += new System.EventHandler(this.fileMenu_DropDownOpening);
             // 
             // _newMenuItem
@@ -1173,7 +1171,7 @@ namespace A
             this.undoButton.Size = new System.Drawing.Size(23, 22);
             this.undoButton.Text = "_supply";
             this.undoButton.ToolTipText = "_undoToolTip";
-            // Same handler as the undo menu item, so any change to DU affects both.
+            // Same handler as the undo menu item, so any change to Undo_Click affects both.
             this.undoButton.Click += new System.EventHandler(this.Undo_Click);
             // 
             // _redoButton
@@ -1196,7 +1194,7 @@ namespace A
             // _toggleTrackButton
             // 
             this.toggleTrackButton.Checked = true;
-            // With CheckOnClick the button flips Checked before Click is raised, so XZ already
+            // With CheckOnClick the button flips Checked before Click is raised, so its handler
             // sees the new state. The media-track item in the view menu has no CheckOnClick, so
             // its check mark changes only when code sets it. Both start checked and have to be
             // kept in step by code.
@@ -1286,7 +1284,7 @@ namespace A
             this.helpTourButton.Name = "_helpTourButton";
             this.helpTourButton.Size = new System.Drawing.Size(23, 22);
             this.helpTourButton.ToolTipText = "_helpTourToolTip";
-            // Same handler as the about menu item, so the toolbar button and F1 both reach GD.
+            // Same handler as the about menu item, so the toolbar button and F1 both reach it.
             this.helpTourButton.Click += new System.EventHandler(this.ShowInfoDialog_Click);
             // 
             // _statusbar
@@ -1377,11 +1375,6 @@ namespace A
             this.mediaTrackContainer.Size = new System.Drawing.Size(127, 239);
             this.mediaTrackContainer.TabIndex = 9;
             this.mediaTrackContainer.Paint += new System.Windows.Forms.PaintEventHandler(this.mediaTrackContainer_Paint);
-            // Several handler names here (G, Z, U, S) have an overload taking (object, EventArgs)
-            // as well as more specific ones. A method whose parameter is a base type can still
-            // bind to a delegate, so that overload also fits MouseEventHandler, KeyEventHandler,
-            // PaintEventHandler and the rest. Removing a specific overload would therefore quietly
-            // rebind these events to the EventArgs one instead of failing to compile.
             this.mediaTrackContainer.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.mediaTrackContainer_MouseDoubleClick);
             this.mediaTrackContainer.MouseDown += new System.Windows.Forms.MouseEventHandler(this.mediaTrackContainer_MouseDown);
             this.mediaTrackContainer.MouseLeave += new System.EventHandler(this.MediaPanel_MouseLeave);
@@ -1599,7 +1592,7 @@ namespace A
             // 
             this.layerDataText.MaxLength = 4;
             // Same four-character limit and the same KeyUp and Validating pattern, here bound to
-            // the U overloads.
+            // the layerDataText handlers.
             this.layerDataText.Name = "_layerDataText";
             this.layerDataText.Size = new System.Drawing.Size(40, 25);
             this.layerDataText.KeyUp += new System.Windows.Forms.KeyEventHandler(this.layerDataText_KeyUp);
@@ -1717,7 +1710,7 @@ namespace A
             this.scriptEditor.Location = new System.Drawing.Point(6, 4);
             this.scriptEditor.Name = "_editor";
             // ReadOnly blocks typing, but text changes made from code still go through, and each
-            // one still raises TextChanged to WS.
+            // one still raises TextChanged to scriptEditor_TextChanged.
             this.scriptEditor.ReadOnly = true;
             this.scriptEditor.RightMargin = 840;
             this.scriptEditor.Size = new System.Drawing.Size(879, 243);
@@ -1787,7 +1780,7 @@ namespace A
             this.mediaVolumeSlider.TrackImage = ((System.Drawing.Image)(resources.GetObject("_mediaVolumeh.Background")));
             this.mediaVolumeSlider.FillImage = ((System.Drawing.Image)(resources.GetObject("_mediaVolumeh.Shadow")));
             this.toolTip.SetToolTip(this.mediaVolumeSlider, "_mediaVolumeTooltip");
-            // Binds the G overload whose parameters match the A.GO delegate.
+            // Binds the handler whose parameters match the A.PositionChangedHandler delegate.
             this.mediaVolumeSlider.ValueChanged += new A.PositionChangedHandler(this.mediaVolumeSlider_ValueChanged);
             // 
             // _mediaDuration
@@ -1875,7 +1868,7 @@ namespace A
             this.positionTimer.SynchronizingObject = this;
             this.positionTimer.Elapsed += new System.Timers.ElapsedEventHandler(this.PositionTimer_Elapsed);
             // 
-            // timer1
+            // timer2
             // 
             this.timer2.Enabled = true;
             // Enabled is set above, so this timer ticks every 250 ms, four times a second, once
@@ -1888,7 +1881,7 @@ namespace A
             // 
             this.openMediaDialog.FileName = "*";
             // 
-            // timer2
+            // playTimer
             // 
             this.playTimer.Tick += new System.EventHandler(this.playTimer_Tick);
             // 

@@ -10,8 +10,8 @@ using ZalriDor.ScreenplayViewer;
 namespace A
 {
     /// <summary>
-    /// The window's start and end, the worker's helpers, and the handlers HD() binds that have no
-    /// readable counterpart in SP.cs or SP.3.cs.
+    /// The window's start and end, the worker's helpers, and the handlers InitializeComponent binds
+    /// that are not in MainForm.cs or MainForm.Commands.cs.
     /// </summary>
     public sealed partial class MainForm : Form
     {
@@ -173,7 +173,8 @@ namespace A
             settingsMenuItem.Enabled = !m_playThreadWasActive;
         }
 
-        // File > Export and the toolbar's export: the script's text or, through ScriptRenderer, its rendering.
+        // File > Export and the toolbar's export: the script's text or, through ScriptRenderer,
+        // its rendering.
         private void exportBookMenu_Click(object sender, EventArgs e)
         {
             ExportScriptMenuItem_Click(sender, e);
@@ -293,13 +294,13 @@ namespace A
 
         private string findText = string.Empty;
 
-        // The edit-script-item menu entry mirrors the toolbar toggle sk.
+        // The edit-script-item menu entry mirrors the toolbar toggle editScriptButton.
         private void editScriptItemMenu_Click(object sender, EventArgs e)
         {
             editScriptButton.PerformClick();
         }
 
-        // sk switches the editor between reading and editing.
+        // editScriptButton switches the editor between reading and editing.
         private void editScriptButton_Click(object sender, EventArgs e)
         {
             editScriptButton.Checked = !editScriptButton.Checked;
@@ -332,7 +333,8 @@ namespace A
             }
         }
 
-        // wd and the toolbar's tf speak the narration; we and wi show the subtitles (SP.3.cs
+        // showMediaTrackMenu and the toolbar's toggleTrackButton speak the narration;
+        // resetMediaMenu and toggleSpeaktasticButton show the subtitles (MainForm.Commands.cs
         // OpenProject). The project's options are changed, and the four items show them.
         private void showMediaTrackMenu_Click(object sender, EventArgs e)
         {
@@ -340,7 +342,7 @@ namespace A
             OnViewOptionChanged();
         }
 
-        // tf checks itself on a click.
+        // toggleTrackButton checks itself on a click.
         private void toggleTrackButton_Click(object sender, EventArgs e)
         {
             works.SpeakNarration = toggleTrackButton.Checked;

@@ -51,7 +51,7 @@ namespace A
 		/// Worker loop. It speaks sentences from playLineStart up to playLineStop, then uses up the
 		/// rest of batchDuration counted from batchStartTime. m_playThreadWasActive is true while
 		/// it runs. Every exception, including the interrupt from StopPlayback, ends the loop
-		/// quietly, and L() always runs.
+		/// quietly, and FreeBufferHandle() always runs.
 		/// </summary>
 		void PlayThreadProc()
         {
@@ -139,7 +139,8 @@ namespace A
 
         void OnShowScriptItem(object sender, BaseScriptItem item)
         {
-            // Marshals to the UI thread without waiting; the call returns before no is set.
+            // Marshals to the UI thread without waiting; the call returns before
+            // shownScriptItem is set.
             if (this.InvokeRequired)
             {
                 ItemChangedHandler callback = new ItemChangedHandler(this.OnShowScriptItem);
@@ -380,7 +381,7 @@ namespace A
 
         void OnClipDataRead(int bytesRead)
         {
-            // Zero bytes marks the end of the clip and releases the WaitOne in S.
+            // Zero bytes marks the end of the clip and releases the WaitOne in PlayClipFile.
             if (bytesRead == 0)
             {
                 bool result = clipDoneEvent.Set();
@@ -542,7 +543,7 @@ namespace A
                                 percentage = (float)((DateTime.Now - startTime).TotalMilliseconds / duration);
                             }
 
-                            // assumingStereo is all zeros, so this sends 4800 bytes of silence after
+                            // silence is all zeros, so this sends 4800 bytes of silence after
                             // the clip.
                             silence.CopyTo(buffer, 0);
                             mySin.G(bufferHandle.AddrOfPinnedObject(), 4800);
@@ -692,8 +693,8 @@ namespace A
                 }
                 finally
                 {
-                    // so.G() runs whenever the clip opened, even when the format check failed or
-                    // playback was stopped during the clip.
+                    // soundFile.G() runs whenever the clip opened, even when the format check
+                    // failed or playback was stopped during the clip.
                     soundFile.G();
                     if (clipDoneEvent != null)
                     {
@@ -807,7 +808,8 @@ namespace A
                     
                     DialogueScriptItem dlg = (DialogueScriptItem)bsi;
                     CharacterItem ch = ScriptController.Current.RaiseCharacterRequested(this, dlg.CharacterID);
-                    // Offsets in scriptData.j_ must match scriptEditor.Text, or Substring throws.
+                    // Offsets in scriptData.Actions must match scriptEditor.Text, or Substring
+                    // throws.
                     string txt = scriptEditor.Text.Substring(bsi.AbsoluteStart, bsi.AbsoluteEnd - bsi.AbsoluteStart);
                     int speechTime = EstimateSpeechTime(txt, ch.Voice);
                     totalTime += speechTime;
@@ -831,7 +833,7 @@ namespace A
                 int volume = (int)(voice.Volume * this.m_setVolumeTo);
                 spSynth.Volume = Math.Min(volume, 100);
                 TtsVoice npVoice = voiceManagement.FindVoice(voice.TTSVoiceID);
-                // An unknown voice ID falls back to ng, as in synthesis.
+                // An unknown voice ID falls back to m_WorkingSpeechSynthRef, as in synthesis.
                 if (npVoice == null)
                 {
                     npVoice = m_WorkingSpeechSynthRef;
@@ -896,14 +898,15 @@ namespace A
                 spSynth.Volume = Math.Min(volume, 100);
                 char[] separators = new char[] { ' ', '-', '\t' };
                 string[] words = sentence.Text.Split(separators, StringSplitOptions.RemoveEmptyEntries);
-                // nt counts every synthesized word, split on space, hyphen and tab.
+                // _rateAdjustCharCount counts every synthesized word, split on space, hyphen and tab.
                 _rateAdjustCharCount += words.Length;
                 TtsVoice npVoice = voiceManagement.FindVoice(voice.TTSVoiceID);
-                // An unknown voice ID falls back to ng.
+                // An unknown voice ID falls back to m_WorkingSpeechSynthRef.
                 if (npVoice == null)
                 {
                     npVoice = m_WorkingSpeechSynthRef;
-                    // The prompt is shown only when both SP.G(16) and SP.G(17) are negative.
+                    // The prompt is shown only when both FindStartupOption(16) and
+                    // FindStartupOption(17) are negative.
                     if (MainForm.FindStartupOption(16) < 0 && MainForm.FindStartupOption(17) < 0)
                     {
                         ErrorDialog dialog = new ErrorDialog(String.Concat(StringTable.G(7846), voice.TTSVoiceID, StringTable.G(7949), voice.Name));
@@ -1033,7 +1036,7 @@ namespace A
                         // Each 16-bit source sample is written twice, at position and position+2,
                         // so one sample fills a 4-byte frame. With two channels the frame is
                         // written again. That is 4 bytes per sample for mono and 8 for stereo,
-                        // exactly twice sourceLength, so the padding part of xq stays zero.
+                        // exactly twice sourceLength, so the padding part of pcm stays zero.
                         for (int i = 0; i < sourceLength / frameSize; i++)
                         {
                             pcm[position] = samples[i * 2];

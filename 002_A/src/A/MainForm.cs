@@ -943,7 +943,7 @@ namespace A
 					settings.Mono = false;
 					settings.Threshold = 60f;
 					settings.S = 0f;
-					// The equalizer length must equal FftSize. Every band starts at a gain of 1.
+					// The equalizer length must equal FrameSize. Every band starts at a gain of 1.
 					float[] equalizer = new float[2048];
 					for (int i = 0; i < 2048; i++)
 					{
@@ -951,7 +951,7 @@ namespace A
 					}
 					settings.Window = equalizer;
 					settings.UseWindow = true;
-					// Settings are applied, and the direct output flag is set, only after Open
+					// Settings are applied, and the direct output flag is set, only after opening
 					// succeeds. A thrown error is shown to the user and leaves the flag unchanged.
 					if (mySin.G(device, UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate))
 					{

@@ -256,7 +256,7 @@ namespace A
             {
                 PlaybackCompletedHandler method = new PlaybackCompletedHandler(OnPlaybackCompleted);
                 // BeginInvoke is used rather than Invoke because the UI thread may be blocked in
-                // J's Join waiting for this thread. Invoke would never return there.
+                // StopPlayback's Join waiting for this thread. Invoke would never return there.
                 BeginInvoke(method, new object[] { state });
                 return;
             }
@@ -350,8 +350,8 @@ namespace A
             }
             else
             {
-                // J leaves stopRequested true, so it must be cleared before each new thread
-                // starts.
+                // StopPlayback leaves stopRequested true, so it must be cleared before each new
+                // thread starts.
                 stopRequested = false;
 
                 // The SSML is re-read at each start so that edits made since the item was set are
@@ -404,8 +404,8 @@ namespace A
         private void PlaybackThread()
         {
             SpeechSynthesizer engine = null;
-            // Every exception, including the interrupt from J, is swallowed here. The patch is
-            // closed in finally and completion is raised afterwards in every case.
+            // Every exception, including the interrupt from StopPlayback, is swallowed here.
+            // The patch is closed in finally and completion is raised afterwards in every case.
             try
             {
                 // Handle running with a character in the list.
@@ -489,8 +489,8 @@ namespace A
 
                                     int length = audio.Length;
                                     // This scans backwards for the last non-zero byte and keeps a
-                                    // fixed tail of bytes after it. If every byte is zero, t stays
-                                    // at audio.Length and nothing is trimmed.
+                                    // fixed tail of bytes after it. If every byte is zero, length
+                                    // stays at audio.Length and nothing is trimmed.
                                     for (int i = audio.Length - 1; i >= 0; i--)
                                     {
                                         if (audio[i] != 0)
@@ -498,8 +498,8 @@ namespace A
                                             int extra = 11025;
                                             // Audio shorter than 88100 bytes gets a 22050-byte
                                             // tail, and longer audio gets 11025. For example, if
-                                            // the last non-zero byte is at 50000 in 60000 bytes, t
-                                            // = 50000 + 22050, which is clamped to 60000.
+                                            // the last non-zero byte is at 50000 in 60000 bytes,
+                                            // length = 50000 + 22050, which is clamped to 60000.
                                             if (audio.Length < 88100)
                                                 extra = 22050;
                                             length = i + extra;
@@ -507,14 +507,15 @@ namespace A
                                             break;
                                         }
                                     }
-                                    // This is the wait time in milliseconds, computed from t at
-                                    // 44100 per second. For example, t = 88200 gives 2000.
+                                    // This is the wait time in milliseconds, computed from length
+                                    // at 44100 per second. For example, length = 88200 gives 2000.
                                     int remainingMs = (int)(length / 44100d * 1000);
 
                                     // Each 2-byte sample is written twice into consecutive 2-byte
-                                    // slots, so the output is twice as long as the t input bytes
-                                    // it reads. For example, t = 8 gives 4 samples and 16 output
-                                    // bytes. If t is odd, the last input byte is dropped by t / 2.
+                                    // slots, so the output is twice as long as the length input
+                                    // bytes it reads. For example, length = 8 gives 4 samples and
+                                    // 16 output bytes. If length is odd, the last input byte is
+                                    // dropped by length / 2.
                                     audioData = new byte[length * 2];
                                     int k = 0;
                                     for (int i = start; i < length / 2; i++)
@@ -551,8 +552,8 @@ namespace A
                                     else
                                     {
                                         // Sleeping in 20 ms steps means a stop request is noticed
-                                        // within one step. J's Interrupt also wakes the sleep, and
-                                        // that exception is swallowed below.
+                                        // within one step. StopPlayback's Interrupt also wakes the
+                                        // sleep, and that exception is swallowed below.
                                         while (remainingMs > 0 && !stopRequested)
                                         {
                                             Thread.Sleep(20);

@@ -1214,7 +1214,8 @@ namespace A
 						break;
 					}
 				}
-				// viter counts every item, GM or not, so it stays equal to the item's index.
+				// viter counts every item, VoiceComboItem or not, so it stays equal to the item's
+				// index.
 				viter++;
 			}
 
@@ -2232,7 +2233,7 @@ namespace A
 					bool projectFile = false;
 
 					// A path that is not on disk is a stored clip name and is passed on with
-					// newFile set to true.
+					// projectFile set to true.
 					if(File.Exists(fileTextBox.Text)==false)
 						projectFile = true;
 

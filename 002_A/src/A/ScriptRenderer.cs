@@ -18,8 +18,8 @@ namespace A
 {
 
     /// <summary>
-    /// Renders a script to the output in two steps: the overload with parameters opens the writer
-    /// and output, then the parameterless G renders every sentence. Z cancels between sentences.
+    /// Renders a script to the output in two steps: Open opens the writer and output, then Render
+    /// renders every sentence. Cancel cancels between sentences.
     /// </summary>
     internal sealed class ScriptRenderer
     {

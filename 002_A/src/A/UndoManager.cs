@@ -3,7 +3,7 @@ namespace A
     using System.Collections.Generic;
 
     /// <summary>
-    /// The undo manager, UndoManager.Instance: keeps the undo records the editor, the cast panel and the media
+    /// The undo manager (Instance): keeps the undo records the editor, the cast panel and the media
     /// track add, takes them back and redoes them, and remembers which record was on top when the
     /// project was last saved.
     /// </summary>

@@ -94,7 +94,7 @@ namespace ZalriDor.SVGlue
 		}
 
 		/// <summary>
-		/// Reads the settings written by G(XmlDocument, XmlNode); a missing child keeps its value.
+		/// Reads the settings written by SaveToXml; a missing child keeps its value.
 		/// </summary>
 		public void LoadFromXml(XmlNode xmlNode)
 		{

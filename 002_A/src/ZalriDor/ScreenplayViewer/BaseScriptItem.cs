@@ -83,8 +83,8 @@ namespace ZalriDor.ScreenplayViewer
 		}
 
 		/// <summary>
-		/// The sentence of text after previous, whose Start and Z are the positions of its first and last
-		/// characters. It starts at the first character after previous.Z that is not white space and
+		/// The sentence of text after previous, whose Start and End are the positions of its first and last
+		/// characters. It starts at the first character after previous.End that is not white space and
 		/// runs up to and with the '.', '!' or '?' that ends it (with the marks and quotes right after
 		/// it), else up to the end of its paragraph (a blank line follows) or of the text; a '(' ends
 		/// it before the bracket. A line break alone does not end it, so a character's cue stays with
@@ -152,7 +152,7 @@ namespace ZalriDor.ScreenplayViewer
 		public static A.SentenceItem ResolveVoiceOver(A.SentenceItem sentence)
 		{
 			List<MediaItem> clips = A.ScriptController.Current.RaiseMediaItemsInRangeRequested(null, sentence.Start, sentence.End, MediaTrackType.VoiceOver, false);
-			// The sentence runs from Start to Z (its last character): a clip that ends at its start (the
+			// The sentence runs from Start to End (its last character): a clip that ends at its start (the
 			// clip just played) or starts at its end does not cover it.
 			MediaItem clip = clips == null ? null : clips.Find(delegate(MediaItem c) { return c.CharEnd > sentence.Start && c.CharStart < sentence.End; });
 			if (clip == null)

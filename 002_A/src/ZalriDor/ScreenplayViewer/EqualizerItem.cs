@@ -62,7 +62,7 @@ namespace ZalriDor.ScreenplayViewer
 		}
 
 		/// <summary>
-		/// Reads the element written by G(XmlDocument, XmlNode). A preset without one passes null
+		/// Reads the element written by SaveToXml. A preset without one passes null
 		/// and keeps the flat bands.
 		/// </summary>
 		public void LoadFromXml(XmlNode xmlNode)
