@@ -145,8 +145,7 @@ namespace A
         {
             position = owner.Controls.IndexOf(this);
             characterNameLabel.Text = character.Name.ToUpper();
-            int number = position + 1;
-            characterNumberLabel.Text = number.ToString() + StringTable.Get(3998);
+            characterNumberLabel.Text = (position + 1).ToString() + StringTable.Get(3998);
             TabStop = true;
             TabIndex = position;
             if (position % 2 == 0)
@@ -168,8 +167,7 @@ namespace A
             imageIndex = 0;
             PresetItem preset = presetCombo.SelectedItem as PresetItem;
             TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
-            VoiceProfile profile = VoiceProfiles.Instance.GetProfile(voice.Id);
-            ApplyPreset(profile, preset, character.Voice.FirstRun);
+            ApplyPreset(VoiceProfiles.Instance.GetProfile(voice.Id), preset, character.Voice.FirstRun);
             if (!character.Voice.FirstRun)
             {
                 SetPitch(character.Voice.PitchShift);
@@ -547,8 +545,7 @@ namespace A
                 }
                 currentVoice = voice;
                 PresetItem preset = presetCombo.SelectedItem as PresetItem;
-                VoiceProfile profile = VoiceProfiles.Instance.GetProfile(voice.Id);
-                ApplyPreset(profile, preset, true);
+                ApplyPreset(VoiceProfiles.Instance.GetProfile(voice.Id), preset, true);
                 if (!suppressUndo)
                 {
                     change.NewPitch = pitchSlider.Value;
@@ -882,8 +879,7 @@ namespace A
             TtsVoiceChange change = action.Data as TtsVoiceChange;
             if (redo)
             {
-                string voiceId = change.NewVoiceId;
-                SelectTtsVoice(voiceId);
+                SelectTtsVoice(change.NewVoiceId);
                 pitchSlider.Value = change.NewPitch;
                 timbreSlider.Value = change.NewTimbre;
                 OnTimbreChanged(this, change.NewTimbre, true);
@@ -891,8 +887,7 @@ namespace A
             }
             else
             {
-                string voiceId = change.OldVoiceId;
-                SelectTtsVoice(voiceId);
+                SelectTtsVoice(change.OldVoiceId);
                 pitchSlider.Value = change.OldPitch;
                 timbreSlider.Value = change.OldTimbre;
                 OnTimbreChanged(this, change.OldTimbre, true);
@@ -1039,8 +1034,7 @@ namespace A
             character.ActorAge = newPreset.PresetAge;
             character.ActorGender = newPreset.PresetGender;
             TtsVoice voice = ttsVoiceCombo.SelectedItem as TtsVoice;
-            VoiceProfile profile = VoiceProfiles.Instance.GetProfile(voice.Id);
-            ApplyPreset(profile, newPreset, true);
+            ApplyPreset(VoiceProfiles.Instance.GetProfile(voice.Id), newPreset, true);
             change.NewPitch = pitchSlider.Value;
             change.NewTimbre = timbreSlider.Value;
             character.Voice.TimbreStrength = newPreset.TimbreStength;
@@ -1059,8 +1053,7 @@ namespace A
                 {
                     foreach (PostEffect postEffect in newPreset.Effects)
                     {
-                        EffectType effectType = postEffect.EffectsType;
-                        EffectItem item = new EffectItem(effectType.ToString(), LocalEffectType.None);
+                        EffectItem item = new EffectItem(postEffect.EffectsType.ToString(), LocalEffectType.None);
                         item.EffectsList.Add(postEffect);
                         character.Voice.Effects.Add(item);
                     }
@@ -1254,7 +1247,7 @@ namespace A
 
         private void OnRenameClick(object sender, EventArgs e)
         {
-            ScriptController.Current.RenameCharacter(this, false, (RenameOptions)null);
+            ScriptController.Current.RenameCharacter(this, false, null);
         }
 
         private void OnMoveUpClick(object sender, EventArgs e)
@@ -1331,7 +1324,7 @@ namespace A
 
         public void ReloadImage()
         {
-            ApplyImage(character, (ImageChange)null);
+            ApplyImage(character, null);
         }
 
         private bool ApplyImage(CharacterItem item, ImageChange change)

@@ -31,11 +31,9 @@ namespace A
             CharacterItem itemNarrator = new CharacterItem(Messages.NARRATOR, VoiceTools.NarratorId);
             storedCharacters.Add(itemNarrator);
             itemNarrator.Orphan = false;
-            string lineLower = string.Empty;
             int indexStart = 0;
             foreach (XmlNode loopNode in _scriptNode.ChildNodes)
             {
-                XmlNode attribChild = loopNode.SelectSingleNode(Messages.LINENUMBER);
                 XmlNode valueNode = loopNode.SelectSingleNode(Messages.VALUE);
                 string value = valueNode.InnerText;
                 // indexStart counts every child node, so it matches the line indices used as
@@ -46,10 +44,7 @@ namespace A
                     transformValue = VoiceTools.ReplaceSpans(transformValue, Messages.STRNG_BRACKET_OPEN, Messages.BRACKET_CLOSE, "");
                     transformValue = VoiceTools.ReplaceSpans(transformValue, Messages.SPACE + Messages.POSSESSIVE_S, Messages.SPACE + Messages.DASH_2, "");
                     string transformUpper = transformValue.ToUpper();
-                    string transformLower = transformValue.TrimStart(new char[] { });
 
-                    int allLength = transformValue.Length;
-                    int trimStartLength = transformLower.Length;
 
                     // Lines without letters, blank ones included, pass this test;
                     // IsCenterTextCharacter rejects them later.
@@ -58,9 +53,6 @@ namespace A
                         // Names are stored lower-cased and trimmed, and lookups lower-case both
                         // sides.
                         string noStart = transformValue.ToLower();
-                        string noStartLower = noStart.TrimStart(new char[] { });
-                        int trimEndLength = noStart.Length;
-                        int trimEndLength2 = noStartLower.Length;
 
                         string noStartTrim = noStart.Trim();
 
@@ -126,7 +118,6 @@ namespace A
                     }
 
                 }
-                string nextTrim = value.Trim();
                 indexStart++;
                 base.setProgressBar(indexStart, 2, _scriptNode.ChildNodes.Count);
             }
@@ -142,8 +133,6 @@ namespace A
             ScriptController.Current.RaiseStatusChanged(this, Messages.PARSING_FOR_DIALOGUE);
 
             SortedDictionary<int, Guid>.KeyCollection.Enumerator keyEnum = this._speakerNames.Keys.GetEnumerator();
-            int count = this._speakerNames.Count;
-            keyEnum = this._speakerNames.Keys.GetEnumerator();
             while (keyEnum.MoveNext())
             {
                 int keyStart = keyEnum.Current;
@@ -160,8 +149,7 @@ namespace A
 
                 for (int keyLoop = keyStart + 1; keyLoop <= keyEndPre; keyLoop++)
                 {
-                    int itemIndex = keyLoop;
-                    XmlNode nextValueChild = this._scriptNode.ChildNodes[itemIndex].SelectSingleNode(Messages.VALUE);
+                    XmlNode nextValueChild = this._scriptNode.ChildNodes[keyLoop].SelectSingleNode(Messages.VALUE);
                     string nextValue = nextValueChild.InnerText;
                     keyEnd = keyLoop;
                     // Once some text has been seen, the first blank line ends the block; blank

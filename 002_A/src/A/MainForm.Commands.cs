@@ -83,7 +83,7 @@ namespace A
                         // Linear progress over the wait, which begins at batchStart when the wait
                         // starts. For example, batchStart=100, batchEnd=300, total=1000 and
                         // remaining=250 give (1-0.25)*200+100 = 250.
-                        int position = (int)((1f - (float)remaining / (float)total) * distance + batchStart);
+                        int position = (int)((1f - (float)remaining / total) * distance + batchStart);
                         UpdateSubtitle(position);
                         Image frame = ScriptController.Current.RaiseThumbnailRequested(this, position, 320, 240);
                         ScriptController.Current.RaiseFrameChanged(this, frame);
@@ -265,9 +265,7 @@ namespace A
                 scriptEditor.SetCurrentItem(item);
             }
 
-            int start = item.AbsoluteStart;
-            int end = item.AbsoluteEnd;
-            scriptEditor.SelectRange(start, end, false);
+            scriptEditor.SelectRange(item.AbsoluteStart, item.AbsoluteEnd, false);
         }
 
         private void ExitMenuItem_Click(object sender, EventArgs e)
@@ -277,8 +275,7 @@ namespace A
 
         private void ShowInfoDialog_Click(object sender, EventArgs e)
         {
-            AboutDialog dialog = new AboutDialog();
-            dialog.ShowDialog();
+            new AboutDialog().ShowDialog();
         }
 
         private void CreateNewProject()
@@ -377,8 +374,7 @@ namespace A
                         {
                             works.Metadata.TimeStamp = importDialog.ScriptDate;
                         }
-                        string title = VoiceTools.SanitizeFileName(importDialog.ScriptTitle);
-                        m_projectFileName = title + StringTable.G(6779);
+                        m_projectFileName = VoiceTools.SanitizeFileName(importDialog.ScriptTitle) + StringTable.G(6779);
                         UpdateTitle(m_projectFileName);
                     }
 

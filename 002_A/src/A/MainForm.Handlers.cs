@@ -720,8 +720,7 @@ namespace A
             DumpItems(dump, "Spoken items", scriptData.Actions);
             DumpItems(dump, "Scene headers", scriptData.SceneHeaders);
             DumpItems(dump, "Silent items", scriptData.Action);
-            ErrorDialog dialog = new ErrorDialog(dump.ToString());
-            dialog.ShowDialog(this);
+            new ErrorDialog(dump.ToString()).ShowDialog(this);
         }
 
         private static void DumpItems(System.Text.StringBuilder dump, string title, List<BaseScriptItem> items)

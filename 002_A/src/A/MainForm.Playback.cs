@@ -32,7 +32,7 @@ namespace A
             {
                 _stopRequested = true;
                 playThread.Interrupt();
-                bool joined = playThread.Join(250);
+                playThread.Join(250);
                 playThread = null;
             }
             playTimer.Stop();
@@ -110,9 +110,9 @@ namespace A
                     {
                         // Percent runs from batchStart toward batchEnd in 30 ms steps. With
                         // batchStart 20, batchEnd 60 and 2000 ms left, 1000 ms processed gives 40.
-                        int percent = (int)((float)processed / (float)millisecondsLong * percentRange + batchStart);
+                        int percent = (int)((float)processed / millisecondsLong * percentRange + batchStart);
                         UpdateSubtitle(percent);
-                        Image img = ScriptController.Current.RaiseThumbnailRequested(this, (float)percent, 320, 240);
+                        Image img = ScriptController.Current.RaiseThumbnailRequested(this, percent, 320, 240);
                         ScriptController.Current.RaiseFrameChanged(this, img);
                         ScriptController.Current.RaiseLocationChanged(this, percent);
                         int sleep = Math.Min(increment, (int)milliseconds);
@@ -143,8 +143,7 @@ namespace A
             // shownScriptItem is set.
             if (this.InvokeRequired)
             {
-                ItemChangedHandler callback = new ItemChangedHandler(this.OnShowScriptItem);
-                IAsyncResult result = this.BeginInvoke(callback, new object[] { sender, item });
+                this.BeginInvoke(new ItemChangedHandler(this.OnShowScriptItem), new object[] { sender, item });
             }
             else
             {
@@ -384,7 +383,7 @@ namespace A
             // Zero bytes marks the end of the clip and releases the WaitOne in PlayClipFile.
             if (bytesRead == 0)
             {
-                bool result = clipDoneEvent.Set();
+                clipDoneEvent.Set();
             }
             else
             {
@@ -433,11 +432,10 @@ namespace A
                             // clipStartTime approaches clipDuration.
                             int newPos = (int)(((endPos - startPos) * percentage) + startPos);
                             UpdateSubtitle(newPos);
-                            Image img = ScriptController.Current.RaiseThumbnailRequested(this, (float)newPos, 320, 240);
+                            Image img = ScriptController.Current.RaiseThumbnailRequested(this, newPos, 320, 240);
                             ScriptController.Current.RaiseFrameChanged(this, img);
                             ScriptController.Current.RaiseLocationChanged(this, newPos);
-                            int smallsleep = 60;
-                            smallsleep = Math.Min((int)psetTime, 60);
+                            int smallsleep = Math.Min((int)psetTime, 60);
                             if (smallsleep > 0)
                             {
                                 Thread.Sleep(smallsleep);
@@ -473,7 +471,7 @@ namespace A
             ScriptController.Current.RaiseSelectRangeRequested(this, sentence.Start, rangeLength + 1, true);
             UpdateSubtitle(sentence.Start);
 
-            Image img = ScriptController.Current.RaiseThumbnailRequested(this, (float)sentence.Start, 320, 240);
+            Image img = ScriptController.Current.RaiseThumbnailRequested(this, sentence.Start, 320, 240);
             ScriptController.Current.RaiseFrameChanged(this, img);
             ScriptController.Current.RaiseLocationChanged(this, sentence.Start);
             
@@ -537,7 +535,7 @@ namespace A
                                 total += read;
                                 int position = (int)(percentage * rangeLength) + sentence.Start;
                                 UpdateSubtitle(position);
-                                img = ScriptController.Current.RaiseThumbnailRequested(this, (float)position, 320, 240);
+                                img = ScriptController.Current.RaiseThumbnailRequested(this, position, 320, 240);
                                 ScriptController.Current.RaiseFrameChanged(this, img);
                                 ScriptController.Current.RaiseLocationChanged(this, position);
                                 percentage = (float)((DateTime.Now - startTime).TotalMilliseconds / duration);
@@ -557,14 +555,14 @@ namespace A
                                 UpdateSubtitle(position);
                                 percentage = (float)(elapsed.TotalMilliseconds / duration);
                             
-                                img = ScriptController.Current.RaiseThumbnailRequested(this, (float)position, 320, 240);
+                                img = ScriptController.Current.RaiseThumbnailRequested(this, position, 320, 240);
                                 ScriptController.Current.RaiseFrameChanged(this, img);
                                 ScriptController.Current.RaiseLocationChanged(this, position);
 
                                 Thread.Sleep(60);
                                 elapsed = DateTime.Now - startTime;
                             }
-                            img = ScriptController.Current.RaiseThumbnailRequested(this, (float)sentence.End, 320, 240);
+                            img = ScriptController.Current.RaiseThumbnailRequested(this, sentence.End, 320, 240);
                             ScriptController.Current.RaiseFrameChanged(this, img);
                             ScriptController.Current.RaiseLocationChanged(this, sentence.End);
                         }
@@ -604,7 +602,7 @@ namespace A
                         || UserSettings.Default.Channels != channels
                         || (int)UserSettings.Default.SampleRate != sampleRate)
                     {
-                        bool result = soundFile.G(UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate);
+                        soundFile.G(UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate);
                     }
                 
                     soundFile.G(out bits, out channels, out sampleRate);
@@ -635,7 +633,7 @@ namespace A
                                 m_RiffHandle = GCHandle.Alloc(m_RiffBuffPtr, GCHandleType.Pinned);
 
                                 ScriptController.Current.RaiseSelectRangeRequested(this, sentence.Start, sentence.End - sentence.Start + 1, true);
-                                img = ScriptController.Current.RaiseThumbnailRequested(this, (float)clipStart, 320, 240);
+                                img = ScriptController.Current.RaiseThumbnailRequested(this, clipStart, 320, 240);
                                 ScriptController.Current.RaiseFrameChanged(this, img);
                                 ScriptController.Current.RaiseLocationChanged(this, clipStart);
                                 if (soundFile.G(bufferHandle.AddrOfPinnedObject(), size, clipReadCallback))
@@ -645,7 +643,7 @@ namespace A
                                     clipDoneEvent = new AutoResetEvent(false);
                                     if (soundFile.bin())
                                     {
-                                        bool result = clipDoneEvent.WaitOne();
+                                        clipDoneEvent.WaitOne();
                                         soundFile.Z();
                                         bufferHandle.Free();
                                     }
@@ -664,13 +662,12 @@ namespace A
                                         double percentage = t1.TotalMilliseconds / clipDuration;
                                         int position = (int)(((clipEnd - clipStart) * percentage) + clipStart);
                                         UpdateSubtitle(position);
-                                        img = ScriptController.Current.RaiseThumbnailRequested(this, (float)position, 320, 240);
+                                        img = ScriptController.Current.RaiseThumbnailRequested(this, position, 320, 240);
                                         ScriptController.Current.RaiseFrameChanged(this, img);
                                         ScriptController.Current.RaiseLocationChanged(this, position);
                                         t1 = DateTime.Now - clipStartTime;
                                         howLong = (int)(clipDuration - t1.TotalMilliseconds);
-                                        int sleepTime = 60;
-                                        sleepTime = Math.Min(howLong, 60);
+                                        int sleepTime = Math.Min(howLong, 60);
                                         if (sleepTime > 0)
                                         {
                                             Thread.Sleep(sleepTime);
@@ -681,7 +678,7 @@ namespace A
                                     mySin.G(m_RiffHandle.AddrOfPinnedObject(), 4800);
                                     Thread.Sleep(60);
 
-                                    img = ScriptController.Current.RaiseThumbnailRequested(this, (float)clipEnd, 320, 240);
+                                    img = ScriptController.Current.RaiseThumbnailRequested(this, clipEnd, 320, 240);
                                     ScriptController.Current.RaiseFrameChanged(this, img);
                                     ScriptController.Current.RaiseLocationChanged(this, clipEnd);
                                     m_RiffHandle.Free();
@@ -770,13 +767,11 @@ namespace A
         {
             if (this.InvokeRequired)
             {
-                TextRangeChangedHandler callback = new TextRangeChangedHandler(this.FindInEditor);
-                this.BeginInvoke(callback, new object[] { sender, text, start, end });
+                this.BeginInvoke(new TextRangeChangedHandler(this.FindInEditor), new object[] { sender, text, start, end });
             }
             else
             {
-                RichTextBoxFinds options = RichTextBoxFinds.None;
-                int index = this.scriptEditor.Find(text, start, end, options);
+                this.scriptEditor.Find(text, start, end, RichTextBoxFinds.None);
             }
         }
 
@@ -784,8 +779,7 @@ namespace A
         {
             if (this.InvokeRequired)
             {
-                SelectRangeHandler callback = new SelectRangeHandler(this.SelectRange);
-                this.BeginInvoke(callback, new object[] { sender, start, length, flag });
+                this.BeginInvoke(new SelectRangeHandler(this.SelectRange), new object[] { sender, start, length, flag });
             }
             else
             {
@@ -811,8 +805,7 @@ namespace A
                     // Offsets in scriptData.Actions must match scriptEditor.Text, or Substring
                     // throws.
                     string txt = scriptEditor.Text.Substring(bsi.AbsoluteStart, bsi.AbsoluteEnd - bsi.AbsoluteStart);
-                    int speechTime = EstimateSpeechTime(txt, ch.Voice);
-                    totalTime += speechTime;
+                    totalTime += EstimateSpeechTime(txt, ch.Voice);
                 }
             }
         }
@@ -830,8 +823,7 @@ namespace A
                 spSynth.Rate = voice.Speed;
                 // The voice volume is scaled by m_setVolumeTo and capped at 100, the top of the
                 // synthesizer's range.
-                int volume = (int)(voice.Volume * this.m_setVolumeTo);
-                spSynth.Volume = Math.Min(volume, 100);
+                spSynth.Volume = Math.Min((int)(voice.Volume * this.m_setVolumeTo), 100);
                 TtsVoice npVoice = voiceManagement.FindVoice(voice.TTSVoiceID);
                 // An unknown voice ID falls back to m_WorkingSpeechSynthRef, as in synthesis.
                 if (npVoice == null)
@@ -844,7 +836,7 @@ namespace A
                 {
                     spSynth.SetOutputToWaveStream(memStream);
                     spSynth.SpeakSsml(Pronunciations.Dictionary.CreateSsml(text, vInfo.Culture.Name));
-                    long pos = memStream.Seek(0, SeekOrigin.Begin);
+                    memStream.Seek(0, SeekOrigin.Begin);
                     using (MemoryStream ms = VoiceTools.ConvertToPcm(1, memStream))
                     {
                         ms.Seek(0, SeekOrigin.Begin);
@@ -916,7 +908,7 @@ namespace A
                 else if (MainForm.FindStartupOption(16) < 0 && MainForm.FindStartupOption(17) < 0)
                 {
                     ErrorDialog dialog = new ErrorDialog(String.Concat(StringTable.G(7972), npVoice.Id, StringTable.G(7949), npVoice.Name));
-                    DialogResult answer = dialog.ShowDialog();
+                    dialog.ShowDialog();
                 }
                 VoiceInfo vInfo = VoiceTools.FindInstalledVoice(spSynth, npVoice.Id);
                 spSynth.SelectVoice(vInfo.Name);
@@ -988,7 +980,7 @@ namespace A
                     spSynth.SetOutputToWaveStream(memStream);
                     string ssml = Pronunciations.Dictionary.CreateSsml(spokenText, vInfo.Culture.Name);
                     spSynth.SpeakSsml(ssml);
-                    long pos = memStream.Seek(0, SeekOrigin.Begin);
+                    memStream.Seek(0, SeekOrigin.Begin);
                     using (MemoryStream ms = VoiceTools.ConvertToPcm(1, memStream))
                     {
                         ms.Seek(0, SeekOrigin.Begin);

@@ -192,8 +192,7 @@ namespace A
 				{
 					if (text.Length == 0 || current.PresetName.ToLower().StartsWith(text.ToLower()))
 					{
-						PresetItemHolder item = new PresetItemHolder(current);
-						this.presetHolders.Add(item);
+						this.presetHolders.Add(new PresetItemHolder(current));
 					}
 				}
 			}
@@ -213,23 +212,23 @@ namespace A
 				DataGridViewCell favoriteCell = dataGridViewRow.Cells[StringTable.G(57880)];
 				if (presetItemHolder.Item.Favorite)
 				{
-					favoriteCell.Value = this.favoriteImages.Images[1];
+					favoriteCell.Value = this.favoriteImages.Images[FavoriteOnImageIndex];
 				}
 				else
 				{
-					favoriteCell.Value = this.favoriteImages.Images[0];
+					favoriteCell.Value = this.favoriteImages.Images[FavoriteOffImageIndex];
 				}
 				DataGridViewCell selectionCell = dataGridViewRow.Cells[StringTable.G(56676)];
 				if (presetItemHolder.Item == this.selectedPreset)
 				{
-					selectionCell.Value = this.selectionImages.Images[1];
+					selectionCell.Value = this.selectionImages.Images[SelectedImageIndex];
 					this.selectedRow = dataGridViewRow;
 					this.selectedCell = selectionCell;
 					this.currentPresetLabel.Text = this.selectedPreset.PresetName;
 				}
 				else
 				{
-					selectionCell.Value = this.selectionImages.Images[2];
+					selectionCell.Value = this.selectionImages.Images[UnselectedImageIndex];
 				}
 			}
 		}
@@ -247,10 +246,10 @@ namespace A
 					presetItemHolder.Item.Favorite = !presetItemHolder.Item.Favorite;
 					if (presetItemHolder.Item.Favorite)
 					{
-						dataGridViewCell.Value = this.favoriteImages.Images[1];
+						dataGridViewCell.Value = this.favoriteImages.Images[FavoriteOnImageIndex];
 						return;
 					}
-					dataGridViewCell.Value = this.favoriteImages.Images[0];
+					dataGridViewCell.Value = this.favoriteImages.Images[FavoriteOffImageIndex];
 					return;
 				}
 				else
@@ -259,10 +258,10 @@ namespace A
 					{
 						if (this.selectedCell != null)
 						{
-							this.selectedCell.Value = this.selectionImages.Images[2];
+							this.selectedCell.Value = this.selectionImages.Images[UnselectedImageIndex];
 						}
 						this.selectedPreset = presetItemHolder.Item;
-						dataGridViewCell.Value = this.selectionImages.Images[1];
+						dataGridViewCell.Value = this.selectionImages.Images[SelectedImageIndex];
 						this.selectedRow = dataGridViewRow;
 						this.selectedCell = dataGridViewCell;
 						this.currentPresetLabel.Text = this.selectedPreset.PresetName;
@@ -332,13 +331,13 @@ namespace A
 				if (dataGridViewColumn.Name == StringTable.G(57880))
 				{
 					e.PaintBackground(e.ClipBounds, false);
-					Image image = this.favoriteImages.Images[1];
+					Image image = this.favoriteImages.Images[FavoriteOnImageIndex];
 					Point location = e.CellBounds.Location;
 					int width = (e.CellBounds.Width - image.Width) / 2;
 					int height = (e.CellBounds.Height - image.Height) / 2;
 					location.X += width;
 					location.Y += height;
-					this.favoriteImages.Draw(e.Graphics, location, 1);
+					this.favoriteImages.Draw(e.Graphics, location, FavoriteOnImageIndex);
 					e.Handled = true;
 					return;
 				}
@@ -347,13 +346,13 @@ namespace A
 					if (dataGridViewColumn.Name == StringTable.G(56676))
 					{
 						e.PaintBackground(e.ClipBounds, false);
-						Image image2 = this.selectionImages.Images[0];
+						Image image2 = this.selectionImages.Images[SelectedHeaderImageIndex];
 						Point location2 = e.CellBounds.Location;
 						int width2 = (e.CellBounds.Width - image2.Width) / 2;
 						int height2 = (e.CellBounds.Height - image2.Height) / 2;
 						location2.X += width2;
 						location2.Y += height2;
-						this.selectionImages.Draw(e.Graphics, location2, 0);
+						this.selectionImages.Draw(e.Graphics, location2, SelectedHeaderImageIndex);
 						e.Handled = true;
 						return;
 					}
@@ -394,10 +393,10 @@ namespace A
 			DataGridViewCell dataGridViewCell = row.Cells[StringTable.G(56676)];
 			if (this.selectedCell != null)
 			{
-				this.selectedCell.Value = this.selectionImages.Images[2];
+				this.selectedCell.Value = this.selectionImages.Images[UnselectedImageIndex];
 			}
 			this.selectedPreset = presetItemHolder.Item;
-			dataGridViewCell.Value = this.selectionImages.Images[1];
+			dataGridViewCell.Value = this.selectionImages.Images[SelectedImageIndex];
 			this.selectedRow = row;
 			this.selectedCell = dataGridViewCell;
 			this.currentPresetLabel.Text = this.selectedPreset.PresetName;
@@ -427,10 +426,10 @@ namespace A
 				DataGridViewCell dataGridViewCell = dataGridViewRow.Cells[StringTable.G(57880)];
 				if (presetItemHolder.Item.Favorite)
 				{
-					dataGridViewCell.Value = this.favoriteImages.Images[1];
+					dataGridViewCell.Value = this.favoriteImages.Images[FavoriteOnImageIndex];
 					return;
 				}
-				dataGridViewCell.Value = this.favoriteImages.Images[0];
+				dataGridViewCell.Value = this.favoriteImages.Images[FavoriteOffImageIndex];
 			}
 		}
 

@@ -57,14 +57,11 @@ namespace A
         {
             modeComboBox.Items.Clear();
 
-            ModeItem phoneme = new ModeItem(PronunciationMode.Phoneme, StringTable.G(33368));
-            modeComboBox.Items.Add(phoneme);
+            modeComboBox.Items.Add(new ModeItem(PronunciationMode.Phoneme, StringTable.G(33368)));
 
-            ModeItem sub = new ModeItem(PronunciationMode.Substitution, StringTable.G(34285));
-            modeComboBox.Items.Add(sub);
+            modeComboBox.Items.Add(new ModeItem(PronunciationMode.Substitution, StringTable.G(34285)));
 
-            ModeItem sayas = new ModeItem(PronunciationMode.SayAs, StringTable.G(34320));
-            int sayasID = modeComboBox.Items.Add(sayas);
+            modeComboBox.Items.Add(new ModeItem(PronunciationMode.SayAs, StringTable.G(34320)));
 
             modeComboBox.SelectedIndex = 0;
         }
@@ -75,7 +72,7 @@ namespace A
             characterComboBox.Items.Clear();
             foreach (CharacterItem character in mainForm.Characters)
             {
-                int id = characterComboBox.Items.Add(character);
+                characterComboBox.Items.Add(character);
             }
             // At least one character must be present, or this throws ArgumentOutOfRangeException.
             characterComboBox.SelectedIndex = 0;
@@ -254,10 +251,9 @@ namespace A
             // If this method was entered via another thread, then Invoke ourselves so that .InvokeRequired == false.
             if (InvokeRequired)
             {
-                PlaybackCompletedHandler method = new PlaybackCompletedHandler(OnPlaybackCompleted);
                 // BeginInvoke is used rather than Invoke because the UI thread may be blocked in
                 // StopPlayback's Join waiting for this thread. Invoke would never return there.
-                BeginInvoke(method, new object[] { state });
+                BeginInvoke(new PlaybackCompletedHandler(OnPlaybackCompleted), new object[] { state });
                 return;
             }
             
@@ -311,7 +307,7 @@ namespace A
                 }
                 catch (Exception excep)
                 {
-                    DialogResult result = MessageBox.Show(excep.Message);
+                    MessageBox.Show(excep.Message);
                 }
             }
         }
@@ -478,11 +474,11 @@ namespace A
                                 engine.SpeakSsml(Pronunciations.Dictionary.CreateSsml(ssml, voice.Culture.Name));
 
                                 // The wave stream is rewound so it is read from its first byte.
-                                long q = stream.Seek(0, SeekOrigin.Begin);
+                                stream.Seek(0, SeekOrigin.Begin);
 
                                 using (MemoryStream stream2 = VoiceTools.ConvertToPcm(1, stream))
                                 {
-                                    long r = stream2.Seek(0, SeekOrigin.Begin);
+                                    stream2.Seek(0, SeekOrigin.Begin);
                                     byte[] audio = stream2.ToArray();
 
                                     int start = 0;

@@ -158,7 +158,7 @@ namespace A
             {
                 if (!Directory.Exists(path))
                 {
-                    DirectoryInfo info = Directory.CreateDirectory(path);
+                    Directory.CreateDirectory(path);
                 }
             }
             string str2 = Path.Combine(path, StringTable.G(5539));
@@ -166,7 +166,7 @@ namespace A
             {
                 if (!Directory.Exists(str2))
                 {
-                    DirectoryInfo info2 = Directory.CreateDirectory(str2);
+                    Directory.CreateDirectory(str2);
                 }
             }
             string str3 = Path.Combine(str2, StringTable.G(5572));
@@ -174,7 +174,7 @@ namespace A
             {
                 if (!Directory.Exists(str3))
                 {
-                    DirectoryInfo info3 = Directory.CreateDirectory(str3);
+                    Directory.CreateDirectory(str3);
                 }
             }
             return str3;
@@ -195,8 +195,7 @@ namespace A
             }
             else
             {
-                string str2 = StringTable.G(5634);
-                using (Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(StringTable.G(5639) + str2 + StringTable.G(4869)))
+                using (Stream manifestResourceStream = Assembly.GetExecutingAssembly().GetManifestResourceStream(StringTable.G(5639) + StringTable.G(5634) + StringTable.G(4869)))
                 {
                     if (manifestResourceStream != null)
                     {
@@ -229,7 +228,7 @@ namespace A
             {
                 item.SaveToXml(document, node);
             }
-            XmlNode newChild = document.AppendChild(node);
+            document.AppendChild(node);
             document.Save(filename);
         }
 
@@ -241,9 +240,9 @@ namespace A
         {
             StringBuilder builder = new StringBuilder();
             builder.Append(StringTable.G(5795));
-            StringBuilder builder2 = builder.Append(StringTable.G(5872) + attributeValue + StringTable.G(6024));
+            builder.Append(StringTable.G(5872) + attributeValue + StringTable.G(6024));
             builder.Append(text);
-            StringBuilder builder3 = builder.Append(StringTable.G(6029));
+            builder.Append(StringTable.G(6029));
             return builder.ToString();
         }
     }

@@ -723,8 +723,7 @@ namespace A
 			// Build the list of characters in the drop-down list control
 			FillCharacterList();
 			//
-			MainForm sp = ScriptController.Current.GetDocument(this);
-			this.player = sp.Sout;
+			this.player = ScriptController.Current.GetDocument(this).Sout;
 			//
 			EnableMorphTimer(this.IsRemoteAvailable());
 			bool bMorphOn = this.IsMorphVoxRunning();
@@ -768,7 +767,7 @@ namespace A
 							// WaitForInputIdle blocks the GUI thread until the started application
 							// is idle. It throws for a process without a message loop, which lands
 							// in the catch below.
-							bool bRes = ps.WaitForInputIdle();
+							ps.WaitForInputIdle();
 						}
 					}
 					catch
@@ -838,7 +837,7 @@ namespace A
 			try
 			{
 				//---------------------
-				// Step 1: find server
+				// Find the audio service of the remote voice input
 				System.Collections.Generic.List<ZO> services = UO.G();
 				
 				foreach(ZO service in services)
@@ -1016,7 +1015,7 @@ namespace A
 			}
 			// Setting the index fires characterComboBox_SelectedIndexChanged. Index 0 is the
 			// unfiltered entry, so the shown line does not move.
-			characterComboBox.SelectedIndex = 0;
+			characterComboBox.SelectedIndex = AllLinesIndex;
 		}
 
 		/// <summary>
@@ -1127,7 +1126,7 @@ namespace A
 				// if the first screenplay item is a silence we need to remove its text
 				if(oItems.Count>0)
 				{
-					BaseScriptItem itm1 = oItems[0] as BaseScriptItem;
+					BaseScriptItem itm1 = oItems[0];
 					if(null!=itm1)
 					{
 						if(itm1.AbsoluteStart==bsi.AbsoluteStart)
@@ -1166,9 +1165,8 @@ namespace A
 					MediaItem mi = oMis[0];
 
 					// get file info
-					string s = mi.MediaFile;
+					fileTextBox.Text = mi.MediaFile;
 
-					fileTextBox.Text = s;
 
 					// An existing clip overrides the requested range, and the text is reread for
 					// the clip's own extent when that differs (the text above has its cue cut).
@@ -1642,7 +1640,7 @@ namespace A
 			// A call while a playback thread exists stops it instead of starting another.
 			if(null!=this.playbackThread)
 			{
-				bool b = this.StopPlayback();
+				this.StopPlayback();
 				return;
 			}
 
@@ -1776,7 +1774,7 @@ namespace A
 				if(UserSettings.Default.BitsPerSample != iBits || UserSettings.Default.Channels != iChannels || (int)UserSettings.Default.SampleRate != iRate )
 				{
 					// Try to resample it if it needs it
-					bool bWasInvalid = fe.G( UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate );
+					fe.G( UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate );
 				}
 
 				// Then re-read the audio info for it.
@@ -1927,7 +1925,7 @@ namespace A
 						playbackDuration = durationMs * 10000;
 						if(bNoBackground==false)
 						{
-							durationMs = Math.Max((long)(backgroundAudio.Length * 1000L / 88200), durationMs);
+							durationMs = Math.Max(backgroundAudio.Length * 1000L / 88200, durationMs);
 							playbackDuration = Math.Max(backgroundDuration, playbackDuration);
 						}
 
@@ -2007,14 +2005,13 @@ namespace A
 		{
 			if(this.InvokeRequired)
 			{
-				PlaybackFinishedHandler d = new PlaybackFinishedHandler(this.OnPlaybackFinished);
 				// BeginInvoke, not Invoke: the playback thread posts the request and returns
 				// instead of waiting for the GUI thread.
-				IAsyncResult ar = this.BeginInvoke(d, new object[] { sender });
+				this.BeginInvoke(new PlaybackFinishedHandler(this.OnPlaybackFinished), new object[] { sender });
 				return;
 			}
 
-			bool b = this.StopPlayback();
+			this.StopPlayback();
 		}
 
 		/// <summary>
@@ -2122,7 +2119,7 @@ namespace A
 						}
 						else
 						{
-							DialogResult dr = MessageBox.Show(StringTable.G(28031));
+							MessageBox.Show(StringTable.G(28031));
 						}
 					}
 				}
@@ -2154,7 +2151,7 @@ namespace A
 				this.StopRecording();
 			// Unregistering lets the next instance of this dialog register its channel again.
 			System.Runtime.Remoting.Channels.ChannelServices.UnregisterChannel( this.channel );
-			bool b = StopPlayback();
+			StopPlayback();
 		}
 
 		void saveButton_Click( object sender, System.EventArgs e )
@@ -2167,8 +2164,7 @@ namespace A
 
 		void ShowDuration(string sFile)
 		{
-			long tis = this.GetDuration(sFile);
-			TimeSpan ts = new TimeSpan(tis);
+			TimeSpan ts = new TimeSpan(this.GetDuration(sFile));
 			// Shows minutes, seconds and tenths of a second, e.g. 83,450 ms as 01:23'4 and 83,045 ms
 			// as 01:23'0.
 			this.timeLabel.Text = ts.Minutes.ToString().PadLeft(2,'0') +":" + ts.Seconds.ToString().PadLeft(2,'0') +"'" + (ts.Milliseconds/100).ToString();
@@ -2254,7 +2250,7 @@ namespace A
 					// An empty file box removes only the first voice-over clip found in the range.
 					if(oMis.Count>0)
 					{
-						MediaItem mi = (MediaItem)oMis[0];
+						MediaItem mi = oMis[0];
 						ScriptController.Current.RaiseMediaItemRemoveRequested(this, mi.ID);
 					}
 				}
@@ -2277,7 +2273,7 @@ namespace A
 			try
 			{
 				// Playback is stopped before recording begins.
-				bool b = this.StopPlayback();
+				this.StopPlayback();
 				if(this.recording==false)
 				{
 					this.stopPlayback = false;
@@ -2337,13 +2333,13 @@ namespace A
 					this.paused = false;
 					if(recorder.G(this.tempRecordFile, sVdev, UserSettings.Default.BitsPerSample, UserSettings.Default.Channels, (int)UserSettings.Default.SampleRate, np, 300, true)==true)
 					{
-						bool st = recorder.G();
+						recorder.G();
 
 						this.recording = true;
 						recordedMilliseconds = 0;
 						recordStartTicks = System.DateTime.Now.Ticks;
 
-						this.recordTimer.Interval = 150;
+						this.recordTimer.Interval = PollInterval;
 						this.recordTimer.Enabled = true;
 						this.recordTimer.Start();
 					}
@@ -2351,16 +2347,14 @@ namespace A
 			}
 			catch(Exception f)
 			{
-				DialogResult dr = MessageBox.Show(f.Message);
+				MessageBox.Show(f.Message);
 			}
 		}
 		private void StopRecording()
 		{
 			this.recording = false;
 			statusLabel.Visible = false;
-			TimeSpan ts;
-			DateTime now = System.DateTime.Now;
-			ts = new TimeSpan(now.Ticks - this.recordStartTicks + this.recordedTicksBeforePause);
+			TimeSpan ts = new TimeSpan(System.DateTime.Now.Ticks - this.recordStartTicks + this.recordedTicksBeforePause);
 			// Adding 0.5 before the cast rounds to the nearest millisecond.
 			recordedMilliseconds = (int)(ts.TotalMilliseconds+.5);
 
@@ -2606,9 +2600,8 @@ namespace A
 				{
 					if(obj is VoiceComboItem)
 					{
-						VoiceComboItem gm = obj as VoiceComboItem;
 						// apply it to the remote object
-						this.voiceRemote.SetVoice(gm.VoiceId);
+						this.voiceRemote.SetVoice((obj as VoiceComboItem).VoiceId);
 					}
 					else
 					{
@@ -2703,7 +2696,7 @@ namespace A
 				// we want to slow this timer down from 1 second (looking for remoting) to 5 seconds
 				if(this.voiceComboBox.Enabled==true)
 				{
-					this.morphTimer.Interval = 5000;
+					this.morphTimer.Interval = LongPollInterval;
 				}
 			}
 		}

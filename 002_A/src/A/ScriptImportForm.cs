@@ -704,12 +704,11 @@ public sealed partial class ScriptImportForm:Form{
  } catch(ThreadInterruptedException){
  }
  }
- private void OnParseProgress(object sender,int step,int percent){TaskProgressHandler callback;
+ private void OnParseProgress(object sender,int step,int percent){
  // Progress, status and finish can be raised from the worker thread, so they are marshalled to the
  // UI thread with BeginInvoke.
  if(this.InvokeRequired){
- callback=new TaskProgressHandler(OnParseProgress);
- this.BeginInvoke(callback,new object[]{sender,step,percent});
+ this.BeginInvoke(new TaskProgressHandler(OnParseProgress),new object[]{sender,step,percent});
  return;
  }
  // Clamped to 100, the ProgressBar default Maximum, since a larger Value throws.
@@ -718,17 +717,15 @@ public sealed partial class ScriptImportForm:Form{
  progressBar.Value=value;progressBar.Update();
  }
  }
- private void OnParseStatus(object sender,string status){StatusTextHandler callback;
+ private void OnParseStatus(object sender,string status){
  if(this.InvokeRequired){
- callback=new StatusTextHandler(OnParseStatus);
- this.BeginInvoke(callback,new object[]{sender,status});
+ this.BeginInvoke(new StatusTextHandler(OnParseStatus),new object[]{sender,status});
  return;
  }
  statusLabel.Text=status;}
- private void OnParseFinished(object sender){ScriptLoadedHandler callback;
+ private void OnParseFinished(object sender){
  if(this.InvokeRequired){
- callback=new ScriptLoadedHandler(OnParseFinished);
- this.BeginInvoke(callback,new object[]{sender});
+ this.BeginInvoke(new ScriptLoadedHandler(OnParseFinished),new object[]{sender});
  return;
  }
  progressBar.Value=0;statusLabel.Text=string.Empty;

@@ -330,7 +330,6 @@ namespace A
                 if (valueChild.InnerText.Trim().Length > 0)
                 {
                     _lineNumberMatch.Add(int.Parse(lineNumberChild.InnerText));
-                    string content = valueChild.InnerText;
                     lineThatMightBeNumber = loop;
                     break;
                 }
@@ -441,7 +440,6 @@ namespace A
             while (count < this._contents.Count)
             {
                 string currLine = _contents[count];
-                string trimLine = currLine.Trim();
 
                 bool possible = false;
                 if (checker.ContainsWord(currLine, ref possible))

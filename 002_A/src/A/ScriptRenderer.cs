@@ -284,33 +284,33 @@ namespace A
 
             config.G = 1.0f;
 
-            config.FrameSize = (int)2048;
+            config.FrameSize = 2048;
 
-            config.Z = (int)4;
+            config.Z = 4;
 
-            config.Offset = (float)0.0f;
+            config.Offset = 0.0f;
 
-            config.U = (float)1.0f;
+            config.U = 1.0f;
 
-            config.HopSize = (int)1024;
+            config.HopSize = 1024;
 
-            config.J = (int)10;
+            config.J = 10;
 
             config.Enabled = true;
 
-            config.K = (int)0;
+            config.K = 0;
 
             config.Normalize = false;
 
             config.Mono = false;
 
-            config.Threshold = (float)60.0f;
+            config.Threshold = 60.0f;
 
-            config.S = (float)0.0f;
+            config.S = 0.0f;
 
             // One weight per entry, matching the 2048 set above, all 1.0.
             float[] weights = new float[2048];
-            for (int i = 0; i < 2048; i++) weights[i] = (float)1.0f;
+            for (int i = 0; i < 2048; i++) weights[i] = 1.0f;
             config.Window = weights;
 
             config.UseWindow = true;
@@ -691,8 +691,8 @@ namespace A
                         // effectsLength is nonzero only for the first sentence after a switch.
                         if ((currentCharacter == null) || (character.ID != currentCharacter.ID))
                         {
-                            writer.G((double)voice.PitchShift);
-                            writer.Z((float)voice.Timbre, voice.TimbreStrength);
+                            writer.G(voice.PitchShift);
+                            writer.Z(voice.Timbre, voice.TimbreStrength);
                             writer.U();
                             foreach (EffectItem effectItem in voice.Effects)
                             {
@@ -831,7 +831,7 @@ namespace A
                             // whatever audio reached the stream, possibly none.
                             try
                             {
-                                synthesizer.SetOutputToWaveStream((Stream)waveStream);
+                                synthesizer.SetOutputToWaveStream(waveStream);
                                 ssml = Pronunciations.Dictionary.CreateSsml(spokenText, voiceInfo.Culture.Name);
 
                                 synthesizer.SpeakSsml(ssml);
@@ -927,7 +927,7 @@ namespace A
                                 }
 
                                 // Gain is applied over the whole buffer, tail region included.
-                                VoiceTools.ApplyGain(ref audioBuffer, (long)audioBuffer.Length, gain);
+                                VoiceTools.ApplyGain(ref audioBuffer, audioBuffer.Length, gain);
 
                                 bool skipOutput = false;
                                 // A parenthetical start with this leading marker writes no audio.
@@ -1010,8 +1010,7 @@ namespace A
             // 333333 ticks is about 1/30 s, so at most 30 frames per second.
             long frameTime = 333333L;
             
-            float frames = ((float)timeSpan / frameTime);
-            int frameCount = (int)frames;
+            int frameCount = (int)(timeSpan / frameTime);
             
             // The bound is inclusive. A one-second span gives 31 steps at fractions 0, 1/30, …, 1,
             // and a span shorter than one frame still checks its start.
@@ -1311,8 +1310,7 @@ namespace A
              
                 // Each clip adds its length plus 544217 ticks, about 54 ms, to elapsedTime.
                 long trailingTime = 544217L; 
-                long songTime = songLength;
-                elapsedTime += (songTime*10000L)+trailingTime;
+                elapsedTime += (songLength*10000L)+trailingTime;
 
            }
 
@@ -1373,7 +1371,7 @@ namespace A
                                 this.RenderFrames( sentence,durationMs*10000L, textLength, startFraction, endFraction);
                             }
 
-                            VoiceTools.ApplyGain(ref decodeBuffer, (long)readCount, volumeScale);
+                            VoiceTools.ApplyGain(ref decodeBuffer, readCount, volumeScale);
 
                             writer.G(decodeBufferHandle.AddrOfPinnedObject(), readCount);
 
@@ -1392,8 +1390,7 @@ namespace A
                         writer.G(decodeBufferHandle.AddrOfPinnedObject(), 4800*UserSettings.Default.Channels);
 
                         long trailingTime = 544217L;
-                        long songTime = durationMs;
-                        elapsedTime += (songTime*10000L)+trailingTime;
+                        elapsedTime += (durationMs*10000L)+trailingTime;
                     }
                 }
 

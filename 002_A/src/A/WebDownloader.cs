@@ -68,7 +68,7 @@ namespace A
 			}
 			catch
 			{
-				DialogResult dr = MessageBox.Show("Unable to download data from " + strUri);
+				MessageBox.Show("Unable to download data from " + strUri);
 			}
 
 			return strResult;
@@ -107,7 +107,7 @@ namespace A
 			}
 			catch
 			{
-				DialogResult dr = MessageBox.Show("Unable to download data from " + strUri);
+				MessageBox.Show("Unable to download data from " + strUri);
 			}
 
 			return strResult;

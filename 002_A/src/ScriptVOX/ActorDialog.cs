@@ -98,12 +98,11 @@ namespace ScriptVOX
 
         private void FillGenders()
         {
-            VoiceGender[] genders = (VoiceGender[])Enum.GetValues(typeof(VoiceGender));
-			VoiceGender[] array = genders;
+            VoiceGender[] array = (VoiceGender[])Enum.GetValues(typeof(VoiceGender));
             for (int i = 0; i < array.Length; i++)
             {
                 VoiceGender gender = array[i];
-                int index = this.genderComboBox.Items.Add(gender.ToString());
+                this.genderComboBox.Items.Add(gender.ToString());
             }
             // Guards against an enum with no values, which leaves no selection.
             if (this.genderComboBox.Items.Count > 0)
@@ -114,12 +113,11 @@ namespace ScriptVOX
 
         private void FillAges()
         {
-			VoiceAge[] ages = (VoiceAge[])Enum.GetValues(typeof(VoiceAge));
-			VoiceAge[] array = ages;
+			VoiceAge[] array = (VoiceAge[])Enum.GetValues(typeof(VoiceAge));
             for (int i = 0; i < array.Length; i++)
             {
                 VoiceAge age = array[i];
-                int index = this.ageComboBox.Items.Add(age.ToString());
+                this.ageComboBox.Items.Add(age.ToString());
             }
             if (this.ageComboBox.Items.Count > 0)
             {
@@ -135,7 +133,7 @@ namespace ScriptVOX
             {
                 if (this.nameTextBox.Text.Length == 0)
                 {
-                    DialogResult result = MessageBox.Show(Messages.EMPTY_NAME_FIELD_WARNING);
+                    MessageBox.Show(Messages.EMPTY_NAME_FIELD_WARNING);
                     e.Cancel = true;
                 }
             }

@@ -250,26 +250,26 @@ namespace ZalriDor.ScreenplayViewer
             XmlNode thatPronunciation = xmlDocument.CreateElement(A.StringTable.G(5760));
 
             XmlNode modeNode = xmlDocument.CreateElement("Mode");
-            modeNode.InnerText = _mode.ToString() as string;
+            modeNode.InnerText = _mode.ToString();
             thatPronunciation.AppendChild(modeNode);
 
             XmlNode wordNode = xmlDocument.CreateElement("Word");
-            wordNode.InnerText = this._word as string;
+            wordNode.InnerText = this._word;
             thatPronunciation.AppendChild(wordNode);
 
             XmlNode targetPhonemeNode = xmlDocument.CreateElement("TargetPhoneme");
-            targetPhonemeNode.InnerText = this._targetPhoneme as string;
-            XmlNode newNode = thatPronunciation.AppendChild(targetPhonemeNode);
+            targetPhonemeNode.InnerText = this._targetPhoneme;
+            thatPronunciation.AppendChild(targetPhonemeNode);
 
             XmlNode targetSubstituteNode = xmlDocument.CreateElement("TargetSubstitute");
-            targetSubstituteNode.InnerText = this._targetSubstitute as string;
-            newNode = thatPronunciation.AppendChild(targetSubstituteNode);
+            targetSubstituteNode.InnerText = this._targetSubstitute;
+            thatPronunciation.AppendChild(targetSubstituteNode);
 
             XmlNode targetSayAsNode = xmlDocument.CreateElement("TargetSayAs");
-            targetSayAsNode.InnerText = this._targetSayAs as string;
+            targetSayAsNode.InnerText = this._targetSayAs;
             thatPronunciation.AppendChild(targetSayAsNode);
 
-            XmlNode firstnode = xmlNode.AppendChild(thatPronunciation);
+            xmlNode.AppendChild(thatPronunciation);
         }
 
 
@@ -288,25 +288,25 @@ namespace ZalriDor.ScreenplayViewer
             tempNode = node.SelectSingleNode("Word");
             if (tempNode != null)
             {
-                _word = tempNode.InnerText as string;
+                _word = tempNode.InnerText;
             }
 
             tempNode = node.SelectSingleNode("TargetPhoneme");
             if (tempNode != null)
             {
-                _targetPhoneme = tempNode.InnerText as string;
+                _targetPhoneme = tempNode.InnerText;
             }
 
             tempNode = node.SelectSingleNode("TargetSubstitute");
             if (tempNode != null)
             {
-                _targetSubstitute = tempNode.InnerText as string;
+                _targetSubstitute = tempNode.InnerText;
             }
 
             tempNode = node.SelectSingleNode("TargetSayAs");
             if (tempNode != null)
             {
-                _targetSayAs = tempNode.InnerText as string;
+                _targetSayAs = tempNode.InnerText;
             }
 
         }

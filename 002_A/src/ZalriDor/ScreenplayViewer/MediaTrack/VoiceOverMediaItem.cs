@@ -97,8 +97,7 @@ namespace ZalriDor.ScreenplayViewer.MediaTrack
                 // The bare file name is shown only when the path exists on disk.
                 if (File.Exists(MediaFile))
                 {
-                    FileInfo fi = new FileInfo(MediaFile);
-                    _textToUse = fi.Name;
+                    _textToUse = new FileInfo(MediaFile).Name;
                 }
 
                 _textMeasure = g.MeasureString(_textToUse, _font);

@@ -199,7 +199,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 								{
 									List<BaseScriptItem> loadedItems = new List<BaseScriptItem>();
 
-									BaseScriptItem scriptNode = LoadScriptNode(item, ref loadedItems);
+									LoadScriptNode(item, ref loadedItems);
 									if (_abort)
 									{
 										break;
@@ -232,7 +232,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 								{
 									List<BaseScriptItem> emptyList = new List<BaseScriptItem>();
 
-									BaseScriptItem scriptNode = LoadScriptNode(item, ref emptyList);
+									LoadScriptNode(item, ref emptyList);
 									if (_abort)
 									{
 										break;
@@ -737,8 +737,7 @@ namespace ZalriDor.ScreenplayViewer.ProjectHandling
 
 			writer.WriteStartElement(ProjectFormat.szFileNode_MediaTrackItem);
 
-			Type[] mediaTypes = types.ToArray();
-			XmlSerializer serializer = new XmlSerializer(track.GetType(), mediaTypes);
+			XmlSerializer serializer = new XmlSerializer(track.GetType(), types.ToArray());
 			serializer.Serialize(writer, track);
 
 			writer.WriteEndElement();
