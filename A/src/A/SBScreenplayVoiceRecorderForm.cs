@@ -1882,8 +1882,8 @@ namespace A
 		/// </summary>
 		void PlayStoredClip(string s)
 		{
-			ZipPathList nw = new ZipPathList(ScriptController.Current.GetDocument(null).ProjectFileName);
-			if(nw.Contains(s)==true)
+			ZipPathList package = new ZipPathList(ScriptController.Current.GetDocument(null).ProjectFileName);
+			if(package.Contains(s)==true)
 			{
 				int iChunk = 22050;
 				int iBufSize = 88200;
@@ -1896,7 +1896,7 @@ namespace A
 				readBufferHandle = GCHandle.Alloc( readBuffer, GCHandleType.Pinned );
 
 				Stream stream = null;
-				MemoryStream ms = nw.Read(s);
+				MemoryStream ms = package.Read(s);
 				if( null != ms )
 				{
 					if( A.SoundClips.IsWave(ms) == true )
@@ -2187,10 +2187,10 @@ namespace A
 				}
 				else
 				{
-					ZipPathList nw = new ZipPathList(ScriptController.Current.GetDocument(null).ProjectFileName);
-					if(nw.Contains(sFile)==true)
+					ZipPathList package = new ZipPathList(ScriptController.Current.GetDocument(null).ProjectFileName);
+					if(package.Contains(sFile)==true)
 					{
-						MemoryStream ms = nw.Read(sFile);
+						MemoryStream ms = package.Read(sFile);
 						if( null != ms )
 						{
 							Stream s = null;
