@@ -16,7 +16,6 @@ using Microsoft.Win32;
 using System.Configuration;
 using System.Globalization;
 using JScriptSout = A.JO;
-using SpeechSynthesizerWrapper = A.TtsVoice;
 using SpeechOut = A.JO;
 using AudioSettings = A.OO;
 using ProjectRequestCallback = A.NewVersionHandler;
@@ -42,7 +41,7 @@ namespace A
 		protected List<string> _allCharacters = new List<string>();
 		protected List<string> _allCharactersIgnoreCase = new List<string>();
 		protected List<string> _ignoreWordsList = new List<string>();
-		private SpeechSynthesizerWrapper m_WorkingSpeechSynthRef = null;						
+		private TtsVoice m_WorkingSpeechSynthRef = null;						
 
 		private JScriptSout mySin;
 		private Byte [] m_inBuffer;
@@ -815,7 +814,7 @@ namespace A
 				{
 					foreach (InstalledVoice installedVoice in synthesizer.GetInstalledVoices())
 					{
-						SpeechSynthesizerWrapper voice = new SpeechSynthesizerWrapper(installedVoice);
+						TtsVoice voice = new TtsVoice(installedVoice);
 						try
 						{
 							voiceManagement.AddVoice(voice);
@@ -854,12 +853,12 @@ namespace A
 			return result;
 		}
 
-		private List<SpeechSynthesizerWrapper> GetVoices(object sender)
+		private List<TtsVoice> GetVoices(object sender)
 		{
 			return GetVoices();
 		}
 
-		public List<SpeechSynthesizerWrapper> GetVoices()
+		public List<TtsVoice> GetVoices()
 		{
 			return voiceManagement.Voices;
 		}
